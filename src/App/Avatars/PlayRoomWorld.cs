@@ -1,0 +1,280 @@
+using UnityEngine;
+using System;
+using App.Transforms;
+
+namespace App.Avatars
+{
+    /// <summary>
+    /// World for the play room; built only through the Enter overloads, which pick the scene and
+    /// progress source by room kind.
+    /// </summary>
+    class PlayRoomWorld : GameWorld
+    {
+        /// <summary>
+        /// Order must match the sceneObjects array built in InitSceneRootObjects2, since
+        /// SetActiveScene casts the array index to this enum; Ending has no array entry and is
+        /// shown through ShowEndingScene.
+        /// </summary>
+        public enum SceneSlot
+        {
+            BothEnd,
+            Dance,
+            Aeration,
+            Rest,
+            ShowTime,
+            Ending,
+        }
+        private GameObject[] sceneObjects;
+        private GameObject endingScene;
+
+        private PlayRoomWorld(int roomId)
+        {
+            SetRoomId(roomId);
+        }
+
+        public enum PlayRoomKind
+        {
+            Standard,
+            Loading,
+            Tutorial,
+            Special
+        }
+
+		private static float GetProgress()
+		{
+			return Game.CurProgress;
+		}
+
+        public static PlayRoomWorld Enter(int roomId)
+        {
+            return Enter(roomId, PlayRoomWorld.PlayRoomKind.Standard);
+        }
+
+        /// <summary>
+        /// Room id -1 is used when the caller has no room, as for the loading and tutorial kinds.
+        /// </summary>
+        public static PlayRoomWorld Enter(PlayRoomWorld.PlayRoomKind kind)
+        {
+            return Enter(-1, kind);
+        }
+
+        public static PlayRoomWorld Enter(int roomId, PlayRoomWorld.PlayRoomKind kind)
+        {
+            return Enter(roomId, kind, GameSession.b().m());
+        }
+
+		/// <summary>
+		/// Special falls through the switch with no scene set and no progress delegate assigned.
+		/// </summary>
+		public static PlayRoomWorld Enter(int roomId, PlayRoomWorld.PlayRoomKind kind, Metadata.GameMode mode)
+		{
+			GlitterManager.p().b("EnterWorldPlayRoom");
+			LocalPlayer.GetInstance().SetTouchMoving(false);
+			PlayRoomWorld world = new PlayRoomWorld(roomId);
+			Logger.a("PlayRoom:Start, id={0}, type={1}", new object[] { roomId.ToString(), kind.ToString() });
+			world.SetRoomType(kind);
+			TextureCache.ReleaseAll();
+			global::Inventory.ConfigRoot.a().v();
+			
+			// Set on every entry to the play room regardless of kind.
+			Application.targetFrameRate = 40;
+			
+			switch (kind)
+			{
+			case PlayRoomWorld.PlayRoomKind.Standard:
+			{
+				GameSession session = GameSession.b();
+				Metadata.Scene scene = session.f();
+				// Standard rooms take their scene from the current session rather than from the
+				// room id.
+				world.a(scene.id);
+				global::App.NNNN.auv.c((string) null);
+				break;
+			}
+			case PlayRoomWorld.PlayRoomKind.Loading:
+			{
+				world.a(0);
+				// The flag keeps LL.a() to one call per run; RoleCreateRoom2.Enter checks the same
+				// flag.
+				if (!Game.isItemsRequiredLoaded)
+				{
+					LL.a();
+					Game.isItemsRequiredLoaded = true;
+				}
+				// The delegate is cached in a static so repeated entries reuse one instance that
+				// just reads Game.CurProgress.
+				if(progressCallback == null)
+				{
+					progressCallback = new MBLoadingProgress.ProgressCallback(GetProgress);
+				}
+				MBLoadingProgress.progressDelegate = progressCallback;
+				if (mode == Metadata.GameMode.StarNormal)
+				{
+					//load default
+					global::Inventory.m.p().a(global::Inventory.Loop.Once, Metadata.GameMode.StarNormal);
+				}
+				else
+				{
+					//load difficulty
+					global::Inventory.m.p().a(global::Inventory.Loop.Once, mode);
+				}
+				break;
+			}
+			case PlayRoomWorld.PlayRoomKind.Tutorial:
+			{
+				Metadata.TutorialConfig tutorialConfig = Metadata.Config.Item<Metadata.TutorialConfig>();
+				world.a(tutorialConfig.sceneId);
+				WebItem webItem = Game.TryDownloadAssetBundle("notes/notes1.unity3d");
+                // Progress is the mean over three interface bundles plus the notes download, so
+                // each counts a quarter; with two bundles done, one missing and notes at 0.5, the
+                // result is 2.5 / 4 = 0.625.
+                MBLoadingProgress.progressDelegate = () => {
+					System.Collections.Generic.List<string> bundleNames = new System.Collections.Generic.List<string>();
+					bundleNames.Add("UITutorials");
+					bundleNames.Add("UIPlayRoomBubble");
+					bundleNames.Add("UITutorialsBubble");
+					
+					float progress = 0f;
+					foreach (string bundleName in bundleNames)
+					{
+						InterfaceBundle bundle = InterfaceBundle.GetBundle(bundleName);
+						// A bundle not yet present counts as zero and a load is started for it;
+						// this runs on every progress poll, so a load can be started more than
+						// once before the bundle appears.
+						if (bundle == null)
+						{
+							Game.StartCoroutine(InterfaceBundle.LoadLevel(bundleName, false));
+						}
+						else
+						{
+							progress += bundle.Progress();
+						}
+					}
+					progress += webItem.progress;
+					return progress / (float)(bundleNames.Count + 1);
+				};
+				
+				//load difficulty
+				global::Inventory.m.p().a(global::Inventory.Loop.Forever, Metadata.GameMode.StarBubble);
+				break;
+			}
+			}
+			
+			EventCenter.c().a(EventCenter.EventType.b);
+			return world;
+		}
+        /// <summary>
+        /// Returns false when the scene root or its MBPlayRoomObjects is absent so the caller can
+        /// retry; returns true at once when the chp setting is on, leaving sceneObjects null.
+        /// </summary>
+        public bool InitSceneRootObjects2()
+        {
+            if (global::Inventory.VolumeSettings.chp)
+            {
+                return true;
+            }
+            GameObject go = GameObject.FindWithTag("SceneRoot");
+            if (null == go)
+            {
+                return false;
+            }
+            MBPlayRoomObjects mbp = (MBPlayRoomObjects)go.GetComponent<MBPlayRoomObjects>();
+            if (null == mbp)
+            {
+                Logger.c("MBPlayRoomObjects is null", new object[0]);
+                return false;
+            }
+            // Index order is BothEnd, Dance, Aeration, Rest, ShowTime, matching SceneSlot.
+            sceneObjects = new GameObject[]
+            {
+                mbp.SceneBothEnd, mbp.SceneDance, mbp.SceneAeration, mbp.SceneRest, mbp.SceneShowTime
+            };
+            
+            endingScene = mbp.SceneEnding;
+            
+            // Default scene
+            if(mbp.Default!=null)
+            {
+                NGUITools.SetActiveChildren(go, false);
+                NGUITools.SetActive(mbp.Default, true);
+            }
+            else
+            {
+                Logger.c("Default Object is null!!", new object[0]);
+            }
+            // Aeration is the slot shown first after setup.
+            SetActiveScene(PlayRoomWorld.SceneSlot.Aeration);
+            
+            Logger.a("PlayRoom:InitSceneRootObjects() done", new object[0]);
+            return true;
+        }
+        /// <summary>
+        /// Enables only the object at the given slot and disables the others; null entries are
+        /// skipped and the call does nothing before setup.
+        /// </summary>
+        public void SetActiveScene(PlayRoomWorld.SceneSlot slot)
+        {
+            if (sceneObjects == null)
+            {
+                return;
+            }
+            for (int j = 0; j < sceneObjects.Length; j++)
+            {
+                GameObject go = sceneObjects[j];
+                if (null == go)
+                {
+                    continue;
+                }
+                PlayRoomWorld.SceneSlot current = (PlayRoomWorld.SceneSlot)j;
+                bool active = current == slot;
+                global::Inventory.O.b(go, active);
+            }
+        }
+        public void ShowEndingScene()
+        {
+            if (null != endingScene)
+            {
+                global::Inventory.O.b(endingScene, true);
+            }
+        }
+        
+        /// <summary>
+        /// Null when the current world is not a play room.
+        /// </summary>
+        public static PlayRoomWorld Current()
+        {
+            return GameWorld.GetWorldHost() as PlayRoomWorld;
+        }
+        public override Metadata.WorldType GetWorldType()
+        {
+            return Metadata.WorldType.PlayRoom;
+        }
+        
+        public int RoomId()
+        {
+            return roomId;
+        }
+
+		private void SetRoomId(int id)
+		{
+			roomId = id;
+		}
+
+		public PlayRoomWorld.PlayRoomKind RoomType()
+		{
+			return roomType;
+		}
+
+		private void SetRoomType(PlayRoomWorld.PlayRoomKind kind)
+		{
+			roomType = kind;
+		}
+
+        private int roomId;
+        
+        private PlayRoomWorld.PlayRoomKind roomType;
+
+        private static MBLoadingProgress.ProgressCallback progressCallback;
+    }
+
+}

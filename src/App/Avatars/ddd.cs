@@ -1,0 +1,1063 @@
+using UnityEngine;
+
+using System.Collections.Generic;
+
+using System;
+
+namespace App.Avatars {
+    /// <summary>
+    /// Lazy singleton that maps body animations to their face animation and a gender-specific
+    /// effect. Entries with an empty body name are filed under their face name.
+    /// </summary>
+    internal class AnimationGfxMapper {
+        private static AnimationGfxMapper instance;
+
+        private Dictionary<string, Metadata.AnimationGFXMappingTemplate> bodyTemplates = new Dictionary<string, Metadata.AnimationGFXMappingTemplate>();
+
+        private Dictionary<string, Metadata.AnimationGFXMappingTemplate> faceTemplates = new Dictionary<string, Metadata.AnimationGFXMappingTemplate>();
+
+        private AnimationGfxMapper() {
+            foreach (Metadata.AnimationGFXMappingTemplate item in Metadata.Template.Items<Metadata.AnimationGFXMappingTemplate>()) {
+                if (ExtendedString.IsNullOrEmpty(item.body_anim_name)) {
+                    faceTemplates[item.face_anim_name] = item;
+                } else {
+                    this.bodyTemplates[item.body_anim_name] = item;
+                }
+            }
+        }
+
+        public System.Collections.IEnumerator PlayGfxRoutine(Player player, string bodyAnim) {
+            Metadata.AnimationGFXMappingTemplate template = null;
+            // Only body animations with a mapped face animation play anything. Gender 0 takes the
+            // male effect name.
+            if (this.bodyTemplates.TryGetValue(bodyAnim, out template) && !string.IsNullOrEmpty(template.face_anim_name)) {
+                player.b(template.face_anim_name);
+                string gfxName = ((int)player.uu() == 0) ? template.gfx_name_male : template.gfx_name_female;
+                if (!string.IsNullOrEmpty(gfxName)) {
+                    player.d(gfxName);
+                    // The coroutine stays alive for gfx_time so callers can wait for the effect to
+                    // finish.
+                    yield return new WaitForSeconds(template.gfx_time);
+                }
+            }
+        }
+
+        public bool CanPlayGfx(Player player, string bodyAnim) {
+            Metadata.AnimationGFXMappingTemplate template = ExtendedIDictionary.Get<string, Metadata.AnimationGFXMappingTemplate>(this.bodyTemplates, bodyAnim);
+            if (template == null) {
+                // Unmapped animations need no effect, so they can always play.
+                return true;
+            } else {
+                string gfxName = ((int)player.uu() == 0) ? template.gfx_name_male : template.gfx_name_female;
+                return ExtendedString.IsNullOrEmpty(gfxName) || Player.c(gfxName);
+            }
+        }
+
+        public void ApplyGfx(Player player, string bodyAnim) {
+            Metadata.AnimationGFXMappingTemplate template = ExtendedIDictionary.Get<string, Metadata.AnimationGFXMappingTemplate>(this.bodyTemplates, bodyAnim);
+            if (template == null) {
+                return;
+            } else {
+                string gfxName = ((int)player.uu() == 0) ? template.gfx_name_male : template.gfx_name_female;
+                Player.a(gfxName, template.gfx_path);
+            }
+        }
+
+        public void Noop(string pBody, string pFace) {
+        }
+
+        public bool Accept(string pBody, string pFace) {
+            return true;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public static AnimationGfxMapper GetInstance() {
+            if (AnimationGfxMapper.instance == null) {
+                AnimationGfxMapper.instance = new AnimationGfxMapper();
+            }
+            return instance;
+        }
+    }
+
+    internal class ElsePlayer : Player {
+        public const float StopDelay = 0.35f;
+
+        private float moveDistance;
+
+        private Quaternion facingRotation = Quaternion.identity;
+
+        private Vector3 moveDirection = Vector3.forward;
+
+        private static Dictionary<string, int> roomIndices;
+
+        private static string[][] roomComponents;
+
+        private Quaternion targetRotation = Quaternion.identity;
+
+        private Quaternion currentRotation = Quaternion.identity;
+
+        private bool isJumping;
+
+        private bool isStopped;
+
+        private float lastClickTime;
+
+        public ElsePlayer(string pKey, Metadata.Gender pGender) : base(pKey, pGender, Response.Cancel) {
+            this.isJumping = false;
+            this.isStopped = false;
+        }
+
+        static ElsePlayer() {
+            roomIndices = new Dictionary<string, int>();
+            // Row order matches the indices registered below: row 0 is the wait room and row 1 is
+            // the play room.
+            roomComponents = new string[][]{new string[]{"MBElsePlayerWait"}, null};
+            roomIndices.Add(Game.Instance.waitRoom, 0);
+            roomIndices.Add(Game.Instance.playRoom, 1);
+        }
+
+        protected override void UpdateMotion(float pDeltaTime) {
+            if (!this.ggg()) {
+                ((PlayerMovement)this).a(this.GetFacingRotation());
+                // The low nibble of gtv is the movement state (1 destination, 2 direction, 3 stop,
+                // 4 snap); the high nibble holds flags such as the jump bit 16. Mask with 15
+                // before comparing, or a set jump flag turns state 1 into 17 and it falls through
+                // to the default idle branch.
+                byte state = (byte)(this.gtv & 15);
+                // The jump flag is refreshed from gtv before the state switch, so UpdateJump in
+                // the moving branches sees this frame's value.
+                this.UpdateJumpFlag();
+                // Direction and distance are recomputed before the switch, because
+                // MoveTowardsDestination and MoveAlongDirection read moveDistance and
+                // moveDirection and would otherwise act on last frame's target.
+                this.UpdateDirection(state);
+                switch (state) {
+                    default:
+                        this.TT();
+                        break;
+                    case 1:
+                        this.MoveTowardsDestination();
+                        this.UpdateJump();
+                        break;
+                    case 2:
+                        this.MoveAlongDirection();
+                        this.UpdateJump();
+                        break;
+                    case 3:
+                        this.MoveToStopPosition();
+                        this.UpdateJump();
+                        break;
+                    case 4:
+                        this.SnapToDestination();
+                        break;
+                }
+                this.e(((PlayerMovement)this).j());
+            } else {
+                if (this.grw != null && this.grw.q()) {
+                    this.MoveToStopPosition();
+                }
+                base.c(((PlayerMovement)this).j());
+                this.SetFacingRotation(((PlayerMovement)this).l());
+                this.SetTargetRotation(this.GetFacingRotation());
+                // Clearing the low nibble and then OR-ing 3 forces the stop state while keeping
+                // the high flag bits. A plain assignment of 3 would also drop the jump flag.
+                this.gtv = (byte)(this.gtv & 240);
+                this.gtv = (byte)(this.gtv | 3);
+            }
+            if (this.grw != null) {
+                this.grw.m();
+            }
+        }
+
+        public void SpawnComponents(string gameType) {
+            // Nothing is attached when PlayerMovement.b() is null.
+            if (null == ((PlayerMovement)this).b()) {
+                return;
+            }
+            // Old behaviours are removed first so switching rooms does not stack components from
+            // both rooms.
+            this.RemoveComponents();
+            // roomIndices throws for a game type other than the wait or play room. The play-room
+            // entry in roomComponents is null, so indexing it here throws on .Length.
+            string[] components = ElsePlayer.roomComponents[roomIndices[gameType]];
+            for (int i = 0; i < components.Length; i = i + 1) {
+                string name = components[i];
+                ((Player)this).c().AddComponent(name);
+            }
+            ((Player)this).c().SendMessage("SetElsePlayer", this, SendMessageOptions.DontRequireReceiver);
+        }
+
+        public void RemoveComponents() {
+            // Every MonoBehaviour on the avatar object is destroyed, not only the ones
+            // SpawnComponents added.
+            MonoBehaviour[] cmps = ((Player)this).c().GetComponents<MonoBehaviour>();
+            foreach (MonoBehaviour cmp in cmps) {
+                UnityEngine.Object.Destroy(cmp);
+            }
+        }
+
+        private void MoveTowardsDestination() {
+            if (this.CC().e() != UnityEngine.WrapMode.Loop) {
+                this.CC().a(UnityEngine.WrapMode.Loop);
+            }
+            // A distance rejected by BoundsChecker.a goes straight to idle, so no movement step is
+            // built from it.
+            if (BoundsChecker.a(this.moveDistance)) {
+                this.TT();
+                return;
+            }
+            // Within half a unit the player counts as arrived and idles instead of stepping. This
+            // stops jitter around the destination.
+            if (this.moveDistance < 0.5f) {
+                this.TT();
+                return;
+            }
+            this.UU();
+            float deltaDist = Time.smoothDeltaTime * this.GetWalkingSpeed();
+            // Above 10000 units, or when more than 0.35 s have passed since the last click, the
+            // avatar is placed straight on the destination instead of walking there. For example,
+            // a click 0.5 s ago snaps, while a click 0.2 s ago walks one frame step of
+            // smoothDeltaTime * speed.
+            if (this.moveDistance > 10000f) {
+                ((PlayerMovement)this).h(this.ddd());
+            } else if ((Time.time - this.GetLastClickTime()) > 0.35f) {
+                ((PlayerMovement)this).h(this.ddd());
+            } else {
+                ((PlayerMovement)this).a((this.moveDirection * deltaDist), true);
+            }
+        }
+
+        private void MoveAlongDirection() {
+            if (BoundsChecker.a(this.moveDistance)) {
+                return;
+            }
+            float deltaDist = Time.smoothDeltaTime * this.GetWalkingSpeed();
+            ((PlayerMovement)this).a((this.moveDirection * deltaDist), true);
+        }
+
+        private void UpdateJump() {
+            if (!this.gtu) {
+                return;
+            }
+        }
+
+        private void UpdateDirection(byte state) {
+            // In the stop state the stored direction is left as it is, so MoveToStopPosition works
+            // from its own vector.
+            if (state == 3) {
+                return;
+            }
+            // GameConstants.hme marks "no destination"; using it would aim the avatar at that
+            // value.
+            if (this.ddd() == GameConstants.hme) {
+                return;
+            }
+            this.moveDirection = this.ddd() - ((PlayerMovement)this).j();
+            this.moveDistance = this.moveDirection.magnitude;
+            this.moveDirection.Normalize();
+        }
+
+        private void MoveToStopPosition() {
+            if (this.CC().e() != UnityEngine.WrapMode.Loop) {
+                this.CC().a(UnityEngine.WrapMode.Loop);
+            }
+            this.TT();
+            this.SetFacingRotation(this.GetTargetRotation());
+            // Facing is copied from the target rotation before the destination check, so a stopped
+            // player still turns to the network rotation when no destination is set.
+            if (this.ddd() == GameConstants.hme) {
+                return;
+            }
+            Vector3 distV = this.ddd() - ((PlayerMovement)this).j();
+            float dist = distV.magnitude;
+            // Closer than 0.5 units, the current position is taken as final and no step is made.
+            if (dist < 0.5f) {
+                base.c(((PlayerMovement)this).j());
+                return;
+            }
+            this.UU();
+            float deltaDist = Time.smoothDeltaTime * this.GetWalkingSpeed();
+            // The step is capped at this frame's walking distance so the avatar never overshoots.
+            // With speed 4 and a smoothDeltaTime of 0.02 the cap is 0.08, so a remaining 0.06 is
+            // walked in full and a remaining 2.0 is clipped to 0.08.
+            if (dist > deltaDist) {
+                dist = deltaDist;
+            }
+            ((PlayerMovement)this).a(distV.normalized * dist, true);
+        }
+
+        private void SnapToDestination() {
+            this.TT();
+            ((PlayerMovement)this).h(this.ddd());
+        }
+
+        private void UpdateJumpFlag() {
+            // Bit 16 of gtv is the jump flag; the local player sets it in TryJump.
+            this.gtu = !((0 == (this.gtv & 16)));
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public Quaternion GetTargetRotation() {
+            return this.targetRotation;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetTargetRotation(Quaternion pNetOrignRotation) {
+            this.targetRotation = pNetOrignRotation;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public Quaternion GetFacingRotation() {
+            return this.facingRotation;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetFacingRotation(Quaternion value1) {
+            this.facingRotation = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public Quaternion GetCurrentRotation() {
+            return this.currentRotation;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetCurrentRotation(Quaternion value1) {
+            this.currentRotation = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public bool GetIsJumping() {
+            return this.isJumping;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetIsJumping(bool pIsShow) {
+            this.isJumping = pIsShow;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public bool GetIsStopped() {
+            return this.isStopped;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetIsStopped(bool value1) {
+            this.isStopped = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public float GetLastClickTime() {
+            return this.lastClickTime;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetLastClickTime(float value1) {
+            this.lastClickTime = value1;
+        }
+    }
+
+    internal class LocalPlayer : Player {
+        private bool isUiNavigating;
+
+        protected bool isClickMoving;
+
+        private bool isTouchMoving;
+
+        private float jumpForce;
+
+        private float lastSyncCheckTime = 0f;
+
+        private float mouseDownTime = 0f;
+
+        protected ushort moveStamp = 0;
+
+        private int moneyR;
+
+        private int moneyBinding;
+
+        private int moneyGameCoin;
+
+        private long lastSyncTime;
+
+        private long serverTime;
+
+        private long lastPingTime;
+
+        private bool isLoaded;
+
+        private int playerLayerMask;
+
+        private Ray clickRay;
+
+        private float lastLoadingReportTime = 0f;
+
+        private int loadingReportCounter = 0;
+
+        private Player selectedPlayer;
+
+        private sbyte faction;
+
+        private string playerName;
+
+        private int level;
+
+        private static LocalPlayer instance;
+
+        private FreeMovementMotor motor;
+
+        private List<int> equipmentIds;
+
+        private int rank;
+
+        /// <summary>
+        /// Creating a LocalPlayer replaces the static instance.
+        /// </summary>
+        public LocalPlayer(string pKey, Metadata.Gender pGender) : base(pKey, pGender, Response.Retry) {
+            LocalPlayer.SetInstance(this);
+            this.playerLayerMask = 1 << UnityEngine.LayerMask.NameToLayer("Player");
+            this.SetEquipmentIds(new List<int>());
+        }
+
+        static LocalPlayer() {
+            LocalPlayer.InitializeStatics();
+        }
+
+        public static bool IsVipOpen() {
+            return Metadata.Config.Item<Metadata.VIPConfig>().open_vip_system;
+        }
+
+        public override void ResetState() {
+            base.ResetState();
+            this.SetSelectedPlayer(null);
+        }
+
+        private static void InitializeStatics() {
+        }
+
+        protected override void UpdateLocal(float pDeltaTime) {
+            // Local input is skipped until the character model exists and while the loading UI is
+            // open.
+            if (null == this.gtq.B() || MBLoadingUIRoot.Instance.Opened) {
+                return;
+            }
+            if (!this.ggg()) {
+                if (null == this.GetMotor()) {
+                    // The motor is created lazily on first update and takes the current walking
+                    // speed. Later speed changes reach it through SetWalkingSpeed.
+                    this.SetMotor(((Player)this).c().AddComponent<FreeMovementMotor>());
+                    this.GetMotor().WalkingSpeed = this.GetWalkingSpeed();
+                }
+                // Movement is reset to zero and the state to stop each frame before input is read,
+                // so with no input the player halts.
+                this.GetMotor().MovementDirection = Vector3.zero;
+                this.StopMoving();
+                this.TryClickMove();
+                this.UpdateInputMove();
+            } else {
+                this.DetectClick();
+                if (this.grw != null && this.grw.q()) {
+                    if (!this.IsMovingByInput()) {
+                        this.StopMoving();
+                    } else {
+                        this.a(false, true);
+                    }
+                }
+                this.SetTouchMove(false);
+                base.c(((PlayerMovement)this).j());
+                if (null != this.GetMotor()) {
+                    this.GetMotor().FaceDirection = ((PlayerMovement)this).b().forward;
+                    this.GetMotor().MovementDirection = Vector3.zero;
+                }
+            }
+            // pDeltaTime is compared with the time stored at the last sync, so it is treated as a
+            // running time here, not a per-frame delta. Sync runs at most once every 0.3 of that
+            // unit.
+            if ((pDeltaTime - this.lastSyncCheckTime) < 0.3f) {
+                return;
+            }
+            this.lastSyncCheckTime = pDeltaTime;
+            this.SyncMovement();
+            if (this.grw != null) {
+                this.grw.m();
+            }
+        }
+
+        public void ApplyRoleInfo(LANRAREL.Rpcdata.GRoleInfo roleInfo) {
+            this.i(roleInfo.name.ToString());
+            ((Player)this).a(global::Data.Session.q().l());
+            Character equipment = new Character(this.gtd);
+            // Items returned by equipment.a are detached from the new character and must be both
+            // destroyed and disposed. Otherwise their objects and resources stay alive.
+            List<ItemDisplay> needDetach = equipment.a(roleInfo.equipment);
+            this.gtq = equipment;
+            foreach (ItemDisplay disp in needDetach) {
+                disp.DestroyObject();
+                disp.Dispose();
+            }
+        }
+
+        public void ApplyBriefInfo(LANRAREL.Rpcdata.PlayerBriefInfo roleInfo) {
+            global::Inventory.PlayerStorage.m().a(roleInfo);
+            global::Inventory.PlayerStorage.m().a(roleInfo.equipment);
+            this.i(roleInfo.name.ToString());
+            ((Player)this).a(global::Data.Session.q().l());
+            Character equipment = new Character(this.gtd);
+            List<ItemDisplay> needDetach = equipment.a(roleInfo.equipment);
+            this.gtq = equipment;
+            foreach (ItemDisplay disp in needDetach) {
+                disp.DestroyObject();
+                disp.Dispose();
+            }
+        }
+
+        private void ReportLoadingPercent(float curTime) {
+            // Progress is reported at most once every 0.8 s.
+            if ((curTime - this.lastLoadingReportTime) <= 0.8f) {
+                return;
+            }
+            this.lastLoadingReportTime = curTime;
+            LANRAREL.PlayerLoadingPercent find = new LANRAREL.PlayerLoadingPercent();
+            List<string> needLoadUiNames = new List<string>();
+            needLoadUiNames.Add("UIdanceRoom");
+            float percent = 0f;
+            foreach (string item in needLoadUiNames) {
+                global::App.Transforms.InterfaceBundle prefab = global::App.Transforms.InterfaceBundle.GetBundle(item);
+                if (prefab == null) {
+                    Game.StartCoroutine(global::App.Transforms.InterfaceBundle.LoadLevel(item, false));
+                } else {
+                    percent += prefab.Progress();
+                }
+            }
+            RoomJoiner modelPrefab = RoomJoiner.e(Game.Instance.playRoom, GameSession.b().u());
+            if (modelPrefab != null) {
+                percent += modelPrefab.f();
+            } else {
+                RoomJoiner.a(Game.Instance.playRoom, GameSession.b().u());
+            }
+            // The percent is the average over the UI bundles plus the room model. With one UI at
+            // 0.5 and the model at 1.0 this gives (1.5/2)*100 = 75. A bundle that is not loaded
+            // yet counts as 0 and starts loading.
+            find.percent = ((byte)(((percent / (needLoadUiNames.Count + 1)) * 100f)));
+            int state = global::Data.BBBB.b(((Player)this).d());
+            // An unchanged intermediate percent is not resent, while 0 and 100 always go through
+            // to the branches below.
+            if ((state != 0) && (state != 100) && (find.percent == state)) {
+                return;
+            }
+            if (state == 100) {
+                // The counter starts at 0 and only advances in the else branch, so while it stays
+                // 0 every call at state 100 sends.
+                if (this.loadingReportCounter == 0) {
+                    CommandSender.a(find);
+                } else {
+                    this.loadingReportCounter = ((this.loadingReportCounter + 1) % 5);
+                }
+            } else {
+                global::Data.BBBB.a(((Player)this).d(), find.percent);
+                CommandSender.a(find);
+            }
+        }
+
+        private void SyncMovement() {
+            // While moving toward a destination, the position is sent every sync tick. The facing
+            // angle is carried in use_time, using the same PlayerMovement.a encoding that stop
+            // messages put in dir.
+            if (1 == (this.gtv & 15)) {
+                LANRAREL.PlayerMove moveMsg = new LANRAREL.PlayerMove();
+                moveMsg.dest = 1;
+                moveMsg.stamp = this.NextMoveStamp();
+                moveMsg.info.move_mode = this.gtv;
+                moveMsg.info.roleid = ((Player)this).d();
+                moveMsg.info.speed = 0;
+                moveMsg.info.use_time = PlayerMovement.a(((Player)this).c().transform.eulerAngles.y);
+                moveMsg.info.x = ((PlayerMovement)this).j().x;
+                moveMsg.info.y = ((PlayerMovement)this).j().y;
+                moveMsg.info.z = ((PlayerMovement)this).j().z;
+                CommandSender.a(moveMsg);
+            } else if (3 == (this.gtv & 15)) {
+                Vector3 dist = ((PlayerMovement)this).j() - this.fff();
+                // A stop is sent only when the player has moved more than about 0.03 units
+                // (squared distance 0.001) since the last stop report; base.e then records the new
+                // reference point.
+                if (dist.sqrMagnitude < 0.001f) {
+                    return;
+                }
+                LANRAREL.PlayerStopMove stopMoveMsg = new LANRAREL.PlayerStopMove();
+                stopMoveMsg.dest = 1;
+                stopMoveMsg.stamp = this.NextMoveStamp();
+                stopMoveMsg.info.x = ((PlayerMovement)this).j().x;
+                stopMoveMsg.info.y = ((PlayerMovement)this).j().y;
+                stopMoveMsg.info.z = ((PlayerMovement)this).j().z;
+                stopMoveMsg.info.move_mode = this.gtv;
+                stopMoveMsg.info.roleid = ((Player)this).d();
+                stopMoveMsg.info.speed = 0;
+                stopMoveMsg.info.dir = PlayerMovement.a(((Player)this).c().transform.eulerAngles.y);
+                CommandSender.a(stopMoveMsg);
+                base.e(((PlayerMovement)this).j());
+            }
+        }
+
+        public void TryJump() {
+            // A jump is allowed only when none is in progress and a rigidbody exists. Setting both
+            // gtu and bit 16 of gtv makes the jump show up in sent move_mode values.
+            if (this.gtu != true && null != ((PlayerMovement)this).n() && Input.GetKeyDown(KeyCode.Space)) {
+                ((PlayerMovement)this).n().AddForce((Vector3.up * this.jumpForce), UnityEngine.ForceMode.Impulse);
+                this.gtu = true;
+                this.gtv = (byte)(this.gtv | 16);
+            }
+        }
+
+        private void StopMoving() {
+            this.TT();
+            this.gtv = (byte)(this.gtv & 240);
+            this.gtv = (byte)(this.gtv | 3);
+        }
+
+        private void UpdateInputMove() {
+            if (FocusHelper.FocusType == FocusHelper.FocusState.FocusNpc) {
+                return;
+            }
+            // With the joystick released the state is set to stop; any pending touch move is then
+            // handled after this branch.
+            if (UIWaitingRoomJoyStick.Instance.IsJoystickDown() != true) {
+                this.gtv = (byte)(this.gtv & 240);
+                this.gtv = (byte)(this.gtv | 3);
+            } else {
+                float angle = 0f;
+                if (InputState.a()) {
+                    if (InputState.c()) {
+                        angle = -45f;
+                    } else if (InputState.d()) {
+                        angle = 45f;
+                    } else {
+                        angle = 0f;
+                    }
+                } else if (InputState.b()) {
+                    if (InputState.c()) {
+                        angle = -135f;
+                    } else if (InputState.d()) {
+                        angle = 135f;
+                    } else {
+                        angle = 180f;
+                    }
+                } else if (InputState.c()) {
+                    angle = -90f;
+                } else if (InputState.d()) {
+                    angle = 90f;
+                }
+                // Joystick position overrides the key angle. Atan2(x, y) measures from screen-up
+                // clockwise, so (1, 0) gives 90 degrees, a turn right of the camera.
+                if (UIWaitingRoomJoyStick.Instance.IsJoystickDown()) {
+                    Vector2 pos = UIWaitingRoomJoyStick.Instance.Position;
+                    angle = Mathf.Atan2(pos.x, pos.y) * Mathf.Rad2Deg;
+                }
+                Vector3 camDir = MBCameraWaiting.Instance.transform.forward;
+                // The camera's forward vector is flattened to the ground plane so a tilted camera
+                // does not change walking speed or push the player into the ground.
+                camDir = new Vector3(camDir.x, 0, camDir.z);
+                camDir = camDir.normalized;
+                Vector3 move = (Quaternion.AngleAxis(angle, Vector3.up) * camDir);
+                this.GetMotor().FaceDirection = move;
+                this.GetMotor().MovementDirection = move;
+                if (this.grw != null) {
+                    this.ApplyBipRotation();
+                }
+                this.UU();
+                // Masking with 241 (0xF1) clears bits 1 to 3, which turns stop state 3 into 1 and
+                // 2 into 0 while keeping bit 0 and the high flags.
+                this.gtv = (byte)(this.gtv & 241);
+                this.SetTouchMove(false);
+                return;
+            }
+            if (this.HasTouchMove() == true && this.isClickMoving == false) {
+                // The destination's height is replaced with the player's own, so only horizontal
+                // distance decides arrival.
+                Vector3 dest = new Vector3(this.ddd().x, ((PlayerMovement)this).j().y, this.ddd().z);
+                float dist = Vector3.Distance(dest, ((PlayerMovement)this).j());
+                if (dist < 0.5f) {
+                    this.SetTouchMove(false);
+                    // Masking with 243 (0xF3) clears bits 2 and 3 and keeps bits 0 and 1, along
+                    // with the high flags.
+                    this.gtv = (byte)(this.gtv & 243);
+                } else {
+                    this.UU();
+                    Vector3 dir = (dest - ((PlayerMovement)this).j()).normalized;
+                    this.GetMotor().FaceDirection = dir;
+                    this.GetMotor().MovementDirection = dir;
+                    this.gtv = (byte)(this.gtv & 241);
+                    if (null != this.grw) {
+                        this.ApplyBipRotation();
+                    }
+                    return;
+                }
+            }
+        }
+
+        public bool IsMovingByInput() {
+            return this.TryClickMove() || InputState.f() || InputState.e();
+        }
+
+        public int GetMoney(Metadata.MoneyType pMoneyType) {
+            switch (pMoneyType) {
+                case Metadata.MoneyType.GameCoin:
+                    return this.GetMoneyGameCoin();
+                case Metadata.MoneyType.R:
+                    return this.GetMoneyR();
+                case Metadata.MoneyType.RAll:
+                    return this.GetMoneyR() + this.GetMoneyBinding();
+                case Metadata.MoneyType.RBinding:
+                    return this.GetMoneyBinding();
+                default:
+                    return this.GetMoneyR();
+            }
+        }
+
+        public bool CanAfford(int pRMoney, int pGameMoney, int pRBindingMoney) {
+            // Coins and R are checked on their own. Binding money may fall short if R plus binding
+            // together still cover the combined R and binding cost.
+            if (pGameMoney > this.GetMoneyGameCoin() || pRMoney > this.GetMoneyR() || (pRBindingMoney > this.GetMoneyBinding() && (pRMoney + pRBindingMoney) > (this.GetMoneyBinding() + this.GetMoneyR()))) {
+                return false;
+            } else {
+                return true;
+            }
+        }
+
+        private void ApplyBipRotation() {
+            switch (this.grw.r()) {
+                case Metadata.BipRoationType.None:
+                    break;
+                case Metadata.BipRoationType.Reverse:
+                    this.GetMotor().FaceDirection = -this.GetMotor().FaceDirection;
+                    break;
+                case Metadata.BipRoationType.Left:
+                    // Left turns the facing 90 degrees about the vertical axis by mapping (x, z)
+                    // to (-z, x).
+                    this.GetMotor().FaceDirection = new Vector3(-this.GetMotor().FaceDirection.z, this.GetMotor().FaceDirection.y, this.GetMotor().FaceDirection.x);
+                    break;
+                default:
+                    break;
+            }
+        }
+
+        private bool TryClickMove() {
+            // Keyboard movement cancels a pending click move.
+            if (InputState.e() || InputState.f()) {
+                this.SetTouchMove(false);
+                return false;
+            }
+            // Clicks over an NGUI widget are left to the UI.
+            if (null != UICamera.hoveredObject) {
+                return false;
+            }
+            if (!this.DetectClick()) {
+                return false;
+            }
+            // This is the distance along the ray to the horizontal plane at the player's height. A
+            // flat ray (direction.y of 0) gives infinity or NaN, which BoundsChecker.f is expected
+            // to reject.
+            float distPlane = (((PlayerMovement)this).j().y - this.clickRay.origin.y) / this.clickRay.direction.y;
+            if (BoundsChecker.f(distPlane)) {
+                return false;
+            }
+            Vector3 clickPos = this.clickRay.origin + this.clickRay.direction * distPlane;
+            Vector3 playerMoveDir = clickPos - ((PlayerMovement)this).j();
+            playerMoveDir.y = 0f;
+            this.gtx = clickPos;
+            this.SetTouchMove(true);
+            return true;
+        }
+
+        private void ShowClickMarker(bool pIsShow) {
+            if (global::Chat.n.CharacterView.h() != null) {
+                if (pIsShow) {
+                    global::Chat.n.CharacterView.h().transform.position = this.gtx;
+                    global::Chat.n.CharacterView.h().SetActive(false);
+                    global::Chat.n.CharacterView.h().SetActive(true);
+                } else {
+                    global::Chat.n.CharacterView.h().SetActive(false);
+                }
+            }
+        }
+
+        private bool DetectClick() {
+            if (Input.GetMouseButtonDown(0)) {
+                this.mouseDownTime = Time.time;
+            }
+            float upTime = 0;
+            bool isClick = false;
+            if (Input.GetMouseButtonUp(0)) {
+                upTime = Time.time;
+                // Only a press and release within 0.3 s counts as a click, so drags and holds are
+                // ignored.
+                if (Mathf.Abs(upTime - this.mouseDownTime) < 0.3f) {
+                    isClick = true;
+                }
+            } else {
+                return false;
+            }
+            if (isClick == false) {
+                return false;
+            }
+            if (null == MBCameraWaiting.Instance) {
+                return false;
+            }
+            this.clickRay = MBCameraWaiting.Instance.camera.ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0));
+            UnityEngine.RaycastHit hit;
+            // A click that hits another player's collider is not a move. A click on this player,
+            // or on nothing in the Player layer, still counts.
+            if (Physics.Raycast(this.clickRay, out hit, float.PositiveInfinity, playerLayerMask)) {
+                if (hit.transform.gameObject != ((Player)this).c()) {
+                    return false;
+                }
+            }
+            return isClick;
+        }
+
+        public void ResetMoveStamp() {
+            this.moveStamp = 0;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public bool GetIsTouchMoving() {
+            return this.HasTouchMove();
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetTouchMoving(bool value1) {
+            this.SetTouchMove(value1);
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public ushort NextMoveStamp() {
+            // Each message gets the current stamp and the counter advances. The ushort wraps from
+            // 65535 back to 0.
+            ushort result = moveStamp;
+            this.moveStamp++;
+            return result;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public bool GetIsClickMoving() {
+            return this.isClickMoving;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetIsClickMoving(bool value1) {
+            this.isClickMoving = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public override float GetWalkingSpeed() {
+            return base.GetWalkingSpeed();
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public override void SetWalkingSpeed(float value1) {
+            base.SetWalkingSpeed(value1);
+            if (null != this.GetMotor()) {
+                this.GetMotor().WalkingSpeed = value1;
+            }
+        }
+
+        public void SetIsPending(bool value1) {
+            this.grt = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public int GetMoneyR() {
+            return this.moneyR;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetMoneyR(int value1) {
+            this.moneyR = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public int GetMoneyBinding() {
+            return this.moneyBinding;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetMoneyBinding(int value1) {
+            this.moneyBinding = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public int GetMoneyGameCoin() {
+            return this.moneyGameCoin;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetMoneyGameCoin(int value1) {
+            this.moneyGameCoin = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public long GetLastSyncTime() {
+            return this.lastSyncTime;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetLastSyncTime(long value1) {
+            this.lastSyncTime = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public long GetServerTime() {
+            return this.serverTime;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetServerTime(long value1) {
+            this.serverTime = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public long GetLastPingTime() {
+            return this.lastPingTime;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetLastPingTime(long value1) {
+            this.lastPingTime = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public bool GetIsLoaded() {
+            return this.isLoaded;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetIsLoaded(bool value1) {
+            this.isLoaded = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public sbyte GetFaction() {
+            return this.faction;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetFaction(sbyte value1) {
+            this.faction = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public string GetPlayerName() {
+            return this.playerName;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetPlayerName(string value1) {
+            this.playerName = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public int GetLevel() {
+            return this.level;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetLevel(int value1) {
+            this.level = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public bool GetIsUiNavigating() {
+            return this.isUiNavigating;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetIsUiNavigating(bool value1) {
+            if (this.isUiNavigating != value1) {
+                this.isUiNavigating = value1;
+            }
+            global::Chat.NavigationPageController controller = UIControllerManager.GetUIController<global::Chat.NavigationPageController>("UINavigationPageController");
+            if (controller != null) {
+                controller.UpdateRechargeButton(!this.isUiNavigating);
+            }
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public static LocalPlayer GetInstance() {
+            return LocalPlayer.instance;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public static void SetInstance(LocalPlayer value1) {
+            LocalPlayer.instance = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public FreeMovementMotor GetMotor() {
+            return this.motor;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetMotor(FreeMovementMotor value1) {
+            this.motor = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        private bool HasTouchMove() {
+            return this.isTouchMoving;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        private void SetTouchMove(bool pIsShow) {
+            if (this.isTouchMoving != pIsShow) {
+                this.isTouchMoving = pIsShow;
+            }
+            // The click marker is refreshed on every call, even when the flag does not change.
+            // Showing it toggles the marker off and on, which restarts it.
+            this.ShowClickMarker(pIsShow);
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public Player GetSelectedPlayer() {
+            return this.selectedPlayer;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetSelectedPlayer(Player value1) {
+            // Setting the same player again returns early, so the selection effect is not removed
+            // and added twice.
+            if (this.selectedPlayer == value1) {
+                return;
+            }
+            if (this.selectedPlayer != null) {
+                this.selectedPlayer.b(PlayerGfxType.PlayerSelected);
+            }
+            // A player without an avatar object cannot be selected, and the selection is cleared
+            // instead.
+            if (value1 != null && value1.c() != null) {
+                this.selectedPlayer = value1;
+                this.selectedPlayer.a(PlayerGfxType.PlayerSelected);
+            } else {
+                this.selectedPlayer = null;
+            }
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public List<int> GetEquipmentIds() {
+            return this.equipmentIds;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        private void SetEquipmentIds(List<int> value1) {
+            this.equipmentIds = value1;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public int GetRank() {
+            return this.rank;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void SetRank(int value1) {
+            this.rank = value1;
+        }
+    }
+}

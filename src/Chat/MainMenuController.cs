@@ -1,0 +1,825 @@
+namespace Chat
+{
+  using System;
+  using System.Collections;
+  using System.Collections.Generic;
+  using App;
+  using App.Avatars;
+  using Data;
+  using Metadata;
+  using UnityEngine;
+
+  public partial class MainMenuController : UIControllerBase
+  {
+      public enum MenuItemKind
+      {
+          Standard,
+          Template
+      }
+
+      public class MenuItem
+      {
+          public delegate void OnCommand(object Context);
+
+          public OnCommand Command;
+
+          public string IconPath;
+
+          public object ItemKey;
+
+          public string Label;
+          public MenuItemKind Kind;
+      }
+
+    public static string[] platformChannels = new string[] { string.Empty, "laohu", "lt", "91", "360", "uc", "xiaomi", "wdj", "dangle", "bddk" };
+
+    private MBDlgBase leftDialog;
+
+    private MBDlgBase rightDialog;
+
+    private MBDlgBase modeDialog;
+
+    private UIButton taskGuideButton;
+
+    private GameObject taskCompletedGroup;
+
+    private GameObject taskNewGroup;
+
+    private GameObject taskInProgressGroup;
+
+    private UIListView leftList;
+
+    private UIListView rightList;
+
+    private TweenPosition leftTween;
+
+    private TweenPosition rightTween;
+
+    private static Dictionary<MainMenu.ItemType, MenuItem.OnCommand> commandHandlers = new Dictionary<MainMenu.ItemType, MenuItem.OnCommand>();
+
+    private static MenuItem[] menuItems = null;
+
+    private bool showActions = true;
+
+    private bool actionState;
+
+    private UIMainMenuRoot menuRoot;
+
+    private static Dictionary<string, bool> dialogStates = new Dictionary<string, bool>();
+
+    public List<UIComponentLoader.ActionItem> actionItems = new List<UIComponentLoader.ActionItem>();
+
+    public MainMenuController() : base("UIMainMenuController")
+    {
+      dialogStates.Clear();
+      dialogStates.Add("dialog_chat", true);
+      FocusHelper.onFocusTypeChanged += OnFocusTypeChanged;
+      showActions = true;
+      NonDanceActionManager.Instance().onCleared += RefreshActionList;
+      actionItems.Add(new UIComponentLoader.ActionItem(UIComponentLoader.r().g));
+    }
+
+    public override void a()
+    {
+      FocusHelper.onFocusTypeChanged -= OnFocusTypeChanged;
+      NonDanceActionManager.Instance().onCleared -= RefreshActionList;
+    }
+
+    private void OnActionMenuToggled(bool opened)
+    {
+      if (opened)
+      {
+        rightDialog.Show(false);
+      }
+      else
+      {
+        rightDialog.Show(true);
+        if (IsRightPanelOpen())
+        {
+          ClickRightBack();
+        }
+      }
+    }
+
+    private void OnFocusTypeChanged()
+    {
+      if (GameWorld.GetWorldHost().a() != WorldType.PlayRoom && FocusHelper.FocusType == FocusHelper.FocusKind.b)
+      {
+        ClickLeftBack();
+        ClickRightBack();
+      }
+    }
+
+    public override IEnumerator b()
+    {
+      return UIComponentLoader.r().b(typeof(UIMainMenuRoot));
+    }
+
+    public void SetMenuVisible(bool visible)
+    {
+      if (null != menuRoot)
+      {
+        SetLeftDialogVisible(visible);
+        SetActionMenuVisible(visible);
+        SetInfoDialogVisible(visible);
+      }
+    }
+
+    public void SetInfoDialogVisible(bool visible)
+    {
+      if (null != modeDialog)
+      {
+        modeDialog.Show(visible);
+      }
+    }
+
+    public void SetLeftDialogVisible(bool visible)
+    {
+      if (null != leftDialog)
+      {
+        leftDialog.Show(visible);
+        RefreshTaskGuideButtons();
+      }
+    }
+
+    public void RefreshTaskGuideButtons()
+    {
+      if (leftDialog.IsShow())
+      {
+        var allStars = TaskRegistry.a().f().Values;
+        if (ExtendedEnumerable.Any(allStars, IsAirEntry))
+        {
+          NGUITools.SetActive(taskGuideButton.gameObject, true);
+          NGUITools.SetActive(taskCompletedGroup, true);
+          NGUITools.SetActive(taskNewGroup, false);
+          NGUITools.SetActive(taskInProgressGroup, false);
+        }
+        else if (ExtendedEnumerable.Any(allStars, IsWaterEntry))
+        {
+          NGUITools.SetActive(taskGuideButton.gameObject, true);
+          NGUITools.SetActive(taskCompletedGroup, false);
+          NGUITools.SetActive(taskNewGroup, true);
+          NGUITools.SetActive(taskInProgressGroup, false);
+        }
+        else if (ExtendedEnumerable.Any(allStars, IsEarthEntry))
+        {
+          NGUITools.SetActive(taskGuideButton.gameObject, true);
+          NGUITools.SetActive(taskCompletedGroup, false);
+          NGUITools.SetActive(taskNewGroup, false);
+          NGUITools.SetActive(taskInProgressGroup, true);
+        }
+        else
+        {
+          NGUITools.SetActive(taskGuideButton.gameObject, false);
+          NGUITools.SetActive(taskCompletedGroup, false);
+          NGUITools.SetActive(taskNewGroup, false);
+          NGUITools.SetActive(taskInProgressGroup, false);
+        }
+      }
+    }
+
+    public void SetActionMenuVisible(bool visible)
+    {
+      if (null != rightDialog)
+      {
+        rightDialog.Show(visible);
+
+        if (visible)
+        {
+          UIComponentLoader.r().b("MainMenu.ActionMenu", actionItems, OnActionMenuToggled);
+        }
+        else
+        {
+          UIComponentLoader.r().b("MainMenu.ActionMenu");
+        }
+
+        ApplyActionState();
+
+        menuRoot.SetActionType(showActions);
+      }
+    }
+
+    public void Setup(MBDlgBase limitGameTypesBar, MBDlgBase noticePanel, MBDlgBase switchEnviromentMode, UIMainMenuRoot rroot)
+    {
+      limitGameTypesBar.Root.LifeTime = -1;
+      leftDialog = limitGameTypesBar;
+      leftList = leftDialog.GetDlgItem<UIListView>("listDynamic_left");
+      leftList.SetPrefabType<UIMenuListItem>("item_left");
+      leftList.DefaultItemType = "item_left";
+      leftTween = leftList.GetComponent<TweenPosition>();
+      rightDialog = noticePanel;
+      rightList = rightDialog.GetDlgItem<UIListView>("listDynamic_right");
+      rightList.SetPrefabType<UIMenuListItem>("item_right");
+      rightList.DefaultItemType = "item_right";
+      rightTween = rightList.transform.parent.GetComponent<TweenPosition>();
+      menuRoot = rroot;
+
+      if (this.menuRoot == null)
+      {
+        this.eaw = false;
+      }
+      else
+      {
+        this.eaw = true;
+      }
+
+      RefreshActionList();
+      RefreshMenuList();
+      modeDialog = switchEnviromentMode;
+      leftDialog.GetEventHandler("ImageButton_left").onClick = OnLeftExpandClick;
+      rightDialog.GetEventHandler("ImageButton_right").onClick = OnRightExpandClick;
+      taskGuideButton = leftDialog.GetDlgItem<UIButton>("ctrlgroup_taskGuide/Button_taskGuide");
+      UIEventListener.Get(taskGuideButton.gameObject).onClick = OnOpenLellowStarList;
+      taskCompletedGroup = leftDialog.GetDlgItem("ctrlgroup_taskGuide/ctrlgroup_completed");
+      taskNewGroup = leftDialog.GetDlgItem("ctrlgroup_taskGuide/ctrlgroup_newTask");
+      taskInProgressGroup = leftDialog.GetDlgItem("ctrlgroup_taskGuide/ctrlgroup_inProgress");
+      ListItemBinder.GetInstance().Bind("MainMenu", leftList, MatchLeftListItem, null, null);
+      ListItemBinder.GetInstance().Bind("ActionMenu", rightList, MatchRightListItem, null, null);
+    }
+
+    public void HandleBackButton()
+    {
+      bool handled = false;
+      var allShowLeft = UIComponentLoader.r().c(MBDialog.i.c);
+      foreach (var MBDlg in allShowLeft)
+      {
+        if (MBDlg.BackButtonHandler())
+        {
+          handled = true;
+          break;
+        }
+      }
+
+      if (!handled)
+      {
+        var allShowRight = UIComponentLoader.r().c(MBDialog.i.b);
+        foreach (var MBDlg in allShowRight)
+        {
+          if (MBDlg.BackButtonHandler())
+          {
+            handled = true;
+            break;
+          }
+        }
+      }
+
+      if (!handled)
+      {
+        if (IsLeftPanelOpen())
+        {
+          ClickLeftButton();
+          handled = true;
+        }
+
+        if (IsRightPanelOpen())
+        {
+          ClickRightButton();
+          handled = true;
+        }
+      }
+
+      if (!handled)
+      {
+        OnQuitRequested();
+      }
+    }
+
+    public void SetNonDanceMode(bool enabled)
+    {
+      if (enabled != showActions)
+      {
+        showActions = enabled;
+        RefreshActionList();
+      }
+    }
+
+    public void LeaveCurrentMode()
+    {
+      LocalPlayer.GetInstance().a(false, true);
+    }
+
+    public void SetActionState(bool state)
+    {
+      actionState = state;
+      ApplyActionState();
+    }
+
+    private void ApplyActionState()
+    {
+      if (null != menuRoot)
+      {
+        menuRoot.SetActionState(actionState);
+      }
+    }
+
+    private void ConfirmSwitch(string text, SwitchAction onSwitch)
+    {
+      Popup popup = MessageBoxService.a(text, Popup.PopupStyle.Info);
+      if (null != onSwitch)
+      {
+        popup.onCancel = (CallbackUserdata userdata) =>
+        {
+          onSwitch();
+        };
+      }
+    }
+
+    public void OnQuitRequested()
+    {
+      if (Game.Instance.NetworkState == LANRAREL.NetworkState.Offline)
+      {
+        RequestQuitOffline();
+      }
+      else
+      {
+        RequestQuitOnline();
+      }
+    }
+
+    private void RequestQuitOnline()
+    {
+      if (GameLoop.t() != null)
+      {
+        string text = ConfigProvider.c().d().switch_to_waithall;
+        ConfirmSwitch(text, () =>
+                 {
+                   GameLoop.m();
+                   WaitHallController wd = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController");
+                   wd.c(true);
+                 });
+      }
+      else if (RoleCreateRoom2.Current() != null)
+      {
+        string text = ConfigProvider.c().d().switch_to_login;
+        ConfirmSwitch(text, () =>
+                 {
+                   SessionManager.k().a();
+                   LoginWorld2.Enter(true);
+                   menuItems = null;
+                 });
+      }
+    }
+
+    private void RequestQuitOffline()
+    {
+      if (GameLoop.t() != null)
+      {
+        string text = ConfigProvider.c().d().switch_to_waithall;
+        ConfirmSwitch(text, () =>
+                 {
+                   GameLoop.m();
+                   WaitHallController wd = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController");
+                   wd.c(true);
+                 });
+      }
+      else if (RoleCreateRoom2.Current() != null)
+      {
+        string text = ConfigProvider.c().d().quit_game;
+        ConfirmSwitch(text, () =>
+                 {
+                   Application.Quit();
+                 });
+      }
+    }
+
+    private void RefreshActionList()
+    {
+      if (null != rightList)
+      {
+        rightList.RemoveAll();
+        if (showActions == true)
+        {
+          foreach (NonDanceActionSingleTemplate template in NonDanceActionManager.Instance().SingleTemplates())
+          {
+            rightList.AddItem<ApproachActionState>(new ActionItemData
+            {
+              Info = new MenuItem
+              {
+                Label = template.command,
+                ItemKey = template,
+                Command = OnActionCommand,
+                IconPath = template.icon_path,
+                Kind = MenuItemKind.Template
+              }
+            });
+          }
+
+          ListItemBinder.GetInstance().ClearGlitter(rightList);
+        }
+
+        menuRoot.SetActionType(this.showActions);
+      }
+    }
+
+    private void RefreshMenuList()
+    {
+      if (null == menuItems)
+      {
+        BuildCommandHandlers();
+        BuildMenuItems();
+      }
+
+      if (null != leftList)
+      {
+        leftList.RemoveAll();
+        for (int i = 0; i < menuItems.Length; i++)
+        {
+          ActionItemData itemData = new ActionItemData { Info = menuItems[i] };
+          leftList.AddItem(itemData);
+        }
+
+        ListItemBinder.GetInstance().ClearGlitter(leftList);
+      }
+    }
+
+    private static void OnItemBag(object context)
+    {
+      ItemBagController itemBag = UIControllerManager.GetUIController<ItemBagController>("UIItemBagController");
+      itemBag.SetVisible(!itemBag.IsShown());
+    }
+
+    private static void OnShop(object context)
+    {
+      ShopController shop = UIControllerManager.GetUIController<ShopController>("UIShopController");
+      shop.SetVisible(!shop.IsShowing());
+    }
+
+    private static void OnRank(object context)
+    {
+      RankController rank = UIControllerManager.GetUIController<RankController>("UIRankController");
+      rank.ShowRank(!rank.IsRankVisible(), RankKind.g);
+    }
+
+    private static void OnSocial(object context)
+    {
+      SocialController social = UIControllerManager.GetUIController<SocialController>("UISocialController");
+      social.ShowSocialView(!social.IsSocialVisible());
+    }
+
+    private static void OnLineFriend(object context)
+    {
+      SocialController social = UIControllerManager.GetUIController<SocialController>("UISocialController");
+      if (!social.IsLineFriendListShown())
+      {
+        App.Avatars.Logger.a("UIMainMenuController：OnLineFriendOpen---start FetchPlatformFriendList time:{0}",
+              (DateTime.Now - DateTime.Parse("1970-1-1")).TotalMilliseconds.ToString());
+        ApiManager.PlatformApi.a(1, 10);
+      }
+      else
+      {
+        social.HideLineFriendList();
+      }
+    }
+
+    private static void OnTask(object context)
+    {
+      TaskController task = UIControllerManager.GetUIController<TaskController>("UITaskController");
+      task.a(!task.d(), 0);
+    }
+
+    private static void OnPersonalInfo(object context)
+    {
+      PersonalInfoController info = UIControllerManager.GetUIController<PersonalInfoController>("UIPersonalInfoController");
+      if (!info.SelfInfoVisible())
+      {
+        info.SetPendingPlayer(LocalPlayer.GetInstance().d());
+      }
+      else
+      {
+        info.HideInfo();
+      }
+    }
+
+    private static void OnMarry(object context)
+    {
+      if (LocalPlayer.GetInstance().GetServerTime() == 0)
+      {
+        PersonalInfoString s = Config.Item<PersonalInfoString>();
+        MessageBoxService.a(s.textNoLoverHint);
+      }
+      else if (LocalPlayer.GetInstance().t() == 0)
+      {
+        CoupleController couple = UIControllerManager.GetUIController<CoupleController>("UICoupleController");
+        if (couple != null)
+        {
+          couple.c(LocalPlayer.GetInstance().d(), false);
+        }
+      }
+      else
+      {
+        PersonalInfoController info = UIControllerManager.GetUIController<PersonalInfoController>("UIPersonalInfoController");
+        if (info != null)
+        {
+          info.RegisterPersonalInfoView();
+        }
+      }
+    }
+
+    private static void OnOption(object context)
+    {
+      SystemSettingController setting = UIControllerManager.GetUIController<SystemSettingController>("UISystemSettingController");
+      setting.dzp(!setting.j());
+    }
+
+    private static void OnMail(object context)
+    {
+      MailController mail = UIControllerManager.GetUIController<MailController>("UIMailController");
+      mail.SetVisible(!mail.IsVisible());
+    }
+
+    private static void OnVip(object context)
+    {
+      VipController vip = UIControllerManager.GetUIController<VipController>("UIVIPController");
+      vip.ShowVip(!vip.IsVipVisible());
+    }
+
+    private static void OnActivity(object context)
+    {
+      ActivityMainController activity = UIControllerManager.GetUIController<ActivityMainController>("UIActivityMainController");
+      activity.c();
+    }
+
+    private static void OnGameHelper(object context)
+    {
+      GameHelperController helper = UIControllerProvider.GetGameHelperController();
+      helper.a(true);
+    }
+
+    public static void ShareGame()
+    {
+      n(null);
+    }
+
+    private static void OnActionCommand(object context)
+    {
+      var singleTemplate = context as NonDanceActionSingleTemplate;
+      var interactiveTemplate = context as NonDanceActionInteractiveTemplate;
+      string text = "Not a Action";
+      if (singleTemplate != null)
+      {
+        NonDanceActionManager.Instance().TryStartAction(singleTemplate, out text);
+      }
+      else if (interactiveTemplate != null)
+      {
+        NonDanceActionManager.Instance().TryStartAction(interactiveTemplate, out text);
+      }
+
+      if (string.IsNullOrEmpty(text) == false)
+      {
+        MessageBoxService.a(text, Popup.PopupStyle.Normal);
+      }
+    }
+
+    private static void OnClub(object context)
+    {
+      ClubMainController club = UIControllerProvider.GetClubMainController();
+      club.a(true);
+    }
+
+    private static void OnFriendCenter(object context)
+    {
+      FriendCenterController friendCenter = UIControllerManager.GetUIController<FriendCenterController>("UIFriendCenterController");
+      if (friendCenter != null)
+      {
+        friendCenter.c();
+      }
+    }
+
+    private static void OnForum(object context)
+    {
+      ForumManager.e().m();
+    }
+
+    private static void OnErrorFeedback(object context)
+    {
+      UIBugFeedBackRoot.ShowUp();
+    }
+
+    private static void OnCareer(object context)
+    {
+      ChapterController chapter = UIControllerManager.GetUIController<ChapterController>("UIChapterController");
+      if (chapter.d() || chapter.c())
+      {
+        chapter.f();
+      }
+      else
+      {
+        chapter.a(-1, -1, -1);
+      }
+    }
+
+    private static void OnNone(object context)
+    {
+    }
+
+    private static void BuildCommandHandlers()
+    {
+      commandHandlers.Clear();
+      commandHandlers.Add(MainMenu.ItemType.Activity, OnActivity);
+      commandHandlers.Add(MainMenu.ItemType.Career, OnCareer);
+      commandHandlers.Add(MainMenu.ItemType.ErrorFeedback, OnErrorFeedback);
+      commandHandlers.Add(MainMenu.ItemType.Forum, OnForum);
+      commandHandlers.Add(MainMenu.ItemType.ItemBag, OnItemBag);
+      commandHandlers.Add(MainMenu.ItemType.Mail, OnMail);
+      commandHandlers.Add(MainMenu.ItemType.Option, OnOption);
+      commandHandlers.Add(MainMenu.ItemType.PersonalInfo, OnPersonalInfo);
+      commandHandlers.Add(MainMenu.ItemType.Marry, OnMarry);
+      commandHandlers.Add(MainMenu.ItemType.Rank, OnRank);
+      commandHandlers.Add(MainMenu.ItemType.Shop, OnShop);
+      commandHandlers.Add(MainMenu.ItemType.Social, OnSocial);
+      commandHandlers.Add(MainMenu.ItemType.LineFriend, OnLineFriend);
+      commandHandlers.Add(MainMenu.ItemType.Task, OnTask);
+      commandHandlers.Add(MainMenu.ItemType.VIP, OnVip);
+      commandHandlers.Add(MainMenu.ItemType.Share, n);
+      commandHandlers.Add(MainMenu.ItemType.Club, OnClub);
+      commandHandlers.Add(MainMenu.ItemType.FriendCenter, OnFriendCenter);
+      commandHandlers.Add(MainMenu.ItemType.GameHelper, OnGameHelper);
+    }
+
+    private static void BuildMenuItems()
+    {
+      List<MenuItem> temp = new List<MenuItem>();
+      MainMenu m = Config.Item<MainMenu>();
+      int i;
+      if (Game.Instance.NetworkState == LANRAREL.NetworkState.Common)
+      {
+        for (i = 0; i < m.items.Length; i++)
+        {
+          if (m.items[i].type == MainMenu.ItemType.LineFriend)
+          {
+            if (ApiManager.PlatformApi.b() == 0 && false == FriendManager.h())
+            {
+              continue;
+            }
+          }
+
+          if (m.items[i].type == MainMenu.ItemType.VIP && LocalPlayer.IsVipOpen() == false)
+          {
+            continue;
+          }
+
+          temp.Add(new MenuItem
+          {
+            Command = commandHandlers.ContainsKey(m.items[i].type) ? commandHandlers[m.items[i].type] : OnNone,
+            IconPath = m.items[i].sprite,
+            Label = m.items[i].name,
+            ItemKey = m.items[i].type
+          });
+        }
+      }
+      else if (Game.Instance.NetworkState == LANRAREL.NetworkState.Offline)
+      {
+        for (i = 0; i != m.itemsOffline.Length; ++i)
+        {
+          temp.Add(new MenuItem
+          {
+            Command = commandHandlers.ContainsKey(m.itemsOffline[i].type) ? commandHandlers[m.itemsOffline[i].type] : OnNone,
+            IconPath = m.itemsOffline[i].sprite,
+            Label = m.itemsOffline[i].name,
+            ItemKey = m.itemsOffline[i].type
+          });
+        }
+      }
+
+      menuItems = temp.ToArray();
+    }
+
+    public void ClickLeftBack()
+    {
+      if (IsLeftPanelOpen())
+      {
+        ClickLeftButton();
+      }
+    }
+
+    public void ClickRightBack()
+    {
+      if (IsRightPanelOpen())
+      {
+        ClickRightButton();
+      }
+    }
+
+    public void ClickLeftButton()
+    {
+      if (leftDialog != null)
+      {
+        leftDialog.GetDlgItem("ImageButton_left")
+           .SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+      }
+    }
+
+    public void ClickRightButton()
+    {
+      if (rightDialog != null)
+      {
+        rightDialog.GetDlgItem("ImageButton_right").SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+      }
+    }
+
+    public bool IsLeftPanelOpen()
+    {
+      if (this.menuRoot == null)
+      {
+        return false;
+      }
+
+      return
+        (this.leftTween.enabled && this.leftTween.direction == Direction.Forward) ||
+        (!this.leftTween.enabled && this.leftList.transform.localPosition.x > 400);
+    }
+
+    public bool IsRightPanelOpen()
+    {
+      if (this.menuRoot == null)
+      {
+        return false;
+      }
+
+      return
+        (this.rightList.gameObject.activeInHierarchy && this.rightTween.enabled && this.rightTween.direction == Direction.Forward) ||
+        (this.rightList.gameObject.activeInHierarchy && (!this.rightTween.enabled && this.rightList.transform.parent.localPosition.x <= -300));
+    }
+
+    private static bool IsAirEntry(TaskEntry entry)
+    {
+      return entry.b() == Element.Air;
+    }
+
+    private static bool IsWaterEntry(TaskEntry entry)
+    {
+      return entry.b() == Element.Water;
+    }
+
+    private static bool IsEarthEntry(TaskEntry entry)
+    {
+      return entry.b() == Element.Earth;
+    }
+
+    private static bool IsAirPair(KeyValuePair<int, TaskEntry> pair)
+    {
+      return pair.Value.b() == Element.Air;
+    }
+
+    private static bool IsWaterPair(KeyValuePair<int, TaskEntry> pair)
+    {
+      return pair.Value.b() == Element.Water;
+    }
+
+    private static void OnLeftExpandClick(GameObject sender)
+    {
+      GlitterManager.p().b("SpandMenu");
+    }
+
+    private static void OnRightExpandClick(GameObject sender)
+    {
+      GlitterManager.p().b("SpandActionMenu");
+    }
+
+    private static void OnOpenLellowStarList(GameObject sender)
+    {
+      TaskController taskController = UIControllerManager.GetUIController<TaskController>("UITaskController");
+      if (ExtendedEnumerable.Any(TaskRegistry.a().f().Values, IsAirEntry))
+      {
+        taskController.a(true, ExtendedEnumerable.FirstOrDefault(TaskRegistry.a().f(), IsAirPair, default(KeyValuePair<int, TaskEntry>)).Key);
+      }
+      else if (ExtendedEnumerable.Any(TaskRegistry.a().f().Values, IsWaterEntry))
+      {
+        taskController.a(true,
+              ExtendedEnumerable.FirstOrDefault(TaskRegistry.a().f(), IsWaterPair, default(KeyValuePair<int, TaskEntry>)).Key);
+      }
+      else
+      {
+        taskController.a(true, 0);
+      }
+    }
+
+    private static bool MatchLeftListItem(RefreshableGroup ritem, Metadata.PlayerGuideStep.ListItemGlitter.SeachType glitterSeachType, int targetCommand)
+    {
+      ActionItemData menuItem = ritem as ActionItemData;
+      if (menuItem != null && menuItem.Info.Kind == MenuItemKind.Standard && menuItem.Info.ItemKey != null)
+      {
+        return targetCommand == (int) menuItem.Info.ItemKey;
+      }
+      else
+      {
+        return targetCommand == ritem.GetItems()[0].f();
+      }
+    }
+
+    private static bool MatchRightListItem(RefreshableGroup ritem, Metadata.PlayerGuideStep.ListItemGlitter.SeachType glitterSeachType, int targetCommand)
+    {
+      ActionItemData menuItem = ritem as ActionItemData;
+      if ((menuItem != null && menuItem.Info.Kind == MenuItemKind.Template) && (menuItem.Info.ItemKey != null))
+      {
+        return targetCommand == (menuItem.Info.ItemKey as Metadata.Template).id;
+      }
+      else
+      {
+        return targetCommand == ritem.GetItems()[0].f();
+      }
+    }
+
+    private delegate void SwitchAction();
+  }
+}

@@ -1,0 +1,326 @@
+using System.Collections;
+using System.Collections.Generic;
+
+using UnityEngine;
+
+using Metadata;
+using App;
+using App.Avatars;
+using App.Transforms;
+using Data;
+
+namespace Chat
+{
+    /// <summary>
+    /// Controller for the HUD inside a dance room. Most Show methods do nothing while p().d() is
+    /// true, and many calls assume SetRoot has already supplied a view.
+    /// </summary>
+    public class PlayRoomController : UIControllerBase
+    {
+        private UIPlayRoomRoot target;
+
+        private Dictionary<Inventory.ww.xx, Transform> selfPosition = new Dictionary<Inventory.ww.xx, Transform>();
+        private Dictionary<Inventory.ww.xx, Transform> otherPosition = new Dictionary<Inventory.ww.xx, Transform>();
+
+        public PlayRoomController(string s) : base(s)
+        {
+            Inventory.XXXX.a(OnDownloadLog);
+            Inventory.XXXX.a(OnUpdateDialog);
+            Inventory.XXXX.c(OnUploadLog);
+        }
+
+        private void OnUploadLog()
+        {
+            if (target != null)
+            {
+                target.UploadVoiceStatus(false);
+            }
+        }
+
+        private void OnUpdateDialog()
+        {
+            if (target != null)
+            {
+                target.RefreshMessage();
+            }
+        }
+
+        private void OnDownloadLog(ChatMessage message)
+        {
+            if (target != null)
+            {
+                target.AppendMessage(message);
+            }
+        }
+
+        public override void UnregisterMessages()
+        {
+            Inventory.XXXX.b(OnDownloadLog);
+            Inventory.XXXX.b(OnUpdateDialog);
+            Inventory.XXXX.d(OnUploadLog);
+        }
+
+        public override IEnumerator LoadDanceRoomAssets()
+        {
+            // The room UI level is loaded twice, first with false and then with the default
+            // argument; the order of the two steps is kept.
+            yield return Game.StartCoroutine(InterfaceBundle.LoadLevel("UIdanceRoom", false));
+            yield return Game.StartCoroutine(InterfaceBundle.LoadLevel("UIdanceRoom"));
+        }
+
+        public void ForceEndRecord()
+        {
+            if (target != null)
+            {
+                target.ForceEndRecord();
+            }
+        }
+
+        public void ShowAll(bool m)
+        {
+            if (target != null)
+            {
+                target.ShowAll(m);
+            }
+        }
+
+        /// <summary>
+        /// The four-pieces note takes priority over the dialog note; when neither option is set,
+        /// nothing is shown.
+        /// </summary>
+        public void ShowFourPiecesOrDlgNote(bool m)
+        {
+            if (target != null)
+            {
+                if (GameOptions.j().d())
+                {
+                    target.ShowFourPiecesModeNote(m);
+                }
+                else if (GameOptions.j().c())
+                {
+                    target.ShowDlgNote(m);
+                }
+            }
+        }
+
+        public void ShowMusicInfo(bool m)
+        {
+            if (!Inventory.m.p().d())
+            {
+                target.ShowMusicInfo(m);
+            }
+        }
+
+        public void ShowChapterInfo(bool m)
+        {
+            if (GameSession.b().e())
+            {
+                target.ShowChapterInfo(m);
+            }
+        }
+
+        public void ShowStarLogo(bool m)
+        {
+            if (!Inventory.m.p().d())
+            {
+                target.ShowStarLogo(m);
+            }
+        }
+
+        public void ShowRoundCountDown(bool m)
+        {
+            if (!Inventory.m.p().d())
+            {
+                target.ShowRoundCountDown(m);
+            }
+        }
+
+        public void ShowVoteWinner(bool m)
+        {
+            if (!Inventory.m.p().d())
+            {
+                target.ShowVoteWinner(m);
+            }
+        }
+
+        public void ShowScoreWinner(bool m)
+        {
+            if (!Inventory.m.p().d())
+            {
+                target.ShowScoreWinner(m);
+            }
+        }
+
+        public void ShowVoteCountDown(bool m)
+        {
+            if (!Inventory.m.p().d())
+            {
+                target.ShowVoteCountDown(m);
+            }
+        }
+
+        public void ShowPlayRoomRank(bool m)
+        {
+            if (!Inventory.m.p().d())
+            {
+                target.ShowPlayRoomRank(m);
+            }
+        }
+
+        public void ShowChat(bool m)
+        {
+            if (!Inventory.m.p().d())
+            {
+                target.ShowChat(m);
+            }
+        }
+
+        public void ShowPlayRoomLR(bool m)
+        {
+            if (!Inventory.m.p().d())
+            {
+                target.ShowPlayRoomLR(m);
+            }
+        }
+
+        public void ShowCombo(bool m)
+        {
+            if (!Inventory.m.p().d())
+            {
+                target.ShowCombo(m);
+            }
+        }
+
+        /// <summary>
+        /// From here on, the methods call target with no null check, so they must only run after
+        /// SetRoot has bound a view.
+        /// </summary>
+        public void ShowExplosion(bool m)
+        {
+            target.ShowExplosion(m);
+        }
+
+        public void ShowExplosionResult(bool m)
+        {
+            target.ShowExplosionResult(m);
+        }
+
+        public void ShowLowHp(bool m)
+        {
+            target.ShowLowHp(m);
+        }
+
+        public void ShowPlayRoomJudge(bool m)
+        {
+            target.ShowPlayRoomJudge(m);
+        }
+
+        public bool IsComboShown()
+        {
+            return target.IsComboShow();
+        }
+
+        public bool IsPlayRoomRankShown()
+        {
+            return target.IsPlayRoomRankShow();
+        }
+
+        public void UpdateComboNum(int m)
+        {
+            target.UpdateComboNum(m);
+        }
+
+        public void RefreshPlayRoomRank()
+        {
+            target.UpdatePlayRoomRank();
+        }
+
+        public void InitMaxRound()
+        {
+            target.InitMaxRound();
+        }
+
+        public void RefreshCurRound()
+        {
+            target.UpdateCurRound();
+        }
+
+        public void RefreshSelfScore()
+        {
+            target.UpdateSelfScore();
+        }
+
+        public void RefreshExplosion()
+        {
+            target.UpdateExplosion();
+        }
+
+        public void ShowJudgeResult(JudgeType type)
+        {
+            target.ShowJudgeResult(type);
+        }
+
+        public void SetRoot(UIPlayRoomRoot m)
+        {
+            target = m;
+
+            if (target == null)
+            {
+                eaw = false;
+            }
+            else
+            {
+                eaw = true;
+            }
+        }
+
+        /// <summary>
+        /// Remove followed by Add replaces any earlier transform for the key, so registering again
+        /// never throws a duplicate-key error.
+        /// </summary>
+        public void RegisterSlot(Inventory.ww.xx key, Transform m)
+        {
+            selfPosition.Remove(key);
+            selfPosition.Add(key, m);
+        }
+
+        public void RegisterSeat(Inventory.ww.xx key, Transform m)
+        {
+            otherPosition.Remove(key);
+            otherPosition.Add(key, m);
+        }
+
+        public void SetInputText(string m)
+        {
+            if (target != null)
+            {
+                target.SetInputText(m);
+            }
+        }
+
+        public bool IsChatDlgShown()
+        {
+            if (target != null)
+            {
+                return target.IsChatDlgShow();
+            }
+            else
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// This returns the live dictionary rather than a copy, so callers see later registrations.
+        /// </summary>
+        public Dictionary<Inventory.ww.xx, Transform> GetSlotTransforms()
+        {
+            return selfPosition;
+        }
+
+        public Dictionary<Inventory.ww.xx, Transform> GetSeatTransforms()
+        {
+            return otherPosition;
+        }
+    }
+}

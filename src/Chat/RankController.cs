@@ -1,0 +1,200 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+using UnityEngine;
+
+using LANRAREL;
+using Metadata;
+using App;
+using App.Avatars;
+using Data;
+using Inventory;
+
+namespace Chat
+{
+    /// <summary>
+    /// Controller for the rankings window. Data updates refresh it only when they match the table
+    /// currently shown.
+    /// </summary>
+    internal class RankController : UIControllerBase
+    {
+        private UIRankRoot target;
+
+        public RankController(string i) : base(i)
+        {
+            UU.fcs += DataUpdateChanged;
+            UU.fcq += LRFriendRankUpdateChanged;
+
+            ii.MessageBus.a(OnGetSelfInfo);
+            // No matching removal for the club callback appears in UnregisterRankEvents.
+            ConfigRoot.a().a(OnChangeClub);
+        }
+
+        private void OnChangeClub(long id)
+        {
+            if (target != null)
+            {
+                target.RefreshClub(id);
+            }
+        }
+
+        private void OnGetSelfInfo(int i, long j, Texture2D l, bool m)
+        {
+            if (target != null)
+            {
+                target.RefreshPhoto(j, l);
+            }
+        }
+
+        public override void UnregisterRankEvents()
+        {
+            UU.fcs -= DataUpdateChanged;
+            UU.fcq -= LRFriendRankUpdateChanged;
+
+            ii.MessageBus.b(OnGetSelfInfo);
+
+            base.a();
+        }
+
+        private void DataUpdateChanged(UU.RankKind i)
+        {
+            if (target != null)
+            {
+                if (i != target.Table)
+                {
+                    return;
+                }
+
+                target.UpdateUI();
+            }
+        }
+
+        private void LRFriendRankUpdateChanged(UU.RankKind i)
+        {
+            if (target != null)
+            {
+                if (i != target.Table)
+                {
+                    return;
+                }
+
+                target.UpdateLineFrdRankUI();
+            }
+        }
+
+        public override IEnumerator LoadAssets()
+        {
+            return null;
+        }
+
+        private bool CheckRankVisible()
+        {
+            return (IsRankVisible());
+        }
+
+        public void BindRankRoot(UIRankRoot i)
+        {
+            target = i;
+
+            // 若为空，设置组件不可用
+            if (target == null)
+            {
+                eaw = false;
+            }
+            else
+            {
+                eaw = true;
+            }
+
+            WaitingRoomController waitingRoom = UIControllerManager.GetUIController<WaitingRoomController>("UIWaitingRoomController");
+            if (waitingRoom != null && !waitingRoom.eer.Contains(new UIComponentLoader.ActionItem(CheckRankVisible)))
+            {
+                waitingRoom.eer.Add(new UIComponentLoader.ActionItem(CheckRankVisible));
+            }
+        }
+
+        public bool IsRankVisible()
+        {
+            return (target != null && target.Visible);
+        }
+
+        /// <summary>
+        /// A RankKind of 0 means keep the current table. When opening while the player is busy, a
+        /// popup first asks them to stop, and OpenRank runs once the action has been stopped.
+        /// </summary>
+        public void ShowRank(bool toogle, UU.RankKind table = 0)
+        {
+            bool open = toogle;
+            UU.RankKind rankType = table;
+
+            if (open && LocalPlayer.GetInstance().L())
+            {
+                Popup windowData =
+                    MessageBoxService.a(Config.Item<ItemBagConfig>().stop_action_first, Popup.PopupStyle.Info);
+                windowData.onCancel = delegate(CallbackUserdata userdata) { LocalPlayer.GetInstance().a(true, true); OpenRank(rankType); };
+            }
+            else
+            {
+                UIComponentLoader.r().a(typeof(UIRankRoot),
+                           delegate(Component obj)
+                           {
+                               if (target != null)
+                               {
+                                   // The table changes only when visibility actually changes, so
+                                   // asking to open a window that is already open keeps its
+                                   // current table.
+                                   if (open != target.Visible)
+                                   {
+                                       target.Show(open);
+
+                                       if (rankType != 0)
+                                       {
+                                           target.Table = rankType;
+                                       }
+                                   }
+
+                                   if (open)
+                                   {
+                                       GlitterManager.p().b("OpenRank");
+                                   }
+                               }
+                           });
+            }
+        }
+
+        /// <summary>
+        /// This is the path used after the stop-action popup. It only opens, never closes, and
+        /// plays the "OpenRank" effect even if the window was already visible.
+        /// </summary>
+        private void OpenRank(UU.RankKind rankType)
+        {
+            UIComponentLoader.r().a(typeof(UIRankRoot),
+                       delegate(Component obj)
+                       {
+                           if (target != null)
+                           {
+                               if (!target.Visible)
+                               {
+                                   target.Show(true);
+
+                                   if (rankType != 0)
+                                   {
+                                       target.Table = rankType;
+                                   }
+                               }
+
+                               GlitterManager.p().b("OpenRank");
+                           }
+                       });
+        }
+
+        public void OpenRankDialog()
+        {
+            if (target != null)
+            {
+                target.ShowRankDlg();
+            }
+        }
+    }
+}

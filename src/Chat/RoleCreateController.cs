@@ -1,0 +1,256 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using App;
+using App.Avatars;
+using Metadata;
+using UnityEngine;
+
+namespace Chat
+{
+	/// <summary>
+	/// Drives character creation: role selection, random names and the preview animation queue.
+	/// </summary>
+	class RoleCreateController : Data.UIControllerBase
+	{
+		UIRoleCreateRoomRoot m_RoleCreateRoom;
+		CharacterDisplay m_Player;
+		bool isPlayingAnim = false;
+		Inventory.RoleCreateState _RoleCreate = new Inventory.RoleCreateState();
+		List<string> pendingAnims = new List<string>();
+
+		public RoleCreateController(string name)
+			: base(name)
+		{
+			// Receives the random name reply; returning false leaves the protocol to other
+			// handlers.
+			MessageDispatcher.AddProtocolHandler(name, 92, 1000, GetRandomRoleName);
+		}
+
+		private bool GetRandomRoleName(LANRAREL.IO.Protocol protocol)
+		{
+			LANRAREL.RandomRoleName_Re retProtocol = protocol as LANRAREL.RandomRoleName_Re;
+
+			if (m_RoleCreateRoom != null)
+			{
+				m_RoleCreateRoom.SetNameText(retProtocol.rolename.ToString());
+			}
+
+			return false;
+		}
+
+		public void ResetSelection()
+		{
+			if (_RoleCreate.h())
+			{
+				m_RoleCreateRoom.ShowAll(false);
+				pendingAnims.Clear();
+			}
+		}
+
+		public void ConfirmRole()
+		{
+			m_RoleCreateRoom.ShowConfirm();
+		}
+
+		public override IEnumerator LoadRoleModel()
+		{
+			m_Player = CharacterDisplay.CreateCharacter(0);
+			// Waits each frame until the character reports loaded.
+			while (!m_Player.Character().r())
+			{
+				yield return null;
+			}
+		}
+
+		IEnumerator LoadSelectedRole()
+		{
+			m_Player = null;
+			// Replaces the displayed model with the pattern chosen in the role state.
+			m_Player = CharacterDisplay.CreateCharacter(_RoleCreate.b());
+			Metadata.RoleCreateConfig conf = Config.Item<RoleCreateConfig>();
+			if (m_Player.Character().C() == 0)
+			{
+				AvatarPreview.SetDemoActive(Metadata.Gender.Female, false);
+			}
+			else
+			{
+				AvatarPreview.SetDemoActive(Metadata.Gender.Male, false);
+			}
+			// The model must be loaded before it is shown and animated.
+			while (!m_Player.Character().r())
+			{
+				yield return null;
+			}
+			m_Player.Show(Metadata.WorldType.RoleCreateRoom);
+			ShowRoleModel();
+			PlayAnim(_RoleCreate.g());
+		}
+
+		void PlayAnim(string[] name)
+		{
+			// A new selection replaces any animations still queued.
+			pendingAnims.Clear();
+			pendingAnims.AddRange(name);
+			// Only one queue coroutine runs; later calls just refill the list.
+			if (!isPlayingAnim)
+			{
+				isPlayingAnim = true;
+				Game.StartCoroutine(PlayAnimQueue());
+			}
+		}
+
+		IEnumerator PlayAnimQueue()
+		{
+			m_Player.Character().w().wrapMode = WrapMode.Once;
+			while (pendingAnims.Count > 0)
+			{
+				string anim = pendingAnims[0];
+				m_Player.Character().a(anim);
+				int waitframe = 30;
+				// Waits up to 30 frames for the clip to appear, and stops early if the queue was
+				// replaced meanwhile.
+				while (anim == pendingAnims[0]
+				&& m_Player.Character().w()[anim] == null && waitframe-- > 0)
+				{
+					yield return null;
+				}
+				// If the queue changed while waiting, the new head is handled on the next pass
+				// instead of being removed.
+				if (anim == pendingAnims[0])
+				{
+					pendingAnims.RemoveAt(0);
+					if (m_Player.Character().w()[anim] != null)
+					{
+						// When idle, waits up to 120 frames for the clip to leave the stand pose
+						// before the next one.
+						if (CurrentPlayer().Character().w().IsPlaying("stand"))
+						{
+							CurrentPlayer().Character().w().Play(anim);
+							waitframe = 120;
+							while (CurrentPlayer().Character().w().IsPlaying("stand") && waitframe-- > 0)
+							{
+								yield return null;
+							}
+						}
+						else
+						{
+							m_Player.Character().w().Play(anim);
+						}
+					}
+				}
+			}
+			// Cleared so the next PlayAnim starts a new coroutine.
+			isPlayingAnim = false;
+		}
+
+		public void Refresh()
+		{
+		}
+
+		public void ShowRoleModel()
+		{
+			Data.WaitHallController.a(CurrentPlayer());
+		}
+
+		public void SetRoleCreateRoot(UIRoleCreateRoomRoot uiroleroot)
+		{
+			m_RoleCreateRoom = uiroleroot;
+			if (null == m_RoleCreateRoom)
+			eaw = false;
+			else
+			eaw = true;
+		}
+
+		public void ToggleSelect()
+		{
+			if (m_RoleCreateRoom.IsSelecting)
+			{
+				UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController").OnQuitRequested();
+			}
+			else
+			{
+				m_RoleCreateRoom.ShowSelect();
+			}
+		}
+
+		public void RequestRandomName()
+		{
+			// Female is sent as 1, every other gender as 0.
+			CommandSender.a(new LANRAREL.RandomRoleName { gender = (sbyte)(_RoleCreate.c() == Metadata.Gender.Female ? 1 : 0) });
+		}
+
+		public void SelectRole(int Index)
+		{
+			UnityEngine.Debug.Log("___________________________________SelectRole Clicked!");
+
+			if (m_RoleCreateRoom == null)
+				return;
+
+			// Callers pass a 1-based index; the pattern list is 0-based.
+			--Index;
+			RoleSelect(Index);
+			m_RoleCreateRoom.ShowConfirm();
+
+			RequestRandomName();
+		}
+
+		public void SetVisible(bool isShow)
+		{
+			if (isShow)
+			{
+				UIComponentLoader.r().a(typeof(UIRoleCreateRoomRoot), OnFinishShow);
+			}
+			else
+			{
+				if (m_RoleCreateRoom != null)
+					m_RoleCreateRoom.Hide();
+			}
+		}
+
+		public void SetFirstName(string name)
+		{
+			_RoleCreate.a(name);
+		}
+
+		public void SetLastName(string name)
+		{
+			_RoleCreate.b(name);
+		}
+
+		void RoleSelect(int Index)
+		{
+			_RoleCreate.a(Index);
+
+			if (CurrentPlayer() != null)
+			{
+				// The model is reloaded only after a first model exists.
+				OnModelLoaded(Inventory.RoleCreateState.m().patterns[Index].gender, CurrentPlayer());
+			}
+		}
+
+		public void OnModelLoaded(Metadata.Gender value, CharacterDisplay role)
+		{
+			Game.StartCoroutine(LoadSelectedRole());
+		}
+
+		[SpecialName]
+		public CharacterDisplay GetModel()
+		{
+			return CurrentPlayer();
+		}
+
+		[SpecialName]
+		CharacterDisplay CurrentPlayer()
+		{
+			return m_Player;
+		}
+
+		void OnFinishShow(UnityEngine.Component _component)
+		{
+			m_RoleCreateRoom.ShowSelect();
+			// The hall display is cleared while the selection screen shows.
+			Data.WaitHallController.a((CharacterDisplay)null);
+		}
+	}
+}

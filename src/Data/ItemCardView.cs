@@ -1,0 +1,61 @@
+using UnityEngine;
+using App.Avatars;
+
+namespace Data {
+	/// <summary>
+	/// Fills a reward card from a Reward. Loaded icons may arrive late, so each is checked against
+	/// the current loader.
+	/// </summary>
+	public class ItemCardView {
+		public UITexture IconTexture;
+		public RenewRecord IconLoader;
+		public UILabel CountLabel;
+        public GameObject CountGroup;
+        public UISprite ColorSprite;
+        public GameObject Container;
+
+        public void SetItem(Reward info)
+        {
+            if ((UnityEngine.Object)this.IconTexture != (UnityEngine.Object)null)
+            {
+                // The view does not create or release this loader; the Reward owns it.
+                this.IconLoader = info.icon;
+                RenewRecord loader = info.icon;
+                info.icon.LoadBy(this.IconTexture, (RenewRecord.ValidityCheck)(() => (object)loader == (object)this.IconLoader));
+            }
+            if (info.count > 1)
+            {
+                if ((UnityEngine.Object)this.CountLabel != (UnityEngine.Object)null)
+                {
+                    NGUITools.SetActive(((UnityEngine.Component)this.CountLabel).gameObject, true);
+                    this.CountLabel.text = info.count.ToString();
+                }
+                if ((UnityEngine.Object)CountGroup != (UnityEngine.Object)null)
+                {
+                    NGUITools.SetActive(CountGroup.gameObject, true);
+                }
+            }
+            else
+            {
+                if ((UnityEngine.Object)this.CountLabel != (UnityEngine.Object)null)
+                {
+                    NGUITools.SetActive(((UnityEngine.Component)this.CountLabel).gameObject, false);
+                }
+                if ((UnityEngine.Object)CountGroup != (UnityEngine.Object)null)
+                {
+                    NGUITools.SetActive(CountGroup.gameObject, false);
+                }
+            }
+            // Colors missing from the map fall back to "common_itemColor_01". ColorSprite must be
+            // set, since it is used without a null check.
+            if (Shop.mapFromColor2Sprite.ContainsKey(info.color))
+            {
+                ColorSprite.spriteName = Shop.mapFromColor2Sprite[info.color];
+            }
+            else
+            {
+                ColorSprite.spriteName = "common_itemColor_01";
+            }
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using UnityEngine;
+using System;
+using Inventory;
+using App.Avatars;
+
+namespace Data{
+    /// <summary>
+    /// Fills an item tile with name, count, rarity sprite and icon. Each widget field may be unset
+    /// and is then skipped.
+    /// </summary>
+    public class ItemSlotView{
+        public UILabel NameLabel;
+        public UILabel CountLabel;
+        public GameObject CountGroup;
+        public UISprite ColorSprite;
+        public UITexture _textureIcon;
+        public RenewRecord IconLoader;
+
+        public ItemSlotView()
+        {
+        }
+
+        /// <summary>
+        /// The finalizer runs on the GC thread at no fixed time, so the loader may be released long
+        /// after this view stops being used.
+        /// </summary>
+        ~ItemSlotView()
+        {
+            if (IconLoader != null)
+            {
+                IconLoader.Release();
+            }
+        }
+
+        public void SetItem(ItemData s)
+        {
+            if ((UnityEngine.Object)NameLabel != (UnityEngine.Object)null)
+            {
+                NGUITools.SetActive(((UnityEngine.Component)NameLabel).gameObject, true);
+            }
+            if ((UnityEngine.Object)NameLabel != (UnityEngine.Object)null)
+            {
+                NameLabel.text = ItemData.GetName(s._itemType);
+                NameLabel.color = s.GetColor();
+            }
+            if ((UnityEngine.Object)CountGroup != (UnityEngine.Object)null)
+            {
+                // The count appears only for more than one item. A single item hides the group.
+                if (s.GetNumber() > 1)
+                {
+                    ExtendedGameObject.SetActiveDeeply(CountGroup, true);
+                    if ((UnityEngine.Object)CountLabel != (UnityEngine.Object)null)
+                    {
+                        ((UnityEngine.Component)this.CountLabel).gameObject.SetActive(true);
+                        UILabel labelNum = this.CountLabel;
+                        int val = s.GetNumber();
+                        labelNum.text = val.ToString();
+                    }
+                }
+                else
+                {
+                    ExtendedGameObject.SetActiveDeeply(CountGroup, false);
+                    ((UnityEngine.Component)this.CountLabel).gameObject.SetActive(false);
+                }
+            }
+            if ((UnityEngine.Object)_textureIcon != (UnityEngine.Object)null)
+            {
+                if (IconLoader != null)
+                {
+                    // The previous icon load is released before its loader is replaced.
+                    IconLoader.Release();
+                }
+                RenewRecord pic = new RenewRecord(ItemData.GetImage(s._itemType));
+                IconLoader = pic;
+                // The icon stays invisible until the new texture arrives.
+                _textureIcon.alpha = 0f;
+                // The check only passes while this loader is still current, so a late result from
+                // an older SetItem cannot overwrite a newer icon.
+                pic.LoadBy(_textureIcon, (RenewRecord.ValidityCheck)(() => (object)pic == (object)IconLoader));
+            }
+            if ((UnityEngine.Object)ColorSprite != (UnityEngine.Object)null && Shop.mapFromColor2Sprite.ContainsKey(s.GetColor()))
+            {
+                string str = Shop.mapFromColor2Sprite[s.GetColor()];
+                ColorSprite.spriteName = str;
+            }
+        }
+    }
+}

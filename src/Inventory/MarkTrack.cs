@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using System.IO;
+using App;
+
+namespace Inventory
+{
+    internal class MarkTrack : ItemGroup
+    {
+        public MarkTrack() : base()
+        {
+        }
+
+        public override ChartMark CreateItem()
+        {
+            return new Mark();
+        }
+
+        /// <summary>
+        /// Count-prefixed list of marks. The version argument is added to each stored position,
+        /// then Load reads position again and overwrites it.
+        /// </summary>
+        public void Read(BinaryReader reader, int version)
+        {
+            int num = reader.ReadInt32();
+            for (int i = 0; i < num; i++)
+            {
+                Mark mark = new Mark();
+                mark.SetGroup(this);
+                (mark as ChartMark).SetPosition(reader.ReadInt32() + version);
+                mark.Load(reader);
+                children.Add(mark);
+            }
+        }
+
+        public override void Relayout()
+        {
+            GameClock current_info = GameClock.r();
+            int position = current_info.c();
+            StarDanceProcessor processor = StarDanceProcessor.GetInstance();
+            int num = processor.BaseCombo();
+            int i = base.GetIndex();
+            int count = base.GetChildren().Count;
+            while (i < count)
+            {
+                Mark mark = base.GetChildren()[i] as Mark;
+                float fall_position = position + num * mark.GetSpeed();
+                bool flag = (int)mark.GetState() == 0 && (mark as ChartMark).GetPosition() > fall_position;
+                if (flag)
+                {
+                    break;
+                }
+                mark.GetPosition();
+                i++;
+            }
+        }
+
+        protected override void OnStep()
+        {
+            Mark mark = base.Current() as Mark;
+            bool flag = mark != null;
+            if (flag)
+            {
+                StarDanceProcessor processor = StarDanceProcessor.GetInstance();
+                processor.RegisterMark(mark);
+            }
+        }
+
+        /// <summary>
+        /// Assigns each mark the speed of the last scenario step it has reached; steps must be in
+        /// position order, and marks before the first step keep 1.
+        /// </summary>
+        public void ApplySpeeds()
+        {
+            ChartConfig config = ChartConfig.bjo;
+            ChartConfig.ScenarioStep[] array = config.d();
+            float num = 1f;
+            int num2 = 0;
+            foreach (Mark mark in (IEnumerable<ChartMark>)this)
+            {
+                bool flag = num2 < array.Length;
+                ChartConfig.ScenarioStep step;
+                if (flag)
+                {
+                    step = array[num2];
+                }
+                else
+                {
+                    step = null;
+                }
+                // Consumes at most one step per mark, so several steps before one mark are applied
+                // one mark at a time.
+                bool flag2 = step != null && (mark as ChartMark).GetPosition() >= step.b();
+                if (flag2)
+                {
+                    num = step.bjz;
+                    num2++;
+                }
+                mark.SetSpeed(num);
+            }
+        }
+    }
+}

@@ -1,0 +1,1065 @@
+using System.Collections.Generic;
+using App.Avatars;
+using Chat;
+using Data;
+using Metadata;
+using UnityEngine;
+using Logger = App.Avatars.Logger;
+
+namespace Inventory
+{
+	/// <summary>
+	/// Static entry points for client-to-server requests. Each method builds one LANRAREL message and
+	/// hands it to CommandSender.a. Most of them stamp the local player's role id, read through
+	/// ((Player)LocalPlayer.GetInstance()).d(), as the sender.
+	/// </summary>
+	internal static class RequestSender
+	{
+		public static void SendStageSelect(int stageId, bool isMultiStage)
+		{
+			CommandSender.a(new LANRAREL.StageSelect
+			{
+				isMultiStage = (sbyte)(isMultiStage ? 1 : 0),
+				stageid = stageId
+			});
+		}
+
+		public static void SendStageObtainNotDrawReward()
+		{
+			LANRAREL.StageObtainNotDrawReward stageObtainNotDrawReward = new LANRAREL.StageObtainNotDrawReward();
+			CommandSender.a(stageObtainNotDrawReward);
+		}
+
+		public static void SendStageAddPoint(int itemId, int number)
+		{
+			CommandSender.a(new LANRAREL.StageAddPoint
+			{
+				itemid = itemId,
+				number = (byte)number
+			});
+		}
+
+		public static void SendStarReward(SubChapterTemplate.BadgeType badgeType, int starCount)
+		{
+			LANRAREL.StageObtainStarReward stageObtainStarReward = new LANRAREL.StageObtainStarReward();
+			stageObtainStarReward.reward_star_num = starCount;
+			// The byte cast runs first and the modulo second, so the value sent is always 0, 1 or
+			// 2. For example, a badge value of 4 is sent as 1.
+			stageObtainStarReward.star_type = (byte)badgeType;
+			stageObtainStarReward.star_type %= 3;
+			CommandSender.a(stageObtainStarReward);
+		}
+
+		public static void SendFactionListByServer(int page, int pageCount, int serverId)
+		{
+			CommandSender.a(new LANRAREL.FactionList
+			{
+				page = page + 1,
+				pagecount = pageCount,
+				server_id = serverId,
+				roleid = ((Player)LocalPlayer.GetInstance()).d()
+			});
+		}
+
+		public static void SendFactionCreate(string factionName, string simpleName, string[] titles)
+		{
+			LANRAREL.FactionCreate factionCreate = new LANRAREL.FactionCreate();
+			factionCreate.roleid = ((Player)LocalPlayer.GetInstance()).d();
+			factionCreate.faction_officer_title_vec = new LANRAREL.Common.RpcDataVector<LANRAREL.Rpcdata.GFactionOfficerTitle>();
+			// A null titles array throws here. The title at array slot i is sent with index i + 1.
+			for (int i = 0; i < titles.Length; i++)
+			{
+				// Null or empty titles are skipped, but the other titles keep their slot-based
+				// index. So if slot 1 is empty, slot 2 still goes out as index 3.
+				if (!string.IsNullOrEmpty(titles[i]))
+				{
+					factionCreate.faction_officer_title_vec.Add(new LANRAREL.Rpcdata.GFactionOfficerTitle
+					{
+						title_index = (byte)(i + 1),
+						title_str = new LANRAREL.Common.Octets(titles[i])
+					});
+				}
+			}
+			factionCreate.factionname = new LANRAREL.Common.Octets(factionName);
+			factionCreate.factionsimplename = new LANRAREL.Common.Octets(simpleName);
+			CommandSender.a(factionCreate);
+		}
+
+		public static void SendFactionInfoBasic(long factionId, bool onlyBasic)
+		{
+			CommandSender.a(new LANRAREL.FactionInfo
+			{
+				factionid = factionId,
+				only_basic = (sbyte)(onlyBasic ? 1 : 0),
+				roleid = ((Player)LocalPlayer.GetInstance()).d()
+			});
+		}
+
+		public static void SendFactionContribute(int contribution)
+		{
+			CommandSender.a(new LANRAREL.FactionContribute
+			{
+				contribute = contribution
+			});
+		}
+
+		public static void SendFactionAnnounce(string announcement)
+		{
+			CommandSender.a(new LANRAREL.FactionAnnounce
+			{
+				announce = new LANRAREL.Common.Octets(TextFilter.a(announcement)),
+				roleid = ((Player)LocalPlayer.GetInstance()).d()
+			});
+		}
+
+		public static void SendHugeSpeakerText(string text, bool isSpecial)
+		{
+			// The text is filtered here so that SendHugeSpeaker, which sends content as given,
+			// receives already-filtered text.
+			text = TextFilter.a(text);
+			// isSpecial selects SpeakerType.c; otherwise SpeakerType.b is used.
+			RequestSender.SendHugeSpeaker(text, (!isSpecial) ? SpeakerType.b : SpeakerType.c);
+		}
+
+		public static void SendFactionTitleNames(Dictionary<ClubTitle, string> titleNames)
+		{
+			LANRAREL.FactionModifyTitleName factionModifyTitleName = new LANRAREL.FactionModifyTitleName();
+			factionModifyTitleName.faction_officer_title_vec = new LANRAREL.Common.RpcDataVector<LANRAREL.Rpcdata.GFactionOfficerTitle>();
+			foreach (KeyValuePair<ClubTitle, string> keyValuePair in titleNames)
+			{
+				factionModifyTitleName.faction_officer_title_vec.Add(new LANRAREL.Rpcdata.GFactionOfficerTitle
+				{
+					title_index = (byte)keyValuePair.Key,
+					title_str = new LANRAREL.Common.Octets(keyValuePair.Value)
+				});
+			}
+			CommandSender.a(factionModifyTitleName);
+		}
+
+		public static void SendFactionRename(string newName, string newSimpleName)
+		{
+			CommandSender.a(new LANRAREL.FactionModifyName
+			{
+				new_faction_name = new LANRAREL.Common.Octets(newName),
+				new_faction_simplename = new LANRAREL.Common.Octets(newSimpleName)
+			});
+		}
+
+		public static void SendFactionSignIn()
+		{
+			CommandSender.a(new LANRAREL.FactionSignIn
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d()
+			});
+		}
+
+		public static void SendFactionQuery(string factionName, int pageCount, int serverId)
+		{
+			CommandSender.a(new LANRAREL.FactionQuery
+			{
+				factionname = new LANRAREL.Common.Octets(factionName),
+				pagecount = pageCount,
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				serverid = serverId
+			});
+		}
+
+		public static void SendFactionTopRankAward()
+		{
+			CommandSender.a(new LANRAREL.FactionTopRankAward
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d()
+			});
+		}
+
+		public static void SendFactionRecommend(long recommendRoleId)
+		{
+			CommandSender.a(new LANRAREL.FactionRecommend
+			{
+				recommend_roleid = recommendRoleId,
+				roleid = ((Player)LocalPlayer.GetInstance()).d()
+			});
+		}
+
+		public static void SendFactionFormerNameRequest(long factionId)
+		{
+			Debug.Log("Send Former Name Request for " + factionId);
+			CommandSender.a(new LANRAREL.GetFactionFormerName
+			{
+				faction_id = factionId,
+				roleid = ((Player)LocalPlayer.GetInstance()).d()
+			});
+		}
+
+		public static void SendRoomChat(string content)
+		{
+			// The plain chat posts use chat_type 1 and send content as given. The WithTimeout
+			// variants use chat_type 2 and carry the token_timeout flag.
+			CommandSender.a(new LANRAREL.MessagePostRoom
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				chat_type = 1,
+				content = new LANRAREL.Common.Octets(content)
+			});
+		}
+
+		public static void SendRoomChatWithTimeout(bool timeout, string content)
+		{
+			CommandSender.a(new LANRAREL.MessagePostRoom
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				chat_type = 2,
+				content = ((!string.IsNullOrEmpty(content)) ? new LANRAREL.Common.Octets(content) : new LANRAREL.Common.Octets()),
+				token_timeout = (sbyte)((!timeout) ? 0 : 1)
+			});
+		}
+
+		public static void SendPrivateChat(string toName, string content)
+		{
+			CommandSender.a(new LANRAREL.MessagePostChat
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				chat_type = 1,
+				toname = new LANRAREL.Common.Octets(toName),
+				content = new LANRAREL.Common.Octets(content)
+			});
+		}
+
+		public static void SendPrivateChatWithTimeout(string toName, bool timeout, string content)
+		{
+			LANRAREL.MessagePostChat messagePostChat = new LANRAREL.MessagePostChat();
+			messagePostChat.roleid = ((Player)LocalPlayer.GetInstance()).d();
+			messagePostChat.chat_type = 2;
+			messagePostChat.toname = new LANRAREL.Common.Octets(toName);
+			// As in the other timeout posts, null or empty content becomes an empty Octets.
+			messagePostChat.content = ((!string.IsNullOrEmpty(content)) ? new LANRAREL.Common.Octets(content) : new LANRAREL.Common.Octets());
+			messagePostChat.token_timeout = (sbyte)((!timeout) ? 0 : 1);
+			// The log prints token_timeout as the sbyte that is actually sent, 0 or 1, not the
+			// bool that was passed in.
+			Debug.Log(string.Concat(new object[]
+			{
+				"Name=",
+				toName,
+				"   Timeout=",
+				messagePostChat.token_timeout
+			}));
+			CommandSender.a(messagePostChat);
+		}
+
+		public static void SendHugeSpeaker(string content, SpeakerType speakerType)
+		{
+			CommandSender.a(new LANRAREL.MessagePostHugeSpeaker
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				chat_type = 1,
+				content = new LANRAREL.Common.Octets(content),
+				speaker_type = (int)speakerType
+			});
+		}
+
+		public static void SendHugeSpeakerWithTimeout(bool timeout, SpeakerType speakerType, string content)
+		{
+			CommandSender.a(new LANRAREL.MessagePostHugeSpeaker
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				chat_type = 2,
+				content = ((!string.IsNullOrEmpty(content)) ? new LANRAREL.Common.Octets(content) : new LANRAREL.Common.Octets()),
+				speaker_type = (int)speakerType,
+				token_timeout = (sbyte)((!timeout) ? 0 : 1)
+			});
+		}
+
+		public static void SendSmallSpeaker(string content)
+		{
+			CommandSender.a(new LANRAREL.MessagePostSmallSpeaker
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				content = new LANRAREL.Common.Octets(content)
+			});
+		}
+
+		public static void SendFactionChat(string content)
+		{
+			CommandSender.a(new LANRAREL.MessagePostFaction
+			{
+				chat_type = 1,
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				content = new LANRAREL.Common.Octets(content)
+			});
+		}
+
+		public static void SendFactionChatWithTimeout(bool timeout, string content)
+		{
+			CommandSender.a(new LANRAREL.MessagePostFaction
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				chat_type = 2,
+				content = ((!string.IsNullOrEmpty(content)) ? new LANRAREL.Common.Octets(content) : new LANRAREL.Common.Octets()),
+				token_timeout = (sbyte)((!timeout) ? 0 : 1)
+			});
+		}
+
+		public static void SendFactionCreateWithSimpleName(string factionName, string simpleName)
+		{
+			Debug.Log("FactionCreate");
+			// Unlike SendFactionCreate, this request leaves faction_officer_title_vec unset.
+			CommandSender.a(new LANRAREL.FactionCreate
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				factionname = new LANRAREL.Common.Octets(factionName),
+				factionsimplename = new LANRAREL.Common.Octets(simpleName)
+			});
+		}
+
+		public static void SendFactionInfo(long factionId, sbyte onlyBasic)
+		{
+			Debug.Log("FactionInfo");
+			// only_basic is passed through as a raw sbyte here. SendFactionInfoBasic converts a
+			// bool to 0 or 1 instead.
+			CommandSender.a(new LANRAREL.FactionInfo
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				factionid = factionId,
+				only_basic = onlyBasic
+			});
+		}
+
+		public static void SendFactionListPage(int page, int pageCount)
+		{
+			Debug.Log("FactionList");
+			// page is sent exactly as passed, with no +1 conversion, unlike
+			// SendFactionListByServer.
+			CommandSender.a(new LANRAREL.FactionList
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				page = page,
+				pagecount = pageCount
+			});
+		}
+
+		public static void SendFactionApply(long factionId, sbyte flag, long targetRoleId)
+		{
+			Debug.Log("FactionApply");
+			CommandSender.a(new LANRAREL.FactionApply
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				flag = flag,
+				factionid = factionId,
+				target_roleid = targetRoleId
+			});
+		}
+
+		public static void SendFactionApplyDefault(long factionId, sbyte flag)
+		{
+			// A target role id of 0 is sent when the caller names no target.
+			RequestSender.SendFactionApply(factionId, flag, 0L);
+		}
+
+		public static void SendFactionEx()
+		{
+			Debug.Log("FactionEx");
+			CommandSender.a(new LANRAREL.FactionEx
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d()
+			});
+		}
+
+		public static void SendRoleFactionEx()
+		{
+			Debug.Log("RoleFactionEx");
+			CommandSender.a(new LANRAREL.RoleFactionEx
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d()
+			});
+		}
+
+		public static void SendFactionInvite(long invitee, string inviteeName, sbyte flag)
+		{
+			Debug.Log("FactionInvite");
+			CommandSender.a(new LANRAREL.FactionInvite
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				invitee = invitee,
+				inviteename = new LANRAREL.Common.Octets(inviteeName),
+				flag = flag
+			});
+		}
+
+		public static void SendFactionLeave()
+		{
+			Debug.Log("FactionLeave");
+			CommandSender.a(new LANRAREL.FactionLeave
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d()
+			});
+		}
+
+		public static void SendFactionDismiss()
+		{
+			Debug.Log("FactionDismiss");
+			CommandSender.a(new LANRAREL.FactionDismiss
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d()
+			});
+		}
+
+		public static void SendFactionAppoint(long candidate, sbyte title)
+		{
+			Debug.Log("FactionAppoint");
+			CommandSender.a(new LANRAREL.FactionAppoint
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				candidate = candidate,
+				title = title
+			});
+		}
+
+		public static void SendFactionExpel(long expellee)
+		{
+			Debug.Log("FactionExpel");
+			CommandSender.a(new LANRAREL.FactionExpel
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				expellee = expellee
+			});
+		}
+
+		public static void SendFactionAbdicate(sbyte flag, long abdicateId)
+		{
+			Debug.Log("FactionAbdicate");
+			CommandSender.a(new LANRAREL.FactionAbdicate
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				flag = flag,
+				abdicate_id = abdicateId
+			});
+		}
+
+		public static void SendFactionNotice(string announcement)
+		{
+			Debug.Log("FactionAnnounce");
+			CommandSender.a(new LANRAREL.FactionAnnounce
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				announce = new LANRAREL.Common.Octets(announcement)
+			});
+		}
+
+		public static void SendFactionUpgrade()
+		{
+			Debug.Log("FactionUpgrade");
+			CommandSender.a(new LANRAREL.FactionUpgrade
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d()
+			});
+		}
+
+		public static void SendRingUpgrade()
+		{
+			Logger.a("RingUpgrade", new object[0]);
+			LANRAREL.RingUpgrade gnetobject = new LANRAREL.RingUpgrade();
+			CommandSender.a(gnetobject);
+		}
+
+		public static void SendRingActivate(short activeLevel)
+		{
+			Logger.a("RingActivate", new object[0]);
+			CommandSender.a(new LANRAREL.RingActivate
+			{
+				active_level = activeLevel
+			});
+		}
+
+		public static void SendRingAbandon()
+		{
+			Logger.a("RingAbandon", new object[0]);
+			LANRAREL.RingAbandon gnetobject = new LANRAREL.RingAbandon();
+			CommandSender.a(gnetobject);
+		}
+
+		public static void SendRingKeep()
+		{
+			Logger.a("RingKeep", new object[0]);
+			LANRAREL.RingKeep gnetobject = new LANRAREL.RingKeep();
+			CommandSender.a(gnetobject);
+		}
+
+		public static void SendRoomInvite(long invitee)
+		{
+			Logger.a("RoomInvite", new object[0]);
+			CommandSender.a(new LANRAREL.RoomInvite
+			{
+				invitee = invitee,
+				inviter = ((Player)LocalPlayer.GetInstance()).d()
+			});
+		}
+
+		public static void SendInvitation(long invitee, InvitationType invitationType)
+		{
+			// The local role id is read once for the log and again for the message.
+			Debug.Log(string.Format("InvationPost,type:{0}\ninvitee:{1}\ninviter:{2}", invitationType, invitee, ((Player)LocalPlayer.GetInstance()).d()));
+			CommandSender.a(new LANRAREL.InvationPost
+			{
+				itype = (int)invitationType,
+				invitee = invitee,
+				inviter = ((Player)LocalPlayer.GetInstance()).d()
+			});
+		}
+
+		public static void SendInvitationWithData(long invitee, InvitationType invitationType, int data)
+		{
+			Logger.a(string.Format("InvationPost,type:{0}\ninvitee:{1}\ninviter:{2},\ndata:{3}", new object[]
+			{
+				invitationType,
+				invitee,
+				((Player)LocalPlayer.GetInstance()).d(),
+				data
+			}), new object[0]);
+			LANRAREL.InvationPost invationPost = new LANRAREL.InvationPost();
+			invationPost.itype = (int)invitationType;
+			invationPost.invitee = invitee;
+			invationPost.inviter = ((Player)LocalPlayer.GetInstance()).d();
+			// The int data is marshaled into a new stream, and that stream becomes the message's
+			// data payload.
+			LANRAREL.Common.OctetsStream octetsStream = new LANRAREL.Common.OctetsStream();
+			invationPost.data = octetsStream.marshal(data);
+			CommandSender.a(invationPost);
+		}
+
+		public static void SendInvitationAck(long inviter, int inviteId, InvitationType invitationType, Chat.Version ack)
+		{
+			// The format string prints the arguments in a different order than the array holds
+			// them: {3} is ack and {4} is inviteId.
+			Debug.Log(string.Format("InvationAck,type:{0}\nack:{3}\ninviteid:{4}\ninvitee:{1}\ninviter:{2}\n", new object[]
+			{
+				invitationType,
+				inviter,
+				((Player)LocalPlayer.GetInstance()).d(),
+				ack,
+				inviteId
+			}));
+			CommandSender.a(new LANRAREL.InvationAck
+			{
+				ack = (int)ack,
+				inviteid = inviteId,
+				itype = (int)invitationType,
+				inviter = inviter,
+				invitee = ((Player)LocalPlayer.GetInstance()).d()
+			});
+		}
+
+		public static void SendInvitationAckWithData(long inviter, int inviteId, InvitationType invitationType, Chat.Version ack, int data)
+		{
+			Logger.a(string.Format("InvationAck,type:{0}\nack:{3}\ninviteid:{4}\ninvitee:{1}\ninviter:{2}\n", new object[]
+			{
+				invitationType,
+				inviter,
+				((Player)LocalPlayer.GetInstance()).d(),
+				ack,
+				inviteId
+			}), new object[0]);
+			LANRAREL.InvationAck invationAck = new LANRAREL.InvationAck();
+			invationAck.ack = (int)ack;
+			invationAck.inviteid = inviteId;
+			invationAck.itype = (int)invitationType;
+			invationAck.inviter = inviter;
+			invationAck.invitee = ((Player)LocalPlayer.GetInstance()).d();
+			// The same payload shape as SendInvitationWithData: one marshaled int.
+			LANRAREL.Common.OctetsStream octetsStream = new LANRAREL.Common.OctetsStream();
+			invationAck.data = octetsStream.marshal(data);
+			CommandSender.a(invationAck);
+		}
+
+		public static void SendInviteRoleList(sbyte gender, int danceMode, int rangeStart, int number, Stance inviteType)
+		{
+			// Only the invite type and dance mode are logged. Gender and range are not.
+			Logger.a("InviteRoleList invite type = {0} danceMode = {1}", new object[]
+			{
+				inviteType,
+				danceMode
+			});
+			CommandSender.a(new LANRAREL.InviteRoleList
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				gender = gender,
+				dance_mode = danceMode,
+				range_start = rangeStart,
+				number = number,
+				invite_type = (sbyte)inviteType
+			});
+		}
+
+		public static void SendObtainTask(int taskId)
+		{
+			CommandSender.a(new LANRAREL.ObtainTask
+			{
+				taskid = taskId
+			});
+		}
+
+		public static void SendDeleteTask(int taskId)
+		{
+			CommandSender.a(new LANRAREL.DeleteTask
+			{
+				taskid = taskId
+			});
+		}
+
+		public static void SendObtainTaskReward(int taskId)
+		{
+			CommandSender.a(new LANRAREL.ObtainTaskReward
+			{
+				taskid = taskId
+			});
+		}
+
+		public static void SendOpenInterface(int interfaceId)
+		{
+			CommandSender.a(new LANRAREL.OpenInterface
+			{
+				interfaceid = interfaceId
+			});
+		}
+
+		public static void SendChooseMusic(int musicId, long value, int extra)
+		{
+			Logger.a("ChooseMusic", new object[0]);
+			LANRAREL.RoomOperate roomOperate = new LANRAREL.RoomOperate();
+			// Every room action shares the RoomOperate message and is told apart by oper.
+			// argument1 holds numbers, and argument3 holds a byte payload.
+			roomOperate.oper = 5;
+			roomOperate.argument1 = musicId;
+			LANRAREL.Common.OctetsStream octetsStream = new LANRAREL.Common.OctetsStream();
+			// value is marshaled before extra. Whoever reads argument3 must unmarshal the long
+			// first and then the int.
+			octetsStream.marshal(value);
+			octetsStream.marshal(extra);
+			roomOperate.argument3 = octetsStream;
+			CommandSender.a(roomOperate);
+		}
+
+		public static void SendMusicCollectionAdd(int musicId)
+		{
+			Logger.a("MusicCollectionAdd", new object[0]);
+			CommandSender.a(new LANRAREL.MusicCollectionAdd
+			{
+				musicid = musicId
+			});
+		}
+
+		public static void SendMusicCollectionGet()
+		{
+			Logger.a("MusicCollectionGet", new object[0]);
+			LANRAREL.MusicCollectionGet gnetobject = new LANRAREL.MusicCollectionGet();
+			CommandSender.a(gnetobject);
+		}
+
+		public static void SendMusicCollectionRemove(int musicId)
+		{
+			Logger.a("MusicCollectionRemove", new object[0]);
+			LANRAREL.MusicCollectionRemove musicCollectionRemove = new LANRAREL.MusicCollectionRemove();
+			// The request takes a list of ids, but this method always sends a list holding exactly
+			// one.
+			LANRAREL.Common.IntVector intVector = new LANRAREL.Common.IntVector();
+			intVector.Add(musicId);
+			musicCollectionRemove.musicids = intVector;
+			CommandSender.a(musicCollectionRemove);
+		}
+
+		public static void SendDanceScoreRecord(int musicId, int danceMode)
+		{
+			Logger.a("GetDanceScoreRecord", new object[0]);
+			CommandSender.a(new LANRAREL.GetDanceScoreRecord
+			{
+				mp3id = musicId,
+				dance_mode = danceMode
+			});
+		}
+
+		public static void SendAllDanceScoreRecords()
+		{
+			Logger.a("GetAllDanceScoreRecord", new object[0]);
+			LANRAREL.GetAllDanceScoreRecord gnetobject = new LANRAREL.GetAllDanceScoreRecord();
+			CommandSender.a(gnetobject);
+		}
+
+		public static void SendMusicTopDancers(int musicId, int danceMode)
+		{
+			Logger.a("GetMusicTopDancers", new object[0]);
+			CommandSender.a(new LANRAREL.GetServerMusicTopDancers
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				mp3id = musicId,
+				dance_mode = danceMode
+			});
+		}
+
+		public static void SendStarPunish()
+		{
+			LANRAREL.StarPunish gnetobject = new LANRAREL.StarPunish();
+			CommandSender.a(gnetobject);
+		}
+
+		public static void SendRoomListQuery(int hall, int rangeStart, int rangeEnd, byte inIdle, RoomRuleFilter filter, RoomRuleFilter secondFilter)
+		{
+			LANRAREL.GetRoomList getRoomList = new LANRAREL.GetRoomList();
+			getRoomList.hall = hall;
+			getRoomList.roleid = ((Player)LocalPlayer.GetInstance()).d();
+			getRoomList.rangestart = rangeStart;
+			getRoomList.rangeend = rangeEnd;
+			getRoomList.inidle = inIdle;
+			// A null filter leaves ruletype, category and subcategory at their defaults. The
+			// second filter works the same way for the *2 fields.
+			if (filter != null)
+			{
+				getRoomList.ruletype = filter.a;
+				getRoomList.category = filter.b;
+				getRoomList.subcategory = filter.fry;
+			}
+			if (secondFilter != null)
+			{
+				getRoomList.ruletype2 = secondFilter.a;
+				getRoomList.category2 = secondFilter.b;
+				getRoomList.subcategory2 = secondFilter.fry;
+			}
+			CommandSender.a(getRoomList);
+		}
+
+		public static void SendRoomListQueryDefault(int hall, int rangeStart, int rangeEnd, byte inIdle, int unused)
+		{
+			// The last parameter is ignored, and both rule filters are sent empty.
+			RequestSender.SendRoomListQuery(hall, rangeStart, rangeEnd, inIdle, null, null);
+		}
+
+		/// <summary>
+		/// The body is empty, so calling this sends nothing.
+		/// </summary>
+		public static void SendRoomListStub(int hall, int rangeStart, int rangeEnd)
+		{
+		}
+
+		public static void SendRoomEnterWithoutPassword(int roomId)
+		{
+			// Entering without a password sends an empty Octets as the password.
+			RequestSender.SendRoomEnter(roomId, string.Empty);
+		}
+
+		public static void SendRoomEnter(int roomId, string password)
+		{
+			CommandSender.a(new LANRAREL.RoomEnter
+			{
+				roomid = roomId,
+				password = new LANRAREL.Common.Octets(password)
+			});
+		}
+
+		public static void SendRoomCreateAuto(string roomName, string password, int scene, int hallId, int stageId, Zone roomType)
+		{
+			// The auto-password step only runs when the config entry exists, lists at least one
+			// task, and the caller supplied no password.
+			AutoPasswordRoomCondition autoPasswordRoomCondition = Config.Item<AutoPasswordRoomCondition>();
+			if (autoPasswordRoomCondition != null)
+			{
+				if (autoPasswordRoomCondition.tasks_accepted != null && autoPasswordRoomCondition.tasks_accepted.Length > 0)
+				{
+					if (string.IsNullOrEmpty(password))
+					{
+						// The scan looks for a registry task whose b() is Element.Earth and whose
+						// a() appears in tasks_accepted. On the first match the password is set.
+						foreach (KeyValuePair<int, TaskEntry> keyValuePair in TaskRegistry.a().f())
+						{
+							// The inner break below only leaves the tasks_accepted loop. This
+							// check is what stops the outer foreach once a password has been set.
+							if (!string.IsNullOrEmpty(password))
+							{
+								break;
+							}
+							if (keyValuePair.Value.b() == Element.Earth)
+							{
+								int[] tasks_accepted = autoPasswordRoomCondition.tasks_accepted;
+								for (int l = 0; l < tasks_accepted.Length; l++)
+								{
+									if (keyValuePair.Value.a() == tasks_accepted[l])
+									{
+										// Environment.TickCount can be negative once it wraps, so
+										// the generated password may start with a minus sign.
+										password = System.Environment.TickCount.ToString();
+										break;
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+			// roomName is not used in the request that is sent.
+			CommandSender.a(new LANRAREL.RoomCreate
+			{
+				roompassword = new LANRAREL.Common.Octets(password),
+				roomscene = scene,
+				hallid = hallId,
+				stageid = stageId,
+				roomtype = (int)roomType
+			});
+		}
+
+		public static void SendRoomCreateStandard(string password, int hallId, int itemId)
+		{
+			// A standard room is sent as roomtype 1 with scene 0. The special variant differs only
+			// in roomtype 4.
+			CommandSender.a(new LANRAREL.RoomCreate
+			{
+				roompassword = new LANRAREL.Common.Octets(password),
+				roomscene = 0,
+				hallid = hallId,
+				roomtype = 1,
+				itemid = itemId
+			});
+		}
+
+		public static void SendRoomCreateSpecial(string password, int hallId, int itemId)
+		{
+			CommandSender.a(new LANRAREL.RoomCreate
+			{
+				roompassword = new LANRAREL.Common.Octets(password),
+				roomscene = 0,
+				hallid = hallId,
+				roomtype = 4,
+				itemid = itemId
+			});
+		}
+
+		public static void SendGetRoomIdByLogicId(int logicId, Timing hall, Ownership clientFlag)
+		{
+			// hall and clientFlag are enum values narrowed to an int and an sbyte respectively.
+			CommandSender.a(new LANRAREL.GetRoomIDByLogicID
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				hall = (int)hall,
+				logic_id = logicId,
+				client_flag = (sbyte)clientFlag
+			});
+		}
+
+		public static void SendGetLogicIdByRoomId(int roomId)
+		{
+			Logger.a("GetRoomLogicIDByID", new object[0]);
+			CommandSender.a(new LANRAREL.GetRoomLogicIDByID
+			{
+				roleid = ((Player)LocalPlayer.GetInstance()).d(),
+				room_id = roomId
+			});
+		}
+
+		public static void SendSelectRole(long roleId, int lineId)
+		{
+			// The message comes from the protocol factory by numeric type rather than from new.
+			// The cast assumes the factory returns a SelectRole for that type.
+			LANRAREL.SelectRole selectRole = (LANRAREL.SelectRole)LANRAREL.IO.Protocol.Create(70);
+			selectRole.roleid = roleId;
+			selectRole.lineid = lineId;
+			CommandSender.a(selectRole);
+		}
+
+		public static void SendRoomBriefInfo(int roomId)
+		{
+			CommandSender.a(new LANRAREL.GetRoomBriefInfo
+			{
+				roomid = roomId
+			});
+		}
+
+		public static void SendRoomDetailInfo()
+		{
+			LANRAREL.RoomDetailInfo gnetobject = new LANRAREL.RoomDetailInfo();
+			CommandSender.a(gnetobject);
+		}
+
+		public static void SendRoomMember(long roleId)
+		{
+			Logger.a("RoomMember roleid = {0}", new object[]
+			{
+				roleId
+			});
+			CommandSender.a(new LANRAREL.RoomMember
+			{
+				roleid = roleId
+			});
+		}
+
+		public static void SendSetLookerLimit(int limit)
+		{
+			Logger.a("SetLookerLimit", new object[0]);
+			// oper 9 takes the looker limit in argument1.
+			CommandSender.a(new LANRAREL.RoomOperate
+			{
+				oper = 9,
+				argument1 = limit
+			});
+		}
+
+		public static void SendSetRoomName(string roomName)
+		{
+			Logger.a("SetRoomName", new object[0]);
+			// Text arguments such as the room name or password go in argument3 as Octets, not in
+			// argument1.
+			CommandSender.a(new LANRAREL.RoomOperate
+			{
+				oper = 7,
+				argument3 = new LANRAREL.Common.Octets(roomName)
+			});
+		}
+
+		public static void SendSetRoomPassword(string password)
+		{
+			Logger.a("SetRoomPassword", new object[0]);
+			CommandSender.a(new LANRAREL.RoomOperate
+			{
+				oper = 16,
+				argument3 = new LANRAREL.Common.Octets(password)
+			});
+		}
+
+		public static void SendRoomReady()
+		{
+			Logger.a("RoomReady", new object[0]);
+			CommandSender.a(new LANRAREL.RoomOperate
+			{
+				oper = 2
+			});
+		}
+
+		public static void SendRoomCancelReady()
+		{
+			Logger.a("RoomCancelReady", new object[0]);
+			CommandSender.a(new LANRAREL.RoomOperate
+			{
+				oper = 3
+			});
+		}
+
+		public static void SendRoomBegin(int argument)
+		{
+			Logger.a("RoomBegin", new object[0]);
+			CommandSender.a(new LANRAREL.RoomOperate
+			{
+				oper = 4,
+				argument1 = argument
+			});
+		}
+
+		public static void SendChooseScene(int sceneId)
+		{
+			Logger.a("ChooseScene", new object[0]);
+			CommandSender.a(new LANRAREL.RoomOperate
+			{
+				oper = 10,
+				argument1 = sceneId
+			});
+		}
+
+		public static void SendChooseMode(GameMode mode)
+		{
+			Logger.a("ChooseMode", new object[0]);
+			CommandSender.a(new LANRAREL.RoomOperate
+			{
+				oper = 6,
+				argument1 = (int)mode
+			});
+		}
+
+		public static void SendSwitchRoleType(Response roleType)
+		{
+			Logger.a("SwitchRoleType", new object[0]);
+			CommandSender.a(new LANRAREL.RoomOperate
+			{
+				oper = 1,
+				argument1 = (int)roleType
+			});
+		}
+
+		public static void SendSetTeam(Layer team)
+		{
+			Logger.a("SetTeam", new object[0]);
+			CommandSender.a(new LANRAREL.RoomOperate
+			{
+				oper = 14,
+				argument1 = (int)team
+			});
+		}
+
+		public static void SendRoomLeave()
+		{
+			Logger.a("RoomLeave", new object[0]);
+			LANRAREL.RoomLeave gnetobject = new LANRAREL.RoomLeave();
+			CommandSender.a(gnetobject);
+		}
+
+		public static void SendAppointMaster(long roleId)
+		{
+			Logger.a("AppointMaster", new object[0]);
+			// Appointing a master or a looker puts the role id directly in argument1.
+			CommandSender.a(new LANRAREL.RoomOperate
+			{
+				oper = 21,
+				argument1 = roleId
+			});
+		}
+
+		public static void SendAppointLooker(long roleId)
+		{
+			Logger.a("AppointLooker", new object[0]);
+			CommandSender.a(new LANRAREL.RoomOperate
+			{
+				oper = 22,
+				argument1 = roleId
+			});
+		}
+
+		public static void SendDelPlayer(long roleId)
+		{
+			Logger.a("DelPlayer", new object[0]);
+			// Delete and kick instead marshal the role id into argument3, so the receiver reads a
+			// long from the payload.
+			CommandSender.a(new LANRAREL.RoomOperate
+			{
+				oper = 13,
+				argument3 = new LANRAREL.Common.OctetsStream().marshal(roleId)
+			});
+		}
+
+		public static void SendKickOut(long roleId)
+		{
+			Logger.a("KickOut", new object[0]);
+			CommandSender.a(new LANRAREL.RoomOperate
+			{
+				oper = 11,
+				argument3 = new LANRAREL.Common.OctetsStream().marshal(roleId)
+			});
+		}
+
+		public static void SendCancelStage()
+		{
+			Logger.a("CancelStage", new object[0]);
+			CommandSender.a(new LANRAREL.RoomOperate
+			{
+				oper = 28
+			});
+		}
+
+		public static void SendSelectStage(int stageId, bool isMultiStage, bool flag)
+		{
+			Logger.a("SelectStage:" + stageId, new object[0]);
+			LANRAREL.RoomOperate roomOperate = new LANRAREL.RoomOperate();
+			roomOperate.oper = 27;
+			roomOperate.argument1 = stageId;
+			// The multi-stage flag is sent as 0 or 1 in argument2.
+			roomOperate.argument2 = ((!isMultiStage) ? 0 : 1);
+			// argument3 is wrapped in a stream, and the bool flag is marshaled after whatever
+			// argument3 already held.
+			roomOperate.argument3 = new LANRAREL.Common.OctetsStream(roomOperate.argument3);
+			((LANRAREL.Common.OctetsStream)roomOperate.argument3).marshal(flag);
+			CommandSender.a(roomOperate);
+		}
+	}
+}
