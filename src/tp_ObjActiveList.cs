@@ -33,9 +33,7 @@ public class tp_ObjActiveList : MonoBehaviour
             // 모든 액티브 아이템이 아니면서 현재 상태가 아닌 스테이트들의 오브젝트 찾기
             for (int i = 0; i < States.Length; i++)
             {
-                // Items of CurrentState are skipped here, so they are never switched off by this
-                // setter even when another state is chosen.
-                if (i != CurrentState)
+                if (i != _status)
                 {
                     foreach (GameObject go in States[i].Items)
                     {

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A control that CtrlFinder registers by its name.
+/// </summary>
+public class UIList : MonoBehaviour
+{
+}

@@ -1,0 +1,372 @@
+// Stand-in for UnityEngine.GameObject (Unity 4): components, active flags, messages, lookups.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> ComponentList = new List<Component>();
+        bool m_ActiveSelf = true;
+        internal bool m_KeepOnLoad;
+        Transform m_Transform;
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name) : this(name, new Type[0]) { }
+
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            m_Transform = new Transform();
+            m_Transform.Attach(this);
+            ComponentList.Add(m_Transform);
+            Engine.Register(this);
+            foreach (Type t in components) AddComponent(t);
+        }
+
+        public Transform transform { get { return m_Transform; } }
+        public GameObject gameObject { get { return this; } }
+        public string tag = "Untagged";
+        public int layer;
+
+        public bool activeSelf { get { return m_ActiveSelf; } }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (m_Destroyed || !m_ActiveSelf) return false;
+                Transform parent = m_Transform.parent;
+                return parent == null || parent.gameObject.activeInHierarchy;
+            }
+        }
+
+        [Obsolete("Use activeSelf, activeInHierarchy or SetActive")]
+        public bool active
+        {
+            get { return activeInHierarchy; }
+            set { SetActive(value); }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (m_ActiveSelf == value) return;
+            bool before = activeInHierarchy;
+            m_ActiveSelf = value;
+            if (before != activeInHierarchy) Engine.HierarchyActiveChanged(this, !before);
+        }
+
+        public void SetActiveRecursively(bool state)
+        {
+            foreach (Transform child in m_Transform) child.gameObject.SetActiveRecursively(state);
+            SetActive(state);
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return this.tag == tag;
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(string className)
+        {
+            Type type = Engine.FindType(className);
+            if (type == null)
+            {
+                Debug.LogError("AddComponent: no class named " + className);
+                return null;
+            }
+            return AddComponent(type);
+        }
+
+        public Component AddComponent(Type componentType)
+        {
+            if (componentType == typeof(Transform)) return m_Transform;
+            Component c = (Component)Activator.CreateInstance(componentType, true);
+            c.Attach(this);
+            ComponentList.Add(c);
+            foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                    if (t != null && GetComponent(t) == null && !t.IsAbstract) AddComponent(t);
+            if (activeInHierarchy) Engine.Activate(c);
+            return c;
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in ComponentList)
+                if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+
+        public T GetComponent<T>() where T : Component
+        {
+            return GetComponent(typeof(T)) as T;
+        }
+
+        public Component GetComponent(string type)
+        {
+            Type t = Engine.FindType(type);
+            return t == null ? null : GetComponent(t);
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            List<Component> result = new List<Component>();
+            foreach (Component c in ComponentList)
+                if (!c.m_Destroyed && type.IsInstanceOfType(c)) result.Add(c);
+            return result.ToArray();
+        }
+
+        public T[] GetComponents<T>() where T : Component
+        {
+            return Array.ConvertAll(GetComponents(typeof(T)), c => (T)c);
+        }
+
+        public Component GetComponentInChildren(Type type)
+        {
+            if (!activeInHierarchy) return null;
+            Component c = GetComponent(type);
+            if (c != null) return c;
+            foreach (Transform child in m_Transform)
+            {
+                c = child.gameObject.GetComponentInChildren(type);
+                if (c != null) return c;
+            }
+            return null;
+        }
+
+        public T GetComponentInChildren<T>() where T : Component
+        {
+            return GetComponentInChildren(typeof(T)) as T;
+        }
+
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+        {
+            List<Component> result = new List<Component>();
+            CollectInChildren(type, includeInactive, result);
+            return result.ToArray();
+        }
+
+        public Component[] GetComponentsInChildren(Type type)
+        {
+            return GetComponentsInChildren(type, false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
+        {
+            return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)c);
+        }
+
+        public T[] GetComponentsInChildren<T>() where T : Component
+        {
+            return GetComponentsInChildren<T>(false);
+        }
+
+        void CollectInChildren(Type type, bool includeInactive, List<Component> result)
+        {
+            if (!includeInactive && !activeInHierarchy) return;
+            result.AddRange(GetComponents(type));
+            foreach (Transform child in m_Transform)
+                child.gameObject.CollectInChildren(type, includeInactive, result);
+        }
+
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public Light light { get { return GetComponent<Light>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        public Animation animation { get { return GetComponent<Animation>(); } }
+        public Collider collider { get { return GetComponent<Collider>(); } }
+
+        public void SendMessage(string methodName)
+        {
+            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            SendMessage(methodName, null, options);
+        }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public void BroadcastMessage(string methodName)
+        {
+            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        }
+
+        public void BroadcastMessage(string methodName, object parameter)
+        {
+            BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
+        }
+
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            if (!Broadcast(methodName, parameter) && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+        }
+
+        bool Broadcast(string methodName, object parameter)
+        {
+            if (!activeInHierarchy) return false;
+            bool received = Deliver(methodName, parameter);
+            foreach (Transform child in new List<Transform>(m_Transform.Children))
+                received |= child.gameObject.Broadcast(methodName, parameter);
+            return received;
+        }
+
+        /// <summary>Calls the method on every MonoBehaviour of this object, as Unity's messages do.</summary>
+        internal bool Deliver(string methodName, object value)
+        {
+            bool received = false;
+            foreach (Component c in ComponentList.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb == null || mb.m_Destroyed) continue;
+                received |= Engine.Invoke(mb, methodName, value, true);
+            }
+            return received;
+        }
+
+        public static GameObject Find(string name)
+        {
+            foreach (GameObject go in Engine.AllObjects())
+            {
+                if (!go.activeInHierarchy) continue;
+                if (name.StartsWith("/"))
+                {
+                    if (go.transform.parent == null && go.transform.Find(name.Substring(1)) != null
+                        && name.IndexOf('/', 1) > 0)
+                        return go.transform.Find(name.Substring(name.IndexOf('/', 1) + 1)).gameObject;
+                    if (go.transform.parent == null && go.name == name.Substring(1)) return go;
+                }
+                else if (name.Contains("/"))
+                {
+                    Transform found = go.transform.Find(name.Substring(name.IndexOf('/') + 1));
+                    if (go.name == name.Substring(0, name.IndexOf('/')) && found != null) return found.gameObject;
+                }
+                else if (go.name == name) return go;
+            }
+            return null;
+        }
+
+        public static GameObject FindWithTag(string tag)
+        {
+            GameObject[] all = FindGameObjectsWithTag(tag);
+            return all.Length > 0 ? all[0] : null;
+        }
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            return FindWithTag(tag);
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            List<GameObject> result = new List<GameObject>();
+            foreach (GameObject go in Engine.AllObjects())
+                if (go.activeInHierarchy && go.tag == tag) result.Add(go);
+            return result.ToArray();
+        }
+
+        internal override void DestroyNow()
+        {
+            if (m_Destroyed) return;
+            foreach (Transform child in new List<Transform>(m_Transform.Children))
+                child.gameObject.DestroyNow();
+            bool wasActive = activeInHierarchy;
+            foreach (Component c in ComponentList.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb != null && wasActive && mb.enabled && mb.m_Awoken) Engine.Invoke(mb, "OnDisable", null, false);
+            }
+            foreach (Component c in ComponentList.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb != null && mb.m_Awoken) Engine.Invoke(mb, "OnDestroy", null, false);
+                c.m_Destroyed = true;
+            }
+            m_Transform.SetParentRaw(null);
+            m_Destroyed = true;
+            Engine.Unregister(this);
+        }
+
+        internal void RemoveComponent(Component c)
+        {
+            ComponentList.Remove(c);
+        }
+
+        internal GameObject CloneHierarchy(Transform parent, Dictionary<Object, Object> map)
+        {
+            GameObject clone = new GameObject(name);
+            clone.tag = tag;
+            clone.layer = layer;
+            clone.m_ActiveSelf = m_ActiveSelf;
+            map[this] = clone;
+            map[m_Transform] = clone.m_Transform;
+            clone.m_Transform.CopyLocal(m_Transform);
+            if (parent != null) clone.m_Transform.SetParentRaw(parent);
+            foreach (Component c in ComponentList)
+            {
+                if (c is Transform || c.m_Destroyed) continue;
+                Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                copy.Attach(clone);
+                clone.ComponentList.Add(copy);
+                map[c] = copy;
+            }
+            foreach (Transform child in m_Transform.Children)
+                child.gameObject.CloneHierarchy(clone.m_Transform, map);
+            return clone;
+        }
+
+        /// <summary>Copies the serialized fields of every cloned component, pointing references inside the clone at
+        /// their copies, then wakes the clone as Unity does.</summary>
+        internal void FinishClone(Dictionary<Object, Object> map)
+        {
+            foreach (KeyValuePair<Object, Object> pair in new List<KeyValuePair<Object, Object>>(map))
+            {
+                Component from = pair.Key as Component;
+                if (from == null || from is Transform) continue;
+                for (Type t = from.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized)
+                            f.SetValue(pair.Value, Remap(f.GetValue(from), map));
+            }
+            if (activeInHierarchy) Engine.HierarchyActiveChanged(this, true);
+        }
+
+        static object Remap(object value, Dictionary<Object, Object> map)
+        {
+            Object o = value as Object;
+            if (!ReferenceEquals(o, null))
+            {
+                Object mapped;
+                return map.TryGetValue(o, out mapped) ? mapped : value;
+            }
+            Array array = value as Array;
+            if (array != null && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
+            {
+                Array copy = (Array)array.Clone();
+                for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
+                return copy;
+            }
+            return value;
+        }
+    }
+}

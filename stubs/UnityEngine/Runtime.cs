@@ -1,0 +1,138 @@
+// Stand-ins for Unity 4's Time, Input, Screen, Debug, the yield instructions and the script attributes.
+// The player and the tests feed Input and Screen through their setters.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float time { get; private set; }
+        public static float deltaTime { get; private set; }
+        public static int frameCount { get; private set; }
+        public static float realtimeSinceStartup { get { return time; } }
+
+        internal static void Advance(float dt)
+        {
+            deltaTime = dt;
+            time += dt;
+            frameCount++;
+        }
+
+        internal static void Reset()
+        {
+            time = 0f;
+            deltaTime = 0f;
+            frameCount = 0;
+        }
+    }
+
+    public static class Screen
+    {
+        public static int width = 1024;
+        public static int height = 768;
+    }
+
+    public static class Input
+    {
+        static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
+        static readonly List<KeyCode> s_PendingDown = new List<KeyCode>();
+        static readonly List<KeyCode> s_PendingUp = new List<KeyCode>();
+
+        public static Vector3 mousePosition { get; set; }
+
+        /// <summary>Feeds a key or mouse button (KeyCode.Mouse0..6) press; it is down from the next frame.</summary>
+        public static void Press(KeyCode key)
+        {
+            s_PendingDown.Add(key);
+        }
+
+        /// <summary>Feeds a key or mouse button release; it is up from the next frame.</summary>
+        public static void Release(KeyCode key)
+        {
+            s_PendingUp.Add(key);
+        }
+
+        /// <summary>A press or release counts as down or up for the whole frame it arrives in, until the
+        /// next frame begins.</summary>
+        internal static void BeginFrame()
+        {
+            s_Down.Clear();
+            s_Up.Clear();
+            foreach (KeyCode k in s_PendingDown) { s_Down.Add(k); s_Held.Add(k); }
+            foreach (KeyCode k in s_PendingUp) { s_Up.Add(k); s_Held.Remove(k); }
+            s_PendingDown.Clear();
+            s_PendingUp.Clear();
+        }
+
+        internal static void Reset()
+        {
+            s_Held.Clear();
+            s_Down.Clear();
+            s_Up.Clear();
+            mousePosition = Vector3.zero;
+        }
+
+        public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
+        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
+        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
+    }
+
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
+    }
+
+    public static class Debug
+    {
+        /// <summary>Where the log goes; the player and the tests may point it elsewhere.</summary>
+        public static System.IO.TextWriter Writer = Console.Error;
+
+        public static void Log(object message) { Writer.WriteLine(message); }
+        public static void LogWarning(object message) { Writer.WriteLine("Warning: " + message); }
+        public static void LogError(object message) { Writer.WriteLine("Error: " + message); }
+        public static void LogException(Exception exception) { Writer.WriteLine("Exception: " + exception); }
+    }
+
+    public class YieldInstruction { }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float m_Seconds;
+        public WaitForSeconds(float seconds) { m_Seconds = seconds; }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal bool m_Done;
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class AddComponentMenu : Attribute
+    {
+        public AddComponentMenu(string menuName) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        internal readonly Type m_Type0, m_Type1, m_Type2;
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ExecuteInEditMode : Attribute { }
+}

@@ -1,0 +1,42 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>Each test starts from an empty scene of the engine stand-in.</summary>
+    public abstract class SceneTest : IDisposable
+    {
+        protected SceneTest()
+        {
+            Engine.Reset();
+        }
+
+        public void Dispose()
+        {
+            Engine.Reset();
+        }
+
+        protected static void Frames(int count, float deltaTime = 0.1f)
+        {
+            for (int i = 0; i < count; i++) Engine.Step(deltaTime);
+        }
+
+        protected static GameObject Child(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.parent = parent.transform;
+            return go;
+        }
+
+        protected static Camera MainCamera(Vector3 position)
+        {
+            GameObject go = new GameObject("Main Camera");
+            go.tag = "MainCamera";
+            go.transform.position = position;
+            return go.AddComponent<Camera>();
+        }
+    }
+}
