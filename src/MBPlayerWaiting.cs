@@ -33,7 +33,7 @@ internal class MBPlayerWaiting : MonoBehaviour
             pos = player.GetTargetPosition();
         }
 
-        Logger.Log("MBPlayerWaiting pos: {0}", player.GetTargetPosition());
+        Logger.Info("MBPlayerWaiting pos: {0}", player.GetTargetPosition());
 
         // The camera is positioned from the same checked position that the player is shown at.
         MBCameraWaiting.Instance.SetWithTargetPosition(pos);
@@ -106,7 +106,7 @@ internal class MBPlayerWaiting : MonoBehaviour
         // Falls back to looking up the local player when Start never completed.
         if (player == null)
         {
-            Logger.Log("player is null");
+            Logger.Info("player is null");
 
             player = PlayerManager.GetInstance().GetLocalPlayer();
             if (player == null)

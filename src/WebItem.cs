@@ -151,7 +151,7 @@ public abstract class WebItem : IDisposable, IEquatable<WebItem>
 				try {
 					_handler(this);
 				} catch (Exception ex) {
-					Logger.c("filename={0}, ex={1}", filename, ex);
+					Logger.Error("filename={0}, ex={1}", filename, ex);
 				}
 			}
 			this.isHandled = true;

@@ -13,7 +13,7 @@ public class WebItemWWW : WebItem
 	protected override CacheEntry _CreateCacheItem ()
 	{
 		var item = this.filename;
-		Logger.a(! item.EndsWith(".unity3d"), "Invalid download type, filename= {0}", item);
+		Logger.Assert(! item.EndsWith(".unity3d"), "Invalid download type, filename= {0}", item);
 		UnityEngine.WWW www;
 		string url = Game.MakeUrl(item, this.isFnameMD5);
 		if ((UnityEngine.Application.isEditor == false) && (DownloadPaths.hrl > DownloadPaths.h() || !System.IO.File.Exists(url.Replace("file://", string.Empty))))

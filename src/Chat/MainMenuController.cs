@@ -461,7 +461,7 @@ namespace Chat
       SocialController social = UIControllerManager.GetUIController<SocialController>("UISocialController");
       if (!social.IsLineFriendListShown())
       {
-        App.Avatars.Logger.a("UIMainMenuController：OnLineFriendOpen---start FetchPlatformFriendList time:{0}",
+        App.Avatars.Logger.Info("UIMainMenuController：OnLineFriendOpen---start FetchPlatformFriendList time:{0}",
               (DateTime.Now - DateTime.Parse("1970-1-1")).TotalMilliseconds.ToString());
         ApiManager.PlatformApi.a(1, 10);
       }

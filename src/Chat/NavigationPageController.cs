@@ -278,7 +278,7 @@ namespace Chat
         /// </summary>
         public void UpdateRechargeButton(bool m)
         {
-            App.Avatars.Logger.a("SetRechargeState:isFirstRecharge", m);
+            App.Avatars.Logger.Info("SetRechargeState:isFirstRecharge", m);
 
             if (dri != null)
             {

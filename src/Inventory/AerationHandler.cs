@@ -128,8 +128,8 @@ namespace Inventory {
 
 		// 充气
 		public int Aerate(int totalAerationCount, int aerationStartPosition) {
-			Logger.a(aerationStartPosition >= 0 && totalAerationCount >= 1);
-			Logger.a("aerationStartPosition={0}, totalAerationCount={1}",
+			Logger.Assert(aerationStartPosition >= 0 && totalAerationCount >= 1);
+			Logger.Info("aerationStartPosition={0}, totalAerationCount={1}",
 				aerationStartPosition, totalAerationCount);
 
 			CollectAerationItems();

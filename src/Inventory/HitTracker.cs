@@ -322,7 +322,7 @@ namespace Inventory
                 bool flag2 = processor.TrackOne().Current() == null && processor.TrackTwo().Current() == null && processor.TrackThree().Current() == null && processor.TrackFour().Current() == null && processor.TrackFive().Current() == null && processor.TrackSix().Current() == null;
                 if (flag2)
                 {
-                    Logger.a("bubble mode, no note anymore!", new object[0]);
+                    Logger.Info("bubble mode, no note anymore!", new object[0]);
                 }
             }
 

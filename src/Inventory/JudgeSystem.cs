@@ -121,7 +121,7 @@ namespace Inventory
         {
             LeftMissPosition = (int)GetTiming().SecondsToPosition(_leftMissOffset);
             RightMissPosition = (int)GetTiming().SecondsToPosition(_rightMissOffset);
-            Logger.LogFormat("LeftMissPos={0}, RightMissPos={1}", new object[] { LeftMissPosition, RightMissPosition });
+            Logger.Info("LeftMissPos={0}, RightMissPos={1}", new object[] { LeftMissPosition, RightMissPosition });
         }
 
         public void JudgeAt(float delta)

@@ -54,7 +54,7 @@ namespace Inventory
             }
             else
             {
-                Logger.a("error", new object[0]);
+                Logger.Info("error", new object[0]);
             }
             if (GetAerationCount() > 0)
             {
@@ -145,7 +145,7 @@ namespace Inventory
         /// </summary>
         public void Load(BinaryReader A_0)
         {
-            Logger.a(null == this.GameSettings());
+            Logger.Assert(null == this.GameSettings());
             this.SetNoteData(new NoteData());
             this.GameSettings().a(A_0);
             base.SetLength(this.GameSettings().c());

@@ -130,7 +130,7 @@ namespace Inventory
             {
                 if (m.p().d())
                 {
-                    App.Avatars.Logger.a("Time.timeScale = 1");
+                    App.Avatars.Logger.Info("Time.timeScale = 1");
                     Time.timeScale = 1f;
                 }
 

@@ -497,7 +497,7 @@ namespace Inventory
 
         protected NoteJudge(Mark p)
         {
-            Logger.a(null != p);
+            Logger.Assert(null != p);
             this.SetMark(p);
         }
 

@@ -204,7 +204,7 @@ namespace Inventory {
 		}
 
 		private void PlayFinale() {
-			App.Avatars.Logger.a(null != mFisherman);
+			App.Avatars.Logger.Assert(null != mFisherman);
 			for (int i = 0, len = mPlayers.Length; i < len; ++i) {
 				Player player = mPlayers[i];
 				IPageInfo fish = mFisherman.a(player);

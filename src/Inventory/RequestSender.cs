@@ -456,14 +456,14 @@ namespace Inventory
 
 		public static void SendRingUpgrade()
 		{
-			Logger.a("RingUpgrade", new object[0]);
+			Logger.Info("RingUpgrade", new object[0]);
 			LANRAREL.RingUpgrade gnetobject = new LANRAREL.RingUpgrade();
 			CommandSender.a(gnetobject);
 		}
 
 		public static void SendRingActivate(short activeLevel)
 		{
-			Logger.a("RingActivate", new object[0]);
+			Logger.Info("RingActivate", new object[0]);
 			CommandSender.a(new LANRAREL.RingActivate
 			{
 				active_level = activeLevel
@@ -472,21 +472,21 @@ namespace Inventory
 
 		public static void SendRingAbandon()
 		{
-			Logger.a("RingAbandon", new object[0]);
+			Logger.Info("RingAbandon", new object[0]);
 			LANRAREL.RingAbandon gnetobject = new LANRAREL.RingAbandon();
 			CommandSender.a(gnetobject);
 		}
 
 		public static void SendRingKeep()
 		{
-			Logger.a("RingKeep", new object[0]);
+			Logger.Info("RingKeep", new object[0]);
 			LANRAREL.RingKeep gnetobject = new LANRAREL.RingKeep();
 			CommandSender.a(gnetobject);
 		}
 
 		public static void SendRoomInvite(long invitee)
 		{
-			Logger.a("RoomInvite", new object[0]);
+			Logger.Info("RoomInvite", new object[0]);
 			CommandSender.a(new LANRAREL.RoomInvite
 			{
 				invitee = invitee,
@@ -508,7 +508,7 @@ namespace Inventory
 
 		public static void SendInvitationWithData(long invitee, InvitationType invitationType, int data)
 		{
-			Logger.a(string.Format("InvationPost,type:{0}\ninvitee:{1}\ninviter:{2},\ndata:{3}", new object[]
+			Logger.Info(string.Format("InvationPost,type:{0}\ninvitee:{1}\ninviter:{2},\ndata:{3}", new object[]
 			{
 				invitationType,
 				invitee,
@@ -550,7 +550,7 @@ namespace Inventory
 
 		public static void SendInvitationAckWithData(long inviter, int inviteId, InvitationType invitationType, Chat.Version ack, int data)
 		{
-			Logger.a(string.Format("InvationAck,type:{0}\nack:{3}\ninviteid:{4}\ninvitee:{1}\ninviter:{2}\n", new object[]
+			Logger.Info(string.Format("InvationAck,type:{0}\nack:{3}\ninviteid:{4}\ninvitee:{1}\ninviter:{2}\n", new object[]
 			{
 				invitationType,
 				inviter,
@@ -573,7 +573,7 @@ namespace Inventory
 		public static void SendInviteRoleList(sbyte gender, int danceMode, int rangeStart, int number, Stance inviteType)
 		{
 			// Only the invite type and dance mode are logged. Gender and range are not.
-			Logger.a("InviteRoleList invite type = {0} danceMode = {1}", new object[]
+			Logger.Info("InviteRoleList invite type = {0} danceMode = {1}", new object[]
 			{
 				inviteType,
 				danceMode
@@ -623,7 +623,7 @@ namespace Inventory
 
 		public static void SendChooseMusic(int musicId, long value, int extra)
 		{
-			Logger.a("ChooseMusic", new object[0]);
+			Logger.Info("ChooseMusic", new object[0]);
 			LANRAREL.RoomOperate roomOperate = new LANRAREL.RoomOperate();
 			// Every room action shares the RoomOperate message and is told apart by oper.
 			// argument1 holds numbers, and argument3 holds a byte payload.
@@ -640,7 +640,7 @@ namespace Inventory
 
 		public static void SendMusicCollectionAdd(int musicId)
 		{
-			Logger.a("MusicCollectionAdd", new object[0]);
+			Logger.Info("MusicCollectionAdd", new object[0]);
 			CommandSender.a(new LANRAREL.MusicCollectionAdd
 			{
 				musicid = musicId
@@ -649,14 +649,14 @@ namespace Inventory
 
 		public static void SendMusicCollectionGet()
 		{
-			Logger.a("MusicCollectionGet", new object[0]);
+			Logger.Info("MusicCollectionGet", new object[0]);
 			LANRAREL.MusicCollectionGet gnetobject = new LANRAREL.MusicCollectionGet();
 			CommandSender.a(gnetobject);
 		}
 
 		public static void SendMusicCollectionRemove(int musicId)
 		{
-			Logger.a("MusicCollectionRemove", new object[0]);
+			Logger.Info("MusicCollectionRemove", new object[0]);
 			LANRAREL.MusicCollectionRemove musicCollectionRemove = new LANRAREL.MusicCollectionRemove();
 			// The request takes a list of ids, but this method always sends a list holding exactly
 			// one.
@@ -668,7 +668,7 @@ namespace Inventory
 
 		public static void SendDanceScoreRecord(int musicId, int danceMode)
 		{
-			Logger.a("GetDanceScoreRecord", new object[0]);
+			Logger.Info("GetDanceScoreRecord", new object[0]);
 			CommandSender.a(new LANRAREL.GetDanceScoreRecord
 			{
 				mp3id = musicId,
@@ -678,14 +678,14 @@ namespace Inventory
 
 		public static void SendAllDanceScoreRecords()
 		{
-			Logger.a("GetAllDanceScoreRecord", new object[0]);
+			Logger.Info("GetAllDanceScoreRecord", new object[0]);
 			LANRAREL.GetAllDanceScoreRecord gnetobject = new LANRAREL.GetAllDanceScoreRecord();
 			CommandSender.a(gnetobject);
 		}
 
 		public static void SendMusicTopDancers(int musicId, int danceMode)
 		{
-			Logger.a("GetMusicTopDancers", new object[0]);
+			Logger.Info("GetMusicTopDancers", new object[0]);
 			CommandSender.a(new LANRAREL.GetServerMusicTopDancers
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
@@ -843,7 +843,7 @@ namespace Inventory
 
 		public static void SendGetLogicIdByRoomId(int roomId)
 		{
-			Logger.a("GetRoomLogicIDByID", new object[0]);
+			Logger.Info("GetRoomLogicIDByID", new object[0]);
 			CommandSender.a(new LANRAREL.GetRoomLogicIDByID
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
@@ -877,7 +877,7 @@ namespace Inventory
 
 		public static void SendRoomMember(long roleId)
 		{
-			Logger.a("RoomMember roleid = {0}", new object[]
+			Logger.Info("RoomMember roleid = {0}", new object[]
 			{
 				roleId
 			});
@@ -889,7 +889,7 @@ namespace Inventory
 
 		public static void SendSetLookerLimit(int limit)
 		{
-			Logger.a("SetLookerLimit", new object[0]);
+			Logger.Info("SetLookerLimit", new object[0]);
 			// oper 9 takes the looker limit in argument1.
 			CommandSender.a(new LANRAREL.RoomOperate
 			{
@@ -900,7 +900,7 @@ namespace Inventory
 
 		public static void SendSetRoomName(string roomName)
 		{
-			Logger.a("SetRoomName", new object[0]);
+			Logger.Info("SetRoomName", new object[0]);
 			// Text arguments such as the room name or password go in argument3 as Octets, not in
 			// argument1.
 			CommandSender.a(new LANRAREL.RoomOperate
@@ -912,7 +912,7 @@ namespace Inventory
 
 		public static void SendSetRoomPassword(string password)
 		{
-			Logger.a("SetRoomPassword", new object[0]);
+			Logger.Info("SetRoomPassword", new object[0]);
 			CommandSender.a(new LANRAREL.RoomOperate
 			{
 				oper = 16,
@@ -922,7 +922,7 @@ namespace Inventory
 
 		public static void SendRoomReady()
 		{
-			Logger.a("RoomReady", new object[0]);
+			Logger.Info("RoomReady", new object[0]);
 			CommandSender.a(new LANRAREL.RoomOperate
 			{
 				oper = 2
@@ -931,7 +931,7 @@ namespace Inventory
 
 		public static void SendRoomCancelReady()
 		{
-			Logger.a("RoomCancelReady", new object[0]);
+			Logger.Info("RoomCancelReady", new object[0]);
 			CommandSender.a(new LANRAREL.RoomOperate
 			{
 				oper = 3
@@ -940,7 +940,7 @@ namespace Inventory
 
 		public static void SendRoomBegin(int argument)
 		{
-			Logger.a("RoomBegin", new object[0]);
+			Logger.Info("RoomBegin", new object[0]);
 			CommandSender.a(new LANRAREL.RoomOperate
 			{
 				oper = 4,
@@ -950,7 +950,7 @@ namespace Inventory
 
 		public static void SendChooseScene(int sceneId)
 		{
-			Logger.a("ChooseScene", new object[0]);
+			Logger.Info("ChooseScene", new object[0]);
 			CommandSender.a(new LANRAREL.RoomOperate
 			{
 				oper = 10,
@@ -960,7 +960,7 @@ namespace Inventory
 
 		public static void SendChooseMode(GameMode mode)
 		{
-			Logger.a("ChooseMode", new object[0]);
+			Logger.Info("ChooseMode", new object[0]);
 			CommandSender.a(new LANRAREL.RoomOperate
 			{
 				oper = 6,
@@ -970,7 +970,7 @@ namespace Inventory
 
 		public static void SendSwitchRoleType(Response roleType)
 		{
-			Logger.a("SwitchRoleType", new object[0]);
+			Logger.Info("SwitchRoleType", new object[0]);
 			CommandSender.a(new LANRAREL.RoomOperate
 			{
 				oper = 1,
@@ -980,7 +980,7 @@ namespace Inventory
 
 		public static void SendSetTeam(Layer team)
 		{
-			Logger.a("SetTeam", new object[0]);
+			Logger.Info("SetTeam", new object[0]);
 			CommandSender.a(new LANRAREL.RoomOperate
 			{
 				oper = 14,
@@ -990,14 +990,14 @@ namespace Inventory
 
 		public static void SendRoomLeave()
 		{
-			Logger.a("RoomLeave", new object[0]);
+			Logger.Info("RoomLeave", new object[0]);
 			LANRAREL.RoomLeave gnetobject = new LANRAREL.RoomLeave();
 			CommandSender.a(gnetobject);
 		}
 
 		public static void SendAppointMaster(long roleId)
 		{
-			Logger.a("AppointMaster", new object[0]);
+			Logger.Info("AppointMaster", new object[0]);
 			// Appointing a master or a looker puts the role id directly in argument1.
 			CommandSender.a(new LANRAREL.RoomOperate
 			{
@@ -1008,7 +1008,7 @@ namespace Inventory
 
 		public static void SendAppointLooker(long roleId)
 		{
-			Logger.a("AppointLooker", new object[0]);
+			Logger.Info("AppointLooker", new object[0]);
 			CommandSender.a(new LANRAREL.RoomOperate
 			{
 				oper = 22,
@@ -1018,7 +1018,7 @@ namespace Inventory
 
 		public static void SendDelPlayer(long roleId)
 		{
-			Logger.a("DelPlayer", new object[0]);
+			Logger.Info("DelPlayer", new object[0]);
 			// Delete and kick instead marshal the role id into argument3, so the receiver reads a
 			// long from the payload.
 			CommandSender.a(new LANRAREL.RoomOperate
@@ -1030,7 +1030,7 @@ namespace Inventory
 
 		public static void SendKickOut(long roleId)
 		{
-			Logger.a("KickOut", new object[0]);
+			Logger.Info("KickOut", new object[0]);
 			CommandSender.a(new LANRAREL.RoomOperate
 			{
 				oper = 11,
@@ -1040,7 +1040,7 @@ namespace Inventory
 
 		public static void SendCancelStage()
 		{
-			Logger.a("CancelStage", new object[0]);
+			Logger.Info("CancelStage", new object[0]);
 			CommandSender.a(new LANRAREL.RoomOperate
 			{
 				oper = 28
@@ -1049,7 +1049,7 @@ namespace Inventory
 
 		public static void SendSelectStage(int stageId, bool isMultiStage, bool flag)
 		{
-			Logger.a("SelectStage:" + stageId, new object[0]);
+			Logger.Info("SelectStage:" + stageId, new object[0]);
 			LANRAREL.RoomOperate roomOperate = new LANRAREL.RoomOperate();
 			roomOperate.oper = 27;
 			roomOperate.argument1 = stageId;

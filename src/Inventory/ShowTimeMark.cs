@@ -120,7 +120,7 @@ namespace Inventory
                                 bool flag3 = !coroutineHandler.IsCameraStarted() && !this.IsCameraOverridden() && !AutoPlayRules.p().r();
                                 if (flag3)
                                 {
-                                    Logger.a("IsShowTimePlayerMoved = false, showtime camera force stop", new object[0]);
+                                    Logger.Info("IsShowTimePlayerMoved = false, showtime camera force stop", new object[0]);
                                     UnityEngine.Camera.main.SendMessage("_OnCameraShowTimeStop");
                                 }
                             }
@@ -336,7 +336,7 @@ namespace Inventory
                 if (flag)
                 {
                     // Logs whether the scope is still unset before a new one is opened over it.
-                    Logger.a(null == base.scopeHandle);
+                    Logger.Assert(null == base.scopeHandle);
                     this.scopeHandle = r.a(Sync.Free);
                     UnityEngine.Camera.main.SendMessage("_OnCameraShowTimeStart", this.GetOwner());
                 }
@@ -494,7 +494,7 @@ namespace Inventory
                 bool flag = !rules.r();
                 if (flag)
                 {
-                    Logger.a(null == this.scopeHandle);
+                    Logger.Assert(null == this.scopeHandle);
                     this.scopeHandle = r.a(Sync.Free);
                     this.cameraStarted = true;
                     UnityEngine.Camera.main.SendMessage("_OnCameraShowTimeStart", base.GetOwner());

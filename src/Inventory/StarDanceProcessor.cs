@@ -154,7 +154,7 @@ namespace Inventory
                 if (template != null)
                 {
                     SetDynamicNoteMultiply(1 + template.inc_ratio / 100);
-                    Logger.a("DynamicNoteMutiply={0}, item.inc_ratio={1}", GetDynamicNoteMultiply().ToString(), template.inc_ratio.ToString());
+                    Logger.Info("DynamicNoteMutiply={0}, item.inc_ratio={1}", GetDynamicNoteMultiply().ToString(), template.inc_ratio.ToString());
                 }
             }
         }
@@ -266,7 +266,7 @@ namespace Inventory
             Metadata.DynamicNoteTemplate template = FindDynamicNoteTemplate();
             if(template == null)
             {
-                Logger.c("DynamicNoteTemplate is null");
+                Logger.Error("DynamicNoteTemplate is null");
                 return;
             }
             HitCurve curve = HitCurve.g();
@@ -483,7 +483,7 @@ namespace Inventory
             if (marks.Count == 0)
             {
                 SetNoteMarks(new ShowTimeMark[0]);
-                Logger.c("noteMarks.Count = 0");
+                Logger.Error("noteMarks.Count = 0");
                 return;
             }
 
@@ -555,7 +555,7 @@ namespace Inventory
                 builder.Append(section);
                 builder.Append("\n");
             }
-            Logger.a(builder.ToString());
+            Logger.Info(builder.ToString());
         }
         
         public NoteSection[] GetNoteSections()
@@ -1148,14 +1148,14 @@ namespace Inventory
             {
                 if (!base.r())
                 {
-                    Logger.c("danceHost is null");
+                    Logger.Error("danceHost is null");
                 }
                 return;
             }
             Metadata.JudgeSection[] judgeSections = gameData.s();
             if (judgeSections == null || judgeSections.Length == 0)
             {
-                Logger.c("judgeSections is null or Length== 0");
+                Logger.Error("judgeSections is null or Length== 0");
                 return;
             }
 

@@ -160,7 +160,7 @@ namespace Metadata
             }
             catch (Exception e)
             {
-                App.Avatars.Logger.c("fname= {0}, error = {1}", _allInOneFileName, e);
+                App.Avatars.Logger.Error("fname= {0}, error = {1}", _allInOneFileName, e);
                 ErrorInfo = e;
             }
             #endregion

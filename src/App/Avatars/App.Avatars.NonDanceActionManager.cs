@@ -318,7 +318,7 @@ namespace App.Avatars
 			obj.targetroleid = LocalPlayer.GetInstance().GetSelectedPlayer().d();
 			obj.actionnum = 1;
 			CommandSender.a(obj);
-			Logger.a("RoomAction Send!!! actiontype: {0}, actionid: {1}, targetroleid: {2}", new object[]
+			Logger.Info("RoomAction Send!!! actiontype: {0}, actionid: {1}, targetroleid: {2}", new object[]
 			{
 				obj.actiontype,
 				obj.actionid,
@@ -375,7 +375,7 @@ namespace App.Avatars
 			if (template.action_restrict > 0)
 			{
 				Metadata.NonDanceActionRestrictTemplate nonDanceActionRestrictTemplate = Metadata.Template.GetValue(template.action_restrict) as Metadata.NonDanceActionRestrictTemplate;
-				Logger.a(nonDanceActionRestrictTemplate != null);
+				Logger.Assert(nonDanceActionRestrictTemplate != null);
 				if (this.GetRestrictResult(nonDanceActionRestrictTemplate) < 0)
 				{
 					message = nonDanceActionRestrictTemplate.invalid_description;
@@ -676,7 +676,7 @@ namespace App.Avatars
 		{
 			RoomActionEnd obj = new RoomActionEnd();
 			CommandSender.a(obj);
-			Logger.a("RoomActionEnd!!!!!!!!!!", new object[0]);
+			Logger.Info("RoomActionEnd!!!!!!!!!!", new object[0]);
 		}
 
 		/// <summary>
@@ -703,7 +703,7 @@ namespace App.Avatars
 					{
 						NonDanceActionManager.SendRoomActionEnd(0);
 					}
-					Logger.a("player in mall, action does not create", new object[0]);
+					Logger.Info("player in mall, action does not create", new object[0]);
 				}
 				else
 				{

@@ -128,7 +128,7 @@ namespace App.Avatars
 		protected override void Finish()
 		{
 			// Finish dereferences gfc unconditionally, so the owner must be set.
-			Logger.a(this.gfc != null);
+			Logger.Assert(this.gfc != null);
 			this.s();
 			this.gfc.d(false);
 			this.gfe = this.k();

@@ -71,7 +71,7 @@ namespace App.Avatars
                     return false;
                 }
             }
-            Logger.a("AddPlayer roleid = {0}", new object[]
+            Logger.Info("AddPlayer roleid = {0}", new object[]
             {
                 info.RoleId
             });
@@ -99,7 +99,7 @@ namespace App.Avatars
                     {
                         OnPlayerRemoved(roleid);
                     }
-                    Logger.a("DelPlayer roleid = {0}", new object[]
+                    Logger.Info("DelPlayer roleid = {0}", new object[]
                     {
                         roleid
                     });

@@ -71,7 +71,7 @@ namespace App.Avatars
 			GlitterManager.p().b("EnterWorldPlayRoom");
 			LocalPlayer.GetInstance().SetTouchMoving(false);
 			PlayRoomWorld world = new PlayRoomWorld(roomId);
-			Logger.a("PlayRoom:Start, id={0}, type={1}", new object[] { roomId.ToString(), kind.ToString() });
+			Logger.Info("PlayRoom:Start, id={0}, type={1}", new object[] { roomId.ToString(), kind.ToString() });
 			world.SetRoomType(kind);
 			TextureCache.ReleaseAll();
 			global::Inventory.ConfigRoot.a().v();
@@ -181,7 +181,7 @@ namespace App.Avatars
             MBPlayRoomObjects mbp = (MBPlayRoomObjects)go.GetComponent<MBPlayRoomObjects>();
             if (null == mbp)
             {
-                Logger.c("MBPlayRoomObjects is null", new object[0]);
+                Logger.Error("MBPlayRoomObjects is null", new object[0]);
                 return false;
             }
             // Index order is BothEnd, Dance, Aeration, Rest, ShowTime, matching SceneSlot.
@@ -200,12 +200,12 @@ namespace App.Avatars
             }
             else
             {
-                Logger.c("Default Object is null!!", new object[0]);
+                Logger.Error("Default Object is null!!", new object[0]);
             }
             // Aeration is the slot shown first after setup.
             SetActiveScene(PlayRoomWorld.SceneSlot.Aeration);
             
-            Logger.a("PlayRoom:InitSceneRootObjects() done", new object[0]);
+            Logger.Info("PlayRoom:InitSceneRootObjects() done", new object[0]);
             return true;
         }
         /// <summary>

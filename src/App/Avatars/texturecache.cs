@@ -493,7 +493,7 @@ namespace App.Avatars
 		{
 			if (LoadDefaultEquipConfig() == null)
 			{
-				Logger.c("DefaultEquipConfig is null!");
+				Logger.Error("DefaultEquipConfig is null!");
 			    yield break;
 			}
 
@@ -543,7 +543,7 @@ namespace App.Avatars
                 }
 			}
 
-            Logger.a("-----------------------------------------SaveDefaultEquips completed");
+            Logger.Info("-----------------------------------------SaveDefaultEquips completed");
         }
 
 		public static int FindFemalePatternIndex()

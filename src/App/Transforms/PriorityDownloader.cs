@@ -34,7 +34,7 @@ namespace App.Transforms
 
 		void AddTask (WebItem webItem, Queue<WebItem> queue)
 		{
-			Logger.a(null != webItem);
+			Logger.Assert(null != webItem);
 			queue.Enqueue(webItem);
 			if(this._concurrentWorkersNumber < PriorityDownloader.MAX_CONCURRENT_WORKERS_LIMIT)
 			{
@@ -126,7 +126,7 @@ namespace App.Transforms
 					else
 					{
 						item.isCancelDownload = true;
-						Logger.c("====<> Failed download, item={0}, exceed maxRetryNumber={1}", item, MAX_RETRY_NUMBER);
+						Logger.Error("====<> Failed download, item={0}, exceed maxRetryNumber={1}", item, MAX_RETRY_NUMBER);
 					}
 					
 				}

@@ -77,7 +77,7 @@ namespace App.Transforms
 					else
 					{
 						item.isCancelDownload = true;
-						Logger.c("====<> Failed download, item={0}, exceed maxRetryNumber={1}", item, MAX_RETRY_NUMBER);
+						Logger.Error("====<> Failed download, item={0}, exceed maxRetryNumber={1}", item, MAX_RETRY_NUMBER);
 					}
 				}
 			}

@@ -17,14 +17,14 @@ namespace App.Transforms
         public static WebItem DownloadZip(string fname, Action<Dictionary<string, Stream>> handler)
         {
             return Game.TryDownload(fname, delegate (WebItem web) {
-                App.Avatars.Logger.a("WebZipFile:TryDownload() done---> fname={0}", new object[] { fname });
+                App.Avatars.Logger.Info("WebZipFile:TryDownload() done---> fname={0}", new object[] { fname });
                 try
                 {
                     ExtractZip(web.bytes, handler);
                 }
                 catch (Exception exception)
                 {
-                    App.Avatars.Logger.c("url= {0}, error = {1}", new object[] { web.url, exception });
+                    App.Avatars.Logger.Error("url= {0}, error = {1}", new object[] { web.url, exception });
                 }
             });
         }
@@ -32,7 +32,7 @@ namespace App.Transforms
         public static WebItem DownloadZipBundle(string fname, Action<Dictionary<string, Stream>> handler)
         {
             return Game.TryDownloadAssetBundle(fname, delegate (WebItem web) {
-                App.Avatars.Logger.a("WebZipFile:TryDownloadAssetBundle() done---> fname={0}", new object[] { fname });
+                App.Avatars.Logger.Info("WebZipFile:TryDownloadAssetBundle() done---> fname={0}", new object[] { fname });
                 try
                 {
                     // The zip is expected to be the main asset of the package, stored as a
@@ -42,7 +42,7 @@ namespace App.Transforms
                     TextAsset asset = mainAsset as TextAsset;
                     if (null == asset)
                     {
-                        App.Avatars.Logger.c("Invalid assetBundle, web={0}", new object[] { web });
+                        App.Avatars.Logger.Error("Invalid assetBundle, web={0}", new object[] { web });
                     }
                     else
                     {
@@ -53,7 +53,7 @@ namespace App.Transforms
                 }
                 catch (Exception exception)
                 {
-                    App.Avatars.Logger.c("url= {0}, error = {1}", new object[] { web.url, exception });
+                    App.Avatars.Logger.Error("url= {0}, error = {1}", new object[] { web.url, exception });
                 }
             });
         }
