@@ -6,7 +6,6 @@ namespace Metadata
     using System.Collections.Generic;
     using System.IO;
     using Metadata;
-    using Core;
 
     [System.Serializable]
     public struct ActionPos2: ISerializableMetadataLoadable

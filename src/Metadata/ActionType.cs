@@ -1,0 +1,9 @@
+namespace Metadata
+{
+    public enum ActionType
+    {
+        Instant,
+        Persist,
+        Move
+    }
+}

@@ -1,0 +1,9 @@
+namespace Metadata
+{
+    public enum BipRoationType
+    {
+        None,
+        Reverse,
+        Left
+    }
+}

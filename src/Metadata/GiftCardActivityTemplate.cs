@@ -1,0 +1,7 @@
+namespace Metadata
+{
+    [System.Serializable]
+    public class GiftCardActivityTemplate : ActivityTemplate
+    {
+    }
+}

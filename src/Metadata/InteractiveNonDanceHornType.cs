@@ -1,0 +1,7 @@
+namespace Metadata
+{
+    public enum InteractiveNonDanceHornType
+    {
+        HornGreen
+    }
+}

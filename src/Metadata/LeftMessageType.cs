@@ -1,0 +1,10 @@
+namespace Metadata
+{
+    public enum LeftMessageType
+    {
+        NewFriend,
+        NewMail,
+        SysMessage,
+        NewClubMessage
+    }
+}

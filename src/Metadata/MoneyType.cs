@@ -1,0 +1,10 @@
+namespace Metadata
+{
+    public enum MoneyType
+    {
+        GameCoin,
+        R,
+        RBinding,
+        RAll
+    }
+}

@@ -1,0 +1,6 @@
+namespace Metadata
+{
+    public enum MusicLabel
+    {
+    }
+}

@@ -1,0 +1,27 @@
+namespace Metadata
+{
+    using System.IO;
+
+    [System.Serializable]
+    public class SystemMsgConfig : Config
+    {
+        public SystemMsgItem[] items;
+
+        protected override void _Load(BinaryReader reader)
+        {
+            base._Load(reader);
+            items = ReadArray<SystemMsgItem>(reader);
+        }
+
+        [System.Serializable]
+        public class SystemMsgItem : SerializableMetadata
+        {
+            public int type;
+
+            protected override void _Load(BinaryReader reader)
+            {
+                type = reader.ReadInt32();
+            }
+        }
+    }
+}
