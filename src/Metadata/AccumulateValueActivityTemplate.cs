@@ -5,7 +5,10 @@ namespace Metadata
     {
         public enum ValueType
         {
-            Charge, Consume, DailyCharge, DailyConsume
+            Charge,
+            Consume,
+            DailyCharge,
+            DailyConsume
         }
     }
 }

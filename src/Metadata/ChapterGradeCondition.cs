@@ -20,17 +20,31 @@ namespace Metadata
 
         public enum DataType
         {
-            Score, Accuracy, ComboNum, PerfectNum, CoolNum, GoodNum, MissNum
+            Score,
+            Accuracy,
+            ComboNum,
+            PerfectNum,
+            CoolNum,
+            GoodNum,
+            MissNum
         }
 
         public enum DataFilter
         {
-            Single, Lowest, Highest, Average, AddUp
+            Single,
+            Lowest,
+            Highest,
+            Average,
+            AddUp
         }
 
         public enum Condition
         {
-            Equal, Large, LargeEqual, Less, LessEqual
+            Equal,
+            Large,
+            LargeEqual,
+            Less,
+            LessEqual
         }
     }
 }

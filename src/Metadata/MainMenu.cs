@@ -32,7 +32,25 @@ namespace Metadata
 
         public enum ItemType
         {
-            Activity, Career, ErrorFeedback, Forum, ItemBag, Mail, Option, PersonalInfo, Marry, Rank, Shop, Social, LineFriend, Task, VIP, Share, Club, FriendCenter, GameHelper
+            Activity,
+            Career,
+            ErrorFeedback,
+            Forum,
+            ItemBag,
+            Mail,
+            Option,
+            PersonalInfo,
+            Marry,
+            Rank,
+            Shop,
+            Social,
+            LineFriend,
+            Task,
+            VIP,
+            Share,
+            Club,
+            FriendCenter,
+            GameHelper
         }
     }
 }
