@@ -23,3 +23,5 @@ public class UISliderColors : MonoBehaviour { }
 public class UISoundVolume : MonoBehaviour { }
 public class UITable : MonoBehaviour { }
 public class UIButtonSound : MonoBehaviour { }
+
+public class UIAtlas : MonoBehaviour { }

@@ -40,6 +40,7 @@ namespace UnityEngine
         {
             Time.Advance(deltaTime);
             Input.BeginFrame();
+            WWW.LoadPending();
             foreach (MonoBehaviour mb in LiveBehaviours())
             {
                 if (mb.m_Started || mb.m_Destroyed || !mb.enabled || !mb.gameObject.activeInHierarchy) continue;

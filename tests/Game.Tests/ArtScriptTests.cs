@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests
+namespace Tests
 {
     public class ArtScriptTests : SceneTest
     {
@@ -280,6 +280,119 @@ namespace Game.Tests
             Assert.Equal(FogMode.Exponential, RenderSettings.fogMode);
             Assert.Equal(0.02f, RenderSettings.fogDensity);
             Assert.Equal(Color.blue, RenderSettings.ambientLight);
+        }
+            [Fact]
+        public void UvAnimatorScrollsTheOffsetAfterItsFirstInterval()
+        {
+            GameObject go = new GameObject("water");
+            go.AddComponent<MeshRenderer>();
+            tp_UVanimatior uv = go.AddComponent<tp_UVanimatior>();
+            uv.firstinterval = 0.45f;
+            uv.uvOffsetAnimation = new UVANI { useXAnimation = true, xScrollSpeed = 0.5f };
+            Frames(4);
+            Assert.Equal(0f, go.renderer.material.mainTextureOffset.x);
+            Frames(11);
+            Assert.Equal(0.5f, go.renderer.material.mainTextureOffset.x, 3);
+        }
+
+        [Fact]
+        public void TextureAnimatorShowsItsFramesAndColorsWhilePlaying()
+        {
+            GameObject go = new GameObject("screen");
+            go.AddComponent<MeshRenderer>();
+            go.SetActive(false);
+            Texture[] frames = { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
+            tp_TextureAnimator animator = go.AddComponent<tp_TextureAnimator>();
+            animator.playNum = -1;
+            animator.firstinterval = 0.5f;
+            animator.frameSequentialAnimation = new SEQUENCE { useFrameSequentialAni = true, frames = frames, fps = 10 };
+            animator.singleSequenceAnimation = new SINGLESEQUENCE();
+            animator.uvOffsetAnimation = new UVANI();
+            animator.uvScaleAnimation = new UVANI();
+            animator.shaderColorType = App.Alignment.Center;
+            animator.colorChanger = new COLORCHANGER { useColorChanger = true, colorSpeed = 0.5f, colors = new[] { Color.red, Color.blue } };
+            animator.alphaChanger = new ALPHACHANGER();
+            go.SetActive(true);
+            Frames(3);
+            Assert.Null(go.renderer.material.mainTexture);
+            Frames(6);
+            Assert.Same(frames[1], go.renderer.material.mainTexture);
+            Assert.True(go.renderer.material.color.r > 0f && go.renderer.material.color.b > 0f);
+        }
+
+        static GameObject Tagged(string name, string tag)
+        {
+            GameObject go = new GameObject(name);
+            go.tag = tag;
+            go.AddComponent<MeshRenderer>().material.color = Color.white;
+            return go;
+        }
+
+        [Fact]
+        public void ColorChangersFadeTaggedObjectsToTheTargetAndBack()
+        {
+            GameObject a = Tagged("a", "darkenObject"), b = Tagged("b", "dimObject");
+            GameObject host = new GameObject("host");
+            host.SetActive(false);
+            tp_textureColorChange change = host.AddComponent<tp_textureColorChange>();
+            change.shaderColor = App.Alignment.Center;
+            change.aDurationTime = 0.45f;
+            change.bDurationTime = 0.45f;
+            change.changeTime = 1f;
+            tp_TagTexColorChange tagChange = host.AddComponent<tp_TagTexColorChange>();
+            tagChange.objectTag = "dimObject";
+            tagChange.shaderColor = App.Alignment.Center;
+            tagChange.aDurationTime = 0.45f;
+            tagChange.bDurationTime = 0.45f;
+            tagChange.changeTime = 1f;
+            host.SetActive(true);
+            Frames(11);
+            Assert.InRange(a.renderer.material.color.r, 0.3f, 0.7f);
+            Assert.InRange(b.renderer.material.color.r, 0.3f, 0.7f);
+            Frames(7);
+            Assert.Equal(Color.black, a.renderer.material.color);
+            Assert.Equal(Color.black, b.renderer.material.color);
+            Frames(16);
+            Assert.Equal(Color.white, a.renderer.material.color);
+            Assert.Equal(Color.white, b.renderer.material.color);
+        }
+
+        [Fact]
+        public void ColorToggleDarkensTaggedObjectsWhileEnabled()
+        {
+            GameObject a = Tagged("a", "darkenObject");
+            GameObject host = new GameObject("host");
+            host.SetActive(false);
+            tp_TagTexColorToggle toggle = host.AddComponent<tp_TagTexColorToggle>();
+            toggle.shaderColor = App.Alignment.Center;
+            host.SetActive(true);
+            Frames(1);
+            Assert.Equal(Color.black, a.renderer.material.color);
+            toggle.enabled = false;
+            Assert.Equal(Color.white, a.renderer.material.color);
+        }
+
+        [Fact]
+        public void ObjCreaterSpawnsSeedsAndRemovesItsObjectWhenDone()
+        {
+            GameObject prefab = new GameObject("seed");
+            GameObject host = new GameObject("host");
+            host.SetActive(false);
+            tp_OBJCreater creater = host.AddComponent<tp_OBJCreater>();
+            creater.createOBJ = prefab;
+            creater.createNum = 1;
+            creater.firstInterval = 0.5f;
+            creater.interval = 1f;
+            creater.duration = 1f;
+            creater.autoDestory = true;
+            creater.destory = App.Visibility.Shown;
+            host.SetActive(true);
+            Frames(4);
+            Assert.Equal(0, host.transform.childCount);
+            Frames(3);
+            Assert.Equal("seed(Clone)", host.transform.GetChild(0).name);
+            Frames(30);
+            Assert.True(host == null);
         }
     }
 }

@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace Game.Tests
+namespace Tests
 {
     /// <summary>Each test starts from an empty scene of the engine stand-in.</summary>
     public abstract class SceneTest : IDisposable

@@ -5,7 +5,7 @@ using Chat;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests
+namespace Tests
 {
     public class UtilityTests : SceneTest
     {

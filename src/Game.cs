@@ -1,0 +1,186 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
+using App.Transforms;
+using UnityEngine;
+
+/// <summary>
+/// The game's start: the first scene holds this component. It owns the coroutine runner, the
+/// downloads and the connection, and lives across level loads.
+/// </summary>
+public class Game : MonoBehaviour
+{
+	public static Game Instance { get; private set; }
+
+	public static float CurProgress { get; set; }
+
+	public static bool isItemsRequiredLoaded;
+
+	/// <summary>
+	/// While false, only the downloads asked for outside the loading phase are fetched.
+	/// </summary>
+	public static bool IsBackgroundDownloadEnabled;
+
+	private static IWebItemProvider _downloader = new PriorityDownloader();
+	private static List<WebItem> _finalized = new List<WebItem>();
+	private static MonoBehaviour _worldRunner;
+
+	/// <summary>
+	/// Runs the coroutines started for the current world; it goes with the world's level.
+	/// </summary>
+	private class WorldCoroutineRunner : MonoBehaviour
+	{
+	}
+
+	void Awake()
+	{
+		if (Instance != null && Instance != this)
+		{
+			Destroy(gameObject);
+			return;
+		}
+		Instance = this;
+		DontDestroyOnLoad(gameObject);
+	}
+
+	IEnumerator Start()
+	{
+		if (DownloadPaths.p() != "file://" + DownloadPaths.c())
+		{
+			BundleDownloader patcher = BundleDownloader.GetInstance();
+			yield return StartCoroutine(patcher.DownloadManifest());
+			yield return StartCoroutine(patcher.RunUpdate());
+		}
+		CurProgress = 1f;
+	}
+
+	void Update()
+	{
+		WebItem[] finalized;
+		lock (_finalized)
+		{
+			finalized = _finalized.ToArray();
+			_finalized.Clear();
+		}
+		foreach (WebItem item in finalized)
+		{
+			item.Dispose();
+		}
+	}
+
+	#region Coroutines
+	public static new Coroutine StartCoroutine(IEnumerator routine)
+	{
+		return ((MonoBehaviour)Instance).StartCoroutine(routine);
+	}
+
+	/// <summary>
+	/// Starts a coroutine that ends with the current world: leaving its level stops it.
+	/// </summary>
+	public static Coroutine StartCoroutineInWorld(IEnumerator routine)
+	{
+		if (_worldRunner == null)
+		{
+			_worldRunner = new GameObject("WorldCoroutines").AddComponent<WorldCoroutineRunner>();
+		}
+		return _worldRunner.StartCoroutine(routine);
+	}
+
+	/// <summary>
+	/// Runs the routine until it ends or the time is up, whichever comes first.
+	/// </summary>
+	public static Coroutine StartCoroutineTimeout(IEnumerator routine, float timeout)
+	{
+		return StartCoroutine(_lpfnTimeout(routine, Time.time + timeout));
+	}
+
+	private static IEnumerator _lpfnTimeout(IEnumerator routine, float deadline)
+	{
+		while (Time.time < deadline && routine.MoveNext())
+		{
+			yield return routine.Current;
+		}
+	}
+	#endregion
+
+	#region Downloads
+	public static WebItem TryDownload(string fname, Action<WebItem> handler, LoadPhase where = LoadPhase.Idle)
+	{
+		WebItem item = new WebItemWWW(fname, handler);
+		_downloader.Refresh(item, where);
+		return item;
+	}
+
+	public static WebItem TryDownloadAssetBundle(string fname, Action<WebItem> handler = null, LoadPhase where = LoadPhase.Idle)
+	{
+		WebItem item = new WebItemAssetBundle(fname, handler);
+		_downloader.Refresh(item, where);
+		return item;
+	}
+
+	/// <summary>
+	/// Waits until every queued download is handled or given up.
+	/// </summary>
+	public static Coroutine WaitForDownload()
+	{
+		return StartCoroutine(_lpfnWaitForDownload());
+	}
+
+	private static IEnumerator _lpfnWaitForDownload()
+	{
+		while (_downloader.GetItems().Exists(item => !item.isHandled && !item.isCancelDownload))
+		{
+			yield return null;
+		}
+	}
+
+	/// <summary>
+	/// The URL of the local copy of a file in the player's data folder.
+	/// </summary>
+	public static string MakeUrl(string fname, bool isFnameMD5)
+	{
+		return "file://" + DownloadPaths.c() + "/" + _FileName(fname, isFnameMD5);
+	}
+
+	/// <summary>
+	/// The URL of the file in the update folder, used when the local copy is missing or too old.
+	/// </summary>
+	public static string MakeBackupUrl(string fname, bool isFnameMD5)
+	{
+		return DownloadPaths.p() + "/" + _FileName(fname, isFnameMD5);
+	}
+
+	private static string _FileName(string fname, bool isFnameMD5)
+	{
+		if (!isFnameMD5)
+		{
+			return fname;
+		}
+		using (MD5 md5 = MD5.Create())
+		{
+			return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(fname))).Replace("-", string.Empty).ToLowerInvariant();
+		}
+	}
+
+	/// <summary>
+	/// Queues a download again after its data was found bad.
+	/// </summary>
+	public static void Reconnect(WebItem item)
+	{
+		_downloader.Refresh(item, LoadPhase.Idle);
+	}
+
+	/// <summary>
+	/// Called from a WebItem's finalizer, off the main thread: the item is disposed on the next frame.
+	/// </summary>
+	public static void FinalizeObject(WebItem item)
+	{
+		lock (_finalized)
+		{
+			_finalized.Add(item);
+		}
+	}
+	#endregion
+}

@@ -1,0 +1,9 @@
+namespace Metadata
+{
+    /// <summary>
+    /// Named by the declarations in Enums.cs, which read none of its members.
+    /// </summary>
+    public enum MusicLabel
+    {
+    }
+}

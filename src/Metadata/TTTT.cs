@@ -1,0 +1,9 @@
+namespace App.Avatars
+{
+    /// <summary>
+    /// Named by the declarations in Enums.cs, which read none of its members.
+    /// </summary>
+    public enum TTTT
+    {
+    }
+}

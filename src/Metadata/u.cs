@@ -1,0 +1,9 @@
+namespace Chat
+{
+    /// <summary>
+    /// Named by the declarations in Enums.cs, which read none of its members.
+    /// </summary>
+    public class u
+    {
+    }
+}

@@ -1,0 +1,141 @@
+// Stand-in for the Unity player: it opens the first scene (a GameObject carrying the game's start component,
+// Game), runs the frame loop at 30 frames a second, prints the active UI as text and takes typed commands from
+// standard input or a script file:
+//   show                  print the active objects and their text
+//   click <path>          deliver a click to the object at that path, as NGUI does
+//   key <KeyCode>         press and release a key
+//   wait <seconds>        let the game run
+//   quit                  end the program
+// Options: --data <folder> (the player's data folder, default: the repo's assets/), --script <file>.
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+namespace Player
+{
+    public static class Program
+    {
+        const float FrameTime = 1f / 30f;
+
+        public static int Main(string[] args)
+        {
+            string data = null, script = null;
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                if (args[i] == "--data") data = args[i + 1];
+                else if (args[i] == "--script") script = args[i + 1];
+            }
+            Application.dataPath = data ?? FindAssets();
+            TextReader input = script != null ? new StreamReader(script) : Console.In;
+            BlockingCollection<string> commands = new BlockingCollection<string>();
+            Thread reader = new Thread(() =>
+            {
+                string line;
+                while ((line = input.ReadLine()) != null) commands.Add(line);
+                commands.CompleteAdding();
+            }) { IsBackground = true };
+            reader.Start();
+
+            new GameObject("Game").AddComponent<Game>();
+            while (true)
+            {
+                string command;
+                if (commands.IsCompleted) return 0;
+                if (commands.TryTake(out command, (int)(FrameTime * 1000)))
+                {
+                    if (!Run(command.Trim())) return 0;
+                }
+                Engine.Step(FrameTime);
+            }
+        }
+
+        /// <summary>The repo's assets/ folder, found from the working folder upward.</summary>
+        static string FindAssets()
+        {
+            for (DirectoryInfo dir = new DirectoryInfo(Directory.GetCurrentDirectory()); dir != null; dir = dir.Parent)
+                if (Directory.Exists(Path.Combine(dir.FullName, "assets"))) return Path.Combine(dir.FullName, "assets");
+            return "assets";
+        }
+
+        static bool Run(string command)
+        {
+            if (command.Length == 0 || command.StartsWith("#")) return true;
+            string[] parts = command.Split(new[] { ' ' }, 2);
+            string arg = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+            switch (parts[0])
+            {
+                case "quit":
+                    return false;
+                case "show":
+                    Console.Write(Show());
+                    break;
+                case "wait":
+                    float seconds = float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
+                    for (float t = 0f; t < seconds; t += FrameTime)
+                    {
+                        Thread.Sleep((int)(FrameTime * 1000));
+                        Engine.Step(FrameTime);
+                    }
+                    break;
+                case "click":
+                    GameObject target = Find(arg);
+                    if (target == null) Console.WriteLine("no active object " + arg);
+                    else
+                    {
+                        target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                        target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+                        target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                    }
+                    break;
+                case "key":
+                    KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg);
+                    Input.Press(key);
+                    Input.Release(key);
+                    if (UICamera.selectedObject != null)
+                        UICamera.selectedObject.SendMessage("OnKey", key, SendMessageOptions.DontRequireReceiver);
+                    break;
+                default:
+                    Console.WriteLine("unknown command: " + command);
+                    break;
+            }
+            return true;
+        }
+
+        static string PathOf(Transform t)
+        {
+            return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+        }
+
+        static GameObject Find(string path)
+        {
+            foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+                if (PathOf(go.transform) == path) return go;
+            return null;
+        }
+
+        /// <summary>The active objects, one a line with their path and components.</summary>
+        public static string Show()
+        {
+            StringBuilder text = new StringBuilder();
+            foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+            {
+                if (go.transform.parent != null) continue;
+                Append(go.transform, 0, text);
+            }
+            return text.ToString();
+        }
+
+        static void Append(Transform t, int depth, StringBuilder text)
+        {
+            if (!t.gameObject.activeSelf) return;
+            text.Append(' ', depth * 2).Append(t.name);
+            foreach (Component c in t.GetComponents<Component>())
+                if (!(c is Transform)) text.Append(" [").Append(c.GetType().Name).Append(']');
+            text.AppendLine();
+            foreach (Transform child in t) Append(child, depth + 1, text);
+        }
+    }
+}

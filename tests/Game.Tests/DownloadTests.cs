@@ -1,0 +1,142 @@
+using System;
+using System.Collections;
+using System.IO;
+using App.Transforms;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class DownloadTests : SceneTest
+    {
+        readonly string _data = Temp("data");
+
+        static string Temp(string name)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"), name);
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        public DownloadTests()
+        {
+            Application.dataPath = _data;
+            DownloadPaths.UpdateUrl = null;
+            new GameObject("Game").AddComponent<global::Game>();
+        }
+
+        static void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 300 && !done(); i++) Engine.Step(0.1f);
+            Assert.True(done());
+        }
+
+        [Fact]
+        public void AFileIsFetchedOnceSharedWhileHeldAndReleasedAtZero()
+        {
+            File.WriteAllText(Path.Combine(_data, "a.txt"), "hello");
+            string seen = null;
+            WebItem first = global::Game.TryDownload("a.txt", web => seen = web.text);
+            WebItem second = global::Game.TryDownload("a.txt", null);
+            Until(() => first.isHandled && second.isHandled);
+            Assert.Equal("hello", seen);
+            byte[] shared = first.bytes;
+            Assert.Same(shared, second.bytes);
+            first.Dispose();
+            Assert.Same(shared, second.bytes);
+            second.Dispose();
+            WebItem third = global::Game.TryDownload("a.txt", null);
+            Until(() => third.isHandled);
+            Assert.NotSame(shared, third.bytes);
+        }
+
+        [Fact]
+        public void AMissingLocalFileComesFromTheUpdateFolder()
+        {
+            string update = Temp("update");
+            File.WriteAllText(Path.Combine(update, "b.txt"), "remote");
+            DownloadPaths.UpdateUrl = "file://" + update;
+            WebItem item = global::Game.TryDownload("b.txt", null);
+            Until(() => item.isHandled);
+            Assert.Equal("remote", item.text);
+        }
+
+        [Fact]
+        public void AFailedDownloadIsRetriedThenGivenUp()
+        {
+            WebItem item = global::Game.TryDownload("missing.txt", null);
+            Until(() => item.isCancelDownload);
+            Assert.Equal(5, item.retryNumber);
+            Assert.False(item.isHandled);
+        }
+
+        [Fact]
+        public void ThePatcherFetchesWhatItsMd5TableSaysChanged()
+        {
+            Engine.Reset();
+            string update = Temp("update");
+            Directory.CreateDirectory(Path.Combine(update, "interfaces"));
+            File.WriteAllText(Path.Combine(update, "interfaces", "new.unity3d"), "new");
+            File.WriteAllText(Path.Combine(update, "interfaces", "same.unity3d"), "same");
+            File.WriteAllText(Path.Combine(update, "md5list.txt"),
+                "interfaces/new.unity3d," + Md5("new") + "\ninterfaces/same.unity3d," + Md5("same") + "\n");
+            Directory.CreateDirectory(Path.Combine(_data, "interfaces"));
+            File.WriteAllText(Path.Combine(_data, "interfaces", "same.unity3d"), "same");
+            File.WriteAllText(Path.Combine(_data, "md5list.txt"), "interfaces/same.unity3d," + Md5("same") + "\n");
+            DownloadPaths.UpdateUrl = "file://" + update;
+            global::Game.CurProgress = 0f;
+            new GameObject("Game").AddComponent<global::Game>();
+            Until(() => global::Game.CurProgress == 1f);
+            Assert.Equal("new", File.ReadAllText(Path.Combine(_data, "interfaces", "new.unity3d")));
+            Assert.Contains("interfaces/new.unity3d," + Md5("new"), File.ReadAllText(Path.Combine(_data, "md5list.txt")));
+        }
+
+        static string Md5(string text)
+        {
+            using (System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create())
+                return BitConverter.ToString(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(text))).Replace("-", "").ToLowerInvariant();
+        }
+
+        [Fact]
+        public void TheCacheEvictsTheLeastRecentlyUsedEntry()
+        {
+            lib.LRUCache cache = new lib.LRUCache(2);
+            CacheEntry a = new CacheEntry(new WWW("file:///a"), "a", false);
+            CacheEntry b = new CacheEntry(new WWW("file:///b"), "b", false);
+            cache.SetDefault("a", () => a);
+            cache.SetDefault("b", () => b);
+            Assert.Same(a, cache.Get("a"));
+            cache.SetDefault("c", () => new CacheEntry(new WWW("file:///c"), "c", false));
+            Assert.Null(cache.Get("b"));
+            Assert.Null(b.GetWWW());
+            Assert.Same(a, cache.SetDefault("a", () => null));
+        }
+
+        [Fact]
+        public void TimeoutAndWorldCoroutinesStopAsTheirNamesSay()
+        {
+            int ticks = 0, worldTicks = 0;
+            global::Game.StartCoroutineTimeout(Count(() => ticks++), 1f);
+            global::Game.StartCoroutineInWorld(Count(() => worldTicks++));
+            Engine.Step(0.1f);
+            for (int i = 0; i < 20; i++) Engine.Step(0.1f);
+            Assert.InRange(ticks, 9, 11);
+            Directory.CreateDirectory(Path.Combine(_data, "levels"));
+            File.WriteAllText(Path.Combine(_data, "levels", "Empty.txt"), "Root");
+            Application.LoadLevel("Empty");
+            int before = worldTicks;
+            Engine.Step(0.1f);
+            Assert.Equal(before, worldTicks);
+            Assert.True(GameObject.Find("Game") != null);
+        }
+
+        static IEnumerator Count(Action tick)
+        {
+            while (true)
+            {
+                tick();
+                yield return null;
+            }
+        }
+    }
+}
