@@ -36,7 +36,7 @@ internal class ExpandCardIvtrItem : IvtrItem
             // GetCapacity includes the BackpackOffset equipment slots, so these are subtracted to
             // send only the backpack size, e.g. capacity 53 with offset 13 and 1 slot requests 41.
             int total = InventoryManager.GetCapacity() - InventoryManager.BackpackOffset + SlotCount;
-            CommandSender.a(new InventoryEnlarge() { new_capacity = total });
+            CommandSender.Send(new InventoryEnlarge() { new_capacity = total });
         };
     }
 

@@ -41,13 +41,13 @@ class GiftBagIvtrItem : IvtrItem
             else
                 msg.count = 1;
 
-            CommandSender.a(msg);
+            CommandSender.Send(msg);
         }
 
         else if (SelectGiftID >= 0)
         {
             Debug.Log("Select Gift " + SelectGiftID);
-            CommandSender.a(new ItemUse() { pos = PosInInventory, reserved1 = SelectGiftID, count = 1 });
+            CommandSender.Send(new ItemUse() { pos = PosInInventory, reserved1 = SelectGiftID, count = 1 });
             SelectGiftID = -1;
         }
         else

@@ -182,7 +182,7 @@ namespace Chat
             }
             req.receiver_name = new LANRAREL.Common.Octets(giveReceiveName);
             req.content = new LANRAREL.Common.Octets(giveTitle);
-            CommandSender.a(req);
+            CommandSender.Send(req);
         }
 
         public void ConfirmGive()
@@ -215,7 +215,7 @@ namespace Chat
         void CbConfirmSendGameEquip(CallbackUserdata data)
         {
             // An owned item is always sent as a single unit.
-            CommandSender.a(new LANRAREL.ItemSend
+            CommandSender.Send(new LANRAREL.ItemSend
             {
                 item_pos = giftEquip.PosInInventory,
                 receiver_name = new LANRAREL.Common.Octets(giveReceiveName),

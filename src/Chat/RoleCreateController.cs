@@ -177,7 +177,7 @@ namespace Chat
 		public void RequestRandomName()
 		{
 			// Female is sent as 1, every other gender as 0.
-			CommandSender.a(new LANRAREL.RandomRoleName { gender = (sbyte)(_RoleCreate.c() == Metadata.Gender.Female ? 1 : 0) });
+			CommandSender.Send(new LANRAREL.RandomRoleName { gender = (sbyte)(_RoleCreate.c() == Metadata.Gender.Female ? 1 : 0) });
 		}
 
 		public void SelectRole(int Index)

@@ -248,7 +248,7 @@ namespace Chat
             if (GameWorld.GetWorldHost().a() == WorldType.WaitRoom)
             {
                 // Operation 17 disables and 18 re-enables, and only in the wait room.
-                CommandSender.a(new RoomOperate { oper = bDisable ? (sbyte)17 : (sbyte)18 });
+                CommandSender.Send(new RoomOperate { oper = bDisable ? (sbyte)17 : (sbyte)18 });
                 LocalPlayer.GetInstance().SetIsPending(bDisable);
             }
         }

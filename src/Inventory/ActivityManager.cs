@@ -102,7 +102,7 @@ namespace Inventory
 
 		public void RequestActivityList()
 		{
-			CommandSender.a(new ActivityGetList
+			CommandSender.Send(new ActivityGetList
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d()
 			});

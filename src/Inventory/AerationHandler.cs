@@ -123,7 +123,7 @@ namespace Inventory {
 			playerAeratinBegin.level = GameData.A().GetCurrentLane();
 
 			// The begin message goes out even when no items exist or none change.
-			CommandSender.a(playerAeratinBegin);
+			CommandSender.Send(playerAeratinBegin);
 		}
 
 		// 充气

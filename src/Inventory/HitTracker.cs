@@ -258,7 +258,7 @@ namespace Inventory
                 LANRAREL.BubbleKeyNormal bubbleKeyNormal = new LANRAREL.BubbleKeyNormal();
                 bubbleKeyNormal.notes.AddRange(notes);
                 bubbleKeyNormal.finalperf = (byte)JudgeWeight.a(finalJudge);
-                CommandSender.a(bubbleKeyNormal);
+                CommandSender.Send(bubbleKeyNormal);
                 notes.Clear();
             }
 
@@ -392,7 +392,7 @@ namespace Inventory
                 {
                     LANRAREL.KeyStar keyStar = new LANRAREL.KeyStar();
                     keyStar.keygroup.AddRange(notes);
-                    CommandSender.a(keyStar);
+                    CommandSender.Send(keyStar);
                 }
                 notes.Clear();
             }

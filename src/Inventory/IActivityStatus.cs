@@ -92,7 +92,7 @@ namespace Inventory
 		/// </summary>
 		public virtual void RequestReward(int rewardIndex)
 		{
-			CommandSender.a(new LANRAREL.ActivityObtainReward
+			CommandSender.Send(new LANRAREL.ActivityObtainReward
 			{
 				id = this.GetInstanceId(),
 				index = (byte)rewardIndex

@@ -10,14 +10,14 @@ namespace Inventory
 {
 	/// <summary>
 	/// Static entry points for client-to-server requests. Each method builds one LANRAREL message and
-	/// hands it to CommandSender.a. Most of them stamp the local player's role id, read through
+	/// hands it to CommandSender.Send. Most of them stamp the local player's role id, read through
 	/// ((Player)LocalPlayer.GetInstance()).d(), as the sender.
 	/// </summary>
 	internal static class RequestSender
 	{
 		public static void SendStageSelect(int stageId, bool isMultiStage)
 		{
-			CommandSender.a(new LANRAREL.StageSelect
+			CommandSender.Send(new LANRAREL.StageSelect
 			{
 				isMultiStage = (sbyte)(isMultiStage ? 1 : 0),
 				stageid = stageId
@@ -27,12 +27,12 @@ namespace Inventory
 		public static void SendStageObtainNotDrawReward()
 		{
 			LANRAREL.StageObtainNotDrawReward stageObtainNotDrawReward = new LANRAREL.StageObtainNotDrawReward();
-			CommandSender.a(stageObtainNotDrawReward);
+			CommandSender.Send(stageObtainNotDrawReward);
 		}
 
 		public static void SendStageAddPoint(int itemId, int number)
 		{
-			CommandSender.a(new LANRAREL.StageAddPoint
+			CommandSender.Send(new LANRAREL.StageAddPoint
 			{
 				itemid = itemId,
 				number = (byte)number
@@ -47,12 +47,12 @@ namespace Inventory
 			// 2. For example, a badge value of 4 is sent as 1.
 			stageObtainStarReward.star_type = (byte)badgeType;
 			stageObtainStarReward.star_type %= 3;
-			CommandSender.a(stageObtainStarReward);
+			CommandSender.Send(stageObtainStarReward);
 		}
 
 		public static void SendFactionListByServer(int page, int pageCount, int serverId)
 		{
-			CommandSender.a(new LANRAREL.FactionList
+			CommandSender.Send(new LANRAREL.FactionList
 			{
 				page = page + 1,
 				pagecount = pageCount,
@@ -82,12 +82,12 @@ namespace Inventory
 			}
 			factionCreate.factionname = new LANRAREL.Common.Octets(factionName);
 			factionCreate.factionsimplename = new LANRAREL.Common.Octets(simpleName);
-			CommandSender.a(factionCreate);
+			CommandSender.Send(factionCreate);
 		}
 
 		public static void SendFactionInfoBasic(long factionId, bool onlyBasic)
 		{
-			CommandSender.a(new LANRAREL.FactionInfo
+			CommandSender.Send(new LANRAREL.FactionInfo
 			{
 				factionid = factionId,
 				only_basic = (sbyte)(onlyBasic ? 1 : 0),
@@ -97,7 +97,7 @@ namespace Inventory
 
 		public static void SendFactionContribute(int contribution)
 		{
-			CommandSender.a(new LANRAREL.FactionContribute
+			CommandSender.Send(new LANRAREL.FactionContribute
 			{
 				contribute = contribution
 			});
@@ -105,7 +105,7 @@ namespace Inventory
 
 		public static void SendFactionAnnounce(string announcement)
 		{
-			CommandSender.a(new LANRAREL.FactionAnnounce
+			CommandSender.Send(new LANRAREL.FactionAnnounce
 			{
 				announce = new LANRAREL.Common.Octets(TextFilter.a(announcement)),
 				roleid = ((Player)LocalPlayer.GetInstance()).d()
@@ -133,12 +133,12 @@ namespace Inventory
 					title_str = new LANRAREL.Common.Octets(keyValuePair.Value)
 				});
 			}
-			CommandSender.a(factionModifyTitleName);
+			CommandSender.Send(factionModifyTitleName);
 		}
 
 		public static void SendFactionRename(string newName, string newSimpleName)
 		{
-			CommandSender.a(new LANRAREL.FactionModifyName
+			CommandSender.Send(new LANRAREL.FactionModifyName
 			{
 				new_faction_name = new LANRAREL.Common.Octets(newName),
 				new_faction_simplename = new LANRAREL.Common.Octets(newSimpleName)
@@ -147,7 +147,7 @@ namespace Inventory
 
 		public static void SendFactionSignIn()
 		{
-			CommandSender.a(new LANRAREL.FactionSignIn
+			CommandSender.Send(new LANRAREL.FactionSignIn
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d()
 			});
@@ -155,7 +155,7 @@ namespace Inventory
 
 		public static void SendFactionQuery(string factionName, int pageCount, int serverId)
 		{
-			CommandSender.a(new LANRAREL.FactionQuery
+			CommandSender.Send(new LANRAREL.FactionQuery
 			{
 				factionname = new LANRAREL.Common.Octets(factionName),
 				pagecount = pageCount,
@@ -166,7 +166,7 @@ namespace Inventory
 
 		public static void SendFactionTopRankAward()
 		{
-			CommandSender.a(new LANRAREL.FactionTopRankAward
+			CommandSender.Send(new LANRAREL.FactionTopRankAward
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d()
 			});
@@ -174,7 +174,7 @@ namespace Inventory
 
 		public static void SendFactionRecommend(long recommendRoleId)
 		{
-			CommandSender.a(new LANRAREL.FactionRecommend
+			CommandSender.Send(new LANRAREL.FactionRecommend
 			{
 				recommend_roleid = recommendRoleId,
 				roleid = ((Player)LocalPlayer.GetInstance()).d()
@@ -184,7 +184,7 @@ namespace Inventory
 		public static void SendFactionFormerNameRequest(long factionId)
 		{
 			Debug.Log("Send Former Name Request for " + factionId);
-			CommandSender.a(new LANRAREL.GetFactionFormerName
+			CommandSender.Send(new LANRAREL.GetFactionFormerName
 			{
 				faction_id = factionId,
 				roleid = ((Player)LocalPlayer.GetInstance()).d()
@@ -195,7 +195,7 @@ namespace Inventory
 		{
 			// The plain chat posts use chat_type 1 and send content as given. The WithTimeout
 			// variants use chat_type 2 and carry the token_timeout flag.
-			CommandSender.a(new LANRAREL.MessagePostRoom
+			CommandSender.Send(new LANRAREL.MessagePostRoom
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				chat_type = 1,
@@ -205,7 +205,7 @@ namespace Inventory
 
 		public static void SendRoomChatWithTimeout(bool timeout, string content)
 		{
-			CommandSender.a(new LANRAREL.MessagePostRoom
+			CommandSender.Send(new LANRAREL.MessagePostRoom
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				chat_type = 2,
@@ -216,7 +216,7 @@ namespace Inventory
 
 		public static void SendPrivateChat(string toName, string content)
 		{
-			CommandSender.a(new LANRAREL.MessagePostChat
+			CommandSender.Send(new LANRAREL.MessagePostChat
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				chat_type = 1,
@@ -243,12 +243,12 @@ namespace Inventory
 				"   Timeout=",
 				messagePostChat.token_timeout
 			}));
-			CommandSender.a(messagePostChat);
+			CommandSender.Send(messagePostChat);
 		}
 
 		public static void SendHugeSpeaker(string content, SpeakerType speakerType)
 		{
-			CommandSender.a(new LANRAREL.MessagePostHugeSpeaker
+			CommandSender.Send(new LANRAREL.MessagePostHugeSpeaker
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				chat_type = 1,
@@ -259,7 +259,7 @@ namespace Inventory
 
 		public static void SendHugeSpeakerWithTimeout(bool timeout, SpeakerType speakerType, string content)
 		{
-			CommandSender.a(new LANRAREL.MessagePostHugeSpeaker
+			CommandSender.Send(new LANRAREL.MessagePostHugeSpeaker
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				chat_type = 2,
@@ -271,7 +271,7 @@ namespace Inventory
 
 		public static void SendSmallSpeaker(string content)
 		{
-			CommandSender.a(new LANRAREL.MessagePostSmallSpeaker
+			CommandSender.Send(new LANRAREL.MessagePostSmallSpeaker
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				content = new LANRAREL.Common.Octets(content)
@@ -280,7 +280,7 @@ namespace Inventory
 
 		public static void SendFactionChat(string content)
 		{
-			CommandSender.a(new LANRAREL.MessagePostFaction
+			CommandSender.Send(new LANRAREL.MessagePostFaction
 			{
 				chat_type = 1,
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
@@ -290,7 +290,7 @@ namespace Inventory
 
 		public static void SendFactionChatWithTimeout(bool timeout, string content)
 		{
-			CommandSender.a(new LANRAREL.MessagePostFaction
+			CommandSender.Send(new LANRAREL.MessagePostFaction
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				chat_type = 2,
@@ -303,7 +303,7 @@ namespace Inventory
 		{
 			Debug.Log("FactionCreate");
 			// Unlike SendFactionCreate, this request leaves faction_officer_title_vec unset.
-			CommandSender.a(new LANRAREL.FactionCreate
+			CommandSender.Send(new LANRAREL.FactionCreate
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				factionname = new LANRAREL.Common.Octets(factionName),
@@ -316,7 +316,7 @@ namespace Inventory
 			Debug.Log("FactionInfo");
 			// only_basic is passed through as a raw sbyte here. SendFactionInfoBasic converts a
 			// bool to 0 or 1 instead.
-			CommandSender.a(new LANRAREL.FactionInfo
+			CommandSender.Send(new LANRAREL.FactionInfo
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				factionid = factionId,
@@ -329,7 +329,7 @@ namespace Inventory
 			Debug.Log("FactionList");
 			// page is sent exactly as passed, with no +1 conversion, unlike
 			// SendFactionListByServer.
-			CommandSender.a(new LANRAREL.FactionList
+			CommandSender.Send(new LANRAREL.FactionList
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				page = page,
@@ -340,7 +340,7 @@ namespace Inventory
 		public static void SendFactionApply(long factionId, sbyte flag, long targetRoleId)
 		{
 			Debug.Log("FactionApply");
-			CommandSender.a(new LANRAREL.FactionApply
+			CommandSender.Send(new LANRAREL.FactionApply
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				flag = flag,
@@ -358,7 +358,7 @@ namespace Inventory
 		public static void SendFactionEx()
 		{
 			Debug.Log("FactionEx");
-			CommandSender.a(new LANRAREL.FactionEx
+			CommandSender.Send(new LANRAREL.FactionEx
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d()
 			});
@@ -367,7 +367,7 @@ namespace Inventory
 		public static void SendRoleFactionEx()
 		{
 			Debug.Log("RoleFactionEx");
-			CommandSender.a(new LANRAREL.RoleFactionEx
+			CommandSender.Send(new LANRAREL.RoleFactionEx
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d()
 			});
@@ -376,7 +376,7 @@ namespace Inventory
 		public static void SendFactionInvite(long invitee, string inviteeName, sbyte flag)
 		{
 			Debug.Log("FactionInvite");
-			CommandSender.a(new LANRAREL.FactionInvite
+			CommandSender.Send(new LANRAREL.FactionInvite
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				invitee = invitee,
@@ -388,7 +388,7 @@ namespace Inventory
 		public static void SendFactionLeave()
 		{
 			Debug.Log("FactionLeave");
-			CommandSender.a(new LANRAREL.FactionLeave
+			CommandSender.Send(new LANRAREL.FactionLeave
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d()
 			});
@@ -397,7 +397,7 @@ namespace Inventory
 		public static void SendFactionDismiss()
 		{
 			Debug.Log("FactionDismiss");
-			CommandSender.a(new LANRAREL.FactionDismiss
+			CommandSender.Send(new LANRAREL.FactionDismiss
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d()
 			});
@@ -406,7 +406,7 @@ namespace Inventory
 		public static void SendFactionAppoint(long candidate, sbyte title)
 		{
 			Debug.Log("FactionAppoint");
-			CommandSender.a(new LANRAREL.FactionAppoint
+			CommandSender.Send(new LANRAREL.FactionAppoint
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				candidate = candidate,
@@ -417,7 +417,7 @@ namespace Inventory
 		public static void SendFactionExpel(long expellee)
 		{
 			Debug.Log("FactionExpel");
-			CommandSender.a(new LANRAREL.FactionExpel
+			CommandSender.Send(new LANRAREL.FactionExpel
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				expellee = expellee
@@ -427,7 +427,7 @@ namespace Inventory
 		public static void SendFactionAbdicate(sbyte flag, long abdicateId)
 		{
 			Debug.Log("FactionAbdicate");
-			CommandSender.a(new LANRAREL.FactionAbdicate
+			CommandSender.Send(new LANRAREL.FactionAbdicate
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				flag = flag,
@@ -438,7 +438,7 @@ namespace Inventory
 		public static void SendFactionNotice(string announcement)
 		{
 			Debug.Log("FactionAnnounce");
-			CommandSender.a(new LANRAREL.FactionAnnounce
+			CommandSender.Send(new LANRAREL.FactionAnnounce
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				announce = new LANRAREL.Common.Octets(announcement)
@@ -448,7 +448,7 @@ namespace Inventory
 		public static void SendFactionUpgrade()
 		{
 			Debug.Log("FactionUpgrade");
-			CommandSender.a(new LANRAREL.FactionUpgrade
+			CommandSender.Send(new LANRAREL.FactionUpgrade
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d()
 			});
@@ -458,13 +458,13 @@ namespace Inventory
 		{
 			Logger.Info("RingUpgrade", new object[0]);
 			LANRAREL.RingUpgrade gnetobject = new LANRAREL.RingUpgrade();
-			CommandSender.a(gnetobject);
+			CommandSender.Send(gnetobject);
 		}
 
 		public static void SendRingActivate(short activeLevel)
 		{
 			Logger.Info("RingActivate", new object[0]);
-			CommandSender.a(new LANRAREL.RingActivate
+			CommandSender.Send(new LANRAREL.RingActivate
 			{
 				active_level = activeLevel
 			});
@@ -474,20 +474,20 @@ namespace Inventory
 		{
 			Logger.Info("RingAbandon", new object[0]);
 			LANRAREL.RingAbandon gnetobject = new LANRAREL.RingAbandon();
-			CommandSender.a(gnetobject);
+			CommandSender.Send(gnetobject);
 		}
 
 		public static void SendRingKeep()
 		{
 			Logger.Info("RingKeep", new object[0]);
 			LANRAREL.RingKeep gnetobject = new LANRAREL.RingKeep();
-			CommandSender.a(gnetobject);
+			CommandSender.Send(gnetobject);
 		}
 
 		public static void SendRoomInvite(long invitee)
 		{
 			Logger.Info("RoomInvite", new object[0]);
-			CommandSender.a(new LANRAREL.RoomInvite
+			CommandSender.Send(new LANRAREL.RoomInvite
 			{
 				invitee = invitee,
 				inviter = ((Player)LocalPlayer.GetInstance()).d()
@@ -498,7 +498,7 @@ namespace Inventory
 		{
 			// The local role id is read once for the log and again for the message.
 			Debug.Log(string.Format("InvationPost,type:{0}\ninvitee:{1}\ninviter:{2}", invitationType, invitee, ((Player)LocalPlayer.GetInstance()).d()));
-			CommandSender.a(new LANRAREL.InvationPost
+			CommandSender.Send(new LANRAREL.InvationPost
 			{
 				itype = (int)invitationType,
 				invitee = invitee,
@@ -523,7 +523,7 @@ namespace Inventory
 			// data payload.
 			LANRAREL.Common.OctetsStream octetsStream = new LANRAREL.Common.OctetsStream();
 			invationPost.data = octetsStream.marshal(data);
-			CommandSender.a(invationPost);
+			CommandSender.Send(invationPost);
 		}
 
 		public static void SendInvitationAck(long inviter, int inviteId, InvitationType invitationType, Chat.Version ack)
@@ -538,7 +538,7 @@ namespace Inventory
 				ack,
 				inviteId
 			}));
-			CommandSender.a(new LANRAREL.InvationAck
+			CommandSender.Send(new LANRAREL.InvationAck
 			{
 				ack = (int)ack,
 				inviteid = inviteId,
@@ -567,7 +567,7 @@ namespace Inventory
 			// The same payload shape as SendInvitationWithData: one marshaled int.
 			LANRAREL.Common.OctetsStream octetsStream = new LANRAREL.Common.OctetsStream();
 			invationAck.data = octetsStream.marshal(data);
-			CommandSender.a(invationAck);
+			CommandSender.Send(invationAck);
 		}
 
 		public static void SendInviteRoleList(sbyte gender, int danceMode, int rangeStart, int number, Stance inviteType)
@@ -578,7 +578,7 @@ namespace Inventory
 				inviteType,
 				danceMode
 			});
-			CommandSender.a(new LANRAREL.InviteRoleList
+			CommandSender.Send(new LANRAREL.InviteRoleList
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				gender = gender,
@@ -591,7 +591,7 @@ namespace Inventory
 
 		public static void SendObtainTask(int taskId)
 		{
-			CommandSender.a(new LANRAREL.ObtainTask
+			CommandSender.Send(new LANRAREL.ObtainTask
 			{
 				taskid = taskId
 			});
@@ -599,7 +599,7 @@ namespace Inventory
 
 		public static void SendDeleteTask(int taskId)
 		{
-			CommandSender.a(new LANRAREL.DeleteTask
+			CommandSender.Send(new LANRAREL.DeleteTask
 			{
 				taskid = taskId
 			});
@@ -607,7 +607,7 @@ namespace Inventory
 
 		public static void SendObtainTaskReward(int taskId)
 		{
-			CommandSender.a(new LANRAREL.ObtainTaskReward
+			CommandSender.Send(new LANRAREL.ObtainTaskReward
 			{
 				taskid = taskId
 			});
@@ -615,7 +615,7 @@ namespace Inventory
 
 		public static void SendOpenInterface(int interfaceId)
 		{
-			CommandSender.a(new LANRAREL.OpenInterface
+			CommandSender.Send(new LANRAREL.OpenInterface
 			{
 				interfaceid = interfaceId
 			});
@@ -635,13 +635,13 @@ namespace Inventory
 			octetsStream.marshal(value);
 			octetsStream.marshal(extra);
 			roomOperate.argument3 = octetsStream;
-			CommandSender.a(roomOperate);
+			CommandSender.Send(roomOperate);
 		}
 
 		public static void SendMusicCollectionAdd(int musicId)
 		{
 			Logger.Info("MusicCollectionAdd", new object[0]);
-			CommandSender.a(new LANRAREL.MusicCollectionAdd
+			CommandSender.Send(new LANRAREL.MusicCollectionAdd
 			{
 				musicid = musicId
 			});
@@ -651,7 +651,7 @@ namespace Inventory
 		{
 			Logger.Info("MusicCollectionGet", new object[0]);
 			LANRAREL.MusicCollectionGet gnetobject = new LANRAREL.MusicCollectionGet();
-			CommandSender.a(gnetobject);
+			CommandSender.Send(gnetobject);
 		}
 
 		public static void SendMusicCollectionRemove(int musicId)
@@ -663,13 +663,13 @@ namespace Inventory
 			LANRAREL.Common.IntVector intVector = new LANRAREL.Common.IntVector();
 			intVector.Add(musicId);
 			musicCollectionRemove.musicids = intVector;
-			CommandSender.a(musicCollectionRemove);
+			CommandSender.Send(musicCollectionRemove);
 		}
 
 		public static void SendDanceScoreRecord(int musicId, int danceMode)
 		{
 			Logger.Info("GetDanceScoreRecord", new object[0]);
-			CommandSender.a(new LANRAREL.GetDanceScoreRecord
+			CommandSender.Send(new LANRAREL.GetDanceScoreRecord
 			{
 				mp3id = musicId,
 				dance_mode = danceMode
@@ -680,13 +680,13 @@ namespace Inventory
 		{
 			Logger.Info("GetAllDanceScoreRecord", new object[0]);
 			LANRAREL.GetAllDanceScoreRecord gnetobject = new LANRAREL.GetAllDanceScoreRecord();
-			CommandSender.a(gnetobject);
+			CommandSender.Send(gnetobject);
 		}
 
 		public static void SendMusicTopDancers(int musicId, int danceMode)
 		{
 			Logger.Info("GetMusicTopDancers", new object[0]);
-			CommandSender.a(new LANRAREL.GetServerMusicTopDancers
+			CommandSender.Send(new LANRAREL.GetServerMusicTopDancers
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				mp3id = musicId,
@@ -697,7 +697,7 @@ namespace Inventory
 		public static void SendStarPunish()
 		{
 			LANRAREL.StarPunish gnetobject = new LANRAREL.StarPunish();
-			CommandSender.a(gnetobject);
+			CommandSender.Send(gnetobject);
 		}
 
 		public static void SendRoomListQuery(int hall, int rangeStart, int rangeEnd, byte inIdle, RoomRuleFilter filter, RoomRuleFilter secondFilter)
@@ -722,7 +722,7 @@ namespace Inventory
 				getRoomList.category2 = secondFilter.b;
 				getRoomList.subcategory2 = secondFilter.fry;
 			}
-			CommandSender.a(getRoomList);
+			CommandSender.Send(getRoomList);
 		}
 
 		public static void SendRoomListQueryDefault(int hall, int rangeStart, int rangeEnd, byte inIdle, int unused)
@@ -746,7 +746,7 @@ namespace Inventory
 
 		public static void SendRoomEnter(int roomId, string password)
 		{
-			CommandSender.a(new LANRAREL.RoomEnter
+			CommandSender.Send(new LANRAREL.RoomEnter
 			{
 				roomid = roomId,
 				password = new LANRAREL.Common.Octets(password)
@@ -793,7 +793,7 @@ namespace Inventory
 				}
 			}
 			// roomName is not used in the request that is sent.
-			CommandSender.a(new LANRAREL.RoomCreate
+			CommandSender.Send(new LANRAREL.RoomCreate
 			{
 				roompassword = new LANRAREL.Common.Octets(password),
 				roomscene = scene,
@@ -807,7 +807,7 @@ namespace Inventory
 		{
 			// A standard room is sent as roomtype 1 with scene 0. The special variant differs only
 			// in roomtype 4.
-			CommandSender.a(new LANRAREL.RoomCreate
+			CommandSender.Send(new LANRAREL.RoomCreate
 			{
 				roompassword = new LANRAREL.Common.Octets(password),
 				roomscene = 0,
@@ -819,7 +819,7 @@ namespace Inventory
 
 		public static void SendRoomCreateSpecial(string password, int hallId, int itemId)
 		{
-			CommandSender.a(new LANRAREL.RoomCreate
+			CommandSender.Send(new LANRAREL.RoomCreate
 			{
 				roompassword = new LANRAREL.Common.Octets(password),
 				roomscene = 0,
@@ -832,7 +832,7 @@ namespace Inventory
 		public static void SendGetRoomIdByLogicId(int logicId, Timing hall, Ownership clientFlag)
 		{
 			// hall and clientFlag are enum values narrowed to an int and an sbyte respectively.
-			CommandSender.a(new LANRAREL.GetRoomIDByLogicID
+			CommandSender.Send(new LANRAREL.GetRoomIDByLogicID
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				hall = (int)hall,
@@ -844,7 +844,7 @@ namespace Inventory
 		public static void SendGetLogicIdByRoomId(int roomId)
 		{
 			Logger.Info("GetRoomLogicIDByID", new object[0]);
-			CommandSender.a(new LANRAREL.GetRoomLogicIDByID
+			CommandSender.Send(new LANRAREL.GetRoomLogicIDByID
 			{
 				roleid = ((Player)LocalPlayer.GetInstance()).d(),
 				room_id = roomId
@@ -858,12 +858,12 @@ namespace Inventory
 			LANRAREL.SelectRole selectRole = (LANRAREL.SelectRole)LANRAREL.IO.Protocol.Create(70);
 			selectRole.roleid = roleId;
 			selectRole.lineid = lineId;
-			CommandSender.a(selectRole);
+			CommandSender.Send(selectRole);
 		}
 
 		public static void SendRoomBriefInfo(int roomId)
 		{
-			CommandSender.a(new LANRAREL.GetRoomBriefInfo
+			CommandSender.Send(new LANRAREL.GetRoomBriefInfo
 			{
 				roomid = roomId
 			});
@@ -872,7 +872,7 @@ namespace Inventory
 		public static void SendRoomDetailInfo()
 		{
 			LANRAREL.RoomDetailInfo gnetobject = new LANRAREL.RoomDetailInfo();
-			CommandSender.a(gnetobject);
+			CommandSender.Send(gnetobject);
 		}
 
 		public static void SendRoomMember(long roleId)
@@ -881,7 +881,7 @@ namespace Inventory
 			{
 				roleId
 			});
-			CommandSender.a(new LANRAREL.RoomMember
+			CommandSender.Send(new LANRAREL.RoomMember
 			{
 				roleid = roleId
 			});
@@ -891,7 +891,7 @@ namespace Inventory
 		{
 			Logger.Info("SetLookerLimit", new object[0]);
 			// oper 9 takes the looker limit in argument1.
-			CommandSender.a(new LANRAREL.RoomOperate
+			CommandSender.Send(new LANRAREL.RoomOperate
 			{
 				oper = 9,
 				argument1 = limit
@@ -903,7 +903,7 @@ namespace Inventory
 			Logger.Info("SetRoomName", new object[0]);
 			// Text arguments such as the room name or password go in argument3 as Octets, not in
 			// argument1.
-			CommandSender.a(new LANRAREL.RoomOperate
+			CommandSender.Send(new LANRAREL.RoomOperate
 			{
 				oper = 7,
 				argument3 = new LANRAREL.Common.Octets(roomName)
@@ -913,7 +913,7 @@ namespace Inventory
 		public static void SendSetRoomPassword(string password)
 		{
 			Logger.Info("SetRoomPassword", new object[0]);
-			CommandSender.a(new LANRAREL.RoomOperate
+			CommandSender.Send(new LANRAREL.RoomOperate
 			{
 				oper = 16,
 				argument3 = new LANRAREL.Common.Octets(password)
@@ -923,7 +923,7 @@ namespace Inventory
 		public static void SendRoomReady()
 		{
 			Logger.Info("RoomReady", new object[0]);
-			CommandSender.a(new LANRAREL.RoomOperate
+			CommandSender.Send(new LANRAREL.RoomOperate
 			{
 				oper = 2
 			});
@@ -932,7 +932,7 @@ namespace Inventory
 		public static void SendRoomCancelReady()
 		{
 			Logger.Info("RoomCancelReady", new object[0]);
-			CommandSender.a(new LANRAREL.RoomOperate
+			CommandSender.Send(new LANRAREL.RoomOperate
 			{
 				oper = 3
 			});
@@ -941,7 +941,7 @@ namespace Inventory
 		public static void SendRoomBegin(int argument)
 		{
 			Logger.Info("RoomBegin", new object[0]);
-			CommandSender.a(new LANRAREL.RoomOperate
+			CommandSender.Send(new LANRAREL.RoomOperate
 			{
 				oper = 4,
 				argument1 = argument
@@ -951,7 +951,7 @@ namespace Inventory
 		public static void SendChooseScene(int sceneId)
 		{
 			Logger.Info("ChooseScene", new object[0]);
-			CommandSender.a(new LANRAREL.RoomOperate
+			CommandSender.Send(new LANRAREL.RoomOperate
 			{
 				oper = 10,
 				argument1 = sceneId
@@ -961,7 +961,7 @@ namespace Inventory
 		public static void SendChooseMode(GameMode mode)
 		{
 			Logger.Info("ChooseMode", new object[0]);
-			CommandSender.a(new LANRAREL.RoomOperate
+			CommandSender.Send(new LANRAREL.RoomOperate
 			{
 				oper = 6,
 				argument1 = (int)mode
@@ -971,7 +971,7 @@ namespace Inventory
 		public static void SendSwitchRoleType(Response roleType)
 		{
 			Logger.Info("SwitchRoleType", new object[0]);
-			CommandSender.a(new LANRAREL.RoomOperate
+			CommandSender.Send(new LANRAREL.RoomOperate
 			{
 				oper = 1,
 				argument1 = (int)roleType
@@ -981,7 +981,7 @@ namespace Inventory
 		public static void SendSetTeam(Layer team)
 		{
 			Logger.Info("SetTeam", new object[0]);
-			CommandSender.a(new LANRAREL.RoomOperate
+			CommandSender.Send(new LANRAREL.RoomOperate
 			{
 				oper = 14,
 				argument1 = (int)team
@@ -992,14 +992,14 @@ namespace Inventory
 		{
 			Logger.Info("RoomLeave", new object[0]);
 			LANRAREL.RoomLeave gnetobject = new LANRAREL.RoomLeave();
-			CommandSender.a(gnetobject);
+			CommandSender.Send(gnetobject);
 		}
 
 		public static void SendAppointMaster(long roleId)
 		{
 			Logger.Info("AppointMaster", new object[0]);
 			// Appointing a master or a looker puts the role id directly in argument1.
-			CommandSender.a(new LANRAREL.RoomOperate
+			CommandSender.Send(new LANRAREL.RoomOperate
 			{
 				oper = 21,
 				argument1 = roleId
@@ -1009,7 +1009,7 @@ namespace Inventory
 		public static void SendAppointLooker(long roleId)
 		{
 			Logger.Info("AppointLooker", new object[0]);
-			CommandSender.a(new LANRAREL.RoomOperate
+			CommandSender.Send(new LANRAREL.RoomOperate
 			{
 				oper = 22,
 				argument1 = roleId
@@ -1021,7 +1021,7 @@ namespace Inventory
 			Logger.Info("DelPlayer", new object[0]);
 			// Delete and kick instead marshal the role id into argument3, so the receiver reads a
 			// long from the payload.
-			CommandSender.a(new LANRAREL.RoomOperate
+			CommandSender.Send(new LANRAREL.RoomOperate
 			{
 				oper = 13,
 				argument3 = new LANRAREL.Common.OctetsStream().marshal(roleId)
@@ -1031,7 +1031,7 @@ namespace Inventory
 		public static void SendKickOut(long roleId)
 		{
 			Logger.Info("KickOut", new object[0]);
-			CommandSender.a(new LANRAREL.RoomOperate
+			CommandSender.Send(new LANRAREL.RoomOperate
 			{
 				oper = 11,
 				argument3 = new LANRAREL.Common.OctetsStream().marshal(roleId)
@@ -1041,7 +1041,7 @@ namespace Inventory
 		public static void SendCancelStage()
 		{
 			Logger.Info("CancelStage", new object[0]);
-			CommandSender.a(new LANRAREL.RoomOperate
+			CommandSender.Send(new LANRAREL.RoomOperate
 			{
 				oper = 28
 			});
@@ -1059,7 +1059,7 @@ namespace Inventory
 			// argument3 already held.
 			roomOperate.argument3 = new LANRAREL.Common.OctetsStream(roomOperate.argument3);
 			((LANRAREL.Common.OctetsStream)roomOperate.argument3).marshal(flag);
-			CommandSender.a(roomOperate);
+			CommandSender.Send(roomOperate);
 		}
 	}
 }

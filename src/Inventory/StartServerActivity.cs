@@ -170,7 +170,7 @@ namespace Inventory
 		/// </summary>
 		public override void RequestReward(int rewardIndex)
 		{
-			App.Avatars.CommandSender.a(new OpenServerObtainReward
+			App.Avatars.CommandSender.Send(new OpenServerObtainReward
 			{
 				id = (byte)rewardIndex,
 				aid = this.detailId

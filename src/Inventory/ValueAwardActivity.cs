@@ -295,14 +295,14 @@ namespace Inventory
 			case AccumulateValueActivityTemplate.ValueType.DailyCharge:
 			{
 				ChargeObtainThreeGet chargeObtainThreeGet = new ChargeObtainThreeGet();
-				CommandSender.a(chargeObtainThreeGet);
+				CommandSender.Send(chargeObtainThreeGet);
 				break;
 			}
 			case AccumulateValueActivityTemplate.ValueType.Consume:
 			case AccumulateValueActivityTemplate.ValueType.DailyConsume:
 			{
 				ConsumeObtainThreeGet consumeObtainThreeGet = new ConsumeObtainThreeGet();
-				CommandSender.a(consumeObtainThreeGet);
+				CommandSender.Send(consumeObtainThreeGet);
 				break;
 			}
 			}

@@ -88,7 +88,7 @@ namespace Inventory
 		public override void RequestReward(int rewardIndex)
 		{
 			WebTouchGetReward webTouchGetReward = new WebTouchGetReward();
-			CommandSender.a(webTouchGetReward);
+			CommandSender.Send(webTouchGetReward);
 		}
 
 		/// <summary>

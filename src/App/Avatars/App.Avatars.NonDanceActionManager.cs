@@ -275,7 +275,7 @@ namespace App.Avatars
 				{
 					roomAction.targetroleid = LocalPlayer.GetInstance().GetSelectedPlayer().d();
 				}
-				CommandSender.a(roomAction);
+				CommandSender.Send(roomAction);
 			}
 			else if (template is Metadata.NonDanceActionInteractiveTemplate)
 			{
@@ -317,7 +317,7 @@ namespace App.Avatars
 			// GetSelectedPlayer is non-null here.
 			obj.targetroleid = LocalPlayer.GetInstance().GetSelectedPlayer().d();
 			obj.actionnum = 1;
-			CommandSender.a(obj);
+			CommandSender.Send(obj);
 			Logger.Info("RoomAction Send!!! actiontype: {0}, actionid: {1}, targetroleid: {2}", new object[]
 			{
 				obj.actiontype,
@@ -675,7 +675,7 @@ namespace App.Avatars
 		public static void SendRoomActionEnd(sbyte actionType)
 		{
 			RoomActionEnd obj = new RoomActionEnd();
-			CommandSender.a(obj);
+			CommandSender.Send(obj);
 			Logger.Info("RoomActionEnd!!!!!!!!!!", new object[0]);
 		}
 

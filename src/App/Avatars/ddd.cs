@@ -549,13 +549,13 @@ namespace App.Avatars {
                 // The counter starts at 0 and only advances in the else branch, so while it stays
                 // 0 every call at state 100 sends.
                 if (this.loadingReportCounter == 0) {
-                    CommandSender.a(find);
+                    CommandSender.Send(find);
                 } else {
                     this.loadingReportCounter = ((this.loadingReportCounter + 1) % 5);
                 }
             } else {
                 global::Data.BBBB.a(((Player)this).d(), find.percent);
-                CommandSender.a(find);
+                CommandSender.Send(find);
             }
         }
 
@@ -574,7 +574,7 @@ namespace App.Avatars {
                 moveMsg.info.x = ((PlayerMovement)this).j().x;
                 moveMsg.info.y = ((PlayerMovement)this).j().y;
                 moveMsg.info.z = ((PlayerMovement)this).j().z;
-                CommandSender.a(moveMsg);
+                CommandSender.Send(moveMsg);
             } else if (3 == (this.gtv & 15)) {
                 Vector3 dist = ((PlayerMovement)this).j() - this.fff();
                 // A stop is sent only when the player has moved more than about 0.03 units
@@ -593,7 +593,7 @@ namespace App.Avatars {
                 stopMoveMsg.info.roleid = ((Player)this).d();
                 stopMoveMsg.info.speed = 0;
                 stopMoveMsg.info.dir = PlayerMovement.a(((Player)this).c().transform.eulerAngles.y);
-                CommandSender.a(stopMoveMsg);
+                CommandSender.Send(stopMoveMsg);
                 base.e(((PlayerMovement)this).j());
             }
         }
