@@ -16,4 +16,13 @@ public static class ExtendedGameObject
 		}
 		go.SetActive(active);
 	}
+
+	/// <summary>
+	/// The names from the root down to the object, joined by '/'.
+	/// </summary>
+	public static string GetPath(this GameObject go)
+	{
+		Transform parent = go.transform.parent;
+		return parent == null ? go.name : GetPath(parent.gameObject) + "/" + go.name;
+	}
 }

@@ -15,9 +15,103 @@ public class CommandList
 	public static void RegisterCommands()
 	{
 		Command.Register(1074, new StarPunish()); //<非响应>玩家静星事件通知消息
-		Command.Register(1002, new RoomCreate_Re());
 		Command.Register(4013, new ItemRecharge()); //<请求>玩家充值点卡道具
 		Command.Register(4006, new ItemObstainNotify()); //<通知>玩家获得道具通知
+		Command.Register(1101, new DanceScoreNewRecordNotify()); //<非响应>跳舞最高分，通知消息
+		Command.Register(1051, new DanceStart()); //<非响应>跳舞开始，通知消息
+		Command.Register(1009, new PlayerMove());
+		Command.Register(1001, new RoomCreate());
+		Command.Register(1093, new PlayerAeratinBegin()); //<请求>玩家随机表情招待
+		Command.Register(1303, new FactionContribute()); //<请求>世界赠送世界贡献度
+		Command.Register(1096, new DanceIndividualRoundScoreNotify()); //<非响应>个人竞技轮次得分，通知消息
+		Command.Register(1003, new RoomEnter());
+		Command.Register(4012, new ItemLotteryOpenNotify()); //<非响应>通知客户端幸运礼盒随机的道具
+		Command.Register(4002, new ItemActivate_Re());
+		Command.Register(4014, new ItemRecharge_Re());
+		Command.Register(4016, new ItemSell_Re());
+		Command.Register(4068, new InventoryDesignActive_Re());
+		Command.Register(1077, new DanceLeave_Re()); //<非响应>玩家请求离开舞曲的响应
+		Command.Register(4020, new ItemShoppingSend_Re());
+		Command.Register(1085, new BubbleKeyNormal());
+		Command.Register(1406, new ObtainTask()); //<请求>获取任务
+		Command.Register(4009, new ItemShopping()); //<请求>玩家购买道具
+		Command.Register(4004, new ItemUse_Re());
+		Command.Register(1073, new DanceAct()); //<请求>跳舞动作
+		Command.Register(4019, new ItemShoppingSend()); //<请求>玩家赠送道具
+		Command.Register(1007, new RoomOperate());
+		Command.Register(4062, new InventoryGet_Re());
+		Command.Register(1097, new DanceTeamRoundScoreNotify()); //<非响应>团体竞技轮次得分，通知消息
+		Command.Register(1005, new RoomLeave()); //<请求>请求离开当前房间
+		Command.Register(2504, new MusicCollectionGet()); //<请求>获取玩家收藏的曲目
+		Command.Register(2502, new MusicCollectionRemove()); //<请求>删除玩家收藏的曲目
+		Command.Register(4066, new InventoryDesignSave_Re());
+		Command.Register(4063, new InventoryEnlarge()); //<请求>[/Request]背包格子扩大
+		Command.Register(1013, new RoomDetailInfo()); //<请求>获取房间详细信息
+		Command.Register(1078, new DanceLeaveNotify()); //<非响应>通知玩家离开舞曲(非玩家主动)
+		Command.Register(2500, new MusicCollectionAdd()); //<请求>玩家收藏音乐(2012/11/1)
+		Command.Register(4061, new InventoryGet()); //<请求>获取背包信息
+		Command.Register(4011, new ItemGiftBagOpenNotify());
+		Command.Register(4065, new InventoryDesignSave()); //<请求>[/Request]保存快捷键配置
+		Command.Register(1402, new DeleteTask()); //<请求>玩家删除任务
+		Command.Register(1076, new DanceLeave()); //<请求>玩家请求离开舞曲
+		Command.Register(1098, new DanceTeamMutualValueNotify()); //<非响应>团体竞技默契值，通知消息
+		Command.Register(4007, new ItemExpireNotify()); //<非响应>通知客户端道具过期
+		Command.Register(4003, new ItemUse()); //<请求>玩家使用道具
+		Command.Register(1053, new DanceSync()); //<非响应>通知跳舞倒计时
+		Command.Register(4017, new ItemSend()); //<请求>玩家赠送道具
+		Command.Register(4064, new InventoryEnlarge_Re());
+		Command.Register(1015, new RoomMember());
+		Command.Register(1011, new PlayerStopMove()); //<请求>角色走动通知
+		Command.Register(1069, new KeyStar()); //<请求>玩家选定星图某个按键的命令
+		Command.Register(1068, new DanceVoteInfo()); //<请求>获取投票数据
+		Command.Register(4010, new ItemShopping_Re());
+		Command.Register(1202, new RoomAction()); //<请求>请求动作+in
+		Command.Register(1052, new DanceStartConfirm()); //<请求>跳舞准备好，对舞曲请求开始的确认命令
+		Command.Register(1408, new ObtainTaskReward()); //<请求>请求任务领取命令
+		Command.Register(1412, new OpenInterface()); //<请求>打开界面
+		Command.Register(4018, new ItemSend_Re());
+		Command.Register(4015, new ItemSell());
+		Command.Register(4031, new ItemMultiSell()); //<请求>玩家出售多个道具通知
+		Command.Register(4032, new ItemMultiSell_Re());
+		Command.Register(4005, new ItemUseNotify()); //<通知>玩家使用道具通知
+		Command.Register(1208, new PlayerLoadingPercent()); //<请求>玩家加载百分比
+		Command.Register(1057, new DanceEnterNotify()); //<请求>玩家通知需要进入舞曲
+		Command.Register(4001, new ItemActivate()); //<请求>玩家激活断档道具
+		Command.Register(1061, new KeyRhythm()); //<请求>玩家选定节奏图某个按键的命令
+		Command.Register(1204, new RoomActionEnd()); //<请求>玩家动作结束
+		Command.Register(2816, new ActivityOpenServerDetailNotify()); //<通知>登录领取开服活动信息
+		Command.Register(2821, new ActivityObtainReward_Re());
+		Command.Register(2822, new OpenServerObtainReward()); //<请求>领取开服活动奖励
+		Command.Register(2820, new ActivityObtainReward()); //<请求>获取活动奖励
+		Command.Register(2823, new OpenServerObtainReward_Re());
+		Command.Register(2900, new DanceRewardNotify()); //<非响应>发放奖励的通知
+		Command.Register(2804, new ActivityMaintainCompensationDetailNotify()); //<通知>进入游戏通知客户端补偿活动信息
+		Command.Register(3607, new SignUpStatusNotify()); //<通知>玩家报名状态
+		Command.Register(4029, new ItemCombine()); //<请求>玩家进行道具合成
+		Command.Register(4030, new ItemCombine_Re());
+		Command.Register(3514, new StageObtainStarReward()); //<请求>玩家领取闯关集星宝箱
+		Command.Register(3518, new StageObtainNotDrawReward()); //<请求>玩家领取未返鲤的奖励
+		Command.Register(3521, new StageAddPoint()); //<请求>玩家添加不返鲤奖励积分请求
+		Command.Register(2825, new ActivityAccumulateChargeNotify()); //<非响应>累积充值活动
+		Command.Register(2826, new ActivityAccumulateComsumeNotify()); //<非响应>累积消费活动
+		Command.Register(3200, new LevelUpRewardInfoNotify()); //<通知>玩家等级奖励信息通知
+		Command.Register(3202, new LevelUpRewardObtain_Re());
+		Command.Register(3525, new StageObtainRmoneyRewardInfoNotify()); //<通知>闯关奖励鲤鱼卡通知
+		Command.Register(3524, new StageObtainRmoneyReward_Re());
+		Command.Register(4302, new WebTouchGetReward_Re());
+		Command.Register(2834, new ConsumeObtainTwoGet()); //<请求>累计消费第二阶段领取
+		Command.Register(2835, new ConsumeObtainTwoGet_Re());
+		Command.Register(2840, new ConsumeObtainTwoInfoNotify());
+		Command.Register(2832, new ChargeObtainThreeGet()); //<请求>累计充值第三阶段领取
+		Command.Register(2833, new ChargeObtainThreeGet_Re());
+		Command.Register(2839, new ChargeObtainThreeInfoNotify());
+		Command.Register(2836, new ConsumeObtainThreeGet()); //<请求>累计消费第三阶段领取
+		Command.Register(2837, new ConsumeObtainThreeGet_Re());
+		Command.Register(2841, new ConsumeObtainThreeInfoNotify());
+#if UNDEFINED_MESSAGES
+		// Classes that no other file names and whose fields nothing tells: they are not written, so
+		// their registrations stay out of the build (README, "Messages not written").
+		Command.Register(1002, new RoomCreate_Re());
 		Command.Register(1019, new RoomNotify()); //<非响应>通知客户端房间信息
 		Command.Register(2023, new CashAddAwardsNotify()); //<通知>VIP每日奖励通知
 		Command.Register(2002, new BaseInfoNotify()); //<UNKNOW>基础信息通知
@@ -28,55 +122,35 @@ public class CommandList
 		Command.Register(2209, new LoveEventFinishNotify()); //<通知>恋爱任务完成通知
 		Command.Register(1205, new RoomActionEnd_Re());
 		Command.Register(1010, new PlayerMoveNotify()); //<非响应>在场角色走动通知
-		Command.Register(1101, new DanceScoreNewRecordNotify()); //<非响应>跳舞最高分，通知消息
-		Command.Register(1051, new DanceStart()); //<非响应>跳舞开始，通知消息
-		Command.Register(1009, new PlayerMove());
-		Command.Register(1001, new RoomCreate());
 		Command.Register(2300, new AstrologyDetailNotify()); //<通知>星象星座信息通知
 		Command.Register(1056, new GetGameInfo_Re());
 		Command.Register(1410, new RandomTaskNotify()); //<非响应>随机任务通知
-		Command.Register(1093, new PlayerAeratinBegin()); //<请求>玩家随机表情招待
 		Command.Register(4025, new ShoppingCartGet()); //<请求>玩家查看购物车
 		Command.Register(2017, new PlayerVIPPrivilegeSet()); //<请求>玩家设置书生特权
-		Command.Register(1303, new FactionContribute()); //<请求>世界赠送世界贡献度
-		Command.Register(1096, new DanceIndividualRoundScoreNotify()); //<非响应>个人竞技轮次得分，通知消息
-		Command.Register(1003, new RoomEnter());
 		Command.Register(2054, new PlayerCustomizeDataSet()); //<请求>设置玩家自定义数据
 		Command.Register(2012, new GetPlayerShowInfo_Re());
-		Command.Register(4012, new ItemLotteryOpenNotify()); //<非响应>通知客户端幸运礼盒随机的道具
-		Command.Register(4002, new ItemActivate_Re());
 		Command.Register(2039, new PlayerGoodRequireDel_Re());
 		Command.Register(4081, new EquipmentGet()); //<请求>获取装备
-		Command.Register(4014, new ItemRecharge_Re());
 		Command.Register(2005, new MoneyNotify()); //<非响应>游戏币通知
 		Command.Register(1079, new StarRoundFullComboNotify()); //<非响应>点星所有轮次的FullCombo，通知消息
-		Command.Register(4016, new ItemSell_Re());
 		Command.Register(1400, new GetTaskInfo()); //<请求>玩家任务请求
 		Command.Register(1404, new FinishTaskNotify()); //<非响应>完成任务通知
 		Command.Register(2033, new PlayerScheduleAward()); //<请求>玩家领取进度奖励
 		Command.Register(1209, new PlayerLoadingPercentNotify()); //<非响应>玩家加载百分比通知
 		Command.Register(10001, new DebugGSCmd_Re()); //!<调试命令响应
-		Command.Register(4068, new InventoryDesignActive_Re());
 		Command.Register(1090, new LoverAeratinEndNotify()); //<非响应>恋爱表情招待结束通知
 		Command.Register(1014, new RoomDetailInfo_Re());
-		Command.Register(1077, new DanceLeave_Re()); //<非响应>玩家请求离开舞曲的响应
 		Command.Register(1066, new MusicEnd());
 		Command.Register(2055, new PopularityNotify()); //<非响应>玩家人气值通知
 		Command.Register(1301, new FactionInfoUpdateNotify()); //<非响应>世界信息更新并通知
 		Command.Register(1212, new RoomBroadCastFactionModifyTitleName()); //<请求>当前城镇广播世界修改称号名字
-		Command.Register(4020, new ItemShoppingSend_Re());
 		Command.Register(1064, new RhythmComboNotify()); //<非响应>Combo 的值
 		Command.Register(1072, new StarPlayerStatusNotify()); //<非响应>玩家舞蹈状态通知(点星)
 		Command.Register(4024, new ShoppingCartDel_Re());
 		Command.Register(1409, new ObtainTaskReward_Re()); //<响应>领取任务奖励响应
-		Command.Register(1085, new BubbleKeyNormal());
-		Command.Register(1406, new ObtainTask()); //<请求>获取任务
 		Command.Register(1081, new StarLoverRoundWinnerNotify()); //<非响应>点星一轮恋人胜者通知
 		Command.Register(1403, new DeleteTask_Re());
 		Command.Register(1016, new RoomMember_Re()); //<非响应>房间内成员名字
-		Command.Register(4009, new ItemShopping()); //<请求>玩家购买道具
-		Command.Register(4004, new ItemUse_Re());
-		Command.Register(1073, new DanceAct()); //<请求>跳舞动作
 		Command.Register(2010, new CashAddActivityAwardNotify()); //<通知>活动奖励通知
 		Command.Register(2031, new PlayerScheduleGet()); //<请求>玩家进度查询命令
 		Command.Register(2053, new PlayerDailyParamNotify()); //<非响应>玩家每日一些参数通知
@@ -87,59 +161,37 @@ public class CommandList
 		Command.Register(2200, new LoverPrivateNotify()); //<非响应>通知恋人关系信息
 		Command.Register(2034, new PlayerScheduleAward_Re());
 		Command.Register(2008, new BasicInfoUpdate()); //<请求>基础信息更新
-		Command.Register(4019, new ItemShoppingSend()); //<请求>玩家赠送道具
 		Command.Register(1200, new RoomRandomEnter()); //<请求>请求随机进入一个房间
 		Command.Register(1063, new VosPlayerStatusNotify()); //<非响应>玩家舞蹈状态通知(节奏感应)
-		Command.Register(1007, new RoomOperate());
 		Command.Register(1206, new RoomActionRequest()); //<请求>玩家请求动作实例包括玩家的参与情况
 		Command.Register(1091, new PlayerAeratinEndNotify()); //<非响应>表情招待结束通知
-		Command.Register(4062, new InventoryGet_Re());
 		Command.Register(2212, new LoverBreakNotify()); //<非响应>恋人关系解除通知
-		Command.Register(1097, new DanceTeamRoundScoreNotify()); //<非响应>团体竞技轮次得分，通知消息
 		Command.Register(2003, new CashNotify()); //<非响应>点券通知
 		Command.Register(2037, new PlayerGoodRequireList_Re());
 		Command.Register(4082, new EquipmentGet_Re());
 		Command.Register(2036, new PlayerGoodRequireList()); //<请求>玩家请求返还
-		Command.Register(1005, new RoomLeave()); //<请求>请求离开当前房间
 		Command.Register(2400, new CollectStarNotify()); //<非响应>点星点数通知
 		Command.Register(2404, new CollectStarConvertBindCash()); //<请求>点星兑换绑定点券
-		Command.Register(2504, new MusicCollectionGet()); //<请求>获取玩家收藏的曲目
-		Command.Register(2502, new MusicCollectionRemove()); //<请求>删除玩家收藏的曲目
-		Command.Register(4066, new InventoryDesignSave_Re());
 		Command.Register(2207, new LoverEventsGet()); //<请求>获取恋爱任务
 		Command.Register(2403, new CollectStarBuy_Re());
 		Command.Register(4021, new ShoppingCartAdd()); //<请求>玩家添加进购物车
 		Command.Register(2018, new PlayerVIPPrivilegeSet_Re());
-		Command.Register(4063, new InventoryEnlarge()); //<请求>[/Request]背包格子扩大
 		Command.Register(1065, new RhythmBurst()); //<非响应>乱点警告的通知
 		Command.Register(1211, new RoomActionPerform_Re());
 		Command.Register(2304, new AstrologyGoldStarConvert());
-		Command.Register(1013, new RoomDetailInfo()); //<请求>获取房间详细信息
 		Command.Register(2302, new AstrologyNormalStarConvert());
 		Command.Register(1304, new FactionContribute_Re());
 		Command.Register(1306, new FactionModifyName_Re());
 		Command.Register(1308, new FactionModifyTitleName_Re());
-		Command.Register(1078, new DanceLeaveNotify()); //<非响应>通知玩家离开舞曲(非玩家主动)
 		Command.Register(2206, new LoveValueNotify()); //<非响应>爱情值改变通知
-		Command.Register(2500, new MusicCollectionAdd()); //<请求>玩家收藏音乐(2012/11/1)
-		Command.Register(4061, new InventoryGet()); //<请求>获取背包信息
-		Command.Register(4011, new ItemGiftBagOpenNotify());
-		Command.Register(4065, new InventoryDesignSave()); //<请求>[/Request]保存快捷键配置
 		Command.Register(2051, new PlayerCashAddAwardGet()); //<请求>获取每日登录奖励
 		Command.Register(2402, new CollectStarBuy()); //<请求>点星购买物品
 		Command.Register(1006, new RoomLeave_Re()); //<响应>玩家请求离开当前房间
-		Command.Register(1402, new DeleteTask()); //<请求>玩家删除任务
 		Command.Register(1407, new ObtainTask_Re()); //<响应>获取任务响应
 		Command.Register(1004, new RoomEnter_Re()); //<响应>进入房间
 		Command.Register(4022, new ShoppingCartAdd_Re());
-		Command.Register(1076, new DanceLeave()); //<请求>玩家请求离开舞曲
-		Command.Register(1098, new DanceTeamMutualValueNotify()); //<非响应>团体竞技默契值，通知消息
-		Command.Register(4007, new ItemExpireNotify()); //<非响应>通知客户端道具过期
-		Command.Register(4003, new ItemUse()); //<请求>玩家使用道具
 		Command.Register(2041, new PlayerScheduleUpdateNotify()); //<非响应>玩家进度更新通知
 		Command.Register(2208, new LoverEventsGet_Re());
-		Command.Register(1053, new DanceSync()); //<非响应>通知跳舞倒计时
-		Command.Register(4017, new ItemSend()); //<请求>玩家赠送道具
 		Command.Register(1075, new StarPunishNotify()); //<非响应>队友通知被解除静星惩罚绑定
 		Command.Register(1088, new BubblePlayerStatusNotify()); //<非响应>玩家舞蹈状态通知(泡泡点点点)
 		Command.Register(2503, new MusicCollectionRemove_Re());
@@ -147,11 +199,8 @@ public class CommandList
 		Command.Register(2011, new GetPlayerShowInfo()); //<请求>查看玩家信息
 		Command.Register(1080, new StarRoundWinnerNotify()); //<非响应>点星单轮胜者通知
 		Command.Register(2035, new PlayerShopTrialNotify()); //<非响应>玩家试用通知
-		Command.Register(4064, new InventoryEnlarge_Re());
 		Command.Register(1012, new PlayerStopMoveNotify()); //<非响应>在场角色停止走动通知
 		Command.Register(3007, new PVPMusicEnd()); //<非响应>pvp音乐结束
-		Command.Register(1015, new RoomMember());
-		Command.Register(1011, new PlayerStopMove()); //<请求>角色走动通知
 		Command.Register(2032, new PlayerScheduleGet_Re());
 		Command.Register(1055, new GetGameInfo()); //<请求>客户端请求得到游戏的详细的基本信息通知
 		Command.Register(1082, new StarLoverMutualNotify()); //<非响应>星侣默契度通知
@@ -159,36 +208,22 @@ public class CommandList
 		Command.Register(1008, new RoomOperate_Re()); //<非响应>房间操作通知
 		Command.Register(2015, new PlayerVIPDailyAwardNotify()); //<非响应>玩家VIP每日奖励通知
 		Command.Register(1094, new PlayerAeratinBeginNotify()); //<非响应>表情招待开始通知
-		Command.Register(1069, new KeyStar()); //<请求>玩家选定星图某个按键的命令
 		Command.Register(4067, new InventoryDesignActive());
-		Command.Register(1068, new DanceVoteInfo()); //<请求>获取投票数据
 		Command.Register(10000, new DebugGSCmd()); //!<调试命令
 		Command.Register(2211, new LoverNotify()); //<非响应>通知恋爱值通知
 		Command.Register(1401, new GetTaskInfo_Re()); //<响应>玩家任务请求响应
-		Command.Register(4010, new ItemShopping_Re());
-		Command.Register(1202, new RoomAction()); //<请求>请求动作+in
 		Command.Register(1201, new RoomRandomEnter_Re());
-		Command.Register(1052, new DanceStartConfirm()); //<请求>跳舞准备好，对舞曲请求开始的确认命令
 		Command.Register(1067, new PlayerVote());
-		Command.Register(1408, new ObtainTaskReward()); //<请求>请求任务领取命令
 		Command.Register(1210, new RoomActionPerform()); //<请求>在下一阶段内，做某件事
-		Command.Register(1412, new OpenInterface()); //<请求>打开界面
-		Command.Register(4018, new ItemSend_Re());
 		Command.Register(2040, new PlayerGoodRequireAddNotify()); //<非响应>玩家清单录入时的通知消息
 		Command.Register(2013, new PlayerVIPLevelUp()); //<请求>玩家VIP升级
 		Command.Register(4026, new ShoppingCartGet_Re());
 		Command.Register(4023, new ShoppingCartDel());
 		Command.Register(1405, new VaryTaskNotify()); //<非响应>任务变化通知
-		Command.Register(4015, new ItemSell());
-		Command.Register(4031, new ItemMultiSell()); //<请求>玩家出售多个道具通知
-		Command.Register(4032, new ItemMultiSell_Re());
-		Command.Register(4005, new ItemUseNotify()); //<通知>玩家使用道具通知
-		Command.Register(1208, new PlayerLoadingPercent()); //<请求>玩家加载百分比
 		Command.Register(4083, new EquipChangeNotify()); //<请求>通知装备更改
 		Command.Register(2205, new LoverForceBreakNotify()); //<非响应>恋人强制分手通知
 		Command.Register(2305, new AstrologyGoldStarConvert_Re());
 		Command.Register(2004, new BindCashNotify()); //<非响应>绑定点券通知
-		Command.Register(1057, new DanceEnterNotify()); //<请求>玩家通知需要进入舞曲
 		Command.Register(2016, new PlayerVIPInfoUpdate()); //<请求>玩家VIP更新通知
 		Command.Register(2303, new AstrologyNormalStarConvert_Re());
 		Command.Register(2007, new ExpNotify()); //<非响应>经验值通知
@@ -196,24 +231,14 @@ public class CommandList
 		Command.Register(1092, new TeamAeratinEndNotify()); //<非响应>跳舞队伍表情招待结束通知
 		Command.Register(2600, new BuffNotify()); //<通知>宝珠通知
 		Command.Register(3008, new PVPUpdateNotify()); //<非响应>通知更新
-		Command.Register(4001, new ItemActivate()); //<请求>玩家激活断档道具
 		Command.Register(2501, new MusicCollectionAdd_Re());
-		Command.Register(1061, new KeyRhythm()); //<请求>玩家选定节奏图某个按键的命令
 		Command.Register(2505, new MusicCollectionGet_Re());
 		Command.Register(3404, new GetDanceScoreRecord_Re());
 		Command.Register(3402, new GetAllDanceScoreRecord_Re());
 		Command.Register(1087, new BubbleRoundWinnerNotify()); //<非响应>泡泡一轮胜者通知
 		Command.Register(2052, new PlayerCashAddAwardGet_Re());
-		Command.Register(1204, new RoomActionEnd()); //<请求>玩家动作结束
-		Command.Register(2816, new ActivityOpenServerDetailNotify()); //<通知>登录领取开服活动信息
-		Command.Register(2821, new ActivityObtainReward_Re());
-		Command.Register(2822, new OpenServerObtainReward()); //<请求>领取开服活动奖励
-		Command.Register(2820, new ActivityObtainReward()); //<请求>获取活动奖励
-		Command.Register(2823, new OpenServerObtainReward_Re());
 		Command.Register(2817, new ActivityOpenServerEnd()); //<通知>开服活动结束通知
 		Command.Register(2061, new SetPlayerBloodType_Re());
-		Command.Register(2900, new DanceRewardNotify()); //<非响应>发放奖励的通知
-		Command.Register(2804, new ActivityMaintainCompensationDetailNotify()); //<通知>进入游戏通知客户端补偿活动信息
 		Command.Register(2805, new ActivityMaintainCompensationObtainReward()); //<请求>领取停机补偿活动奖励
 		Command.Register(2806, new ActivityMaintainCompensationObtainReward_Re());
 		Command.Register(3601, new SignUp()); //<请求>玩家进行报名
@@ -222,11 +247,7 @@ public class CommandList
 		Command.Register(3604, new SignUpDelay_Re());
 		Command.Register(3605, new SignUpObtainReward()); //<请求>玩家领取报名奖励
 		Command.Register(3606, new SignUpObtainReward_Re());
-		Command.Register(3607, new SignUpStatusNotify()); //<通知>玩家报名状态
-		Command.Register(4029, new ItemCombine()); //<请求>玩家进行道具合成
-		Command.Register(4030, new ItemCombine_Re());
 		Command.Register(3516, new StagePointNotify()); //<通知>当前关卡剩余积分通知
-		Command.Register(3514, new StageObtainStarReward()); //<请求>玩家领取闯关集星宝箱
 		Command.Register(3515, new StageObtainStarReward_Re());
 		Command.Register(3507, new StageInfoAllNotify()); //<通知>玩家星图挑战进度信息
 		Command.Register(3510, new StageHideUnlockNotify()); //<通知>玩家星图关卡解锁
@@ -234,9 +255,7 @@ public class CommandList
 		Command.Register(3517, new StageFailNotify()); //<通知>玩家星图关卡挑战失败结果通知
 		Command.Register(3513, new StageCurrentNotify()); //<通知>玩家进入星图关卡通知
 		Command.Register(3520, new StageNotDrawRewardNotiy()); //<通知>玩家连续多次过关后的奖励通知
-		Command.Register(3518, new StageObtainNotDrawReward()); //<请求>玩家领取未返鲤的奖励
 		Command.Register(3519, new StageObtainNotDrawReward_Re());
-		Command.Register(3521, new StageAddPoint()); //<请求>玩家添加不返鲤奖励积分请求
 		Command.Register(3522, new StageAddPoint_Re());
 		Command.Register(3512, new StageResultNotify()); //<通知>玩家星图关卡挑战完成结果通知
 		Command.Register(1411, new TaskHistoryNotify()); //<通知>任务历史通知
@@ -247,8 +266,6 @@ public class CommandList
 		Command.Register(3705, new RecommendGetInvationData()); //<请求>玩家请求获取邀请数据
 		Command.Register(3706, new RecommendGetInvationData_Re());
 		Command.Register(3707, new RecommendInvationDataNotify()); //<通知>玩家邀请数据通知
-		Command.Register(2825, new ActivityAccumulateChargeNotify()); //<非响应>累积充值活动
-		Command.Register(2826, new ActivityAccumulateComsumeNotify()); //<非响应>累积消费活动
 		Command.Register(3803, new OnlineRewardCanObtainRewardNotify()); //<通知>在线奖励可以领取
 		Command.Register(3801, new OnlineRewardObtainReward()); //<请求>领取在线奖励
 		Command.Register(3802, new OnlineRewardObtainReward_Re());
@@ -260,17 +277,12 @@ public class CommandList
 		Command.Register(3107, new RingUpgrade_Re());
 		Command.Register(3100, new RoomWedInfoNotify()); //<通知>婚戒信息通知
 		Command.Register(3114, new SpouseNotify()); //<通知>结婚通知
-		Command.Register(3200, new LevelUpRewardInfoNotify()); //<通知>玩家等级奖励信息通知
 		Command.Register(3201, new LevelUpRewardObtain()); //<请求>玩家等级奖励领取
-		Command.Register(3202, new LevelUpRewardObtain_Re());
-		Command.Register(3525, new StageObtainRmoneyRewardInfoNotify()); //<通知>闯关奖励鲤鱼卡通知
 		Command.Register(3523, new StageObtainRmoneyReward()); //<请求>领取闯关奖励鲤鱼卡
-		Command.Register(3524, new StageObtainRmoneyReward_Re());
 		Command.Register(4103, new AccumulateLoginStatusNotify()); //<通知>玩家累积登录状态通知
 		Command.Register(4101, new AccumulateLoginObtainReward()); //<请求>累积登录领取奖励
 		Command.Register(4102, new AccumulateLoginObtainReward_Re());
 		Command.Register(3117, new RingInfoUpdateNotify());
-		Command.Register(4302, new WebTouchGetReward_Re());
 		Command.Register(3000, new ModifyName()); //<请求>修改玩家姓名
 		Command.Register(3001, new ModifyName_Re());
 		Command.Register(3005, new GetFormerName()); //<请求>查询玩家姓名历史
@@ -284,15 +296,7 @@ public class CommandList
 		Command.Register(2830, new ChargeObtainTwoGet()); //<请求>累计充值第二阶段领取
 		Command.Register(2831, new ChargeObtainTwoGet_Re());
 		Command.Register(2838, new ChargeObtainTwoInfoNotify());
-		Command.Register(2834, new ConsumeObtainTwoGet()); //<请求>累计消费第二阶段领取
-		Command.Register(2835, new ConsumeObtainTwoGet_Re());
-		Command.Register(2840, new ConsumeObtainTwoInfoNotify());
-		Command.Register(2832, new ChargeObtainThreeGet()); //<请求>累计充值第三阶段领取
-		Command.Register(2833, new ChargeObtainThreeGet_Re());
-		Command.Register(2839, new ChargeObtainThreeInfoNotify());
-		Command.Register(2836, new ConsumeObtainThreeGet()); //<请求>累计消费第三阶段领取
-		Command.Register(2837, new ConsumeObtainThreeGet_Re());
-		Command.Register(2841, new ConsumeObtainThreeInfoNotify());
+#endif
 	}
 }
 }

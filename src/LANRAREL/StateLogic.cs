@@ -1,0 +1,7 @@
+namespace LANRAREL
+{
+    public enum StateLogic
+    {
+        Offline
+    }
+}
