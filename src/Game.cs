@@ -47,6 +47,7 @@ public class Game : MonoBehaviour
 
 	IEnumerator Start()
 	{
+		LANRAREL.CommandList.RegisterCommands();
 		if (DownloadPaths.p() != "file://" + DownloadPaths.c())
 		{
 			BundleDownloader patcher = BundleDownloader.GetInstance();
@@ -58,6 +59,7 @@ public class Game : MonoBehaviour
 
 	void Update()
 	{
+		LANRAREL.IO.ActiveIO.Dispatch();
 		WebItem[] finalized;
 		lock (_finalized)
 		{
