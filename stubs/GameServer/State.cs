@@ -1,0 +1,64 @@
+// Stand-in for the game server's data: the roles, with their money and inventory, kept in memory.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public class State
+    {
+        public readonly Dictionary<long, Role> Roles = new Dictionary<long, Role>();
+
+        public Role AddRole(long id, string name)
+        {
+            Role role = new Role { Id = id, Name = name };
+            Roles[id] = role;
+            return role;
+        }
+
+        public Role FindRole(string name)
+        {
+            foreach (Role role in Roles.Values)
+            {
+                if (role.Name == name)
+                {
+                    return role;
+                }
+            }
+            return null;
+        }
+    }
+
+    public class Role
+    {
+        public long Id;
+        public string Name;
+        public int Capacity = 48;
+        /// <summary>Items by their position in the inventory.</summary>
+        public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
+        /// <summary>Amounts by currency type.</summary>
+        public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
+
+        /// <summary>Puts the item at the first free position; -1 when the inventory is full.</summary>
+        public int Put(Item item)
+        {
+            for (int pos = 0; pos < Capacity; pos++)
+            {
+                if (!Items.ContainsKey(pos))
+                {
+                    Items[pos] = item;
+                    return pos;
+                }
+            }
+            return -1;
+        }
+    }
+
+    public class Item
+    {
+        /// <summary>Template id.</summary>
+        public int Id;
+        public int Count = 1;
+        /// <summary>What one unit sells for, and in which currency.</summary>
+        public int Price;
+        public sbyte CurrencyType;
+    }
+}
