@@ -4,7 +4,7 @@ using LANRAREL.IO;
 using LANRAREL.Rpcdata;
 using Xunit;
 
-namespace Game.Tests
+namespace Tests
 {
     /// <summary>The wire format of OctetsStream, frames and the message registry.</summary>
     public class CodecTests

@@ -10,7 +10,7 @@ using LANRAREL.IO;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests
+namespace Tests
 {
     /// <summary>The client's network layer against the game server stand-in, over loopback.</summary>
     public class NetworkTests : SceneTest, IDisposable
