@@ -1,5 +1,8 @@
 namespace Metadata
 {
+    /// <summary>
+    /// Named by the declarations in Enums.cs, which read none of its members.
+    /// </summary>
     public enum Language
     {
     }
