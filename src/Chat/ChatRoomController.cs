@@ -57,7 +57,7 @@ namespace Chat
 			}
 		}
 
-		public override System.Collections.IEnumerator LoadChatRoom()
+		public override System.Collections.IEnumerator LoadView()
 		{
 			return UIComponentLoader.Instance().Load(typeof(UIChatRoot));
 		}
@@ -91,7 +91,7 @@ namespace Chat
 		}
 
 		/// <summary>
-		/// IsActive follows whether a view is attached; passing null detaches it and deactivates
+		/// hasView follows whether a view is attached; passing null detaches it and deactivates
 		/// the controller.
 		/// </summary>
 		public void SetChatRoot(UIChatRoot i)
@@ -99,11 +99,11 @@ namespace Chat
 			this.mCtl = i;
 			if (this.mCtl == null)
 			{
-				this.IsActive = false;
+				this.hasView = false;
 			}
 			else
 			{
-				this.IsActive = true;
+				this.hasView = true;
 			}
 		}
 

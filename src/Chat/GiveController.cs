@@ -12,7 +12,7 @@ namespace Chat
     /// </summary>
     public class GiveController : Data.UIControllerBase
     {
-        public override void Unregister()
+        public override void UnregisterEvents()
         {
             // Handler names and codes must match those added in the constructor.
             MessageDispatcher.RemoveCommandHandler("UIGiveController", 4020);
@@ -45,7 +45,7 @@ namespace Chat
             });
         }
 
-        public override IEnumerator LoadCoroutine()
+        public override IEnumerator LoadView()
         {
             return null;
         }

@@ -219,7 +219,7 @@ namespace Chat
             this.RefreshDialog();
         }
 
-        public override IEnumerator LeftMessageCoroutine()
+        public override IEnumerator LoadView()
         {
             // The icon dialog is shown only outside PlayRoom worlds and when a world type is set.
             if (GameWorld.GetWorldHost().GetWorldType() != Metadata.WorldType.PlayRoom && GameWorld.GetWorldHost().GetWorldType() != Metadata.WorldType.None)

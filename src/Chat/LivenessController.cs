@@ -18,7 +18,7 @@ namespace Chat
             RefreshEvents.AddListener(new Action(OnRefresh));
         }
 
-        public override void OnDetach()
+        public override void UnregisterEvents()
         {
             RefreshEvents.RemoveLivenessListener(new Action<int>(OnLivenessChanged));
             RefreshEvents.RemoveListener(new Action<int>(OnTaskChanged));
@@ -74,7 +74,7 @@ namespace Chat
         public void SetLivenessRoot(UILivenessRoot root)
         {
             m_liveness_root = root;
-            this.hasAnimation = this.m_liveness_root != null;
+            this.hasView = this.m_liveness_root != null;
         }
 
         public void OnTick(sbyte value)

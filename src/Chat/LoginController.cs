@@ -30,7 +30,7 @@ namespace Chat
         }
 
         static private bool s_waitingPlatformLogin = false;
-        public override void OnDetach()
+        public override void UnregisterEvents()
         {
             ForumManager.GetInstance().UserInfoChanged -= new ForumManager.PlatformLoginHandler(RefreshUserInfo);
             ForumManager.GetInstance().LoginFinished -= new ForumManager.PlatformLoginHandler(OnPlatformLoginFinished);

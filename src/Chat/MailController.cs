@@ -16,7 +16,7 @@ namespace Chat
 
         public MailController(string _name) : base(_name)
         {
-            // Each subscription here must have a matching removal in UnsubscribeEvents, or
+            // Each subscription here must have a matching removal in UnregisterEvents, or
             // GameProxy keeps this controller alive and calls into it after teardown.
             GameProxy.Current.onMailsLoaded += this.RefreshUI;
             GameProxy.Current.onMailsLoadedByRpc += this.RefreshUI;
@@ -71,7 +71,7 @@ namespace Chat
             }
         }
 
-        public override System.Collections.IEnumerator GetSteps()
+        public override System.Collections.IEnumerator LoadView()
         {
             return null;
         }
@@ -117,7 +117,7 @@ namespace Chat
         }
 
         /// <summary>
-        /// EntryIsLoaded tracks whether a root is attached, so passing null marks the entry
+        /// hasView tracks whether a root is attached, so passing null marks the entry
         /// unloaded again.
         /// </summary>
         public void SetMailRoot(UIMailRoot root)
@@ -126,11 +126,11 @@ namespace Chat
 
             if (mailRoot == null)
             {
-                EntryIsLoaded = false;
+                hasView = false;
             }
             else
             {
-                EntryIsLoaded = true;
+                hasView = true;
             }
         }
 
@@ -166,7 +166,7 @@ namespace Chat
         /// Must mirror the constructor one for one; a handler left subscribed keeps firing after
         /// the controller is gone.
         /// </summary>
-        public override void UnsubscribeEvents()
+        public override void UnregisterEvents()
         {
             GameProxy.Current.onMailsLoaded -= this.RefreshUI;
             GameProxy.Current.onMailsLoadedByRpc -= this.RefreshUI;

@@ -79,7 +79,7 @@ namespace Chat
       actionItems.Add(new UIComponentLoader.ActionItem(UIComponentLoader.r().g));
     }
 
-    public override void a()
+    public override void UnregisterEvents()
     {
       FocusHelper.onFocusTypeChanged -= OnFocusTypeChanged;
       NonDanceActionManager.Instance().onCleared -= RefreshActionList;
@@ -110,7 +110,7 @@ namespace Chat
       }
     }
 
-    public override IEnumerator b()
+    public override IEnumerator LoadView()
     {
       return UIComponentLoader.r().b(typeof(UIMainMenuRoot));
     }
@@ -216,11 +216,11 @@ namespace Chat
 
       if (this.menuRoot == null)
       {
-        this.eaw = false;
+        this.hasView = false;
       }
       else
       {
-        this.eaw = true;
+        this.hasView = true;
       }
 
       RefreshActionList();

@@ -31,7 +31,7 @@ namespace Chat
             UIControllerManager.AddUIController(new LivenessController("UILivenessController"));
         }
 
-        public override IEnumerator LoadNavigationPage()
+        public override IEnumerator LoadView()
         {
             return UIComponentLoader.r().b(typeof(UINavigationPageRoot));
         }

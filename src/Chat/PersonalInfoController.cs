@@ -261,7 +261,7 @@ namespace Chat
             UIComponentLoader.r().a(typeof(UIPersonalInfoRoot), ButtonLoverClick);
         }
 
-        public override IEnumerator LoadAssets()
+        public override IEnumerator LoadView()
         {
             return null;
         }
@@ -273,11 +273,11 @@ namespace Chat
             // 若为空，设置组件不可用
             if (target == null)
             {
-                eaw = false;
+                hasView = false;
             }
             else
             {
-                eaw = true;
+                hasView = true;
             }
 
             WaitingRoomController waitingRoom = UIControllerManager.GetUIController<WaitingRoomController>("UIWaitingRoomController");

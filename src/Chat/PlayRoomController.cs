@@ -53,14 +53,14 @@ namespace Chat
             }
         }
 
-        public override void UnregisterMessages()
+        public override void UnregisterEvents()
         {
             Inventory.XXXX.b(OnDownloadLog);
             Inventory.XXXX.b(OnUpdateDialog);
             Inventory.XXXX.d(OnUploadLog);
         }
 
-        public override IEnumerator LoadDanceRoomAssets()
+        public override IEnumerator LoadView()
         {
             // The room UI level is loaded twice, first with false and then with the default
             // argument; the order of the two steps is kept.
@@ -266,11 +266,11 @@ namespace Chat
 
             if (target == null)
             {
-                eaw = false;
+                hasView = false;
             }
             else
             {
-                eaw = true;
+                hasView = true;
             }
         }
 

@@ -20,7 +20,7 @@ namespace Chat
         {
         }
 
-        public override IEnumerator LoadAssets()
+        public override IEnumerator LoadView()
         {
             return null;
         }
@@ -50,9 +50,9 @@ namespace Chat
         /// </summary>
         public bool ClosePlayerMenu()
         {
-            if (!e())
+            if (!hasView)
             {
-                base.c();
+                base.Load();
             }
 
             if (target != null)
@@ -74,11 +74,11 @@ namespace Chat
             // 若为空，设置组件不可用
             if (target == null)
             {
-                eaw = false;
+                hasView = false;
             }
             else
             {
-                eaw = true;
+                hasView = true;
             }
         }
     }

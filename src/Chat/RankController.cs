@@ -27,7 +27,7 @@ namespace Chat
             UU.fcq += LRFriendRankUpdateChanged;
 
             ii.MessageBus.a(OnGetSelfInfo);
-            // No matching removal for the club callback appears in UnregisterRankEvents.
+            // No matching removal for the club callback appears in UnregisterEvents.
             ConfigRoot.a().a(OnChangeClub);
         }
 
@@ -47,14 +47,14 @@ namespace Chat
             }
         }
 
-        public override void UnregisterRankEvents()
+        public override void UnregisterEvents()
         {
             UU.fcs -= DataUpdateChanged;
             UU.fcq -= LRFriendRankUpdateChanged;
 
             ii.MessageBus.b(OnGetSelfInfo);
 
-            base.a();
+            base.UnregisterEvents();
         }
 
         private void DataUpdateChanged(UU.RankKind i)
@@ -83,7 +83,7 @@ namespace Chat
             }
         }
 
-        public override IEnumerator LoadAssets()
+        public override IEnumerator LoadView()
         {
             return null;
         }
@@ -100,11 +100,11 @@ namespace Chat
             // 若为空，设置组件不可用
             if (target == null)
             {
-                eaw = false;
+                hasView = false;
             }
             else
             {
-                eaw = true;
+                hasView = true;
             }
 
             WaitingRoomController waitingRoom = UIControllerManager.GetUIController<WaitingRoomController>("UIWaitingRoomController");

@@ -21,7 +21,7 @@ namespace Chat
         {
         }
 
-        public override IEnumerator LoadCoroutine()
+        public override IEnumerator LoadView()
         {
             return null;
         }
@@ -99,9 +99,9 @@ namespace Chat
         {
             m_UIRechargeRoot = dialog;
             if (null == m_UIRechargeRoot)
-            eaw = false;
+            hasView = false;
             else
-            eaw = true;
+            hasView = true;
         }
 
         public void TryPurchase(int money)

@@ -53,7 +53,7 @@ namespace Chat
 			m_RoleCreateRoom.ShowConfirm();
 		}
 
-		public override IEnumerator LoadRoleModel()
+		public override IEnumerator LoadView()
 		{
 			m_Player = CharacterDisplay.CreateCharacter(0);
 			// Waits each frame until the character reports loaded.
@@ -157,9 +157,9 @@ namespace Chat
 		{
 			m_RoleCreateRoom = uiroleroot;
 			if (null == m_RoleCreateRoom)
-			eaw = false;
+			hasView = false;
 			else
-			eaw = true;
+			hasView = true;
 		}
 
 		public void ToggleSelect()

@@ -111,7 +111,7 @@ namespace Chat
             }
         }
 
-        public override IEnumerator LoadResources()
+        public override IEnumerator LoadView()
         {
             // The same bundle is loaded twice, first with the extra flag false and then with the
             // default.
@@ -904,7 +904,7 @@ namespace Chat
             return _count;
         }
 
-        public override IEnumerator LoadResources()
+        public override IEnumerator LoadView()
         {
             return null;
         }
@@ -926,11 +926,11 @@ namespace Chat
 
             if (cartRoot == null)
             {
-                eaw = false;
+                hasView = false;
             }
             else
             {
-                eaw = true;
+                hasView = true;
             }
 
         }

@@ -240,7 +240,7 @@ namespace Chat
         /// <summary>
         /// No per-frame work; returning null means there is no coroutine to run.
         /// </summary>
-        public override System.Collections.IEnumerator UpdateCoroutine()
+        public override System.Collections.IEnumerator LoadView()
         {
             return null;
         }
@@ -276,11 +276,11 @@ namespace Chat
             this.m_root = root;
             if (this.m_root == null)
             {                
-                SetUI(false);
+                hasView = false;
             }
             else
             {
-                SetUI(true);
+                hasView = true;
             }          
         }
 

@@ -84,7 +84,7 @@ namespace Chat
         /// <summary>
         /// No coroutine work; returns null.
         /// </summary>
-        public override IEnumerator SyntheticCoroutine()
+        public override IEnumerator LoadView()
         {
             return null;
         }
@@ -94,11 +94,11 @@ namespace Chat
             this.m_root = root;
             if (this.m_root == null)
             {
-                this.SetUI(false);
+                this.hasView = false;
             }
             else
             {
-                this.SetUI(true);
+                this.hasView = true;
             }
         }
 

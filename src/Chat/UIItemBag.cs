@@ -201,7 +201,7 @@ namespace Chat
             AvatarPreview.LeaveWaitRoom();
         }
 
-        public override IEnumerator EmptyRoutine()
+        public override IEnumerator LoadView()
         {
             return null;
         }
@@ -1054,7 +1054,7 @@ namespace Chat
             return true;
         }
 
-        public override IEnumerator EmptyRoutine()
+        public override IEnumerator LoadView()
         {
             return null;
         }
@@ -1163,7 +1163,7 @@ namespace Chat
         {
         }
 
-        public override IEnumerator EmptyRoutine()
+        public override IEnumerator LoadView()
         {
             return null;
         }

@@ -35,9 +35,9 @@ namespace Data
             MessageDispatcher.AddProtocolHandler(name, 1411, 6000, new MessageDispatcher.ProtocolHandler(this.OnRoomBriefInfo));
         }
 
-        public override System.Collections.IEnumerator LoadWaitHallRoutine()
+        public override System.Collections.IEnumerator LoadView()
         {
-            return ((UIControllerBase)UIControllerProvider.GetWaitHallController()).WaitForLoad();
+            return ((UIControllerBase)UIControllerProvider.GetWaitHallController()).Load();
         }
 
         public void HideRoomInfo()

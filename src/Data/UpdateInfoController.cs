@@ -44,7 +44,7 @@ namespace Data
         public void SetUpdateInfoRoot(UIUpdateInfoRoot root)
         {
             this.updateInfoRoot = root;
-            this.isReady = (this.updateInfoRoot != null);
+            this.hasView = (this.updateInfoRoot != null);
         }
 
         public bool IsRootVisible()

@@ -20,7 +20,7 @@ namespace Data
         /// <summary>
         /// Returns null instead of a routine; code that runs this routine must handle null.
         /// </summary>
-        public override System.Collections.IEnumerator LoadRoutine()
+        public override System.Collections.IEnumerator LoadView()
         {
             return null;
         }
@@ -30,10 +30,10 @@ namespace Data
             this.vipRoot = root;
             if (this.vipRoot == null)
             {
-                this.isReady = false;
+                this.hasView = false;
                 return;
             }
-            this.isReady = true;
+            this.hasView = true;
         }
 
         public void ShowVipSetting()

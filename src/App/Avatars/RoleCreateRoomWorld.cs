@@ -174,7 +174,7 @@ namespace App.Avatars
 			{
 			    yield break;
 			}
-			yield return Game.StartCoroutine(global::Chat.MessageBoxService.c());
+			yield return Game.StartCoroutine(global::Chat.MessageBoxService.Load());
 			global::Data.UIControllerProvider.GetCoveredSelectController();
 			for (int index = 0; index < controllers.Count; index++)
 			{
@@ -182,7 +182,7 @@ namespace App.Avatars
 				{
 				    yield break;
 				}
-				yield return Game.StartCoroutine(controllers[index].c());
+				yield return Game.StartCoroutine(controllers[index].Load());
 				// Spreads progress over 0.2 to 0.9; with five controllers the first one gives 0.2
 				// + 0.7 * 1/6 ≈ 0.317 and the last 0.2 + 0.7 * 5/6 ≈ 0.783, and 1 is then set
 				// after the loop.
