@@ -51,7 +51,7 @@ public class UIMenuListItem : UIListItemBase
     {
         if (this.Proxy != null)
         {
-            Chat.ActionItemData actionItem = this.Proxy.GetHost() as Chat.ActionItemData;
+            Chat.ActionItemData actionItem = this.Proxy.GetData() as Chat.ActionItemData;
             if (actionItem != null)
             {
                 if (actionItem.Info.Command != null)

@@ -803,7 +803,7 @@ namespace Chat
       }
       else
       {
-        return targetCommand == ritem.GetItems()[0].f();
+        return targetCommand == ritem.GetItems()[0].GetId();
       }
     }
 
@@ -816,7 +816,7 @@ namespace Chat
       }
       else
       {
-        return targetCommand == ritem.GetItems()[0].f();
+        return targetCommand == ritem.GetItems()[0].GetId();
       }
     }
 

@@ -12,20 +12,20 @@ namespace Chat
         public ShopItemRangeBehavior()
         {
             // Registers range values and the enter and leave callbacks.
-            a(1f, 2f, 1f, 1f, OnEnterRange, OnLeaveRange);
+            SetRangeArriveHandle(1f, 2f, 1f, 1f, OnEnterRange, OnLeaveRange);
         }
 
         private bool OnEnterRange(IRefreshable target)
         {
             // The target must be a ShopItemPreview; any other type throws here.
-            ShopItemPreview preview = k() as ShopItemPreview;
+            ShopItemPreview preview = GetData() as ShopItemPreview;
             preview.RefreshAll();
             return true;
         }
 
         private bool OnLeaveRange(IRefreshable target)
         {
-            ShopItemPreview preview = k() as ShopItemPreview;
+            ShopItemPreview preview = GetData() as ShopItemPreview;
             preview.GetItems();
             return true;
         }

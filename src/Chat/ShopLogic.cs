@@ -261,7 +261,7 @@ namespace Chat
                 UpdateCartCount();
                 for (int i = 0; i < itemList.Length; i++)
                 {
-                    itemList[i].w();
+                    itemList[i].Refresh();
                 }
             }
         }
@@ -319,13 +319,13 @@ namespace Chat
                 IRefreshable item = categoryList[i];
                 if (currentCategory == null && i == 0)
                 {
-                    item.b(true);
+                    item.SetSelected(true);
                     selectedCategoryItem = item;
                     currentCategory = categories[i];
                 }
                 else if (currentCategory != null && categories[i] == currentCategory)
                 {
-                    item.b(true);
+                    item.SetSelected(true);
                     selectedCategoryItem = item;
                 }
             }
@@ -340,7 +340,7 @@ namespace Chat
                 // released.
                 foreach (IRefreshable item in itemList)
                 {
-                    item.k().Dispose();
+                    item.GetData().Dispose();
                 }
                 itemList.EndSpring(false);
                 itemList.RemoveAll();
@@ -358,16 +358,16 @@ namespace Chat
                         IRefreshable first_item = null;
                         foreach (IRefreshable item in itemList)
                         {
-                            if ((item.k() is ShopItemPreview) && GetItemFilter()((item.k() as ShopItemPreview)))
+                            if ((item.GetData() is ShopItemPreview) && GetItemFilter()((item.GetData() as ShopItemPreview)))
                             {
                                 first_item = item;
-                                checkeds.Add((item.k() as ShopItemPreview).shopItem);
+                                checkeds.Add((item.GetData() as ShopItemPreview).shopItem);
                             }
                         }
                         SetItemFilter(null);
                         if (first_item != null)
                         {
-                            UnityEngine.Debug.LogError("Select Item " + first_item.f());
+                            UnityEngine.Debug.LogError("Select Item " + first_item.GetId());
                             itemList.SetSelectItemDelay(3, first_item);
                         }
 
@@ -480,15 +480,15 @@ namespace Chat
             {
                 foreach (IRefreshable item in categoryList)
                 {
-                    if ((((item.k() as ItemSlotContext).ItemSlot) == currentCategory))
+                    if ((((item.GetData() as ItemSlotContext).ItemSlot) == currentCategory))
                     {
                         selectedCategoryItem = item;
                         if (!item.h())
-                            item.b(true);
+                            item.SetSelected(true);
                     }
                     else if (item.h())
                     {
-                        item.b(false);
+                        item.SetSelected(false);
                     }
                 }
             }
@@ -500,12 +500,12 @@ namespace Chat
             {
                 // selectedCategoryItem must already be set, which SetCategoryList or
                 // SyncCategorySelection does before any click.
-                selectedCategoryItem.b(false);
-                selectedCategoryItem.w();
-                item.b(true);
-                item.w();
+                selectedCategoryItem.SetSelected(false);
+                selectedCategoryItem.Refresh();
+                item.SetSelected(true);
+                item.Refresh();
 
-                currentCategory = ((ItemSlotContext)item.k()).ItemSlot;
+                currentCategory = ((ItemSlotContext)item.GetData()).ItemSlot;
                 selectedCategoryItem = item;
 
                 GlitterManager.p().b("SwitchShopCategory" + currentCategory.Id);
@@ -551,7 +551,7 @@ namespace Chat
 
                 foreach (IRefreshable item in itemList)
                 {
-                    item.w();
+                    item.Refresh();
                 }
 
                 ReloadActor(gender);
@@ -652,8 +652,8 @@ namespace Chat
 
             for (int i = 0; i < itemList.Length; ++i)
             {
-                if (deselect_list.Contains((itemList[i].k() as ShopItemPreview).shopItem))
-                    itemList[i].w();
+                if (deselect_list.Contains((itemList[i].GetData() as ShopItemPreview).shopItem))
+                    itemList[i].Refresh();
             }
         }
 
@@ -842,21 +842,21 @@ namespace Chat
         public CartListItem()
         {
             // Rows load their picture when they scroll into range and unload when they leave it.
-            a(2f, 2f, 1f, 1f,
+            SetRangeArriveHandle(2f, 2f, 1f, 1f,
                 new IRefreshable.ItemRangeEvents.RangeArriveDelegate(this.OnArrived),
                 new IRefreshable.ItemRangeEvents.RangeArriveDelegate(this.OnLeft));
         }
 
         private bool OnArrived(IRefreshable item)
         {
-            (k() as CartItem).RefreshAll();
+            (GetData() as CartItem).RefreshAll();
             return true;
         }
 
         private bool OnLeft(IRefreshable item)
         {
-            (k() as CartItem).GetItems();
-            UnityEngine.Debug.Log("Unload " + f());
+            (GetData() as CartItem).GetItems();
+            UnityEngine.Debug.Log("Unload " + GetId());
             return true;
         }
     }
@@ -965,7 +965,7 @@ namespace Chat
             // The check uses the player's own gender, not the shop's gender tab.
             foreach (IRefreshable item in cartList)
             {
-                CartItem shoplistItemLogic = (item.k() as CartItem);
+                CartItem shoplistItemLogic = (item.GetData() as CartItem);
                 if (shoplistItemLogic != null && shoplistItemLogic.shopItem.Gender != Gender.Both && shoplistItemLogic.shopItem.Gender != LocalPlayer.GetInstance().uu())
                 {
                     flag = true;
@@ -992,7 +992,7 @@ namespace Chat
             // purchase result arrives and ShowPurchaseResult shows the success hint once.
             for (int i = 0; i < cartList.Length; i++)
             {
-                CartItem shoplistLogic = (cartList[i].k() as CartItem);
+                CartItem shoplistLogic = (cartList[i].GetData() as CartItem);
                 if (shoplistLogic != null && shoplistLogic.shopItem != null)
                     CacheShopItem(shoplistLogic.shopItem.GShopID, shoplistLogic.shopItem.ShoppingCount);
             }
@@ -1002,7 +1002,7 @@ namespace Chat
 
             for (int i = 0; i < cartList.Length; i++)
             {
-                CartItem shoplistLogic = (cartList[i].k() as CartItem);
+                CartItem shoplistLogic = (cartList[i].GetData() as CartItem);
                 if (shoplistLogic != null && shoplistLogic.shopItem != null)
                     shoplistLogic.shopItem.Buy(shoplistLogic.buyMode == Balance.Debit ? 0 : 2);
             }
@@ -1049,7 +1049,7 @@ namespace Chat
                 // Builds parallel arrays in which index i holds the item and its buy mode.
                 for (int i = 0; i < cartList.Length; i++)
                 {
-                    CartItem shoplistLogic = (cartList[i].k() as CartItem);
+                    CartItem shoplistLogic = (cartList[i].GetData() as CartItem);
                     arg_C7_0[i] = shoplistLogic.shopItem;
                     arg_C7_1[i] = shoplistLogic.buyMode;
                 }
@@ -1146,7 +1146,7 @@ namespace Chat
             // row holding the item is removed.
             for (int i = 0; i < cartList.Length; i++)
             {
-                if ((cartList[i].k() as CartItem).shopItem == item)
+                if ((cartList[i].GetData() as CartItem).shopItem == item)
                 {
                     cartList.RemoveAtOnce(i);
                     i--;
@@ -1180,7 +1180,7 @@ namespace Chat
             int num = 0;
             for (int i = 0; i < cartList.Length; i++)
             {
-                var item = cartList[i].k() as CartItem;
+                var item = cartList[i].GetData() as CartItem;
                 // Price1 is the debit price and Price3 is the credit price. The line total is the
                 // chosen price times ShoppingCount, and no overflow check is made.
                 int price2 = item.shopItem.Price1;

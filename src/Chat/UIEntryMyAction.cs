@@ -82,8 +82,8 @@ namespace Chat
     public class ApproachActionState : App.IRefreshable
     {
         /// <summary>
-        /// Distance in world units at which the entry loads its icon; leaving range releases it
-        /// again.
+        /// Distance in view heights beyond which the entry releases its icon again; it loads the
+        /// icon within 1.
         /// </summary>
         private const float ArriveRange = 4f;
 
@@ -98,7 +98,7 @@ namespace Chat
 
         private bool CheckReady(App.IRefreshable ctrl)
         {
-            ActionItemData action = (this.GetHost() as ActionItemData);
+            ActionItemData action = (this.GetData() as ActionItemData);
             // Ready when there is no icon yet, or the icon is available but not loaded.
             if (action.Icon == null || (action.Icon.IsAvailable() && !action.Icon.IsLoaded()))
             {
@@ -109,7 +109,7 @@ namespace Chat
 
         private bool OnRangeArrive(App.IRefreshable ctrl)
         {
-            ActionItemData action = (this.GetHost() as ActionItemData);
+            ActionItemData action = (this.GetData() as ActionItemData);
             if (action != null)
             {
                 action.RefreshAll();
@@ -119,7 +119,7 @@ namespace Chat
 
         private bool OnRangeLeaveAction(App.IRefreshable ctrl)
         {
-            ActionItemData action = (this.GetHost() as ActionItemData);
+            ActionItemData action = (this.GetData() as ActionItemData);
             if (action != null)
             {
                 action.GetItems();

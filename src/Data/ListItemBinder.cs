@@ -76,7 +76,7 @@ namespace Data
                 {
                     // The sceneIndex argument goes into the filter's third parameter, which the
                     // delegate names columnCount.
-                    if (entry.Filter != null && entry.Filter(entry.ListView[i].GetGroup(), type, sceneIndex))
+                    if (entry.Filter != null && entry.Filter(entry.ListView[i].GetData(), type, sceneIndex))
                     {
                         if (entry.SelectHandler != null)
                         {
@@ -109,7 +109,7 @@ namespace Data
             }
             for (int i = 0; i < entry.ListView.Length; i++)
             {
-                if (entry.Filter(entry.ListView[i].GetGroup(), type, sceneIndex))
+                if (entry.Filter(entry.ListView[i].GetData(), type, sceneIndex))
                 {
                     // Returns true on a filter match even when the element has no live list item;
                     // listItem then stays null, so check it as well as the result.
@@ -240,7 +240,7 @@ namespace Data
                 {
                     for (int i = 0; i < current.Value.Indices.Length; i++)
                     {
-                        if (entry.Filter(item.GetGroup(), current.Value.SearchMode, current.Value.Indices[i]))
+                        if (entry.Filter(item.GetData(), current.Value.SearchMode, current.Value.Indices[i]))
                         {
                             matched = true;
                             break;
