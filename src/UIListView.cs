@@ -7,8 +7,8 @@ using UnityEngine;
 /// <summary>
 /// A scrolling list of entries (IRefreshable), each bound to its data and shown by a row made from the
 /// child template named after the item type. Rows lie cellHeight apart downwards; the list scrolls by
-/// moving up along y, and its parent shows viewHeight of it from its origin down. Each frame the list
-/// makes the missing rows and loads and unloads the entries coming into and going out of range.
+/// moving up along y, under a view that spans viewHeight down from its parent's origin. Each frame the
+/// list makes the missing rows and loads and unloads the entries coming into and going out of range.
 /// </summary>
 public class UIListView : MonoBehaviour, IEnumerable<IRefreshable>
 {

@@ -94,14 +94,15 @@ namespace Tests
             Assert.Equal("changed", Row(list, 3).shown);
 
             Frames(11);
-            Assert.Equal(new[] { 1, 1, 1, 1, 1, 0, 0, 0 }, System.Array.ConvertAll(cards, c => ((Tracked)c.GetItems()[0]).loads));
+            System.Func<System.Func<Tracked, int>, int[]> counts = count => System.Array.ConvertAll(cards, c => count((Tracked)c.GetItems()[0]));
+            Assert.Equal(new[] { 1, 1, 1, 1, 1, 0, 0, 0 }, counts(t => t.loads));
 
             list.CurrentSelectedItem = list[6];
             Frames(15);
             Assert.Equal(600f, list.transform.localPosition.y);
             Assert.Equal("card6*", Row(list, 6).shown);
-            Assert.Equal(new[] { 1, 1, 1, 1, 1, 1, 1, 1 }, System.Array.ConvertAll(cards, c => ((Tracked)c.GetItems()[0]).loads));
-            Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0, 0 }, System.Array.ConvertAll(cards, c => ((Tracked)c.GetItems()[0]).unloads));
+            Assert.Equal(new[] { 1, 1, 1, 1, 1, 1, 1, 1 }, counts(t => t.loads));
+            Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0, 0 }, counts(t => t.unloads));
         }
 
         [Fact]
