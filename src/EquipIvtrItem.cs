@@ -33,10 +33,10 @@ class EquipIvtrItem : IvtrItem {
 		List<ItemDisplay> removeItems = new List<ItemDisplay>();
 		// In the wait room the coroutine owns the teardown, so removeItems stays empty and the
 		// final loop destroys nothing.
-		if(GameWorld.GetWorldHost().a() == WorldType.WaitRoom){
+		if(GameWorld.GetWorldHost().GetWorldType() == WorldType.WaitRoom){
 			Game.StartCoroutine(this._CoEquipChangeInWaitRoom(elements));
 		}
-		else if(GameWorld.GetWorldHost().a() == WorldType.RoleCreateRoom){
+		else if(GameWorld.GetWorldHost().GetWorldType() == WorldType.RoleCreateRoom){
 			Game.StartCoroutine(this._CoEquipChangeInRoleCreateRoom(elements));
 			
 			// In the role-create room both this loop and the coroutine gather displays; the
@@ -81,7 +81,7 @@ class EquipIvtrItem : IvtrItem {
 		
 		// The world may have changed during the wait; in that case the refresh is abandoned and
 		// the collected displays are left alone.
-		if(GameWorld.GetWorldHost().a() != WorldType.RoleCreateRoom){
+		if(GameWorld.GetWorldHost().GetWorldType() != WorldType.RoleCreateRoom){
 			yield break;
 		}
 		
@@ -109,7 +109,7 @@ class EquipIvtrItem : IvtrItem {
 		
 		// The world may already have changed between Expire and the coroutine's first frame, so
 		// this is checked again.
-		if(GameWorld.GetWorldHost().a() != WorldType.WaitRoom){
+		if(GameWorld.GetWorldHost().GetWorldType() != WorldType.WaitRoom){
 			yield break;
 		}
 		

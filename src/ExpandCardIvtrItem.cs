@@ -30,7 +30,7 @@ internal class ExpandCardIvtrItem : IvtrItem
     {
         ItemBagConfig cfg = Config.Item<ItemBagConfig>();
         string content = string.Format(cfg.will_use_expand_card, SlotCount);
-        var src = MessageBoxService.a(content, Popup.PopupStyle.Info, true);
+        var src = MessageBoxService.Show(content, Popup.PopupStyle.Info, true);
         src.onCancel = (x) =>
         {
             // GetCapacity includes the BackpackOffset equipment slots, so these are subtracted to

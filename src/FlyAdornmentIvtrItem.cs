@@ -40,11 +40,11 @@ class FlyAdornmentIvtrItem : IvtrItem
         // In the wait room the coroutine does all the teardown; the list filled here is destroyed
         // only in the other world types.
         List<ItemDisplay> removeItems = new List<ItemDisplay>();
-        if (GameWorld.GetWorldHost().a() == WorldType.WaitRoom)
+        if (GameWorld.GetWorldHost().GetWorldType() == WorldType.WaitRoom)
         {
             Game.StartCoroutine(this._CoEquipChangeInWaitRoom(elements));
         }
-        else if (GameWorld.GetWorldHost().a() == WorldType.RoleCreateRoom)
+        else if (GameWorld.GetWorldHost().GetWorldType() == WorldType.RoleCreateRoom)
         {
             Game.StartCoroutine(this._CoEquipChangeInRoleCreateRoom(elements));
 
@@ -94,7 +94,7 @@ class FlyAdornmentIvtrItem : IvtrItem
 
         // Checked after collecting the displays; if the world has already changed, nothing is
         // destroyed.
-        if (GameWorld.GetWorldHost().a() != WorldType.WaitRoom)
+        if (GameWorld.GetWorldHost().GetWorldType() != WorldType.WaitRoom)
         {
             yield break;
         }
@@ -193,7 +193,7 @@ class FlyAdornmentIvtrItem : IvtrItem
         }
 
         // If the world changed while waiting, the refresh is abandoned and nothing is destroyed.
-        if (GameWorld.GetWorldHost().a() != WorldType.RoleCreateRoom)
+        if (GameWorld.GetWorldHost().GetWorldType() != WorldType.RoleCreateRoom)
         {
             yield break;
         }

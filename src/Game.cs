@@ -23,6 +23,11 @@ public class Game : MonoBehaviour
 	/// </summary>
 	public static bool IsBackgroundDownloadEnabled;
 
+	/// <summary>
+	/// The language the interface levels are loaded in.
+	/// </summary>
+	public Metadata.Language language;
+
 	private static IWebItemProvider _downloader = new PriorityDownloader();
 	private static List<WebItem> _finalized = new List<WebItem>();
 	private static MonoBehaviour _worldRunner;
@@ -54,6 +59,9 @@ public class Game : MonoBehaviour
 			yield return StartCoroutine(patcher.DownloadManifest());
 			yield return StartCoroutine(patcher.RunUpdate());
 		}
+		yield return StartCoroutine(Metadata.Config.DownloadAll());
+		yield return StartCoroutine(Metadata.Template.DownloadAll());
+		yield return StartCoroutine(InterfaceBundle.LoadInterfaces());
 		CurProgress = 1f;
 	}
 

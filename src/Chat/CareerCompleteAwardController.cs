@@ -18,7 +18,7 @@ namespace Chat
         {
             // The flag is set before loading, so it reads as pending while the dialog loads.
             isShow = true;
-            UIComponentLoader.r().a(typeof(UIScoreListStageAward), this.CbOnOpen);
+            UIComponentLoader.GetInstance().Load(typeof(UIScoreListStageAward), this.CbOnOpen);
         }
 
         public void HideAward()

@@ -59,7 +59,7 @@ namespace Chat
 
 		public override System.Collections.IEnumerator LoadView()
 		{
-			return UIComponentLoader.Instance().Load(typeof(UIChatRoot));
+			return UIComponentLoader.GetInstance().Load(typeof(UIChatRoot));
 		}
 
 		public void EndRecording()

@@ -31,7 +31,7 @@ namespace Chat
             {
                 if (!RechargeController.CheckRechargeNeeded(rCost, false))
                 {
-                    MessageBoxService.a(Config.Item<ShopWords>().not_enough_money);
+                    MessageBoxService.Show(Config.Item<ShopWords>().not_enough_money);
                 }
             }
             else
@@ -70,7 +70,7 @@ namespace Chat
                 {
                     // The cancel button of this popup opens quick purchase for one unit of the
                     // item.
-                    Popup dlg = MessageBoxService.a(string.Format(Metadata.Config.Item<Metadata.ChatString>().buyHornMsg, itemName), Popup.PopupStyle.Info, true);
+                    Popup dlg = MessageBoxService.Show(string.Format(Metadata.Config.Item<Metadata.ChatString>().buyHornMsg, itemName), Popup.PopupStyle.Info, true);
                     dlg.onCancel = (CallbackUserdata boxs) =>
                     {
                         OpenFastBuy(itemid);
@@ -106,11 +106,11 @@ namespace Chat
                 else
                 {
                     ShopWords shopWords = Config.Item<ShopWords>();
-                    MessageBoxService.a(shopWords.no_item_hint);
+                    MessageBoxService.Show(shopWords.no_item_hint);
                     return;
                 }
             }
-            UIComponentLoader.r().a(typeof(UIFastBuyDlg), this.CbOnOpen);
+            UIComponentLoader.GetInstance().Load(typeof(UIFastBuyDlg), this.CbOnOpen);
         }
 
         public void Refresh()

@@ -65,7 +65,7 @@ namespace Chat
             // The mail title is formatted with the local player's ww() value.
             giveTitle = string.Format(giveTitle, LocalPlayer.GetInstance().ww());
 
-            UIComponentLoader.r().a(typeof(UIGiveDlg), CbOnShowGiveUI);
+            UIComponentLoader.GetInstance().Load(typeof(UIGiveDlg), CbOnShowGiveUI);
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace Chat
             giveTitle = Metadata.Config.Item<Metadata.MailString>().giveGiftTitle_Shop;
             giveTitle = string.Format(giveTitle, LocalPlayer.GetInstance().ww());
 
-            UIComponentLoader.r().a(typeof(UIGiveDlg), CbOnShowGiveUI2);
+            UIComponentLoader.GetInstance().Load(typeof(UIGiveDlg), CbOnShowGiveUI2);
         }
 
         public void OpenInvite()
@@ -127,7 +127,7 @@ namespace Chat
             // A zero return code means success; any other code is shown as its own message.
             if (retCode == 0)
             {
-                MessageBoxService.a(Metadata.Config.Item<Metadata.ShopWords>().send_success);
+                MessageBoxService.Show(Metadata.Config.Item<Metadata.ShopWords>().send_success);
             }
             else
             {
@@ -201,13 +201,13 @@ namespace Chat
                         break;
                     }
                 }
-                var dlg2 = MessageBoxService.a(content, Popup.PopupStyle.Info);
+                var dlg2 = MessageBoxService.Show(content, Popup.PopupStyle.Info);
                 // Sending happens from the cancel callback of this popup.
                 dlg2.onCancel = this.CbConfirmSendItem;
             }
             else if (giftEquip != null)
             {
-                Popup dlg = MessageBoxService.a(content, Popup.PopupStyle.Info);
+                Popup dlg = MessageBoxService.Show(content, Popup.PopupStyle.Info);
                 dlg.onCancel = CbConfirmSendGameEquip;
             }
         }

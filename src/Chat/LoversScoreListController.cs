@@ -15,7 +15,7 @@ namespace Chat
         {
             // Visibility applies once the component is loaded; nothing happens if the root was
             // never set.
-            UIComponentLoader.r().a(typeof(UIScoreListLoversRoot), (_component) =>
+            UIComponentLoader.GetInstance().Load(typeof(UIScoreListLoversRoot), (_component) =>
             {
                 if (loversRoot != null)
                 {

@@ -76,7 +76,7 @@ namespace Chat
       FocusHelper.onFocusTypeChanged += OnFocusTypeChanged;
       showActions = true;
       NonDanceActionManager.Instance().onCleared += RefreshActionList;
-      actionItems.Add(new UIComponentLoader.ActionItem(UIComponentLoader.r().g));
+      actionItems.Add(new UIComponentLoader.ActionItem(UIComponentLoader.GetInstance().g));
     }
 
     public override void UnregisterEvents()
@@ -103,7 +103,7 @@ namespace Chat
 
     private void OnFocusTypeChanged()
     {
-      if (GameWorld.GetWorldHost().a() != WorldType.PlayRoom && FocusHelper.FocusType == FocusHelper.FocusKind.b)
+      if (GameWorld.GetWorldHost().GetWorldType() != WorldType.PlayRoom && FocusHelper.FocusType == FocusHelper.FocusKind.b)
       {
         ClickLeftBack();
         ClickRightBack();
@@ -112,7 +112,7 @@ namespace Chat
 
     public override IEnumerator LoadView()
     {
-      return UIComponentLoader.r().b(typeof(UIMainMenuRoot));
+      return UIComponentLoader.GetInstance().Load(typeof(UIMainMenuRoot));
     }
 
     public void SetMenuVisible(bool visible)
@@ -186,11 +186,11 @@ namespace Chat
 
         if (visible)
         {
-          UIComponentLoader.r().b("MainMenu.ActionMenu", actionItems, OnActionMenuToggled);
+          UIComponentLoader.GetInstance().b("MainMenu.ActionMenu", actionItems, OnActionMenuToggled);
         }
         else
         {
-          UIComponentLoader.r().b("MainMenu.ActionMenu");
+          UIComponentLoader.GetInstance().b("MainMenu.ActionMenu");
         }
 
         ApplyActionState();
@@ -240,7 +240,7 @@ namespace Chat
     public void HandleBackButton()
     {
       bool handled = false;
-      var allShowLeft = UIComponentLoader.r().c(MBDialog.i.c);
+      var allShowLeft = UIComponentLoader.GetInstance().c(MBDialog.i.c);
       foreach (var MBDlg in allShowLeft)
       {
         if (MBDlg.BackButtonHandler())
@@ -252,7 +252,7 @@ namespace Chat
 
       if (!handled)
       {
-        var allShowRight = UIComponentLoader.r().c(MBDialog.i.b);
+        var allShowRight = UIComponentLoader.GetInstance().c(MBDialog.i.b);
         foreach (var MBDlg in allShowRight)
         {
           if (MBDlg.BackButtonHandler())
@@ -314,7 +314,7 @@ namespace Chat
 
     private void ConfirmSwitch(string text, SwitchAction onSwitch)
     {
-      Popup popup = MessageBoxService.a(text, Popup.PopupStyle.Info);
+      Popup popup = MessageBoxService.Show(text, Popup.PopupStyle.Info);
       if (null != onSwitch)
       {
         popup.onCancel = (CallbackUserdata userdata) =>
@@ -495,7 +495,7 @@ namespace Chat
       if (LocalPlayer.GetInstance().GetServerTime() == 0)
       {
         PersonalInfoString s = Config.Item<PersonalInfoString>();
-        MessageBoxService.a(s.textNoLoverHint);
+        MessageBoxService.Show(s.textNoLoverHint);
       }
       else if (LocalPlayer.GetInstance().t() == 0)
       {
@@ -566,7 +566,7 @@ namespace Chat
 
       if (string.IsNullOrEmpty(text) == false)
       {
-        MessageBoxService.a(text, Popup.PopupStyle.Normal);
+        MessageBoxService.Show(text, Popup.PopupStyle.Normal);
       }
     }
 

@@ -42,7 +42,7 @@ namespace Chat
             if (isShow)
             {
                 this.isShow = true;
-                UIComponentLoader.r().a(typeof(UIScoreListCareerMulti), CbOnOpen);
+                UIComponentLoader.GetInstance().Load(typeof(UIScoreListCareerMulti), CbOnOpen);
             }
             else
             {

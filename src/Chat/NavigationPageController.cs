@@ -24,7 +24,7 @@ namespace Chat
         {
             // The page starts with one action item; ShowDialog passes this list when it builds the
             // "NavigationPage" action menu.
-            PageItems.Add(new UIComponentLoader.ActionItem(UIComponentLoader.r().g));
+            PageItems.Add(new UIComponentLoader.ActionItem(UIComponentLoader.GetInstance().g));
 
             // The liveness controller is registered here, so ShowLiveness and HideLiveness only
             // find it once this page controller exists; until then both do nothing.
@@ -33,7 +33,7 @@ namespace Chat
 
         public override IEnumerator LoadView()
         {
-            return UIComponentLoader.r().b(typeof(UINavigationPageRoot));
+            return UIComponentLoader.GetInstance().Load(typeof(UINavigationPageRoot));
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace Chat
                 {
                     // The action menu is requested before the dialog is shown; OnActionMenuShown
                     // then hides or shows the dialog as the menu opens and closes.
-                    UIComponentLoader.r().b("NavigationPage", PageItems, new UIComponentLoader.ActionMenuCallback(OnActionMenuShown));
+                    UIComponentLoader.GetInstance().b("NavigationPage", PageItems, new UIComponentLoader.ActionMenuCallback(OnActionMenuShown));
 
                     // While the local player is navigating the UI, the recharge label shows the
                     // not-first-recharge hint.

@@ -18,7 +18,7 @@ namespace Chat
         {
             // Visibility applies after the component loads; nothing happens when no root is
             // registered.
-            UIComponentLoader.r().a(typeof(UIScoreListRoot), (_component) =>
+            UIComponentLoader.GetInstance().Load(typeof(UIScoreListRoot), (_component) =>
             {
                 if (normalRoot != null)
                 {

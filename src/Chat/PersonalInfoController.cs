@@ -76,7 +76,7 @@ namespace Chat
             {
                 Debug.Log("LoadPhotoError:" + front.error);
 
-                MessageBoxService.a("error:" + front.error);
+                MessageBoxService.Show("error:" + front.error);
             }
             else
             {
@@ -119,7 +119,7 @@ namespace Chat
 
             if (upload.error != null)
             {
-                MessageBoxService.a("UploadPhoto:" + upload.error);
+                MessageBoxService.Show("UploadPhoto:" + upload.error);
             }
             else
             {
@@ -210,12 +210,12 @@ namespace Chat
         /// </summary>
         private void OnWorldChanged(FriendDetail state)
         {
-            if (GameWorld.GetWorldHost().a() != WorldType.PlayRoom)
+            if (GameWorld.GetWorldHost().GetWorldType() != WorldType.PlayRoom)
             {
                 if (LocalPlayer.GetInstance().L())
                 {
                     Popup windowData =
-                        MessageBoxService.a(Config.Item<ItemBagConfig>().stop_action_first, Popup.PopupStyle.Info);
+                        MessageBoxService.Show(Config.Item<ItemBagConfig>().stop_action_first, Popup.PopupStyle.Info);
                     windowData.onCancel = delegate(CallbackUserdata userdata) { LocalPlayer.GetInstance().a(true, true); WorldChanged(state); };
                 }
                 else
@@ -227,13 +227,13 @@ namespace Chat
 
         private void WorldChanged(FriendDetail state)
         {
-            UIComponentLoader.r().a(typeof(UIPersonalInfoRoot), delegate(Component obj)
+            UIComponentLoader.GetInstance().Load(typeof(UIPersonalInfoRoot), delegate(Component obj)
             {
                 // The card is shown only for the friend that SetPendingPlayer requested. FriendId
                 // is then reset to 0, so later updates for the same friend do not open it again.
                 if (FriendId != 0 && state.flv == FriendId)
                 {
-                    if (target != null && GameWorld.GetWorldHost().a() != WorldType.PlayRoom)
+                    if (target != null && GameWorld.GetWorldHost().GetWorldType() != WorldType.PlayRoom)
                     {
                         target.Show(state);
                     }
@@ -258,7 +258,7 @@ namespace Chat
 
         public void RegisterPersonalInfoView()
         {
-            UIComponentLoader.r().a(typeof(UIPersonalInfoRoot), ButtonLoverClick);
+            UIComponentLoader.GetInstance().Load(typeof(UIPersonalInfoRoot), ButtonLoverClick);
         }
 
         public override IEnumerator LoadView()

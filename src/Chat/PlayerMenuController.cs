@@ -33,7 +33,7 @@ namespace Chat
             Gender gender = j;
             String name = l;
 
-            UIComponentLoader.r().a(typeof(UIPlayerMenuRoot), delegate(Component obj)
+            UIComponentLoader.GetInstance().Load(typeof(UIPlayerMenuRoot), delegate(Component obj)
             {
                 if (target != null)
                 {

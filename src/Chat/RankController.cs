@@ -131,12 +131,12 @@ namespace Chat
             if (open && LocalPlayer.GetInstance().L())
             {
                 Popup windowData =
-                    MessageBoxService.a(Config.Item<ItemBagConfig>().stop_action_first, Popup.PopupStyle.Info);
+                    MessageBoxService.Show(Config.Item<ItemBagConfig>().stop_action_first, Popup.PopupStyle.Info);
                 windowData.onCancel = delegate(CallbackUserdata userdata) { LocalPlayer.GetInstance().a(true, true); OpenRank(rankType); };
             }
             else
             {
-                UIComponentLoader.r().a(typeof(UIRankRoot),
+                UIComponentLoader.GetInstance().Load(typeof(UIRankRoot),
                            delegate(Component obj)
                            {
                                if (target != null)
@@ -169,7 +169,7 @@ namespace Chat
         /// </summary>
         private void OpenRank(UU.RankKind rankType)
         {
-            UIComponentLoader.r().a(typeof(UIRankRoot),
+            UIComponentLoader.GetInstance().Load(typeof(UIRankRoot),
                        delegate(Component obj)
                        {
                            if (target != null)

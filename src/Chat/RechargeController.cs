@@ -38,7 +38,7 @@ namespace Chat
         {
             // A fresh request is created on every open, so any earlier unsent request is dropped.
             rechargeInfo = Inventory.ShopUtility.a(0, 0);
-            UIComponentLoader.r().a(typeof(UIRechargeRoot), OnFinishShow);
+            UIComponentLoader.GetInstance().Load(typeof(UIRechargeRoot), OnFinishShow);
         }
 
         public static bool CheckRechargeNeeded(int moneyNeed, bool includeBinding)
@@ -52,7 +52,7 @@ namespace Chat
                 // The first format value is the amount still needed from R money after binding is
                 // used, e.g. need 100 with 30 bound gives 70.
                 content = string.Format(content, moneyNeed - (includeBinding ? LocalPlayer.GetInstance().GetMoneyBinding() : 0), LocalPlayer.GetInstance().GetMoneyR());
-                Popup popup = MessageBoxService.a(content, Popup.PopupStyle.Info);
+                Popup popup = MessageBoxService.Show(content, Popup.PopupStyle.Info);
                 // Confirming the prompt opens the recharge dialog through the registered
                 // controller.
                 popup.onConfirm = OnConfirm;

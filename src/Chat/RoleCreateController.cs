@@ -199,7 +199,7 @@ namespace Chat
 		{
 			if (isShow)
 			{
-				UIComponentLoader.r().a(typeof(UIRoleCreateRoomRoot), OnFinishShow);
+				UIComponentLoader.GetInstance().Load(typeof(UIRoleCreateRoomRoot), OnFinishShow);
 			}
 			else
 			{

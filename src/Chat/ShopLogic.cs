@@ -105,7 +105,7 @@ namespace Chat
             var world = GameWorld.GetWorldHost();
             // Coin labels are refreshed only in the wait room or role-create room. Money changes
             // in other worlds leave them as they were.
-            if (world.a() == WorldType.WaitRoom || world.a() == WorldType.RoleCreateRoom)
+            if (world.GetWorldType() == WorldType.WaitRoom || world.GetWorldType() == WorldType.RoleCreateRoom)
             {
                 RefreshCoinLabels();
             }
@@ -155,7 +155,7 @@ namespace Chat
             // stops the action and opens the shop directly, skipping this check.
             if (LocalPlayer.GetInstance().L())
             {
-                Popup popup = MessageBoxService.a(Config.Item<ItemBagConfig>().stop_action_first, Popup.PopupStyle.Info);
+                Popup popup = MessageBoxService.Show(Config.Item<ItemBagConfig>().stop_action_first, Popup.PopupStyle.Info);
                 popup.onCancel = userdata =>
                 {
                     LocalPlayer.GetInstance().a(true, true);
@@ -176,7 +176,7 @@ namespace Chat
 
             // The whole open sequence waits until the UIShopRoot component has loaded. ReloadItems
             // and the coin labels do nothing while shopRoot is null.
-            UIComponentLoader.r().a(typeof(UIShopRoot), obj =>
+            UIComponentLoader.GetInstance().Load(typeof(UIShopRoot), obj =>
             {
                 shopDialog.Show(true);
                 this.gender = gender;
@@ -206,7 +206,7 @@ namespace Chat
                 currentCategory = categories[0];
             }
 
-            UIComponentLoader.r().a(typeof(UIShopRoot), obj =>
+            UIComponentLoader.GetInstance().Load(typeof(UIShopRoot), obj =>
             {
                 shopDialog.Show(true);
                 this.gender = gender;
@@ -245,7 +245,7 @@ namespace Chat
 
         public static void SendRoomOperate(bool bDisable)
         {
-            if (GameWorld.GetWorldHost().a() == WorldType.WaitRoom)
+            if (GameWorld.GetWorldHost().GetWorldType() == WorldType.WaitRoom)
             {
                 // Operation 17 disables and 18 re-enables, and only in the wait room.
                 CommandSender.Send(new RoomOperate { oper = bDisable ? (sbyte)17 : (sbyte)18 });
@@ -528,7 +528,7 @@ namespace Chat
             else
             {
                 string arg_23_0 = Config.Item<ShopWords>().no_item_in_shopcart;
-                MessageBoxService.a(arg_23_0);
+                MessageBoxService.Show(arg_23_0);
             }
         }
 
@@ -940,7 +940,7 @@ namespace Chat
             if (cartList.Length <= 0)
             {
                 string arg_41_0 = Config.Item<ShopWords>().no_item_in_shopcart;
-                MessageBoxService.a(arg_41_0);
+                MessageBoxService.Show(arg_41_0);
                 return;
             }
 
@@ -954,7 +954,7 @@ namespace Chat
                 // instead. Either way the purchase stops.
                 if (!RechargeController.CheckRechargeNeeded(rTotal, false))
                 {
-                    MessageBoxService.a(Config.Item<ShopWords>().not_enough_money);
+                    MessageBoxService.Show(Config.Item<ShopWords>().not_enough_money);
                 }
                 return;
             }
@@ -975,7 +975,7 @@ namespace Chat
             if (flag)
             {
                 ShopWords shopWords = Config.Item<ShopWords>();
-                Popup popup = MessageBoxService.a(shopWords.hint_buy_wrong_gender);
+                Popup popup = MessageBoxService.Show(shopWords.hint_buy_wrong_gender);
                 return;
             }
             BuyItems();
@@ -1023,7 +1023,7 @@ namespace Chat
             if (cartList.Length <= 0)
             {
                 string reason = Config.Item<ShopWords>().no_item_in_shopcart;
-                MessageBoxService.a(reason);
+                MessageBoxService.Show(reason);
                 return;
             }
 
@@ -1033,7 +1033,7 @@ namespace Chat
             {
                 if (!RechargeController.CheckRechargeNeeded(rTotal, false))
                 {
-                    MessageBoxService.a(Config.Item<ShopWords>().not_enough_money);
+                    MessageBoxService.Show(Config.Item<ShopWords>().not_enough_money);
                 }
             }
             else
@@ -1085,7 +1085,7 @@ namespace Chat
                 else
                 {
                     ShopWords shopWords = Config.Item<ShopWords>();
-                    MessageBoxService.a(shopWords.no_item_hint);
+                    MessageBoxService.Show(shopWords.no_item_hint);
                     return;
                 }
             }
@@ -1102,7 +1102,7 @@ namespace Chat
             if (bShow)
             {
                 this.gender = gender;
-                UIComponentLoader.r().a(typeof(UIShoppingCartRoot), OnCartRootLoaded);
+                UIComponentLoader.GetInstance().Load(typeof(UIShoppingCartRoot), OnCartRootLoaded);
             }
             else
             {
@@ -1136,7 +1136,7 @@ namespace Chat
             {
                 pendingPurchase = false;
                 ShopWords shopWords = Config.Item<ShopWords>();
-                MessageBoxService.a(shopWords.hint_buy_success);
+                MessageBoxService.Show(shopWords.hint_buy_success);
             }
         }
 

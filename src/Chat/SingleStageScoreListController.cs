@@ -41,7 +41,7 @@ namespace Chat
             if (isShow)
             {
                 this.isShow = true;
-                UIComponentLoader.r().a(typeof(UIScoreListCareerSingle), CbOnOpen);
+                UIComponentLoader.GetInstance().Load(typeof(UIScoreListCareerSingle), CbOnOpen);
             }
             else
             {

@@ -24,7 +24,7 @@ namespace Data
         public IEnumerator WaitForUpdateInfo()
         {
             bool loaded = false;
-            UIComponentLoader.GetInstance().LoadComponent(typeof(UIUpdateInfoRoot), delegate(Component obj)
+            UIComponentLoader.GetInstance().Load(typeof(UIUpdateInfoRoot), delegate(Component obj)
             {
                 // The root is expected to have been set through SetUpdateInfoRoot while it loaded;
                 // if it was not, the panel is not shown here.

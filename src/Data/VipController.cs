@@ -58,7 +58,7 @@ namespace Data
             {
                 // Showing loads the component asynchronously and shows it in the callback; hiding
                 // acts only on a root that is already loaded.
-                UIComponentLoader.GetInstance().LoadComponent(typeof(UIVIPRoot), new Action<Component>(this.OnVipRootLoaded));
+                UIComponentLoader.GetInstance().Load(typeof(UIVIPRoot), new Action<Component>(this.OnVipRootLoaded));
                 return;
             }
             if (this.vipRoot != null)

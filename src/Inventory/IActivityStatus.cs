@@ -106,7 +106,7 @@ namespace Inventory
 		{
 			if (errorCode != 0)
 			{
-				XXXX.c(Chat.k.c().a(errorCode));
+				XXXX.c(Chat.ConfigProvider.c().a(errorCode));
 				Chat.MessageBoxService.a(errorCode);
 			}
 			else

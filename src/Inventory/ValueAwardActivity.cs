@@ -167,7 +167,7 @@ namespace Inventory
 				string awardText = string.Empty;
 				awardText = awardText + ((awardText == string.Empty) ? string.Empty : ",") + "[" + Chat.ColorUtil.ToHexString(award.c()) + "][" + ItemData.c(award.bww) + "][-]" + ((award.b() <= 1) ? string.Empty : ("X" + award.b()));
 				text = text.Replace("%awardname%", awardText);
-				Chat.MessageBoxService.a(text);
+				Chat.MessageBoxService.Show(text);
 				XXXX.c(text);
 				award.bwx = 1;
 				award.bwv = ItemData.AwardStatus.b;

@@ -101,7 +101,7 @@ namespace Inventory
 			{
 				text = ItemData.a(text, this.Template.name, ItemData.c(this.award.bww));
 				XXXX.c(text);
-				Chat.MessageBoxService.a(text);
+				Chat.MessageBoxService.Show(text);
 			}
 			this.award.bwv = ItemData.AwardStatus.b;
 			if (this.StatusChanged != null)

@@ -17,10 +17,12 @@ namespace Metadata
         public class SystemMsgItem : SerializableMetadata
         {
             public int type;
+            public string content;
 
             protected override void _Load(BinaryReader reader)
             {
                 type = reader.ReadInt32();
+                content = reader.ReadString();
             }
         }
     }

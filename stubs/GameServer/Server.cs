@@ -78,9 +78,9 @@ namespace GameServer
                     thread.Start();
                 }
             }
-            catch (SocketException)
+            catch (Exception e) when (e is SocketException || e is InvalidOperationException)
             {
-                // Stop closed the listener.
+                // Stop closed the listener, before or during the wait.
             }
         }
 

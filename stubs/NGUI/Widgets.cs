@@ -8,7 +8,10 @@ public class UIWidget : MonoBehaviour
 
 public class UITexture : UIWidget { }
 public class UISprite : UIWidget { }
-public class UILabel : UIWidget { }
+public class UILabel : UIWidget
+{
+    public string text = string.Empty;
+}
 
 public class UITextList : MonoBehaviour { }
 public class UICheckbox : MonoBehaviour { }
@@ -16,7 +19,22 @@ public class UIButtonColor : MonoBehaviour { }
 public class UIButton : UIButtonColor { }
 public class UIImageButton : MonoBehaviour { }
 public class UIPopupList : MonoBehaviour { }
-public class UIInput : MonoBehaviour { }
+/// <summary>A text input; a change of its text is sent to the object as OnInputChanged.</summary>
+public class UIInput : MonoBehaviour
+{
+    string m_Text = string.Empty;
+
+    public string text
+    {
+        get { return m_Text; }
+        set
+        {
+            if (m_Text == value) return;
+            m_Text = value;
+            SendMessage("OnInputChanged", this, SendMessageOptions.DontRequireReceiver);
+        }
+    }
+}
 public class UIScrollBar : MonoBehaviour { }
 public class UISlider : MonoBehaviour { }
 public class UISliderColors : MonoBehaviour { }

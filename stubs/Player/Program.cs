@@ -1,8 +1,9 @@
 // Stand-in for the Unity player: it opens the first scene (a GameObject carrying the game's start component,
 // Game), runs the frame loop at 30 frames a second, prints the active UI as text and takes typed commands from
 // standard input or a script file:
-//   show                  print the active objects and their text
+//   show                  print the active objects, with their labels' and inputs' text and their buttons
 //   click <path>          deliver a click to the object at that path, as NGUI does
+//   type <path> <text>    set the text of the input at that path
 //   key <KeyCode>         press and release a key
 //   wait <seconds>        let the game run
 //   quit                  end the program
@@ -90,6 +91,13 @@ namespace Player
                         target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                     }
                     break;
+                case "type":
+                    string[] typed = arg.Split(new[] { ' ' }, 2);
+                    GameObject field = Find(typed[0]);
+                    UIInput input = field == null ? null : field.GetComponent<UIInput>();
+                    if (input == null) Console.WriteLine("no active input " + typed[0]);
+                    else input.text = typed.Length > 1 ? typed[1] : string.Empty;
+                    break;
                 case "key":
                     KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg);
                     Input.Press(key);
@@ -132,8 +140,11 @@ namespace Player
         {
             if (!t.gameObject.activeSelf) return;
             text.Append(' ', depth * 2).Append(t.name);
-            foreach (Component c in t.GetComponents<Component>())
-                if (!(c is Transform)) text.Append(" [").Append(c.GetType().Name).Append(']');
+            UILabel label = t.GetComponent<UILabel>();
+            UIInput input = t.GetComponent<UIInput>();
+            if (label != null) text.Append(" \"").Append(label.text).Append('"');
+            if (input != null) text.Append(" [input \"").Append(input.text).Append("\"]");
+            if (t.GetComponent<UIButton>() != null || t.GetComponent<UIImageButton>() != null) text.Append(" [button]");
             text.AppendLine();
             foreach (Transform child in t) Append(child, depth + 1, text);
         }

@@ -98,7 +98,6 @@ namespace UnityEngine
     public class AssetBundle : Object
     {
         const string LayoutHeader = "#layout";
-        readonly string m_Layout;
 
         internal AssetBundle(string name, byte[] data)
         {
@@ -106,17 +105,17 @@ namespace UnityEngine
             string text = Encoding.UTF8.GetString(data);
             if (text.StartsWith(LayoutHeader))
             {
-                m_Layout = text.Substring(LayoutHeader.Length);
-                Application.s_Levels[name.ToLowerInvariant()] = m_Layout;
+                Application.s_Levels[name.ToLowerInvariant()] = text.Substring(LayoutHeader.Length);
             }
             else mainAsset = new TextAsset { name = name, bytes = data };
         }
 
         public Object mainAsset { get; private set; }
 
+        /// <summary>The stand-in keeps a scene bundle's level, so that a level can be built again in a later
+        /// world.</summary>
         public void Unload(bool unloadAllLoadedObjects)
         {
-            if (m_Layout != null) Application.s_Levels.Remove(name.ToLowerInvariant());
         }
     }
 

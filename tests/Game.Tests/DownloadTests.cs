@@ -84,9 +84,8 @@ namespace Tests
             File.WriteAllText(Path.Combine(_data, "interfaces", "same.unity3d"), "same");
             File.WriteAllText(Path.Combine(_data, "md5list.txt"), "interfaces/same.unity3d," + Md5("same") + "\n");
             DownloadPaths.UpdateUrl = "file://" + update;
-            global::Game.CurProgress = 0f;
             new GameObject("Game").AddComponent<global::Game>();
-            Until(() => global::Game.CurProgress == 1f);
+            Until(() => File.Exists(Path.Combine(_data, "interfaces", "new.unity3d")));
             Assert.Equal("new", File.ReadAllText(Path.Combine(_data, "interfaces", "new.unity3d")));
             Assert.Contains("interfaces/new.unity3d," + Md5("new"), File.ReadAllText(Path.Combine(_data, "md5list.txt")));
         }

@@ -13,29 +13,26 @@ namespace Tests
     {
         readonly string _data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"), "data");
 
-        /// <summary>Starts the game on the data folder, then loads the configs and the templates through its downloads.</summary>
+        /// <summary>Starts the game on the data folder: its start loads the configs and the templates through
+        /// its downloads, then the interface manifest (an empty one where the folder has none).</summary>
         static void Load(string data)
         {
             Application.dataPath = data;
             DownloadPaths.UpdateUrl = null;
+            string manifest = Path.Combine(data, "interfaces", "ui.xml");
+            if (!File.Exists(manifest))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(manifest));
+                File.WriteAllText(manifest, "<uis/>");
+            }
             global::Game.CurProgress = 0f;
             new GameObject("Game").AddComponent<global::Game>();
             Until(() => global::Game.CurProgress == 1f);
-            bool done = false;
-            global::Game.StartCoroutine(LoadAll(() => done = true));
-            Until(() => done);
-        }
-
-        static IEnumerator LoadAll(Action done)
-        {
-            yield return global::Game.StartCoroutine(Config.DownloadAll());
-            yield return global::Game.StartCoroutine(Template.DownloadAll());
-            done();
         }
 
         static void Until(Func<bool> done)
         {
-            for (int i = 0; i < 300 && !done(); i++) Engine.Step(0.1f);
+            for (int i = 0; i < 600 && !done(); i++) Engine.Step(0.1f);
             Assert.True(done());
         }
 

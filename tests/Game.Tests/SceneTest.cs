@@ -39,4 +39,17 @@ namespace Tests
             return go.AddComponent<Camera>();
         }
     }
+
+    /// <summary>The repo's assets/ folder: the game's shipped data.</summary>
+    public static class Assets
+    {
+        public static readonly string Folder = Find();
+
+        static string Find()
+        {
+            for (System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+                if (System.IO.Directory.Exists(System.IO.Path.Combine(dir.FullName, "assets"))) return System.IO.Path.Combine(dir.FullName, "assets");
+            throw new InvalidOperationException("no assets folder above " + AppContext.BaseDirectory);
+        }
+    }
 }

@@ -42,7 +42,7 @@ namespace App.Avatars
         /// </summary>
         public static void LeaveWaitRoom()
         {
-            if (GameWorld.GetWorldHost().a() == Metadata.WorldType.WaitRoom)
+            if (GameWorld.GetWorldHost().GetWorldType() == Metadata.WorldType.WaitRoom)
             {
                 LocalPlayer.GetInstance().a(false, S.RoomStep.c);
             }
@@ -57,7 +57,7 @@ namespace App.Avatars
             Vector3 pos = i;
             Quaternion rot = j;
 
-            if (GameWorld.GetWorldHost().a() == Metadata.WorldType.WaitRoom)
+            if (GameWorld.GetWorldHost().GetWorldType() == Metadata.WorldType.WaitRoom)
             {
                 maleDemo.SetRenderersEnabled(false);
                 femaleDemo.SetRenderersEnabled(false);
@@ -80,9 +80,9 @@ namespace App.Avatars
                 UUU.a(null, null, readyCheck, (_data) =>
                 {
                     // 初始化主角位置和方向，并传送
-                    if (((Player)LocalPlayer.GetInstance()).a(S.RoomStep.a) && GameWorld.GetWorldHost().a() == WorldType.WaitRoom)
+                    if (((Player)LocalPlayer.GetInstance()).a(S.RoomStep.a) && GameWorld.GetWorldHost().GetWorldType() == WorldType.WaitRoom)
                     {
-                        ((Player)LocalPlayer.GetInstance()).a(pos, rot, GameWorld.GetWorldHost().a());
+                        ((Player)LocalPlayer.GetInstance()).a(pos, rot, GameWorld.GetWorldHost().GetWorldType());
                     }
                     // Returning true ends the step whether or not the teleport happened, including
                     // when the world changed while waiting.
@@ -124,14 +124,14 @@ namespace App.Avatars
 
             // In the create room the demo takes the hall root pose and the camera stays where it
             // is.
-            if (GameWorld.GetWorldHost().a() == Metadata.WorldType.RoleCreateRoom)
+            if (GameWorld.GetWorldHost().GetWorldType() == Metadata.WorldType.RoleCreateRoom)
             {
                 pos = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController").s().RootPosition;
                 rot = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController").s().RootRotation;
                 camPos = fixedCamera.position;
                 camRot = fixedCamera.rotation;
             }
-            else if (GameWorld.GetWorldHost().a() == Metadata.WorldType.WaitRoom)
+            else if (GameWorld.GetWorldHost().GetWorldType() == Metadata.WorldType.WaitRoom)
             {
                 // Saved so EnterWaitRoom can put the camera back when the preview closes.
                 savedCameraPosition = fixedCamera.position;
@@ -201,7 +201,7 @@ namespace App.Avatars
 
                 if (currentGender == gender)
                 {
-                    demo.Show(GameWorld.GetWorldHost().a());
+                    demo.Show(GameWorld.GetWorldHost().GetWorldType());
 
                     // 初始化主角位置和方向
                     demo.RootPosition = pos;
@@ -248,14 +248,14 @@ namespace App.Avatars
 
             UnityEngine.Transform fixedCamera = GameObject.Find("FixedCamera").transform;
 
-            if (GameWorld.GetWorldHost().a() == Metadata.WorldType.RoleCreateRoom)
+            if (GameWorld.GetWorldHost().GetWorldType() == Metadata.WorldType.RoleCreateRoom)
             {
                 pos = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController").s().RootPosition;
                 rot = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController").s().RootRotation;
                 camPos = fixedCamera.position;
                 camRot = fixedCamera.rotation;
             }
-            else if (GameWorld.GetWorldHost().a() == Metadata.WorldType.WaitRoom)
+            else if (GameWorld.GetWorldHost().GetWorldType() == Metadata.WorldType.WaitRoom)
             {
                 savedCameraPosition = fixedCamera.position;
                 savedCameraRotation = fixedCamera.rotation;
@@ -299,7 +299,7 @@ namespace App.Avatars
                         return true;
                     }
 
-                    demo.Show(GameWorld.GetWorldHost().a());
+                    demo.Show(GameWorld.GetWorldHost().GetWorldType());
 
                     // 初始化主角位置和方向
                     demo.RootPosition = pos;

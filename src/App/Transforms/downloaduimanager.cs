@@ -78,7 +78,7 @@ namespace App.Transforms
                     }
                     index++;
                 }
-                UIComponentLoader.r().a(UiManifestParser.Paths, UiManifestParser.Priorities);
+                UIComponentLoader.GetInstance().a(UiManifestParser.Paths, UiManifestParser.Priorities);
                 ready = true;
                 web.Dispose();
             });
@@ -125,16 +125,16 @@ namespace App.Transforms
             if (!bundle.IsDownloaded())
             {
                 Initialize();
-                global::Chat.MessageBoxService.a(global::Chat.k.c().d().weak_network, global::Chat.Popup.PopupStyle.Normal, true);
+                global::Chat.MessageBoxService.Show(global::Chat.ConfigProvider.c().d().weak_network, global::Chat.Popup.PopupStyle.Normal, true);
                 yield break;
             }
             UnityEngine.Debug.Log(" UIObject: Loading:" + levelName + "........");
             Application.LoadLevelAdditive(levelName);
             // The world type is sampled before yielding. If it changes while the scene assembles,
             // the new root belongs to a world that is gone, so it is destroyed and unregistered.
-            Metadata.WorldType worldType = GameWorld.GetWorldHost().a();
+            Metadata.WorldType worldType = GameWorld.GetWorldHost().GetWorldType();
             yield return Game.StartCoroutine(YYYY.b(levelName));
-            if (GameWorld.GetWorldHost().a() != worldType)
+            if (GameWorld.GetWorldHost().GetWorldType() != worldType)
             {
                 if (UIRootObjectMananger.ContainsKey(levelName))
                 {
