@@ -137,5 +137,28 @@ namespace Tests
                 yield return null;
             }
         }
+            [Fact]
+        public void AZipDownloadYieldsItsEntriesAndTheVerifierChecksTheMd5Table()
+        {
+            using (System.IO.Compression.ZipArchive zip = System.IO.Compression.ZipFile.Open(Path.Combine(_data, "pack.zip"), System.IO.Compression.ZipArchiveMode.Create))
+            using (StreamWriter entry = new StreamWriter(zip.CreateEntry("notes/a.txt").Open()))
+                entry.Write("beat");
+            string text = null;
+            WebItem item = WebZipFile.DownloadZip("pack.zip", entries =>
+            {
+                Stream stream = entries["notes/a.txt"];
+                stream.Position = 0;
+                text = new StreamReader(stream).ReadToEnd();
+            });
+            Until(() => item.isHandled);
+            Assert.Equal("beat", text);
+
+            File.WriteAllText(Path.Combine(_data, "md5list.txt"), "pack.zip," + Md5("zip") + "\n");
+            bool? matched = null;
+            new Md5Verifier("pack.zip", (ok, name) => matched = ok).ProcessFile(Md5("zip"));
+            Assert.True(matched);
+            new Md5Verifier("pack.zip", (ok, name) => matched = ok).ProcessFile(Md5("ZIP"));
+            Assert.False(matched);
+        }
     }
 }
