@@ -25,4 +25,12 @@ public static class ExtendedGameObject
 		Transform parent = go.transform.parent;
 		return parent == null ? go.name : GetPath(parent.gameObject) + "/" + go.name;
 	}
+
+	/// <summary>
+	/// The object's own active flag.
+	/// </summary>
+	public static bool GetActive(this GameObject go)
+	{
+		return go.activeSelf;
+	}
 }

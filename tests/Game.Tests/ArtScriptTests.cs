@@ -394,5 +394,24 @@ namespace Tests
             Frames(30);
             Assert.True(host == null);
         }
+            [Fact]
+        public void GfxSettingShowsTheObjectsUpToTheChosenQualityLevel()
+        {
+            GameObject low = new GameObject("low"), high = new GameObject("high");
+            GameObject host = new GameObject("gfx");
+            host.SetActive(false);
+            MBGFXSetting setting = host.AddComponent<MBGFXSetting>();
+            setting.level0GameObjects = new[] { low };
+            setting.level2GameObjects = new[] { high };
+            host.SetActive(true);
+            GameObject mirror = new GameObject("mirror");
+            mirror.SetActive(false);
+            mirror.AddComponent<MBObjectDisplayLevel>().level = 5;
+            mirror.SetActive(true);
+            MBGFXSetting.EnableAll(1);
+            Assert.Equal(new[] { true, false, false }, new[] { low.activeSelf, high.activeSelf, mirror.activeSelf });
+            MBGFXSetting.EnableAll(3);
+            Assert.Equal(new[] { true, true, true }, new[] { low.activeSelf, high.activeSelf, mirror.activeSelf });
+        }
     }
 }

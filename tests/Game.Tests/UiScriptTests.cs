@@ -170,5 +170,29 @@ namespace Tests
             Frames(8);
             Assert.True(cam.GetComponent<MotionBlur>() == null);
         }
+            [Fact]
+        public void ItemUseDialogHandsItsButtonsAndInputToItsOwner()
+        {
+            GameObject dialog = new GameObject("dialog_itemuse");
+            Child(dialog, "Input").AddComponent<UIInput>();
+            foreach (string button in new[] { "Button_add", "Button_minus", "Button_confirm" })
+                Child(dialog, button).AddComponent<UIButton>();
+            Child(dialog, "ModelPanel");
+            UIDlgItemUse use = dialog.AddComponent<UIDlgItemUse>();
+            use.Init();
+            string log = "";
+            use.onClickAdd = () => log += "+";
+            use.onClickDec = () => log += "-";
+            use.onClickConfirm = () => log += "ok";
+            use.onInput = input => log += "[" + input.text + "]";
+            dialog.transform.Find("Button_add").SendMessage("OnClick");
+            dialog.transform.Find("Button_minus").SendMessage("OnClick");
+            use.RefreshCount(3);
+            dialog.transform.Find("Button_confirm").SendMessage("OnClick");
+            Assert.Equal("+-[3]ok", log);
+            use.DoModal();
+            dialog.transform.Find("ModelPanel").SendMessage("OnClick");
+            Assert.False(use.IsShow());
+        }
     }
 }
