@@ -79,15 +79,19 @@ namespace Tests
             File.WriteAllText(Path.Combine(update, "interfaces", "new.unity3d"), "new");
             File.WriteAllText(Path.Combine(update, "interfaces", "same.unity3d"), "same");
             File.WriteAllText(Path.Combine(update, "md5list.txt"),
-                "interfaces/new.unity3d," + Md5("new") + "\ninterfaces/same.unity3d," + Md5("same") + "\n");
+                "interfaces/new.unity3d," + Md5("new") + "\ninterfaces/same.unity3d," + Md5("same") + "\ninterfaces/gone.unity3d,0\n");
             Directory.CreateDirectory(Path.Combine(_data, "interfaces"));
             File.WriteAllText(Path.Combine(_data, "interfaces", "same.unity3d"), "same");
-            File.WriteAllText(Path.Combine(_data, "md5list.txt"), "interfaces/same.unity3d," + Md5("same") + "\n");
+            File.WriteAllText(Path.Combine(_data, "md5list.txt"), "interfaces/same.unity3d," + Md5("same") + "\ninterfaces/a-much-longer-name-that-the-update-no-longer-lists.unity3d,0123456789abcdef0123456789abcdef0123456789\n");
             DownloadPaths.UpdateUrl = "file://" + update;
             new GameObject("Game").AddComponent<global::Game>();
             Until(() => File.Exists(Path.Combine(_data, "interfaces", "new.unity3d")));
             Assert.Equal("new", File.ReadAllText(Path.Combine(_data, "interfaces", "new.unity3d")));
-            Assert.Contains("interfaces/new.unity3d," + Md5("new"), File.ReadAllText(Path.Combine(_data, "md5list.txt")));
+            Until(() => File.ReadAllText(Path.Combine(_data, "md5list.txt")).Contains("new.unity3d"));
+            string[] table = File.ReadAllLines(Path.Combine(_data, "md5list.txt"));
+            Assert.Equal(3, table.Length);
+            Assert.Contains("interfaces/new.unity3d," + Md5("new"), table);
+            Assert.False(File.Exists(Path.Combine(_data, "interfaces", "gone.unity3d")));
         }
 
         static string Md5(string text)

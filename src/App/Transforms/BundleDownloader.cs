@@ -242,7 +242,7 @@ namespace App.Transforms
 		{
 			string fileName = DownloadPaths.e();
 			try{
-				using(StreamWriter sw = new StreamWriter( new FileStream(fileName, FileMode.OpenOrCreate)))
+				using(StreamWriter sw = new StreamWriter( new FileStream(fileName, FileMode.Create)))
 				{
 					foreach(KeyValuePair<string, string> kvp in _currentServerTable)
 					{

@@ -19,7 +19,7 @@ namespace App.Transforms
 		
 		public bool IsComplete()
 		{
-			return this.Www != null && this.Www.isDone;
+			return this.Www != null && this.Www.isDone && this.Www.error == null;
 		}
 		
 		public bool HasError()
