@@ -164,5 +164,39 @@ namespace Tests
             new Md5Verifier("pack.zip", (ok, name) => matched = ok).ProcessFile(Md5("ZIP"));
             Assert.False(matched);
         }
+            [Fact]
+        public void BackgroundDownloadsWaitUntilTheyAreEnabled()
+        {
+            File.WriteAllText(Path.Combine(_data, "bg.txt"), "bg");
+            File.WriteAllText(Path.Combine(_data, "fg.txt"), "fg");
+            global::Game.IsBackgroundDownloadEnabled = false;
+            WebItem background = global::Game.TryDownload("bg.txt", null, LoadPhase.Loading);
+            for (int i = 0; i < 20; i++) Engine.Step(0.1f);
+            Assert.False(background.isHandled);
+            global::Game.IsBackgroundDownloadEnabled = true;
+            WebItem foreground = global::Game.TryDownload("fg.txt", null);
+            Until(() => background.isHandled && foreground.isHandled);
+            global::Game.IsBackgroundDownloadEnabled = false;
+        }
+
+        [Fact]
+        public void TheOtherProvidersFetchAndTheRetryingOneWaitsForALateFile()
+        {
+            File.WriteAllText(Path.Combine(_data, "c.txt"), "c");
+            ConcurrentDownloader concurrent = new ConcurrentDownloader();
+            WebItem item = new WebItemWWW("c.txt", null);
+            concurrent.Refresh(item, LoadPhase.Idle);
+            Until(() => item.isHandled);
+            Assert.Equal("c", item.text);
+
+            RetryingDownloader retrying = new RetryingDownloader();
+            WebItem late = new WebItemWWW("late.txt", null);
+            retrying.Refresh(late, LoadPhase.Idle);
+            for (int i = 0; i < 5; i++) Engine.Step(0.1f);
+            Assert.Equal(1, late.retryNumber);
+            File.WriteAllText(Path.Combine(_data, "late.txt"), "late");
+            Until(() => late.isHandled);
+            Assert.Equal("late", late.text);
+        }
     }
 }
