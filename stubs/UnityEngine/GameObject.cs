@@ -49,7 +49,6 @@ namespace UnityEngine
         public bool active
         {
             get { return activeInHierarchy; }
-            set { SetActive(value); }
         }
 
         public void SetActive(bool value)
@@ -58,17 +57,6 @@ namespace UnityEngine
             bool before = activeInHierarchy;
             m_ActiveSelf = value;
             if (before != activeInHierarchy) Engine.HierarchyActiveChanged(this, !before);
-        }
-
-        public void SetActiveRecursively(bool state)
-        {
-            foreach (Transform child in m_Transform) child.gameObject.SetActiveRecursively(state);
-            SetActive(state);
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
         }
 
         public T AddComponent<T>() where T : Component
@@ -94,8 +82,7 @@ namespace UnityEngine
             c.Attach(this);
             ComponentList.Add(c);
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && GetComponent(t) == null && !t.IsAbstract) AddComponent(t);
+                if (req.m_Type0 != null && GetComponent(req.m_Type0) == null && !req.m_Type0.IsAbstract) AddComponent(req.m_Type0);
             if (activeInHierarchy) Engine.Activate(c);
             return c;
         }
@@ -112,12 +99,6 @@ namespace UnityEngine
             return GetComponent(typeof(T)) as T;
         }
 
-        public Component GetComponent(string type)
-        {
-            Type t = Engine.FindType(type);
-            return t == null ? null : GetComponent(t);
-        }
-
         public Component[] GetComponents(Type type)
         {
             List<Component> result = new List<Component>();
@@ -126,39 +107,11 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public T[] GetComponents<T>() where T : Component
-        {
-            return Array.ConvertAll(GetComponents(typeof(T)), c => (T)c);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            if (!activeInHierarchy) return null;
-            Component c = GetComponent(type);
-            if (c != null) return c;
-            foreach (Transform child in m_Transform)
-            {
-                c = child.gameObject.GetComponentInChildren(type);
-                if (c != null) return c;
-            }
-            return null;
-        }
-
-        public T GetComponentInChildren<T>() where T : Component
-        {
-            return GetComponentInChildren(typeof(T)) as T;
-        }
-
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             List<Component> result = new List<Component>();
             CollectInChildren(type, includeInactive, result);
             return result.ToArray();
-        }
-
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return GetComponentsInChildren(type, false);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
@@ -181,9 +134,7 @@ namespace UnityEngine
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Light light { get { return GetComponent<Light>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
 
         public void SendMessage(string methodName)
         {
@@ -204,11 +155,6 @@ namespace UnityEngine
         {
             if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
         }
 
         public void BroadcastMessage(string methodName, object parameter)
@@ -264,17 +210,6 @@ namespace UnityEngine
                 else if (go.name == name) return go;
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)

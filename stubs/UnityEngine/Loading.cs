@@ -11,7 +11,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum AudioType { UNKNOWN = 0, OGGVORBIS = 14, WAV = 20, MPEG = 13 }
+    public enum AudioType { }
 
     public class WWW : IDisposable, IYieldable
     {
@@ -92,7 +92,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public byte[] bytes { get; internal set; }
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
     }
 
     public class AssetBundle : Object
@@ -133,13 +132,11 @@ namespace UnityEngine
         public static string dataPath { get; set; } = "assets";
 
         public static bool isEditor { get { return false; } }
-        public static string loadedLevelName { get; private set; } = string.Empty;
 
         public static void LoadLevel(string name)
         {
             string layout = FindLayout(name);
             Engine.DestroySceneObjects();
-            loadedLevelName = name;
             Build(layout);
         }
 

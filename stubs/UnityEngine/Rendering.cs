@@ -13,28 +13,16 @@ namespace UnityEngine
         }
     }
 
-    public class Texture : Object
-    {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
+        public Texture2D(int width, int height) { }
     }
 
     public class RenderTexture : Texture
     {
-        public RenderTexture(int width, int height, int depth)
-        {
-            this.width = width;
-            this.height = height;
-        }
+        public RenderTexture(int width, int height, int depth) { }
     }
 
     public class Material : Object
@@ -135,25 +123,16 @@ namespace UnityEngine
     public class Renderer : Component
     {
         [SerializeField] Material[] m_SharedMaterials = new Material[0];
-        [SerializeField] bool m_Enabled = true;
         bool m_Instanced;
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
-        }
 
         public Material sharedMaterial
         {
-            get { return m_SharedMaterials.Length > 0 ? m_SharedMaterials[0] : null; }
             set { m_SharedMaterials = new[] { value }; m_Instanced = false; }
         }
 
         public Material[] sharedMaterials
         {
             get { return m_SharedMaterials; }
-            set { m_SharedMaterials = value; m_Instanced = false; }
         }
 
         /// <summary>As in Unity, the first access gives this renderer its own copies of the materials.</summary>
@@ -168,7 +147,6 @@ namespace UnityEngine
                 }
                 return m_SharedMaterials;
             }
-            set { sharedMaterials = value; }
         }
 
         public Material material
@@ -178,7 +156,6 @@ namespace UnityEngine
                 if (m_SharedMaterials.Length == 0) sharedMaterial = new Material((Shader)null);
                 return materials[0];
             }
-            set { sharedMaterial = value; m_Instanced = true; }
         }
     }
 
@@ -202,7 +179,7 @@ namespace UnityEngine
         public float endWidth { get; private set; }
     }
 
-    public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
+    public enum FogMode { Exponential = 2 }
 
     public static class RenderSettings
     {
@@ -246,19 +223,14 @@ namespace UnityEngine
         public float intensity = 1f;
     }
 
-    public class Collider : Component
-    {
-        public bool enabled { get; set; }
-    }
-
-    public class BoxCollider : Collider { }
+    public class Collider : Component { }
 
     public class AudioClip : Object { }
 
     public class ParticleEmitter : Component
     {
         public float maxEnergy { get; set; }
-        public int particleCount { get; set; }
+        public int particleCount { get; }
     }
 
     public class ParticleAnimator : Component
@@ -272,18 +244,17 @@ namespace UnityEngine
         public float lengthScale { get; set; }
     }
 
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Loop = 2 }
 
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+    public enum PlayMode { StopAll = 4 }
 
     public class AnimationClip : Object { }
 
     public class AnimationState
     {
         public bool enabled { get; set; }
-        public string name { get; set; }
+        public string name { get; }
         public WrapMode wrapMode { get; set; }
-        public AnimationClip clip { get; internal set; }
     }
 
     public class Animation : Behaviour, IEnumerable
@@ -291,12 +262,6 @@ namespace UnityEngine
         readonly List<AnimationState> m_States = new List<AnimationState>();
 
         public AnimationClip clip { get; set; }
-
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            RemoveClip(newName);
-            m_States.Add(new AnimationState { name = newName, clip = clip });
-        }
 
         public void RemoveClip(string clipName)
         {

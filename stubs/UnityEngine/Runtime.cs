@@ -10,7 +10,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup { get { return time; } }
 
         internal static void Advance(float dt)
         {
@@ -43,7 +42,7 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
 
-        /// <summary>Feeds a key or mouse button (KeyCode.Mouse0..6) press; it is down from the next frame.</summary>
+        /// <summary>Feeds a key or mouse button (KeyCode.Mouse0, Mouse1) press; it is down from the next frame.</summary>
         public static void Press(KeyCode key)
         {
             s_PendingDown.Add(key);
@@ -75,18 +74,14 @@ namespace UnityEngine
             mousePosition = Vector3.zero;
         }
 
-        public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
     }
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
+        Tab = 9,
+        Mouse0 = 323, Mouse1
     }
 
     public static class Debug
@@ -127,10 +122,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        internal readonly Type m_Type0, m_Type1, m_Type2;
+        internal readonly Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
