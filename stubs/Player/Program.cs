@@ -99,7 +99,12 @@ namespace Player
                     else input.text = typed.Length > 1 ? typed[1] : string.Empty;
                     break;
                 case "key":
-                    KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg);
+                    KeyCode key;
+                    if (!Enum.TryParse(arg, out key))
+                    {
+                        Console.WriteLine("unknown key " + arg);
+                        break;
+                    }
                     Input.Press(key);
                     Input.Release(key);
                     if (UICamera.selectedObject != null)
