@@ -28,6 +28,11 @@ public class Game : MonoBehaviour
 	/// </summary>
 	public Metadata.Language language;
 
+	/// <summary>
+	/// The see-through material that hidden skin parts take; set in the first scene.
+	/// </summary>
+	public Material TranparentMaterial;
+
 	private static IWebItemProvider _downloader = new PriorityDownloader();
 	private static List<WebItem> _finalized = new List<WebItem>();
 	private static MonoBehaviour _worldRunner;
