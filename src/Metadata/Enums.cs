@@ -33,7 +33,8 @@ namespace Metadata
     {
         Equip = 0,
         Own = 1,
-        Consume = 2
+        Consume = 2,
+        BINDING_ITEM = 3
     }
     public enum MusicType
     {

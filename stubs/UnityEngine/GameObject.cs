@@ -59,6 +59,14 @@ namespace UnityEngine
             if (before != activeInHierarchy) Engine.HierarchyActiveChanged(this, !before);
         }
 
+        /// <summary>Unity 4: sets this object and every child below it active or inactive.</summary>
+        public void SetActiveRecursively(bool state)
+        {
+            SetActive(state);
+            foreach (Transform child in m_Transform)
+                child.gameObject.SetActiveRecursively(state);
+        }
+
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -107,6 +115,17 @@ namespace UnityEngine
             return result.ToArray();
         }
 
+        public T[] GetComponents<T>() where T : Component
+        {
+            return Array.ConvertAll(GetComponents(typeof(T)), c => (T)c);
+        }
+
+        public T GetComponentInChildren<T>() where T : Component
+        {
+            T[] found = GetComponentsInChildren<T>(false);
+            return found.Length > 0 ? found[0] : null;
+        }
+
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             List<Component> result = new List<Component>();
@@ -135,6 +154,7 @@ namespace UnityEngine
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Light light { get { return GetComponent<Light>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
+        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
         public void SendMessage(string methodName)
         {

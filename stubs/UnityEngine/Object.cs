@@ -72,6 +72,22 @@ namespace UnityEngine
             obj.DestroyNow();
         }
 
+        /// <summary>The stand-in holds no assets on disk, so destroying one is destroying it now.</summary>
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        {
+            DestroyImmediate(obj);
+        }
+
+        public static void DestroyObject(Object obj)
+        {
+            Destroy(obj);
+        }
+
+        public int GetInstanceID()
+        {
+            return m_Id;
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;

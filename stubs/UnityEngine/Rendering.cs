@@ -225,6 +225,8 @@ namespace UnityEngine
 
     public class Collider : Component { }
 
+    public class Rigidbody : Component { }
+
     public class AudioClip : Object { }
 
     public class ParticleEmitter : Component
@@ -250,8 +252,11 @@ namespace UnityEngine
 
     public class AnimationClip : Object { }
 
+    public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers }
+
     public class AnimationState
     {
+        internal AnimationState(string name) { this.name = name; }
         public bool enabled { get; set; }
         public string name { get; }
         public WrapMode wrapMode { get; set; }
@@ -262,6 +267,18 @@ namespace UnityEngine
         readonly List<AnimationState> m_States = new List<AnimationState>();
 
         public AnimationClip clip { get; set; }
+        public WrapMode wrapMode { get; set; }
+        public AnimationCullingType cullingType { get; set; }
+
+        /// <summary>True while any clip is playing; the stand-in's clips play until stopped.</summary>
+        public bool isPlaying { get { return m_States.Exists(s => s.enabled); } }
+
+        /// <summary>Adds the clip under newName, replacing a state of that name.</summary>
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            RemoveClip(newName);
+            m_States.Add(new AnimationState(newName) { wrapMode = wrapMode });
+        }
 
         public void RemoveClip(string clipName)
         {
@@ -285,6 +302,12 @@ namespace UnityEngine
         public void CrossFade(string animation, float fadeLength, PlayMode mode)
         {
             Play(animation, mode);
+        }
+
+        /// <summary>Unity stops the clips of the same layer; the stand-in's clips share one layer.</summary>
+        public void CrossFade(string animation)
+        {
+            CrossFade(animation, 0.3f, PlayMode.StopAll);
         }
 
         public IEnumerator GetEnumerator()

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using C9;
+
 using LANRAREL.Common;
 using LANRAREL.Gamedata;
 using LANRAREL.Rpcdata;

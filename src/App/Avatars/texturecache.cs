@@ -282,16 +282,16 @@ namespace App.Avatars
 			}
 
 		    // 检查角色是否已经拥有装备
-			ItemDisplay slot6 = character.d(6);
-			ItemDisplay slot7 = character.d(7);
-			ItemDisplay slot8 = character.d(8);
-			ItemDisplay slot33 = character.d(33);
-			ItemDisplay slot34 = character.d(34);
-			ItemDisplay upperEquip = character.d(3);
-			ItemDisplay lowerEquip = character.d(4);
-			ItemDisplay footEquip = character.d(5);
-			ItemDisplay faceEquip = character.d(1);
-			ItemDisplay headEquip = character.d(2);
+			ItemDisplay slot6 = character.GetSlot(6);
+			ItemDisplay slot7 = character.GetSlot(7);
+			ItemDisplay slot8 = character.GetSlot(8);
+			ItemDisplay slot33 = character.GetSlot(33);
+			ItemDisplay slot34 = character.GetSlot(34);
+			ItemDisplay upperEquip = character.GetSlot(3);
+			ItemDisplay lowerEquip = character.GetSlot(4);
+			ItemDisplay footEquip = character.GetSlot(5);
+			ItemDisplay faceEquip = character.GetSlot(1);
+			ItemDisplay headEquip = character.GetSlot(2);
 
 			// Upper defaults apply only when no upper item and no item from a combined slot
 			// covering the upper body is worn.
@@ -305,7 +305,7 @@ namespace App.Avatars
 					{
 						continue;
 					}
-					character.a(rememberedItems[(int)EquipDefaults.UpperTypes[i]]);
+					character.PutItemById(rememberedItems[(int)EquipDefaults.UpperTypes[i]]);
 				}
 		    }
 
@@ -317,13 +317,13 @@ namespace App.Avatars
 					{
 						continue;
 					}
-					character.a(rememberedItems[(int)EquipDefaults.LowerTypes[i]]);
+					character.PutItemById(rememberedItems[(int)EquipDefaults.LowerTypes[i]]);
 				}
             }
 
 			if(faceEquip == null && rememberedItems.ContainsKey(1))
 			{
-				character.a(rememberedItems[1]);
+				character.PutItemById(rememberedItems[1]);
 			}
 			
 		    // 脚
@@ -335,7 +335,7 @@ namespace App.Avatars
 					{
 						continue;
 					}
-					character.a(rememberedItems[(int)EquipDefaults.FootTypes[i]]);
+					character.PutItemById(rememberedItems[(int)EquipDefaults.FootTypes[i]]);
 				}
 		    }
 
@@ -348,7 +348,7 @@ namespace App.Avatars
 					{
 						continue;
 					}
-					character.a(rememberedItems[(int)EquipDefaults.HeadTypes[i]]);
+					character.PutItemById(rememberedItems[(int)EquipDefaults.HeadTypes[i]]);
 				}
 		    }
 		}
@@ -363,22 +363,22 @@ namespace App.Avatars
 			{
 				return;
 			}
-		    if (roleCreateConfig.patterns[index].gender != character.C())
+		    if (roleCreateConfig.patterns[index].gender != character.Gender)
 			{
 				return;
 			}
 			Metadata.RoleCreateConfig.RoleCreatePattern p = roleCreateConfig.patterns[index];
 
-			ItemDisplay slot6 = character.d(6);
-			ItemDisplay slot7 = character.d(7);
-			ItemDisplay slot8 = character.d(8);
-			ItemDisplay slot33 = character.d(33);
-			ItemDisplay slot34 = character.d(34);
-			ItemDisplay upper = character.d(3);
-			ItemDisplay lower = character.d(4);
-			ItemDisplay foot = character.d(5);
-			ItemDisplay face = character.d(1);
-			ItemDisplay head = character.d(2);
+			ItemDisplay slot6 = character.GetSlot(6);
+			ItemDisplay slot7 = character.GetSlot(7);
+			ItemDisplay slot8 = character.GetSlot(8);
+			ItemDisplay slot33 = character.GetSlot(33);
+			ItemDisplay slot34 = character.GetSlot(34);
+			ItemDisplay upper = character.GetSlot(3);
+			ItemDisplay lower = character.GetSlot(4);
+			ItemDisplay foot = character.GetSlot(5);
+			ItemDisplay face = character.GetSlot(1);
+			ItemDisplay head = character.GetSlot(2);
 
 			List<ItemDisplay> cloneEquips = new List<ItemDisplay>();
 
@@ -389,11 +389,11 @@ namespace App.Avatars
 				ItemDisplay equip = ExtendedIDictionary.Get(defaultEquips, p.upper);
 				if(equip != null)
 				{
-					cloneEquips.AddRange(character.a(equip.Clone()));
+					cloneEquips.AddRange(character.PutItem(equip.Clone()));
 				}
 				else
 				{
-					cloneEquips.AddRange(character.a(p.upper));
+					cloneEquips.AddRange(character.PutItemById(p.upper));
 				}
 		    }
 
@@ -402,11 +402,11 @@ namespace App.Avatars
 				ItemDisplay equip = ExtendedIDictionary.Get(defaultEquips, p.lower);
 				if(equip != null)
 				{
-					cloneEquips.AddRange(character.a(equip.Clone()));
+					cloneEquips.AddRange(character.PutItem(equip.Clone()));
 				}
 				else
 				{
-					cloneEquips.AddRange(character.a(p.lower));
+					cloneEquips.AddRange(character.PutItemById(p.lower));
 				}
 		    }
 
@@ -415,11 +415,11 @@ namespace App.Avatars
 				ItemDisplay equip = ExtendedIDictionary.Get(defaultEquips, p.face);
 				if(equip != null)
 				{
-					cloneEquips.AddRange(character.a(equip.Clone()));
+					cloneEquips.AddRange(character.PutItem(equip.Clone()));
 				}
 				else
 				{
-					cloneEquips.AddRange(character.a(p.face));
+					cloneEquips.AddRange(character.PutItemById(p.face));
 				}
 			}
 			
@@ -429,11 +429,11 @@ namespace App.Avatars
 				ItemDisplay equip = ExtendedIDictionary.Get(defaultEquips, p.foot);
 				if(equip != null)
 				{
-					cloneEquips.AddRange(character.a(equip.Clone()));
+					cloneEquips.AddRange(character.PutItem(equip.Clone()));
 				}
 				else
 				{
-					cloneEquips.AddRange(character.a(p.foot));
+					cloneEquips.AddRange(character.PutItemById(p.foot));
 				}
 		    }
 
@@ -443,11 +443,11 @@ namespace App.Avatars
 				ItemDisplay equip = ExtendedIDictionary.Get(defaultEquips, p.head);
 				if(equip != null)
 				{
-					cloneEquips.AddRange(character.a(equip.Clone()));
+					cloneEquips.AddRange(character.PutItem(equip.Clone()));
 				}
 				else
 				{
-					cloneEquips.AddRange(character.a(p.head));
+					cloneEquips.AddRange(character.PutItemById(p.head));
 				}
 		    }
 
