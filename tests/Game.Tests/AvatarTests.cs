@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using App.Avatars;
+using App.Transforms;
+using LANRAREL.Common;
+using LANRAREL.Rpcdata;
+using Metadata;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class AvatarTests : SceneTest
+    {
+        readonly string _data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"), "data");
+
+        /// <summary>Starts the game on a data folder whose templates are the given equipment pieces (id, slot).</summary>
+        void LoadEquipment(params (int id, int slot)[] pieces)
+        {
+            string path = Path.Combine(_data, "metadata", "templates", "all.txt");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            using (FileStream file = File.Create(path))
+            using (GZipStream gzip = new GZipStream(file, CompressionMode.Compress))
+            using (BinaryWriter w = new BinaryWriter(gzip))
+                foreach ((int id, int slot) in pieces)
+                {
+                    w.Write("EquipmentTemplate");
+                    w.Write(id);
+                    w.Write("piece " + id);
+                    w.Write((int)ItemType.IT_EQUIP);
+                    w.Write(slot);
+                }
+            Directory.CreateDirectory(Path.Combine(_data, "interfaces"));
+            File.WriteAllText(Path.Combine(_data, "interfaces", "ui.xml"), "<uis/>");
+            Application.dataPath = _data;
+            DownloadPaths.UpdateUrl = null;
+            global::Game.CurProgress = 0f;
+            new GameObject("Game").AddComponent<global::Game>();
+            for (int i = 0; i < 600 && global::Game.CurProgress != 1f; i++) Engine.Step(0.1f);
+        }
+
+        static RpcDataVector<GInventory> Inventory(params int[] ids)
+        {
+            RpcDataVector<GInventory> inventory = new RpcDataVector<GInventory>();
+            foreach (int id in ids) inventory.Add(new GInventory { id = id });
+            return inventory;
+        }
+
+        [Fact]
+        public void ACharacterDressedFromItsInventoryWearsEachPieceOnItsSlot()
+        {
+            LoadEquipment((3001, 3), (3002, 4), (3003, 1), (3004, 5));
+            Character character = new Character(Gender.Female);
+            Assert.Empty(character.LoadInventory(Inventory(3001, 3002, 3003, 3004, 9999)));
+            Assert.Equal(4, character.ItemCount());
+            Assert.Equal(3001, character.GetSlot(3).ID);
+            Assert.IsType<CharacterElement>(character.GetSlot(1));
+            Assert.Equal(4, character.GetItemById(3002).Pos);
+        }
+
+        [Fact]
+        public void AWholeBodyPieceTakesOffTheUpperAndLowerPiecesAndKeepsTheFace()
+        {
+            LoadEquipment((3001, 3), (3002, 4), (3003, 1), (3005, 6));
+            Character character = new Character(Gender.Male);
+            character.LoadInventory(Inventory(3001, 3002, 3003));
+            var displaced = character.PutItemById(3005);
+            Assert.Equal(new[] { 3001, 3002 }, displaced.ConvertAll(d => d.ID).ToArray());
+            Assert.Null(character.GetSlot(3));
+            Assert.Equal(3005, character.GetSlot(6).ID);
+            Assert.Equal(3003, character.GetSlot(1).ID);
+            Assert.Empty(character.PutItemById(3005));
+        }
+    }
+}
