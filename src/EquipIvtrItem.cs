@@ -43,13 +43,13 @@ class EquipIvtrItem : IvtrItem {
 			// coroutine collects its own list after waiting, so the two lists may overlap.
 			Character character = LocalPlayer.GetInstance().NN();
 			foreach(var element in elements){
-				removeItems.AddRange(character.a(element));
+				removeItems.AddRange(character.PutItemById(element));
 			}
 		}
 		else{
 			Character character = LocalPlayer.GetInstance().NN();
 			foreach(var element in elements){
-				removeItems.AddRange(character.a(element));
+				removeItems.AddRange(character.PutItemById(element));
 			}
 		}
 		
@@ -70,12 +70,12 @@ class EquipIvtrItem : IvtrItem {
 		
 		List<ItemDisplay> removeItems = new List<ItemDisplay>();
 		foreach(var element in elements){
-			removeItems.AddRange(character.a(element));
+			removeItems.AddRange(character.PutItemById(element));
 		}
 		
 		// Waits until the character reports ready before re-showing, so the rebuilt avatar
 		// reflects the changed equipment.
-		while(!character.r()){
+		while(!character.AreItemsReady){
 			yield return null;
 		}
 		
@@ -104,7 +104,7 @@ class EquipIvtrItem : IvtrItem {
 		var character = LocalPlayer.GetInstance().NN();
 		List<ItemDisplay> removeItems = new List<ItemDisplay>();
 		foreach(var loopIndex in elements){
-			removeItems.AddRange(character.a(loopIndex));
+			removeItems.AddRange(character.PutItemById(loopIndex));
 		}
 		
 		// The world may already have changed between Expire and the coroutine's first frame, so
@@ -129,7 +129,7 @@ class EquipIvtrItem : IvtrItem {
 		LocalPlayer.Pw.Mw.Hr();
 		scene.ip();
 		scene.q("");
-		while(!character.r()){
+		while(!character.AreItemsReady){
 			yield return null;
 		}
 		

@@ -51,7 +51,7 @@ class FlyAdornmentIvtrItem : IvtrItem
             Character character = LocalPlayer.GetInstance().NN();
             foreach (var element in elements)
             {
-                removeItems.AddRange(character.a(element));
+                removeItems.AddRange(character.PutItemById(element));
             }
         }
         else
@@ -59,13 +59,13 @@ class FlyAdornmentIvtrItem : IvtrItem
             Character character = LocalPlayer.GetInstance().NN();
             foreach (var element in elements)
             {
-                removeItems.AddRange(character.a(element));
+                removeItems.AddRange(character.PutItemById(element));
             }
             // An inactive adornment leaves its worn display at Pos, so that display is added to
             // the removal list when one exists.
-            if (!Active && character.c(Pos) != null)
+            if (!Active && character.RemoveSlot(Pos) != null)
             {
-                removeItems.Add(character.c(Pos));
+                removeItems.Add(character.RemoveSlot(Pos));
             }
         }
 
@@ -82,14 +82,14 @@ class FlyAdornmentIvtrItem : IvtrItem
         List<ItemDisplay> removeItems = new List<ItemDisplay>();
         foreach (var loopIndex in elements)
         {
-            removeItems.AddRange(character.a(loopIndex));
+            removeItems.AddRange(character.PutItemById(loopIndex));
         }
         // Here the display at Pos is added without a null check, both from the local character and
         // again from the same source, so the list can hold nulls or the same display twice.
         if (!Active)
         {
-            removeItems.Add(character.c(Pos));
-            removeItems.Add(LocalPlayer.GetInstance().NN().c(Pos));
+            removeItems.Add(character.RemoveSlot(Pos));
+            removeItems.Add(LocalPlayer.GetInstance().NN().RemoveSlot(Pos));
         }
 
         // Checked after collecting the displays; if the world has already changed, nothing is
@@ -114,7 +114,7 @@ class FlyAdornmentIvtrItem : IvtrItem
         scene.ip();
 
         scene.q("");
-        while (!character.r())
+        while (!character.AreItemsReady)
         {
             yield return null;
         }
@@ -172,12 +172,12 @@ class FlyAdornmentIvtrItem : IvtrItem
         List<ItemDisplay> removeItems = new List<ItemDisplay>();
         foreach (var element in elements)
         {
-            removeItems.AddRange(character.a(element));
+            removeItems.AddRange(character.PutItemById(element));
         }
 
         // The display at Pos is read only after the character is ready, so the collected display
         // is the current one.
-        while (!character.r())
+        while (!character.AreItemsReady)
         {
             yield return null;
         }
@@ -186,10 +186,10 @@ class FlyAdornmentIvtrItem : IvtrItem
         {
             // Looked up both on the preview character and on the local player, since each can hold
             // its own display at Pos.
-            if (character.c(Pos) != null)
-                removeItems.Add(character.c(Pos));
-            if (LocalPlayer.GetInstance().NN().c(Pos) != null)
-                removeItems.Add(LocalPlayer.GetInstance().NN().c(Pos));
+            if (character.RemoveSlot(Pos) != null)
+                removeItems.Add(character.RemoveSlot(Pos));
+            if (LocalPlayer.GetInstance().NN().RemoveSlot(Pos) != null)
+                removeItems.Add(LocalPlayer.GetInstance().NN().RemoveSlot(Pos));
         }
 
         // If the world changed while waiting, the refresh is abandoned and nothing is destroyed.

@@ -57,7 +57,7 @@ namespace Chat
 		{
 			m_Player = CharacterDisplay.CreateCharacter(0);
 			// Waits each frame until the character reports loaded.
-			while (!m_Player.Character().r())
+			while (!m_Player.Character.AreItemsReady)
 			{
 				yield return null;
 			}
@@ -69,7 +69,7 @@ namespace Chat
 			// Replaces the displayed model with the pattern chosen in the role state.
 			m_Player = CharacterDisplay.CreateCharacter(_RoleCreate.b());
 			Metadata.RoleCreateConfig conf = Config.Item<RoleCreateConfig>();
-			if (m_Player.Character().C() == 0)
+			if (m_Player.Character.Gender == 0)
 			{
 				AvatarPreview.SetDemoActive(Metadata.Gender.Female, false);
 			}
@@ -78,7 +78,7 @@ namespace Chat
 				AvatarPreview.SetDemoActive(Metadata.Gender.Male, false);
 			}
 			// The model must be loaded before it is shown and animated.
-			while (!m_Player.Character().r())
+			while (!m_Player.Character.AreItemsReady)
 			{
 				yield return null;
 			}
@@ -102,16 +102,16 @@ namespace Chat
 
 		IEnumerator PlayAnimQueue()
 		{
-			m_Player.Character().w().wrapMode = WrapMode.Once;
+			m_Player.Character.CurrentAnimation.wrapMode = WrapMode.Once;
 			while (pendingAnims.Count > 0)
 			{
 				string anim = pendingAnims[0];
-				m_Player.Character().a(anim);
+				m_Player.Character.LoadClip(anim);
 				int waitframe = 30;
 				// Waits up to 30 frames for the clip to appear, and stops early if the queue was
 				// replaced meanwhile.
 				while (anim == pendingAnims[0]
-				&& m_Player.Character().w()[anim] == null && waitframe-- > 0)
+				&& m_Player.Character.CurrentAnimation[anim] == null && waitframe-- > 0)
 				{
 					yield return null;
 				}
@@ -120,22 +120,22 @@ namespace Chat
 				if (anim == pendingAnims[0])
 				{
 					pendingAnims.RemoveAt(0);
-					if (m_Player.Character().w()[anim] != null)
+					if (m_Player.Character.CurrentAnimation[anim] != null)
 					{
 						// When idle, waits up to 120 frames for the clip to leave the stand pose
 						// before the next one.
-						if (CurrentPlayer().Character().w().IsPlaying("stand"))
+						if (CurrentPlayer().Character.CurrentAnimation.IsPlaying("stand"))
 						{
-							CurrentPlayer().Character().w().Play(anim);
+							CurrentPlayer().Character.CurrentAnimation.Play(anim);
 							waitframe = 120;
-							while (CurrentPlayer().Character().w().IsPlaying("stand") && waitframe-- > 0)
+							while (CurrentPlayer().Character.CurrentAnimation.IsPlaying("stand") && waitframe-- > 0)
 							{
 								yield return null;
 							}
 						}
 						else
 						{
-							m_Player.Character().w().Play(anim);
+							m_Player.Character.CurrentAnimation.Play(anim);
 						}
 					}
 				}

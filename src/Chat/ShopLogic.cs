@@ -638,7 +638,7 @@ namespace Chat
             {
                 if ((shopitem is EquipShopItem) || (shopitem is AdormentShopItem))
                 {
-                    if (GetActor().Character.b(shopitem.ItemID) == null)
+                    if (GetActor().Character.GetItemById(shopitem.ItemID) == null)
                     {
                         deselect_list.Add(shopitem);
                     }

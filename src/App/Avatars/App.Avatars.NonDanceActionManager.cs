@@ -568,7 +568,7 @@ namespace App.Avatars
 				for (int i = 0; i < equip_id.Length; i++)
 				{
 					int id = equip_id[i];
-					if (q.NN().b(id) == null)
+					if (q.NN().GetItemById(id) == null)
 					{
 						return -1;
 					}
@@ -843,7 +843,7 @@ namespace App.Avatars
 			{
 				return null;
 			}
-			ItemDisplay itemDisplay = LocalPlayer.GetInstance().NN().d(56);
+			ItemDisplay itemDisplay = LocalPlayer.GetInstance().NN().GetSlot(56);
 			if (itemDisplay == null)
 			{
 				return null;

@@ -29,10 +29,10 @@ namespace App.Avatars
         /// Cached so every EnterWaitRoom call passes the same delegate instance rather than
         /// allocating a new one.
         /// </summary>
-        static UUU.SequenceStep readyCheck = null;
+        static Sequencer.SequenceStep readyCheck = null;
         static bool IsCharacterReady(object i)
         {
-            return LocalPlayer.GetInstance().NN().r();
+            return LocalPlayer.GetInstance().NN().AreItemsReady;
         }
 
         static Metadata.Gender currentGender = Metadata.Gender.Both;
@@ -77,7 +77,7 @@ namespace App.Avatars
 
                 // The callback runs once IsCharacterReady returns true, so the teleport waits
                 // until the local player's equipment reports ready.
-                UUU.a(null, null, readyCheck, (_data) =>
+                Sequencer.Start(null, null, readyCheck, (_data) =>
                 {
                     // 初始化主角位置和方向，并传送
                     if (((Player)LocalPlayer.GetInstance()).a(S.RoomStep.a) && GameWorld.GetWorldHost().GetWorldType() == WorldType.WaitRoom)
@@ -171,7 +171,7 @@ namespace App.Avatars
             if (j != null)
             {
                 Character character = demo.Character;
-                elements = character.a(j);
+                elements = character.LoadInventory(j);
             }
             else if (LocalPlayer.GetInstance().uu() == gender)
             {
@@ -179,7 +179,7 @@ namespace App.Avatars
             }
             else
             {
-                demo.Character.c();
+                demo.Character.ClearItems();
             }
 
             // Set now as well as in the callback so the camera moves before the model is ready.
@@ -189,8 +189,8 @@ namespace App.Avatars
             // Records the latest request; if the gender is switched before this step finishes, the
             // older step skips showing and leaves the camera to the newer one.
             currentGender = gender;
-            UUU.a(null, null, (context) => {
-                return demo.Character.r();
+            Sequencer.Start(null, null, (context) => {
+                return demo.Character.AreItemsReady;
             }, (context) => {
                 // When the caller reports the request no longer valid the step ends without
                 // showing, and the cloned elements are kept.
@@ -281,9 +281,9 @@ namespace App.Avatars
 
             CharacterDisplay demo = AvatarPreview.GetDemo(LocalPlayer.GetInstance().uu());
             List<ItemDisplay> elements = demo.CloneEquipment(LocalPlayer.GetInstance().NN());
-            UUU.a(null, null, (context) =>
+            Sequencer.Start(null, null, (context) =>
                 {
-                    return demo.Character.r() && LocalPlayer.GetInstance().NN().r();
+                    return demo.Character.AreItemsReady && LocalPlayer.GetInstance().NN().AreItemsReady;
                 }, (context) =>
                 {
                     // Clones are released before the validity check, so a cancelled show does not
@@ -345,11 +345,11 @@ namespace App.Avatars
         {
             if (maleDemo != null && maleDemo.Character != null)
             {
-                maleDemo.Character.k();
+                maleDemo.Character.DestroyModel();
             }
             if (femaleDemo != null && femaleDemo.Character != null)
             {
-                femaleDemo.Character.k();
+                femaleDemo.Character.DestroyModel();
             }
 
             maleDemo = null;

@@ -52,13 +52,13 @@ namespace App.Avatars
         }
 
         /// <summary>
-        /// With copy set, the display works on t() of the source instead of the source itself.
+        /// With copy set, the display works on CloneAll() of the source instead of the source itself.
         /// </summary>
         private void Init(Character source, bool copy)
         {
             if (copy)
             {
-                Character = source.t();
+                Character = source.CloneAll();
             }
             else
             {
@@ -78,19 +78,19 @@ namespace App.Avatars
             {
                 return items;
             }
-            character.a(items);
+            character.RemoveItemsInto(items);
             foreach (ItemDisplay item in source)
             {
-                items.AddRange(character.a(item.Clone()));
+                items.AddRange(character.PutItem(item.Clone()));
             }
             return items;
         }
 
         public void SetRenderersEnabled(bool enabled)
         {
-            if (character != null && character.B() != null)
+            if (character != null && character.Model != null)
             {
-                Renderer[] renderers = character.B().GetComponentsInChildren<Renderer>();
+                Renderer[] renderers = character.Model.GetComponentsInChildren<Renderer>();
                 Renderer[] array = renderers;
                 for (int i = 0; i < array.Length; i++)
                 {
@@ -134,12 +134,12 @@ namespace App.Avatars
             // Renderers are re-enabled before the ready check, so a failed Show still makes any
             // existing model visible.
             SetRenderersEnabled(true);
-            if (character == null || !character.r())
+            if (character == null || !character.AreItemsReady)
             {
                 return false;
             }
-            character.a(worldType);
-            character.a(tp_GFXStateController.StateType.Stand);
+            character.BuildModel(worldType);
+            character.ChangeState(tp_GFXStateController.StateType.Stand);
             if (callback != null)
             {
                 callback();
@@ -168,7 +168,7 @@ namespace App.Avatars
                 {
                     PlayStandAction(CharacterModel, character);
                 }
-                Rigidbody component = character.B().GetComponent<Rigidbody>();
+                Rigidbody component = character.Model.GetComponent<Rigidbody>();
                 if (null == component || !component.useGravity)
                 {
                     return true;
@@ -202,9 +202,9 @@ namespace App.Avatars
         /// </summary>
         private void DestroyModel()
         {
-            if (null != character.B())
+            if (null != character.Model)
             {
-                character.k();
+                character.DestroyModel();
             }
             if (null != CharacterRoot && null != CharacterRoot.gameObject)
             {
@@ -274,7 +274,7 @@ namespace App.Avatars
                 {
                     return null;
                 }
-                return character.v();
+                return character.NeckBone;
             }
         }
 
@@ -298,7 +298,7 @@ namespace App.Avatars
                 {
                     return null;
                 }
-                return character.B();
+                return character.Model;
             }
         }
 
@@ -332,7 +332,7 @@ namespace App.Avatars
                 }
                 if (character != null)
                 {
-                    character.a(value);
+                    character.SetAdornmentPosition(value);
                 }
             }
         }
@@ -422,14 +422,14 @@ namespace App.Avatars
         public void PlayAnimation(string actionName)
         {
             animationName = actionName;
-            if (null != Character.b(animationName))
+            if (null != Character.FindClip(animationName))
             {
-                Character.a(animationName);
-                Character.w().Play(animationName, PlayMode.StopAll);
+                Character.LoadClip(animationName);
+                Character.CurrentAnimation.Play(animationName, PlayMode.StopAll);
             }
             else
             {
-                Character.a(animationName);
+                Character.LoadClip(animationName);
                 StartRoutine(PlayPendingAnimation());
             }
         }
@@ -440,28 +440,28 @@ namespace App.Avatars
         /// </summary>
         private System.Collections.IEnumerator PlayPendingAnimation()
         {
-            if (!Character.r() || Character.D())
+            if (!Character.AreItemsReady || Character.IsInitialized)
             {
                 yield break;
             }
-            while (null == Character.b(animationName))
+            while (null == Character.FindClip(animationName))
             {
                 yield return null;
             }
-            Character.w().Play(animationName, PlayMode.StopAll);
+            Character.CurrentAnimation.Play(animationName, PlayMode.StopAll);
         }
 
         private System.Collections.IEnumerator WaitAndPlay(string actionName)
         {
-            if (Character.r())
+            if (Character.AreItemsReady)
             {
-                if (!Character.D())
+                if (!Character.IsInitialized)
                 {
-                    while (null == Character.b(actionName))
+                    while (null == Character.FindClip(actionName))
                     {
                         yield return null;
                     }
-                    Character.w().Play(actionName);
+                    Character.CurrentAnimation.Play(actionName);
                 }
             }
         }
@@ -478,11 +478,11 @@ namespace App.Avatars
                 return;
             }
             FlyAdornmentTemplate.FlyActions flyActions = null;
-            if (character.C() == Gender.Male)
+            if (character.Gender == Gender.Male)
             {
                 flyActions = template.maleFlyActions;
             }
-            else if (character.C() == Gender.Female)
+            else if (character.Gender == Gender.Female)
             {
                 flyActions = template.femaleFlyActions;
             }
@@ -505,7 +505,7 @@ namespace App.Avatars
                         return;
                     }
                     animationName = ani.name;
-                    character.a(animationName);
+                    character.LoadClip(animationName);
                     StartRoutine(InvokeWhenIdle(delegate
                     {
                         ani = Template.GetValue(flyActions.standId) as AnimationTemplate;
@@ -531,12 +531,12 @@ namespace App.Avatars
             RoleCreateConfig.RoleCreatePattern pattern = config.patterns[patternIndex];
             display = AvatarPreview.GetDemo(pattern.gender);
             System.Collections.Generic.List<ItemDisplay> items = new System.Collections.Generic.List<ItemDisplay>();
-            display.Character.a(items);
-            items.AddRange(display.Character.a(pattern.face));
-            items.AddRange(display.Character.a(pattern.foot));
-            items.AddRange(display.Character.a(pattern.head));
-            items.AddRange(display.Character.a(pattern.lower));
-            items.AddRange(display.Character.a(pattern.upper));
+            display.Character.RemoveItemsInto(items);
+            items.AddRange(display.Character.PutItemById(pattern.face));
+            items.AddRange(display.Character.PutItemById(pattern.foot));
+            items.AddRange(display.Character.PutItemById(pattern.head));
+            items.AddRange(display.Character.PutItemById(pattern.lower));
+            items.AddRange(display.Character.PutItemById(pattern.upper));
             System.Collections.Generic.List<ItemDisplay>.Enumerator enumerator = items.GetEnumerator();
             ItemDisplay current;
             while (enumerator.MoveNext())
@@ -618,27 +618,27 @@ namespace App.Avatars
         /// </summary>
         private System.Collections.IEnumerator InvokeWhenIdle(System.Action handler)
         {
-            if (Character == null || !Character.r() || Character.D() || null == Character.w())
+            if (Character == null || !Character.AreItemsReady || Character.IsInitialized || null == Character.CurrentAnimation)
             {
                 yield break;
             }
             // Waits frame by frame until the clip becomes available; if it never loads, this
             // coroutine never finishes.
-            while (null == Character.b(animationName))
+            while (null == Character.FindClip(animationName))
             {
                 yield return null;
             }
             // Once is required so isPlaying turns false when the clip ends; with Loop the wait
             // below would never end.
             CharacterModel.animation.wrapMode = WrapMode.Once;
-            Character.w().Play(animationName, PlayMode.StopAll);
+            Character.CurrentAnimation.Play(animationName, PlayMode.StopAll);
             // The character or its Animation can disappear while waiting; the handler is skipped
             // in that case.
-            while (Character != null && (null != Character.w() && Character.w().isPlaying))
+            while (Character != null && (null != Character.CurrentAnimation && Character.CurrentAnimation.isPlaying))
             {
                 yield return null;
             }
-            if (Character != null && null != Character.w())
+            if (Character != null && null != Character.CurrentAnimation)
             {
                 handler();
             }
@@ -655,17 +655,17 @@ namespace App.Avatars
                 return;
             }
             int linkId = -1;
-            ItemDisplay adornment = Character.c(56);
-            FlyAdornmentTemplate.FlyActions flyActions = Character.j();
+            ItemDisplay adornment = Character.RemoveSlot(56);
+            FlyAdornmentTemplate.FlyActions flyActions = Character.GetCurrentFlyActions();
             if (adornment != null)
             {
-                Character.a(adornment);
+                Character.PutItem(adornment);
             }
             if (flyActions != null)
             {
                 linkId = flyActions.flyToNormalLinkId;
             }
-            PlayTransition(Character.A(), Character.TransitionMode.a, linkId);
+            PlayTransition(Character.GetMoveMode(), Character.TransitionMode.a, linkId);
         }
 
         public void ShowAlternate()
@@ -674,7 +674,7 @@ namespace App.Avatars
             {
                 return;
             }
-            PlayTransition(Character.TransitionMode.a, Character.A(), -1);
+            PlayTransition(Character.TransitionMode.a, Character.GetMoveMode(), -1);
         }
 
         /// <summary>
@@ -690,10 +690,10 @@ namespace App.Avatars
             }
             target.a(EquipType.Vehicle, false);
             CharacterModel.animation.wrapMode = WrapMode.Loop;
-            Character.a("stand");
-            if (null != Character.b("stand"))
+            Character.LoadClip("stand");
+            if (null != Character.FindClip("stand"))
             {
-                Character.w().Play("stand");
+                Character.CurrentAnimation.Play("stand");
             }
             else
             {
@@ -733,21 +733,21 @@ namespace App.Avatars
         /// </summary>
         private System.Collections.IEnumerator EquipShowRoutine(int equipLocation)
         {
-            if (Character == null || !Character.r() || Character.D() || null == Character.w())
+            if (Character == null || !Character.AreItemsReady || Character.IsInitialized || null == Character.CurrentAnimation)
             {
                 yield break;
             }
-            if (null == Character.b("stand"))
+            if (null == Character.FindClip("stand"))
             {
-                while (null == Character.b("stand"))
+                while (null == Character.FindClip("stand"))
                 {
                     yield return null;
                 }
-                Character.w().Play("stand");
+                Character.CurrentAnimation.Play("stand");
             }
-            int actionId = global::Inventory.WearLocationCache.GetAnimation(equipLocation, (int) Character.C());
+            int actionId = global::Inventory.WearLocationCache.GetAnimation(equipLocation, (int) Character.Gender);
             AnimationTemplate animationTemplate = Template.GetValue(actionId) as AnimationTemplate;
-            CharacterElement characterElement = Character.d();
+            CharacterElement characterElement = Character.GetCharacterElement();
             if (characterElement == null)
             {
                 yield break;
@@ -761,14 +761,14 @@ namespace App.Avatars
 
         public void PlayIfNotPlaying(string actionName, WrapMode wrapMode)
         {
-            Animation animation = Character.w();
+            Animation animation = Character.CurrentAnimation;
             if (animation == null)
             {
                 return;
             }
             if (!animation.IsPlaying(actionName))
             {
-                Character.a(actionName, wrapMode);
+                Character.PlayClipWrapped(actionName, wrapMode);
             }
         }
 
@@ -782,7 +782,7 @@ namespace App.Avatars
             {
                 return;
             }
-            FlyAdornmentTemplate template = character.f();
+            FlyAdornmentTemplate template = character.GetFlyTemplate();
             if (template == null)
             {
                 string actionName = string.Empty;
@@ -804,7 +804,7 @@ namespace App.Avatars
         {
             get
             {
-                return !(null == character.f());
+                return !(null == character.GetFlyTemplate());
             }
         }
 
@@ -818,13 +818,13 @@ namespace App.Avatars
             {
                 return;
             }
-            Character.a(item, mode, linkId);
+            Character.UpdateMoveMode(item, mode, linkId);
             PlayEquipTransition(item, mode, linkId);
         }
 
         private void PlayEquipTransition(IvtrItem item, Character.TransitionMode mode, int linkId)
         {
-            PrepareTransition(item.Active, item.WatchLocation, mode, Character.A(), linkId);
+            PrepareTransition(item.Active, item.WatchLocation, mode, Character.GetMoveMode(), linkId);
         }
 
         private void PlayTransition(Character.TransitionMode from, Character.TransitionMode to, int linkId)
@@ -844,7 +844,7 @@ namespace App.Avatars
 
         private void EnterFlyState(GameObject model, int standActionId)
         {
-            Character.a(EquipType.Vehicle, true);
+            Character.SetSlotActive(EquipType.Vehicle, true);
             AnimationTemplate animationTemplate = Template.GetValue(standActionId) as AnimationTemplate;
             if (animationTemplate != null)
             {
@@ -900,12 +900,12 @@ namespace App.Avatars
                 // straight to the stand.
                 PendingSetup = delegate(GameObject model, Character character)
                 {
-                    Character.a(EquipType.Vehicle, false);
+                    Character.SetSlotActive(EquipType.Vehicle, false);
                     AnimationTemplate animationTemplate = Template.GetValue(toNormalStateLinkActonID) as AnimationTemplate;
                     if (animationTemplate != null)
                     {
                         animationName = animationTemplate.name;
-                        character.a(animationName);
+                        character.LoadClip(animationName);
                         StartRoutine(InvokeWhenIdle(delegate
                         {
                             EnterNormalState(model, watchLocation, activedItem);
@@ -921,7 +921,7 @@ namespace App.Avatars
             {
                 // Reaching this branch requires fly actions on the character; a null result would
                 // fail here when the transition is prepared.
-                FlyAdornmentTemplate.FlyActions flyActions = Character.j();
+                FlyAdornmentTemplate.FlyActions flyActions = Character.GetCurrentFlyActions();
                 int linkActionID = flyActions.normalToFlyLinkId;
                 int stateStandActionID = flyActions.standId;
                 switch (from)
@@ -933,7 +933,7 @@ namespace App.Avatars
                             if (animationTemplate != null)
                             {
                                 animationName = animationTemplate.name;
-                                character.a(animationName);
+                                character.LoadClip(animationName);
                                 StartRoutine(InvokeWhenIdle(delegate
                                 {
                                     EnterFlyState(model, stateStandActionID);
@@ -955,7 +955,7 @@ namespace App.Avatars
                             if (animationTemplate != null)
                             {
                                 animationName = animationTemplate.name;
-                                character.a(animationName);
+                                character.LoadClip(animationName);
                                 StartRoutine(InvokeWhenIdle(delegate
                                 {
                                     PlayLinkThenFly(model, character, linkActionID, stateStandActionID);

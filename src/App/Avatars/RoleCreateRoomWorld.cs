@@ -73,7 +73,7 @@ namespace App.Avatars
 			}
 			else
 			{
-				LocalPlayer.GetInstance().NN().q();
+				LocalPlayer.GetInstance().NN().StartDownloads();
 				
 				if (!Game.isItemsRequiredLoaded)
 				{

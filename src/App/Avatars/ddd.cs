@@ -438,7 +438,7 @@ namespace App.Avatars {
         protected override void UpdateLocal(float pDeltaTime) {
             // Local input is skipped until the character model exists and while the loading UI is
             // open.
-            if (null == this.gtq.B() || MBLoadingUIRoot.Instance.Opened) {
+            if (null == this.gtq.Model || MBLoadingUIRoot.Instance.Opened) {
                 return;
             }
             if (!this.ggg()) {
