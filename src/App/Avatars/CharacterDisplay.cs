@@ -688,7 +688,7 @@ namespace App.Avatars
             {
                 return;
             }
-            target.a(EquipType.Vehicle, false);
+            target.SetSlotActive(EquipType.Vehicle, false);
             CharacterModel.animation.wrapMode = WrapMode.Loop;
             Character.LoadClip("stand");
             if (null != Character.FindClip("stand"))
@@ -707,19 +707,19 @@ namespace App.Avatars
         /// </summary>
         public void PlayStandAction(GameObject model, Character target)
         {
-            target.w().wrapMode = WrapMode.Loop;
+            target.CurrentAnimation.wrapMode = WrapMode.Loop;
             string standName = "stand";
-            FlyAdornmentTemplate.FlyActions flyActions = target.j();
+            FlyAdornmentTemplate.FlyActions flyActions = target.GetCurrentFlyActions();
             if (flyActions != null)
             {
                 int standId = flyActions.standId;
                 AnimationTemplate standTemplate = Template.GetValue(standId) as AnimationTemplate;
                 standName = standTemplate.name;
             }
-            target.a(standName);
-            if (null != target.b(standName))
+            target.LoadClip(standName);
+            if (null != target.FindClip(standName))
             {
-                target.w().Play(standName);
+                target.CurrentAnimation.Play(standName);
             }
             else
             {
@@ -861,7 +861,7 @@ namespace App.Avatars
             if (animationTemplate != null)
             {
                 animationName = animationTemplate.name;
-                target.a(animationName);
+                target.LoadClip(animationName);
                 StartRoutine(InvokeWhenIdle(delegate
                 {
                     EnterFlyState(model, stateStandActionID);
