@@ -97,6 +97,7 @@ namespace UnityEngine
     public class AssetBundle : Object
     {
         const string LayoutHeader = "#layout";
+        const string PrefabHeader = "#prefab";
 
         internal AssetBundle(string name, byte[] data)
         {
@@ -106,6 +107,7 @@ namespace UnityEngine
             {
                 Application.s_Levels[name.ToLowerInvariant()] = text.Substring(LayoutHeader.Length);
             }
+            else if (text.StartsWith(PrefabHeader)) mainAsset = Application.BuildAsset(text.Substring(PrefabHeader.Length));
             else mainAsset = new TextAsset { name = name, bytes = data };
         }
 
@@ -155,9 +157,19 @@ namespace UnityEngine
             return string.Empty;
         }
 
+        /// <summary>A bundle's prefab: the first root of its layout, kept out of the scene as an asset is, for
+        /// Instantiate to copy.</summary>
+        internal static GameObject BuildAsset(string layout)
+        {
+            GameObject root = Build(layout);
+            foreach (Transform t in root.GetComponentsInChildren<Transform>(true)) Engine.Unregister(t.gameObject);
+            return root;
+        }
+
         /// <summary>Creates the level's objects inactive, adds their components and sets their fields, then
-        /// activates them, so that every script sees its fields set when it wakes, as in a loaded scene.</summary>
-        static void Build(string layout)
+        /// activates them, so that every script sees its fields set when it wakes, as in a loaded scene.
+        /// Returns the first root.</summary>
+        static GameObject Build(string layout)
         {
             Dictionary<string, GameObject> objects = new Dictionary<string, GameObject>();
             Dictionary<GameObject, bool> active = new Dictionary<GameObject, bool>();
@@ -197,6 +209,7 @@ namespace UnityEngine
             foreach (KeyValuePair<GameObject, bool> pair in active)
                 if (!roots.Contains(pair.Key)) pair.Key.SetActive(pair.Value);
             foreach (GameObject root in roots) root.SetActive(active[root]);
+            return roots.Count > 0 ? roots[0] : null;
         }
 
         static List<string> Tokens(string line)

@@ -40,6 +40,13 @@ namespace Tests
             for (int i = 0; i < 600 && global::Game.CurProgress != 1f; i++) Engine.Step(0.1f);
         }
 
+        void Bundle(string path, string layout)
+        {
+            path = Path.Combine(_data, path);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, "#prefab\n" + layout);
+        }
+
         static RpcDataVector<GInventory> Inventory(params int[] ids)
         {
             RpcDataVector<GInventory> inventory = new RpcDataVector<GInventory>();
@@ -71,6 +78,30 @@ namespace Tests
             Assert.Equal(3005, character.GetSlot(6).ID);
             Assert.Equal(3003, character.GetSlot(1).ID);
             Assert.Empty(character.PutItemById(3005));
+        }
+    
+        [Fact]
+        public void ACharacterBuildsItsModelFromTheBonesAndPutsEachPieceOnIt()
+        {
+            Bundle("playermodel/bonesbase_girl.unity3d", "bones\nbones/bip_Spine\nbones/bip_Spine/bip_Neck\n");
+            Bundle("equipments/3001.unity3d", "upper MeshRenderer\n");
+            Bundle("equipments/3003.unity3d", "face MeshRenderer\n");
+            LoadEquipment((3001, 3), (3003, 1));
+            Character character = new Character(Gender.Female);
+            character.LoadInventory(Inventory(3001, 3003));
+            character.BuildModel(WorldType.WaitRoom);
+            Assert.Null(character.Model);
+            for (int i = 0; i < 100 && !character.AreItemsReady; i++) Engine.Step(0.1f);
+            character.BuildModel(WorldType.WaitRoom);
+            Assert.Equal("bip_Neck", character.NeckBone.name);
+            Assert.NotNull(character.CurrentAnimation);
+            Assert.Equal(0.95f, character.Model.transform.localScale.x);
+            Assert.Same(character.Model.transform, character.GetSlot(3).Model.transform.parent);
+            Assert.NotNull(((CharacterElement)character.GetSlot(1)).CurrentRenderer);
+            character.DestroyModel();
+            Frames(1);
+            Assert.Null(character.Model);
+            Assert.True(character.GetSlot(3).Model == null);
         }
     }
 }
