@@ -98,6 +98,7 @@ namespace UnityEngine
     {
         const string LayoutHeader = "#layout";
         const string PrefabHeader = "#prefab";
+        const string TextureHeader = "#texture";
 
         internal AssetBundle(string name, byte[] data)
         {
@@ -108,6 +109,7 @@ namespace UnityEngine
                 Application.s_Levels[name.ToLowerInvariant()] = text.Substring(LayoutHeader.Length);
             }
             else if (text.StartsWith(PrefabHeader)) mainAsset = Application.BuildAsset(text.Substring(PrefabHeader.Length));
+            else if (text.StartsWith(TextureHeader)) mainAsset = new Texture2D(1, 1) { name = name };
             else mainAsset = new TextAsset { name = name, bytes = data };
         }
 

@@ -103,5 +103,51 @@ namespace Tests
             Assert.Null(character.Model);
             Assert.True(character.GetSlot(3).Model == null);
         }
+    
+        /// <summary>Downloads the texture bundle t/i and takes it from the cache.</summary>
+        static Texture2D AcquireTexture(int i)
+        {
+            WebItem web = global::Game.TryDownloadAssetBundle("t/" + i + ".unity3d");
+            for (int n = 0; n < 100 && !web.isDone; n++) Engine.Step(0.1f);
+            return TextureCache.Acquire(web);
+        }
+
+        /// <summary>A web item's url is the name of the file it fetched.</summary>
+        static string Url(int i)
+        {
+            return "t/" + i + ".unity3d";
+        }
+
+        [Fact]
+        public void TheTextureCacheCountsItsHoldersAndEvictsTheOldestReleasedOnceFull()
+        {
+            for (int i = 0; i < 82; i++)
+            {
+                Directory.CreateDirectory(Path.Combine(_data, "t"));
+                File.WriteAllText(Path.Combine(_data, "t", i + ".unity3d"), "#texture");
+            }
+            LoadEquipment();
+            TextureCache.ReleaseAll();
+            Texture2D first = AcquireTexture(0);
+            Assert.Same(first, TextureCache.AcquireByUrl(Url(0)));
+            TextureCache.Release(Url(0));
+            Texture2D second = null;
+            for (int i = 1; i < 80; i++)
+            {
+                Texture2D t = AcquireTexture(i);
+                if (i == 1) second = t;
+            }
+            TextureCache.Release(Url(1));
+            Frames(1);
+            TextureCache.Release(Url(0));
+            Texture2D full = AcquireTexture(80);
+            Assert.True(second == null);
+            Assert.Null(TextureCache.AcquireByUrl(Url(1)));
+            Assert.Same(first, TextureCache.AcquireByUrl(Url(0)));
+            Assert.Same(full, TextureCache.AcquireByUrl(Url(80)));
+            TextureCache.Release(Url(80));
+            AcquireTexture(81);
+            Assert.Same(full, TextureCache.AcquireByUrl(Url(80)));
+        }
     }
 }

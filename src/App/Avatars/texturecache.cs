@@ -114,15 +114,17 @@ namespace App.Avatars
                 // destroyed object.
                 item.Unload();
 
-                // Entries added here and below keep RefCount 0 but are not in the idle set, so a
-                // later Release drives the count negative and only then makes them evictable.
+                // Entries added here and below start with a count of one, as above, so they stay
+                // out of the idle set until their holder releases them.
                 item = CacheEntry.FromWebItem(www);
+                item.RefCount = 1;
                 freed.Add(name, item);
                 return item.Texture;
             }
 
             // When nothing is idle the cache grows past 80 rather than failing.
             item = CacheEntry.FromWebItem(www);
+            item.RefCount = 1;
             freed.Add(name, item);
             return item.Texture;
         }
