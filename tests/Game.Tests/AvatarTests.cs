@@ -15,14 +15,22 @@ namespace Tests
     {
         readonly string _data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"), "data");
 
-        /// <summary>Starts the game on a data folder whose templates are the given equipment pieces (id, slot).</summary>
-        void LoadEquipment(params (int id, int slot)[] pieces)
+        /// <summary>Writes a metadata file of the data folder: the gzip of the records.</summary>
+        void Write(string folder, Action<BinaryWriter> records)
         {
-            string path = Path.Combine(_data, "metadata", "templates", "all.txt");
+            string path = Path.Combine(_data, "metadata", folder, "all.txt");
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             using (FileStream file = File.Create(path))
             using (GZipStream gzip = new GZipStream(file, CompressionMode.Compress))
             using (BinaryWriter w = new BinaryWriter(gzip))
+                records(w);
+        }
+
+        /// <summary>Starts the game on a data folder whose templates are the given equipment pieces (id, slot).</summary>
+        void LoadEquipment(params (int id, int slot)[] pieces)
+        {
+            Write("templates", w =>
+            {
                 foreach ((int id, int slot) in pieces)
                 {
                     w.Write("EquipmentTemplate");
@@ -31,6 +39,7 @@ namespace Tests
                     w.Write((int)ItemType.IT_EQUIP);
                     w.Write(slot);
                 }
+            });
             Directory.CreateDirectory(Path.Combine(_data, "interfaces"));
             File.WriteAllText(Path.Combine(_data, "interfaces", "ui.xml"), "<uis/>");
             Application.dataPath = _data;
@@ -148,6 +157,43 @@ namespace Tests
             TextureCache.Release(Url(80));
             AcquireTexture(81);
             Assert.Same(full, TextureCache.AcquireByUrl(Url(80)));
+        }
+    
+        [Fact]
+        public void TheHallRoomListAddsTheOpenRoomsOfEachUpdateAndTellsItsListeners()
+        {
+            RoomList rooms = RoomList.Instance();
+            rooms.Clear();
+            int changes = 0;
+            rooms.Changed = list => changes++;
+            RpcDataVector<RoomBriefInfo> update = new RpcDataVector<RoomBriefInfo>();
+            update.Add(new RoomBriefInfo { id = 7, status = 1, playerlimit = 6, malenumber = 2 });
+            update.Add(new RoomBriefInfo { id = 8, status = 0 });
+            rooms.Update(update);
+            rooms.Update(update);
+            Assert.Equal(2, changes);
+            Assert.Equal(new[] { 7, 7 }, rooms.GetRooms().ConvertAll(r => r.Id).ToArray());
+            Assert.Equal(2, rooms.FindById(7).MaleCount);
+            Assert.Null(rooms.FindById(8));
+            rooms.Changed = null;
+        }
+    
+        [Fact]
+        public void ASkinMaterialIsFoundByTheNamePatternConfiguredForItsType()
+        {
+            Write("configs", w =>
+            {
+                w.Write("SkinMaterials");
+                w.Write(false);
+                w.Write(1);
+                w.Write(3);
+                w.Write("_skin$");
+            });
+            LoadEquipment();
+            Material[] mats = { new Material((Shader)null) { name = "shirt" }, new Material((Shader)null) { name = "arm_skin" } };
+            Assert.Equal(1, SkinMaterialLookup.FindMaterialIndex(3, mats));
+            Assert.Equal(-1, SkinMaterialLookup.FindMaterialIndex(3, new[] { mats[0] }));
+            Assert.Equal(-1, SkinMaterialLookup.FindMaterialIndex(4, mats));
         }
     }
 }
