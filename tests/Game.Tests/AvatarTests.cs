@@ -40,6 +40,7 @@ namespace Tests
                     w.Write(slot);
                 }
             });
+            foreach ((int id, int slot) in pieces) Bundle("equipments/" + id + ".unity3d", "piece MeshRenderer\n");
             Directory.CreateDirectory(Path.Combine(_data, "interfaces"));
             File.WriteAllText(Path.Combine(_data, "interfaces", "ui.xml"), "<uis/>");
             Application.dataPath = _data;
@@ -54,6 +55,12 @@ namespace Tests
             path = Path.Combine(_data, path);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, "#prefab\n" + layout);
+        }
+
+        /// <summary>Lets the pieces' downloads end, so that none is left in flight for the next test.</summary>
+        static void Settle()
+        {
+            Frames(10);
         }
 
         static RpcDataVector<GInventory> Inventory(params int[] ids)
@@ -73,6 +80,7 @@ namespace Tests
             Assert.Equal(3001, character.GetSlot(3).ID);
             Assert.IsType<CharacterElement>(character.GetSlot(1));
             Assert.Equal(4, character.GetItemById(3002).Pos);
+            Settle();
         }
 
         [Fact]
@@ -87,14 +95,14 @@ namespace Tests
             Assert.Equal(3005, character.GetSlot(6).ID);
             Assert.Equal(3003, character.GetSlot(1).ID);
             Assert.Empty(character.PutItemById(3005));
+            Settle();
         }
     
         [Fact]
         public void ACharacterBuildsItsModelFromTheBonesAndPutsEachPieceOnIt()
         {
-            Bundle("playermodel/bonesbase_girl.unity3d", "bones\nbones/bip_Spine\nbones/bip_Spine/bip_Neck\n");
-            Bundle("equipments/3001.unity3d", "upper MeshRenderer\n");
-            Bundle("equipments/3003.unity3d", "face MeshRenderer\n");
+            foreach (string gender in new[] { "boy", "girl" })
+                Bundle("playermodel/bonesbase_" + gender + ".unity3d", "bones\nbones/bip_Spine\nbones/bip_Spine/bip_Neck\n");
             LoadEquipment((3001, 3), (3003, 1));
             Character character = new Character(Gender.Female);
             character.LoadInventory(Inventory(3001, 3003));
@@ -111,6 +119,7 @@ namespace Tests
             Frames(1);
             Assert.Null(character.Model);
             Assert.True(character.GetSlot(3).Model == null);
+            Settle();
         }
     
         /// <summary>Downloads the texture bundle t/i and takes it from the cache.</summary>
@@ -194,6 +203,26 @@ namespace Tests
             Assert.Equal(1, SkinMaterialLookup.FindMaterialIndex(3, mats));
             Assert.Equal(-1, SkinMaterialLookup.FindMaterialIndex(3, new[] { mats[0] }));
             Assert.Equal(-1, SkinMaterialLookup.FindMaterialIndex(4, mats));
+        }
+    
+        [Fact]
+        public void RememberedItemsDressOnlyTheSlotsACharacterLeavesBare()
+        {
+            LoadEquipment((3001, 3), (3002, 4), (3003, 1), (3005, 6));
+            EquipDefaults.ClearRemembered();
+            EquipDefaults.RememberItem((int)EquipType.Upper, 3001, null);
+            EquipDefaults.RememberItem((int)EquipType.Lower, 3002, null);
+            EquipDefaults.RememberItem(1, 3003, null);
+            Character bare = new Character(Gender.Male);
+            bare.RefreshOutfit();
+            Assert.Equal(3, bare.ItemCount());
+            Character dressed = new Character(Gender.Male);
+            dressed.PutItemById(3005);
+            dressed.RefreshOutfit();
+            Assert.Null(dressed.GetSlot(3));
+            Assert.Equal(3003, dressed.GetSlot(1).ID);
+            EquipDefaults.ClearRemembered();
+            Settle();
         }
     }
 }

@@ -20,28 +20,33 @@ namespace App.Avatars
 		}
 
 		/// <summary>
-		/// Builds the display for an item template: equipment is a CharacterElement, a fly
-		/// adornment a FlyAdornment, or a RideAdorment when it sits on the vehicle slot. Null when
-		/// the ID names no such template.
+		/// Builds the display for an item template and starts fetching its model: equipment is a
+		/// CharacterElement, a fly adornment a FlyAdornment, or a RideAdorment when it sits on the
+		/// vehicle slot. Null when the ID names no such template.
 		/// </summary>
 		public static ItemDisplay Create(int id)
 		{
 			Template template = Template.GetValue(id);
+			ItemDisplay display = null;
 			FlyAdornmentTemplate adornment = template as FlyAdornmentTemplate;
-			if (adornment != null)
-			{
-				if (adornment.equip_location == (int)EquipType.Vehicle)
-				{
-					return new RideAdorment(adornment);
-				}
-				return new FlyAdornment(adornment);
-			}
 			EquipmentTemplate equipment = template as EquipmentTemplate;
-			if (equipment != null)
+			if (adornment != null && adornment.equip_location == (int)EquipType.Vehicle)
 			{
-				return new CharacterElement(equipment.id, equipment.equip_location);
+				display = new RideAdorment(adornment);
 			}
-			return null;
+			else if (adornment != null)
+			{
+				display = new FlyAdornment(adornment);
+			}
+			else if (equipment != null)
+			{
+				display = new CharacterElement(equipment.id, equipment.equip_location);
+			}
+			if (display != null)
+			{
+				display.StartDownload();
+			}
+			return display;
 		}
 
 		public int ID { get; private set; }
@@ -62,7 +67,7 @@ namespace App.Avatars
 		}
 
 		/// <summary>
-		/// Asks for the bundle once; later calls do nothing until CancelDownload.
+		/// Asks for the bundle again after CancelDownload; otherwise does nothing.
 		/// </summary>
 		public void StartDownload()
 		{
@@ -85,7 +90,7 @@ namespace App.Avatars
 		/// Builds the piece's object from its bundle under the character's model, once; a failed
 		/// download builds nothing.
 		/// </summary>
-		public virtual void Generate(Character character, WorldType worldType)
+		public void Generate(Character character, WorldType worldType)
 		{
 			if (this.Model != null || !this.IsDone || !this.web.noerror)
 			{
@@ -101,10 +106,10 @@ namespace App.Avatars
 		/// <summary>
 		/// A new display of the same item, without its object; the bundle is shared.
 		/// </summary>
-		public virtual ItemDisplay Clone()
+		public ItemDisplay Clone()
 		{
-			ItemDisplay copy = this.SimpleClone();
-			copy.web = this.web;
+			ItemDisplay copy = (ItemDisplay)this.MemberwiseClone();
+			copy.Model = null;
 			return copy;
 		}
 
