@@ -184,7 +184,22 @@ namespace UnityEngine
         internal static object Call(MonoBehaviour mb, string name, object value)
         {
             MethodInfo m = FindMethod(mb.GetType(), name, value, value != null);
-            if (m == null) return null;
+            return m == null ? null : Run(mb, m, value);
+        }
+
+        /// <summary>A message to one script; a method that returns IEnumerator runs as a coroutine.</summary>
+        internal static bool Invoke(MonoBehaviour mb, string name, object value, bool withArgument)
+        {
+            MethodInfo m = FindMethod(mb.GetType(), name, value, withArgument);
+            if (m == null) return false;
+            object result = Run(mb, m, value);
+            if (result is IEnumerator) StartCoroutine(mb, (IEnumerator)result, name);
+            return true;
+        }
+
+        /// <summary>Runs the method, logging what it throws as Unity does.</summary>
+        static object Run(MonoBehaviour mb, MethodInfo m, object value)
+        {
             try
             {
                 return m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { value } : null);
@@ -194,25 +209,6 @@ namespace UnityEngine
                 Debug.LogException(e.InnerException);
                 return null;
             }
-        }
-
-        /// <summary>A message to one script; a method that returns IEnumerator runs as a coroutine.</summary>
-        internal static bool Invoke(MonoBehaviour mb, string name, object value, bool withArgument)
-        {
-            MethodInfo m = FindMethod(mb.GetType(), name, value, withArgument);
-            if (m == null) return false;
-            object result;
-            try
-            {
-                result = m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { value } : null);
-            }
-            catch (TargetInvocationException e)
-            {
-                Debug.LogException(e.InnerException);
-                return true;
-            }
-            if (result is IEnumerator) StartCoroutine(mb, (IEnumerator)result, name);
-            return true;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)

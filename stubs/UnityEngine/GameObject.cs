@@ -210,25 +210,11 @@ namespace UnityEngine
             return received;
         }
 
+        /// <summary>The first active object of that name (the files look objects up by plain names only).</summary>
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Engine.AllObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (name.StartsWith("/"))
-                {
-                    if (go.transform.parent == null && go.transform.Find(name.Substring(1)) != null
-                        && name.IndexOf('/', 1) > 0)
-                        return go.transform.Find(name.Substring(name.IndexOf('/', 1) + 1)).gameObject;
-                    if (go.transform.parent == null && go.name == name.Substring(1)) return go;
-                }
-                else if (name.Contains("/"))
-                {
-                    Transform found = go.transform.Find(name.Substring(name.IndexOf('/') + 1));
-                    if (go.name == name.Substring(0, name.IndexOf('/')) && found != null) return found.gameObject;
-                }
-                else if (go.name == name) return go;
-            }
+                if (go.activeInHierarchy && go.name == name) return go;
             return null;
         }
 
