@@ -44,7 +44,7 @@ namespace App
         }
 
         /// <summary>
-        /// Forgets the screens of the world being left.
+        /// Lets the interface bundles start over for the world being entered.
         /// </summary>
         public static void Clear()
         {

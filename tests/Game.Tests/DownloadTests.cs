@@ -25,12 +25,6 @@ namespace Tests
             new GameObject("Game").AddComponent<global::Game>();
         }
 
-        static void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 300 && !done(); i++) Engine.Step(0.1f);
-            Assert.True(done());
-        }
-
         [Fact]
         public void AFileIsFetchedOnceSharedWhileHeldAndReleasedAtZero()
         {

@@ -27,20 +27,7 @@ namespace Tests
             }
             global::Game.CurProgress = 0f;
             new GameObject("Game").AddComponent<global::Game>();
-            Until(() => global::Game.CurProgress == 1f);
-        }
-
-        static void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 600 && !done(); i++) Engine.Step(0.1f);
-            Assert.True(done());
-        }
-
-        static string Assets()
-        {
-            DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "assets"))) dir = dir.Parent;
-            return Path.Combine(dir.FullName, "assets");
+            Until(() => global::Game.CurProgress == 1f, 600);
         }
 
         /// <summary>Writes a metadata file: the gzip of the records.</summary>
@@ -74,7 +61,7 @@ namespace Tests
         [Fact]
         public void TheShippedConfigsAndTemplatesLoad()
         {
-            Load(Assets());
+            Load(Assets.Folder);
             Assert.Null(Config.ErrorInfo);
             Assert.Null(Template.ErrorInfo);
             ServerListConfig servers = Config.Item<ServerListConfig>();
@@ -94,7 +81,7 @@ namespace Tests
         public void ACorruptConfigFileSetsErrorInfoAndAMissingTemplateFileLoadsNothing()
         {
             Directory.CreateDirectory(Path.Combine(_data, "metadata", "configs"));
-            byte[] shipped = File.ReadAllBytes(Path.Combine(Assets(), "metadata", "configs", "all.txt"));
+            byte[] shipped = File.ReadAllBytes(Path.Combine(Assets.Folder, "metadata", "configs", "all.txt"));
             File.WriteAllBytes(Path.Combine(_data, "metadata", "configs", "all.txt"), shipped[..(shipped.Length / 2)]);
             Load(_data);
             Assert.NotNull(Config.ErrorInfo);

@@ -24,6 +24,13 @@ namespace Tests
             for (int i = 0; i < count; i++) Engine.Step(deltaTime);
         }
 
+        /// <summary>Runs frames of a tenth of a second until the condition holds, at most the given count.</summary>
+        protected static void Until(Func<bool> done, int frames = 300)
+        {
+            for (int i = 0; i < frames && !done(); i++) Engine.Step(0.1f);
+            Assert.True(done());
+        }
+
         protected static GameObject Child(GameObject parent, string name)
         {
             GameObject go = new GameObject(name);

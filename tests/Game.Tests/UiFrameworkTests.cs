@@ -30,12 +30,6 @@ namespace Tests
             Until(() => global::Game.CurProgress == 1f && UIComponentLoader.GetInstance().Init().MoveNext() == false);
         }
 
-        static void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 300 && !done(); i++) Engine.Step(0.1f);
-            Assert.True(done());
-        }
-
         static GameObject Find(string path)
         {
             GameObject root = UIRootObjectMananger.GetRoot(path.Substring(0, path.IndexOf('/')));
