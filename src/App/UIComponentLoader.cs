@@ -13,6 +13,7 @@ namespace App
     /// </summary>
     public class UIComponentLoader
     {
+        public class ActionItem {}
         private static UIComponentLoader _instance = new UIComponentLoader();
         private Dictionary<string, int> _priorities = new Dictionary<string, int>();
         private bool _manifestLoaded;
