@@ -33,6 +33,46 @@ public class Game : MonoBehaviour
 	/// </summary>
 	public Material TranparentMaterial;
 
+	/// <summary>
+	/// The levels of the wait room, the play room and the role-creation room; set in the first scene.
+	/// </summary>
+	public string waitRoom = "WaitingRoom";
+	public string playRoom = "PlayRoom";
+	public string roleCreateRoom = "RoleCreateRoom";
+
+	/// <summary>
+	/// Onine while the game plays against the server, Offline after the player chose to play without it.
+	/// </summary>
+	public LANRAREL.NetworkState NetworkState;
+
+	public Inventory.Fade ClientMode;
+
+	public bool IsShownGreenGamesHint;
+
+	public int BlKickUser;
+
+	public App.Avatars.Timing HallType;
+
+	public App.Avatars.Timing RoomListHallType;
+
+	/// <summary>
+	/// The sub-server the player logged in to.
+	/// </summary>
+	public int CurServerId
+	{
+		get { return Chat.ServerManager.GetInstance().GetCurrentServer(); }
+	}
+
+	/// <summary>
+	/// The server's clock in seconds, from the time the login answer carried.
+	/// </summary>
+	public int CurrentTimeServer
+	{
+		get { return (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() + _serverTimeOffset); }
+	}
+
+	private long _serverTimeOffset;
+
 	private static IWebItemProvider _downloader = new PriorityDownloader();
 	private static List<WebItem> _finalized = new List<WebItem>();
 	private static MonoBehaviour _worldRunner;
@@ -68,7 +108,61 @@ public class Game : MonoBehaviour
 		yield return StartCoroutine(Metadata.Template.DownloadAll());
 		yield return StartCoroutine(InterfaceBundle.LoadInterfaces());
 		CurProgress = 1f;
+		App.MessageDispatcher.AddProtocolHandler("Game", LANRAREL.UserLogin_Re.PROTOCOL_TYPE, 1000, _OnLoginAnswer);
+		App.Avatars.LoginWorld2.Enter(true);
 	}
+
+	#region Login
+	/// <summary>
+	/// Connects to the server and logs in with the user name and password; the answer leads to the next
+	/// world. Offline, the next world is entered at once, without a server.
+	/// </summary>
+	public void Login(string user, string password, string host, int port)
+	{
+		if (NetworkState == LANRAREL.NetworkState.Offline)
+		{
+			App.Avatars.RoleCreateRoom2.Enter();
+			return;
+		}
+		LANRAREL.IO.ActiveIO.Connect(host, port);
+		StartCoroutine(_lpfnLogin(user, password));
+	}
+
+	private static IEnumerator _lpfnLogin(string user, string password)
+	{
+		while (!LANRAREL.IO.ActiveIO.ConnectError && !LANRAREL.IO.ActiveIO.ConnectSuccess)
+		{
+			yield return null;
+		}
+		if (LANRAREL.IO.ActiveIO.ConnectSuccess)
+		{
+			LANRAREL.UserLogin request = new LANRAREL.UserLogin();
+			request.name = new LANRAREL.Common.Octets(user);
+			request.password = new LANRAREL.Common.Octets(password);
+			LANRAREL.IO.ActiveIO.Send(request);
+		}
+	}
+
+	/// <summary>
+	/// A refused login shows the server's error and gives the login panel back; an accepted one takes the
+	/// role the account has (none yet is 0) and leaves the login world.
+	/// </summary>
+	private bool _OnLoginAnswer(LANRAREL.IO.Protocol proto)
+	{
+		LANRAREL.UserLogin_Re answer = (LANRAREL.UserLogin_Re)proto;
+		Chat.WaitingTip.GetInstance().Hide();
+		if (answer.retcode != 0)
+		{
+			Chat.MessageBoxService.a(answer.retcode);
+			Chat.LoginController.EnableLoginInterface();
+			return true;
+		}
+		_serverTimeOffset = answer.servertime - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		Data.Session.GetInstance().SetRoleId(answer.roleid);
+		App.Avatars.RoleCreateRoom2.Enter();
+		return true;
+	}
+	#endregion
 
 	void Update()
 	{

@@ -7,16 +7,32 @@ public class UIWidget : MonoBehaviour
 }
 
 public class UITexture : UIWidget { }
-public class UISprite : UIWidget { }
+public class UISprite : UIWidget
+{
+    public string spriteName = string.Empty;
+}
 public class UILabel : UIWidget
 {
     public string text = string.Empty;
+    public Color color = Color.white;
 }
 
 public class UITextList : MonoBehaviour { }
-public class UICheckbox : MonoBehaviour { }
+/// <summary>A check box: a click turns it on or off.</summary>
+public class UICheckbox : MonoBehaviour
+{
+    public bool isChecked;
+
+    void OnClick()
+    {
+        isChecked = !isChecked;
+    }
+}
 public class UIButtonColor : MonoBehaviour { }
-public class UIButton : UIButtonColor { }
+public class UIButton : UIButtonColor
+{
+    public bool isEnabled = true;
+}
 public class UIImageButton : MonoBehaviour { }
 public class UIPopupList : MonoBehaviour { }
 /// <summary>A text input; a change of its text is sent to the object as OnInputChanged.</summary>

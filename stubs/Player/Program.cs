@@ -69,6 +69,7 @@ namespace Player
             switch (parts[0])
             {
                 case "quit":
+                    PlayerPrefs.Save();
                     return false;
                 case "show":
                     Console.Write(Show());

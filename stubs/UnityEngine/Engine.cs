@@ -69,6 +69,7 @@ namespace UnityEngine
             s_Destroys.Clear();
             Time.Reset();
             Input.Reset();
+            PlayerPrefs.Reset();
         }
 
         static bool Runs(MonoBehaviour mb)

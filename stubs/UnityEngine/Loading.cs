@@ -137,6 +137,8 @@ namespace UnityEngine
 
         public static bool isEditor { get { return false; } }
 
+        public static bool isWebPlayer { get { return false; } }
+
         public static void LoadLevel(string name)
         {
             string layout = FindLayout(name);

@@ -1,0 +1,34 @@
+namespace Inventory
+{
+    /// <summary>
+    /// The main user's data: the account's user name and the brief info of its role, made anew for each
+    /// login by UserDataGenerator.
+    /// </summary>
+    public class PlayerStorage
+    {
+        private static PlayerStorage _instance = new PlayerStorage();
+
+        private string _userName = string.Empty;
+        private LANRAREL.Rpcdata.PlayerBriefInfo _briefInfo;
+
+        public static PlayerStorage GetInstance()
+        {
+            return _instance;
+        }
+
+        internal static void Create()
+        {
+            _instance = new PlayerStorage();
+        }
+
+        public void SetUserName(string userName)
+        {
+            _userName = userName;
+        }
+
+        public void a(LANRAREL.Rpcdata.PlayerBriefInfo briefInfo)
+        {
+            _briefInfo = briefInfo;
+        }
+    }
+}
