@@ -29,6 +29,7 @@ namespace GameServer
         public Server()
         {
             AddItemAnswers();
+            AddLoginAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
         }
 

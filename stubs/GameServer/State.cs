@@ -1,4 +1,4 @@
-// Stand-in for the game server's data: the roles, with their money and inventory, kept in memory.
+// Stand-in for the game server's data: the accounts, and the roles with their money and inventory, kept in memory.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -6,6 +6,20 @@ namespace GameServer
     public class State
     {
         public readonly Dictionary<long, Role> Roles = new Dictionary<long, Role>();
+        public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
+
+        public Account AddAccount(string name, string password)
+        {
+            Account account = new Account { Name = name, Password = password };
+            Accounts[name] = account;
+            return account;
+        }
+
+        public Account FindAccount(string name)
+        {
+            Account account;
+            return Accounts.TryGetValue(name, out account) ? account : null;
+        }
 
         public Role AddRole(long id, string name)
         {
@@ -25,6 +39,14 @@ namespace GameServer
             }
             return null;
         }
+    }
+
+    public class Account
+    {
+        public string Name;
+        public string Password;
+        /// <summary>The account's role, 0 while it has none.</summary>
+        public long RoleId;
     }
 
     public class Role
