@@ -4,10 +4,17 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
     public Material material;
+    public float alpha = 1f;
 }
 
-public class UITexture : UIWidget { }
-public class UISprite : UIWidget { }
+public class UITexture : UIWidget
+{
+    public Texture mainTexture;
+}
+public class UISprite : UIWidget
+{
+    public string spriteName;
+}
 public class UILabel : UIWidget
 {
     public string text = string.Empty;

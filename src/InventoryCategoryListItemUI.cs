@@ -1,0 +1,44 @@
+using App;
+using Chat;
+using UnityEngine;
+
+/// <summary>
+/// A tab of the item bag: its checkbox sprites come from the category, its checkmark shows while
+/// the tab is selected, and a click selects it.
+/// </summary>
+public class InventoryCategoryListItemUI : UIListItemBase
+{
+    private UISprite _background;
+    private UISprite _checkmark;
+
+    void FindCtrls()
+    {
+        if (_background != null)
+        {
+            return;
+        }
+        _background = transform.Find("Background").GetComponent<UISprite>();
+        _checkmark = transform.Find("Checkmark").GetComponent<UISprite>();
+        UIEventListener.Get(gameObject).onClick = OnClick;
+    }
+
+    protected override void OnBindProxy(IRefreshable proxy)
+    {
+        FindCtrls();
+    }
+
+    protected override void OnUpdateItem(RefreshableGroup group)
+    {
+        FindCtrls();
+        ItemBagController.ItemCategory category = (group as CategoryListItem).Category;
+        _background.spriteName = category.BackgroundSprite;
+        _checkmark.spriteName = category.CheckmarkSprite;
+        NGUITools.SetActive(_checkmark.gameObject, Proxy.h());
+    }
+
+    void OnClick(GameObject go)
+    {
+        ItemBagController controller = Proxy.GetListView().Controller as ItemBagController;
+        controller.SelectCategory(Proxy);
+    }
+}
