@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// A row of the item bag: three slots, each showing the name and count of the item at its
 /// inventory position; clicking a slot opens the item's context menu. A row that gets a new item
-/// flashes for FlashTime seconds.
+/// flashes for FlashTime seconds and keeps a new mark.
 /// </summary>
 public class ItemBagListItemUI : UIListItemBase
 {
@@ -24,6 +24,7 @@ public class ItemBagListItemUI : UIListItemBase
     public Slot[] slots;
 
     private GameObject _flash;
+    private GameObject _newMark;
     private float _flashLeft;
 
     void FindCtrls()
@@ -45,6 +46,7 @@ public class ItemBagListItemUI : UIListItemBase
             slots[i] = slot;
         }
         _flash = transform.Find("Sprite_flash").gameObject;
+        _newMark = transform.Find("Sprite_new").gameObject;
         NGUITools.SetActive(_flash, false);
     }
 
@@ -58,6 +60,8 @@ public class ItemBagListItemUI : UIListItemBase
     {
         FindCtrls();
         ItemRow row = group as ItemRow;
+        ItemRowProxy proxy = Proxy as ItemRowProxy;
+        NGUITools.SetActive(_newMark, proxy != null && proxy.isNew);
         for (int i = 0; i < slots.Length; i++)
         {
             ItemSlot data = row.Slots[i];

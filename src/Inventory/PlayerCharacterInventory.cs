@@ -145,15 +145,16 @@ namespace Inventory
             if (item == null)
                 return;
             item.Count = num;
-            // Reaching 0 empties the slot and lowers the used count even for equipment slots,
-            // unlike PlaceItem.
+            // Reaching 0 empties the slot; as in PlaceItem, the used count changes for backpack
+            // slots only.
             if (item.Count == 0)
             {
                 if (null != SlotEmptied)
                     SlotEmptied(pos);
 
                 items[pos] = null;
-                SetUsedCount(GetUsedCount() - 1);
+                if (pos >= InventoryManager.BackpackOffset)
+                    SetUsedCount(GetUsedCount() - 1);
                 EventCenter.c().a(EventCenter.EventType.c);
             }
 
@@ -178,9 +179,8 @@ namespace Inventory
         public static void ExpandCapacity(int num)
         {
             SetInventoryCapacity(GetCapacity() + num);
-            // The result of Resize is not assigned back to items, so the array size is not changed
-            // here.
-            ExtendedArray.Resize<IvtrItem>(items, GetCapacity());
+            // Resize gives a new array, so it is assigned back to items.
+            items = ExtendedArray.Resize<IvtrItem>(items, GetCapacity());
         }
 
         /// <summary>
