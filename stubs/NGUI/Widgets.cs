@@ -4,9 +4,13 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
     public Material material;
+    public float alpha = 1f;
 }
 
-public class UITexture : UIWidget { }
+public class UITexture : UIWidget
+{
+    public Texture mainTexture;
+}
 public class UISprite : UIWidget
 {
     public string spriteName = string.Empty;
