@@ -108,6 +108,16 @@ public class CommandList
 		Command.Register(2836, new ConsumeObtainThreeGet()); //<请求>累计消费第三阶段领取
 		Command.Register(2837, new ConsumeObtainThreeGet_Re());
 		Command.Register(2841, new ConsumeObtainThreeInfoNotify());
+		Command.Register(3508, new StageSelect());
+		Command.Register(1305, new FactionModifyName());
+		Command.Register(1307, new FactionModifyTitleName());
+		Command.Register(3106, new RingUpgrade());
+		Command.Register(3108, new RingActivate());
+		Command.Register(3110, new RingKeep());
+		Command.Register(3115, new RingAbandon());
+		Command.Register(3401, new GetAllDanceScoreRecord());
+		Command.Register(3403, new GetDanceScoreRecord());
+		Command.Register(4301, new WebTouchGetReward());
 #if UNDEFINED_MESSAGES
 		// Classes that no other file names and whose fields nothing tells: they are not written, so
 		// their registrations stay out of the build (README, "Messages not written").

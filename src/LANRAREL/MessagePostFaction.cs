@@ -1,0 +1,50 @@
+using LANRAREL.Common;
+
+namespace LANRAREL
+{
+    /// <summary>
+    /// Request: say something in the faction channel. chat_type as in MessagePostRoom.
+    /// </summary>
+    public class MessagePostFaction : LANRAREL.IO.Protocol
+    {
+        public const int PROTOCOL_TYPE = 8904;
+        public long roleid;
+        public int chat_type;
+        public Octets content;
+        public sbyte token_timeout;
+        public MessagePostFaction() : base(8904)
+        {
+            roleid = 0;
+            chat_type = 0;
+            content = new Octets();
+            token_timeout = 0;
+        }
+
+        public override object Clone()
+        {
+            return new MessagePostFaction {
+                roleid = (long)roleid, chat_type = (int)chat_type, content = (Octets)content.Clone(), token_timeout = (sbyte)token_timeout
+            };
+        }
+
+        public override OctetsStream marshal(OctetsStream os)
+        {
+            os.marshal(roleid);
+            os.marshal(chat_type);
+            os.marshal(content);
+            os.marshal(token_timeout);
+
+            return os;
+        }
+
+        public override OctetsStream unmarshal(OctetsStream os)
+        {
+            roleid = os.unmarshal_long();
+            chat_type = os.unmarshal_int();
+            content = os.unmarshal_Octets();
+            token_timeout = os.unmarshal_sbyte();
+
+            return os;
+        }
+    }
+}
