@@ -28,15 +28,15 @@ namespace Chat
         {
             ii.MessageBus.a(OnGetPhoto);
             FriendManager.a(OnWorldChanged);
-            GameHost.r().cyc += OnGetLoverName;
-            GameHost.r().cxi += OnLoverChanged;
-            GameHost.r().cxj += OnLoverChanged;
-            GameHost.r().cxr += OnUpdateFormerNameList;
-            GameHost.r().cxs += OnPayKind;
-            GameHost.r().cxu += OnNameLoverSuccess;
-            GameHost.r().cxt += OnUpdateFormerName;
-            GameHost.r().cxv += OnUpdateHumanInfo;
-            GameHost.r().cxx += OnModifyNameResult;
+            GameHost.GetInstance().cyc += OnGetLoverName;
+            GameHost.GetInstance().TeamLoverChanged += OnLoverChanged;
+            GameHost.GetInstance().LoverChanged += OnLoverChanged;
+            GameHost.GetInstance().cxr += OnUpdateFormerNameList;
+            GameHost.GetInstance().cxs += OnPayKind;
+            GameHost.GetInstance().cxu += OnNameLoverSuccess;
+            GameHost.GetInstance().cxt += OnUpdateFormerName;
+            GameHost.GetInstance().cxv += OnUpdateHumanInfo;
+            GameHost.GetInstance().cxx += OnModifyNameResult;
             // The take-photo text message is handled with a 6000 argument; the handler accepts
             // only a message with exactly one argument, the file path.
             MessageDispatcher.AddTextHandler("PersonalInfo", SystemMessageReciever.MSG_TAKEPHOTO, 6000, TakePhoto);
@@ -87,7 +87,7 @@ namespace Chat
 
                 // The head image is updated locally first; this call for the local player then
                 // starts the server step whose result comes back through OnModifyNameResult.
-                GameHost.r().h(LocalPlayer.GetInstance().d());
+                GameHost.GetInstance().h(LocalPlayer.GetInstance().d());
             }
         }
 
@@ -321,15 +321,15 @@ namespace Chat
         {
             ii.MessageBus.b(OnGetPhoto);
             FriendManager.b(OnWorldChanged);
-            GameHost.r().cyc -= OnGetLoverName;
-            GameHost.r().cxi -= OnLoverChanged;
-            GameHost.r().cxj -= OnLoverChanged;
-            GameHost.r().cxr -= OnUpdateFormerNameList;
-            GameHost.r().cxs -= OnPayKind;
-            GameHost.r().cxu -= OnNameLoverSuccess;
-            GameHost.r().cxt -= OnUpdateFormerName;
-            GameHost.r().cxv -= OnUpdateHumanInfo;
-            GameHost.r().cxx -= OnModifyNameResult;
+            GameHost.GetInstance().cyc -= OnGetLoverName;
+            GameHost.GetInstance().TeamLoverChanged -= OnLoverChanged;
+            GameHost.GetInstance().LoverChanged -= OnLoverChanged;
+            GameHost.GetInstance().cxr -= OnUpdateFormerNameList;
+            GameHost.GetInstance().cxs -= OnPayKind;
+            GameHost.GetInstance().cxu -= OnNameLoverSuccess;
+            GameHost.GetInstance().cxt -= OnUpdateFormerName;
+            GameHost.GetInstance().cxv -= OnUpdateHumanInfo;
+            GameHost.GetInstance().cxx -= OnModifyNameResult;
             MessageDispatcher.RemoveTextHandler("PersonalInfo", SystemMessageReciever.MSG_TAKEPHOTO);
         }
     }

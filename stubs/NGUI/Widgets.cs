@@ -6,7 +6,10 @@ public class UIWidget : MonoBehaviour
     public Material material;
 }
 
-public class UITexture : UIWidget { }
+public class UITexture : UIWidget
+{
+    public Texture mainTexture;
+}
 public class UISprite : UIWidget { }
 public class UILabel : UIWidget
 {

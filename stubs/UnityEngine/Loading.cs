@@ -28,6 +28,14 @@ namespace UnityEngine
             s_Pending.Add(this);
         }
 
+        readonly WWWForm m_Form;
+
+        /// <summary>A POST of the form's fields and files, sent as multipart/form-data.</summary>
+        public WWW(string url, WWWForm form) : this(url)
+        {
+            m_Form = form;
+        }
+
         /// <summary>Fetches every pending request; Engine.Step calls this at the start of a frame.</summary>
         internal static void LoadPending()
         {
@@ -45,7 +53,7 @@ namespace UnityEngine
                 if (m_Url.StartsWith("file://")) m_Bytes = File.ReadAllBytes(Uri.UnescapeDataString(m_Url.Substring(7)));
                 else if (m_Url.StartsWith("http://127.0.0.1") || m_Url.StartsWith("http://localhost"))
                     using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
-                        m_Bytes = client.GetByteArrayAsync(m_Url).GetAwaiter().GetResult();
+                        m_Bytes = m_Form == null ? client.GetByteArrayAsync(m_Url).GetAwaiter().GetResult() : Post(client);
                 else m_Error = "Couldn't resolve host " + m_Url;
             }
             catch (Exception e)
@@ -53,6 +61,21 @@ namespace UnityEngine
                 m_Error = e is FileNotFoundException || e is DirectoryNotFoundException ? "Couldn't open file " + m_Url : e.Message;
             }
             m_Done = true;
+        }
+
+        byte[] Post(System.Net.Http.HttpClient client)
+        {
+            System.Net.Http.MultipartFormDataContent content = new System.Net.Http.MultipartFormDataContent();
+            foreach (WWWForm.Part part in m_Form.Parts)
+            {
+                System.Net.Http.ByteArrayContent data = new System.Net.Http.ByteArrayContent(part.Data);
+                if (part.MimeType != null) data.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(part.MimeType);
+                if (part.FileName != null) content.Add(data, part.Name, part.FileName);
+                else content.Add(data, part.Name);
+            }
+            System.Net.Http.HttpResponseMessage response = client.PostAsync(m_Url, content).GetAwaiter().GetResult();
+            response.EnsureSuccessStatusCode();
+            return response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
         }
 
         bool IYieldable.KeepWaiting { get { return !m_Done; } }

@@ -15,3 +15,4 @@ namespace LANRAREL.Common
 namespace LANRAREL.Marshal { }
 namespace LANRAREL.Gamedata { }
 namespace GCommon { }
+namespace UI { }

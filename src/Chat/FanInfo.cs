@@ -1,0 +1,10 @@
+namespace Chat
+{
+    /// <summary>
+    /// A player who follows the local player.
+    /// </summary>
+    public class FanInfo
+    {
+        public string Name;
+    }
+}

@@ -1,0 +1,46 @@
+using Chat;
+using Metadata;
+using UnityEngine;
+
+/// <summary>
+/// Root of the menu opened on a player: one dialog with the player's name, shown over the screen
+/// until hidden.
+/// </summary>
+public class UIPlayerMenuRoot : MBRootBase
+{
+    private MBDlgBase _dialog;
+    private UILabel _labelName;
+    private PlayerMenuController _controller;
+
+    protected override void OnPreInit()
+    {
+        _dialog = CreateDialog<MBDlgBase>("dialog_playermenu").GetComponent<MBDlgBase>();
+    }
+
+    protected override void OnPostInit()
+    {
+        _labelName = _dialog.GetDlgItem<UILabel>("Label_name");
+        _dialog.Show(false);
+        _controller = UIControllerManager.GetUIController<PlayerMenuController>("UIPlayerMenuController");
+        _controller.SetMenuRoot(this);
+    }
+
+    public void Show(long roleId, Gender gender, string name)
+    {
+        _labelName.text = name;
+        _dialog.Show(true);
+    }
+
+    public void Hide()
+    {
+        _dialog.Show(false);
+    }
+
+    void OnDestroy()
+    {
+        if (_controller != null)
+        {
+            _controller.SetMenuRoot(null);
+        }
+    }
+}
