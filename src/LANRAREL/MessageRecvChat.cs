@@ -8,9 +8,9 @@ namespace LANRAREL
     /// </summary>
     public class MessageRecvChat : LANRAREL.IO.Protocol
     {
-        public const int PROTOCOL_TYPE = 1602;
+        public const int PROTOCOL_TYPE = 8903;
         public PrivateChatMessage message;
-        public MessageRecvChat() : base(1602)
+        public MessageRecvChat() : base(8903)
         {
             message = new PrivateChatMessage();
         }

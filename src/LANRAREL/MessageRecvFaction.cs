@@ -8,9 +8,9 @@ namespace LANRAREL
     /// </summary>
     public class MessageRecvFaction : LANRAREL.IO.Protocol
     {
-        public const int PROTOCOL_TYPE = 1603;
+        public const int PROTOCOL_TYPE = 8905;
         public ChannelChatMessage message;
-        public MessageRecvFaction() : base(1603)
+        public MessageRecvFaction() : base(8905)
         {
             message = new ChannelChatMessage();
         }

@@ -8,9 +8,9 @@ namespace LANRAREL
     /// </summary>
     public class MessageRecvHugeSpeaker : LANRAREL.IO.Protocol
     {
-        public const int PROTOCOL_TYPE = 1605;
+        public const int PROTOCOL_TYPE = 8907;
         public HugeSpeakerChatMessage message;
-        public MessageRecvHugeSpeaker() : base(1605)
+        public MessageRecvHugeSpeaker() : base(8907)
         {
             message = new HugeSpeakerChatMessage();
         }

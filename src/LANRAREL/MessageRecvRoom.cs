@@ -8,9 +8,9 @@ namespace LANRAREL
     /// </summary>
     public class MessageRecvRoom : LANRAREL.IO.Protocol
     {
-        public const int PROTOCOL_TYPE = 1601;
+        public const int PROTOCOL_TYPE = 8901;
         public ChannelChatMessage message;
-        public MessageRecvRoom() : base(1601)
+        public MessageRecvRoom() : base(8901)
         {
             message = new ChannelChatMessage();
         }

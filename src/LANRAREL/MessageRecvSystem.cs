@@ -8,9 +8,9 @@ namespace LANRAREL
     /// </summary>
     public class MessageRecvSystem : LANRAREL.IO.Protocol
     {
-        public const int PROTOCOL_TYPE = 1606;
+        public const int PROTOCOL_TYPE = 8915;
         public SystemChatMessage message;
-        public MessageRecvSystem() : base(1606)
+        public MessageRecvSystem() : base(8915)
         {
             message = new SystemChatMessage();
         }

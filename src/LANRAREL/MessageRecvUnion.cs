@@ -8,8 +8,8 @@ namespace LANRAREL
     /// </summary>
     public class MessageRecvUnion : LANRAREL.IO.Protocol
     {
-        public const int PROTOCOL_TYPE = 1604;
-        public MessageRecvUnion() : base(1604)
+        public const int PROTOCOL_TYPE = 8913;
+        public MessageRecvUnion() : base(8913)
         {
         }
 
