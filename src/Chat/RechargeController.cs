@@ -107,7 +107,7 @@ namespace Chat
         public void TryPurchase(int money)
         {
             // The purchase waits until the request reaches status b, then runs once.
-            AsyncLoader.a(null, null, (object context) => rechargeInfo.d() == Inventory.RechargeRequest.RechargeStatus.b, (object context) =>
+            AsyncLoader.Load(null, null, (object context) => rechargeInfo.d() == Inventory.RechargeRequest.RechargeStatus.b, (object context) =>
             {
                 rechargeInfo.a(money);
                 rechargeInfo.b(money);

@@ -52,7 +52,7 @@ namespace Chat
                     itemDisplay.StartDownload();
                 }
                 // Passing the old loader lets it be reused, so only one readiness wait is active.
-                loader = AsyncLoader.a(loader, itemDisplay, IsDisplayReady, OnDisplayReady);
+                loader = AsyncLoader.Load(loader, itemDisplay, IsDisplayReady, OnDisplayReady);
             }
             else
             {
@@ -73,7 +73,7 @@ namespace Chat
             {
                 itemDisplay.DestroyObject();
                 itemDisplay = null;
-                AsyncLoader.a(loader);
+                AsyncLoader.Cancel(loader);
                 loader = null;
             }
         }

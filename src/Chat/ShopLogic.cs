@@ -87,7 +87,7 @@ namespace Chat
         public delegate bool ItemPredicate(ShopItemPreview item);
 
         public ShopController() : base("UIShopController") {
-			UIEventHub.fyr.c (new UIEventHub.UIEventHandler(this.OnMoneyChanged));
+			UIEventHub.Instance.AddListener (new UIEventHub.UIEventHandler(this.OnMoneyChanged));
         }
 
         public void RefreshCoinLabels()
@@ -807,7 +807,7 @@ namespace Chat
 
                 // The group refresh runs only once the picture download is done. The previous
                 // handle is passed back into the loader.
-                loadHandle = AsyncLoader.a(loadHandle, itemDisplay, (i => (i as ItemDisplay).IsDone), i =>
+                loadHandle = AsyncLoader.Load(loadHandle, itemDisplay, (i => (i as ItemDisplay).IsDone), i =>
                 {
                     base.RefreshAll();
                     return true;
@@ -832,7 +832,7 @@ namespace Chat
                 itemDisplay = null;
             }
 
-            AsyncLoader.a(loadHandle);
+            AsyncLoader.Cancel(loadHandle);
             loadHandle = null;
         }
     }
