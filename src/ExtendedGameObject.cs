@@ -33,4 +33,14 @@ public static class ExtendedGameObject
 	{
 		return go.activeSelf;
 	}
+
+	/// <summary>
+	/// The component of type T on the child found by that name (or path) below the transform; null
+	/// when there is no such child or it has no such component.
+	/// </summary>
+	public static T GetComponentNull<T>(this Transform parent, string name) where T : Component
+	{
+		Transform child = parent.Find(name);
+		return child == null ? null : child.GetComponent<T>();
+	}
 }

@@ -283,6 +283,10 @@ namespace UnityEngine
             t = Repeat(t, length * 2f);
             return length - Abs(t - length);
         }
+
+        public static int Min(int a, int b) { return a < b ? a : b; }
+
+        public static float Ceil(float f) { return (float)Math.Ceiling(f); }
     }
 
     public static class Random

@@ -1,0 +1,59 @@
+using System.Collections;
+using App.Transforms;
+using Chat;
+
+/// <summary>
+/// Controller of the friend picker: a() opens it for a pose and for one or several friends, and the
+/// picker hands the chosen friends to OnFriendsChosen, which passes them to the dkl callback that
+/// the opener set.
+/// </summary>
+public class InviteController : Data.UIControllerBase
+{
+    public delegate void FriendsChosen(long[] ids, string[] names);
+
+    /// <summary>
+    /// Gets the friends chosen; set by the opener after a().
+    /// </summary>
+    public FriendsChosen dkl;
+
+    private Stance stance;
+
+    private bool multiSelect;
+
+    public InviteController(string name)
+        : base(name)
+    {
+    }
+
+    public override IEnumerator LoadView()
+    {
+        return InterfaceBundle.LoadLevel("UIinvite");
+    }
+
+    /// <summary>
+    /// Opens the picker; a callback left by an earlier opener is dropped.
+    /// </summary>
+    public void a(Stance stance, bool multiSelect)
+    {
+        this.stance = stance;
+        this.multiSelect = multiSelect;
+        dkl = null;
+        Game.StartCoroutine(Load());
+    }
+
+    /// <summary>
+    /// The picker's answer: without multiple choice only the first friend is passed on.
+    /// </summary>
+    public void OnFriendsChosen(long[] ids, string[] names)
+    {
+        if (!multiSelect && ids.Length > 1)
+        {
+            ids = new long[] { ids[0] };
+            names = new string[] { names[0] };
+        }
+        if (dkl != null)
+        {
+            dkl(ids, names);
+        }
+    }
+}
