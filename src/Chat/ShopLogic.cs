@@ -412,8 +412,8 @@ namespace Chat
             if (shopRoot != null)
                 shopRoot.a(false);
 
-            UIControllerManager.DefaultUi.Controller.GetDependency().CancelInvoke("MakeScreenMask");
-            UIControllerManager.DefaultUi.Controller.GetDependency().CancelInvoke("ShowCameraEffectDialog");
+            Game.Instance.CancelInvoke("MakeScreenMask");
+            Game.Instance.CancelInvoke("ShowCameraEffectDialog");
         }
 
         bool PassesMoneyFilter(ShopItem item)

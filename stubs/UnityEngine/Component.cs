@@ -96,5 +96,10 @@ namespace UnityEngine
         {
             Debug.Log(message);
         }
+
+        public void CancelInvoke(string methodName)
+        {
+            Engine.CancelInvoke(this, methodName);
+        }
     }
 }

@@ -329,6 +329,11 @@ namespace UnityEngine
                 if (pair.Key) pair.Key.DestroyNow();
             }
         }
+
+        internal static void CancelInvoke(MonoBehaviour target, string method)
+        {
+            s_Invokes.RemoveAll(e => e.Target == target && e.Method == method);
+        }
     }
 
     /// <summary>What a coroutine can wait on besides Unity's own yield instructions (WWW, loads).</summary>
