@@ -25,9 +25,14 @@ public class InviteController : Data.UIControllerBase
     {
     }
 
+    /// <summary>
+    /// Fetches the picker's package, then assembles its screen.
+    /// </summary>
     public override IEnumerator LoadView()
     {
-        return InterfaceBundle.LoadLevel("UIinvite");
+        yield return Game.StartCoroutine(InterfaceBundle.LoadLevel("UIinvite", false));
+
+        yield return Game.StartCoroutine(InterfaceBundle.LoadLevel("UIinvite"));
     }
 
     /// <summary>
