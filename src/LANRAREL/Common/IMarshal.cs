@@ -16,3 +16,4 @@ namespace LANRAREL.Marshal { }
 namespace LANRAREL.Gamedata { }
 namespace GCommon { }
 namespace UI { }
+namespace GM.UI { }

@@ -1,3 +1,4 @@
+// Stand-in for the outside billing service: it opens every order and answers every payment unpaid.
 namespace Inventory
 {
 	/// <summary>
