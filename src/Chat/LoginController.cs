@@ -388,6 +388,7 @@ namespace Chat
             else
             {
                 UnityEngine.Debug.Log("Server not selected, error!");
+                return;
             }
 
             if (m_loginPanel.GetRememberUser() && !string.IsNullOrEmpty(userName))

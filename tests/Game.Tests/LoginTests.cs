@@ -1,0 +1,205 @@
+using System;
+using System.IO;
+using App;
+using App.Avatars;
+using App.Transforms;
+using Chat;
+using Data;
+using GameServer;
+using LANRAREL.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The login world as the game enters it from its start, against the server stand-in on the
+    /// ports the server list config names.</summary>
+    public class LoginTests : SceneTest
+    {
+        private Server server;
+
+        public LoginTests()
+        {
+            Application.dataPath = Assets.Folder;
+            DownloadPaths.UpdateUrl = null;
+            UIControllerManager.ClearUIController();
+            ActiveIO.Close();
+            global::Game.CurProgress = 0f;
+        }
+
+        public new void Dispose()
+        {
+            ActiveIO.Close();
+            if (server != null) server.Stop();
+            base.Dispose();
+        }
+
+        void StartServer(int port)
+        {
+            server = new Server();
+            server.Start(port);
+        }
+
+        void StartGame()
+        {
+            new GameObject("Game").AddComponent<global::Game>();
+            Until(() => Shown("MBRootLogin/dialog_modeselect"));
+        }
+
+        static GameObject Find(string path)
+        {
+            GameObject root = UIRootObjectMananger.GetRoot(path.Substring(0, path.IndexOf('/')));
+            Transform found = root == null ? null : root.transform.Find(path.Substring(path.IndexOf('/') + 1));
+            return found == null ? null : found.gameObject;
+        }
+
+        static bool Shown(string path)
+        {
+            return Find(path) != null && Find(path).activeInHierarchy;
+        }
+
+        static string Text(string path)
+        {
+            return Find(path).GetComponent<UILabel>().text;
+        }
+
+        static void Click(string path)
+        {
+            Find(path).SendMessage("OnClick");
+        }
+
+        static void Type(string path, string text)
+        {
+            Find(path).GetComponent<UIInput>().text = text;
+        }
+
+        static void LogIn(string user, string password)
+        {
+            Click("MBRootLogin/dialog_modeselect/Button_enter");
+            Assert.True(Shown("MBRootLogin/dialog_login"));
+            Type("MBRootLogin/dialog_login/Input_username", user);
+            Type("MBRootLogin/dialog_login/Input_password", password);
+            Click("MBRootLogin/dialog_login/Button_login");
+        }
+
+        static bool MessageShown(string text)
+        {
+            return Shown("UIMessageBoxRoot/dialog_messagebox") && Text("UIMessageBoxRoot/dialog_messagebox/Label_content") == text;
+        }
+
+        [Fact]
+        public void TheStartShowsTheLoginScreenWithTheSavedUserNameAndTheServer()
+        {
+            PlayerPrefs.SetString("User Name", "alice");
+            StartGame();
+
+            Assert.IsType<LoginWorld2>(GameWorld.GetWorldHost());
+            Assert.Equal("127.0.0.1 #1", Text("MBRootLogin/dialog_modeselect/Label_server"));
+            Click("MBRootLogin/dialog_modeselect/Button_enter");
+            Assert.Equal("alice", Find("MBRootLogin/dialog_login/Input_username").GetComponent<UIInput>().text);
+            Assert.True(Find("MBRootLogin/dialog_login/Checkbox_rememberuser").GetComponent<UICheckbox>().isChecked);
+            Assert.Equal("127.0.0.1 #1", Text("MBRootLogin/dialog_login/Label_server"));
+        }
+
+        [Fact]
+        public void AServerChosenFromTheListIsSavedShownAndLoggedInTo()
+        {
+            StartServer(29001);
+            StartGame();
+            Click("MBRootLogin/dialog_modeselect/Button_server");
+            Assert.True(Shown("MBRootLogin/dialog_serverselect"));
+            Assert.NotNull(Find("MBRootLogin/dialog_serverselect/Grid_subservers/Server1"));
+
+            Click("MBRootLogin/dialog_serverselect/Grid_subservers/Server2");
+            Assert.False(Shown("MBRootLogin/dialog_serverselect"));
+            Assert.Equal(2, PlayerPrefs.GetInt("SubServer", 0));
+            Assert.Equal("127.0.0.1 #2", Text("MBRootLogin/dialog_modeselect/Label_server"));
+
+            LogIn("dave", "pw");
+            Until(() => GameWorld.GetWorldHost() is RoleCreateRoom2);
+            Assert.NotNull(server.State.FindAccount("dave"));
+            Assert.Equal(29001, PlayerPrefs.GetInt("ServerPort", 0));
+        }
+
+        [Fact]
+        public void LoggingInConnectsSavesWhatTheBoxesSayAndMovesOn()
+        {
+            StartServer(29000);
+            StartGame();
+            Click("MBRootLogin/dialog_modeselect/Button_enter");
+            Click("MBRootLogin/dialog_login/Checkbox_rememberuser");
+            LogIn("bob", "secret");
+
+            Assert.True(Shown("UIWaitingHintRoot/dialog_connecting") || GameWorld.GetWorldHost() is RoleCreateRoom2);
+            Until(() => GameWorld.GetWorldHost() is RoleCreateRoom2);
+            Assert.Equal("secret", server.State.FindAccount("bob").Password);
+            Assert.Equal("bob", PlayerPrefs.GetString("User Name", null));
+            Assert.Equal(string.Empty, PlayerPrefs.GetString("Password", null));
+            Assert.Equal("127.0.0.1", LoginController.GetSavedServerName());
+            Assert.Equal(29000, LoginController.GetSavedServerPort());
+            Assert.Equal(1, LoginController.GetSavedSubServer());
+            Assert.Equal(1, global::Game.Instance.CurServerId);
+        }
+
+        [Fact]
+        public void AWrongPasswordShowsTheServersErrorAndGivesThePanelBack()
+        {
+            StartServer(29000);
+            server.State.AddAccount("carol", "right");
+            StartGame();
+            LogIn("carol", "wrong");
+            Assert.False(Find("MBRootLogin/dialog_login/Button_login").GetComponent<UIButton>().isEnabled);
+
+            Until(() => MessageShown("The user name or password is wrong."));
+            Assert.True(Find("MBRootLogin/dialog_login/Button_login").GetComponent<UIButton>().isEnabled);
+            Assert.IsType<LoginWorld2>(GameWorld.GetWorldHost());
+        }
+
+        [Fact]
+        public void WithTheServerDownTheNoNetworkHintIsShown()
+        {
+            StartGame();
+            LogIn("erin", "pw");
+            Until(() => MessageShown("Cannot reach the server. Check the network and try again."));
+            Assert.True(Find("MBRootLogin/dialog_login/Button_login").GetComponent<UIButton>().isEnabled);
+        }
+
+        [Fact]
+        public void WithNoServerSelectedTheLoginStops()
+        {
+            StartServer(29000);
+            StartGame();
+            LoginController controller = UIControllerProvider.GetLoginController();
+            Click("MBRootLogin/dialog_modeselect/Button_enter");
+            controller.SetSelectedServer(-1);
+            Type("MBRootLogin/dialog_login/Input_username", "frank");
+            controller.SubmitLogin();
+            Frames(10);
+            Assert.Null(server.State.FindAccount("frank"));
+            Assert.Equal(string.Empty, PlayerPrefs.GetString("User Name", string.Empty));
+        }
+
+        [Fact]
+        public void TheOfflinePopupSwitchesToOfflineAndEntersWithoutAServer()
+        {
+            StartGame();
+            Click("MBRootLogin/dialog_modeselect/Button_offline");
+            Until(() => MessageShown("The connection to the server was lost. Play offline?"));
+            Click("UIMessageBoxRoot/dialog_messagebox/Button_confirm");
+
+            Assert.Equal(LANRAREL.NetworkState.Offline, global::Game.Instance.NetworkState);
+            Assert.Equal(Inventory.Fade.Out, global::Game.Instance.ClientMode);
+            Assert.IsType<RoleCreateRoom2>(GameWorld.GetWorldHost());
+            Assert.False(ActiveIO.ConnectSuccess);
+        }
+
+        [Fact]
+        public void ASavedSubServerThatTheListLacksFallsBackToTheFirst()
+        {
+            PlayerPrefs.SetInt("SubServer", 7);
+            StartGame();
+            Assert.Equal(1, UIControllerProvider.GetLoginController().GetDefaultSubServer());
+            Assert.Equal(0, UIControllerProvider.GetLoginController().GetSelectedServer());
+        }
+    }
+}
