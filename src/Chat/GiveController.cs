@@ -63,7 +63,7 @@ namespace Chat
 
             giveTitle = Metadata.Config.Item<Metadata.MailString>().giveGiftTitle_Shop;
             // The mail title is formatted with the local player's ww() value.
-            giveTitle = string.Format(giveTitle, LocalPlayer.GetInstance().ww());
+            giveTitle = string.Format(giveTitle, LocalPlayer.GetInstance().GetPlayerName());
 
             UIComponentLoader.GetInstance().Load(typeof(UIGiveDlg), CbOnShowGiveUI);
         }
@@ -80,7 +80,7 @@ namespace Chat
             giftEquip = null;
 
             giveTitle = Metadata.Config.Item<Metadata.MailString>().giveGiftTitle_Shop;
-            giveTitle = string.Format(giveTitle, LocalPlayer.GetInstance().ww());
+            giveTitle = string.Format(giveTitle, LocalPlayer.GetInstance().GetPlayerName());
 
             UIComponentLoader.GetInstance().Load(typeof(UIGiveDlg), CbOnShowGiveUI2);
         }

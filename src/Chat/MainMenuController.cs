@@ -295,7 +295,7 @@ namespace Chat
 
     public void LeaveCurrentMode()
     {
-      LocalPlayer.GetInstance().a(false, true);
+      LocalPlayer.GetInstance().StopAction(false, true);
     }
 
     public void SetActionState(bool state)

@@ -212,11 +212,11 @@ namespace Chat
         {
             if (GameWorld.GetWorldHost().GetWorldType() != WorldType.PlayRoom)
             {
-                if (LocalPlayer.GetInstance().L())
+                if (LocalPlayer.GetInstance().IsActing())
                 {
                     Popup windowData =
                         MessageBoxService.Show(Config.Item<ItemBagConfig>().stop_action_first, Popup.PopupStyle.Info);
-                    windowData.onCancel = delegate(CallbackUserdata userdata) { LocalPlayer.GetInstance().a(true, true); WorldChanged(state); };
+                    windowData.onCancel = delegate(CallbackUserdata userdata) { LocalPlayer.GetInstance().StopAction(true, true); WorldChanged(state); };
                 }
                 else
                 {

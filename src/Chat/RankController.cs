@@ -128,11 +128,11 @@ namespace Chat
             bool open = toogle;
             UU.RankKind rankType = table;
 
-            if (open && LocalPlayer.GetInstance().L())
+            if (open && LocalPlayer.GetInstance().IsActing())
             {
                 Popup windowData =
                     MessageBoxService.Show(Config.Item<ItemBagConfig>().stop_action_first, Popup.PopupStyle.Info);
-                windowData.onCancel = delegate(CallbackUserdata userdata) { LocalPlayer.GetInstance().a(true, true); OpenRank(rankType); };
+                windowData.onCancel = delegate(CallbackUserdata userdata) { LocalPlayer.GetInstance().StopAction(true, true); OpenRank(rankType); };
             }
             else
             {

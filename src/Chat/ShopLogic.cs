@@ -153,12 +153,12 @@ namespace Chat
         {
             // While the local player is busy, a popup asks to stop first. Its cancel callback
             // stops the action and opens the shop directly, skipping this check.
-            if (LocalPlayer.GetInstance().L())
+            if (LocalPlayer.GetInstance().IsActing())
             {
                 Popup popup = MessageBoxService.Show(Config.Item<ItemBagConfig>().stop_action_first, Popup.PopupStyle.Info);
                 popup.onCancel = userdata =>
                 {
-                    LocalPlayer.GetInstance().a(true, true);
+                    LocalPlayer.GetInstance().StopAction(true, true);
                     OpenTabDirect(gender, tabid);
                 };
                 return;
@@ -667,8 +667,8 @@ namespace Chat
         // exit
         public void CloseShop()
         {
-            UnityEngine.Vector3 pos_for_fixation = (LocalPlayer.GetInstance() as PlayerMovement).j();
-            UnityEngine.Quaternion direction_for_fixation = (LocalPlayer.GetInstance() as PlayerMovement).l();
+            UnityEngine.Vector3 pos_for_fixation = (LocalPlayer.GetInstance() as PlayerMovement).GetOriginalPosition();
+            UnityEngine.Quaternion direction_for_fixation = (LocalPlayer.GetInstance() as PlayerMovement).GetOriginalRotation();
 
             var ddd_player = ShopController.GetActor();
             ddd_player.ShowAlternate();

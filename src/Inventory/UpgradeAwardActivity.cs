@@ -63,7 +63,7 @@ namespace Inventory
 			{
 				for (int i = 0; i < upgradeAwardActivityTemplate.levels.Length; i++)
 				{
-					if (LocalPlayer.GetInstance().HH() >= upgradeAwardActivityTemplate.levels[i] && !this.IsLevelRewardObtained(i))
+					if (LocalPlayer.GetInstance().GetLevel() >= upgradeAwardActivityTemplate.levels[i] && !this.IsLevelRewardObtained(i))
 					{
 						return ItemData.AwardStatus.c;
 					}

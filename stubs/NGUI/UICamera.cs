@@ -16,4 +16,7 @@ public class UICamera : MonoBehaviour
             if (s_Selected != null) s_Selected.SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
         }
     }
+
+    /// <summary>The widget under the mouse: the stand-in draws nothing, so the pointer is never over one.</summary>
+    public static GameObject hoveredObject;
 }

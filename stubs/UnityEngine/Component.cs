@@ -57,6 +57,8 @@ namespace UnityEngine
             m_Destroyed = true;
             m_GameObject.RemoveComponent(this);
         }
+
+        public Camera camera { get { return m_GameObject.GetComponent<Camera>(); } }
     }
 
     public class Behaviour : Component

@@ -246,7 +246,7 @@ namespace UnityEngine
         public float lengthScale { get; set; }
     }
 
-    public enum WrapMode { Loop = 2 }
+    public enum WrapMode { Once = 1, Loop = 2 }
 
     public enum PlayMode { StopAll = 4 }
 

@@ -13,6 +13,7 @@ namespace UnityEngine
 
         internal static void Advance(float dt)
         {
+            smoothDeltaTime = frameCount == 0 ? dt : smoothDeltaTime + (dt - smoothDeltaTime) * 0.2f;
             deltaTime = dt;
             time += dt;
             frameCount++;
@@ -23,7 +24,11 @@ namespace UnityEngine
             time = 0f;
             deltaTime = 0f;
             frameCount = 0;
+            smoothDeltaTime = 0f;
         }
+
+        /// <summary>The frame time eased over recent frames.</summary>
+        public static float smoothDeltaTime { get; private set; }
     }
 
     public static class Screen
@@ -76,12 +81,18 @@ namespace UnityEngine
 
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
+        public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
+        public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
+        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
     }
 
     public enum KeyCode
     {
         Tab = 9,
-        Mouse0 = 323, Mouse1
+        Mouse0 = 323, Mouse1,
+        Space = 32,
+        A = 97, D = 100, S = 115, W = 119,
+        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
     }
 
     public static class Debug

@@ -685,13 +685,13 @@ namespace App.Avatars
 		/// </summary>
 		public bool TryApplyAction(int actionId, sbyte roomActionType, long playerId, long targetId, bool isPending)
 		{
-			Player player = PlayerManager.c().b(playerId);
+			Player player = PlayerManager.GetInstance().b(playerId);
 			if (player != null)
 			{
 				Player target = null;
 				if (targetId != 0L)
 				{
-					target = PlayerManager.c().b(targetId);
+					target = PlayerManager.GetInstance().b(targetId);
 				}
 				// Both operands compare with 1, so only room action type 1 is stopped in the mall.
 				// For that case the local player tells the server the action has ended, since no
@@ -729,12 +729,12 @@ namespace App.Avatars
 					long targetId = current.Value.TargetId;
 					int actionId = current.Value.ActionId;
 					int roomActionType = current.Value.RoomActionType;
-					Player player = PlayerManager.c().b(key);
+					Player player = PlayerManager.GetInstance().b(key);
 					if (player != null)
 					{
 						if (player.NN() != null)
 						{
-							Player target = PlayerManager.c().b(targetId);
+							Player target = PlayerManager.GetInstance().b(targetId);
 							if (target != null)
 							{
 								if (target.NN() != null)
@@ -781,7 +781,7 @@ namespace App.Avatars
 		/// </summary>
 		public void RefreshPendingActions()
 		{
-			IEnumerable<Player> players = PlayerManager.c();
+			IEnumerable<Player> players = PlayerManager.GetInstance();
 			IEnumerator<Player> enumerator = players.GetEnumerator();
 			{
 				while (enumerator.MoveNext())

@@ -136,7 +136,7 @@ namespace App.Avatars
                 // Saved so EnterWaitRoom can put the camera back when the preview closes.
                 savedCameraPosition = fixedCamera.position;
                 savedCameraRotation = fixedCamera.rotation;
-                pos = ((PlayerMovement)LocalPlayer.GetInstance()).j();
+                pos = ((PlayerMovement)LocalPlayer.GetInstance()).GetOriginalPosition();
                 // Horizontal direction from the player toward the world origin; the demo faces it
                 // and the camera sits along it.
                 UnityEngine.Vector3 offset = UnityEngine.Vector3.zero - pos;
@@ -259,7 +259,7 @@ namespace App.Avatars
             {
                 savedCameraPosition = fixedCamera.position;
                 savedCameraRotation = fixedCamera.rotation;
-                pos = ((PlayerMovement)LocalPlayer.GetInstance()).j();
+                pos = ((PlayerMovement)LocalPlayer.GetInstance()).GetOriginalPosition();
                 UnityEngine.Vector3 offset = UnityEngine.Vector3.zero - pos;
                 offset.y = 0;
 

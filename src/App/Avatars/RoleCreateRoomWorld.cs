@@ -63,7 +63,7 @@ namespace App.Avatars
 			MBLoadingProgress.progressDelegate = progressCallback;
 		
 			//Download items if you creat role again.
-			if (global::Data.Session.q().o())
+			if (global::Data.Session.GetInstance().o())
 			{
 				if(!Game.isItemsRequiredLoaded)
 				{
@@ -85,8 +85,8 @@ namespace App.Avatars
 			}
 			// Read before the flag is cleared on the next line, so the routine still sees whether
 			// this is the first entry.
-			bool isFirstRoleCreate = global::Data.Session.q().o();
-			global::Data.Session.q().b(false);
+			bool isFirstRoleCreate = global::Data.Session.GetInstance().o();
+			global::Data.Session.GetInstance().b(false);
 
 			GameSession.b().d();
 			// Both rosters are emptied on entry so no players are kept from the previous world.
@@ -96,7 +96,7 @@ namespace App.Avatars
 			
 			// The friend, mail, blacklist and message requests are sent only when the session has
 			// a role id above zero.
-			if (global::Data.Session.q().l() > 0L)
+			if (global::Data.Session.GetInstance().l() > 0L)
 			{
 				// 请求好友信息
                 global::Data.nnn.r();
@@ -189,7 +189,7 @@ namespace App.Avatars
 				Game.CurProgress = 0.2f + 0.7f * ((float)index + 1f) / ((float)controllers.Count + 1f);
 			}
 			Game.CurProgress = 1f;
-			if (global::Data.Session.q().l() > 0L)
+			if (global::Data.Session.GetInstance().l() > 0L)
 			{
 				RoleCreateRoom2.ShowRoleCreateOrHall(false);
 				// Friend and mail notices are pushed only on the first entry of the session.

@@ -117,7 +117,7 @@ namespace App.Avatars {
         }
 
         protected override void UpdateMotion(float pDeltaTime) {
-            if (!this.ggg()) {
+            if (!this.IsActing()) {
                 ((PlayerMovement)this).a(this.GetFacingRotation());
                 // The low nibble of gtv is the movement state (1 destination, 2 direction, 3 stop,
                 // 4 snap); the high nibble holds flags such as the jump bit 16. Mask with 15
@@ -151,13 +151,13 @@ namespace App.Avatars {
                         this.SnapToDestination();
                         break;
                 }
-                this.e(((PlayerMovement)this).j());
+                this.e(((PlayerMovement)this).GetOriginalPosition());
             } else {
                 if (this.grw != null && this.grw.q()) {
                     this.MoveToStopPosition();
                 }
-                base.c(((PlayerMovement)this).j());
-                this.SetFacingRotation(((PlayerMovement)this).l());
+                base.c(((PlayerMovement)this).GetOriginalPosition());
+                this.SetFacingRotation(((PlayerMovement)this).GetOriginalRotation());
                 this.SetTargetRotation(this.GetFacingRotation());
                 // Clearing the low nibble and then OR-ing 3 forces the stop state while keeping
                 // the high flag bits. A plain assignment of 3 would also drop the jump flag.
@@ -252,7 +252,7 @@ namespace App.Avatars {
             if (this.ddd() == GameConstants.hme) {
                 return;
             }
-            this.moveDirection = this.ddd() - ((PlayerMovement)this).j();
+            this.moveDirection = this.ddd() - ((PlayerMovement)this).GetOriginalPosition();
             this.moveDistance = this.moveDirection.magnitude;
             this.moveDirection.Normalize();
         }
@@ -268,11 +268,11 @@ namespace App.Avatars {
             if (this.ddd() == GameConstants.hme) {
                 return;
             }
-            Vector3 distV = this.ddd() - ((PlayerMovement)this).j();
+            Vector3 distV = this.ddd() - ((PlayerMovement)this).GetOriginalPosition();
             float dist = distV.magnitude;
             // Closer than 0.5 units, the current position is taken as final and no step is made.
             if (dist < 0.5f) {
-                base.c(((PlayerMovement)this).j());
+                base.c(((PlayerMovement)this).GetOriginalPosition());
                 return;
             }
             this.UU();
@@ -441,7 +441,7 @@ namespace App.Avatars {
             if (null == this.gtq.Model || MBLoadingUIRoot.Instance.Opened) {
                 return;
             }
-            if (!this.ggg()) {
+            if (!this.IsActing()) {
                 if (null == this.GetMotor()) {
                     // The motor is created lazily on first update and takes the current walking
                     // speed. Later speed changes reach it through SetWalkingSpeed.
@@ -460,11 +460,11 @@ namespace App.Avatars {
                     if (!this.IsMovingByInput()) {
                         this.StopMoving();
                     } else {
-                        this.a(false, true);
+                        this.StopAction(false, true);
                     }
                 }
                 this.SetTouchMove(false);
-                base.c(((PlayerMovement)this).j());
+                base.c(((PlayerMovement)this).GetOriginalPosition());
                 if (null != this.GetMotor()) {
                     this.GetMotor().FaceDirection = ((PlayerMovement)this).b().forward;
                     this.GetMotor().MovementDirection = Vector3.zero;
@@ -484,12 +484,12 @@ namespace App.Avatars {
         }
 
         public void ApplyRoleInfo(LANRAREL.Rpcdata.GRoleInfo roleInfo) {
-            this.i(roleInfo.name.ToString());
-            ((Player)this).a(global::Data.Session.q().l());
+            this.SetPlayerName(roleInfo.name.ToString());
+            ((Player)this).a(global::Data.Session.GetInstance().l());
             Character equipment = new Character(this.gtd);
             // Items returned by equipment.a are detached from the new character and must be both
             // destroyed and disposed. Otherwise their objects and resources stay alive.
-            List<ItemDisplay> needDetach = equipment.a(roleInfo.equipment);
+            List<ItemDisplay> needDetach = equipment.LoadInventory(roleInfo.equipment);
             this.gtq = equipment;
             foreach (ItemDisplay disp in needDetach) {
                 disp.DestroyObject();
@@ -500,10 +500,10 @@ namespace App.Avatars {
         public void ApplyBriefInfo(LANRAREL.Rpcdata.PlayerBriefInfo roleInfo) {
             global::Inventory.PlayerStorage.m().a(roleInfo);
             global::Inventory.PlayerStorage.m().a(roleInfo.equipment);
-            this.i(roleInfo.name.ToString());
-            ((Player)this).a(global::Data.Session.q().l());
+            this.SetPlayerName(roleInfo.name.ToString());
+            ((Player)this).a(global::Data.Session.GetInstance().l());
             Character equipment = new Character(this.gtd);
-            List<ItemDisplay> needDetach = equipment.a(roleInfo.equipment);
+            List<ItemDisplay> needDetach = equipment.LoadInventory(roleInfo.equipment);
             this.gtq = equipment;
             foreach (ItemDisplay disp in needDetach) {
                 disp.DestroyObject();
@@ -571,12 +571,12 @@ namespace App.Avatars {
                 moveMsg.info.roleid = ((Player)this).d();
                 moveMsg.info.speed = 0;
                 moveMsg.info.use_time = PlayerMovement.a(((Player)this).c().transform.eulerAngles.y);
-                moveMsg.info.x = ((PlayerMovement)this).j().x;
-                moveMsg.info.y = ((PlayerMovement)this).j().y;
-                moveMsg.info.z = ((PlayerMovement)this).j().z;
+                moveMsg.info.x = ((PlayerMovement)this).GetOriginalPosition().x;
+                moveMsg.info.y = ((PlayerMovement)this).GetOriginalPosition().y;
+                moveMsg.info.z = ((PlayerMovement)this).GetOriginalPosition().z;
                 CommandSender.Send(moveMsg);
             } else if (3 == (this.gtv & 15)) {
-                Vector3 dist = ((PlayerMovement)this).j() - this.fff();
+                Vector3 dist = ((PlayerMovement)this).GetOriginalPosition() - this.fff();
                 // A stop is sent only when the player has moved more than about 0.03 units
                 // (squared distance 0.001) since the last stop report; base.e then records the new
                 // reference point.
@@ -586,15 +586,15 @@ namespace App.Avatars {
                 LANRAREL.PlayerStopMove stopMoveMsg = new LANRAREL.PlayerStopMove();
                 stopMoveMsg.dest = 1;
                 stopMoveMsg.stamp = this.NextMoveStamp();
-                stopMoveMsg.info.x = ((PlayerMovement)this).j().x;
-                stopMoveMsg.info.y = ((PlayerMovement)this).j().y;
-                stopMoveMsg.info.z = ((PlayerMovement)this).j().z;
+                stopMoveMsg.info.x = ((PlayerMovement)this).GetOriginalPosition().x;
+                stopMoveMsg.info.y = ((PlayerMovement)this).GetOriginalPosition().y;
+                stopMoveMsg.info.z = ((PlayerMovement)this).GetOriginalPosition().z;
                 stopMoveMsg.info.move_mode = this.gtv;
                 stopMoveMsg.info.roleid = ((Player)this).d();
                 stopMoveMsg.info.speed = 0;
                 stopMoveMsg.info.dir = PlayerMovement.a(((Player)this).c().transform.eulerAngles.y);
                 CommandSender.Send(stopMoveMsg);
-                base.e(((PlayerMovement)this).j());
+                base.e(((PlayerMovement)this).GetOriginalPosition());
             }
         }
 
@@ -673,8 +673,8 @@ namespace App.Avatars {
             if (this.HasTouchMove() == true && this.isClickMoving == false) {
                 // The destination's height is replaced with the player's own, so only horizontal
                 // distance decides arrival.
-                Vector3 dest = new Vector3(this.ddd().x, ((PlayerMovement)this).j().y, this.ddd().z);
-                float dist = Vector3.Distance(dest, ((PlayerMovement)this).j());
+                Vector3 dest = new Vector3(this.ddd().x, ((PlayerMovement)this).GetOriginalPosition().y, this.ddd().z);
+                float dist = Vector3.Distance(dest, ((PlayerMovement)this).GetOriginalPosition());
                 if (dist < 0.5f) {
                     this.SetTouchMove(false);
                     // Masking with 243 (0xF3) clears bits 2 and 3 and keeps bits 0 and 1, along
@@ -682,7 +682,7 @@ namespace App.Avatars {
                     this.gtv = (byte)(this.gtv & 243);
                 } else {
                     this.UU();
-                    Vector3 dir = (dest - ((PlayerMovement)this).j()).normalized;
+                    Vector3 dir = (dest - ((PlayerMovement)this).GetOriginalPosition()).normalized;
                     this.GetMotor().FaceDirection = dir;
                     this.GetMotor().MovementDirection = dir;
                     this.gtv = (byte)(this.gtv & 241);
@@ -756,12 +756,12 @@ namespace App.Avatars {
             // This is the distance along the ray to the horizontal plane at the player's height. A
             // flat ray (direction.y of 0) gives infinity or NaN, which BoundsChecker.f is expected
             // to reject.
-            float distPlane = (((PlayerMovement)this).j().y - this.clickRay.origin.y) / this.clickRay.direction.y;
+            float distPlane = (((PlayerMovement)this).GetOriginalPosition().y - this.clickRay.origin.y) / this.clickRay.direction.y;
             if (BoundsChecker.f(distPlane)) {
                 return false;
             }
             Vector3 clickPos = this.clickRay.origin + this.clickRay.direction * distPlane;
-            Vector3 playerMoveDir = clickPos - ((PlayerMovement)this).j();
+            Vector3 playerMoveDir = clickPos - ((PlayerMovement)this).GetOriginalPosition();
             playerMoveDir.y = 0f;
             this.gtx = clickPos;
             this.SetTouchMove(true);
@@ -1058,6 +1058,29 @@ namespace App.Avatars {
         [System.Runtime.CompilerServices.SpecialName]
         public void SetRank(int value1) {
             this.rank = value1;
+        }
+
+        /// <summary>
+        /// The VIP awards taken, by VIP level; null before the award data arrives.
+        /// </summary>
+        public bool[] VipAwardReceived;
+
+        private int vipLevel;
+
+        private int marriageState;
+
+        /// <summary>
+        /// The highest VIP level the player has reached.
+        /// </summary>
+        public int GetMaxVipLevel() {
+            return this.vipLevel;
+        }
+
+        /// <summary>
+        /// The marriage state: 0 while the player is not married.
+        /// </summary>
+        public int t() {
+            return this.marriageState;
         }
     }
 }

@@ -1,0 +1,26 @@
+namespace App.Avatars
+{
+	/// <summary>
+	/// Checks on the distances and offsets that the movement code computes.
+	/// </summary>
+	public static class BoundsChecker
+	{
+		private const float Epsilon = 1E-05f;
+
+		/// <summary>
+		/// True when pValue is zero within a small tolerance.
+		/// </summary>
+		public static bool a(float pValue)
+		{
+			return pValue > -Epsilon && pValue < Epsilon;
+		}
+
+		/// <summary>
+		/// True when pValue is not a finite number.
+		/// </summary>
+		public static bool f(float pValue)
+		{
+			return float.IsNaN(pValue) || float.IsInfinity(pValue);
+		}
+	}
+}

@@ -1,0 +1,418 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace App.Avatars
+{
+	/// <summary>
+	/// A player in a room: its role, its character (the dressed model), the move state the room
+	/// messages carry, its current non-dance action and the effects shown on it. LocalPlayer and
+	/// ElsePlayer drive it from input and from the network.
+	/// </summary>
+	public abstract class Player : PlayerMovement
+	{
+		public delegate void ActionCallback();
+
+		/// <summary>
+		/// Downloads of the effects by name, shared by all players.
+		/// </summary>
+		private static Dictionary<string, WebItem> gfxDownloads = new Dictionary<string, WebItem>();
+
+		/// <summary>
+		/// Move state: the low nibble is the movement (1 destination, 2 direction, 3 stop, 4 snap),
+		/// the high nibble holds flags such as the jump bit 16.
+		/// </summary>
+		protected byte gtv;
+
+		/// <summary>
+		/// The running non-dance action, or null.
+		/// </summary>
+		protected ActionState grw;
+
+		/// <summary>
+		/// Set while an action waits for its resources to download.
+		/// </summary>
+		protected bool grt;
+
+		protected Character gtq;
+
+		protected Metadata.Gender gtd;
+
+		/// <summary>
+		/// Set while a jump is in progress.
+		/// </summary>
+		protected bool gtu;
+
+		/// <summary>
+		/// The destination; GameConstants.hme while there is none.
+		/// </summary>
+		protected Vector3 gtx = GameConstants.hme;
+
+		private string key;
+
+		private Response kind;
+
+		private long roleId;
+
+		private int marketState = GameConstants.NotInMarket;
+
+		private float walkingSpeed = 4f;
+
+		private Vector3 reportedPosition = GameConstants.hme;
+
+		/// <summary>
+		/// The effects shown on the avatar by name.
+		/// </summary>
+		private Dictionary<string, GameObject> shownGfx = new Dictionary<string, GameObject>();
+
+		protected Player(string pKey, Metadata.Gender pGender, Response pKind)
+		{
+			this.key = pKey;
+			this.gtd = pGender;
+			this.kind = pKind;
+			this.gtq = new Character(pGender);
+		}
+
+		public override GameObject c()
+		{
+			return (this.gtq == null) ? null : this.gtq.Model;
+		}
+
+		/// <summary>
+		/// Runs one update: the local player reads its input, the others replay their moves.
+		/// </summary>
+		public void Tick(float pTime)
+		{
+			this.UpdateLocal(pTime);
+			this.UpdateMotion(pTime);
+		}
+
+		protected virtual void UpdateMotion(float pDeltaTime)
+		{
+		}
+
+		protected virtual void UpdateLocal(float pDeltaTime)
+		{
+		}
+
+		/// <summary>
+		/// Ends the action and forgets the destination and move state.
+		/// </summary>
+		public virtual void ResetState()
+		{
+			this.StopAction(false, false);
+			this.grt = false;
+			this.gtu = false;
+			this.gtv = 0;
+			this.gtx = GameConstants.hme;
+			this.reportedPosition = GameConstants.hme;
+		}
+
+		public virtual float GetWalkingSpeed()
+		{
+			return this.walkingSpeed;
+		}
+
+		public virtual void SetWalkingSpeed(float value1)
+		{
+			this.walkingSpeed = value1;
+		}
+
+		public long d()
+		{
+			return this.roleId;
+		}
+
+		public void a(long pRoleId)
+		{
+			this.roleId = pRoleId;
+		}
+
+		public Metadata.Gender uu()
+		{
+			return this.gtd;
+		}
+
+		public Character NN()
+		{
+			return this.gtq;
+		}
+
+		public ActionState W()
+		{
+			return this.grw;
+		}
+
+		/// <summary>
+		/// The destination, GameConstants.hme when there is none.
+		/// </summary>
+		public Vector3 ddd()
+		{
+			return this.gtx;
+		}
+
+		/// <summary>
+		/// Sets the destination.
+		/// </summary>
+		public void c(Vector3 pDestination)
+		{
+			this.gtx = pDestination;
+		}
+
+		/// <summary>
+		/// The position last reported (sent or received) for this player.
+		/// </summary>
+		public Vector3 fff()
+		{
+			return this.reportedPosition;
+		}
+
+		public void e(Vector3 pPosition)
+		{
+			this.reportedPosition = pPosition;
+		}
+
+		public void SetMarketState(int pState)
+		{
+			this.marketState = pState;
+		}
+
+		/// <summary>
+		/// True while the player is in the market.
+		/// </summary>
+		public bool K()
+		{
+			return this.marketState != GameConstants.NotInMarket;
+		}
+
+		public bool IsActing()
+		{
+			return this.grw != null;
+		}
+
+		/// <summary>
+		/// True while an action runs or waits for its download.
+		/// </summary>
+		public bool M()
+		{
+			return this.IsActing() || this.grt;
+		}
+
+		/// <summary>
+		/// True while an action waits for its download.
+		/// </summary>
+		public bool N()
+		{
+			return this.grt;
+		}
+
+		/// <summary>
+		/// Starts action pActionId of the room action type against pTarget (null for a single
+		/// action), ending the one that runs.
+		/// </summary>
+		public void a(int pActionId, sbyte pRoomActionType, Player pTarget, bool pIsPending)
+		{
+			this.StopAction(false, false);
+			this.grt = pIsPending;
+			this.grw = NonDanceActionManager.Instance().CreateAction(pActionId, pRoomActionType, this, pTarget);
+		}
+
+		/// <summary>
+		/// Ends the running action. pNotify tells the server that the local player's action
+		/// ended; pIdle puts the avatar back to the idle clip.
+		/// </summary>
+		public void StopAction(bool pNotify, bool pIdle)
+		{
+			if (this.grw == null)
+			{
+				return;
+			}
+			this.grw = null;
+			this.grt = false;
+			if (pNotify && this is LocalPlayer)
+			{
+				NonDanceActionManager.SendRoomActionEnd(0);
+			}
+			if (pIdle)
+			{
+				this.TT();
+			}
+		}
+
+		/// <summary>
+		/// Loops the idle clip.
+		/// </summary>
+		public void TT()
+		{
+			this.PlayLoop("stand");
+		}
+
+		/// <summary>
+		/// Loops the walk clip.
+		/// </summary>
+		public void UU()
+		{
+			this.PlayLoop("walk");
+		}
+
+		private void PlayLoop(string pClip)
+		{
+			if (this.gtq == null || this.gtq.CurrentAnimation == null)
+			{
+				return;
+			}
+			Animation animation = this.gtq.CurrentAnimation;
+			if (animation[pClip] != null && animation[pClip].enabled)
+			{
+				return;
+			}
+			this.gtq.PlayClip(pClip, true, WrapMode.Loop);
+		}
+
+		/// <summary>
+		/// The movement part, whose animation wrap mode the walking code reads and sets.
+		/// </summary>
+		public PlayerMovement CC()
+		{
+			return this;
+		}
+
+		/// <summary>
+		/// Loads an action clip onto the avatar.
+		/// </summary>
+		public void h(string pClip)
+		{
+			if (!string.IsNullOrEmpty(pClip) && this.gtq != null)
+			{
+				this.gtq.LoadClip(pClip);
+			}
+		}
+
+		/// <summary>
+		/// Plays a face clip once, over the body clip that runs.
+		/// </summary>
+		public void b(string pFace)
+		{
+			if (string.IsNullOrEmpty(pFace) || this.gtq == null)
+			{
+				return;
+			}
+			this.gtq.LoadClip(pFace);
+			Game.StartCoroutine(this.PlayFaceWhenLoaded(pFace));
+		}
+
+		private IEnumerator PlayFaceWhenLoaded(string pFace)
+		{
+			Animation animation = this.gtq.CurrentAnimation;
+			while (null != animation && null == animation[pFace])
+			{
+				yield return null;
+			}
+			if (null != animation)
+			{
+				AnimationState state = animation[pFace];
+				state.wrapMode = WrapMode.Once;
+				state.enabled = true;
+			}
+		}
+
+		/// <summary>
+		/// Starts downloading effect pGfxName from pGfxPath, once.
+		/// </summary>
+		public static void a(string pGfxName, string pGfxPath)
+		{
+			if (string.IsNullOrEmpty(pGfxName) || Player.gfxDownloads.ContainsKey(pGfxName))
+			{
+				return;
+			}
+			Player.gfxDownloads[pGfxName] = Game.TryDownloadAssetBundle(pGfxPath);
+		}
+
+		/// <summary>
+		/// True when effect pGfxName is downloaded and can be shown.
+		/// </summary>
+		public static bool c(string pGfxName)
+		{
+			WebItem web;
+			return Player.gfxDownloads.TryGetValue(pGfxName, out web) && web != null && web.isDone && web.noerror;
+		}
+
+		/// <summary>
+		/// Shows effect pGfxName on the avatar, if it is downloaded and not shown yet.
+		/// </summary>
+		public void d(string pGfxName)
+		{
+			GameObject avatar = this.c();
+			if (avatar == null || !Player.c(pGfxName) || this.shownGfx.ContainsKey(pGfxName))
+			{
+				return;
+			}
+			GameObject gfx = UnityEngine.Object.Instantiate(Player.gfxDownloads[pGfxName].assetBundle.mainAsset) as GameObject;
+			if (gfx != null)
+			{
+				gfx.transform.parent = avatar.transform;
+				gfx.transform.localPosition = Vector3.zero;
+				this.shownGfx[pGfxName] = gfx;
+			}
+		}
+
+		/// <summary>
+		/// Removes effect pGfxName from the avatar.
+		/// </summary>
+		public void e(string pGfxName)
+		{
+			GameObject gfx;
+			if (this.shownGfx.TryGetValue(pGfxName, out gfx))
+			{
+				this.shownGfx.Remove(pGfxName);
+				if (gfx != null)
+				{
+					UnityEngine.Object.Destroy(gfx);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Shows the effect of pType, downloading it first when needed.
+		/// </summary>
+		public void a(PlayerGfxType pType)
+		{
+			string name = pType.ToString();
+			Player.a(name, "gfx/" + name.ToLower() + ".unity3d");
+			Game.StartCoroutine(this.ShowGfxWhenLoaded(name));
+		}
+
+		private IEnumerator ShowGfxWhenLoaded(string pGfxName)
+		{
+			WebItem web = Player.gfxDownloads[pGfxName];
+			while (web != null && !web.isDone)
+			{
+				yield return null;
+			}
+			this.d(pGfxName);
+		}
+
+		/// <summary>
+		/// Removes the effect of pType.
+		/// </summary>
+		public void b(PlayerGfxType pType)
+		{
+			this.e(pType.ToString());
+		}
+
+		/// <summary>
+		/// Builds the avatar for pWorldType and puts it at pPosition facing pRotation.
+		/// </summary>
+		public void a(Vector3 pPosition, Quaternion pRotation, Metadata.WorldType pWorldType)
+		{
+			if (this.gtq.Model == null)
+			{
+				this.gtq.BuildModel(pWorldType);
+			}
+			this.h(pPosition);
+			this.a(pRotation);
+			this.gtx = pPosition;
+			this.reportedPosition = pPosition;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace App.Avatars
+{
+	/// <summary>
+	/// The effects a player shows for its state.
+	/// </summary>
+	public enum PlayerGfxType
+	{
+		PlayerSelected
+	}
+}

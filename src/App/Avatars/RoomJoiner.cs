@@ -1,0 +1,106 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace App.Avatars
+{
+	/// <summary>
+	/// Downloads a room's scene bundle and builds the scene into the world once it arrives. A room
+	/// is named by its scene and a scene id (0 for a room with one scene); each is joined once, and
+	/// later joins of a built room only run their callback.
+	/// </summary>
+	public class RoomJoiner
+	{
+		public delegate void jjj();
+
+		private static Dictionary<string, RoomJoiner> joiners = new Dictionary<string, RoomJoiner>();
+
+		private string levelName;
+
+		private WebItem download;
+
+		private bool built;
+
+		private jjj onBuilt;
+
+		private RoomJoiner(string pLevelName)
+		{
+			this.levelName = pLevelName;
+		}
+
+		private static string LevelName(string pRoom, int pSceneId)
+		{
+			return (pSceneId > 0) ? (pRoom + "_" + pSceneId) : pRoom;
+		}
+
+		/// <summary>
+		/// The join of the room, or null when it was never started.
+		/// </summary>
+		public static RoomJoiner e(string pRoom, int pSceneId)
+		{
+			RoomJoiner joiner = null;
+			RoomJoiner.joiners.TryGetValue(RoomJoiner.LevelName(pRoom, pSceneId), out joiner);
+			return joiner;
+		}
+
+		public static void a(string pRoom, int pSceneId)
+		{
+			RoomJoiner.a(pRoom, pSceneId, null);
+		}
+
+		/// <summary>
+		/// Joins the room; pOnJoined runs once its scene is built.
+		/// </summary>
+		public static void a(string pRoom, int pSceneId, jjj pOnJoined)
+		{
+			RoomJoiner joiner = RoomJoiner.e(pRoom, pSceneId);
+			if (joiner == null)
+			{
+				joiner = new RoomJoiner(RoomJoiner.LevelName(pRoom, pSceneId));
+				RoomJoiner.joiners[joiner.levelName] = joiner;
+				joiner.onBuilt = pOnJoined;
+				joiner.download = Game.TryDownloadAssetBundle("scenes/" + joiner.levelName.ToLower() + ".unity3d");
+				Game.StartCoroutine(joiner.Build());
+			}
+			else if (joiner.built)
+			{
+				if (pOnJoined != null)
+				{
+					pOnJoined();
+				}
+			}
+			else
+			{
+				joiner.onBuilt += pOnJoined;
+			}
+		}
+
+		private IEnumerator Build()
+		{
+			yield return this.download.WaitForDownload();
+			if (this.download.noerror)
+			{
+				Application.LoadLevelAdditive(this.levelName.ToLower());
+			}
+			this.built = true;
+			if (this.onBuilt != null)
+			{
+				jjj callback = this.onBuilt;
+				this.onBuilt = null;
+				callback();
+			}
+		}
+
+		/// <summary>
+		/// Progress from 0 to 1; 1 once the scene is built.
+		/// </summary>
+		public float f()
+		{
+			if (this.built)
+			{
+				return 1f;
+			}
+			return (this.download == null) ? 0f : this.download.progress;
+		}
+	}
+}
