@@ -65,6 +65,16 @@ namespace App.Avatars
 		/// </summary>
 		private Dictionary<string, GameObject> shownGfx = new Dictionary<string, GameObject>();
 
+		/// <summary>
+		/// The effect types asked for and not removed since.
+		/// </summary>
+		private HashSet<PlayerGfxType> gfxTypes = new HashSet<PlayerGfxType>();
+
+		/// <summary>
+		/// The clip last asked to loop.
+		/// </summary>
+		private string loopClip;
+
 		protected Player(string pKey, Metadata.Gender pGender, Response pKind)
 		{
 			this.key = pKey;
@@ -255,17 +265,21 @@ namespace App.Avatars
 			this.PlayLoop("walk");
 		}
 
+		/// <summary>
+		/// Loops pClip unless it already plays or is already asked for and still loading.
+		/// </summary>
 		private void PlayLoop(string pClip)
 		{
 			if (this.gtq == null || this.gtq.CurrentAnimation == null)
 			{
 				return;
 			}
-			Animation animation = this.gtq.CurrentAnimation;
-			if (animation[pClip] != null && animation[pClip].enabled)
+			AnimationState state = this.gtq.CurrentAnimation[pClip];
+			if (pClip == this.loopClip && (state == null || state.enabled))
 			{
 				return;
 			}
+			this.loopClip = pClip;
 			this.gtq.PlayClip(pClip, true, WrapMode.Loop);
 		}
 
@@ -379,17 +393,24 @@ namespace App.Avatars
 		{
 			string name = pType.ToString();
 			Player.a(name, "gfx/" + name.ToLower() + ".unity3d");
-			Game.StartCoroutine(this.ShowGfxWhenLoaded(name));
+			if (this.gfxTypes.Add(pType))
+			{
+				Game.StartCoroutine(this.ShowGfxWhenLoaded(pType));
+			}
 		}
 
-		private IEnumerator ShowGfxWhenLoaded(string pGfxName)
+		private IEnumerator ShowGfxWhenLoaded(PlayerGfxType pType)
 		{
-			WebItem web = Player.gfxDownloads[pGfxName];
+			WebItem web = Player.gfxDownloads[pType.ToString()];
 			while (web != null && !web.isDone)
 			{
 				yield return null;
 			}
-			this.d(pGfxName);
+			// Removed while it downloaded: nothing is shown.
+			if (this.gfxTypes.Contains(pType))
+			{
+				this.d(pType.ToString());
+			}
 		}
 
 		/// <summary>
@@ -397,6 +418,7 @@ namespace App.Avatars
 		/// </summary>
 		public void b(PlayerGfxType pType)
 		{
+			this.gfxTypes.Remove(pType);
 			this.e(pType.ToString());
 		}
 
