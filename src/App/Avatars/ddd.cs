@@ -111,7 +111,7 @@ namespace App.Avatars {
             roomIndices = new Dictionary<string, int>();
             // Row order matches the indices registered below: row 0 is the wait room and row 1 is
             // the play room.
-            roomComponents = new string[][]{new string[]{"MBElsePlayerWait"}, null};
+            roomComponents = new string[][]{new string[]{"MBElsePlayerWait"}, new string[0]};
             roomIndices.Add(Game.Instance.waitRoom, 0);
             roomIndices.Add(Game.Instance.playRoom, 1);
         }
@@ -177,8 +177,8 @@ namespace App.Avatars {
             // Old behaviours are removed first so switching rooms does not stack components from
             // both rooms.
             this.RemoveComponents();
-            // roomIndices throws for a game type other than the wait or play room. The play-room
-            // entry in roomComponents is null, so indexing it here throws on .Length.
+            // roomIndices throws for a game type other than the wait or play room. The play room
+            // adds no components.
             string[] components = ElsePlayer.roomComponents[roomIndices[gameType]];
             for (int i = 0; i < components.Length; i = i + 1) {
                 string name = components[i];
