@@ -13,7 +13,51 @@ namespace App
     /// </summary>
     public class UIComponentLoader
     {
-        public class ActionItem {}
+        /// <summary>
+        /// One entry of an action menu: the check that tells whether the panel it stands for is
+        /// open. Two entries are equal when they wrap the same check.
+        /// </summary>
+        public class ActionItem
+        {
+            private Func<bool> isOpen;
+
+            public ActionItem(Func<bool> isOpen)
+            {
+                this.isOpen = isOpen;
+            }
+
+            public bool IsOpen()
+            {
+                return isOpen != null && isOpen();
+            }
+
+            public override bool Equals(object obj)
+            {
+                ActionItem other = obj as ActionItem;
+                return other != null && Equals(isOpen, other.isOpen);
+            }
+
+            public override int GetHashCode()
+            {
+                return isOpen == null ? 0 : isOpen.GetHashCode();
+            }
+        }
+
+        /// <summary>
+        /// Told true when a panel of the menu opens and false when the last one closes.
+        /// </summary>
+        public delegate void ActionMenuCallback(bool opened);
+
+        private class ActionMenu
+        {
+            public List<ActionItem> Items;
+
+            public ActionMenuCallback Callback;
+
+            public bool Opened;
+        }
+
+        private Dictionary<string, ActionMenu> _actionMenus = new Dictionary<string, ActionMenu>();
         private static UIComponentLoader _instance = new UIComponentLoader();
         private Dictionary<string, int> _priorities = new Dictionary<string, int>();
         private bool _manifestLoaded;
@@ -100,6 +144,67 @@ namespace App
             return shown;
         }
 
+        /// <summary>
+        /// Whether a dialog of either layer is shown over the screen.
+        /// </summary>
+        public bool g()
+        {
+            return c(MBDialog.i.b).Count > 0 || c(MBDialog.i.c).Count > 0;
+        }
+
+        /// <summary>
+        /// Watches the panels of an action menu under its key; the callback hears when one of them
+        /// opens or all of them close. A key given again replaces its menu.
+        /// </summary>
+        public void b(string key, List<ActionItem> items, ActionMenuCallback callback)
+        {
+            ActionMenu menu = new ActionMenu();
+            menu.Items = items;
+            menu.Callback = callback;
+            _actionMenus[key] = menu;
+            _UpdateActionMenu(menu);
+        }
+
+        /// <summary>
+        /// Stops watching the action menu under the key.
+        /// </summary>
+        public void b(string key)
+        {
+            _actionMenus.Remove(key);
+        }
+
+        /// <summary>
+        /// Checks every watched action menu again and tells those whose open state changed.
+        /// </summary>
+        private void UpdateActionMenus()
+        {
+            foreach (ActionMenu menu in new List<ActionMenu>(_actionMenus.Values))
+            {
+                _UpdateActionMenu(menu);
+            }
+        }
+
+        private static void _UpdateActionMenu(ActionMenu menu)
+        {
+            bool opened = false;
+            foreach (ActionItem item in menu.Items)
+            {
+                if (item.IsOpen())
+                {
+                    opened = true;
+                    break;
+                }
+            }
+            if (opened != menu.Opened)
+            {
+                menu.Opened = opened;
+                if (menu.Callback != null)
+                {
+                    menu.Callback(opened);
+                }
+            }
+        }
+
         private static Component _Find(Type type)
         {
             GameObject root = UIRootObjectMananger.GetRoot(type.Name);
@@ -145,6 +250,7 @@ namespace App
             {
                 callback(component);
             }
+            UpdateActionMenus();
         }
     }
 }

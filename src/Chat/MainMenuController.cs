@@ -146,7 +146,7 @@ namespace Chat
     {
       if (leftDialog.IsShow())
       {
-        var allStars = TaskRegistry.a().f().Values;
+        var allStars = TaskRegistry.GetInstance().GetTasks().Values;
         if (ExtendedEnumerable.Any(allStars, IsAirEntry))
         {
           NGUITools.SetActive(taskGuideButton.gameObject, true);
@@ -768,25 +768,25 @@ namespace Chat
 
     private static void OnLeftExpandClick(GameObject sender)
     {
-      GlitterManager.p().b("SpandMenu");
+      GlitterManager.GetInstance().Dispatch("SpandMenu");
     }
 
     private static void OnRightExpandClick(GameObject sender)
     {
-      GlitterManager.p().b("SpandActionMenu");
+      GlitterManager.GetInstance().Dispatch("SpandActionMenu");
     }
 
     private static void OnOpenLellowStarList(GameObject sender)
     {
       TaskController taskController = UIControllerManager.GetUIController<TaskController>("UITaskController");
-      if (ExtendedEnumerable.Any(TaskRegistry.a().f().Values, IsAirEntry))
+      if (ExtendedEnumerable.Any(TaskRegistry.GetInstance().GetTasks().Values, IsAirEntry))
       {
-        taskController.a(true, ExtendedEnumerable.FirstOrDefault(TaskRegistry.a().f(), IsAirPair, default(KeyValuePair<int, TaskEntry>)).Key);
+        taskController.a(true, ExtendedEnumerable.FirstOrDefault(TaskRegistry.GetInstance().GetTasks(), IsAirPair, default(KeyValuePair<int, TaskEntry>)).Key);
       }
-      else if (ExtendedEnumerable.Any(TaskRegistry.a().f().Values, IsWaterEntry))
+      else if (ExtendedEnumerable.Any(TaskRegistry.GetInstance().GetTasks().Values, IsWaterEntry))
       {
         taskController.a(true,
-              ExtendedEnumerable.FirstOrDefault(TaskRegistry.a().f(), IsWaterPair, default(KeyValuePair<int, TaskEntry>)).Key);
+              ExtendedEnumerable.FirstOrDefault(TaskRegistry.GetInstance().GetTasks(), IsWaterPair, default(KeyValuePair<int, TaskEntry>)).Key);
       }
       else
       {

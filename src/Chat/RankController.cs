@@ -156,7 +156,7 @@ namespace Chat
 
                                    if (open)
                                    {
-                                       GlitterManager.p().b("OpenRank");
+                                       GlitterManager.GetInstance().Dispatch("OpenRank");
                                    }
                                }
                            });
@@ -184,7 +184,7 @@ namespace Chat
                                    }
                                }
 
-                               GlitterManager.p().b("OpenRank");
+                               GlitterManager.GetInstance().Dispatch("OpenRank");
                            }
                        });
         }

@@ -192,7 +192,7 @@ namespace Chat
                 // while shopping.
                 SendRoomOperate(true);
                 SyncCategorySelection();
-                GlitterManager.p().b("OpenShop");
+                GlitterManager.GetInstance().Dispatch("OpenShop");
             });
         }
         private void OpenTabDirect(Gender gender, int tabid)
@@ -220,7 +220,7 @@ namespace Chat
 
                 SendRoomOperate(true);
                 SyncCategorySelection();
-                GlitterManager.p().b("OpenShop");
+                GlitterManager.GetInstance().Dispatch("OpenShop");
             });
 
         }
@@ -508,7 +508,7 @@ namespace Chat
                 currentCategory = ((ItemSlotContext)item.GetData()).ItemSlot;
                 selectedCategoryItem = item;
 
-                GlitterManager.p().b("SwitchShopCategory" + currentCategory.Id);
+                GlitterManager.GetInstance().Dispatch("SwitchShopCategory" + currentCategory.Id);
 
                 ReloadItems();
             }
@@ -570,7 +570,7 @@ namespace Chat
                 else
                 {
                     GetCart().Add(item);
-                    GlitterManager.p().b("SelectShopItem" + item.GShopID);
+                    GlitterManager.GetInstance().Dispatch("SelectShopItem" + item.GShopID);
                 }
 
                 // Only equipment and adornments change the preview actor. Other item kinds only
@@ -688,7 +688,7 @@ namespace Chat
             SendRoomOperate(false);
 
             itemList.ForeUnloadAllItem();
-            GlitterManager.p().b("CloseShop");
+            GlitterManager.GetInstance().Dispatch("CloseShop");
         }
 
         private void ReloadActor(Gender gender)
@@ -984,7 +984,7 @@ namespace Chat
         #region 数据裁剪，商品购买
         private void BuyItems()
         {
-            GlitterManager.p().b("BuyItem");
+            GlitterManager.GetInstance().Dispatch("BuyItem");
 
             #region Cache ShopId & C
 
@@ -1260,7 +1260,7 @@ namespace Chat
             cartDialog.DoModal();
             Refresh();
 
-            GlitterManager.p().b("OpenShoppingCart");
+            GlitterManager.GetInstance().Dispatch("OpenShoppingCart");
         }
     }
 }

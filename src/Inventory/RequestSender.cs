@@ -766,7 +766,7 @@ namespace Inventory
 					{
 						// The scan looks for a registry task whose b() is Element.Earth and whose
 						// a() appears in tasks_accepted. On the first match the password is set.
-						foreach (KeyValuePair<int, TaskEntry> keyValuePair in TaskRegistry.a().f())
+						foreach (KeyValuePair<int, TaskEntry> keyValuePair in TaskRegistry.GetInstance().GetTasks())
 						{
 							// The inner break below only leaves the tasks_accepted loop. This
 							// check is what stops the outer foreach once a password has been set.

@@ -1,7 +1,19 @@
 namespace Metadata
 {
+    using System.IO;
+
     [System.Serializable]
     public class ActivityAwardConfig : SerializableMetadata
     {
+        public string name;
+        public int count;
+        public int color;
+
+        protected override void _Load(BinaryReader reader)
+        {
+            name = reader.ReadString();
+            count = reader.ReadInt32();
+            color = reader.ReadInt32();
+        }
     }
 }

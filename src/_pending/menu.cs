@@ -6,18 +6,13 @@ public class ClubMainController : Data.UIControllerBase { public ClubMainControl
 public class CoupleController : Data.UIControllerBase { public CoupleController(string n):base(n){} public CoupleController():base(""){} }
 public class CoveredSelectController : Data.UIControllerBase { public CoveredSelectController(string n):base(n){} public CoveredSelectController():base(""){} }
 public class CreateDanceSceneController : Data.UIControllerBase { public CreateDanceSceneController(string n):base(n){} public CreateDanceSceneController():base(""){} }
-public class FocusHelper {}
 public class FriendCenterController : Data.UIControllerBase { public FriendCenterController(string n):base(n){} public FriendCenterController():base(""){} }
 public class GameHelperController : Data.UIControllerBase { public GameHelperController(string n):base(n){} public GameHelperController():base(""){} }
-public class GlitterManager {}
 public class PlayerGuideController : Data.UIControllerBase { public PlayerGuideController(string n):base(n){} public PlayerGuideController():base(""){} }
-namespace Metadata { public class PlayerGuideStep { public class ListItemGlitter { public enum SeachType{a} } } }
 public class SessionManager {}
-public class SpriteHelper {}
 public class StarTutorialController : Data.UIControllerBase { public StarTutorialController(string n):base(n){} public StarTutorialController():base(""){} }
 public class SysNotificationController : Data.UIControllerBase { public SysNotificationController(string n):base(n){} public SysNotificationController():base(""){} }
 public class SystemSettingController : Data.UIControllerBase { public SystemSettingController(string n):base(n){} public SystemSettingController():base(""){} }
-public class TweenPosition : UnityEngine.MonoBehaviour{}
 public class UIBugFeedBackRoot : MBRootBase {}
 public class UILeftMessageIconDlg : MBDlgBase {}
 public class UIMainMenuRoot : MBRootBase {}
@@ -25,16 +20,12 @@ public class UINavigationPageRoot : MBRootBase {}
 public class ActivityAdBoardController : Data.UIControllerBase { public ActivityAdBoardController(string n):base(n){} public ActivityAdBoardController():base(""){} }
 public class ActivityMainController : Data.UIControllerBase { public ActivityMainController(string n):base(n){} public ActivityMainController():base(""){} }
 namespace Inventory { public class CareerProgress {} }
-public class ItemData { public enum AwardStatus{a} }
 namespace Inventory { public class RefreshEvents {} }
 public class StartServerActivityController : Data.UIControllerBase { public StartServerActivityController(string n):base(n){} public StartServerActivityController():base(""){} }
 public class TaskController : Data.UIControllerBase { public TaskController(string n):base(n){} public TaskController():base(""){} }
-public class TaskEntry {}
-public class TaskRegistry {}
 public class UILivenessRoot : MBRootBase {}
 public class UIRankRoot : MBRootBase {}
 public class UU { public enum RankKind{g} }
-namespace Inventory { public class XXXX {} }
 public class ooo {}
 public class ppp {}
 public class sss {}

@@ -68,7 +68,7 @@ namespace App.Avatars
 		/// </summary>
 		public static PlayRoomWorld Enter(int roomId, PlayRoomWorld.PlayRoomKind kind, Metadata.GameMode mode)
 		{
-			GlitterManager.p().b("EnterWorldPlayRoom");
+			GlitterManager.GetInstance().Dispatch("EnterWorldPlayRoom");
 			LocalPlayer.GetInstance().SetTouchMoving(false);
 			PlayRoomWorld world = new PlayRoomWorld(roomId);
 			Logger.Info("PlayRoom:Start, id={0}, type={1}", new object[] { roomId.ToString(), kind.ToString() });

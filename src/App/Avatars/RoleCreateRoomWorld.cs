@@ -110,7 +110,7 @@ namespace App.Avatars
 				// 请求富文本系统消息
                 global::Inventory.RefreshEvents.a();
 				LocalPlayer.GetInstance().SetTouchMoving(false);
-				GlitterManager.p().b("EnterWorldRoleCreateWorld");
+				GlitterManager.GetInstance().Dispatch("EnterWorldRoleCreateWorld");
 			}
 
 			Game.StartCoroutine(RoleCreateRoom2.EnterRoutine(isFirstRoleCreate));

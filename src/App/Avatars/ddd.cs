@@ -615,7 +615,7 @@ namespace App.Avatars {
         }
 
         private void UpdateInputMove() {
-            if (FocusHelper.FocusType == FocusHelper.FocusState.FocusNpc) {
+            if (FocusHelper.FocusType == FocusHelper.FocusKind.FocusNpc) {
                 return;
             }
             // With the joystick released the state is set to stop; any pending touch move is then

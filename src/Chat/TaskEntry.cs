@@ -1,0 +1,28 @@
+using App.Avatars;
+
+/// <summary>
+/// One task the role holds: its id and its state, told by element (Air: completed, Water: new,
+/// Earth: in progress).
+/// </summary>
+public class TaskEntry
+{
+    private int id;
+
+    private Element state;
+
+    public TaskEntry(int id, Element state)
+    {
+        this.id = id;
+        this.state = state;
+    }
+
+    public int a()
+    {
+        return id;
+    }
+
+    public Element b()
+    {
+        return state;
+    }
+}

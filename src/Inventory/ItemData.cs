@@ -1,0 +1,63 @@
+using Metadata;
+using UnityEngine;
+
+/// <summary>
+/// One award of an activity: its config, whether it can be claimed, and the count shown.
+/// </summary>
+public class ItemData
+{
+    /// <summary>
+    /// a: not reached, b: claimed, c: can be claimed.
+    /// </summary>
+    public enum AwardStatus
+    {
+        a,
+        b,
+        c
+    }
+
+    public ActivityAwardConfig bww;
+
+    public ItemData.AwardStatus bwv;
+
+    public int bwx = 1;
+
+    public static ItemData a(ActivityAwardConfig config)
+    {
+        return new ItemData
+        {
+            bww = config
+        };
+    }
+
+    /// <summary>
+    /// Puts the activity's and the award's names into a reward hint.
+    /// </summary>
+    public static string a(string hint, string activityName, string awardName)
+    {
+        if (hint == null)
+        {
+            return null;
+        }
+        return hint.Replace("%activityname%", activityName).Replace("%awardname%", awardName);
+    }
+
+    public static string c(ActivityAwardConfig config)
+    {
+        return config.name;
+    }
+
+    /// <summary>
+    /// The award's colour, from its config's 0xRRGGBB value.
+    /// </summary>
+    public Color c()
+    {
+        int rgb = this.bww.color;
+        return new Color(((rgb >> 16) & 0xFF) / 255f, ((rgb >> 8) & 0xFF) / 255f, (rgb & 0xFF) / 255f, 1f);
+    }
+
+    public int b()
+    {
+        return this.bww.count;
+    }
+}
