@@ -13,4 +13,33 @@ public static class ExtendedEnumerable
 			action(item);
 		}
 	}
+
+	public static bool Any<T>(IEnumerable<T> items, Func<T, bool> predicate)
+	{
+		foreach (T item in items)
+		{
+			if (predicate(item))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	public static T FirstOrDefault<T>(IEnumerable<T> items, Func<T, bool> predicate, T defaultValue)
+	{
+		foreach (T item in items)
+		{
+			if (predicate(item))
+			{
+				return item;
+			}
+		}
+		return defaultValue;
+	}
+
+	public static List<T> ToList<T>(IEnumerable<T> items)
+	{
+		return new List<T>(items);
+	}
 }

@@ -447,7 +447,7 @@ namespace Chat
     private static void OnRank(object context)
     {
       RankController rank = UIControllerManager.GetUIController<RankController>("UIRankController");
-      rank.ShowRank(!rank.IsRankVisible(), RankKind.g);
+      rank.ShowRank(!rank.IsRankVisible(), UU.RankKind.g);
     }
 
     private static void OnSocial(object context)

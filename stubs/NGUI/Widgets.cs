@@ -4,10 +4,25 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
     public Material material;
+
+    /// <summary>The widget's transparency, 0 to 1.</summary>
+    public float alpha = 1f;
+
+    /// <summary>Sets the widget's scale to its content's size; the stand-in has no sizes, so the scale becomes 1.</summary>
+    public void MakePixelPerfect()
+    {
+        transform.localScale = Vector3.one;
+    }
 }
 
-public class UITexture : UIWidget { }
-public class UISprite : UIWidget { }
+public class UITexture : UIWidget
+{
+    public Texture mainTexture;
+}
+public class UISprite : UIWidget
+{
+    public string spriteName = string.Empty;
+}
 public class UILabel : UIWidget
 {
     public string text = string.Empty;

@@ -259,5 +259,13 @@ namespace UnityEngine
             else property.SetValue(target, result);
             return true;
         }
+
+        /// <summary>Set once the game asked to quit.</summary>
+        public static bool QuitRequested { get; private set; }
+
+        public static void Quit()
+        {
+            QuitRequested = true;
+        }
     }
 }

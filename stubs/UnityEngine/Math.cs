@@ -283,6 +283,8 @@ namespace UnityEngine
             t = Repeat(t, length * 2f);
             return length - Abs(t - length);
         }
+
+        public static int Max(int a, int b) { return a > b ? a : b; }
     }
 
     public static class Random

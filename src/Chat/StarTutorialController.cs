@@ -1,0 +1,14 @@
+namespace Chat
+{
+    using Data;
+
+    /// <summary>
+    /// The star tutorial's controller.
+    /// </summary>
+    public class StarTutorialController : UIControllerBase
+    {
+        public StarTutorialController(string name) : base(name)
+        {
+        }
+    }
+}
