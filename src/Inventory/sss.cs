@@ -1,0 +1,16 @@
+using LANRAREL;
+using Metadata;
+
+namespace Inventory
+{
+	/// <summary>
+	/// The divine tune activity. Its template adds nothing to the base, so it has no awards and GetStatus
+	/// returns a.
+	/// </summary>
+	public class sss : IActivityStatus
+	{
+		public sss()
+		{
+		}
+	}
+}
