@@ -33,4 +33,14 @@ public static class ExtendedGameObject
 	{
 		return go.activeSelf;
 	}
+
+	/// <summary>
+	/// The component of the child at the path below the transform; null when there is no such
+	/// child or it lacks the component.
+	/// </summary>
+	public static T GetComponentNull<T>(this Transform parent, string path) where T : Component
+	{
+		Transform child = parent.Find(path);
+		return child == null ? null : child.GetComponent<T>();
+	}
 }

@@ -24,4 +24,13 @@ public class ApiManager
     {
         return 0;
     }
+
+    /// <summary>
+    /// Shares the game with the platform account's friends. With no platform account signed in
+    /// nothing is shared.
+    /// </summary>
+    public void c()
+    {
+        App.Avatars.Logger.Info("PlatformApi: no platform account, the game is not shared");
+    }
 }

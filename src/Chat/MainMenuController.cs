@@ -524,7 +524,7 @@ namespace Chat
     private static void OnMail(object context)
     {
       MailController mail = UIControllerManager.GetUIController<MailController>("UIMailController");
-      mail.SetVisible(!mail.IsVisible());
+      mail.SetVisible(!mail.IsVisible);
     }
 
     private static void OnVip(object context)

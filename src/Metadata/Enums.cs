@@ -67,7 +67,7 @@ namespace Metadata
     [Serializable()]
     public enum WorldType
     {
-        LoginWorld, WaitHall, WaitRoom, PlayRoom, RoleCreateRoom, Shop, ItemBag, LauncherWorld
+        LoginWorld, WaitHall, WaitRoom, PlayRoom, RoleCreateRoom, Shop, ItemBag, LauncherWorld, None
     }
     /// <summary>
     /// Explicit values fix each privilege's integer form; a new privilege takes the next unused

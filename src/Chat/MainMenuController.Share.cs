@@ -1,0 +1,13 @@
+namespace Chat
+{
+  public partial class MainMenuController
+  {
+    /// <summary>
+    /// The Share menu item: the game is shared through the platform account.
+    /// </summary>
+    private static void n(object context)
+    {
+      ApiManager.PlatformApi.c();
+    }
+  }
+}
