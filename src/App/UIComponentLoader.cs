@@ -58,6 +58,7 @@ namespace App
         }
 
         private Dictionary<string, ActionMenu> _actionMenus = new Dictionary<string, ActionMenu>();
+        private bool _watchingActionMenus;
         private static UIComponentLoader _instance = new UIComponentLoader();
         private Dictionary<string, int> _priorities = new Dictionary<string, int>();
         private bool _manifestLoaded;
@@ -163,6 +164,11 @@ namespace App
             menu.Callback = callback;
             _actionMenus[key] = menu;
             _UpdateActionMenu(menu);
+            if (!_watchingActionMenus)
+            {
+                _watchingActionMenus = true;
+                Game.StartCoroutine(_WatchActionMenus());
+            }
         }
 
         /// <summary>
@@ -174,14 +180,21 @@ namespace App
         }
 
         /// <summary>
-        /// Checks every watched action menu again and tells those whose open state changed.
+        /// Checks the watched action menus once a frame, while there are any, and tells those whose
+        /// open state changed.
         /// </summary>
-        private void UpdateActionMenus()
+        private IEnumerator _WatchActionMenus()
         {
-            foreach (ActionMenu menu in new List<ActionMenu>(_actionMenus.Values))
+            yield return null;
+            while (_actionMenus.Count > 0)
             {
-                _UpdateActionMenu(menu);
+                foreach (ActionMenu menu in new List<ActionMenu>(_actionMenus.Values))
+                {
+                    _UpdateActionMenu(menu);
+                }
+                yield return null;
             }
+            _watchingActionMenus = false;
         }
 
         private static void _UpdateActionMenu(ActionMenu menu)
@@ -250,7 +263,6 @@ namespace App
             {
                 callback(component);
             }
-            UpdateActionMenus();
         }
     }
 }

@@ -72,7 +72,7 @@ namespace Chat
                     return conf.first_recharge_hint;
                 }
 
-                Inventory.RechargeActivity act = Inventory.ActivityManager.l().a(conf.not_first_hint_activity_id) as Inventory.RechargeActivity;
+                Inventory.RechargeActivity act = Inventory.ActivityManager.GetInstance().GetActivityById(conf.not_first_hint_activity_id) as Inventory.RechargeActivity;
                 // The activity must pass both status checks before a tiered hint is shown.
                 if (act != null && ((Inventory.IActivityStatus)act).f() && ((Inventory.IActivityStatus)act).g())
                 {

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The side panel of message icons: one button per button group, showing how many message groups
-/// it holds.
+/// it holds; a click hands the group to the controller.
 /// </summary>
 public class UILeftMessageIconDlg : MBDlgBase
 {
@@ -12,6 +12,8 @@ public class UILeftMessageIconDlg : MBDlgBase
     /// Whether the back button may close the panel.
     /// </summary>
     public bool RecieveBackButtonMessage = true;
+
+    private LeftMessageIconController _controller;
 
     void Start()
     {
@@ -24,6 +26,11 @@ public class UILeftMessageIconDlg : MBDlgBase
             Show(false);
             return true;
         };
+        _controller = UIControllerManager.GetUIController<LeftMessageIconController>("UILeftMessageIconController");
+        if (_controller != null)
+        {
+            _controller.BindIconDialog(this);
+        }
     }
 
     /// <summary>
@@ -43,11 +50,19 @@ public class UILeftMessageIconDlg : MBDlgBase
             NGUITools.SetActive(button, used);
             if (used)
             {
+                LeftMessageIconController.LeftMessageButtonGroup group = groups[index];
                 UILabel label = button.GetComponentInChildren<UILabel>();
                 if (label != null)
                 {
-                    label.text = groups[index].GroupCount.ToString();
+                    label.text = group.GroupCount.ToString();
                 }
+                UIEventListener.Get(button).onClick = delegate(GameObject go)
+                {
+                    if (_controller != null)
+                    {
+                        _controller.PushButtonGroup(group);
+                    }
+                };
             }
         }
     }

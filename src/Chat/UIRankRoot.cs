@@ -13,8 +13,18 @@ public class UIRankRoot : MBRootBase
     private UITexture _texturePhoto;
     private UILabel _labelFriendRank;
 
-    /// <summary>The table shown.</summary>
-    public UU.RankKind Table;
+    private UU.RankKind _table;
+
+    /// <summary>The table shown; setting it shows the new table.</summary>
+    public UU.RankKind Table
+    {
+        get { return _table; }
+        set
+        {
+            _table = value;
+            UpdateUI();
+        }
+    }
 
     public bool Visible
     {

@@ -62,7 +62,8 @@ namespace App.Avatars
             InventoryManager.Clear();
             TaskRegistry.GetInstance().Clear();
             GlitterManager.GetInstance().Reset();
-            ActivityManager.GetInstance().Initialize();
+            ActivityManager.EnsureInstance();
+            ActivityManager.GetInstance().Reset();
             ConfigRoot.GetInstance().GenerateData();
             global::Inventory.UserDataGenerator.GenerateMainUserData();
             global::Data.RoomCache.Clear();
