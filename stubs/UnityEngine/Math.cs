@@ -289,7 +289,10 @@ namespace UnityEngine
 
         public static int Min(int a, int b) { return a < b ? a : b; }
 
+        public static int Max(int a, int b) { return a > b ? a : b; }
+
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
+
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
     }
 
