@@ -587,7 +587,7 @@ namespace Chat
 
     private static void OnForum(object context)
     {
-      ForumManager.e().m();
+      ForumManager.GetInstance().m();
     }
 
     private static void OnErrorFeedback(object context)
@@ -641,7 +641,7 @@ namespace Chat
       List<MenuItem> temp = new List<MenuItem>();
       MainMenu m = Config.Item<MainMenu>();
       int i;
-      if (Game.Instance.NetworkState == LANRAREL.NetworkState.Common)
+      if (Game.Instance.NetworkState == LANRAREL.NetworkState.Onine)
       {
         for (i = 0; i < m.items.Length; i++)
         {

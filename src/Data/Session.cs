@@ -38,6 +38,14 @@ namespace Data
 		}
 
 		/// <summary>
+		/// The role the account logged in with, 0 when it has none yet.
+		/// </summary>
+		public void SetRoleId(long pRoleId)
+		{
+			this.roleId = pRoleId;
+		}
+
+		/// <summary>
 		/// True while the account creates its first role.
 		/// </summary>
 		public bool o()

@@ -1,7 +1,7 @@
 namespace Inventory
 {
     /// <summary>
-    /// The main user's data: the account's user name and the brief info of its role, made anew for each
+    /// The main user's data: the account's user name, and the brief info and worn items of its role, made anew for each
     /// login by UserDataGenerator.
     /// </summary>
     public class PlayerStorage
@@ -10,6 +10,7 @@ namespace Inventory
 
         private string _userName = string.Empty;
         private LANRAREL.Rpcdata.PlayerBriefInfo _briefInfo;
+        private LANRAREL.Common.RpcDataVector<LANRAREL.Rpcdata.GInventory> _equipment;
 
         public static PlayerStorage GetInstance()
         {
@@ -29,6 +30,14 @@ namespace Inventory
         public void a(LANRAREL.Rpcdata.PlayerBriefInfo briefInfo)
         {
             _briefInfo = briefInfo;
+        }
+
+        /// <summary>
+        /// The items the role wears.
+        /// </summary>
+        public void a(LANRAREL.Common.RpcDataVector<LANRAREL.Rpcdata.GInventory> equipment)
+        {
+            _equipment = equipment;
         }
     }
 }

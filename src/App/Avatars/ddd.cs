@@ -498,8 +498,8 @@ namespace App.Avatars {
         }
 
         public void ApplyBriefInfo(LANRAREL.Rpcdata.PlayerBriefInfo roleInfo) {
-            global::Inventory.PlayerStorage.m().a(roleInfo);
-            global::Inventory.PlayerStorage.m().a(roleInfo.equipment);
+            global::Inventory.PlayerStorage.GetInstance().a(roleInfo);
+            global::Inventory.PlayerStorage.GetInstance().a(roleInfo.equipment);
             this.SetPlayerName(roleInfo.name.ToString());
             ((Player)this).a(global::Data.Session.GetInstance().l());
             Character equipment = new Character(this.gtd);
