@@ -1,15 +1,4 @@
 // Placeholders of the rooms area: each is replaced by its real class and then deleted from this file.
-public class EventCenter {}
-public class ExtendedArray {}
-public class GameLoop {}
-public class GameOptions {}
-public class JudgeType {}
-public class LL {}
-public class LotteryManager {}
-public class MBCollector {}
-public class MBLoadingProgress { public delegate void ProgressCallback(); }
-namespace Inventory { public class RoleCreateState {} }
-public class SlotRoller {}
 public class UIItemHintDlg : MBDlgBase {}
 public class UILevelupDlg : MBDlgBase {}
 public class UIPlayRoomRoot : MBRootBase {}
@@ -25,7 +14,6 @@ public class UITigerLotteryDlg : MBDlgBase {}
 public class UIUpdateInfoRoot : MBRootBase {}
 public class UIVIPRoot : MBRootBase {}
 public class WaitHallController : Data.UIControllerBase { public WaitHallController(string n):base(n){} public WaitHallController():base(""){} }
-public class WordsManager {}
 namespace Data { public class iiii {} }
 namespace Data { public class nnn {} }
 namespace Inventory { public class ww { public class xx{} } }

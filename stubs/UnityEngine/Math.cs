@@ -292,5 +292,8 @@ namespace UnityEngine
         public static float value { get { return (float)s_Random.NextDouble(); } }
 
         public static float Range(float min, float max) { return min + (max - min) * value; }
+
+        /// <summary>An int from min (inclusive) to max (exclusive), as Unity's int overload.</summary>
+        public static int Range(int min, int max) { return max <= min ? min : s_Random.Next(min, max); }
     }
 }

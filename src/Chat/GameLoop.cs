@@ -1,0 +1,44 @@
+using App.Avatars;
+using Metadata;
+
+/// <summary>
+/// The world of a waiting room: the room's shared state while the player is in it.
+/// </summary>
+public class GameLoop : GameWorld
+{
+    /// <summary>
+    /// What the room counts for everybody in it.
+    /// </summary>
+    public class RoomState
+    {
+        public int total_bless_value;
+    }
+
+    private RoomState _room = new RoomState();
+
+    /// <summary>
+    /// The waiting room the player is in, or null outside one.
+    /// </summary>
+    public static GameLoop t()
+    {
+        return GameWorld.GetWorldHost() as GameLoop;
+    }
+
+    /// <summary>
+    /// Leaves the waiting room for the hall's world.
+    /// </summary>
+    public static void m()
+    {
+        RoleCreateRoom2.Enter();
+    }
+
+    public RoomState x()
+    {
+        return _room;
+    }
+
+    public override WorldType GetWorldType()
+    {
+        return WorldType.WaitRoom;
+    }
+}

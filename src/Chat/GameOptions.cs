@@ -1,0 +1,46 @@
+using Metadata;
+
+/// <summary>
+/// The options of the game being played, all given by its mode.
+/// </summary>
+public class GameOptions
+{
+    private static GameOptions _instance = new GameOptions();
+
+    private GameMode _mode;
+
+    public static GameOptions j()
+    {
+        return _instance;
+    }
+
+    public void SetMode(GameMode mode)
+    {
+        _mode = mode;
+    }
+
+    /// <summary>
+    /// Team mode: the team panels show.
+    /// </summary>
+    public bool c()
+    {
+        return _mode == GameMode.StarTeam || _mode == GameMode.StarBubbleTeam;
+    }
+
+    /// <summary>
+    /// Touch mode: the notes come in four pieces, one for each quarter of the screen.
+    /// </summary>
+    public bool d()
+    {
+        return _mode == GameMode.StarTouch || _mode == GameMode.StarTouchLovers || _mode == GameMode.StarTouchQuestion;
+    }
+
+    /// <summary>
+    /// Lovers mode: players dance as couples.
+    /// </summary>
+    public bool f()
+    {
+        return _mode == GameMode.StarLovers || _mode == GameMode.StarBubbleLovers || _mode == GameMode.StarTouchLovers
+            || _mode == GameMode.StarNormalRandomLover;
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+
+/// <summary>
+/// The game's event hub: one instance that hands each raised event to its listeners.
+/// </summary>
+public class EventCenter
+{
+    public enum EventType
+    {
+        b,
+        c,
+    }
+
+    private static EventCenter _instance = new EventCenter();
+
+    /// <summary>
+    /// Called with every raised event.
+    /// </summary>
+    public event Action<EventType> Raised;
+
+    public static EventCenter c()
+    {
+        return _instance;
+    }
+
+    public void a(EventType type)
+    {
+        Action<EventType> handler = Raised;
+        if (handler != null)
+        {
+            handler(type);
+        }
+    }
+}
