@@ -1,4 +1,5 @@
 using System.Collections;
+using App;
 using Chat;
 using Data;
 using Inventory;

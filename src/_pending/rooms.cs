@@ -1,8 +1,6 @@
 // Placeholders of the rooms area: each is replaced by its real class and then deleted from this file.
 public class UIItemHintDlg : MBDlgBase {}
 public class UILevelupDlg : MBDlgBase {}
-public class UIPlayRoomRoot : MBRootBase {}
-public class UIRoleCreateRoomRoot : MBRootBase {}
 public class UIRoomInfoDlg : MBDlgBase {}
 public class UIScoreListCareerMulti : MBRootBase {}
 public class UIScoreListCareerSingle : MBRootBase {}
@@ -13,8 +11,6 @@ public class UISyntheticRoot : MBRootBase {}
 public class UITigerLotteryDlg : MBDlgBase {}
 public class UIUpdateInfoRoot : MBRootBase {}
 public class UIVIPRoot : MBRootBase {}
-public class WaitHallController : Data.UIControllerBase { public WaitHallController(string n):base(n){} public WaitHallController():base(""){} }
 namespace Data { public class iiii {} }
 namespace Data { public class nnn {} }
-namespace Inventory { public class ww { public class xx{} } }
 namespace Framework { class _Placeholder{} }

@@ -246,7 +246,7 @@ namespace UnityEngine
         public float lengthScale { get; set; }
     }
 
-    public enum WrapMode { Loop = 2 }
+    public enum WrapMode { Once = 1, Loop = 2 }
 
     public enum PlayMode { StopAll = 4 }
 
@@ -313,6 +313,18 @@ namespace UnityEngine
         public IEnumerator GetEnumerator()
         {
             return m_States.GetEnumerator();
+        }
+
+        /// <summary>Plays the clip and stops the others, as Unity's default mode.</summary>
+        public bool Play(string animation)
+        {
+            return Play(animation, PlayMode.StopAll);
+        }
+
+        public bool IsPlaying(string name)
+        {
+            AnimationState state = this[name];
+            return state != null && state.enabled;
         }
     }
 

@@ -1,0 +1,15 @@
+namespace Inventory
+{
+    /// <summary>
+    /// The dance room's places.
+    /// </summary>
+    public class ww
+    {
+        /// <summary>
+        /// A stand in the dance room, keying the transforms the room's objects register.
+        /// </summary>
+        public enum xx
+        {
+        }
+    }
+}

@@ -1,0 +1,131 @@
+using System.Collections;
+using System.Collections.Generic;
+using App.Avatars;
+using App.Transforms;
+using UnityEngine;
+
+namespace Data
+{
+    /// <summary>
+    /// The wait hall: its screen, the character standing in it and the rooms it lists.
+    /// </summary>
+    public class WaitHallController : UIControllerBase
+    {
+        /// <summary>
+        /// The hall's interface level, named after the root that its start script adds.
+        /// </summary>
+        private const string LevelName = "UIWaitHallRoot";
+
+        private static CharacterDisplay display;
+
+        private bool locked;
+
+        public WaitHallController(string name) : base(name)
+        {
+        }
+
+        public override IEnumerator LoadView()
+        {
+            yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(LevelName, false));
+            yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(LevelName));
+        }
+
+        /// <summary>
+        /// Puts that character in the hall in place of the one there; null leaves the hall empty.
+        /// </summary>
+        public static void a(CharacterDisplay character)
+        {
+            if (display != null && display != character)
+            {
+                display.SetRenderersEnabled(false);
+            }
+            display = character;
+            if (display != null)
+            {
+                display.SetRenderersEnabled(true);
+            }
+        }
+
+        /// <summary>
+        /// The character standing in the hall.
+        /// </summary>
+        public CharacterDisplay s()
+        {
+            return display;
+        }
+
+        /// <summary>
+        /// Shows the hall's character again.
+        /// </summary>
+        public void q()
+        {
+            if (display != null)
+            {
+                display.SetRenderersEnabled(true);
+            }
+        }
+
+        /// <summary>
+        /// Shows or hides the hall's screen; a locked hall stays shown.
+        /// </summary>
+        public void c(bool show)
+        {
+            if (!show && locked)
+            {
+                return;
+            }
+            GameObject root = UIRootObjectMananger.GetRoot(LevelName);
+            if (root != null)
+            {
+                NGUITools.SetActive(root, show);
+            }
+        }
+
+        /// <summary>
+        /// Opens the hall, unlocked.
+        /// </summary>
+        public void l()
+        {
+            locked = false;
+            c(true);
+        }
+
+        /// <summary>
+        /// Opens the hall; a locked one is not hidden until it is opened unlocked.
+        /// </summary>
+        public void b(bool lockHall)
+        {
+            c(true);
+            locked = lockHall;
+        }
+
+        /// <summary>
+        /// Shows the hall with its character, as the world enters it.
+        /// </summary>
+        public void d()
+        {
+            c(true);
+            q();
+        }
+
+        /// <summary>
+        /// Puts the fresh brief in place of the listed room of the same id, then tells the list's
+        /// watchers.
+        /// </summary>
+        public void UpdateRoom(RoomBrief brief)
+        {
+            RoomList rooms = RoomList.Instance();
+            List<RoomBrief> list = rooms.GetRooms();
+            int index = list.FindIndex(room => room.Id == brief.Id);
+            if (index < 0)
+            {
+                return;
+            }
+            list[index] = brief;
+            if (rooms.Changed != null)
+            {
+                rooms.Changed(rooms);
+            }
+        }
+    }
+}
