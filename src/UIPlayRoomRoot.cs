@@ -125,12 +125,18 @@ public class UIPlayRoomRoot : MBRootBase
     public void UpdateComboNum(int combo)
     {
         _labelCombo.text = combo.ToString();
-        MBVosCombo.UpdateComboNum(combo);
     }
 
+    /// <summary>
+    /// Shows the judge part's child named after the grade, and hides the others.
+    /// </summary>
     public void ShowJudgeResult(JudgeType type)
     {
-        MBVosJudge.Play(type);
+        Transform judge = _hud.GetDlgItem("PlayRoomJudge").transform;
+        foreach (Transform child in judge)
+        {
+            NGUITools.SetActive(child.gameObject, child.name == type.ToString());
+        }
     }
 
     /// <summary>

@@ -1,7 +1,6 @@
 // Placeholders of the rooms area: each is replaced by its real class and then deleted from this file.
 public class UIItemHintDlg : MBDlgBase {}
 public class UILevelupDlg : MBDlgBase {}
-public class UIRoomInfoDlg : MBDlgBase {}
 public class UIScoreListCareerMulti : MBRootBase {}
 public class UIScoreListCareerSingle : MBRootBase {}
 public class UIScoreListLoversRoot : MBRootBase {}
@@ -9,8 +8,6 @@ public class UIScoreListRoot : MBRootBase {}
 public class UIScoreListStageAward {}
 public class UISyntheticRoot : MBRootBase {}
 public class UITigerLotteryDlg : MBDlgBase {}
-public class UIUpdateInfoRoot : MBRootBase {}
-public class UIVIPRoot : MBRootBase {}
 namespace Data { public class iiii {} }
 namespace Data { public class nnn {} }
 namespace Framework { class _Placeholder{} }
