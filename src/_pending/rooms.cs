@@ -1,11 +1,4 @@
 // Placeholders of the rooms area: each is replaced by its real class and then deleted from this file.
-public class UIItemHintDlg : MBDlgBase {}
-public class UILevelupDlg : MBDlgBase {}
-public class UIScoreListCareerMulti : MBRootBase {}
-public class UIScoreListCareerSingle : MBRootBase {}
-public class UIScoreListLoversRoot : MBRootBase {}
-public class UIScoreListRoot : MBRootBase {}
-public class UIScoreListStageAward {}
 public class UISyntheticRoot : MBRootBase {}
 public class UITigerLotteryDlg : MBDlgBase {}
 namespace Data { public class iiii {} }

@@ -7,14 +7,20 @@ public class UIWidget : MonoBehaviour
 }
 
 public class UITexture : UIWidget { }
-public class UISprite : UIWidget { }
+public class UISprite : UIWidget
+{
+    public string spriteName = string.Empty;
+}
 public class UILabel : UIWidget
 {
     public string text = string.Empty;
 }
 
 public class UITextList : MonoBehaviour { }
-public class UICheckbox : MonoBehaviour { }
+public class UICheckbox : MonoBehaviour
+{
+    public bool isChecked;
+}
 public class UIButtonColor : MonoBehaviour { }
 public class UIButton : UIButtonColor { }
 public class UIImageButton : MonoBehaviour { }
