@@ -13,4 +13,19 @@ public static class ExtendedEnumerable
 			action(item);
 		}
 	}
+
+	/// <summary>
+	/// Whether any item meets the condition.
+	/// </summary>
+	public static bool Any<T>(IEnumerable<T> items, Func<T, bool> predicate)
+	{
+		foreach (T item in items)
+		{
+			if (predicate(item))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
 }
