@@ -66,5 +66,15 @@ namespace App.Transforms
 		{
 			return c() + "/" + Md5TableName;
 		}
+
+		/// <summary>
+		/// Set once the wait hall's data level has been loaded and kept.
+		/// </summary>
+		public static bool hro;
+
+		/// <summary>
+		/// Set once the data the hall's world fetches before its controllers load is in.
+		/// </summary>
+		public static bool hrp;
 	}
 }
