@@ -12,16 +12,11 @@ public static class LotteryManager
 {
     private static LotteryItemBase _current;
 
-    private static bool _listening;
-
     public static void SetCurrent(LotteryItemBase lottery)
     {
         _current = lottery;
-        if (!_listening)
-        {
-            _listening = true;
-            MessageDispatcher.AddCommandHandler("LotteryManager", ItemLotteryOpenNotify.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnLotteryOpen);
-        }
+        // A registration under the same tag replaces the earlier one.
+        MessageDispatcher.AddCommandHandler("LotteryManager", ItemLotteryOpenNotify.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnLotteryOpen);
     }
 
     public static LotteryItemBase GetCurrent()

@@ -5,7 +5,7 @@ using LANRAREL;
 namespace Data
 {
     /// <summary>
-    /// Fetches the player's inventory from the server once a session: g() tells whether it has
+    /// Fetches the player's inventory from the server once a run: g() tells whether it has
     /// come, a() asks for it.
     /// </summary>
     public class iiii
@@ -15,13 +15,6 @@ namespace Data
         private bool requested;
 
         private bool received;
-
-        private iiii()
-        {
-            // Only notes the answer's arrival; returning false leaves it to the inventory's own
-            // handlers.
-            MessageDispatcher.AddCommandHandler("iiii", InventoryGet_Re.COMMAND_TYPE, MessageDispatcher.BaseLimit, OnInventory);
-        }
 
         public static iiii h()
         {
@@ -39,6 +32,9 @@ namespace Data
         public void a()
         {
             requested = true;
+            // Only notes the answer's arrival; returning false leaves it to the inventory's own
+            // handlers.
+            MessageDispatcher.AddCommandHandler("iiii", InventoryGet_Re.COMMAND_TYPE, MessageDispatcher.BaseLimit, OnInventory);
             CommandSender.Send(new InventoryGet());
         }
 
