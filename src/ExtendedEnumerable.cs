@@ -14,6 +14,9 @@ public static class ExtendedEnumerable
 		}
 	}
 
+	/// <summary>
+	/// Whether any item meets the condition.
+	/// </summary>
 	public static bool Any<T>(IEnumerable<T> items, Func<T, bool> predicate)
 	{
 		foreach (T item in items)

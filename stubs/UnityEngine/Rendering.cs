@@ -314,6 +314,18 @@ namespace UnityEngine
         {
             return m_States.GetEnumerator();
         }
+
+        /// <summary>Plays the clip and stops the others, as Unity's default mode.</summary>
+        public bool Play(string animation)
+        {
+            return Play(animation, PlayMode.StopAll);
+        }
+
+        public bool IsPlaying(string name)
+        {
+            AnimationState state = this[name];
+            return state != null && state.enabled;
+        }
     }
 
     public class Animator : Behaviour { }
