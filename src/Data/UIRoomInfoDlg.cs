@@ -39,7 +39,7 @@ namespace Framework
         /// <summary>
         /// Shows the room's brief; the server's reply, when there is one, comes for that same room.
         /// </summary>
-        public void RefreshRoomInfo(GetRoomBriefInfo_Re response, RoomBrief brief)
+        public void RefreshRoomInfo(LANRAREL.GetRoomBriefInfo_Re response, RoomBrief brief)
         {
             _labelId.text = brief.Id.ToString();
             _labelName.text = brief.Name;
