@@ -24,6 +24,11 @@ public class MBDlgBase : MonoBehaviour
 	/// </summary>
 	public bool ClickModalPanelToClose { get; set; }
 
+	/// <summary>
+	/// The screen root that created the dialog.
+	/// </summary>
+	public MBRootBase Root { get; set; }
+
 	private UICtrlGroup _ctrlGroup;
 
 	/// <summary>

@@ -11,6 +11,11 @@ public class MBRootBase : MonoBehaviour
 {
 	private List<MBDlgBase> _dialogs = new List<MBDlgBase>();
 
+	/// <summary>
+	/// How long the screen stays loaded once hidden, in seconds; -1 keeps it for good.
+	/// </summary>
+	public float LifeTime = -1f;
+
 	void Awake()
 	{
 		UIRootObjectMananger.Add(name, gameObject);
@@ -20,6 +25,14 @@ public class MBRootBase : MonoBehaviour
 			dialog.Init();
 		}
 		OnPostInit();
+	}
+
+	void OnDisable()
+	{
+		if (LifeTime >= 0f)
+		{
+			Destroy(gameObject, LifeTime);
+		}
 	}
 
 	protected virtual void OnPreInit()
@@ -42,6 +55,7 @@ public class MBRootBase : MonoBehaviour
 			return null;
 		}
 		MBDlgBase dialog = (MBDlgBase)(item.GetComponent(type) ?? item.gameObject.AddComponent(type));
+		dialog.Root = this;
 		_dialogs.Add(dialog);
 		return item.gameObject;
 	}

@@ -198,7 +198,7 @@ namespace Chat
                                     var recruitmsg = new FactionHugeSpeakerInviteContent();
                                     os.unmarshal(recruitmsg);
                                     Channel = ChatChannel.bighorn;
-                                    var linkName = string.Format(ConfigRoot.a().f().recruitHornLinkMsg, recruitmsg.factionname.ToString());
+                                    var linkName = string.Format(ConfigRoot.GetInstance().GetClubStrings().recruitHornLinkMsg, recruitmsg.factionname.ToString());
                                     Content = string.Format("{0}[@{1} factionapply_{2}_{3}]", recruitmsg.user_words.ToString(), linkName, recruitmsg.factionid.ToString(), recruitmsg.factionname.ToString());
                                     break;
                                 }
@@ -208,7 +208,7 @@ namespace Chat
                                     var recruitmsg = new FactionHugeSpeakerInviteContent();
                                     os.unmarshal(recruitmsg);
                                     Channel = ChatChannel.luxuryhorn;
-                                    var linkName = string.Format(ConfigRoot.a().f().recruitHornLinkMsg, recruitmsg.factionname.ToString());
+                                    var linkName = string.Format(ConfigRoot.GetInstance().GetClubStrings().recruitHornLinkMsg, recruitmsg.factionname.ToString());
                                     Content = string.Format("{0}[@{1} factionapply_{2}_{3}]", recruitmsg.user_words.ToString(), linkName, recruitmsg.factionid.ToString(), recruitmsg.factionname.ToString());
                                     break;
                                 }

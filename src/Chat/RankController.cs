@@ -28,7 +28,7 @@ namespace Chat
 
             ii.MessageBus.a(OnGetSelfInfo);
             // No matching removal for the club callback appears in UnregisterEvents.
-            ConfigRoot.a().a(OnChangeClub);
+            ConfigRoot.GetInstance().a(OnChangeClub);
         }
 
         private void OnChangeClub(long id)

@@ -74,7 +74,7 @@ namespace Chat
 
                 Inventory.RechargeActivity act = Inventory.ActivityManager.GetInstance().GetActivityById(conf.not_first_hint_activity_id) as Inventory.RechargeActivity;
                 // The activity must pass both status checks before a tiered hint is shown.
-                if (act != null && ((Inventory.IActivityStatus)act).f() && ((Inventory.IActivityStatus)act).g())
+                if (act != null && ((Inventory.IActivityStatus)act).IsInTimeRange() && ((Inventory.IActivityStatus)act).IsVisible())
                 {
                     int tier = act.h();
                     if (tier >= 0)

@@ -154,7 +154,7 @@ namespace App.Avatars
 		
 		private static IEnumerator WorldDataRoutine(bool firstTime)
 		{
-			if ((int)global::Inventory.VolumeSettings.e() == 0 && !DownloadPaths.hro)
+			if ((int)global::Inventory.VolumeSettings.GetMode() == 0 && !DownloadPaths.hro)
 			{
 				//japanese scene takes longer time to load,so download it before waiting hall.(NOTICE:scene is depandent by this waiting prefab)
 				yield return Game.StartCoroutine(InterfaceBundle.LoadLevel("UIPrefabs_WaitHallData", false));
