@@ -15,4 +15,13 @@ public static class NGUITools
     {
         if (clip != null) lastPlayedSound = clip;
     }
+
+    /// <summary>The first enabled camera that sees the layer.</summary>
+    public static Camera FindCameraForLayer(int layer)
+    {
+        int layerMask = 1 << layer;
+        foreach (Camera cam in Camera.allCameras)
+            if ((cam.cullingMask & layerMask) != 0) return cam;
+        return null;
+    }
 }

@@ -1,4 +1,4 @@
-// Stand-ins for Unity 4's Vector2, Vector3, Quaternion, Color, Mathf and Random: the real math for the
+// Stand-ins for Unity 4's Vector2, Vector3, Quaternion, Color, Rect, Mathf and Random: the real math for the
 // members the game calls.
 using System;
 
@@ -14,6 +14,17 @@ namespace UnityEngine
         public static Vector2 one { get { return new Vector2(1f, 1f); } }
 
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+
+        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
+        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
+
+        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
+
+        public void Normalize()
+        {
+            float m = magnitude;
+            this = m > 1e-5f ? new Vector2(x / m, y / m) : zero;
+        }
 
         public override bool Equals(object other) { return other is Vector2 && x.Equals(((Vector2)other).x) && y.Equals(((Vector2)other).y); }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
@@ -282,6 +293,28 @@ namespace UnityEngine
         {
             t = Repeat(t, length * 2f);
             return length - Abs(t - length);
+        }
+
+        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
+        public static float Atan(float f) { return (float)Math.Atan(f); }
+    }
+
+    /// <summary>A rectangle in screen pixels: x and y are its lower-left corner.</summary>
+    public struct Rect
+    {
+        public float x, y, width, height;
+
+        public Rect(float left, float top, float width, float height)
+        {
+            x = left;
+            y = top;
+            this.width = width;
+            this.height = height;
+        }
+
+        public bool Contains(Vector2 point)
+        {
+            return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
         }
     }
 

@@ -122,6 +122,8 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
+        public bool enabled { get; set; } = true;
+
         [SerializeField] Material[] m_SharedMaterials = new Material[0];
         bool m_Instanced;
 
@@ -215,6 +217,82 @@ namespace UnityEngine
         public static Camera current { get { return null; } }
 
         public void Render() { }
+
+        /// <summary>The projection the screen conversions use: an orthographic camera (NGUI's) sees
+        /// orthographicSize world units above and below its centre, a perspective one fieldOfView
+        /// degrees from bottom to top.</summary>
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 5f;
+        public float fieldOfView { get; set; } = 60f;
+        public float nearClipPlane { get; set; } = 0.3f;
+
+        /// <summary>The layers the camera sees, a bit a layer.</summary>
+        public int cullingMask { get; set; } = -1;
+
+        /// <summary>The enabled cameras of the active objects.</summary>
+        public static Camera[] allCameras
+        {
+            get
+            {
+                List<Camera> result = new List<Camera>();
+                foreach (GameObject go in Engine.AllObjects())
+                {
+                    if (!go.activeInHierarchy) continue;
+                    foreach (Camera c in go.GetComponents<Camera>())
+                        if (c.enabled) result.Add(c);
+                }
+                return result.ToArray();
+            }
+        }
+
+        float aspect { get { return (float)Screen.width / Screen.height; } }
+
+        /// <summary>Half the height of the view in world units at the given distance from the camera.</summary>
+        float HalfHeight(float depth)
+        {
+            return orthographic ? orthographicSize : depth * (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+        }
+
+        /// <summary>Pixels from the lower-left corner, and z the distance in front of the camera.</summary>
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float half = HalfHeight(local.z);
+            if (half == 0f) return new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, local.z);
+            return new Vector3((local.x / (half * aspect) + 1f) * 0.5f * Screen.width,
+                (local.y / half + 1f) * 0.5f * Screen.height, local.z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            float half = HalfHeight(position.z);
+            Vector3 local = new Vector3((position.x / Screen.width * 2f - 1f) * half * aspect,
+                (position.y / Screen.height * 2f - 1f) * half, position.z);
+            return transform.position + transform.rotation * local;
+        }
+
+        /// <summary>From the near plane through the screen point.</summary>
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+            Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));
+            return new Ray(near, far - near);
+        }
+    }
+
+    /// <summary>A text drawn on the screen at its transform's viewport position (0..1) plus pixelOffset.
+    /// The stand-in's font is monospaced, 8 by 16 pixels a character.</summary>
+    public class GUIText : Behaviour
+    {
+        public string text { get; set; } = string.Empty;
+        public Vector2 pixelOffset { get; set; }
+
+        public Rect GetScreenRect()
+        {
+            Vector3 p = transform.position;
+            string t = text ?? string.Empty;
+            return new Rect(p.x * Screen.width + pixelOffset.x, p.y * Screen.height + pixelOffset.y, t.Length * 8f, 16f);
+        }
     }
 
     public class Light : Behaviour
@@ -225,7 +303,19 @@ namespace UnityEngine
 
     public class Collider : Component { }
 
-    public class Rigidbody : Component { }
+    public class Rigidbody : Component
+    {
+        public bool useGravity { get; set; } = true;
+        public bool isKinematic { get; set; }
+
+        /// <summary>Held, not simulated: an impulse changes the velocity by force over a mass of 1.</summary>
+        public Vector3 velocity { get; set; }
+
+        public void AddForce(Vector3 force, ForceMode mode)
+        {
+            if (mode == ForceMode.Impulse) velocity += force;
+        }
+    }
 
     public class AudioClip : Object { }
 
@@ -246,7 +336,7 @@ namespace UnityEngine
         public float lengthScale { get; set; }
     }
 
-    public enum WrapMode { Loop = 2 }
+    public enum WrapMode { Once = 1, Loop = 2 }
 
     public enum PlayMode { StopAll = 4 }
 
@@ -288,6 +378,17 @@ namespace UnityEngine
         public AnimationState this[string name]
         {
             get { return m_States.Find(s => s.name == name); }
+        }
+
+        public bool Play(string animation)
+        {
+            return Play(animation, PlayMode.StopAll);
+        }
+
+        public bool IsPlaying(string name)
+        {
+            AnimationState state = this[name];
+            return state != null && state.enabled;
         }
 
         public bool Play(string animation, PlayMode mode)

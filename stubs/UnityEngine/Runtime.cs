@@ -1,4 +1,4 @@
-// Stand-ins for Unity 4's Time, Input, Screen, Debug, the yield instructions and the script attributes.
+// Stand-ins for Unity 4's Time, Input (with Touch), Screen, Debug, the yield instructions and the script attributes.
 // The player and the tests feed Input and Screen through their setters.
 using System;
 using System.Collections.Generic;
@@ -42,6 +42,19 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
 
+        static Touch[] s_Touches = new Touch[0];
+
+        /// <summary>The fingers on the screen this frame; the player and the tests set them.</summary>
+        public static Touch[] touches
+        {
+            get { return (Touch[])s_Touches.Clone(); }
+            set { s_Touches = value ?? new Touch[0]; }
+        }
+
+        public static int touchCount { get { return s_Touches.Length; } }
+
+        public static Touch GetTouch(int index) { return s_Touches[index]; }
+
         /// <summary>Feeds a key or mouse button (KeyCode.Mouse0, Mouse1) press; it is down from the next frame.</summary>
         public static void Press(KeyCode key)
         {
@@ -72,10 +85,31 @@ namespace UnityEngine
             s_Down.Clear();
             s_Up.Clear();
             mousePosition = Vector3.zero;
+            s_Touches = new Touch[0];
         }
 
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
+    }
+
+    public enum TouchPhase { Began = 0, Ended = 3, Canceled = 4 }
+
+    public struct Touch
+    {
+        readonly int m_FingerId;
+        readonly Vector2 m_Position;
+        readonly TouchPhase m_Phase;
+
+        public Touch(int fingerId, Vector2 position, TouchPhase phase)
+        {
+            m_FingerId = fingerId;
+            m_Position = position;
+            m_Phase = phase;
+        }
+
+        public int fingerId { get { return m_FingerId; } }
+        public Vector2 position { get { return m_Position; } }
+        public TouchPhase phase { get { return m_Phase; } }
     }
 
     public enum KeyCode
