@@ -1,4 +1,3 @@
 // Placeholders of the avatars area: each is replaced by its real class and then deleted from this file.
 public class ActionState {}
 public class ActionStateKind {}
-public class WaitingRoomController : Data.UIControllerBase { public WaitingRoomController(string n):base(n){} public WaitingRoomController():base(""){} }

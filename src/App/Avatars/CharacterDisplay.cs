@@ -665,7 +665,7 @@ namespace App.Avatars
             {
                 linkId = flyActions.flyToNormalLinkId;
             }
-            PlayTransition(Character.GetMoveMode(), Character.TransitionMode.a, linkId);
+            PlayTransition(Character.GetMoveMode(), Character.TransitionMode.Ground, linkId);
         }
 
         public void ShowAlternate()
@@ -674,7 +674,7 @@ namespace App.Avatars
             {
                 return;
             }
-            PlayTransition(Character.TransitionMode.a, Character.GetMoveMode(), -1);
+            PlayTransition(Character.TransitionMode.Ground, Character.GetMoveMode(), -1);
         }
 
         /// <summary>
@@ -893,7 +893,7 @@ namespace App.Avatars
                 // simply plays the stand action.
                 PendingSetup = PlayStandAction;
             }
-            else if (to == Character.TransitionMode.a)
+            else if (to == Character.TransitionMode.Ground)
             {
                 // Going to mode a turns the vehicle off, plays the to-normal link once if its
                 // template exists, then settles into the looping stand; a missing template skips
@@ -926,7 +926,7 @@ namespace App.Avatars
                 int stateStandActionID = flyActions.standId;
                 switch (from)
                 {
-                    case Character.TransitionMode.a:
+                    case Character.TransitionMode.Ground:
                         PendingSetup = delegate(GameObject model, Character character)
                         {
                             AnimationTemplate animationTemplate = Template.GetValue(linkActionID) as AnimationTemplate;
