@@ -1,3 +1,1 @@
 // Placeholders of the avatars area: each is replaced by its real class and then deleted from this file.
-public class ActionState {}
-public class ActionStateKind {}

@@ -340,13 +340,19 @@ namespace UnityEngine
 
     public enum PlayMode { StopAll = 4 }
 
-    public class AnimationClip : Object { }
+    public class AnimationClip : Object
+    {
+        /// <summary>Seconds; a stand-in clip holds the length it is given.</summary>
+        public float length { get; set; }
+    }
 
     public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers }
 
     public class AnimationState
     {
         internal AnimationState(string name) { this.name = name; }
+        internal AnimationState(string name, AnimationClip clip) : this(name) { if (clip != null) length = clip.length; }
+        public float length { get; }
         public bool enabled { get; set; }
         public string name { get; }
         public WrapMode wrapMode { get; set; }
@@ -367,7 +373,7 @@ namespace UnityEngine
         public void AddClip(AnimationClip clip, string newName)
         {
             RemoveClip(newName);
-            m_States.Add(new AnimationState(newName) { wrapMode = wrapMode });
+            m_States.Add(new AnimationState(newName, clip) { wrapMode = wrapMode });
         }
 
         public void RemoveClip(string clipName)
