@@ -86,7 +86,7 @@ public class UIWaitingRoomJoyStick : MBDlgBase
         _isJoystickDown = false;
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         Instance = null;
     }
