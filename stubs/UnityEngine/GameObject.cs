@@ -155,8 +155,6 @@ namespace UnityEngine
         public Light light { get { return GetComponent<Light>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
-        public GUIText guiText { get { return GetComponent<GUIText>(); } }
 
         public void SendMessage(string methodName)
         {
@@ -311,5 +309,8 @@ namespace UnityEngine
             }
             return value;
         }
+
+        public Collider collider { get { return GetComponent<Collider>(); } }
+        public GUIText guiText { get { return GetComponent<GUIText>(); } }
     }
 }

@@ -122,8 +122,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
-
         [SerializeField] Material[] m_SharedMaterials = new Material[0];
         bool m_Instanced;
 
@@ -159,6 +157,8 @@ namespace UnityEngine
                 return materials[0];
             }
         }
+
+        public bool enabled { get; set; } = true;
     }
 
     public class MeshRenderer : Renderer { }
@@ -351,11 +351,12 @@ namespace UnityEngine
     public class AnimationState
     {
         internal AnimationState(string name) { this.name = name; }
-        internal AnimationState(string name, AnimationClip clip) : this(name) { if (clip != null) length = clip.length; }
-        public float length { get; }
         public bool enabled { get; set; }
         public string name { get; }
         public WrapMode wrapMode { get; set; }
+
+        internal AnimationState(string name, AnimationClip clip) : this(name) { if (clip != null) length = clip.length; }
+        public float length { get; }
     }
 
     public class Animation : Behaviour, IEnumerable
@@ -386,17 +387,6 @@ namespace UnityEngine
             get { return m_States.Find(s => s.name == name); }
         }
 
-        public bool Play(string animation)
-        {
-            return Play(animation, PlayMode.StopAll);
-        }
-
-        public bool IsPlaying(string name)
-        {
-            AnimationState state = this[name];
-            return state != null && state.enabled;
-        }
-
         public bool Play(string animation, PlayMode mode)
         {
             AnimationState state = this[animation];
@@ -420,6 +410,17 @@ namespace UnityEngine
         public IEnumerator GetEnumerator()
         {
             return m_States.GetEnumerator();
+        }
+
+        public bool Play(string animation)
+        {
+            return Play(animation, PlayMode.StopAll);
+        }
+
+        public bool IsPlaying(string name)
+        {
+            AnimationState state = this[name];
+            return state != null && state.enabled;
         }
     }
 

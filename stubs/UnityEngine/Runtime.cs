@@ -42,19 +42,6 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
 
-        static Touch[] s_Touches = new Touch[0];
-
-        /// <summary>The fingers on the screen this frame; the player and the tests set them.</summary>
-        public static Touch[] touches
-        {
-            get { return (Touch[])s_Touches.Clone(); }
-            set { s_Touches = value ?? new Touch[0]; }
-        }
-
-        public static int touchCount { get { return s_Touches.Length; } }
-
-        public static Touch GetTouch(int index) { return s_Touches[index]; }
-
         /// <summary>Feeds a key or mouse button (KeyCode.Mouse0, Mouse1) press; it is down from the next frame.</summary>
         public static void Press(KeyCode key)
         {
@@ -90,6 +77,19 @@ namespace UnityEngine
 
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
+
+        static Touch[] s_Touches = new Touch[0];
+
+        /// <summary>The fingers on the screen this frame; the player and the tests set them.</summary>
+        public static Touch[] touches
+        {
+            get { return (Touch[])s_Touches.Clone(); }
+            set { s_Touches = value ?? new Touch[0]; }
+        }
+
+        public static int touchCount { get { return s_Touches.Length; } }
+
+        public static Touch GetTouch(int index) { return s_Touches[index]; }
     }
 
     public enum TouchPhase { Began = 0, Ended = 3, Canceled = 4 }
