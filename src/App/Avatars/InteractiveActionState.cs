@@ -4,8 +4,7 @@ namespace App.Avatars
 
 	/// <summary>
 	/// An action two players play together: the owner (the initiator) plays the initiator's clips and,
-	/// when the action is paired, the target plays the acceptor's clips in the same phases. A template
-	/// that isn't an interactive action, or a missing target, leaves the state in kind a at Magnitude.Six.
+	/// when the action is paired, the target plays the acceptor's clips in the same phases.
 	/// </summary>
 	internal class InteractiveActionState : ActionState
 	{
@@ -17,12 +16,6 @@ namespace App.Avatars
 		{
 			this.template = actionTemplate;
 			this.paired = paired;
-			if (this.template == null || target == null)
-			{
-				this.gfe = Magnitude.Six;
-				this.gfb = ActionStateKind.a;
-				return;
-			}
 			this.gfh = this.template.prepare_action_initiator;
 			this.gfi = this.template.stand_action_initiator;
 			this.gfj = this.template.move_action_initiator;
