@@ -158,7 +158,13 @@ namespace UnityEngine
             }
         }
 
-        public bool enabled { get; set; } = true;
+        [SerializeField] bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set { m_Enabled = value; }
+        }
     }
 
     public class MeshRenderer : Renderer { }
@@ -221,13 +227,19 @@ namespace UnityEngine
         /// <summary>The projection the screen conversions use: an orthographic camera (NGUI's) sees
         /// orthographicSize world units above and below its centre, a perspective one fieldOfView
         /// degrees from bottom to top.</summary>
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
-        public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
+        [SerializeField] bool m_Orthographic;
+        [SerializeField] float m_OrthographicSize = 5f;
+        [SerializeField] float m_FieldOfView = 60f;
+        [SerializeField] float m_NearClipPlane = 0.3f;
+        [SerializeField] int m_CullingMask = -1;
+
+        public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
+        public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
+        public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
+        public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
 
         /// <summary>The layers the camera sees, a bit a layer.</summary>
-        public int cullingMask { get; set; } = -1;
+        public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
 
         /// <summary>The enabled cameras of the active objects.</summary>
         public static Camera[] allCameras
@@ -284,14 +296,17 @@ namespace UnityEngine
     /// The stand-in's font is monospaced, 8 by 16 pixels a character.</summary>
     public class GUIText : Behaviour
     {
-        public string text { get; set; } = string.Empty;
-        public Vector2 pixelOffset { get; set; }
+        [SerializeField] string m_Text = string.Empty;
+        [SerializeField] Vector2 m_PixelOffset;
+
+        public string text { get { return m_Text; } set { m_Text = value; } }
+        public Vector2 pixelOffset { get { return m_PixelOffset; } set { m_PixelOffset = value; } }
 
         public Rect GetScreenRect()
         {
             Vector3 p = transform.position;
-            string t = text ?? string.Empty;
-            return new Rect(p.x * Screen.width + pixelOffset.x, p.y * Screen.height + pixelOffset.y, t.Length * 8f, 16f);
+            string t = m_Text ?? string.Empty;
+            return new Rect(p.x * Screen.width + m_PixelOffset.x, p.y * Screen.height + m_PixelOffset.y, t.Length * 8f, 16f);
         }
     }
 
@@ -305,8 +320,11 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
+        [SerializeField] bool m_UseGravity = true;
+        [SerializeField] bool m_IsKinematic;
+
+        public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
+        public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
 
         /// <summary>Held, not simulated: an impulse changes the velocity by force over a mass of 1.</summary>
         public Vector3 velocity { get; set; }
