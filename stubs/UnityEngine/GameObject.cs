@@ -309,5 +309,8 @@ namespace UnityEngine
             }
             return value;
         }
+
+        public Collider collider { get { return GetComponent<Collider>(); } }
+        public GUIText guiText { get { return GetComponent<GUIText>(); } }
     }
 }

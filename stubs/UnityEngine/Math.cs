@@ -1,4 +1,4 @@
-// Stand-ins for Unity 4's Vector2, Vector3, Quaternion, Color, Mathf and Random: the real math for the
+// Stand-ins for Unity 4's Vector2, Vector3, Quaternion, Color, Rect, Mathf and Random: the real math for the
 // members the game calls.
 using System;
 
@@ -18,6 +18,17 @@ namespace UnityEngine
         public override bool Equals(object other) { return other is Vector2 && x.Equals(((Vector2)other).x) && y.Equals(((Vector2)other).y); }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
         public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
+
+        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
+        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
+
+        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
+
+        public void Normalize()
+        {
+            float m = magnitude;
+            this = m > 1e-5f ? new Vector2(x / m, y / m) : zero;
+        }
     }
 
     public struct Vector3
@@ -79,6 +90,12 @@ namespace UnityEngine
 
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
+        public void Set(float newX, float newY, float newZ)
+        {
+            x = newX;
+            y = newY;
+            z = newZ;
+        }
     }
 
     public struct Quaternion
@@ -294,6 +311,27 @@ namespace UnityEngine
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
+        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
+        public static float Atan(float f) { return (float)Math.Atan(f); }
+    }
+
+    /// <summary>A rectangle in screen pixels: x and y are its lower-left corner.</summary>
+    public struct Rect
+    {
+        public float x, y, width, height;
+
+        public Rect(float left, float top, float width, float height)
+        {
+            x = left;
+            y = top;
+            this.width = width;
+            this.height = height;
+        }
+
+        public bool Contains(Vector2 point)
+        {
+            return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
+        }
     }
 
     public static class Random

@@ -157,6 +157,14 @@ namespace UnityEngine
                 return materials[0];
             }
         }
+
+        [SerializeField] bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set { m_Enabled = value; }
+        }
     }
 
     public class MeshRenderer : Renderer { }
@@ -215,6 +223,91 @@ namespace UnityEngine
         public static Camera current { get { return null; } }
 
         public void Render() { }
+
+        /// <summary>The projection the screen conversions use: an orthographic camera (NGUI's) sees
+        /// orthographicSize world units above and below its centre, a perspective one fieldOfView
+        /// degrees from bottom to top.</summary>
+        [SerializeField] bool m_Orthographic;
+        [SerializeField] float m_OrthographicSize = 5f;
+        [SerializeField] float m_FieldOfView = 60f;
+        [SerializeField] float m_NearClipPlane = 0.3f;
+        [SerializeField] int m_CullingMask = -1;
+
+        public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
+        public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
+        public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
+        public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
+
+        /// <summary>The layers the camera sees, a bit a layer.</summary>
+        public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
+
+        /// <summary>The enabled cameras of the active objects.</summary>
+        public static Camera[] allCameras
+        {
+            get
+            {
+                List<Camera> result = new List<Camera>();
+                foreach (GameObject go in Engine.AllObjects())
+                {
+                    if (!go.activeInHierarchy) continue;
+                    foreach (Camera c in go.GetComponents<Camera>())
+                        if (c.enabled) result.Add(c);
+                }
+                return result.ToArray();
+            }
+        }
+
+        float aspect { get { return (float)Screen.width / Screen.height; } }
+
+        /// <summary>Half the height of the view in world units at the given distance from the camera.</summary>
+        float HalfHeight(float depth)
+        {
+            return orthographic ? orthographicSize : depth * (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+        }
+
+        /// <summary>Pixels from the lower-left corner, and z the distance in front of the camera.</summary>
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float half = HalfHeight(local.z);
+            if (half == 0f) return new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, local.z);
+            return new Vector3((local.x / (half * aspect) + 1f) * 0.5f * Screen.width,
+                (local.y / half + 1f) * 0.5f * Screen.height, local.z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            float half = HalfHeight(position.z);
+            Vector3 local = new Vector3((position.x / Screen.width * 2f - 1f) * half * aspect,
+                (position.y / Screen.height * 2f - 1f) * half, position.z);
+            return transform.position + transform.rotation * local;
+        }
+
+        /// <summary>From the near plane through the screen point.</summary>
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+            Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));
+            return new Ray(near, far - near);
+        }
+    }
+
+    /// <summary>A text drawn on the screen at its transform's viewport position (0..1) plus pixelOffset.
+    /// The stand-in's font is monospaced, 8 by 16 pixels a character.</summary>
+    public class GUIText : Behaviour
+    {
+        [SerializeField] string m_Text = string.Empty;
+        [SerializeField] Vector2 m_PixelOffset;
+
+        public string text { get { return m_Text; } set { m_Text = value; } }
+        public Vector2 pixelOffset { get { return m_PixelOffset; } set { m_PixelOffset = value; } }
+
+        public Rect GetScreenRect()
+        {
+            Vector3 p = transform.position;
+            string t = m_Text ?? string.Empty;
+            return new Rect(p.x * Screen.width + m_PixelOffset.x, p.y * Screen.height + m_PixelOffset.y, t.Length * 8f, 16f);
+        }
     }
 
     public class Light : Behaviour
@@ -225,7 +318,22 @@ namespace UnityEngine
 
     public class Collider : Component { }
 
-    public class Rigidbody : Component { }
+    public class Rigidbody : Component
+    {
+        [SerializeField] bool m_UseGravity = true;
+        [SerializeField] bool m_IsKinematic;
+
+        public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
+        public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
+
+        /// <summary>Held, not simulated: an impulse changes the velocity by force over a mass of 1.</summary>
+        public Vector3 velocity { get; set; }
+
+        public void AddForce(Vector3 force, ForceMode mode)
+        {
+            if (mode == ForceMode.Impulse) velocity += force;
+        }
+    }
 
     public class AudioClip : Object { }
 
@@ -250,7 +358,11 @@ namespace UnityEngine
 
     public enum PlayMode { StopAll = 4 }
 
-    public class AnimationClip : Object { }
+    public class AnimationClip : Object
+    {
+        /// <summary>Seconds; a stand-in clip holds the length it is given.</summary>
+        public float length { get; set; }
+    }
 
     public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers }
 
@@ -260,6 +372,9 @@ namespace UnityEngine
         public bool enabled { get; set; }
         public string name { get; }
         public WrapMode wrapMode { get; set; }
+
+        internal AnimationState(string name, AnimationClip clip) : this(name) { if (clip != null) length = clip.length; }
+        public float length { get; }
     }
 
     public class Animation : Behaviour, IEnumerable
@@ -277,7 +392,7 @@ namespace UnityEngine
         public void AddClip(AnimationClip clip, string newName)
         {
             RemoveClip(newName);
-            m_States.Add(new AnimationState(newName) { wrapMode = wrapMode });
+            m_States.Add(new AnimationState(newName, clip) { wrapMode = wrapMode });
         }
 
         public void RemoveClip(string clipName)

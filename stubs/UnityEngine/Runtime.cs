@@ -1,4 +1,4 @@
-// Stand-ins for Unity 4's Time, Input, Screen, Debug, the yield instructions and the script attributes.
+// Stand-ins for Unity 4's Time, Input (with Touch), Screen, Debug, the yield instructions and the script attributes.
 // The player and the tests feed Input and Screen through their setters.
 using System;
 using System.Collections.Generic;
@@ -77,6 +77,7 @@ namespace UnityEngine
             s_Down.Clear();
             s_Up.Clear();
             mousePosition = Vector3.zero;
+            s_Touches = new Touch[0];
         }
 
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
@@ -84,6 +85,39 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
         public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+
+        static Touch[] s_Touches = new Touch[0];
+
+        /// <summary>The fingers on the screen this frame; the player and the tests set them.</summary>
+        public static Touch[] touches
+        {
+            get { return (Touch[])s_Touches.Clone(); }
+            set { s_Touches = value ?? new Touch[0]; }
+        }
+
+        public static int touchCount { get { return s_Touches.Length; } }
+
+        public static Touch GetTouch(int index) { return s_Touches[index]; }
+    }
+
+    public enum TouchPhase { Began = 0, Ended = 3, Canceled = 4 }
+
+    public struct Touch
+    {
+        readonly int m_FingerId;
+        readonly Vector2 m_Position;
+        readonly TouchPhase m_Phase;
+
+        public Touch(int fingerId, Vector2 position, TouchPhase phase)
+        {
+            m_FingerId = fingerId;
+            m_Position = position;
+            m_Phase = phase;
+        }
+
+        public int fingerId { get { return m_FingerId; } }
+        public Vector2 position { get { return m_Position; } }
+        public TouchPhase phase { get { return m_Phase; } }
     }
 
     public enum KeyCode
