@@ -372,6 +372,7 @@ namespace UnityEngine
         public bool enabled { get; set; }
         public string name { get; }
         public WrapMode wrapMode { get; set; }
+        public float speed { get; set; } = 1f;
 
         internal AnimationState(string name, AnimationClip clip) : this(name) { if (clip != null) length = clip.length; }
         public float length { get; }

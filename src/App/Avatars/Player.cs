@@ -75,6 +75,18 @@ namespace App.Avatars
 		/// </summary>
 		private string loopClip;
 
+		private string faceClip;
+
+		/// <summary>
+		/// Held in place by the action that plays: the player does not move meanwhile.
+		/// </summary>
+		private bool held;
+
+		/// <summary>
+		/// The room steps by which the player is hidden.
+		/// </summary>
+		private HashSet<S.RoomStep> hiddenBy = new HashSet<S.RoomStep>();
+
 		protected Player(string pKey, Metadata.Gender pGender, Response pKind)
 		{
 			this.key = pKey;
@@ -94,7 +106,10 @@ namespace App.Avatars
 		public void Tick(float pTime)
 		{
 			this.UpdateLocal(pTime);
-			this.UpdateMotion(pTime);
+			if (!this.held)
+			{
+				this.UpdateMotion(pTime);
+			}
 		}
 
 		protected virtual void UpdateMotion(float pDeltaTime)
@@ -136,6 +151,14 @@ namespace App.Avatars
 		public void a(long pRoleId)
 		{
 			this.roleId = pRoleId;
+		}
+
+		/// <summary>
+		/// True for a boy.
+		/// </summary>
+		public bool vv()
+		{
+			return this.gtd == Metadata.Gender.Male;
 		}
 
 		public Metadata.Gender uu()
@@ -303,6 +326,71 @@ namespace App.Avatars
 		}
 
 		/// <summary>
+		/// Plays an action clip once at the speed; null when the clip is not loaded.
+		/// </summary>
+		public AnimationState a(string pClip, float pSpeed)
+		{
+			Animation animation = (this.gtq == null) ? null : this.gtq.CurrentAnimation;
+			if (string.IsNullOrEmpty(pClip) || null == animation || null == animation[pClip])
+			{
+				return null;
+			}
+			this.loopClip = null;
+			AnimationState state = animation[pClip];
+			state.speed = pSpeed;
+			this.gtq.PlayClip(pClip, false, WrapMode.Once);
+			return state;
+		}
+
+		public void d(bool pHeld)
+		{
+			this.held = pHeld;
+		}
+
+		/// <summary>
+		/// Ends the face clip that b started.
+		/// </summary>
+		public void O()
+		{
+			Animation animation = (this.gtq == null) ? null : this.gtq.CurrentAnimation;
+			if (null != this.faceClip && null != animation && null != animation[this.faceClip])
+			{
+				animation[this.faceClip].enabled = false;
+			}
+			this.faceClip = null;
+		}
+
+		/// <summary>
+		/// Hides the player for a room step, or shows it again once no step hides it.
+		/// </summary>
+		public void a(bool pShow, S.RoomStep pStep)
+		{
+			if (pShow)
+			{
+				this.hiddenBy.Remove(pStep);
+			}
+			else
+			{
+				this.hiddenBy.Add(pStep);
+			}
+			if (null != this.gtq && null != this.gtq.Model)
+			{
+				foreach (Renderer renderer in this.gtq.Model.GetComponentsInChildren<Renderer>())
+				{
+					renderer.enabled = this.hiddenBy.Count == 0;
+				}
+			}
+		}
+
+		/// <summary>
+		/// True when the room step does not hide the player.
+		/// </summary>
+		public bool a(S.RoomStep pStep)
+		{
+			return !this.hiddenBy.Contains(pStep);
+		}
+
+		/// <summary>
 		/// Plays a face clip once, over the body clip that runs.
 		/// </summary>
 		public void b(string pFace)
@@ -312,6 +400,7 @@ namespace App.Avatars
 				return;
 			}
 			this.gtq.LoadClip(pFace);
+			this.faceClip = pFace;
 			Game.StartCoroutine(this.PlayFaceWhenLoaded(pFace));
 		}
 
