@@ -31,6 +31,22 @@ namespace Chat
             return friends.TryGetValue(roleId, out friend) ? friend : null;
         }
 
+        /// <summary>
+        /// The number of friends online now.
+        /// </summary>
+        public static int CountOnline()
+        {
+            int count = 0;
+            foreach (FriendInfo friend in friends.Values)
+            {
+                if (friend.IsOnline)
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+
         public static void AddFriendLineListener(Action<FriendDetail> listener)
         {
             lineListeners.Add(listener);

@@ -1,8 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using ii;
 
-namespace ii
+namespace Chat.ii
 {
     /// <summary>
     /// Fetches the players' photos and hands each loaded one to the listeners. A role's photo is kept

@@ -25,8 +25,8 @@ namespace Chat
         {
             // Each listener wraps its own OnImageLoaded overload; the friend and fan variants
             // differ only by delegate signature.
-            MessageBus.Register(new FriendRefreshListener(this.OnImageLoaded));
-            MessageBus.Register(new FanRefreshListener(this.OnImageLoaded));
+            ii.MessageBus.Register(new FriendRefreshListener(this.OnImageLoaded));
+            ii.MessageBus.Register(new FanRefreshListener(this.OnImageLoaded));
 
             FriendManager.FriendAdded += this.OnAdd;
             FriendManager.FriendModified += this.OnModify;
@@ -311,8 +311,8 @@ namespace Chat
         /// </summary>
         public override void UnregisterEvents()
         {
-            MessageBus.Unregister(new FriendRefreshListener(this.OnImageLoaded));
-            MessageBus.Unregister(new FanRefreshListener(this.OnImageLoaded));
+            ii.MessageBus.Unregister(new FriendRefreshListener(this.OnImageLoaded));
+            ii.MessageBus.Unregister(new FanRefreshListener(this.OnImageLoaded));
             FriendManager.FriendAdded -= this.OnAdd;
             FriendManager.FriendModified -= this.OnModify;
             FriendManager.FriendRemoved -= this.OnRemove;

@@ -8,22 +8,30 @@ namespace LANRAREL.Rpcdata
     /// </summary>
     public class Mail : IMarshal, ICloneable
     {
+        public byte isread; // 0 unread, 1 read
         public Mail()
         {
+            isread = (byte)0;
         }
 
         public object Clone()
         {
-            return new Mail();
+            return new Mail {
+                isread = (byte)isread
+            };
         }
 
         public OctetsStream marshal(OctetsStream os)
         {
+            os.marshal(isread);
+
             return os;
         }
 
         public OctetsStream unmarshal(OctetsStream os)
         {
+            isread = os.unmarshal_byte();
+
             return os;
         }
     }

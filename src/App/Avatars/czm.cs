@@ -1,0 +1,17 @@
+namespace Chat.ii
+{
+    /// <summary>
+    /// The local player's own photo.
+    /// </summary>
+    public static class czm
+    {
+        /// <summary>
+        /// Asks for the selected role's photo: the photo listeners (rank, personal info) get it
+        /// once loaded.
+        /// </summary>
+        public static void b()
+        {
+            MessageBus.a(Game.Instance.CurServerId, Data.Session.GetInstance().l(), false);
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using App.Avatars;
+using Chat;
+using LANRAREL;
+
+namespace Data
+{
+    /// <summary>
+    /// The requests for the selected role's social lists (friends, mails, blacklist), sent on
+    /// entering the hall's world, and the count of its friends online that the world announces.
+    /// </summary>
+    public class nnn
+    {
+        /// <summary>
+        /// Asks for the role's friends.
+        /// </summary>
+        public static void r()
+        {
+            CommandSender.Send(new FriendListGet { roleid = Session.GetInstance().l() });
+        }
+
+        /// <summary>
+        /// Asks for the role's mails.
+        /// </summary>
+        public static void p()
+        {
+            CommandSender.Send(new MailListGet { roleid = Session.GetInstance().l() });
+        }
+
+        /// <summary>
+        /// Asks for the role's blacklist.
+        /// </summary>
+        public static void q()
+        {
+            CommandSender.Send(new BlackListGet { roleid = Session.GetInstance().l() });
+        }
+
+        /// <summary>
+        /// The number of the role's friends online now.
+        /// </summary>
+        public static int B()
+        {
+            return FriendManager.CountOnline();
+        }
+    }
+}
