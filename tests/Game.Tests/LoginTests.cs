@@ -27,7 +27,7 @@ namespace Tests
             global::Game.CurProgress = 0f;
         }
 
-        public new void Dispose()
+        public override void Dispose()
         {
             ActiveIO.Close();
             if (server != null) server.Stop();
@@ -73,12 +73,13 @@ namespace Tests
             Find(path).GetComponent<UIInput>().text = text;
         }
 
-        static void LogIn(string user, string password)
+        static void LogIn(string user, string password, bool rememberUser = false)
         {
             Click("MBRootLogin/dialog_modeselect/Button_enter");
             Assert.True(Shown("MBRootLogin/dialog_login"));
             Type("MBRootLogin/dialog_login/Input_username", user);
             Type("MBRootLogin/dialog_login/Input_password", password);
+            if (rememberUser) Click("MBRootLogin/dialog_login/Checkbox_rememberuser");
             Click("MBRootLogin/dialog_login/Button_login");
         }
 
@@ -118,7 +119,7 @@ namespace Tests
             LogIn("dave", "pw");
             Until(() => GameWorld.GetWorldHost() is RoleCreateRoom2);
             Assert.NotNull(server.State.FindAccount("dave"));
-            Assert.Equal(29001, PlayerPrefs.GetInt("ServerPort", 0));
+            Assert.Equal(2, global::Game.Instance.CurServerId);
         }
 
         [Fact]
@@ -126,9 +127,7 @@ namespace Tests
         {
             StartServer(29000);
             StartGame();
-            Click("MBRootLogin/dialog_modeselect/Button_enter");
-            Click("MBRootLogin/dialog_login/Checkbox_rememberuser");
-            LogIn("bob", "secret");
+            LogIn("bob", "secret", true);
 
             Assert.True(Shown("UIWaitingHintRoot/dialog_connecting") || GameWorld.GetWorldHost() is RoleCreateRoom2);
             Until(() => GameWorld.GetWorldHost() is RoleCreateRoom2);

@@ -14,7 +14,7 @@ namespace Tests
             Engine.Reset();
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Engine.Reset();
         }
