@@ -69,8 +69,8 @@ public class MBDialogServerSelList : MBDlgBase
 		GameObject button = (GameObject)Instantiate(template);
 		button.name = name;
 		button.transform.parent = grid;
+		button.transform.Find("Label").GetComponent<UILabel>().text = text;
 		button.SetActive(true);
-		button.GetComponentInChildren<UILabel>().text = text;
 		return UIEventListener.Get(button);
 	}
 }
