@@ -12,25 +12,12 @@ namespace Chat
     /// </summary>
     public class MessageBoxService : UIControllerBase
     {
-        private const string Name = "UISysMessageController";
-
         private Queue<Popup> _popups = new Queue<Popup>();
         private HashSet<Popup> _asking = new HashSet<Popup>();
         private UIMessageBoxRoot _root;
 
         public MessageBoxService(string name) : base(name)
         {
-        }
-
-        private static MessageBoxService _GetInstance()
-        {
-            MessageBoxService service = UIControllerManager.GetUIController<MessageBoxService>(Name);
-            if (service == null)
-            {
-                service = new MessageBoxService(Name);
-                UIControllerManager.AddUIController(service);
-            }
-            return service;
         }
 
         public override IEnumerator LoadView()
@@ -40,7 +27,7 @@ namespace Chat
 
         public static new IEnumerator Load()
         {
-            return ((UIControllerBase)_GetInstance()).Load();
+            return ((UIControllerBase)UIControllerProvider.GetSysMessageController()).Load();
         }
 
         public static Popup Show(string content, Popup.PopupStyle style = Popup.PopupStyle.Normal, bool closeOnClick = false)
@@ -54,7 +41,7 @@ namespace Chat
             popup.SetStyle(style);
             popup.SetCloseOnClick(closeOnClick);
             popup.SetUserdata(new CallbackUserdata());
-            _GetInstance()._Enqueue(popup);
+            UIControllerProvider.GetSysMessageController()._Enqueue(popup);
             return popup;
         }
 
@@ -64,7 +51,7 @@ namespace Chat
         public static Popup AskForConfirm(string content, Popup.PopupStyle style)
         {
             Popup popup = new Popup();
-            _GetInstance()._asking.Add(popup);
+            UIControllerProvider.GetSysMessageController()._asking.Add(popup);
             return _Show(popup, content, style, false);
         }
 

@@ -164,6 +164,26 @@ namespace Tests
         }
 
         [Fact]
+        public void ABrokenTemplateFileIsShownInsteadOfLoggingIn()
+        {
+            string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            foreach (string file in Directory.GetFiles(Assets.Folder, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(data, Path.GetRelativePath(Assets.Folder, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            File.WriteAllText(Path.Combine(data, "metadata", "templates", "all.txt"), "not a template file");
+            Application.dataPath = data;
+            StartServer(29000);
+            StartGame();
+            LogIn("gina", "pw");
+            Until(() => MessageShown(Metadata.Template.ErrorInfo.Message));
+            Assert.Null(server.State.FindAccount("gina"));
+            Directory.Delete(data, true);
+        }
+
+        [Fact]
         public void WithNoServerSelectedTheLoginStops()
         {
             StartServer(29000);

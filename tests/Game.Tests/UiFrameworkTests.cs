@@ -112,5 +112,28 @@ namespace Tests
             Assert.True(InterfaceBundle.GetBundle("UIMessageBoxRoot").IsDownloaded());
             Assert.Same(UIRootObjectMananger.GetRoot("uimessageboxroot"), loaded.gameObject);
         }
+
+        [Fact]
+        public void AnActionMenuHearsWhenOneOfItsPanelsOpensAndWhenAllClose()
+        {
+            bool shopOpen = false, bagOpen = false;
+            System.Collections.Generic.List<bool> heard = new System.Collections.Generic.List<bool>();
+            UIComponentLoader.GetInstance().b("main", new System.Collections.Generic.List<UIComponentLoader.ActionItem> {
+                new UIComponentLoader.ActionItem(() => shopOpen), new UIComponentLoader.ActionItem(() => bagOpen) }, opened => heard.Add(opened));
+            Frames(2);
+            shopOpen = true;
+            Frames(2);
+            bagOpen = true;
+            shopOpen = false;
+            Frames(2);
+            bagOpen = false;
+            Frames(2);
+            Assert.Equal(new[] { true, false }, heard);
+
+            UIComponentLoader.GetInstance().b("main");
+            shopOpen = true;
+            Frames(2);
+            Assert.Equal(2, heard.Count);
+        }
     }
 }
