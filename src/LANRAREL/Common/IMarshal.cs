@@ -17,3 +17,4 @@ namespace LANRAREL.Gamedata { }
 namespace GCommon { }
 namespace UI { }
 namespace GM.UI { }
+namespace MB { }
