@@ -7,9 +7,9 @@ namespace LANRAREL
     /// </summary>
     public class GetRoomBriefInfo : LANRAREL.IO.Protocol
     {
-        public const int PROTOCOL_TYPE = 1410;
+        public const int PROTOCOL_TYPE = 8946;
         public int roomid;
-        public GetRoomBriefInfo() : base(1410)
+        public GetRoomBriefInfo() : base(8946)
         {
             roomid = 0;
         }
