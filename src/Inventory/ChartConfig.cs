@@ -8,6 +8,8 @@ namespace Inventory
     /// </summary>
     public class ChartConfig
     {
+        public class ScenarioStep {}
+        public class ChartPayload {}
         private static ChartConfig _current = new ChartConfig();
 
         private Shape _shape = Shape.Circle;
