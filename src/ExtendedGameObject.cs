@@ -43,4 +43,20 @@ public static class ExtendedGameObject
 		Transform child = parent.Find(name);
 		return child == null ? null : child.GetComponent<T>();
 	}
+
+	/// <summary>
+	/// A copy of the object beside it: same parent, local position, rotation, local scale and name.
+	/// </summary>
+	public static GameObject Clone(this GameObject go)
+	{
+		GameObject clone = (GameObject)Object.Instantiate(go);
+		Transform source = go.transform;
+		Transform target = clone.transform;
+		target.parent = source.parent;
+		target.localPosition = source.localPosition;
+		target.rotation = source.rotation;
+		target.localScale = source.localScale;
+		clone.name = go.name;
+		return clone;
+	}
 }

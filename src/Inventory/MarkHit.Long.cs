@@ -28,13 +28,13 @@ namespace Inventory
         protected override void OnActivate()
         {
             JudgeSystem system = JudgeSystem.Instance;
-            ChartMark mark = Note;
+            ChartMark mark = Note();
             int center = mark.GetPosition();
-            JudgeLeft = center + system.LeftMissPosition;
-            JudgeRight = center + JudgeNote.IsLong() + system.RightMissPosition;
+            SetJudgeLeft(center + system.LeftMissPosition);
+            SetJudgeRight(center + JudgeNote.IsLong() + system.RightMissPosition);
             _nextJudgePos = center;
 
-            MBVosTrackSingleKey.TryCreateMarkHit(mark.GetGroup().GetDepth(), Note);
+            MBVosTrackSingleKey.TryCreateMarkHit(mark.GetGroup().GetDepth(), Note());
         }
 
         /// <summary>
@@ -45,8 +45,8 @@ namespace Inventory
         {
             if (!_isHolding)
             {
-                ChartMark mark = Note;
-                JudgeRight = JudgeRight + mark.GetLength();
+                ChartMark mark = Note();
+                SetJudgeRight(JudgeRight() + mark.GetLength());
                 _isHolding = true;
 
                 float rel = HitCurve.GetInstance().GetRelativePos(mark.GetPosition());
@@ -64,7 +64,7 @@ namespace Inventory
             {
                 _isHolding = false;
 
-                ChartMark mark = Note;
+                ChartMark mark = Note();
                 float rel = HitCurve.GetInstance().GetRelativePos(mark.GetPosition() + mark.GetLength());
                 _Judge(rel, Grade.Bad, true);
                 _JudgeRemaining();
@@ -83,9 +83,9 @@ namespace Inventory
 
         void _Disable()
         {
-            if (null != View)
+            if (null != View())
             {
-                View.SendMessage("_Disable");
+                View().SendMessage("_Disable");
             }
         }
 
@@ -99,7 +99,7 @@ namespace Inventory
             {
                 GameClock clock = HitCurve.GetInstance().GetClock();
                 int beatPos = clock.DeltaTime;
-                ChartMark mark = Note;
+                ChartMark mark = Note();
                 bool overEnd = beatPos >= mark.GetPosition() + mark.GetLength();
 
                 if (!overEnd
@@ -126,7 +126,7 @@ namespace Inventory
         /// </summary>
         void _JudgeRemaining()
         {
-            ChartMark mark = Note;
+            ChartMark mark = Note();
             int end = mark.GetPosition() + mark.GetLength();
             while (_nextJudgePos <= end)
             {

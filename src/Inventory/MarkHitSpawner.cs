@@ -75,7 +75,7 @@ namespace Inventory
             go.SendMessage("_SetMark", mark);
 
 
-             mark.Judge.View = go;
+             mark.Judge().SetView(go);
       
         }
     }

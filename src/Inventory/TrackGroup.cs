@@ -48,7 +48,7 @@ namespace Inventory
                     if (bi.GetGroup() == Lane.Right || bi.GetGroup() == Lane.Extra)
                     {
                         ShowTimeMark br = bc as ShowTimeMark;
-                        if (bi.GetEndPosition() == bc.GetPosition())
+                        if (((ChartMark)bi).GetEndPosition() == bc.GetPosition())
                         {
                             if (br.GetGroup() == Lane.Right || br.GetGroup() == Lane.Extra)
                             {
@@ -84,7 +84,7 @@ namespace Inventory
             for (int ar = this.GetIndex(); ar < this.GetChildren().Count; ar++)
             {
                 ShowTimeMark @as = this.GetChildren()[ar] as ShowTimeMark;
-                if (v < @as.GetPosition())
+                if (v < ((ChartMark)@as).GetPosition())
                 {
                     break;
                 }
@@ -102,7 +102,7 @@ namespace Inventory
             // its end falls outside it.
             int v = this.FindFloorIndex(p);
             ShowTimeMark ar = this.ItemAt(v) as ShowTimeMark;
-            if (ar != null && !ar.IsAutoStart() && p >= ar.GetPosition() && p < ar.GetEndPosition())
+            if (ar != null && !ar.IsAutoStart() && p >= ((ChartMark)ar).GetPosition() && p < ((ChartMark)ar).GetEndPosition())
             {
                 return ar.GetGroup();
             }
