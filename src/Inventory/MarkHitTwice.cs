@@ -23,7 +23,7 @@ namespace Inventory
         {
             StarDanceProcessor instance = StarDanceProcessor.GetInstance();
 
-            int judgeStartTime = base.GetMark().GetPosition();
+            int judgeStartTime = ((ChartMark)base.GetMark()).GetPosition();
             base.SetJudgeCount(judgeStartTime + instance.LeftLimit());
             this.SetJudgeWindow(judgeStartTime + base.GetMark().GetLength() + instance.RightLimit());
 
@@ -43,7 +43,7 @@ namespace Inventory
 
         public override void ApplySpeed(float p)
         {
-            if (!this.cueSent && SessionRegistry.n() != null && GameClock.r().c() + defaultRange > base.GetMark().GetPosition())
+            if (!this.cueSent && SessionRegistry.n() != null && GameClock.r().c() + defaultRange > ((ChartMark)base.GetMark()).GetPosition())
             {
                 this.cueSent = true;
             }
@@ -139,7 +139,7 @@ namespace Inventory
             NoteJudge.buttonDown[this.secondVisual.direction] = false;
 
             HitCurve instance = HitCurve.g();
-            float p = instance.a(base.GetMark().GetPosition());
+            float p = instance.a(((ChartMark)base.GetMark()).GetPosition());
 
             base.JudgeNote(new JudgeInfo(p, Grade.Good, false, base.GetMark(), this.firstVisual));
             base.JudgeNote(new JudgeInfo(p, Grade.Good, true, base.GetMark(), this.secondVisual));
@@ -220,7 +220,7 @@ namespace Inventory
             }
 
             GameClock instance = GameClock.r();
-            float durationTime = instance.b(base.GetMark().GetPosition() - instance.c());
+            float durationTime = instance.b(((ChartMark)base.GetMark()).GetPosition() - instance.c());
 
             Vector3 position = this.firstVisual.GetRootObject().transform.position;
             MBAutoTranslateTouchNote translate = this.firstVisual.GetRootObject().GetComponent<MBAutoTranslateTouchNote>();

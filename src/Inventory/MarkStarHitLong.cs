@@ -22,7 +22,7 @@ namespace Inventory
         {
             StarDanceProcessor instance = StarDanceProcessor.GetInstance();
 
-            int judgeStartTime = base.GetMark().GetPosition();
+            int judgeStartTime = ((ChartMark)base.GetMark()).GetPosition();
 
             base.SetJudgeCount(judgeStartTime + instance.LeftLimit());
             this.SetJudgeWindow(judgeStartTime + t.f() + instance.RightLimit());
@@ -72,7 +72,7 @@ namespace Inventory
                             StartHold();
                         }
                     }
-                    else if (NoteJudge.buttonUp[visual.direction] || (AutoPlayRules.o() && num >= base.GetMark().GetEndPosition()))
+                    else if (NoteJudge.buttonUp[visual.direction] || (AutoPlayRules.o() && num >= ((ChartMark)base.GetMark()).GetEndPosition()))
                     {
                         EndHold();
                     }
@@ -88,12 +88,12 @@ namespace Inventory
 
             if (m.p().d())
             {
-                if (!guideShown && num + defaultRange < base.GetMark().GetEndPosition() && num + defaultRange > base.GetJudgeCount())
+                if (!guideShown && num + defaultRange < ((ChartMark)base.GetMark()).GetEndPosition() && num + defaultRange > base.GetJudgeCount())
                 {
                     guideShown = true;
                     m.p().o().a(Data.e.ScoreEvent.b, (int)base.GetNoteData().b());
                 }
-                else if (guideShown && num >= base.GetMark().GetEndPosition())
+                else if (guideShown && num >= ((ChartMark)base.GetMark()).GetEndPosition())
                 {
                     m.p().o().a(Data.e.ScoreEvent.c, (int)base.GetNoteData().b());
                     guideShown = false;                    
@@ -115,7 +115,7 @@ namespace Inventory
                             StartHold();
                         }
                     }
-                    else if (NoteJudge.buttonUp[visual.direction] || (AutoPlayRules.o() && num >= base.GetMark().GetEndPosition()))
+                    else if (NoteJudge.buttonUp[visual.direction] || (AutoPlayRules.o() && num >= ((ChartMark)base.GetMark()).GetEndPosition()))
                     {
                         EndHold();
                     }
@@ -139,7 +139,7 @@ namespace Inventory
                 this.SetJudgeWindow(base.GetJudgeWindow() + base.GetMark().GetLength());
 
                 HitCurve instance = HitCurve.g();
-                float p = instance.a(base.GetMark().GetPosition());
+                float p = instance.a(((ChartMark)base.GetMark()).GetPosition());
 
                 base.JudgeNote(new JudgeInfo(p, Grade.Good, false, base.GetMark(), visual));
                 NoteJudge.buttonDown[visual.direction] = false;
@@ -177,9 +177,9 @@ namespace Inventory
                 holding = false;
                 NoteJudge.buttonUp[visual.direction] = false;
                 HitCurve instance = HitCurve.g();
-                float p = 0.5f * instance.a(base.GetMark().GetEndPosition());
+                float p = 0.5f * instance.a(((ChartMark)base.GetMark()).GetEndPosition());
 
-                int judegeTiming = HitTracker.GetSegmentIndex(base.GetMark().GetEndPosition());
+                int judegeTiming = HitTracker.GetSegmentIndex(((ChartMark)base.GetMark()).GetEndPosition());
 
                 this.JudgeHit(judegeTiming, new JudgeInfo(p, Grade.Great, true, base.GetMark(), visual));
 
@@ -205,7 +205,7 @@ namespace Inventory
                 base.JudgeNote(new JudgeInfo(max, Grade.Miss, false, base.GetMark(), visual));
             }
 
-            int judegeTiming = HitTracker.GetSegmentIndex(base.GetMark().GetEndPosition());
+            int judegeTiming = HitTracker.GetSegmentIndex(((ChartMark)base.GetMark()).GetEndPosition());
             this.JudgeHit(judegeTiming, new JudgeInfo(max, Grade.Miss, true, base.GetMark(), visual));
 
             holding = false;
@@ -312,8 +312,8 @@ namespace Inventory
             if (isUse)
             {
                 GameClock instance = GameClock.r();
-                float durationStartTime = instance.b(base.GetMark().GetPosition() - instance.c());
-                float durationEndTime = instance.b(base.GetMark().GetEndPosition() - base.GetMark().GetPosition());
+                float durationStartTime = instance.b(((ChartMark)base.GetMark()).GetPosition() - instance.c());
+                float durationEndTime = instance.b(((ChartMark)base.GetMark()).GetEndPosition() - ((ChartMark)base.GetMark()).GetPosition());
 
                 MBAutoTranslateLongNote translate = visual.GetRootObject().GetComponent<MBAutoTranslateLongNote>();
                 if (translate == null)
@@ -330,8 +330,8 @@ namespace Inventory
             Vector3 position = visual.GetRootObject().transform.position;
 
             GameClock instance = GameClock.r();
-            float durationStartTime = instance.b(base.GetMark().GetPosition() - instance.c());
-            float durationEndTime = instance.b(base.GetMark().GetEndPosition() - base.GetMark().GetPosition());
+            float durationStartTime = instance.b(((ChartMark)base.GetMark()).GetPosition() - instance.c());
+            float durationEndTime = instance.b(((ChartMark)base.GetMark()).GetEndPosition() - ((ChartMark)base.GetMark()).GetPosition());
             MBAutoTranslateLongTouchNote component = visual.GetRootObject().GetComponent<MBAutoTranslateLongTouchNote>();
             if (component == null)
             {

@@ -21,7 +21,7 @@ namespace Inventory
         {
             StarDanceProcessor instance = StarDanceProcessor.GetInstance();
 
-            int judgeStartTime = base.GetMark().GetPosition();
+            int judgeStartTime = ((ChartMark)base.GetMark()).GetPosition();
             base.SetJudgeCount(judgeStartTime + instance.LeftLimit());
             this.SetJudgeWindow(judgeStartTime + base.GetMark().GetLength() + instance.RightLimit());
 
@@ -41,7 +41,7 @@ namespace Inventory
         {
             this.visual.SetLerpFactor(p);
 
-            if (!this.cueSent && m.p().o() != null && GameClock.r().c() + defaultRange > base.GetMark().GetPosition())
+            if (!this.cueSent && m.p().o() != null && GameClock.r().c() + defaultRange > ((ChartMark)base.GetMark()).GetPosition())
             {
                 this.cueSent = true;
                 m.p().o().a(Data.e.ScoreEvent.a, (int)base.GetNoteData().b());
@@ -111,7 +111,7 @@ namespace Inventory
             NoteJudge.buttonDown[this.visual.direction] = false;
 
             HitCurve instance = HitCurve.g();
-            float p = instance.a(base.GetMark().GetPosition());
+            float p = instance.a(((ChartMark)base.GetMark()).GetPosition());
             base.JudgeNote(new JudgeInfo(p, Grade.Good, true, base.GetMark(), this.visual));
 
             MBStarResource instance2 = MBStarResource.Instance;
@@ -173,7 +173,7 @@ namespace Inventory
             Vector3 position = this.visual.GetRootObject().transform.position;
 
             GameClock instance = GameClock.r();
-            float durationTime = instance.b(base.GetMark().GetPosition() - instance.c());
+            float durationTime = instance.b(((ChartMark)base.GetMark()).GetPosition() - instance.c());
 
             float width = Screen.width;
             float height = Screen.height;
@@ -252,7 +252,7 @@ namespace Inventory
             Vector3 position = this.visual.GetRootObject().transform.position;
 
             GameClock instance = GameClock.r();
-            float durationTime = instance.b(base.GetMark().GetPosition() - instance.c());
+            float durationTime = instance.b(((ChartMark)base.GetMark()).GetPosition() - instance.c());
 
             MBAutoTranslateTouchNote translate = this.visual.GetRootObject().GetComponent<MBAutoTranslateTouchNote>();
             if (translate == null)

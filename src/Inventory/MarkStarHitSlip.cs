@@ -23,7 +23,7 @@ namespace Inventory
         {
             StarDanceProcessor instance = StarDanceProcessor.GetInstance();
 
-            int judgeStartTime = base.GetMark().GetPosition();
+            int judgeStartTime = ((ChartMark)base.GetMark()).GetPosition();
             base.SetJudgeCount(judgeStartTime + instance.LeftLimit());
             this.SetJudgeWindow(judgeStartTime + base.GetMark().GetLength() + instance.TopLimit());
 
@@ -145,7 +145,7 @@ namespace Inventory
             NoteJudge.swipeFlags[(int)this.GameHost()] = false;
 
             HitCurve instance = HitCurve.g();
-            float p = 0.5f * instance.a(base.GetMark().GetPosition());
+            float p = 0.5f * instance.a(((ChartMark)base.GetMark()).GetPosition());
             base.JudgeNote(new JudgeInfo(p, Grade.Good, true, base.GetMark(), this.visual));
 
             MBStarResource instance2 = MBStarResource.Instance;
@@ -252,7 +252,7 @@ namespace Inventory
             if (isUse)
             {
                 GameClock instance = GameClock.r();
-                float durationTime = instance.b(base.GetMark().GetPosition() - instance.c());
+                float durationTime = instance.b(((ChartMark)base.GetMark()).GetPosition() - instance.c());
 
                 MBAutoTranslate translate = this.visual.GetRootObject().GetComponent<MBAutoTranslate>();
                 if (translate == null)
@@ -269,7 +269,7 @@ namespace Inventory
             Vector3 position = this.visual.GetRootObject().transform.position;
 
             GameClock instance = GameClock.r();
-            float durationTime = instance.b(base.GetMark().GetPosition() - instance.c());
+            float durationTime = instance.b(((ChartMark)base.GetMark()).GetPosition() - instance.c());
 
             MBAutoTranslateTouchNote translate = this.visual.GetRootObject().GetComponent<MBAutoTranslateTouchNote>();
             if (translate == null)

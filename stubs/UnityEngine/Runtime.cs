@@ -13,6 +13,7 @@ namespace UnityEngine
 
         internal static void Advance(float dt)
         {
+            dt *= timeScale;
             smoothDeltaTime = frameCount == 0 ? dt : smoothDeltaTime + (dt - smoothDeltaTime) * 0.2f;
             deltaTime = dt;
             time += dt;
@@ -25,10 +26,15 @@ namespace UnityEngine
             deltaTime = 0f;
             frameCount = 0;
             smoothDeltaTime = 0f;
+            timeScale = 1f;
         }
 
         /// <summary>The frame time eased over recent frames.</summary>
         public static float smoothDeltaTime { get; private set; }
+
+        /// <summary>The rate at which game time passes: 1 is real time, 0 stops it. It scales deltaTime and
+        /// time.</summary>
+        public static float timeScale { get; set; } = 1f;
     }
 
     public static class Screen
