@@ -24,4 +24,12 @@ public static class NGUITools
             if ((cam.cullingMask & layerMask) != 0) return cam;
         return null;
     }
+
+    /// <summary>Activates or deactivates the object's direct children, leaving the object itself as it is.</summary>
+    public static void SetActiveChildren(GameObject go, bool state)
+    {
+        Transform t = go.transform;
+        for (int i = 0, imax = t.childCount; i < imax; ++i)
+            SetActive(t.GetChild(i).gameObject, state);
+    }
 }

@@ -22,6 +22,7 @@ public class UITexture : UIWidget
 public class UISprite : UIWidget
 {
     public string spriteName = string.Empty;
+    public Color color = Color.white;
 }
 public class UILabel : UIWidget
 {

@@ -59,6 +59,8 @@ namespace UnityEngine
         }
 
         public Camera camera { get { return m_GameObject.GetComponent<Camera>(); } }
+
+        public AudioSource audio { get { return m_GameObject.GetComponent<AudioSource>(); } }
     }
 
     public class Behaviour : Component

@@ -218,6 +218,14 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>An active object with that tag, or null.</summary>
+        public static GameObject FindWithTag(string tag)
+        {
+            foreach (GameObject go in Engine.AllObjects())
+                if (go.activeInHierarchy && go.tag == tag) return go;
+            return null;
+        }
+
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             List<GameObject> result = new List<GameObject>();

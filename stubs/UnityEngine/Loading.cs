@@ -162,6 +162,9 @@ namespace UnityEngine
 
         public static bool isWebPlayer { get { return false; } }
 
+        /// <summary>The frame rate the game asks for; the player steps frames at its own pace.</summary>
+        public static int targetFrameRate { get; set; } = -1;
+
         public static void LoadLevel(string name)
         {
             string layout = FindLayout(name);

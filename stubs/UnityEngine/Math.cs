@@ -274,6 +274,8 @@ namespace UnityEngine
         public override bool Equals(object other) { return other is Color && this == (Color)other; }
         public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
         public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+
+        public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
     }
 
     public static class Mathf
@@ -313,6 +315,14 @@ namespace UnityEngine
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Atan(float f) { return (float)Math.Atan(f); }
+
+        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
+
+        /// <summary>Whether the two are equal within float precision.</summary>
+        public static bool Approximately(float a, float b)
+        {
+            return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), float.Epsilon * 8f);
+        }
     }
 
     /// <summary>A rectangle in screen pixels: x and y are its lower-left corner.</summary>

@@ -98,6 +98,29 @@ namespace UnityEngine
         public static int touchCount { get { return s_Touches.Length; } }
 
         public static Touch GetTouch(int index) { return s_Touches[index]; }
+
+        /// <summary>Down this frame, the key given by its input name ("a", "space", "up", "left alt").</summary>
+        public static bool GetKeyDown(string name) { return GetKeyDown(KeyByName(name)); }
+
+        public static bool GetKeyUp(string name) { return GetKeyUp(KeyByName(name)); }
+
+        static KeyCode KeyByName(string name)
+        {
+            switch (name)
+            {
+                case "space": return KeyCode.Space;
+                case "tab": return KeyCode.Tab;
+                case "up": return KeyCode.UpArrow;
+                case "down": return KeyCode.DownArrow;
+                case "left": return KeyCode.LeftArrow;
+                case "right": return KeyCode.RightArrow;
+                case "left alt": return KeyCode.LeftAlt;
+                case "right alt": return KeyCode.RightAlt;
+            }
+            // A letter or a digit is the key of its character code, as in Unity's key codes.
+            if (name.Length == 1 && char.IsLetterOrDigit(name[0])) return (KeyCode)char.ToLowerInvariant(name[0]);
+            throw new ArgumentException("Input Key named: " + name + " is unknown");
+        }
     }
 
     public enum TouchPhase { Began = 0, Ended = 3, Canceled = 4 }
@@ -126,7 +149,9 @@ namespace UnityEngine
         Mouse0 = 323, Mouse1,
         Space = 32,
         A = 97, D = 100, S = 115, W = 119,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
+        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
+        V = 118,
+        RightAlt = 307, LeftAlt = 308
     }
 
     public static class Debug

@@ -270,6 +270,14 @@ namespace App.Avatars
 			roomType = kind;
 		}
 
+		/// <summary>
+		/// Joins the play room level of the scene; MBPlayRoom sets its parts up once it is built.
+		/// </summary>
+		private void a(int sceneId)
+		{
+			RoomJoiner.a(Game.Instance.playRoom, sceneId);
+		}
+
         private int roomId;
         
         private PlayRoomWorld.PlayRoomKind roomType;
