@@ -45,5 +45,14 @@ namespace Inventory
         {
             _clubChanged += onClubChanged;
         }
+
+        /// <summary>
+        /// Lets the club data go, as the other caches are let go on entering a dance: it is fetched
+        /// again when next needed.
+        /// </summary>
+        public void v()
+        {
+            _clubDirty = true;
+        }
     }
 }

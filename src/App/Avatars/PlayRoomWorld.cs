@@ -74,7 +74,7 @@ namespace App.Avatars
 			Logger.Info("PlayRoom:Start, id={0}, type={1}", new object[] { roomId.ToString(), kind.ToString() });
 			world.SetRoomType(kind);
 			TextureCache.ReleaseAll();
-			global::Inventory.ConfigRoot.a().v();
+			global::Inventory.ConfigRoot.GetInstance().v();
 			
 			// Set on every entry to the play room regardless of kind.
 			Application.targetFrameRate = 40;

@@ -5,6 +5,8 @@ namespace App.Avatars
 	/// </summary>
 	public enum PlayerGfxType
 	{
-		PlayerSelected
+		PlayerSelected,
+		HandParticle,
+		HandTrack
 	}
 }
