@@ -188,7 +188,7 @@ namespace Inventory
 		/// </summary>
 		protected void ReportJudge ( System.Int32 level, System.Single time, Grade grade, System.Boolean done )
 		{
-			JudgeSystem judge = JudgeSystem . Instance ( ) ;
+			JudgeSystem judge = JudgeSystem . Instance ;
 			judge . NotifyLevelChanged ( level ) ;
 			judge . JudgeAt ( time ) ;
 			App.GameData data = App.DanceDataManager . f ( ) . i ( ) ;
