@@ -74,7 +74,7 @@ namespace App.Avatars
 			Logger.Info("PlayRoom:Start, id={0}, type={1}", new object[] { roomId.ToString(), kind.ToString() });
 			world.SetRoomType(kind);
 			TextureCache.ReleaseAll();
-			global::Inventory.ConfigRoot.a().v();
+			global::Inventory.ConfigRoot.GetInstance().v();
 			
 			// Set on every entry to the play room regardless of kind.
 			Application.targetFrameRate = 40;
@@ -268,6 +268,14 @@ namespace App.Avatars
 		private void SetRoomType(PlayRoomWorld.PlayRoomKind kind)
 		{
 			roomType = kind;
+		}
+
+		/// <summary>
+		/// Joins the play room level of the scene; MBPlayRoom sets its parts up once it is built.
+		/// </summary>
+		private void a(int sceneId)
+		{
+			RoomJoiner.a(Game.Instance.playRoom, sceneId);
 		}
 
         private int roomId;
