@@ -9,6 +9,11 @@ namespace App.Avatars
     /// </summary>
     public class RenewRecord
     {
+        /// <summary>
+        /// Tells whether the picture is still wanted where it was asked for.
+        /// </summary>
+        public delegate bool ValidityCheck();
+
         private WebItem _web;
         private Texture2D _texture;
         private string _url;
@@ -54,6 +59,35 @@ namespace App.Avatars
             }
             _texture = null;
             _web.Dispose();
+        }
+
+        /// <summary>
+        /// Gives the picture back; the item views call Delete under this name.
+        /// </summary>
+        public void Release()
+        {
+            Delete();
+        }
+
+        /// <summary>
+        /// Puts the picture on the texture once it is there, if the check still passes then. A
+        /// record that fails or is deleted first puts nothing.
+        /// </summary>
+        public void LoadBy(UITexture texture, ValidityCheck check)
+        {
+            AsyncLoader.Load(null, texture,
+                delegate(object context)
+                {
+                    return IsLoaded() || !IsAvailable() || !check();
+                },
+                delegate(object context)
+                {
+                    if (IsLoaded() && check())
+                    {
+                        SetUITexture((UITexture)context);
+                    }
+                    return true;
+                });
         }
 
         private void OnDownloaded(WebItem web)
