@@ -60,4 +60,12 @@ public class GlitterManager
         glittering.Clear();
         dispatched.Clear();
     }
+
+    /// <summary>
+    /// The guide config of the task guides, null while the configs hold none.
+    /// </summary>
+    public Metadata.PlayerGuideConfig GetPlayerGuideConfig()
+    {
+        return Metadata.Config.Item<Metadata.PlayerGuideConfig>();
+    }
 }

@@ -117,4 +117,16 @@ public class Shop : IEnumerable<ShopItem>
     {
         return GetEnumerator();
     }
+
+    /// <summary>
+    /// The colour sprite of an item card for each item colour, from the commonest (white) up.
+    /// </summary>
+    public static Dictionary<UnityEngine.Color, string> mapFromColor2Sprite = new Dictionary<UnityEngine.Color, string>
+    {
+        { new UnityEngine.Color(1f, 1f, 1f, 1f), "common_itemColor_01" },
+        { new UnityEngine.Color(0f, 1f, 0f, 1f), "common_itemColor_02" },
+        { new UnityEngine.Color(0f, 0f, 1f, 1f), "common_itemColor_03" },
+        { new UnityEngine.Color(1f, 0f, 1f, 1f), "common_itemColor_04" },
+        { new UnityEngine.Color(1f, 1f, 0f, 1f), "common_itemColor_05" }
+    };
 }

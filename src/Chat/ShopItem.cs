@@ -146,4 +146,12 @@ public class ShopItem
             }
         }
     }
+
+    /// <summary>
+    /// The price of slot 1, between the debit and the credit price.
+    /// </summary>
+    public int Price2
+    {
+        get { return GetPrice(1); }
+    }
 }

@@ -14,7 +14,7 @@ namespace Data {
         public UISprite ColorSprite;
         public GameObject Container;
 
-        public void SetItem(Reward info)
+        public void SetItem(global::Reward info)
         {
             if ((UnityEngine.Object)this.IconTexture != (UnityEngine.Object)null)
             {

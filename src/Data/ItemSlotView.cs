@@ -40,20 +40,20 @@ namespace Data{
             }
             if ((UnityEngine.Object)NameLabel != (UnityEngine.Object)null)
             {
-                NameLabel.text = ItemData.GetName(s._itemType);
-                NameLabel.color = s.GetColor();
+                NameLabel.text = ItemData.c(s.bww);
+                NameLabel.color = s.c();
             }
             if ((UnityEngine.Object)CountGroup != (UnityEngine.Object)null)
             {
                 // The count appears only for more than one item. A single item hides the group.
-                if (s.GetNumber() > 1)
+                if (s.b() > 1)
                 {
                     ExtendedGameObject.SetActiveDeeply(CountGroup, true);
                     if ((UnityEngine.Object)CountLabel != (UnityEngine.Object)null)
                     {
                         ((UnityEngine.Component)this.CountLabel).gameObject.SetActive(true);
                         UILabel labelNum = this.CountLabel;
-                        int val = s.GetNumber();
+                        int val = s.b();
                         labelNum.text = val.ToString();
                     }
                 }
@@ -70,7 +70,7 @@ namespace Data{
                     // The previous icon load is released before its loader is replaced.
                     IconLoader.Release();
                 }
-                RenewRecord pic = new RenewRecord(ItemData.GetImage(s._itemType));
+                RenewRecord pic = new RenewRecord(ItemData.GetImage(s.bww));
                 IconLoader = pic;
                 // The icon stays invisible until the new texture arrives.
                 _textureIcon.alpha = 0f;
@@ -78,9 +78,9 @@ namespace Data{
                 // an older SetItem cannot overwrite a newer icon.
                 pic.LoadBy(_textureIcon, (RenewRecord.ValidityCheck)(() => (object)pic == (object)IconLoader));
             }
-            if ((UnityEngine.Object)ColorSprite != (UnityEngine.Object)null && Shop.mapFromColor2Sprite.ContainsKey(s.GetColor()))
+            if ((UnityEngine.Object)ColorSprite != (UnityEngine.Object)null && Shop.mapFromColor2Sprite.ContainsKey(s.c()))
             {
-                string str = Shop.mapFromColor2Sprite[s.GetColor()];
+                string str = Shop.mapFromColor2Sprite[s.c()];
                 ColorSprite.spriteName = str;
             }
         }

@@ -60,4 +60,12 @@ public class ItemData
     {
         return this.bww.count;
     }
+
+    /// <summary>
+    /// The path of the award's icon bundle, from its config.
+    /// </summary>
+    public static string GetImage(ActivityAwardConfig config)
+    {
+        return config.icon;
+    }
 }
