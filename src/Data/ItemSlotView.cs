@@ -60,7 +60,10 @@ namespace Data{
                 else
                 {
                     ExtendedGameObject.SetActiveDeeply(CountGroup, false);
-                    ((UnityEngine.Component)this.CountLabel).gameObject.SetActive(false);
+                    if ((UnityEngine.Object)CountLabel != (UnityEngine.Object)null)
+                    {
+                        ((UnityEngine.Component)this.CountLabel).gameObject.SetActive(false);
+                    }
                 }
             }
             if ((UnityEngine.Object)_textureIcon != (UnityEngine.Object)null)
