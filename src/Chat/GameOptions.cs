@@ -14,6 +14,11 @@ public class GameOptions
         return _instance;
     }
 
+    public static GameOptions GetInstance()
+    {
+        return j();
+    }
+
     public void SetMode(GameMode mode)
     {
         _mode = mode;
@@ -42,5 +47,47 @@ public class GameOptions
     {
         return _mode == GameMode.StarLovers || _mode == GameMode.StarBubbleLovers || _mode == GameMode.StarTouchLovers
             || _mode == GameMode.StarNormalRandomLover;
+    }
+
+    /// <summary>
+    /// Random mode: the notes are drawn at random.
+    /// </summary>
+    public bool e()
+    {
+        return _mode == GameMode.StarNormalRandom || _mode == GameMode.StarNormalRandomLover
+            || _mode == GameMode.StarNormalRandomQuestion;
+    }
+
+    /// <summary>
+    /// Bubble mode: each show time is a bubble to burst.
+    /// </summary>
+    public bool h()
+    {
+        return _mode == GameMode.StarBubble || _mode == GameMode.StarBubbleLovers || _mode == GameMode.StarBubbleTeam;
+    }
+
+    /// <summary>
+    /// Question mode: a question is answered at each show time.
+    /// </summary>
+    public bool i()
+    {
+        return _mode == GameMode.StarQuestion || _mode == GameMode.StarTouchQuestion
+            || _mode == GameMode.StarNormalRandomQuestion;
+    }
+
+    /// <summary>
+    /// Challenge mode: two teams dance against each other.
+    /// </summary>
+    public bool GetIsChallengeMode()
+    {
+        return c();
+    }
+
+    /// <summary>
+    /// Meet mode: players dance in couples they choose.
+    /// </summary>
+    public bool GetIsMeetMode()
+    {
+        return f();
     }
 }

@@ -10,9 +10,14 @@ namespace Inventory
 
         /// <summary>
         /// Set when the play room loads a looping chart, and cleared when it loads one played once
-        /// (PlayRoomWorld, not in the build yet).
+        /// (PlayRoomWorld).
         /// </summary>
         private bool local;
+
+        /// <summary>
+        /// The tutorial guiding a local session; null for a session played once.
+        /// </summary>
+        private h tutorial;
 
         public static m p()
         {
@@ -25,6 +30,25 @@ namespace Inventory
         public bool d()
         {
             return local;
+        }
+
+        /// <summary>
+        /// The play room loads a chart: a looping one is the local tutorial, with its guide; the
+        /// game's options follow the mode.
+        /// </summary>
+        public void a(Loop loop, Metadata.GameMode mode)
+        {
+            local = loop == Loop.Forever;
+            tutorial = local ? new h() : null;
+            GameOptions.j().SetMode(mode);
+        }
+
+        /// <summary>
+        /// The tutorial guiding the session, or null.
+        /// </summary>
+        public h o()
+        {
+            return tutorial;
         }
     }
 }

@@ -90,5 +90,13 @@ namespace Inventory
             }
             return got ? progress.NormalStars : progress.NormalMaxStars;
         }
+    
+        /// <summary>
+        /// The template of a sub-chapter, or null when there is none with that id.
+        /// </summary>
+        public Metadata.SubChapterTemplate t(int chapterId)
+        {
+            return Metadata.Template.GetValue(chapterId) as Metadata.SubChapterTemplate;
+        }
     }
 }

@@ -1110,7 +1110,7 @@ namespace Inventory
             {
                 SetNoteScale(0.25f * (120f / bpm) + 0.5f);
             }
-            SetBaseCombo((int)this.clock.a(NoteScale()));
+            SetBaseCombo((int)this.clock.SecondsToPosition(NoteScale()));
         }
 
         /// <summary>
@@ -1128,7 +1128,7 @@ namespace Inventory
             {
                 SetNoteScale(0.3f * (120f / bpm) + 0.3f);
             }
-            SetBaseCombo((int)this.clock.a(NoteScale()));
+            SetBaseCombo((int)this.clock.SecondsToPosition(NoteScale()));
         }
 
         private void LoadConfig()
@@ -1169,9 +1169,9 @@ namespace Inventory
                 scale = this.NoteScale();
             }
 
-            this.SetLeftLimit((int)base.q().a(lastSection.left * scale));
-            this.SetRightLimit((int)base.q().a(lastSection.right * scale));
-            this.SetTopLimit((int)base.q().a(lastSection.right * scale * 2f));
+            this.SetLeftLimit((int)base.GetTiming().SecondsToPosition(lastSection.left * scale));
+            this.SetRightLimit((int)base.GetTiming().SecondsToPosition(lastSection.right * scale));
+            this.SetTopLimit((int)base.GetTiming().SecondsToPosition(lastSection.right * scale * 2f));
         }
         
         /// <summary>
@@ -1185,7 +1185,7 @@ namespace Inventory
             if(gameData != null && this.hitTracker != null)
             {
                 gameData.a(info);
-                result = BBBB.a(gameData.GetPrimaryCue());
+                result = MBVosPanel.GetJudgeType(gameData.GetPrimaryCue());
                 gameData.a(result);
                 if(this.IsPerfectMode() && result != JudgeType.Miss)
                 {

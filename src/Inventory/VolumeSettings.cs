@@ -12,5 +12,21 @@ namespace Inventory
         {
             return PlayerPrefs.GetInt("VolumeMode", 0);
         }
+
+        /// <summary>
+        /// The volume of the game's sounds, 0 to 1.
+        /// </summary>
+        public static float a()
+        {
+            return PlayerPrefs.GetFloat("SoundVolume", 1f);
+        }
+
+        /// <summary>
+        /// Set when the player chose to dance without the scene's objects.
+        /// </summary>
+        public static bool chp
+        {
+            get { return PlayerPrefs.GetInt("HideScene", 0) != 0; }
+        }
     }
 }

@@ -59,6 +59,8 @@ namespace UnityEngine
         }
 
         public Camera camera { get { return m_GameObject.GetComponent<Camera>(); } }
+
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
     }
 
     public class Behaviour : Component

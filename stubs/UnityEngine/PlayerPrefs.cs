@@ -75,5 +75,12 @@ namespace UnityEngine
         {
             return s.Replace("\\n", "\n").Replace("\\t", "\t").Replace("\\\\", "\\");
         }
+
+        public static float GetFloat(string key, float defaultValue)
+        {
+            float value;
+            return float.TryParse(GetString(key, null), System.Globalization.NumberStyles.Float,
+                System.Globalization.CultureInfo.InvariantCulture, out value) ? value : defaultValue;
+        }
     }
 }

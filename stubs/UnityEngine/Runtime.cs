@@ -138,6 +138,8 @@ namespace UnityEngine
         public static void LogWarning(object message) { Writer.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Writer.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Writer.WriteLine("Exception: " + exception); }
+        /// <summary>Whether the player is a development build; the stand-in plays as a release build unless told.</summary>
+        public static bool isDebugBuild { get; set; }
     }
 
     public class YieldInstruction { }

@@ -5,6 +5,7 @@ namespace App.Avatars
 	/// </summary>
 	public enum PlayerGfxType
 	{
-		PlayerSelected
+		PlayerSelected,
+		AllCombo
 	}
 }

@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using App.Avatars;
+
+namespace App
+{
+    /// <summary>
+    /// The dancers' plays of the round, by role id; the local player's is made when first asked
+    /// for.
+    /// </summary>
+    public class DanceDataManager
+    {
+        private static DanceDataManager instance = new DanceDataManager();
+
+        private Dictionary<long, GameData> actors = new Dictionary<long, GameData>();
+
+        public static DanceDataManager f()
+        {
+            return instance;
+        }
+
+        public static DanceDataManager Instance()
+        {
+            return f();
+        }
+
+        /// <summary>
+        /// The play of a dancer, or null when he has none.
+        /// </summary>
+        public ModeActorBase GetActor(long roleId)
+        {
+            GameData data;
+            actors.TryGetValue(roleId, out data);
+            return data;
+        }
+
+        /// <summary>
+        /// The local player's play, or null when there is no local player.
+        /// </summary>
+        public GameData i()
+        {
+            LocalPlayer local = LocalPlayer.GetInstance();
+            if (local == null)
+            {
+                return null;
+            }
+            GameData data;
+            if (!actors.TryGetValue(local.d(), out data))
+            {
+                data = new GameData(local.d(), local.uu());
+                actors.Add(local.d(), data);
+            }
+            return data;
+        }
+
+        /// <summary>
+        /// A show time starts: judging rests.
+        /// </summary>
+        public void d()
+        {
+            foreach (GameData data in actors.Values)
+            {
+                data.SetShowTime(true);
+            }
+        }
+
+        /// <summary>
+        /// The show time ends: judging goes on.
+        /// </summary>
+        public void e()
+        {
+            foreach (GameData data in actors.Values)
+            {
+                data.SetShowTime(false);
+            }
+        }
+    }
+}
