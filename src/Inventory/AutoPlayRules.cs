@@ -84,13 +84,14 @@ public abstract class AutoPlayRules
     }
 
     /// <summary>
-    /// One frame of the round; the clock advances by the frame's time while the music plays.
+    /// One frame of the round with the playback state (Ultra while the music plays): the clock
+    /// advances by the frame's time while the music plays.
     /// </summary>
-    public void Update(Quality state, float deltaTime)
+    public void Update(Quality state)
     {
         if (state == Quality.Ultra)
         {
-            GameClock.r().Advance(deltaTime);
+            GameClock.r().Advance(UnityEngine.Time.deltaTime);
         }
         OnStateChanged(state);
         OnTimeUpdate(state);

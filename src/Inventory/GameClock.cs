@@ -115,6 +115,11 @@ namespace App
             return time * PlayTime;
         }
 
+        public float a(float time)
+        {
+            return SecondsToPosition(time);
+        }
+
         /// <summary>
         /// A number of ticks as a time in seconds at the tempo.
         /// </summary>
