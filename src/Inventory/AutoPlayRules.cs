@@ -38,9 +38,17 @@ public abstract class AutoPlayRules
 
     private List<Action<Player>> targetListeners = new List<Action<Player>>();
 
+    /// <summary>
+    /// The new rules replace the current ones, whose round ends.
+    /// </summary>
     protected AutoPlayRules()
     {
+        AutoPlayRules previous = current;
         current = this;
+        if (previous != null)
+        {
+            previous.End();
+        }
     }
 
     /// <summary>
@@ -61,15 +69,11 @@ public abstract class AutoPlayRules
     }
 
     /// <summary>
-    /// Makes rules current, sets the round up (the clock, the chart and the judging), hands the
+    /// Makes the rules current, sets the round up (the clock, the chart and the judging), hands the
     /// player the dance follows to the target listeners and starts the round.
     /// </summary>
     public static void Begin(AutoPlayRules rules, bool observing)
     {
-        if (current != null && current != rules)
-        {
-            current.End();
-        }
         current = rules;
         rules.observing = observing;
         rules.OnInitialize();
