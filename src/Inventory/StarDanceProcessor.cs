@@ -1110,7 +1110,7 @@ namespace Inventory
             {
                 SetNoteScale(0.25f * (120f / bpm) + 0.5f);
             }
-            SetBaseCombo((int)this.clock.SecondsToPosition(NoteScale()));
+            SetBaseCombo((int)this.clock.a(NoteScale()));
         }
 
         /// <summary>
@@ -1128,7 +1128,7 @@ namespace Inventory
             {
                 SetNoteScale(0.3f * (120f / bpm) + 0.3f);
             }
-            SetBaseCombo((int)this.clock.SecondsToPosition(NoteScale()));
+            SetBaseCombo((int)this.clock.a(NoteScale()));
         }
 
         private void LoadConfig()
