@@ -1169,9 +1169,9 @@ namespace Inventory
                 scale = this.NoteScale();
             }
 
-            this.SetLeftLimit((int)base.q().a(lastSection.left * scale));
-            this.SetRightLimit((int)base.q().a(lastSection.right * scale));
-            this.SetTopLimit((int)base.q().a(lastSection.right * scale * 2f));
+            this.SetLeftLimit((int)base.GetTiming().SecondsToPosition(lastSection.left * scale));
+            this.SetRightLimit((int)base.GetTiming().SecondsToPosition(lastSection.right * scale));
+            this.SetTopLimit((int)base.GetTiming().SecondsToPosition(lastSection.right * scale * 2f));
         }
         
         /// <summary>
@@ -1185,7 +1185,7 @@ namespace Inventory
             if(gameData != null && this.hitTracker != null)
             {
                 gameData.a(info);
-                result = BBBB.a(gameData.GetPrimaryCue());
+                result = MBVosPanel.GetJudgeType(gameData.GetPrimaryCue());
                 gameData.a(result);
                 if(this.IsPerfectMode() && result != JudgeType.Miss)
                 {

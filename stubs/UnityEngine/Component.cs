@@ -61,6 +61,7 @@ namespace UnityEngine
         public Camera camera { get { return m_GameObject.GetComponent<Camera>(); } }
 
         public AudioSource audio { get { return m_GameObject.GetComponent<AudioSource>(); } }
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
     }
 
     public class Behaviour : Component

@@ -7,6 +7,7 @@ namespace App.Avatars
 	{
 		PlayerSelected,
 		HandParticle,
-		HandTrack
+		HandTrack,
+		AllCombo
 	}
 }
