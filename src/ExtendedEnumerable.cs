@@ -45,4 +45,18 @@ public static class ExtendedEnumerable
 	{
 		return new List<T>(items);
 	}
+
+	/// <summary>
+	/// The items that meet the condition, in their order.
+	/// </summary>
+	public static IEnumerable<T> Filter<T>(IEnumerable<T> items, Func<T, bool> predicate)
+	{
+		foreach (T item in items)
+		{
+			if (predicate(item))
+			{
+				yield return item;
+			}
+		}
+	}
 }

@@ -170,7 +170,7 @@ namespace Inventory {
 		protected void RemoveDisabledItems() {
 			// 把充气道具清除
 			TrackGroup g = null;
-			foreach (ItemGroup grd in ChartConfig.bjo) {
+			foreach (ItemGroup grd in ChartConfig.GetCurrent()) {
 				if (grd.GetKind() == ItemKind.j) {
 					g = (TrackGroup)grd;
 					break;

@@ -296,7 +296,7 @@ namespace Inventory
 
             private JudgeType Judge()
             {
-                float event_time = HitCurve.g().a(this.judgeCenter);
+                float event_time = HitCurve.GetInstance().a(this.judgeCenter);
                 return GameData.A().a(event_time);
             }
 

@@ -12,14 +12,14 @@ namespace Inventory
         protected override void OnActivate()
         {
             JudgeSystem system = JudgeSystem.Instance;
-            ChartMark mark = Note;
+            ChartMark mark = Note();
             int timePos = mark.GetPosition();
             // For example, a tap at 1000 with miss positions -90 and 60 stays judgeable from 910
             // to 1060 plus its length.
-            JudgeLeft = timePos + system.LeftMissPosition;
-            JudgeRight = timePos + mark.GetLength() + system.RightMissPosition;
+            SetJudgeLeft(timePos + system.LeftMissPosition);
+            SetJudgeRight(timePos + mark.GetLength() + system.RightMissPosition);
 
-            MBVosTrackSingleKey.TryCreateMarkHit(mark.GetGroup().GetDepth(), Note);
+            MBVosTrackSingleKey.TryCreateMarkHit(mark.GetGroup().GetDepth(), Note());
         }
 
         /// <summary>
@@ -28,15 +28,15 @@ namespace Inventory
         /// </summary>
         protected override void OnEarly()
         {
-            ChartMark mark = Note;
+            ChartMark mark = Note();
             int beatPos = mark.GetPosition();
             int index = HitPositionTable.ToIndex(beatPos);
             float rel = HitCurve.GetInstance().GetRelativePos(mark.GetPosition());
 
             ReportJudge(index, rel, Grade.Good, true);
 
-            UnityEngine.Object.Destroy(View);
-            View = null;
+            UnityEngine.Object.Destroy(View());
+            SetView(null);
         }
 
         protected override void OnPerfect()
@@ -45,7 +45,7 @@ namespace Inventory
 
         protected override void OnLate()
         {
-            ChartMark mark = Note;
+            ChartMark mark = Note();
             int beatPos = mark.GetPosition();
             int index = HitPositionTable.ToIndex(beatPos);
             float positive = float.MaxValue;

@@ -37,7 +37,7 @@ namespace Inventory {
 		public void Initialize() {
 			mTimeLogic = GameClock.r();
 
-			mTimeActions = ChartConfig.bjo.d();
+			mTimeActions = ChartConfig.GetCurrent().d();
 
 			AutoPlayRules k = AutoPlayRules.p();
 			mPlayers = k.v();
@@ -145,7 +145,7 @@ namespace Inventory {
 				yield return null;
 			}
 
-			foreach (ChartConfig.ScenarioStep action in ChartConfig.bjo.d()) {
+			foreach (ChartConfig.ScenarioStep action in ChartConfig.GetCurrent().d()) {
 
 				string clipName = action.a();
 
@@ -230,11 +230,11 @@ namespace Inventory {
 		#endregion
 
 		private void StartMusic() {
-			HitCurve f = HitCurve.g();
+			HitCurve f = HitCurve.GetInstance();
 
 			// Only the Ultra quality level configures the curve and the optional ending callback.
 			if (f.k() == Quality.Ultra) {
-				ChartConfig config = ChartConfig.bjo;
+				ChartConfig config = ChartConfig.GetCurrent();
 				f.d(config.f());
 				f.c(true);
 				if (config.g()) {

@@ -98,6 +98,20 @@ namespace UnityEngine
         public static int touchCount { get { return s_Touches.Length; } }
 
         public static Touch GetTouch(int index) { return s_Touches[index]; }
+
+        static readonly Dictionary<string, KeyCode> s_Buttons = new Dictionary<string, KeyCode>();
+
+        /// <summary>Binds a virtual button to a key, as the Input Manager's settings do; a button
+        /// left unbound is the key of the same name ("Space").</summary>
+        public static void SetButton(string buttonName, KeyCode key) { s_Buttons[buttonName] = key; }
+
+        static bool ButtonKey(string buttonName, out KeyCode key)
+        {
+            return s_Buttons.TryGetValue(buttonName, out key) || Enum.TryParse(buttonName, out key);
+        }
+
+        public static bool GetButtonDown(string buttonName) { KeyCode k; return ButtonKey(buttonName, out k) && GetKeyDown(k); }
+        public static bool GetButtonUp(string buttonName) { KeyCode k; return ButtonKey(buttonName, out k) && GetKeyUp(k); }
     }
 
     public enum TouchPhase { Began = 0, Ended = 3, Canceled = 4 }
@@ -126,6 +140,7 @@ namespace UnityEngine
         Mouse0 = 323, Mouse1,
         Space = 32,
         A = 97, D = 100, S = 115, W = 119,
+        C = 99, F = 102, J = 106, K = 107, L = 108, M = 109, R = 114, U = 117,
         UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
     }
 

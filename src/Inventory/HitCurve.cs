@@ -1,0 +1,143 @@
+using System;
+using Inventory;
+
+namespace App
+{
+    /// <summary>
+    /// The timing curve of hits: the current chart played against the game clock. It gives each
+    /// position's offset from now in seconds, hands out the chart's tracks once they are loaded, and
+    /// ends the song at the end position it is given, calling back the listeners of the end.
+    /// </summary>
+    public class HitCurve
+    {
+        private static HitCurve instance;
+
+        private bool stopped;
+
+        private int endPosition = int.MaxValue;
+
+        private bool stopAtEnd;
+
+        private bool ended;
+
+        private Action<HitCurve> onEnd;
+
+        public static HitCurve GetInstance()
+        {
+            if (instance == null)
+            {
+                instance = new HitCurve();
+            }
+            return instance;
+        }
+
+        public static HitCurve g()
+        {
+            return GetInstance();
+        }
+
+        public GameClock GetClock()
+        {
+            return GameClock.r();
+        }
+
+        public GameClock i()
+        {
+            return this.GetClock();
+        }
+
+        /// <summary>
+        /// How far now is past the position, in seconds: negative before it, positive after.
+        /// </summary>
+        public float GetRelativePos(int position)
+        {
+            GameClock clock = this.GetClock();
+            return (clock.c() - position) / clock.a(1f);
+        }
+
+        public float a(int position)
+        {
+            return this.GetRelativePos(position);
+        }
+
+        internal TrackLayers GetTracks()
+        {
+            return ChartConfig.GetCurrent().GetLayers();
+        }
+
+        public bool IsLoaded()
+        {
+            return this.GetTracks() != null;
+        }
+
+        /// <summary>
+        /// Stops the song; the speed is how fast its sound would fade out, which changes nothing here.
+        /// </summary>
+        public void Stop(Speed speed)
+        {
+            this.stopped = true;
+        }
+
+        /// <summary>
+        /// The seed shared by every player of the chart: it is made from the chart alone.
+        /// </summary>
+        public uint q()
+        {
+            ChartConfig chart = ChartConfig.GetCurrent();
+            uint seed = (uint)ChartConfig.bji;
+            seed = seed * 31u + (uint)chart.f();
+            seed = seed * 31u + (uint)chart.d().Length;
+            return seed;
+        }
+
+        /// <summary>
+        /// The state of the song: Low once stopped, Medium while the chart loads, Ultra while it
+        /// plays and High after its end. Reaching the end, when stopping there is asked for, calls the
+        /// end listeners once.
+        /// </summary>
+        public Quality k()
+        {
+            if (this.stopped)
+            {
+                return Quality.Low;
+            }
+            if (!this.IsLoaded())
+            {
+                return Quality.Medium;
+            }
+            if (!this.ended && this.stopAtEnd && this.GetClock().c() >= this.endPosition)
+            {
+                this.ended = true;
+                if (this.onEnd != null)
+                {
+                    this.onEnd(this);
+                }
+            }
+            return this.ended ? Quality.High : Quality.Ultra;
+        }
+
+        /// <summary>
+        /// Sets the position the song ends at.
+        /// </summary>
+        public void d(int position)
+        {
+            this.endPosition = position;
+        }
+
+        /// <summary>
+        /// Whether the song stops at its end position.
+        /// </summary>
+        public void c(bool value)
+        {
+            this.stopAtEnd = value;
+        }
+
+        /// <summary>
+        /// Adds a listener called once when the song reaches its end.
+        /// </summary>
+        public void a(Action<HitCurve> callback)
+        {
+            this.onEnd += callback;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Whether the hits are tracked for the server: only a session played with the server has its hits
+/// sent; a local one (the tutorial) sends nothing.
+/// </summary>
+public static class gggg
+{
+    public static bool c()
+    {
+        return !Inventory.m.p().d();
+    }
+}
