@@ -6,11 +6,14 @@ namespace App
     /// <summary>
     /// The timing curve of hits: the current chart played against the game clock. It gives each
     /// position's offset from now in seconds, hands out the chart's tracks once they are loaded, and
-    /// ends the song at the end position it is given, calling back the listeners of the end.
+    /// ends the song at the end position it is given, calling back the listeners of the end. A newly
+    /// loaded chart is a new song: its stop, end and listeners start afresh.
     /// </summary>
     public class HitCurve
     {
         private static HitCurve instance;
+
+        private TrackLayers song;
 
         private bool stopped;
 
@@ -75,6 +78,7 @@ namespace App
         /// </summary>
         public void Stop(Speed speed)
         {
+            this.FollowChart();
             this.stopped = true;
         }
 
@@ -97,6 +101,7 @@ namespace App
         /// </summary>
         public Quality k()
         {
+            this.FollowChart();
             if (this.stopped)
             {
                 return Quality.Low;
@@ -121,6 +126,7 @@ namespace App
         /// </summary>
         public void d(int position)
         {
+            this.FollowChart();
             this.endPosition = position;
         }
 
@@ -129,6 +135,7 @@ namespace App
         /// </summary>
         public void c(bool value)
         {
+            this.FollowChart();
             this.stopAtEnd = value;
         }
 
@@ -137,7 +144,26 @@ namespace App
         /// </summary>
         public void a(Action<HitCurve> callback)
         {
+            this.FollowChart();
             this.onEnd += callback;
+        }
+
+        /// <summary>
+        /// Starts a new song when the current chart's tracks are not the ones played so far.
+        /// </summary>
+        private void FollowChart()
+        {
+            TrackLayers tracks = this.GetTracks();
+            if (tracks == this.song)
+            {
+                return;
+            }
+            this.song = tracks;
+            this.stopped = false;
+            this.ended = false;
+            this.endPosition = int.MaxValue;
+            this.stopAtEnd = false;
+            this.onEnd = null;
         }
     }
 }
