@@ -158,5 +158,11 @@ namespace UnityEngine
             position = point + q * (position - point);
             rotation = q * rotation;
         }
+
+        public Quaternion localRotation
+        {
+            get { return m_LocalRotation; }
+            set { m_LocalRotation = value; }
+        }
     }
 }
