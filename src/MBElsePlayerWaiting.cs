@@ -25,7 +25,7 @@ internal class MBElsePlayerWaiting : MonoBehaviour
             {
                 if (!player.GetIsJumping())
                 {
-                    if (player.GetCharacter() != null)
+                    if (player.NN() != null)
                     {
                         Game.StartCoroutine(CoShowElsePlayer(player));
                         // The jumping flag is reused to mark that a show coroutine was started, so
@@ -47,13 +47,13 @@ internal class MBElsePlayerWaiting : MonoBehaviour
     /// </summary>
     private IEnumerator CoShowElsePlayer(ElsePlayer player)
     {
-        var control = player.GetCharacter();
-        while (!control.IsReady())
+        var control = player.NN();
+        while (!control.AreItemsReady)
         {
             yield return null;
         }
 
-        player.Show(player.GetTargetPosition(), player.GetCurrentRotation(), Metadata.WorldType.WaitRoom);
+        player.a(player.ddd(), player.GetCurrentRotation(), Metadata.WorldType.WaitRoom);
         player.Activate();
         player.SetIsStopped(true);
     }
@@ -68,7 +68,7 @@ internal class MBElsePlayerWaiting : MonoBehaviour
                 continue;
             }
 
-            net.RemoveComponents();
+            ((ElsePlayer)net).RemoveComponents();
         }
     }
 }

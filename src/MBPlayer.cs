@@ -13,24 +13,24 @@ internal class MBPlayer : MonoBehaviour
     /// </summary>
     private void OnCollisionEnter(Collision collision)
     {
-        if (_hostPlayer == null || null == _hostPlayer.GetGameObject())
+        if (_hostPlayer == null || null == _hostPlayer.c())
         {
             return;
         }
 
-        _enterPosition = _hostPlayer.GetPosition();
+        _enterPosition = _hostPlayer.GetOriginalPosition();
         _hostPlayer.SetMoveEnabled(false);
     }
 
     private void OnCollisionStay(Collision collisionInfo)
     {
-        if (_hostPlayer == null || null == _hostPlayer.GetGameObject())
+        if (_hostPlayer == null || null == _hostPlayer.c())
         {
             return;
         }
 
         // 与上次的位置进行比较，位移很小的时候计数
-        var distance = Vector3.Distance(_enterPosition, _hostPlayer.GetPosition());
+        var distance = Vector3.Distance(_enterPosition, _hostPlayer.GetOriginalPosition());
         // A frame counts as stuck when the player moved under 0.5 units since the last contact
         // frame.
         if (distance < 0.5f)
@@ -43,11 +43,11 @@ internal class MBPlayer : MonoBehaviour
         {
             // Setting the position to its current value forces a reset after more than 500 stuck
             // frames.
-            _hostPlayer.SetPosition(_hostPlayer.GetPosition());
+            _hostPlayer.h(_hostPlayer.GetOriginalPosition());
             _count = 0;
         }
 
-        _enterPosition = _hostPlayer.GetPosition();
+        _enterPosition = _hostPlayer.GetOriginalPosition();
     }
 
     private int _count;

@@ -10,12 +10,12 @@ internal class MBPlayerWaiting : MonoBehaviour
         // is shown.
         enabled = false;
 
-        yield return StartCoroutine(RoomJoiner.Join(Game.Instance.waitRoom, GameLoop.GetInstance().GetWorldId()));
+        yield return StartCoroutine(RoomJoiner.Join(Game.Instance.waitRoom, GameLoop.t().GetWorldId()));
 
         player = PlayerManager.GetInstance().GetLocalPlayer();
 
         // Each wait step below holds the setup until its dependency is available.
-        while (!player.GetCharacter().IsReady())
+        while (!player.NN().AreItemsReady)
         {
             yield return null;
         }
@@ -25,31 +25,31 @@ internal class MBPlayerWaiting : MonoBehaviour
             yield return null;
         }
 
-        var pos = player.GetTargetPosition();
+        var pos = player.ddd();
         // Polls until the server-given position passes the bounds check.
         while (BoundsChecker.IsInvalid(pos))
         {
             yield return null;
-            pos = player.GetTargetPosition();
+            pos = player.ddd();
         }
 
-        Logger.Info("MBPlayerWaiting pos: {0}", player.GetTargetPosition());
+        Logger.Info("MBPlayerWaiting pos: {0}", player.ddd());
 
         // The camera is positioned from the same checked position that the player is shown at.
         MBCameraWaiting.Instance.SetWithTargetPosition(pos);
 
-        var room = GameLoop.GetInstance();
+        var room = GameLoop.t();
         room.SetSpawnLocation(SpawnLocation.GetCurrent());
 
         // The player faces 180 degrees, and the direction sent to the server matches.
         var rot = Quaternion.Euler(0, 180, 0);
-        player.Show(pos, rot, Metadata.WorldType.WaitRoom);
+        player.a(pos, rot, Metadata.WorldType.WaitRoom);
         // Adds the collision unstick behaviour to the local player only.
-        player.GetGameObject().AddComponent<MBPlayer>();
+        player.c().AddComponent<MBPlayer>();
         player.Activate();
 
-        player.GetRigidbody().useConeFriction = false;
-        player.GetRigidbody().useGravity = true;
+        player.n().useConeFriction = false;
+        player.n().useGravity = true;
 
         player.GetAnimation().Clear();
 
@@ -72,10 +72,10 @@ internal class MBPlayerWaiting : MonoBehaviour
         stopMove.info.y = pos.y;
         stopMove.info.z = pos.z;
         stopMove.info.move_mode = player.GetMoveMode();
-        stopMove.info.roleid = player.GetRoleId();
+        stopMove.info.roleid = player.d();
         // Speed 0 together with the stop message tells the server the player is standing at pos.
         stopMove.info.speed = 0;
-        stopMove.info.dir = PlayerMovement.EncodeDirection(180.0f);
+        stopMove.info.dir = PlayerMovement.a(180.0f);
 
         CommandSender.Send(stopMove);
 

@@ -312,5 +312,8 @@ namespace UnityEngine
 
         public Collider collider { get { return GetComponent<Collider>(); } }
         public GUIText guiText { get { return GetComponent<GUIText>(); } }
+
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
     }
 }

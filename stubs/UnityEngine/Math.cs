@@ -313,6 +313,8 @@ namespace UnityEngine
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Atan(float f) { return (float)Math.Atan(f); }
+
+        public static float Round(float f) { return (float)Math.Round(f); }
     }
 
     /// <summary>A rectangle in screen pixels: x and y are its lower-left corner.</summary>

@@ -118,6 +118,14 @@ namespace UnityEngine
         }
 
         public void SetTextureScale(string propertyName, Vector2 scale) { m_Scales[propertyName] = scale; }
+
+        /// <summary>True when the property was given a value on this material (the stand-in keeps no shader
+        /// property list).</summary>
+        public bool HasProperty(string propertyName)
+        {
+            return m_Colors.ContainsKey(propertyName) || m_Floats.ContainsKey(propertyName) || m_Textures.ContainsKey(propertyName)
+                || m_Offsets.ContainsKey(propertyName) || m_Scales.ContainsKey(propertyName);
+        }
     }
 
     public class Renderer : Component

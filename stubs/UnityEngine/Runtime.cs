@@ -29,6 +29,11 @@ namespace UnityEngine
 
         /// <summary>The frame time eased over recent frames.</summary>
         public static float smoothDeltaTime { get; private set; }
+
+        static readonly System.Diagnostics.Stopwatch s_Clock = System.Diagnostics.Stopwatch.StartNew();
+
+        /// <summary>Real seconds since the engine started, not scaled and not stepped by frames.</summary>
+        public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
     }
 
     public static class Screen
@@ -78,6 +83,7 @@ namespace UnityEngine
             s_Up.Clear();
             mousePosition = Vector3.zero;
             s_Touches = new Touch[0];
+            s_Axes.Clear();
         }
 
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
@@ -98,6 +104,21 @@ namespace UnityEngine
         public static int touchCount { get { return s_Touches.Length; } }
 
         public static Touch GetTouch(int index) { return s_Touches[index]; }
+
+        static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+
+        /// <summary>The value of a virtual axis ("Mouse ScrollWheel"...), 0 until the player sets it.</summary>
+        public static float GetAxis(string axisName)
+        {
+            float value;
+            return s_Axes.TryGetValue(axisName, out value) ? value : 0f;
+        }
+
+        /// <summary>Feeds a virtual axis; it keeps the value until set again.</summary>
+        public static void SetAxis(string axisName, float value)
+        {
+            s_Axes[axisName] = value;
+        }
     }
 
     public enum TouchPhase { Began = 0, Ended = 3, Canceled = 4 }

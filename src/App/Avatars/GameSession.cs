@@ -21,6 +21,16 @@ namespace App.Avatars
 
 		private List<long> roles = new List<long>();
 
+		private int roomId;
+
+		private Response identity = Response.Cancel;
+
+		private GameMode mode;
+
+		private Scene scene;
+
+		private Layer team;
+
 		public static GameSession b()
 		{
 			if (GameSession.instance == null)
@@ -40,6 +50,11 @@ namespace App.Avatars
 			this.result = Response.Ok;
 			this.zone = Zone.North;
 			this.roles.Clear();
+			this.roomId = 0;
+			this.identity = Response.Cancel;
+			this.mode = default(GameMode);
+			this.scene = null;
+			this.team = default(Layer);
 		}
 
 		/// <summary>
@@ -80,6 +95,75 @@ namespace App.Avatars
 		public int u()
 		{
 			return this.sceneId;
+		}
+
+		public static GameSession Instance()
+		{
+			return GameSession.b();
+		}
+
+		/// <summary>
+		/// The session of the user playing on this client.
+		/// </summary>
+		public static GameSession GetCurrentUser()
+		{
+			return GameSession.b();
+		}
+
+		/// <summary>
+		/// The id of the room the user is in.
+		/// </summary>
+		public int GetCurrRoomID()
+		{
+			return this.roomId;
+		}
+
+		/// <summary>
+		/// The user's part in the room: Ok for a spectator, Cancel for a player.
+		/// </summary>
+		public Response GetIdentity()
+		{
+			return this.identity;
+		}
+
+		/// <summary>
+		/// The zone of the meeting the room belongs to.
+		/// </summary>
+		public Zone GetMeetingType()
+		{
+			return this.zone;
+		}
+
+		/// <summary>
+		/// How the dance is shown, which is the session's result.
+		/// </summary>
+		public Response GetDisplayStyle()
+		{
+			return this.result;
+		}
+
+		/// <summary>
+		/// The game mode of the session.
+		/// </summary>
+		public GameMode m()
+		{
+			return this.mode;
+		}
+
+		/// <summary>
+		/// The scene of the session's room.
+		/// </summary>
+		public Scene f()
+		{
+			return this.scene;
+		}
+
+		/// <summary>
+		/// The user's team in the session.
+		/// </summary>
+		public Layer h()
+		{
+			return this.team;
 		}
 	}
 }

@@ -525,5 +525,77 @@ namespace App.Avatars
 			this.gtx = pPosition;
 			this.reportedPosition = pPosition;
 		}
+
+		/// <summary>
+		/// The move state byte: the movement in the low nibble, the flags in the high one.
+		/// </summary>
+		public byte GetMoveMode()
+		{
+			return this.gtv;
+		}
+
+		public void SetMoveMode(byte pMoveMode)
+		{
+			this.gtv = pMoveMode;
+		}
+
+		/// <summary>
+		/// Lets the player move again, or holds him in place.
+		/// </summary>
+		public void SetMoveEnabled(bool pEnabled)
+		{
+			this.held = !pEnabled;
+		}
+
+		/// <summary>
+		/// The animation of the avatar, null while it is not built.
+		/// </summary>
+		public Animation GetAnimation()
+		{
+			return (this.gtq == null) ? null : this.gtq.CurrentAnimation;
+		}
+
+		/// <summary>
+		/// Puts the built avatar in the scene: its object becomes active and the idle clip loops.
+		/// </summary>
+		public void Activate()
+		{
+			GameObject avatar = this.c();
+			if (avatar == null)
+			{
+				return;
+			}
+			avatar.SetActive(true);
+			this.TT();
+		}
+
+		/// <summary>
+		/// The spine bone of the avatar, null while the avatar or the bone is missing.
+		/// </summary>
+		public Transform GetBipSpine()
+		{
+			Transform bone = null;
+			if (this.gtq != null && this.gtq.BonesByName != null)
+			{
+				this.gtq.BonesByName.TryGetValue("bip_Spine", out bone);
+			}
+			return bone;
+		}
+
+		/// <summary>
+		/// The transform of the avatar, null while it is not built.
+		/// </summary>
+		public Transform l()
+		{
+			return this.b();
+		}
+
+		/// <summary>
+		/// The kind of player given at creation: Retry for the local player, Cancel for the others.
+		/// </summary>
+		public Response bbb()
+		{
+			return this.kind;
+		}
 	}
 }

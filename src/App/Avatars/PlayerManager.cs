@@ -61,5 +61,18 @@ namespace App.Avatars
 		{
 			return this.GetEnumerator();
 		}
+
+		/// <summary>
+		/// The players of the room, the same as GetInstance.
+		/// </summary>
+		public static PlayerManager c()
+		{
+			return PlayerManager.GetInstance();
+		}
+
+		internal LocalPlayer GetLocalPlayer()
+		{
+			return LocalPlayer.GetInstance();
+		}
 	}
 }

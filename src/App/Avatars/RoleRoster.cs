@@ -70,5 +70,13 @@ namespace App.Avatars
 			}
 			return RoleRoster.instance;
 		}
+
+		/// <summary>
+		/// The record of the role in the room, or null.
+		/// </summary>
+		public PlayerRecord b(long pRoleId)
+		{
+			return this.FindPlayer(pRoleId);
+		}
 	}
 }
