@@ -20,4 +20,18 @@ public class MBCameraWaiting : MonoBehaviour
 			Instance = null;
 		}
 	}
+
+	/// <summary>
+	/// The camera's place relative to the player it looks at.
+	/// </summary>
+	public Vector3 TargetOffset = new Vector3(0f, 3f, -8f);
+
+	/// <summary>
+	/// Puts the camera at its offset from the target position, looking at it.
+	/// </summary>
+	public void SetWithTargetPosition(Vector3 targetPosition)
+	{
+		transform.position = targetPosition + TargetOffset;
+		transform.LookAt(targetPosition, Vector3.up);
+	}
 }

@@ -45,6 +45,7 @@ public class MBDlgBase : MonoBehaviour
 		_ctrlGroup.Init(name);
 		OnPreInit();
 		OnPostInit();
+		IsReady = true;
 	}
 
 	protected virtual void OnPreInit()
@@ -121,4 +122,9 @@ public class MBDlgBase : MonoBehaviour
 		Show(false);
 		return true;
 	}
+
+	/// <summary>
+	/// Set once Init has built the control table and the dialog's own setup has run.
+	/// </summary>
+	public bool IsReady { get; private set; }
 }

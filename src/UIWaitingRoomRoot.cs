@@ -494,9 +494,9 @@ public class UIWaitingRoomRoot : MBRootBase
     /// </summary>
     void Update()
     {
-        if (GameLoop.game() != null)
+        if (GameLoop.t() != null)
         {
-            GameLoop.game().Update();
+            GameLoop.t().Update();
         }
 
         _UpdateMusicNameLabel();
@@ -566,7 +566,7 @@ public class UIWaitingRoomRoot : MBRootBase
     public void UpdateTeamUI()
     {
         // The team buttons, with their sprite and label, are shown only in challenge or meet mode.
-        if (GameOptions.GetInstance().GetIsChallengeMode() || GameOptions.GetInstance().GetIsMeetMode())
+        if (GameOptions.j().GetIsChallengeMode() || GameOptions.j().GetIsMeetMode())
         {
             SpriteHelper.SetActiveDeeply(_buttonSelectTeamGuest.gameObject, true, new string[]
             {

@@ -41,4 +41,22 @@ public class GameLoop : GameWorld
     {
         return WorldType.WaitRoom;
     }
+
+    private SpawnLocation _spawnLocation;
+
+    /// <summary>
+    /// The id of the room's scene, by which its level is joined.
+    /// </summary>
+    public int GetWorldId()
+    {
+        return GameSession.b().u();
+    }
+
+    /// <summary>
+    /// Keeps where the local player appeared in the room.
+    /// </summary>
+    public void SetSpawnLocation(SpawnLocation location)
+    {
+        _spawnLocation = location;
+    }
 }

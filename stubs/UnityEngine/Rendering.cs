@@ -341,6 +341,9 @@ namespace UnityEngine
         {
             if (mode == ForceMode.Impulse) velocity += force;
         }
+
+        /// <summary>Unity 4's cone friction switch; kept, not simulated.</summary>
+        public bool useConeFriction { get; set; }
     }
 
     public class AudioClip : Object { }

@@ -22,5 +22,13 @@ namespace App.Avatars
 		{
 			return float.IsNaN(pValue) || float.IsInfinity(pValue);
 		}
+
+		/// <summary>
+		/// True when the position is no place: the "no destination" mark or not a finite point.
+		/// </summary>
+		public static bool IsInvalid(UnityEngine.Vector3 pPosition)
+		{
+			return pPosition == GameConstants.hme || BoundsChecker.f(pPosition.x) || BoundsChecker.f(pPosition.y) || BoundsChecker.f(pPosition.z);
+		}
 	}
 }

@@ -548,11 +548,67 @@ namespace App.Avatars
 		}
 
 		/// <summary>
-		/// The animation of the avatar, null while it is not built.
+		/// The clips kept on the avatar for the room, null while the avatar has no animation.
 		/// </summary>
-		public Animation GetAnimation()
+		public ClipSet GetAnimation()
 		{
-			return (this.gtq == null) ? null : this.gtq.CurrentAnimation;
+			if (this.gtq == null || this.gtq.CurrentAnimation == null)
+			{
+				return null;
+			}
+			if (this.clipSet == null)
+			{
+				this.clipSet = new ClipSet(this.gtq);
+			}
+			return this.clipSet;
+		}
+
+		private ClipSet clipSet;
+
+		/// <summary>
+		/// The clips that a room keeps loaded on the avatar, each with its wrap mode: a clip added is
+		/// loaded onto the avatar's animation and takes its wrap mode once it is there.
+		/// </summary>
+		public class ClipSet
+		{
+			private Character character;
+
+			private Dictionary<string, WrapMode> clips = new Dictionary<string, WrapMode>();
+
+			public ClipSet(Character pCharacter)
+			{
+				this.character = pCharacter;
+			}
+
+			/// <summary>
+			/// Forgets the clips added so far.
+			/// </summary>
+			public void Clear()
+			{
+				this.clips.Clear();
+			}
+
+			public void AddClip(string pClip, WrapMode pWrapMode)
+			{
+				this.clips[pClip] = pWrapMode;
+				Animation animation = this.character.CurrentAnimation;
+				if (animation != null && animation[pClip] != null)
+				{
+					this.ApplyWrapMode(pClip);
+					return;
+				}
+				this.character.LoadClipWithCallback(pClip, delegate { this.ApplyWrapMode(pClip); });
+			}
+
+			private void ApplyWrapMode(string pClip)
+			{
+				WrapMode wrapMode;
+				Animation animation = this.character.CurrentAnimation;
+				if (animation != null && animation[pClip] != null && this.clips.TryGetValue(pClip, out wrapMode))
+				{
+					animation[pClip].wrapMode = wrapMode;
+				}
+			}
 		}
 
 		/// <summary>

@@ -102,5 +102,18 @@ namespace App.Avatars
 			}
 			return (this.download == null) ? 0f : this.download.progress;
 		}
+
+		/// <summary>
+		/// Joins the room and runs until its scene is built.
+		/// </summary>
+		public static IEnumerator Join(string pRoom, int pSceneId)
+		{
+			RoomJoiner.a(pRoom, pSceneId);
+			RoomJoiner joiner = RoomJoiner.e(pRoom, pSceneId);
+			while (!joiner.built)
+			{
+				yield return null;
+			}
+		}
 	}
 }
