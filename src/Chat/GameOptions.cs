@@ -9,6 +9,8 @@ public class GameOptions
 
     private GameMode _mode;
 
+    private bool _challengeMode;
+
     public static GameOptions j()
     {
         return _instance;
@@ -42,5 +44,27 @@ public class GameOptions
     {
         return _mode == GameMode.StarLovers || _mode == GameMode.StarBubbleLovers || _mode == GameMode.StarTouchLovers
             || _mode == GameMode.StarNormalRandomLover;
+    }
+
+    /// <summary>
+    /// Challenge mode: the room plays a level of the career instead of a chosen song.
+    /// </summary>
+    public bool GetIsChallengeMode()
+    {
+        return _challengeMode;
+    }
+
+    public void SetChallengeMode(bool challenge)
+    {
+        _challengeMode = challenge;
+    }
+
+    /// <summary>
+    /// Meet mode: the room belongs to an East or Center meeting.
+    /// </summary>
+    public bool GetIsMeetMode()
+    {
+        Zone meeting = App.Avatars.GameSession.GetCurrentUser().GetMeetingType();
+        return meeting == Zone.East || meeting == Zone.Center;
     }
 }
