@@ -653,5 +653,39 @@ namespace App.Avatars
 		{
 			return this.kind;
 		}
+
+		/// <summary>
+		/// The objects carried on the avatar by a and j.
+		/// </summary>
+		private List<GameObject> carried = new List<GameObject>();
+
+		/// <summary>
+		/// Carries the object on the avatar, pHeight above its feet, so that it follows the player.
+		/// </summary>
+		public void a(GameObject pObject, float pHeight)
+		{
+			Transform avatar = this.b();
+			if (avatar == null)
+			{
+				return;
+			}
+			pObject.transform.parent = avatar;
+			pObject.transform.localPosition = new Vector3(0f, pHeight, 0f);
+			if (!this.carried.Contains(pObject))
+			{
+				this.carried.Add(pObject);
+			}
+		}
+
+		/// <summary>
+		/// Stops carrying the object: it stays where it is, no longer following the player.
+		/// </summary>
+		public void j(GameObject pObject)
+		{
+			if (this.carried.Remove(pObject) && pObject != null && pObject.transform.parent == this.b())
+			{
+				pObject.transform.parent = null;
+			}
+		}
 	}
 }

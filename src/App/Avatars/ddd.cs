@@ -1082,5 +1082,12 @@ namespace App.Avatars {
         public int t() {
             return this.marriageState;
         }
+
+        /// <summary>
+        /// The player's level.
+        /// </summary>
+        public int HH() {
+            return this.GetLevel();
+        }
     }
 }
