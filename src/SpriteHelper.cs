@@ -43,11 +43,10 @@ public static class SpriteHelper
 
     /// <summary>
     /// Which end of the digit sprites a number starts from: Right puts its units in the first
-    /// sprite, Left puts its first digit in the last sprite.
+    /// sprite.
     /// </summary>
     public enum AtlasKind
     {
-        Left,
         Right
     }
 
@@ -68,40 +67,26 @@ public static class SpriteHelper
     }
 
     /// <summary>
-    /// Writes the number with one digit sprite each, named spritePrefix and the digit. The digits
-    /// run from the kind's end; the sprites left over show 0 when fillZero is set and are hidden
-    /// otherwise. A number with more digits than sprites keeps its lowest digits.
+    /// Writes the number with one digit sprite each, named spritePrefix and the digit, from the
+    /// units in the first sprite on; the sprites left over show 0 when fillZero is set and are
+    /// hidden otherwise. A number with more digits than sprites keeps its lowest digits.
     /// </summary>
     public static void SpriteSetNumber(int number, GameObject[] digits, string spritePrefix, AtlasKind kind, bool fillZero)
     {
         string text = Mathf.Abs(number).ToString();
-        if (text.Length > digits.Length)
-        {
-            text = text.Substring(text.Length - digits.Length);
-        }
         for (int i = 0; i < digits.Length; i++)
         {
-            // Position i counted from the units (Right) or from the first digit (Left).
-            int slot = kind == AtlasKind.Right ? i : digits.Length - 1 - i;
-            GameObject go = digits[slot];
+            GameObject go = digits[i];
             if (go == null)
             {
                 continue;
-            }
-            char digit;
-            if (kind == AtlasKind.Right)
-            {
-                digit = i < text.Length ? text[text.Length - 1 - i] : '0';
-            }
-            else
-            {
-                digit = i < text.Length ? text[i] : '0';
             }
             bool shown = i < text.Length || fillZero;
             NGUITools.SetActive(go, shown);
             UISprite sprite = go.GetComponent<UISprite>();
             if (shown && sprite != null)
             {
+                char digit = i < text.Length ? text[text.Length - 1 - i] : '0';
                 sprite.spriteName = spritePrefix + digit;
             }
         }

@@ -1,3 +1,4 @@
+using App.Avatars;
 using Metadata;
 
 /// <summary>

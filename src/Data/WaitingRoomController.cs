@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using App;
 using App.Avatars;
 using App.Transforms;
+using Chat;
 using Inventory;
 using UnityEngine;
 
