@@ -40,4 +40,55 @@ public static class SpriteHelper
         input.text = value.ToString();
         return value;
     }
+
+    /// <summary>
+    /// Which end of the digit sprites a number starts from: Right puts its units in the first
+    /// sprite.
+    /// </summary>
+    public enum AtlasKind
+    {
+        Right
+    }
+
+    /// <summary>
+    /// Shows or hides the object together with the named objects below it.
+    /// </summary>
+    public static void SetActiveDeeply(GameObject go, bool active, string[] childNames)
+    {
+        foreach (string childName in childNames)
+        {
+            Transform child = ExtendedTransform.GetChildByName(go.transform, childName);
+            if (child != null)
+            {
+                NGUITools.SetActive(child.gameObject, active);
+            }
+        }
+        NGUITools.SetActive(go, active);
+    }
+
+    /// <summary>
+    /// Writes the number with one digit sprite each, named spritePrefix and the digit, from the
+    /// units in the first sprite on; the sprites left over show 0 when fillZero is set and are
+    /// hidden otherwise. A number with more digits than sprites keeps its lowest digits.
+    /// </summary>
+    public static void SpriteSetNumber(int number, GameObject[] digits, string spritePrefix, AtlasKind kind, bool fillZero)
+    {
+        string text = Mathf.Abs(number).ToString();
+        for (int i = 0; i < digits.Length; i++)
+        {
+            GameObject go = digits[i];
+            if (go == null)
+            {
+                continue;
+            }
+            bool shown = i < text.Length || fillZero;
+            NGUITools.SetActive(go, shown);
+            UISprite sprite = go.GetComponent<UISprite>();
+            if (shown && sprite != null)
+            {
+                char digit = i < text.Length ? text[text.Length - 1 - i] : '0';
+                sprite.spriteName = spritePrefix + digit;
+            }
+        }
+    }
 }

@@ -1,3 +1,4 @@
+using App.Avatars;
 using Metadata;
 
 /// <summary>
@@ -8,6 +9,8 @@ public class GameOptions
     private static GameOptions _instance = new GameOptions();
 
     private GameMode _mode;
+
+    private bool _challengeMode;
 
     public static GameOptions j()
     {
@@ -76,18 +79,24 @@ public class GameOptions
     }
 
     /// <summary>
-    /// Challenge mode: two teams dance against each other.
+    /// Challenge mode: the room plays a level of the career instead of a chosen song.
     /// </summary>
     public bool GetIsChallengeMode()
     {
-        return c();
+        return _challengeMode;
+    }
+
+    public void SetChallengeMode(bool challenge)
+    {
+        _challengeMode = challenge;
     }
 
     /// <summary>
-    /// Meet mode: players dance in couples they choose.
+    /// Meet mode: the room belongs to an East or Center meeting.
     /// </summary>
     public bool GetIsMeetMode()
     {
-        return f();
+        Zone meeting = App.Avatars.GameSession.GetCurrentUser().GetMeetingType();
+        return meeting == Zone.East || meeting == Zone.Center;
     }
 }

@@ -324,6 +324,8 @@ namespace UnityEngine
         {
             return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), float.Epsilon * 8f);
         }
+
+        public static float Round(float f) { return (float)Math.Round(f); }
     }
 
     /// <summary>A rectangle in screen pixels: x and y are its lower-left corner.</summary>

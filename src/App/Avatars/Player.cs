@@ -525,5 +525,167 @@ namespace App.Avatars
 			this.gtx = pPosition;
 			this.reportedPosition = pPosition;
 		}
+
+		/// <summary>
+		/// The move state byte: the movement in the low nibble, the flags in the high one.
+		/// </summary>
+		public byte GetMoveMode()
+		{
+			return this.gtv;
+		}
+
+		public void SetMoveMode(byte pMoveMode)
+		{
+			this.gtv = pMoveMode;
+		}
+
+		/// <summary>
+		/// Lets the player move again, or holds him in place.
+		/// </summary>
+		public void SetMoveEnabled(bool pEnabled)
+		{
+			this.held = !pEnabled;
+		}
+
+		/// <summary>
+		/// The clips kept on the avatar for the room, null while the avatar has no animation.
+		/// </summary>
+		public ClipSet GetAnimation()
+		{
+			if (this.gtq == null || this.gtq.CurrentAnimation == null)
+			{
+				return null;
+			}
+			if (this.clipSet == null)
+			{
+				this.clipSet = new ClipSet(this.gtq);
+			}
+			return this.clipSet;
+		}
+
+		private ClipSet clipSet;
+
+		/// <summary>
+		/// The clips that a room keeps loaded on the avatar, each with its wrap mode: a clip added is
+		/// loaded onto the avatar's animation and takes its wrap mode once it is there.
+		/// </summary>
+		public class ClipSet
+		{
+			private Character character;
+
+			private Dictionary<string, WrapMode> clips = new Dictionary<string, WrapMode>();
+
+			public ClipSet(Character pCharacter)
+			{
+				this.character = pCharacter;
+			}
+
+			/// <summary>
+			/// Forgets the clips added so far.
+			/// </summary>
+			public void Clear()
+			{
+				this.clips.Clear();
+			}
+
+			public void AddClip(string pClip, WrapMode pWrapMode)
+			{
+				this.clips[pClip] = pWrapMode;
+				Animation animation = this.character.CurrentAnimation;
+				if (animation != null && animation[pClip] != null)
+				{
+					this.ApplyWrapMode(pClip);
+					return;
+				}
+				this.character.LoadClipWithCallback(pClip, delegate { this.ApplyWrapMode(pClip); });
+			}
+
+			private void ApplyWrapMode(string pClip)
+			{
+				WrapMode wrapMode;
+				Animation animation = this.character.CurrentAnimation;
+				if (animation != null && animation[pClip] != null && this.clips.TryGetValue(pClip, out wrapMode))
+				{
+					animation[pClip].wrapMode = wrapMode;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Puts the built avatar in the scene: its object becomes active and the idle clip loops.
+		/// </summary>
+		public void Activate()
+		{
+			GameObject avatar = this.c();
+			if (avatar == null)
+			{
+				return;
+			}
+			avatar.SetActive(true);
+			this.TT();
+		}
+
+		/// <summary>
+		/// The spine bone of the avatar, null while the avatar or the bone is missing.
+		/// </summary>
+		public Transform GetBipSpine()
+		{
+			Transform bone = null;
+			if (this.gtq != null && this.gtq.BonesByName != null)
+			{
+				this.gtq.BonesByName.TryGetValue("bip_Spine", out bone);
+			}
+			return bone;
+		}
+
+		/// <summary>
+		/// The transform of the avatar, null while it is not built.
+		/// </summary>
+		public Transform l()
+		{
+			return this.b();
+		}
+
+		/// <summary>
+		/// The kind of player given at creation: Retry for the local player, Cancel for the others.
+		/// </summary>
+		public Response bbb()
+		{
+			return this.kind;
+		}
+
+		/// <summary>
+		/// The objects carried on the avatar by a and j.
+		/// </summary>
+		private List<GameObject> carried = new List<GameObject>();
+
+		/// <summary>
+		/// Carries the object on the avatar, pHeight above its feet, so that it follows the player.
+		/// </summary>
+		public void a(GameObject pObject, float pHeight)
+		{
+			Transform avatar = this.b();
+			if (avatar == null)
+			{
+				return;
+			}
+			pObject.transform.parent = avatar;
+			pObject.transform.localPosition = new Vector3(0f, pHeight, 0f);
+			if (!this.carried.Contains(pObject))
+			{
+				this.carried.Add(pObject);
+			}
+		}
+
+		/// <summary>
+		/// Stops carrying the object: it stays where it is, no longer following the player.
+		/// </summary>
+		public void j(GameObject pObject)
+		{
+			if (this.carried.Remove(pObject) && pObject != null && pObject.transform.parent == this.b())
+			{
+				pObject.transform.parent = null;
+			}
+		}
 	}
 }
