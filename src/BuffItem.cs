@@ -1,10 +1,11 @@
+using App.Avatars;
 using LANRAREL.Rpcdata;
 
 /// <summary>
-/// A buff of the room shown on a reward card of the buff dialog. The card takes a Data.Reward; while
-/// Reward is still an enum this class cannot derive from it (to do once Reward is a class).
+/// A buff of the room shown on a reward card of the buff dialog: one of the item that gives it, with
+/// the item's picture (the bundle items/&lt;id&gt;.unity3d).
 /// </summary>
-public class BuffItem
+public class BuffItem : Reward
 {
     /// <summary>
     /// The item template that gives the buff.
@@ -14,5 +15,7 @@ public class BuffItem
     public BuffItem(Buff buff)
     {
         ItemId = buff.itemid;
+        count = 1;
+        icon = new RenewRecord("items/" + ItemId + ".unity3d");
     }
 }

@@ -28,10 +28,20 @@ public static class ExtendedTransform
     /// <summary>
     /// Sets the local y of the transform, keeping x and z.
     /// </summary>
-    public static void SetLocalPositionY(Transform transform, float y)
+    public static void SetLocalPositionY(this Transform transform, float y)
     {
         Vector3 position = transform.localPosition;
         position.y = y;
         transform.localPosition = position;
+    }
+
+    /// <summary>
+    /// Sets the local y scale of the transform, keeping x and z.
+    /// </summary>
+    public static void SetLocalScaleY(this Transform transform, float y)
+    {
+        Vector3 scale = transform.localScale;
+        scale.y = y;
+        transform.localScale = scale;
     }
 }

@@ -53,10 +53,24 @@ public class GameLoop : GameWorld
     }
 
     /// <summary>
-    /// Keeps where the local player appeared in the room.
+    /// Keeps where the local player appears in the room, until Update puts him there.
     /// </summary>
     public void SetSpawnLocation(SpawnLocation location)
     {
         _spawnLocation = location;
+    }
+
+    /// <summary>
+    /// Run by the room's screen every frame: puts the local player at the spawn location once his
+    /// model is there.
+    /// </summary>
+    public void Update()
+    {
+        LocalPlayer player = LocalPlayer.GetInstance();
+        if (_spawnLocation != null && player != null && ((Player)player).c() != null)
+        {
+            ((Player)player).a(_spawnLocation.Position, _spawnLocation.Rotation, GetWorldType());
+            _spawnLocation = null;
+        }
     }
 }

@@ -98,13 +98,13 @@ namespace App
         }
 
         /// <summary>
-        /// Counts a key-lane judgement at a timing offset; a poor grade is a miss whatever the
+        /// Counts a key-lane judgement at a timing offset; a missed note is a miss whatever the
         /// timing.
         /// </summary>
-        public void a(float time, Grade grade)
+        public void a(float time, Inventory.JudgeState.Grade grade)
         {
             SetPrimaryCue(MBVosPanel.GetVosGrade(time));
-            a(grade == Grade.Poor ? JudgeType.Miss : MBVosPanel.GetJudgeType(GetPrimaryCue()));
+            a(grade == Inventory.JudgeState.Grade.Miss ? JudgeType.Miss : MBVosPanel.GetJudgeType(GetPrimaryCue()));
         }
 
         /// <summary>
