@@ -113,7 +113,7 @@ class EquipIvtrItem : IvtrItem {
 			yield break;
 		}
 		
-		Player scene = LocalPlayer.Pw.Mw.lr();
+		Player scene = LocalPlayer.GetInstance();
 		string uiName = scene.g();
 		float waitTime = scene.Ln().a();
 		List<string> animationNames = scene.jj();
@@ -126,21 +126,21 @@ class EquipIvtrItem : IvtrItem {
 			animationEnumerator.Current.enabled = false;
 		}
 		
-		LocalPlayer.Pw.Mw.Hr();
+		character.DestroyModel();
 		scene.ip();
 		scene.q("");
 		while(!character.AreItemsReady){
 			yield return null;
 		}
 		
-		savedPosition = LocalPlayer.Pw.Mw.t;
-		savedRotation = LocalPlayer.Pw.Mw.u;
+		savedPosition = scene.GetOriginalPosition();
+		savedRotation = scene.GetOriginalRotation();
 		
-		LocalPlayer.FF.a();
+		LocalPlayer.GetInstance().a();
 		// Only the first animation name that passes the check is replayed; the displays are
 		// destroyed right there and the coroutine ends after one wait.
 		foreach(var currentAnimationName in animationNames){
-			if(!LocalPlayer.Pw.Mw.Jj(currentAnimationName)){
+			if(!AnimationGfxMapper.GetInstance().CanPlayGfx(scene, currentAnimationName)){
 				continue;
 			}
 			
@@ -150,11 +150,11 @@ class EquipIvtrItem : IvtrItem {
 			}
 			
 			if(uiName == currentAnimationName){
-				LocalPlayer.Pw.a(uiName,false);
+				scene.a(uiName,false);
 			}
 			else{
-				LocalPlayer.Pw.a(currentAnimationName,false);
-				LocalPlayer.Pw.am.a(uiName);
+				scene.a(currentAnimationName,false);
+				scene.h(uiName);
 			}
 			
 			// Waits until the scene's timer gets back to the value captured before the rebuild, so

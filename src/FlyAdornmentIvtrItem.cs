@@ -99,7 +99,7 @@ class FlyAdornmentIvtrItem : IvtrItem
             yield break;
         }
 
-        Player scene = LocalPlayer.Pw.Mw.lr();
+        Player scene = LocalPlayer.GetInstance();
         string uiName = scene.g();
         float waitTime = scene.Ln().a();
         List<string> animationNames = scene.jj();
@@ -110,7 +110,7 @@ class FlyAdornmentIvtrItem : IvtrItem
             animationEnumerator.Current.enabled = false;
         }
 
-        LocalPlayer.Pw.Mw.Hr();
+        character.DestroyModel();
         scene.ip();
 
         scene.q("");
@@ -120,15 +120,15 @@ class FlyAdornmentIvtrItem : IvtrItem
         }
 
         // Read after the character is ready; not used further in this method.
-        var savedPosition = LocalPlayer.Pw.Mw.t;
-        var savedRotation = LocalPlayer.Pw.Mw.u;
+        var savedPosition = scene.GetOriginalPosition();
+        var savedRotation = scene.GetOriginalRotation();
 
-        LocalPlayer.FF.a();
+        LocalPlayer.GetInstance().a();
         // Only the first name that passes the check is replayed; the displays are destroyed at
         // that moment and the coroutine ends after one timer wait.
         foreach (var currentAnimationName in animationNames)
         {
-            if (!LocalPlayer.Pw.Mw.Jj(currentAnimationName))
+            if (!AnimationGfxMapper.GetInstance().CanPlayGfx(scene, currentAnimationName))
             {
                 continue;
             }
@@ -141,12 +141,12 @@ class FlyAdornmentIvtrItem : IvtrItem
 
             if (uiName == currentAnimationName)
             {
-                LocalPlayer.Pw.a(uiName, false);
+                scene.a(uiName, false);
             }
             else
             {
-                LocalPlayer.Pw.a(currentAnimationName, false);
-                LocalPlayer.Pw.am.a(uiName);
+                scene.a(currentAnimationName, false);
+                scene.h(uiName);
             }
 
             // Holds until the scene timer gets back to its value from before the rebuild.

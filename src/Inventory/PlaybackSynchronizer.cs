@@ -189,7 +189,7 @@ namespace Inventory {
 				Player player = mPlayers[i];
 				// Slots line up with mPlayers by index, so a player list changed without
 				// RefreshPlayers would go out of step.
-				mPlayerAnimStates[i] = player.c(mtAction.a(), mtAction.c());
+				mPlayerAnimStates[i] = player.a(mtAction.a(), mtAction.c());
 			}
 
 			mPlayingAction = mtAction;
@@ -209,7 +209,7 @@ namespace Inventory {
 				Player player = mPlayers[i];
 				IPageInfo fish = mFisherman.a(player);
 				if (fish != null) {
-					mPlayerAnimStates[i] = player.c(fish.GetTitle(),
+					mPlayerAnimStates[i] = player.a(fish.GetTitle(),
 													fish.GetCapacity());
 				}
 			}

@@ -303,6 +303,7 @@ namespace App.Avatars
 				return;
 			}
 			this.loopClip = pClip;
+			this.clipClock.Restart();
 			this.gtq.PlayClip(pClip, true, WrapMode.Loop);
 		}
 
@@ -336,10 +337,122 @@ namespace App.Avatars
 				return null;
 			}
 			this.loopClip = null;
+			this.clipClock.Restart();
 			AnimationState state = animation[pClip];
 			state.speed = pSpeed;
 			this.gtq.PlayClip(pClip, false, WrapMode.Once);
 			return state;
+		}
+
+		/// <summary>
+		/// Plays pClip on the avatar, looping or once, loading it first when it is not there yet.
+		/// </summary>
+		public void a(string pClip, bool pLoop)
+		{
+			this.loopClip = pLoop ? pClip : null;
+			this.clipClock.Restart();
+			this.gtq.PlayClip(pClip, pLoop, pLoop ? WrapMode.Loop : WrapMode.Once);
+		}
+
+		/// <summary>
+		/// The clip the avatar plays now, null when none plays.
+		/// </summary>
+		public string g()
+		{
+			foreach (AnimationState state in this.ir())
+			{
+				if (state.enabled)
+				{
+					return state.name;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The clock of the clip the avatar plays now: it restarts whenever the player starts a clip.
+		/// </summary>
+		public ClipClock Ln()
+		{
+			return this.clipClock;
+		}
+
+		private ClipClock clipClock = new ClipClock();
+
+		/// <summary>
+		/// How long the clip last started has played, in seconds.
+		/// </summary>
+		public class ClipClock
+		{
+			private float startTime;
+
+			public void Restart()
+			{
+				this.startTime = Time.time;
+			}
+
+			public float a()
+			{
+				return Time.time - this.startTime;
+			}
+		}
+
+		/// <summary>
+		/// The names of the clips on the avatar, in the order they were added.
+		/// </summary>
+		public List<string> jj()
+		{
+			List<string> names = new List<string>();
+			foreach (AnimationState state in this.ir())
+			{
+				names.Add(state.name);
+			}
+			return names;
+		}
+
+		/// <summary>
+		/// The states of the clips on the avatar; none while it has no model.
+		/// </summary>
+		public IEnumerable<AnimationState> ir()
+		{
+			Animation animation = this.gtq.CurrentAnimation;
+			if (animation == null)
+			{
+				yield break;
+			}
+			foreach (AnimationState state in animation)
+			{
+				yield return state;
+			}
+		}
+
+		/// <summary>
+		/// Forgets what belonged to the avatar model that was taken down: its clip set, its face
+		/// clip and the effects and objects put on it, which went with it.
+		/// </summary>
+		public void ip()
+		{
+			this.clipSet = null;
+			this.faceClip = null;
+			this.shownGfx.Clear();
+			this.carried.Clear();
+		}
+
+		/// <summary>
+		/// Sets the clip taken as looping already; an empty name makes the next idle or walk request
+		/// play its clip again, as on a new model.
+		/// </summary>
+		public void q(string pClip)
+		{
+			this.loopClip = pClip;
+		}
+
+		/// <summary>
+		/// True for a player whose moves come from the network, false for the local player.
+		/// </summary>
+		public bool DD()
+		{
+			return this.kind != Response.Retry;
 		}
 
 		public void d(bool pHeld)

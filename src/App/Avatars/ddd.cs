@@ -694,6 +694,16 @@ namespace App.Avatars {
             }
         }
 
+        /// <summary>
+        /// Builds the avatar again in the wait room where the player stands, after its model was
+        /// taken down, and puts it in the scene as the wait room first did.
+        /// </summary>
+        public void a() {
+            ((Player)this).a(((PlayerMovement)this).GetOriginalPosition(), ((PlayerMovement)this).GetOriginalRotation(), Metadata.WorldType.WaitRoom);
+            ((Player)this).c().AddComponent<MBPlayer>();
+            this.Activate();
+        }
+
         public bool IsMovingByInput() {
             return this.TryClickMove() || InputState.f() || InputState.e();
         }

@@ -1,0 +1,60 @@
+using App.Avatars;
+using UnityEngine;
+
+namespace Inventory
+{
+    /// <summary>
+    /// The finale of a lovers round: the last step of the chart's dance timeline, which the players
+    /// dance together as soon as it is due. It is danced once, and only by the players whose avatar
+    /// holds its clip.
+    /// </summary>
+    internal class PlayerSelector
+    {
+        private ChartConfig.ScenarioStep finale;
+
+        private PlayerSelector(ChartConfig.ScenarioStep pFinale)
+        {
+            this.finale = pFinale;
+        }
+
+        /// <summary>
+        /// The finale of the round being danced; null when the round is not a lovers round or its
+        /// chart has no dance step.
+        /// </summary>
+        public static PlayerSelector c()
+        {
+            ChartConfig.ScenarioStep[] steps = ChartConfig.GetCurrent().d();
+            if (!GameOptions.j().f() || steps.Length == 0)
+            {
+                return null;
+            }
+            return new PlayerSelector(steps[steps.Length - 1]);
+        }
+
+        /// <summary>
+        /// The finale step for pPlayer; null once it has been danced or while his avatar lacks its
+        /// clip.
+        /// </summary>
+        public IPageInfo a(Player pPlayer)
+        {
+            if (this.finale == null)
+            {
+                return null;
+            }
+            Animation animation = pPlayer.NN().CurrentAnimation;
+            if (animation == null || animation[this.finale.a()] == null)
+            {
+                return null;
+            }
+            return this.finale;
+        }
+
+        /// <summary>
+        /// Marks the finale as danced.
+        /// </summary>
+        public void b()
+        {
+            this.finale = null;
+        }
+    }
+}
