@@ -625,6 +625,45 @@ namespace App.Avatars
 		}
 
 		/// <summary>
+		/// Shows the effect of pType for pSeconds, then removes it.
+		/// </summary>
+		public IEnumerator a(PlayerGfxType pType, float pSeconds)
+		{
+			this.a(pType);
+			yield return new WaitForSeconds(pSeconds);
+			this.b(pType);
+		}
+
+		/// <summary>
+		/// Sends the player's side shadows out at chart position pPosition: a copy of the model on each
+		/// side, which slides back into the player (MBPlayerSideShadow).
+		/// </summary>
+		public void b(int pPosition)
+		{
+			Game.StartCoroutineInWorld(this.SideShadowsAt(pPosition));
+		}
+
+		private IEnumerator SideShadowsAt(int pPosition)
+		{
+			while (App.GameClock.GetInstance().c() < pPosition)
+			{
+				yield return null;
+			}
+			GameObject model = this.c();
+			if (null == model)
+			{
+				yield break;
+			}
+			foreach (bool isLeftSide in new bool[] { true, false })
+			{
+				GameObject shadow = (GameObject)Object.Instantiate(model);
+				shadow.SetActive(false);
+				shadow.AddComponent<MBPlayerSideShadow>().Init(this, isLeftSide);
+				shadow.SetActive(true);
+			}
+		}
+
+		/// <summary>
 		/// Builds the avatar for pWorldType and puts it at pPosition facing pRotation.
 		/// </summary>
 		public void a(Vector3 pPosition, Quaternion pRotation, Metadata.WorldType pWorldType)
