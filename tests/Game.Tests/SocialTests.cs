@@ -1,0 +1,183 @@
+using System;
+using App;
+using App.Avatars;
+using App.Transforms;
+using Chat;
+using Data;
+using LANRAREL;
+using LANRAREL.Common;
+using Metadata;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The social part run in a started game: chat lines from the server's notices, the player
+    /// card asked for, and the side panel's club notices.</summary>
+    public class SocialTests : SceneTest
+    {
+        class TestWorld : GameWorld
+        {
+            public WorldType Type = WorldType.LoginWorld;
+            public override WorldType GetWorldType() { return Type; }
+        }
+
+        readonly TestWorld world;
+
+        public SocialTests()
+        {
+            Application.dataPath = Assets.Folder;
+            DownloadPaths.UpdateUrl = null;
+            UIControllerManager.ClearUIController();
+            global::Game.CurProgress = 0f;
+            new GameObject("Game").AddComponent<global::Game>();
+            Until(() => global::Game.CurProgress == 1f && UIComponentLoader.GetInstance().Init().MoveNext() == false);
+            world = new TestWorld();
+        }
+
+        static GameObject Find(string path)
+        {
+            GameObject root = UIRootObjectMananger.GetRoot(path.Substring(0, path.IndexOf('/')));
+            Transform found = root == null ? null : root.transform.Find(path.Substring(path.IndexOf('/') + 1));
+            return found == null ? null : found.gameObject;
+        }
+
+        static string Label(string path)
+        {
+            return Find(path).GetComponent<UILabel>().text;
+        }
+
+        [Fact]
+        public void ChatLinesNameTheWhisperToThePlayerAndDecodeTheCoupleHorn()
+        {
+            Config.Add(new ChatPrefixConfig { whisper = "W", bighorn = "B", system = "S", to = " to ", you = "you", speak = ": " });
+            Config.Add(new MarryConfig { succeseBeCouple = "{0} and {1} are a couple" });
+            Config.Add(new VIPConfig { open_vip_system = false });
+            new LocalPlayer("me", Gender.Female).a(42L);
+            ChatRoomController chat = new ChatRoomController("UIChatController");
+            UIControllerManager.AddUIController(chat);
+            global::Game.StartCoroutine(chat.Load());
+            Until(() => Find("UIChatRoot/dialog_chat/Label_content") != null);
+            try
+            {
+                MessageRecvChat whisper = new MessageRecvChat();
+                whisper.message.from = 7;
+                whisper.message.fromname = new Octets("[Bo]");
+                whisper.message.fromgender = (byte)Gender.Female;
+                whisper.message.to = 42;
+                whisper.message.toname = new Octets("me");
+                whisper.message.content = new Octets("hi");
+                MessageDispatcher.SendProtocol(whisper);
+                Assert.Equal("[-][[]W[]][^FF58DF][@[[]Bo[]] Player_7][-] to you: hi", Label("UIChatRoot/dialog_chat/Label_content").Trim());
+
+                OctetsStream couple = new OctetsStream();
+                couple.marshal(11L).marshal(new Octets("Ann")).marshal(12L).marshal(new Octets("Ben"));
+                MessageRecvHugeSpeaker horn = new MessageRecvHugeSpeaker();
+                horn.message.type = 7;
+                horn.message.content = couple;
+                MessageDispatcher.SendProtocol(horn);
+                string[] lines = Label("UIChatRoot/dialog_chat/Label_content").Trim().Split('\n');
+                Assert.Equal(2, lines.Length);
+                Assert.Equal("[-][[]S[]]Ann and Ben are a couple", lines[1].Trim());
+
+                // Entering a wait room forces its channel; leaving it goes back to the world channel.
+                world.Type = WorldType.WaitRoom;
+                chat.ShowChatDialog(Season.Spring);
+                Assert.Equal("WaitRoom", Label("UIChatRoot/dialog_chat/Label_channel"));
+                world.Type = WorldType.LoginWorld;
+                chat.ShowChatDialog(Season.Spring);
+                Assert.Equal("World", Label("UIChatRoot/dialog_chat/Label_channel"));
+            }
+            finally
+            {
+                chat.UnregisterEvents();
+            }
+        }
+            static LeftMessage.ClubMessage Club(LeftMessage.ClubMessage.Type type, long clubId, int priority)
+        {
+            return new LeftMessage.ClubMessage { clubType = type, clubId = clubId, targetName = "Stars", priority = priority };
+        }
+
+        [Fact]
+        public void TheSidePanelQueuesClubNoticesOnceEachAndAClickAnswersTheMostUrgent()
+        {
+            UIControllerManager.AddUIController(new LeftMessageIconController("UILeftMessageIconController"));
+            UIControllerManager.AddUIController(new MailController("UIMailController"));
+            GameObject panel = new GameObject("UILeftMessageIconDlg");
+            for (int i = 0; i < 2; i++)
+            {
+                GameObject button = Child(panel, "Button_message" + i);
+                button.AddComponent<UIButton>();
+                Child(button, "Label").AddComponent<UILabel>();
+            }
+            panel.AddComponent<UILeftMessageIconDlg>().Init();
+            UIRootObjectMananger.Add("UILeftMessageIconDlg", panel);
+            try
+            {
+                LeftMessageIconController.PushMessage(Club(LeftMessage.ClubMessage.Type.Apply, 9, 1));
+                LeftMessageIconController.PushMessage(Club(LeftMessage.ClubMessage.Type.Invite, 7, 2));
+                LeftMessageIconController.PushMessage(Club(LeftMessage.ClubMessage.Type.Invite, 7, 2));
+                LeftMessageIconController.PushMessage(new LeftMessage.MailMessage());
+                LeftMessageIconController.PushMessage(new LeftMessage.SysMessage());
+                Frames(3);
+                Assert.Equal("2", Label("UILeftMessageIconDlg/Button_message0/Label"));
+                Assert.False(Find("UILeftMessageIconDlg/Button_message1").activeSelf);
+
+                // The invite (priority 2) goes first; without an inviter its text names the club alone.
+                Find("UILeftMessageIconDlg/Button_message0").SendMessage("OnClick");
+                Until(() => Find("UIMessageBoxRoot/dialog_messagebox") != null && Find("UIMessageBoxRoot/dialog_messagebox").activeSelf);
+                Assert.Equal("You are invited to the club Stars.", Label("UIMessageBoxRoot/dialog_messagebox/Label_content"));
+                Find("UIMessageBoxRoot/dialog_messagebox/Button_decline").SendMessage("OnClick");
+                Frames(3);
+
+                // The application stays queued after its click.
+                Find("UILeftMessageIconDlg/Button_message0").SendMessage("OnClick");
+                Until(() => Find("UIMessageBoxRoot/dialog_messagebox").activeSelf);
+                Assert.Equal("A player asks to join your club.", Label("UIMessageBoxRoot/dialog_messagebox/Label_content"));
+                Find("UIMessageBoxRoot/dialog_messagebox/Button_decline").SendMessage("OnClick");
+                Frames(3);
+                Assert.Equal("2", Label("UILeftMessageIconDlg/Button_message0/Label"));
+
+                LeftMessageIconController.RemoveMessagesWhere(m => m is LeftMessage.ClubMessage);
+                Frames(3);
+                Assert.Equal("1", Label("UILeftMessageIconDlg/Button_message0/Label"));
+                Find("UILeftMessageIconDlg/Button_message0").SendMessage("OnClick");
+                Until(() => Find("UIMailRoot/dialog_mailbox") != null && Find("UIMailRoot/dialog_mailbox").activeSelf);
+                Assert.False(Find("UILeftMessageIconDlg/Button_message0").activeSelf);
+            }
+            finally
+            {
+                UIRootObjectMananger.Remove("UILeftMessageIconDlg");
+            }
+        }
+    
+        [Fact]
+        public void ThePlayerCardOpensOnlyForThePlayerAskedForAndNotInAPlayRoom()
+        {
+            new LocalPlayer("me", Gender.Male).a(42L);
+            PersonalInfoController info = new PersonalInfoController("UIPersonalInfoController");
+            UIControllerManager.AddUIController(info);
+            try
+            {
+                info.SetPendingPlayer(5L);
+                Until(() => info.OtherInfoVisible());
+                info.HideInfo();
+                Assert.False(info.OtherInfoVisible());
+
+                // The details of the same player told again, once the card was shown, do not reopen it.
+                FriendManager.c(5L);
+                Frames(3);
+                Assert.False(info.OtherInfoVisible());
+
+                world.Type = WorldType.PlayRoom;
+                info.SetPendingPlayer(6L);
+                Frames(3);
+                Assert.False(info.OtherInfoVisible());
+            }
+            finally
+            {
+                info.UnregisterEvents();
+            }
+        }
+    }
+}
