@@ -95,6 +95,8 @@ class MBVosPanel : MonoBehaviour
 
     void _Init()
     {
+        // The panel follows the song's clock; RealSpeed and the visible positions read it.
+        Music = HitCurve.GetInstance().GetClock();
         RealSpeed = speed;
 
         GameObject goLine = ExtendedGameObject.GetChildByName(gameObject, "SectionLine");
