@@ -82,17 +82,11 @@ namespace Tests
 
         static TrackGroup Sections(ChartConfig chart)
         {
-            foreach (ItemGroup group in chart)
-            {
-                if (group.GetKind() == ItemKind.j) return (TrackGroup)group;
-            }
+            foreach (ItemGroup group in chart) if (group.GetKind() == ItemKind.j) return (TrackGroup)group;
             return null;
         }
 
-        static ShowTimeMark At(TrackGroup group, int index)
-        {
-            return (ShowTimeMark)group.ItemAt(index);
-        }
+        static ShowTimeMark At(TrackGroup group, int index) { return (ShowTimeMark)group.ItemAt(index); }
 
         [Fact]
         public void SectionsReadFromAChartAreLinkedAndCoverTheirHalfOpenSpan()
@@ -192,10 +186,7 @@ namespace Tests
         {
             ChartConfig.bjo = Chart(9, new Section[0], new[] { 100f, 2f }, new[] { 300f, 3f }, new[] { 310f, 4f });
             MarkTrack track = new MarkTrack();
-            foreach (int position in new[] { 400, 50, 300, 100, 200, 500 })
-            {
-                Assert.IsType<Mark>(track.GetOrAdd(position));
-            }
+            foreach (int position in new[] { 400, 50, 300, 100, 200, 500 }) Assert.IsType<Mark>(track.GetOrAdd(position));
             // GetOrAdd keeps the marks in position order and finds an existing one.
             Assert.Same(track.ItemAt(2), track.GetOrAdd(200));
             List<int> positions = new List<int>();
@@ -213,9 +204,7 @@ namespace Tests
         {
             List<float> ys = new List<float>();
             foreach (Transform child in panel.transform)
-            {
                 if (child.name == "SectionLine" && child.gameObject.activeSelf) ys.Add(child.localPosition.y);
-            }
             ys.Sort();
             return ys;
         }
