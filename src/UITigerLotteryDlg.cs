@@ -46,14 +46,13 @@ public class UITigerLotteryDlg : MBDlgBase
             }
         };
         GetEventHandler("Button_close").onClick = delegate(GameObject go) { Show(false); };
+        // The box turns itself on or off on the click; the option follows it.
         GetEventHandler("Checkbox_autoplay").onClick = delegate(GameObject go)
         {
-            _checkAutoPlay.isChecked = !_checkAutoPlay.isChecked;
             _controller.SetFirstCheck(_checkAutoPlay.isChecked);
         };
         GetEventHandler("Checkbox_useall").onClick = delegate(GameObject go)
         {
-            _checkUseAll.isChecked = !_checkUseAll.isChecked;
             _controller.SetSecondCheck(_checkUseAll.isChecked);
         };
         _controller.SetLotteryDialog(this);
