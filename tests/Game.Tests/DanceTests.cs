@@ -30,6 +30,7 @@ namespace Tests
             Screen.height = 768;
             GameOptions.j().SetMode(default(Metadata.GameMode));
             LocalPlayer.SetInstance(null);
+            m.p().a(Loop.Once, default(Metadata.GameMode));
             base.Dispose();
         }
 
@@ -43,32 +44,32 @@ namespace Tests
             foreach (var tap in taps)
             {
                 Touch(tap.x, tap.y, TouchPhase.Began);
-                NoteJudge.PollInput(false, false);
+                NoteJudge.PollButtons(false, false);
                 for (int i = 0; i < Down.Length; i++) Assert.Equal(i == tap.button, Down[i]);
             }
             // A half turned off leaves its touches on no button.
             Touch(100, 800, TouchPhase.Began);
-            NoteJudge.PollInput(true, false);
+            NoteJudge.PollButtons(true, false);
             Assert.True(Down[0]);
             Assert.False(Down[7]);
 
             // A swipe on the left half: up by more than a sixteenth of the height (67.5 px).
             Touch(100, 300, TouchPhase.Began);
-            NoteJudge.PollInput(false, false);
+            NoteJudge.PollButtons(false, false);
             Touch(100, 400, TouchPhase.Ended);
-            NoteJudge.PollInput(false, false);
+            NoteJudge.PollButtons(false, false);
             Assert.True(Up[1]);
             Assert.Equal(new[] { true, false, false, false }, Swipes);
             // On the right half down, and a short travel is no swipe.
             Touch(1800, 600, TouchPhase.Began);
-            NoteJudge.PollInput(false, false);
+            NoteJudge.PollButtons(false, false);
             Touch(1800, 500, TouchPhase.Ended);
-            NoteJudge.PollInput(false, false);
+            NoteJudge.PollButtons(false, false);
             Assert.Equal(new[] { false, false, false, true }, Swipes);
             Touch(1800, 600, TouchPhase.Began);
-            NoteJudge.PollInput(false, false);
+            NoteJudge.PollButtons(false, false);
             Touch(1800, 560, TouchPhase.Ended);
-            NoteJudge.PollInput(false, false);
+            NoteJudge.PollButtons(false, false);
             Assert.Equal(new[] { false, false, false, false }, Swipes);
 
             // Touch mode: quadrants, lower left 1, upper left 7, lower right 3, upper right 9.
@@ -77,36 +78,35 @@ namespace Tests
             foreach (var q in quarters)
             {
                 Touch(q.x, q.y, TouchPhase.Began);
-                NoteJudge.PollInput(false, false);
+                NoteJudge.PollButtons(false, false);
                 for (int i = 0; i < Down.Length; i++) Assert.Equal(i == q.button, Down[i]);
             }
             // Its swipe threshold is an eighth of half the height (67.5 px): 100 px up is one.
             Touch(1800, 300, TouchPhase.Began);
-            NoteJudge.PollInput(false, false);
+            NoteJudge.PollButtons(false, false);
             Touch(1800, 400, TouchPhase.Ended);
-            NoteJudge.PollInput(false, false);
+            NoteJudge.PollButtons(false, false);
             Assert.True(Up[3]);
             Assert.Equal(new[] { false, false, true, false }, Swipes);
         }
 
         [Fact]
-        public void KeyboardKeysPressTheButtonsOfTheirSide()
+        public void ALocalSessionPlaysOnTheNamedButtonsAndAServedOneOnTouches()
         {
+            Input.SetButton("StarTopLeft", KeyCode.F);
             Input.Press(KeyCode.F);
-            Input.Press(KeyCode.L);
-            Input.Press(KeyCode.U);
+            Input.Press(KeyCode.Space);
             Frames(1);
-            NoteJudge.PollKeyboard(false, false);
-            Assert.True(Down[7]);
-            Assert.True(Down[3]);
-            Assert.Equal(new[] { false, false, true, false }, Swipes);
-            Input.Release(KeyCode.F);
-            Frames(1);
-            NoteJudge.PollKeyboard(false, false);
-            Assert.False(Down[7]);
-            Assert.True(Up[7]);
-            Assert.False(Down[3]);
-            Assert.Equal(new[] { false, false, false, false }, Swipes);
+            // The lower right zone of a 1024 x 768 screen.
+            Touch(900, 150, TouchPhase.Began);
+            m.p().a(Loop.Forever, default(Metadata.GameMode));
+            NoteJudge.PollButtons(false, false);
+            for (int i = 0; i < Down.Length; i++) Assert.Equal(i == 7 || i == 10, Down[i]);
+
+            // Played with the server, the buttons give way to the touches.
+            m.p().a(Loop.Once, default(Metadata.GameMode));
+            NoteJudge.PollButtons(false, false);
+            for (int i = 0; i < Down.Length; i++) Assert.Equal(i == 3, Down[i]);
         }
 
         [Fact]
