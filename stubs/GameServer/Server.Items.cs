@@ -107,8 +107,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A gift bought in the shop for the role named receiver_name. ShoppingDetail carries no
-        /// field yet, so only the receiver is checked.
+        /// A gift bought in the shop for the role named receiver_name: only the receiver is checked, no
+        /// money is taken.
         /// </summary>
         private void OnItemShoppingSend(Session session, ItemShoppingSend request)
         {
