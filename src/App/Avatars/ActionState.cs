@@ -96,10 +96,14 @@ namespace App.Avatars
 		protected abstract void LoadAssets();
 
 		/// <summary>
-		/// The action is over: the local player tells the server.
+		/// The action is over: its owner drops it, and the local player tells the server.
 		/// </summary>
 		protected virtual void Finish()
 		{
+			if (this.gfc.W() == this)
+			{
+				this.gfc.StopAction(false, false);
+			}
 			if (this.gfc is LocalPlayer)
 			{
 				NonDanceActionManager.SendRoomActionEnd(0);
