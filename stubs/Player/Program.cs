@@ -1,7 +1,7 @@
 // Stand-in for the Unity player: it opens the first scene (a GameObject carrying the game's start component,
 // Game), runs the frame loop at 30 frames a second, prints the active UI as text and takes typed commands from
 // standard input or a script file:
-//   show                  print the active objects, with their labels' and inputs' text and their buttons
+//   show                  print the active objects, with their labels' and inputs' text, their buttons and check boxes
 //   click <path>          deliver a click to the object at that path, as NGUI does
 //   type <path> <text>    set the text of the input at that path
 //   key <KeyCode>         press and release a key
@@ -151,6 +151,8 @@ namespace Player
             if (label != null) text.Append(" \"").Append(label.text).Append('"');
             if (input != null) text.Append(" [input \"").Append(input.text).Append("\"]");
             if (t.GetComponent<UIButton>() != null || t.GetComponent<UIImageButton>() != null) text.Append(" [button]");
+            UICheckbox checkbox = t.GetComponent<UICheckbox>();
+            if (checkbox != null) text.Append(checkbox.isChecked ? " [x]" : " [ ]");
             text.AppendLine();
             foreach (Transform child in t) Append(child, depth + 1, text);
         }
