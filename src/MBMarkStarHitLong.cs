@@ -55,7 +55,7 @@ class MBMarkStarHitLong : MonoBehaviour
 
   public void FadeOutAudio(Mark mark)
   {
-    GameClock instance = GameClock.r();
+    GameClock instance = GameClock.GetInstance();
     // Ticks left until the note's end: position + length - now. Example: 2000 + 800 - 2500 = 300.
     int num = ((ChartMark)mark).GetPosition() + ((ChartMark)mark).GetLength() - instance.c();
     // Notes already past their end get no sound.
@@ -64,7 +64,7 @@ class MBMarkStarHitLong : MonoBehaviour
       return;
     }
     // Converts the remaining ticks to seconds through the clock.
-    _leftTime = instance.b(num);
+    _leftTime = instance.BeatsToSeconds(num);
     _audio = audio;
     _audio.enabled = true;
     _audio.volume = VolumeSettings.a();

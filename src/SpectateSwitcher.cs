@@ -24,7 +24,7 @@ public class SpectateSwitcher
 
     public void refresh()
     {
-        bool spectator = GameSession.GetCurrentUser().GetIdentity() == Response.Ok;
+        bool spectator = GameSession.Instance().GetIdentity() == Response.Ok;
         if (_joinLabel != null)
         {
             NGUITools.SetActive(_joinLabel, spectator);

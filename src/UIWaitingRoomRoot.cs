@@ -119,7 +119,7 @@ public class UIWaitingRoomRoot : MBRootBase
         _RegisterEvent();
         UpdateUI();
         _controller.SetRoot(this);
-        RequestSender.SendGetLogicIdByRoomId(GameSession.GetCurrentUser().GetCurrRoomID());
+        RequestSender.SendGetLogicIdByRoomId(GameSession.Instance().GetCurrRoomID());
     }
 
     // Create / Init UI
@@ -377,7 +377,7 @@ public class UIWaitingRoomRoot : MBRootBase
     {
         // A user whose identity is Ok is sent as Retry, any other as Cancel; this is the same test
         // that picks the guest's join or spectate label in UpdateState.
-        _controller.OnClickSpectate(GameSession.GetCurrentUser().GetIdentity() == Response.Ok ? Response.Retry : Response.Cancel);
+        _controller.OnClickSpectate(GameSession.Instance().GetIdentity() == Response.Ok ? Response.Retry : Response.Cancel);
     }
 
     void OnClickSwitchType(GameObject go)
@@ -566,7 +566,7 @@ public class UIWaitingRoomRoot : MBRootBase
     public void UpdateTeamUI()
     {
         // The team buttons, with their sprite and label, are shown only in challenge or meet mode.
-        if (GameOptions.j().GetIsChallengeMode() || GameOptions.j().GetIsMeetMode())
+        if (GameOptions.GetInstance().GetIsChallengeMode() || GameOptions.GetInstance().GetIsMeetMode())
         {
             SpriteHelper.SetActiveDeeply(_buttonSelectTeamGuest.gameObject, true, new string[]
             {
@@ -643,8 +643,8 @@ public class UIWaitingRoomRoot : MBRootBase
             // The mode switch is forced visible only outside East and Center meetings. It is never
             // hidden here for a host, so a hide from ButtonSwitchShow or the offline refresh stays
             // in place.
-            if (GameSession.GetCurrentUser().GetMeetingType() != Zone.East &&
-                GameSession.GetCurrentUser().GetMeetingType() != Zone.Center)
+            if (GameSession.Instance().GetMeetingType() != Zone.East &&
+                GameSession.Instance().GetMeetingType() != Zone.Center)
             {
                 NGUITools.SetActive(_goBtnSwitchType, true);
             }
@@ -690,7 +690,7 @@ public class UIWaitingRoomRoot : MBRootBase
                                   false);
                 NGUITools.SetActive(_buttonSpectateHost.transform.Find("Label_spectate").gameObject, true);
                 // In Center meetings the host loses spectate and invite.
-                if (GameSession.GetCurrentUser().GetMeetingType() == Zone.Center)
+                if (GameSession.Instance().GetMeetingType() == Zone.Center)
                 {
                     SpriteHelper.SetActiveDeeply(_buttonSpectateHost.gameObject, false, new string[]
                     {
@@ -734,9 +734,9 @@ public class UIWaitingRoomRoot : MBRootBase
                 _groupStartHost.Show(false);
 
                 NGUITools.SetActive(_buttonSpectateGuest.transform.Find("Label_join").gameObject,
-                                  GameSession.GetCurrentUser().GetIdentity() == Response.Ok);
+                                  GameSession.Instance().GetIdentity() == Response.Ok);
                 NGUITools.SetActive(_buttonSpectateGuest.transform.Find("Label_spectate").gameObject,
-                                 GameSession.GetCurrentUser().GetIdentity() != Response.Ok);
+                                 GameSession.Instance().GetIdentity() != Response.Ok);
                 if (_buttonReady != null && _buttonCancel != null)
                 {
                     var isready = _controller.IsReady();

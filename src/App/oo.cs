@@ -123,9 +123,9 @@ namespace App
 		/// </summary>
 		protected virtual void LinkModelToPlayer()
 		{
-			if (global::App.Avatars.GameSession.b().g() != global::App.Avatars.Response.Ok && global::App.Avatars.GameSession.b().g() != global::App.Avatars.Response.Ignore)
+			if (global::App.Avatars.GameSession.Instance().g() != global::App.Avatars.Response.Ok && global::App.Avatars.GameSession.Instance().g() != global::App.Avatars.Response.Ignore)
 			{
-				Player full = global::App.Avatars.PlayerManager.c().b(GetSessionId());
+				Player full = global::App.Avatars.PlayerManager.GetInstance().b(GetSessionId());
 				if (full != null)
 				{
 					Player netPlayer = full;

@@ -15,13 +15,6 @@ namespace Chat
         {
         }
 
-        /// <summary>
-        /// Opens or closes the club screen from the main menu.
-        /// </summary>
-        public void a(bool show)
-        {
-            Show(show);
-        }
 
         public void Show(bool show)
         {

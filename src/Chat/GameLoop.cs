@@ -49,7 +49,7 @@ public class GameLoop : GameWorld
     /// </summary>
     public int GetWorldId()
     {
-        return GameSession.b().u();
+        return GameSession.Instance().u();
     }
 
     /// <summary>

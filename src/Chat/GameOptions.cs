@@ -12,15 +12,11 @@ public class GameOptions
 
     private bool _challengeMode;
 
-    public static GameOptions j()
+    public static GameOptions GetInstance()
     {
         return _instance;
     }
 
-    public static GameOptions GetInstance()
-    {
-        return j();
-    }
 
     public void SetMode(GameMode mode)
     {
@@ -96,7 +92,7 @@ public class GameOptions
     /// </summary>
     public bool GetIsMeetMode()
     {
-        Zone meeting = App.Avatars.GameSession.GetCurrentUser().GetMeetingType();
+        Zone meeting = App.Avatars.GameSession.Instance().GetMeetingType();
         return meeting == Zone.East || meeting == Zone.Center;
     }
 }

@@ -573,7 +573,7 @@ namespace Chat
     private static void OnClub(object context)
     {
       ClubMainController club = UIControllerProvider.GetClubMainController();
-      club.a(true);
+      club.Show(true);
     }
 
     private static void OnFriendCenter(object context)

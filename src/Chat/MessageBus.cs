@@ -36,16 +36,6 @@ namespace Chat.ii
             photoListeners.Remove(listener);
         }
 
-        public static void a(FanRefreshListener listener)
-        {
-            Register(listener);
-        }
-
-        public static void b(FanRefreshListener listener)
-        {
-            Unregister(listener);
-        }
-
         /// <summary>
         /// Asks for a role's photo; the listeners get it once it has loaded, at once when it is kept.
         /// </summary>

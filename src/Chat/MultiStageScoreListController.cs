@@ -27,8 +27,8 @@ namespace Chat
             isShow = false;
             // The award is shown only when the session result is neither Ignore nor Ok and career
             // progress reports o().
-            if (GameSession.b().g() != Response.Ignore &&
-                GameSession.b().g() != Response.Ok &&
+            if (GameSession.Instance().g() != Response.Ignore &&
+                GameSession.Instance().g() != Response.Ok &&
                 Inventory.CareerProgress.c().b().o())
             {
                 CareerCompleteAwardController stageAwardController = UIControllerManager.GetUIController<CareerCompleteAwardController>("UICareerCompleteAwardController");

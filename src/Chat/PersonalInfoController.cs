@@ -26,7 +26,7 @@ namespace Chat
 
         public PersonalInfoController(string l) : base(l)
         {
-            ii.MessageBus.a(OnGetPhoto);
+            ii.MessageBus.Register(OnGetPhoto);
             FriendManager.a(OnWorldChanged);
             GameHost.GetInstance().cyc += OnGetLoverName;
             GameHost.GetInstance().TeamLoverChanged += OnLoverChanged;
@@ -319,7 +319,7 @@ namespace Chat
 
         public override void UnregisterEvents()
         {
-            ii.MessageBus.b(OnGetPhoto);
+            ii.MessageBus.Unregister(OnGetPhoto);
             FriendManager.b(OnWorldChanged);
             GameHost.GetInstance().cyc -= OnGetLoverName;
             GameHost.GetInstance().TeamLoverChanged -= OnLoverChanged;

@@ -92,11 +92,11 @@ namespace Chat
         {
             if (target != null)
             {
-                if (GameOptions.j().d())
+                if (GameOptions.GetInstance().d())
                 {
                     target.ShowFourPiecesModeNote(m);
                 }
-                else if (GameOptions.j().c())
+                else if (GameOptions.GetInstance().c())
                 {
                     target.ShowDlgNote(m);
                 }
@@ -113,7 +113,7 @@ namespace Chat
 
         public void ShowChapterInfo(bool m)
         {
-            if (GameSession.b().e())
+            if (GameSession.Instance().e())
             {
                 target.ShowChapterInfo(m);
             }

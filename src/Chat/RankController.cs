@@ -26,7 +26,7 @@ namespace Chat
             UU.fcs += DataUpdateChanged;
             UU.fcq += LRFriendRankUpdateChanged;
 
-            ii.MessageBus.a(OnGetSelfInfo);
+            ii.MessageBus.Register(OnGetSelfInfo);
             // No matching removal for the club callback appears in UnregisterEvents.
             ConfigRoot.GetInstance().a(OnChangeClub);
         }
@@ -52,7 +52,7 @@ namespace Chat
             UU.fcs -= DataUpdateChanged;
             UU.fcq -= LRFriendRankUpdateChanged;
 
-            ii.MessageBus.b(OnGetSelfInfo);
+            ii.MessageBus.Unregister(OnGetSelfInfo);
 
             base.UnregisterEvents();
         }

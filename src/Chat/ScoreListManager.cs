@@ -43,15 +43,15 @@ namespace Chat
         {
             // South zone uses the single-stage list, West the multi-stage list, then lovers mode,
             // then the normal list.
-            if (GameSession.b().i() == Zone.South)
+            if (GameSession.Instance().i() == Zone.South)
             {
                 UISingleStageScoreListController.SetSingleVisible(isShow);
             }
-            else if (GameSession.b().i() == Zone.West)
+            else if (GameSession.Instance().i() == Zone.West)
             {
                 UIMultiStageScoreListController.SetVisible(isShow);
             }
-            else if (GameOptions.j().f())
+            else if (GameOptions.GetInstance().f())
             {
                 UILoversScoreListController.SetLoversVisible(isShow);
             }
@@ -64,23 +64,23 @@ namespace Chat
         public int GetWaitTime()
         {
             // Base wait plus a per-entry factor, e.g. 5 + 4 entries × 2 = 13, truncated to int.
-            return (int)(waitConfig.ScoreList + (GameSession.b().E().Count * waitConfig.ScoreWaitFactor));
+            return (int)(waitConfig.ScoreList + (GameSession.Instance().E().Count * waitConfig.ScoreWaitFactor));
         }
 
         public bool CanClose()
         {
-            GameSession fd = GameSession.b();
+            GameSession fd = GameSession.Instance();
             // Always closable when the session check fails or the result is Ok.
             if (!fd.e() || fd.g() == Response.Ok)
             {
                 return true;
             }
 
-            if (GameSession.b().i() == Zone.South)
+            if (GameSession.Instance().i() == Zone.South)
             {
                 return UISingleStageScoreListController.CanSingleClose();
             }
-            else if (GameSession.b().i() == Zone.West)
+            else if (GameSession.Instance().i() == Zone.West)
             {
                 return UIMultiStageScoreListController.CanShowAward();
             }

@@ -28,7 +28,7 @@ namespace Chat
 
             // Unlike the multi-stage list, only a Retry result with career progress o() shows the
             // award.
-            if (GameSession.b().g() == Response.Retry && 
+            if (GameSession.Instance().g() == Response.Retry && 
                 Inventory.CareerProgress.c().b().o())
             {
                 CareerCompleteAwardController stageAwardController = UIControllerManager.GetUIController<CareerCompleteAwardController>("UICareerCompleteAwardController");

@@ -40,7 +40,7 @@ namespace Inventory
         {
             local = loop == Loop.Forever;
             tutorial = local ? new h() : null;
-            GameOptions.j().SetMode(mode);
+            GameOptions.GetInstance().SetMode(mode);
         }
 
         /// <summary>

@@ -103,7 +103,7 @@ namespace Data
 
         public int GetRoomID()
         {
-            return GameSession.GetCurrentUser().GetCurrRoomID();
+            return GameSession.Instance().GetCurrRoomID();
         }
 
         public string GetMusicName()
@@ -121,7 +121,7 @@ namespace Data
         /// </summary>
         public string GetPlayingModeString()
         {
-            return ModeVisualCatalog.GetInstance().GetName(GameSession.GetCurrentUser().m());
+            return ModeVisualCatalog.GetInstance().GetName(GameSession.Instance().m());
         }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace Data
 
         public bool IsChallengeMode()
         {
-            return GameOptions.j().GetIsChallengeMode();
+            return GameOptions.GetInstance().GetIsChallengeMode();
         }
 
         /// <summary>
@@ -216,7 +216,7 @@ namespace Data
             {
                 RequestSender.SendCancelStage();
             }
-            GameOptions.j().SetChallengeMode(challenge);
+            GameOptions.GetInstance().SetChallengeMode(challenge);
             if (_root != null)
             {
                 _root.UpdateUI();

@@ -25,7 +25,7 @@ namespace Inventory {
 			// DD is the default, and StarTeam and unlisted modes keep it; Prepare runs on
 			// whichever handler is chosen.
 			AerationHandler afconfig = new DD();
-			GameSession session = GameSession.b();
+			GameSession session = GameSession.Instance();
 			if (null != session) {
 				switch (session.m()) {
 				case Metadata.GameMode.StarLovers:

@@ -95,7 +95,7 @@ public abstract class AutoPlayRules
     {
         if (state == Quality.Ultra)
         {
-            GameClock.r().Advance(UnityEngine.Time.deltaTime);
+            GameClock.GetInstance().Advance(UnityEngine.Time.deltaTime);
         }
         OnStateChanged(state);
         OnTimeUpdate(state);
@@ -125,7 +125,7 @@ public abstract class AutoPlayRules
         OnStop();
         OnDispose();
         OnMiss();
-        GameClock.r().Stop();
+        GameClock.GetInstance().Stop();
         if (current == this)
         {
             current = null;
@@ -184,7 +184,7 @@ public abstract class AutoPlayRules
     /// </summary>
     public GameClock GetTiming()
     {
-        return GameClock.r();
+        return GameClock.GetInstance();
     }
 
     /// <summary>
@@ -253,12 +253,12 @@ public abstract class AutoPlayRules
     /// </summary>
     public virtual void OnPause()
     {
-        GameClock.r().Pause();
+        GameClock.GetInstance().Pause();
     }
 
     public virtual void OnResume()
     {
-        GameClock.r().Resume();
+        GameClock.GetInstance().Resume();
     }
 
     /// <summary>
@@ -266,7 +266,7 @@ public abstract class AutoPlayRules
     /// </summary>
     public virtual void OnTick(long time)
     {
-        GameClock.r().Sync(time / 1000f);
+        GameClock.GetInstance().Sync(time / 1000f);
     }
 
     public virtual void OnStart()

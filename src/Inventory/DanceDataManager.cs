@@ -13,15 +13,11 @@ namespace App
 
         private Dictionary<long, GameData> actors = new Dictionary<long, GameData>();
 
-        public static DanceDataManager f()
+        public static DanceDataManager Instance()
         {
             return instance;
         }
 
-        public static DanceDataManager Instance()
-        {
-            return f();
-        }
 
         /// <summary>
         /// The play of a dancer, or null when he has none.

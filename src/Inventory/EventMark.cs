@@ -24,7 +24,7 @@ namespace Inventory
         /// </summary>
         public new void GetLength()
         {
-            GameClock clock = GameClock.r();
+            GameClock clock = GameClock.GetInstance();
             int num = clock.c();
             // The hidden GetEndPosition here returns the state, not a position.
             switch (this.GetEndPosition())

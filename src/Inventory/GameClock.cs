@@ -21,15 +21,11 @@ namespace App
 
         private bool paused;
 
-        public static GameClock r()
+        public static GameClock GetInstance()
         {
             return instance;
         }
 
-        public static GameClock GetInstance()
-        {
-            return r();
-        }
 
         /// <summary>
         /// Starts the clock at a chart position with the music's tempo.
@@ -115,10 +111,6 @@ namespace App
             return time * PlayTime;
         }
 
-        public float a(float time)
-        {
-            return SecondsToPosition(time);
-        }
 
         /// <summary>
         /// A number of ticks as a time in seconds at the tempo.
@@ -128,9 +120,5 @@ namespace App
             return ticks / PlayTime;
         }
 
-        public float b(int ticks)
-        {
-            return BeatsToSeconds(ticks);
-        }
     }
 }

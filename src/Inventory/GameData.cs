@@ -26,7 +26,7 @@ namespace App
         /// </summary>
         public static GameData A()
         {
-            return DanceDataManager.f().i();
+            return DanceDataManager.Instance().i();
         }
 
         public override bool IsPlayable()

@@ -191,7 +191,7 @@ namespace Inventory
 			JudgeSystem judge = JudgeSystem . Instance ;
 			judge . NotifyLevelChanged ( level ) ;
 			judge . JudgeAt ( time ) ;
-			App.GameData data = App.DanceDataManager . f ( ) . i ( ) ;
+			App.GameData data = App.DanceDataManager . Instance ( ) . i ( ) ;
 
 			// When the data object is missing, the grade is not recorded, but the level and time
 			// are still reported.
@@ -354,7 +354,7 @@ namespace Inventory
 
 		private void HandleKeyDown ( )
 		{
-			App.GameClock judgeTimer = App.HitCurve . g ( ) . i ( ) ;
+			App.GameClock judgeTimer = App.HitCurve . GetInstance ( ) . GetClock ( ) ;
 			System.Int32 judgeMsec = judgeTimer . c ( ) ;
 
 			// The walk starts at the current index. Notes whose right edge has passed get late
@@ -394,7 +394,7 @@ namespace Inventory
 
 		private void UpdateNotes ( )
 		{
-			App.GameClock judgeTimer = App.HitCurve . g ( ) . i ( ) ;
+			App.GameClock judgeTimer = App.HitCurve . GetInstance ( ) . GetClock ( ) ;
 			System.Int32 judgeMsec = judgeTimer . c ( ) ;
 
 			for ( System.Int32 i = GetIndex ( ) ; i < GetChildren ( ) . Count ; ++i )

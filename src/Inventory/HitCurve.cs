@@ -34,20 +34,12 @@ namespace App
             return instance;
         }
 
-        public static HitCurve g()
-        {
-            return GetInstance();
-        }
 
         public GameClock GetClock()
         {
-            return GameClock.r();
+            return GameClock.GetInstance();
         }
 
-        public GameClock i()
-        {
-            return this.GetClock();
-        }
 
         /// <summary>
         /// How far now is past the position, in seconds: negative before it, positive after.
@@ -55,13 +47,9 @@ namespace App
         public float GetRelativePos(int position)
         {
             GameClock clock = this.GetClock();
-            return (clock.c() - position) / clock.a(1f);
+            return (clock.c() - position) / clock.SecondsToPosition(1f);
         }
 
-        public float a(int position)
-        {
-            return this.GetRelativePos(position);
-        }
 
         internal TrackLayers GetTracks()
         {

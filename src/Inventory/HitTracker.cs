@@ -19,7 +19,7 @@ namespace Inventory
 
         public HitTracker()
         {
-            GameOptions options = GameOptions.j();
+            GameOptions options = GameOptions.GetInstance();
             bool flag = options.h();
             HitStrategy hitStrategy;
             if (flag)
@@ -187,7 +187,7 @@ namespace Inventory
 
             public override void Submit(List<short> notes)
             {
-                GameClock clock = GameClock.r();
+                GameClock clock = GameClock.GetInstance();
                 int position = clock.c();
                 // Shadow fires 128 ticks before the judge center and is scheduled 128 ticks ahead,
                 // so it lands at the center. The int.MaxValue sentinel stops it after the last
@@ -296,7 +296,7 @@ namespace Inventory
 
             private JudgeType Judge()
             {
-                float event_time = HitCurve.GetInstance().a(this.judgeCenter);
+                float event_time = HitCurve.GetInstance().GetRelativePos(this.judgeCenter);
                 return GameData.A().a(event_time);
             }
 
@@ -371,7 +371,7 @@ namespace Inventory
 
             public override void Submit(List<short> notes)
             {
-                GameClock clock = GameClock.r();
+                GameClock clock = GameClock.GetInstance();
                 int num = clock.c();
                 bool flag = num >= this.nextSubmitPosition;
                 if (flag)

@@ -139,7 +139,7 @@ public class MBStarResource : MonoBehaviour
     public void CreateHitGfx(Mark mark, NoteJudge.NoteVisual visual)
     {
         Vector3 position = visual.GetRootObject().transform.position;
-        if (GameOptions.j().h())
+        if (GameOptions.GetInstance().h())
         {
             GameObject bubble = _Spawn("Bubble", position);
             if (bubble != null)

@@ -72,7 +72,7 @@ namespace Inventory
         /// </summary>
         private void ResetTiming()
         {
-            GameClock clock = GameClock.r();
+            GameClock clock = GameClock.GetInstance();
             startTime = clock.c();
             // Example: position 1500, clock 1000, num 500, inverseDuration 0.002. After 250 ticks,
             // progress is 0.5.
@@ -122,7 +122,7 @@ namespace Inventory
             {
                 return;
             }
-            GameClock clock = GameClock.r();
+            GameClock clock = GameClock.GetInstance();
             if (this.judge != null)
             {
                 // Progress toward the hit time: 0 at activation, 1 at the mark's position, and

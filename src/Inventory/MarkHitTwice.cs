@@ -43,7 +43,7 @@ namespace Inventory
 
         public override void ApplySpeed(float p)
         {
-            if (!this.cueSent && SessionRegistry.n() != null && GameClock.r().c() + defaultRange > ((ChartMark)base.GetMark()).GetPosition())
+            if (!this.cueSent && SessionRegistry.n() != null && GameClock.GetInstance().c() + defaultRange > ((ChartMark)base.GetMark()).GetPosition())
             {
                 this.cueSent = true;
             }
@@ -59,7 +59,7 @@ namespace Inventory
 
         private void PlayUpdate()
         {
-            GameClock instance = GameClock.r();
+            GameClock instance = GameClock.GetInstance();
             int num = instance.c();
 
             if (num > base.GetJudgeWindow())
@@ -79,7 +79,7 @@ namespace Inventory
 
         private void GuideUpdate()
         {
-            GameClock instance = GameClock.r();
+            GameClock instance = GameClock.GetInstance();
             int num = instance.c();
 
             if (num > base.GetJudgeWindow())
@@ -138,8 +138,8 @@ namespace Inventory
             NoteJudge.buttonDown[this.firstVisual.direction] = false;
             NoteJudge.buttonDown[this.secondVisual.direction] = false;
 
-            HitCurve instance = HitCurve.g();
-            float p = instance.a(((ChartMark)base.GetMark()).GetPosition());
+            HitCurve instance = HitCurve.GetInstance();
+            float p = instance.GetRelativePos(((ChartMark)base.GetMark()).GetPosition());
 
             base.JudgeNote(new JudgeInfo(p, Grade.Good, false, base.GetMark(), this.firstVisual));
             base.JudgeNote(new JudgeInfo(p, Grade.Good, true, base.GetMark(), this.secondVisual));
@@ -219,8 +219,8 @@ namespace Inventory
                 return;
             }
 
-            GameClock instance = GameClock.r();
-            float durationTime = instance.b(((ChartMark)base.GetMark()).GetPosition() - instance.c());
+            GameClock instance = GameClock.GetInstance();
+            float durationTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.c());
 
             Vector3 position = this.firstVisual.GetRootObject().transform.position;
             MBAutoTranslateTouchNote translate = this.firstVisual.GetRootObject().GetComponent<MBAutoTranslateTouchNote>();

@@ -55,7 +55,7 @@ namespace Inventory
 
         private void PlayUpdate()
         {
-            GameClock instance = GameClock.r();
+            GameClock instance = GameClock.GetInstance();
             int num = instance.c();
             if (num > base.GetJudgeWindow())
             {
@@ -83,7 +83,7 @@ namespace Inventory
 
         private void GuideUpdate()
         {
-            GameClock instance = GameClock.r();
+            GameClock instance = GameClock.GetInstance();
             int num = instance.c();
 
             if (m.p().d())
@@ -138,8 +138,8 @@ namespace Inventory
 
                 this.SetJudgeWindow(base.GetJudgeWindow() + base.GetMark().GetLength());
 
-                HitCurve instance = HitCurve.g();
-                float p = instance.a(((ChartMark)base.GetMark()).GetPosition());
+                HitCurve instance = HitCurve.GetInstance();
+                float p = instance.GetRelativePos(((ChartMark)base.GetMark()).GetPosition());
 
                 base.JudgeNote(new JudgeInfo(p, Grade.Good, false, base.GetMark(), visual));
                 NoteJudge.buttonDown[visual.direction] = false;
@@ -147,7 +147,7 @@ namespace Inventory
                 MBStarResource instance2 = MBStarResource.Instance;
                 instance2.PlayHitLongClip(base.GetMark());
 
-                if (GameOptions.j().d())
+                if (GameOptions.GetInstance().d())
                 {
                     MBAutoTranslateLongTouchNote component = visual.GetRootObject().GetComponent<MBAutoTranslateLongTouchNote>();
                     if (component != null)
@@ -176,8 +176,8 @@ namespace Inventory
             {
                 holding = false;
                 NoteJudge.buttonUp[visual.direction] = false;
-                HitCurve instance = HitCurve.g();
-                float p = 0.5f * instance.a(((ChartMark)base.GetMark()).GetEndPosition());
+                HitCurve instance = HitCurve.GetInstance();
+                float p = 0.5f * instance.GetRelativePos(((ChartMark)base.GetMark()).GetEndPosition());
 
                 int judegeTiming = HitTracker.GetSegmentIndex(((ChartMark)base.GetMark()).GetEndPosition());
 
@@ -240,7 +240,7 @@ namespace Inventory
                 return;
             }
 
-            if (GameOptions.j().d())
+            if (GameOptions.GetInstance().d())
             {
                 MoveAlongTouchLane();
             }
@@ -311,9 +311,9 @@ namespace Inventory
 
             if (isUse)
             {
-                GameClock instance = GameClock.r();
-                float durationStartTime = instance.b(((ChartMark)base.GetMark()).GetPosition() - instance.c());
-                float durationEndTime = instance.b(((ChartMark)base.GetMark()).GetEndPosition() - ((ChartMark)base.GetMark()).GetPosition());
+                GameClock instance = GameClock.GetInstance();
+                float durationStartTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.c());
+                float durationEndTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetEndPosition() - ((ChartMark)base.GetMark()).GetPosition());
 
                 MBAutoTranslateLongNote translate = visual.GetRootObject().GetComponent<MBAutoTranslateLongNote>();
                 if (translate == null)
@@ -329,9 +329,9 @@ namespace Inventory
         {
             Vector3 position = visual.GetRootObject().transform.position;
 
-            GameClock instance = GameClock.r();
-            float durationStartTime = instance.b(((ChartMark)base.GetMark()).GetPosition() - instance.c());
-            float durationEndTime = instance.b(((ChartMark)base.GetMark()).GetEndPosition() - ((ChartMark)base.GetMark()).GetPosition());
+            GameClock instance = GameClock.GetInstance();
+            float durationStartTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.c());
+            float durationEndTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetEndPosition() - ((ChartMark)base.GetMark()).GetPosition());
             MBAutoTranslateLongTouchNote component = visual.GetRootObject().GetComponent<MBAutoTranslateLongTouchNote>();
             if (component == null)
             {

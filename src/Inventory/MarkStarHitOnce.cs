@@ -41,7 +41,7 @@ namespace Inventory
         {
             this.visual.SetLerpFactor(p);
 
-            if (!this.cueSent && m.p().o() != null && GameClock.r().c() + defaultRange > ((ChartMark)base.GetMark()).GetPosition())
+            if (!this.cueSent && m.p().o() != null && GameClock.GetInstance().c() + defaultRange > ((ChartMark)base.GetMark()).GetPosition())
             {
                 this.cueSent = true;
                 m.p().o().a(Data.e.ScoreEvent.a, (int)base.GetNoteData().b());
@@ -58,7 +58,7 @@ namespace Inventory
 
         private void PlayUpdate()
         {
-            GameClock instance = GameClock.r();
+            GameClock instance = GameClock.GetInstance();
             int num = instance.c();
 
             if (num > base.GetJudgeWindow())
@@ -78,7 +78,7 @@ namespace Inventory
 
         private void GuideUpdate()
         {
-            GameClock instance = GameClock.r();
+            GameClock instance = GameClock.GetInstance();
             int num = instance.c();
 
             if (num > base.GetJudgeWindow())
@@ -110,8 +110,8 @@ namespace Inventory
         {
             NoteJudge.buttonDown[this.visual.direction] = false;
 
-            HitCurve instance = HitCurve.g();
-            float p = instance.a(((ChartMark)base.GetMark()).GetPosition());
+            HitCurve instance = HitCurve.GetInstance();
+            float p = instance.GetRelativePos(((ChartMark)base.GetMark()).GetPosition());
             base.JudgeNote(new JudgeInfo(p, Grade.Good, true, base.GetMark(), this.visual));
 
             MBStarResource instance2 = MBStarResource.Instance;
@@ -157,7 +157,7 @@ namespace Inventory
                 return;
             }
 
-            if (GameOptions.j().d())
+            if (GameOptions.GetInstance().d())
             {
                 MoveAlongTouchLane();
             }
@@ -172,8 +172,8 @@ namespace Inventory
         {
             Vector3 position = this.visual.GetRootObject().transform.position;
 
-            GameClock instance = GameClock.r();
-            float durationTime = instance.b(((ChartMark)base.GetMark()).GetPosition() - instance.c());
+            GameClock instance = GameClock.GetInstance();
+            float durationTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.c());
 
             float width = Screen.width;
             float height = Screen.height;
@@ -251,8 +251,8 @@ namespace Inventory
         {
             Vector3 position = this.visual.GetRootObject().transform.position;
 
-            GameClock instance = GameClock.r();
-            float durationTime = instance.b(((ChartMark)base.GetMark()).GetPosition() - instance.c());
+            GameClock instance = GameClock.GetInstance();
+            float durationTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.c());
 
             MBAutoTranslateTouchNote translate = this.visual.GetRootObject().GetComponent<MBAutoTranslateTouchNote>();
             if (translate == null)

@@ -55,7 +55,7 @@ namespace Inventory
 
         private void PlayUpdate()
         {
-            GameClock instance = GameClock.r();
+            GameClock instance = GameClock.GetInstance();
             int num = instance.c();
 
             if (num > base.GetJudgeWindow())
@@ -77,13 +77,13 @@ namespace Inventory
         private void GuideUpdate()
         {
 
-            GameClock instance = GameClock.r();
+            GameClock instance = GameClock.GetInstance();
             int num = instance.c();
 
             if (!this.cueSent && m.p().o() != null && instance.c() + cueOffset >= base.GetJudgeCount())
             {
                 this.cueSent = true;
-                if (GameOptions.j().d())
+                if (GameOptions.GetInstance().d())
                 {
                     Data.e.ScoreEvent soundCode = Data.e.ScoreEvent.g;
                     NoteData.NoteLane lane = NoteData.NoteLane.b;
@@ -144,13 +144,13 @@ namespace Inventory
         {
             NoteJudge.swipeFlags[(int)this.GameHost()] = false;
 
-            HitCurve instance = HitCurve.g();
-            float p = 0.5f * instance.a(((ChartMark)base.GetMark()).GetPosition());
+            HitCurve instance = HitCurve.GetInstance();
+            float p = 0.5f * instance.GetRelativePos(((ChartMark)base.GetMark()).GetPosition());
             base.JudgeNote(new JudgeInfo(p, Grade.Good, true, base.GetMark(), this.visual));
 
             MBStarResource instance2 = MBStarResource.Instance;
 
-            if (GameOptions.j().d())
+            if (GameOptions.GetInstance().d())
             {
                 instance2.CreateHitGfx(base.GetMark(), this.visual);
             }
@@ -198,7 +198,7 @@ namespace Inventory
                 return;
             }
 
-            if (GameOptions.j().d())
+            if (GameOptions.GetInstance().d())
             {
                 MoveAlongTouchLane();
             }
@@ -251,8 +251,8 @@ namespace Inventory
 
             if (isUse)
             {
-                GameClock instance = GameClock.r();
-                float durationTime = instance.b(((ChartMark)base.GetMark()).GetPosition() - instance.c());
+                GameClock instance = GameClock.GetInstance();
+                float durationTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.c());
 
                 MBAutoTranslate translate = this.visual.GetRootObject().GetComponent<MBAutoTranslate>();
                 if (translate == null)
@@ -268,8 +268,8 @@ namespace Inventory
         {
             Vector3 position = this.visual.GetRootObject().transform.position;
 
-            GameClock instance = GameClock.r();
-            float durationTime = instance.b(((ChartMark)base.GetMark()).GetPosition() - instance.c());
+            GameClock instance = GameClock.GetInstance();
+            float durationTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.c());
 
             MBAutoTranslateTouchNote translate = this.visual.GetRootObject().GetComponent<MBAutoTranslateTouchNote>();
             if (translate == null)

@@ -34,7 +34,7 @@ namespace Inventory
 
         public override void Relayout()
         {
-            GameClock current_info = GameClock.r();
+            GameClock current_info = GameClock.GetInstance();
             int position = current_info.c();
             StarDanceProcessor processor = StarDanceProcessor.GetInstance();
             int num = processor.BaseCombo();

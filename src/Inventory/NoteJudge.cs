@@ -102,7 +102,7 @@ namespace Inventory
         /// </summary>
         public bool CanJudge()
         {
-            return AutoPlayRules.o() && GameClock.r().c() >= ((ChartMark)this.GetMark()).GetPosition();
+            return AutoPlayRules.o() && GameClock.GetInstance().c() >= ((ChartMark)this.GetMark()).GetPosition();
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace Inventory
                 NoteJudge.swipeFlags[j] = false;
             }
             // One mode uses screen quadrants, the other six rectangular zones.
-            if (GameOptions.j().d())
+            if (GameOptions.GetInstance().d())
             {
                 NoteJudge.PollTouches(A_0, A_1);
                 return;
@@ -576,7 +576,7 @@ namespace Inventory
                 this.direction = (int)p.b();
                 // In quadrant mode, slide notes swap certain lanes for side directions, depending
                 // on whether the hit counter is still 0.
-                if (GameOptions.j().d() && v.HasSlideNote())
+                if (GameOptions.GetInstance().d() && v.HasSlideNote())
                 {
                     if (v.GetHitCounter() == 0)
                     {
@@ -593,7 +593,7 @@ namespace Inventory
                 this.SetRootObject(instance.CreateShowObject(type, this.direction, position));
                 if (this.GetRootObject() != null)
                 {
-                    if (GameOptions.j().d())
+                    if (GameOptions.GetInstance().d())
                     {
                         // Children are parented with a zeroed local transform so they follow the
                         // marker exactly.
@@ -646,15 +646,15 @@ namespace Inventory
             public MBStarResource.StarVariant ChooseVariant(NoteData p, Mark v)
             {
                 MBStarResource.StarVariant result = MBStarResource.StarVariant.a;
-                if (GameOptions.j().d() && v.IsReleased())
+                if (GameOptions.GetInstance().d() && v.IsReleased())
                 {
                     result = MBStarResource.StarVariant.h;
                 }
-                if (GameOptions.j().d() && !v.IsReleased())
+                if (GameOptions.GetInstance().d() && !v.IsReleased())
                 {
                     result = MBStarResource.StarVariant.g;
                 }
-                if (!GameOptions.j().d())
+                if (!GameOptions.GetInstance().d())
                 {
                     if (0 == this.noteGroup)
                     {

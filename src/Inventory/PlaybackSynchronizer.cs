@@ -35,7 +35,7 @@ namespace Inventory {
 		}
 
 		public void Initialize() {
-			mTimeLogic = GameClock.r();
+			mTimeLogic = GameClock.GetInstance();
 
 			mTimeActions = ChartConfig.GetCurrent().d();
 
@@ -137,8 +137,8 @@ namespace Inventory {
 				yield return null;
 			}
 			// 等待所有玩家的模型就绪
-			while (ExtendedEnumerable.Any<Player>(PlayerManager.c(), player =>
-						   (player.d() == LocalPlayer.GetInstance().d() ? GameSession.b().g() :
+			while (ExtendedEnumerable.Any<Player>(PlayerManager.GetInstance(), player =>
+						   (player.d() == LocalPlayer.GetInstance().d() ? GameSession.Instance().g() :
 							 player.bbb()) != Response.Ok &&
 						   player.c() == null)) {
 
@@ -149,8 +149,8 @@ namespace Inventory {
 
 				string clipName = action.a();
 
-				foreach (Player player in ExtendedEnumerable.Filter<Player>(PlayerManager.c(), p =>
-						   (p.d() == LocalPlayer.GetInstance().d() ? GameSession.b().g() :
+				foreach (Player player in ExtendedEnumerable.Filter<Player>(PlayerManager.GetInstance(), p =>
+						   (p.d() == LocalPlayer.GetInstance().d() ? GameSession.Instance().g() :
 							 p.bbb()) != Response.Ok)) {
 					player.h(clipName);
 				}

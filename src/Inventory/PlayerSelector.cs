@@ -24,7 +24,7 @@ namespace Inventory
         public static PlayerSelector c()
         {
             ChartConfig.ScenarioStep[] steps = ChartConfig.GetCurrent().d();
-            if (!GameOptions.j().f() || steps.Length == 0)
+            if (!GameOptions.GetInstance().f() || steps.Length == 0)
             {
                 return null;
             }

@@ -88,7 +88,7 @@ namespace Inventory
         /// </summary>
         public new void GetLength()
         {
-            GameClock clock = GameClock.r();
+            GameClock clock = GameClock.GetInstance();
             int num = clock.c();
             switch (this.state)
             {
@@ -340,7 +340,7 @@ namespace Inventory
                     this.scopeHandle = r.a(Sync.Free);
                     UnityEngine.Camera.main.SendMessage("_OnCameraShowTimeStart", this.GetOwner());
                 }
-                GameOptions options = GameOptions.j();
+                GameOptions options = GameOptions.GetInstance();
                 bool flag2 = options.h();
                 if (flag2)
                 {
@@ -402,12 +402,12 @@ namespace Inventory
                 // Releases the camera scope before returning to the dance scene.
                 base.Dispose();
                 this.SetStage(PlayRoomWorld.SceneSlot.Dance);
-                GameOptions options = GameOptions.j();
+                GameOptions options = GameOptions.GetInstance();
                 bool flag = options.c();
                 if (flag)
                 {
                     // Restores the room interface only when the session status is not Ok.
-                    bool flag2 = GameSession.b().g() != Response.Ok;
+                    bool flag2 = GameSession.Instance().g() != Response.Ok;
                     if (flag2)
                     {
                         PlayRoomController controller = UIControllerProvider.GetPlayRoomController();
@@ -454,7 +454,7 @@ namespace Inventory
                     NGUITools.PlaySound(MBPlayRoomAudioClips.Instance.ShowTime);
                 }
 
-                GameOptions options = GameOptions.j();
+                GameOptions options = GameOptions.GetInstance();
                 bool flag2 = options.h();
                 if (flag2)
                 {
@@ -490,7 +490,7 @@ namespace Inventory
             {
                 AutoPlayRules rules = AutoPlayRules.p();
                 rules.l();
-                DanceDataManager.f().d();
+                DanceDataManager.Instance().d();
                 bool flag = !rules.r();
                 if (flag)
                 {
@@ -523,11 +523,11 @@ namespace Inventory
                 rules.j();
                 base.Dispose();
                 this.SetStage(PlayRoomWorld.SceneSlot.Dance);
-                GameOptions options = GameOptions.j();
+                GameOptions options = GameOptions.GetInstance();
                 bool flag = options.c();
                 if (flag)
                 {
-                    bool flag2 = GameSession.b().g() != Response.Ok;
+                    bool flag2 = GameSession.Instance().g() != Response.Ok;
                     if (flag2)
                     {
                         PlayRoomController controller = UIControllerProvider.GetPlayRoomController();
@@ -545,7 +545,7 @@ namespace Inventory
                 bool flag = rules.s();
                 if (flag)
                 {
-                    DanceDataManager.f().e();
+                    DanceDataManager.Instance().e();
                 }
                 this.SetStage(PlayRoomWorld.SceneSlot.Dance);
             }

@@ -269,7 +269,7 @@ namespace Inventory
                 Logger.Error("DynamicNoteTemplate is null");
                 return;
             }
-            HitCurve curve = HitCurve.g();
+            HitCurve curve = HitCurve.GetInstance();
             // The trigger stream depends only on the curve seed. The group stream's seed also adds
             // the local player's d() value, so group choices can differ between players while the
             // counts per section do not.
@@ -317,7 +317,7 @@ namespace Inventory
         /// </summary>
         private Metadata.DynamicNoteTemplate FindDynamicNoteTemplate()
         {
-            GameSession session = GameSession.b();
+            GameSession session = GameSession.Instance();
             Metadata.DynamicNoteLookupConfig lookup = Metadata.Config.Item<Metadata.DynamicNoteLookupConfig>();
 
             if (session != null && lookup != null && lookup.items != null)
@@ -358,7 +358,7 @@ namespace Inventory
 
         private void InitPairedPlayer()
         {
-            GameOptions options = GameOptions.j();
+            GameOptions options = GameOptions.GetInstance();
             if (!options.f())
             {
                 return;
@@ -373,13 +373,13 @@ namespace Inventory
         /// </summary>
         private Player FindPairedPlayer()
         {
-            int status = (int)GameSession.b().h();
+            int status = (int)GameSession.Instance().h();
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
             foreach (PlayerRecord record in RoleRoster.Instance())
             {
                 if (record.RoleId != localPlayer.d() && record.Status == status)
                 {
-                    Player player = PlayerManager.c().b(record.RoleId);
+                    Player player = PlayerManager.GetInstance().b(record.RoleId);
                     return player;
                 }
             }
@@ -620,7 +620,7 @@ namespace Inventory
 
         public override void OnStart()
         {
-            GameOptions options = GameOptions.j();
+            GameOptions options = GameOptions.GetInstance();
             if(options.e())
             {
                 PlayRoomController playRoom = UIControllerProvider.GetPlayRoomController();
@@ -635,7 +635,7 @@ namespace Inventory
         
         public override void OnStop()
         {
-            if (GameSession.b().e())
+            if (GameSession.Instance().e())
             {
                 PlayRoomController playRoom = UIControllerProvider.GetPlayRoomController();
                 playRoom.ShowChapterInfo(true);
@@ -654,11 +654,11 @@ namespace Inventory
         /// </summary>
         protected override void OnInitialize()
         {
-            this.clock = GameClock.r();
+            this.clock = GameClock.GetInstance();
             this.SetMarkStore(new MarkTrack());
             LoadConfig();
 
-            if (GameOptions.j().d())
+            if (GameOptions.GetInstance().d())
             {
                 ComputeEasyScale();
             }
@@ -715,7 +715,7 @@ namespace Inventory
             this.JudgeHolder().OnEnd();
 
             // Dynamic notes are skipped on the same d() branch that selects the easy scale.
-            if (!GameOptions.j().d())
+            if (!GameOptions.GetInstance().d())
             {
                 this.SetupDynamicNotes();
             }
@@ -991,7 +991,7 @@ namespace Inventory
             
             // Judging and relayout run only when base.r() is false and the session response is not
             // Ok.
-            if (!base.r() && GameSession.b().g() != Response.Ok)
+            if (!base.r() && GameSession.Instance().g() != Response.Ok)
             {
                 RefreshNextPositions();
                 // The slide tracks relayout first on a side when their next note is no later than
@@ -1110,7 +1110,7 @@ namespace Inventory
             {
                 SetNoteScale(0.25f * (120f / bpm) + 0.5f);
             }
-            SetBaseCombo((int)this.clock.a(NoteScale()));
+            SetBaseCombo((int)this.clock.SecondsToPosition(NoteScale()));
         }
 
         /// <summary>
@@ -1128,7 +1128,7 @@ namespace Inventory
             {
                 SetNoteScale(0.3f * (120f / bpm) + 0.3f);
             }
-            SetBaseCombo((int)this.clock.a(NoteScale()));
+            SetBaseCombo((int)this.clock.SecondsToPosition(NoteScale()));
         }
 
         private void LoadConfig()
@@ -1565,7 +1565,7 @@ namespace Inventory
             protected override void Fire()
             {
                 StarDanceProcessor processor = GetInstance();
-                GameClock gameClock = GameClock.r();
+                GameClock gameClock = GameClock.GetInstance();
                 processor.SetTargetNoteIndex(gameClock.c());
                 if (null != MBStarCountdown1New.Instance)
                 {

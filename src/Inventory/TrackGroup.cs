@@ -77,7 +77,7 @@ namespace Inventory
 
         public override void Relayout()
         {
-            GameClock p = GameClock.r();
+            GameClock p = GameClock.GetInstance();
             int v = p.c();
             // Walks from the current play index over sections that have already started by the
             // clock time, and stops at the first one that starts later.

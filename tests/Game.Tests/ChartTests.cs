@@ -18,7 +18,7 @@ namespace Tests
         public override void Dispose()
         {
             ChartConfig.bjo = saved;
-            GameClock.r().Stop();
+            GameClock.GetInstance().Stop();
             base.Dispose();
         }
 
@@ -151,7 +151,7 @@ namespace Tests
                 new Section(0, 1000, Lane.Center),
                 new Section(1000, 1000, Lane.Center),
             }));
-            GameClock clock = GameClock.r();
+            GameClock clock = GameClock.GetInstance();
             ShowTimeMark first = At(group, 0), second = At(group, 1);
 
             clock.Play(120f, -10);
@@ -213,7 +213,7 @@ namespace Tests
         public void KeyPanelBringsMeasureLinesIntoViewAtItsEasedSpeed()
         {
             ChartConfig.bjo = Chart(9, new Section[0]);
-            GameClock clock = GameClock.r();
+            GameClock clock = GameClock.GetInstance();
             clock.Play(120f, 0);
             GameObject panel = new GameObject("Panel");
             Child(panel, "JudgeLine");

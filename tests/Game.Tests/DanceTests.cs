@@ -28,7 +28,7 @@ namespace Tests
         {
             Screen.width = 1024;
             Screen.height = 768;
-            GameOptions.j().SetMode(default(Metadata.GameMode));
+            GameOptions.GetInstance().SetMode(default(Metadata.GameMode));
             LocalPlayer.SetInstance(null);
             m.p().a(Loop.Once, default(Metadata.GameMode));
             base.Dispose();
@@ -73,7 +73,7 @@ namespace Tests
             Assert.Equal(new[] { false, false, false, false }, Swipes);
 
             // Touch mode: quadrants, lower left 1, upper left 7, lower right 3, upper right 9.
-            GameOptions.j().SetMode(Metadata.GameMode.StarTouch);
+            GameOptions.GetInstance().SetMode(Metadata.GameMode.StarTouch);
             (float x, float y, int button)[] quarters = { (100, 100, 1), (100, 900, 7), (1800, 100, 3), (1800, 900, 9) };
             foreach (var q in quarters)
             {

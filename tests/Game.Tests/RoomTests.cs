@@ -146,11 +146,11 @@ namespace Tests
         public void TheScoreListWaitsItsBaseAndATurnForEachDancer()
         {
             Config.Add(new DialogWaitConfig { ScoreList = 5f, ScoreWaitFactor = 1.5f });
-            GameSession.b().d();
-            GameSession.b().E().AddRange(new long[] { 11, 12, 13 });
+            GameSession.Instance().d();
+            GameSession.Instance().E().AddRange(new long[] { 11, 12, 13 });
             ScoreListManager scores = UIControllerProvider.GetScoreListController();
             Assert.Equal(9, scores.GetWaitTime());
-            GameSession.b().d();
+            GameSession.Instance().d();
             Assert.Equal(5, scores.GetWaitTime());
         }
     }

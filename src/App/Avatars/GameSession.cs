@@ -31,7 +31,7 @@ namespace App.Avatars
 
 		private Layer team;
 
-		public static GameSession b()
+		public static GameSession Instance()
 		{
 			if (GameSession.instance == null)
 			{
@@ -97,18 +97,7 @@ namespace App.Avatars
 			return this.sceneId;
 		}
 
-		public static GameSession Instance()
-		{
-			return GameSession.b();
-		}
 
-		/// <summary>
-		/// The session of the user playing on this client.
-		/// </summary>
-		public static GameSession GetCurrentUser()
-		{
-			return GameSession.b();
-		}
 
 		/// <summary>
 		/// The id of the room the user is in.

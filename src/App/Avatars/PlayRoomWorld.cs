@@ -60,7 +60,7 @@ namespace App.Avatars
 
         public static PlayRoomWorld Enter(int roomId, PlayRoomWorld.PlayRoomKind kind)
         {
-            return Enter(roomId, kind, GameSession.b().m());
+            return Enter(roomId, kind, GameSession.Instance().m());
         }
 
 		/// <summary>
@@ -83,7 +83,7 @@ namespace App.Avatars
 			{
 			case PlayRoomWorld.PlayRoomKind.Standard:
 			{
-				GameSession session = GameSession.b();
+				GameSession session = GameSession.Instance();
 				Metadata.Scene scene = session.f();
 				// Standard rooms take their scene from the current session rather than from the
 				// room id.

@@ -62,13 +62,6 @@ namespace App.Avatars
 			return this.GetEnumerator();
 		}
 
-		/// <summary>
-		/// The players of the room, the same as GetInstance.
-		/// </summary>
-		public static PlayerManager c()
-		{
-			return PlayerManager.GetInstance();
-		}
 
 		internal LocalPlayer GetLocalPlayer()
 		{

@@ -88,7 +88,7 @@ namespace App.Avatars
 			bool isFirstRoleCreate = global::Data.Session.GetInstance().o();
 			global::Data.Session.GetInstance().b(false);
 
-			GameSession.b().d();
+			GameSession.Instance().d();
 			// Both rosters are emptied on entry so no players are kept from the previous world.
 			RoleRoster.Instance().Clear();
 			PlayerRoster.Instance().Clear();

@@ -529,11 +529,11 @@ namespace App.Avatars {
                     percent += prefab.Progress();
                 }
             }
-            RoomJoiner modelPrefab = RoomJoiner.e(Game.Instance.playRoom, GameSession.b().u());
+            RoomJoiner modelPrefab = RoomJoiner.e(Game.Instance.playRoom, GameSession.Instance().u());
             if (modelPrefab != null) {
                 percent += modelPrefab.f();
             } else {
-                RoomJoiner.a(Game.Instance.playRoom, GameSession.b().u());
+                RoomJoiner.a(Game.Instance.playRoom, GameSession.Instance().u());
             }
             // The percent is the average over the UI bundles plus the room model. With one UI at
             // 0.5 and the model at 1.0 this gives (1.5/2)*100 = 75. A bundle that is not loaded
