@@ -28,7 +28,7 @@ namespace Data{
         {
             if (IconLoader != null)
             {
-                IconLoader.Release();
+                IconLoader.Delete();
             }
         }
 
@@ -71,7 +71,7 @@ namespace Data{
                 if (IconLoader != null)
                 {
                     // The previous icon load is released before its loader is replaced.
-                    IconLoader.Release();
+                    IconLoader.Delete();
                 }
                 RenewRecord pic = new RenewRecord(ItemData.GetImage(s.bww));
                 IconLoader = pic;

@@ -27,35 +27,23 @@ namespace Inventory
             public int bkc;
             public int[] bkd = new int[0];
 
-            public string a()
+            public string GetTitle()
             {
                 return this.clip;
             }
 
-            public int b()
+            public int GetIndex()
             {
                 return this.start;
             }
 
-            public int c()
+            public int GetCapacity()
             {
                 return this.capacity;
             }
 
-            public string GetTitle()
-            {
-                return this.a();
-            }
 
-            public int GetIndex()
-            {
-                return this.b();
-            }
 
-            public int GetCapacity()
-            {
-                return this.c();
-            }
 
             public void Read(BinaryReader reader)
             {

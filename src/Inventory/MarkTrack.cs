@@ -89,7 +89,7 @@ namespace Inventory
                 }
                 // Consumes at most one step per mark, so several steps before one mark are applied
                 // one mark at a time.
-                bool flag2 = step != null && (mark as ChartMark).GetPosition() >= step.b();
+                bool flag2 = step != null && (mark as ChartMark).GetPosition() >= step.GetIndex();
                 if (flag2)
                 {
                     num = step.bjz;

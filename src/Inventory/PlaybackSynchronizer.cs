@@ -78,7 +78,7 @@ namespace Inventory {
 					// Skips the timeline step whose start is at or before the finale index, so it
 					// will not be played afterwards.
 					if (mtCurrentAction != null &&
-					   mtCurrentAction.b() <= fish.GetIndex()) {
+					   mtCurrentAction.GetIndex() <= fish.GetIndex()) {
 						++mPlayedActionCount;
 					}
 					return;
@@ -99,7 +99,7 @@ namespace Inventory {
 			}
 
 			// 调整速度
-			int mtActionIndex = (mTimeLogic.c() - mPlayingAction.b()) / 96;
+			int mtActionIndex = (mTimeLogic.c() - mPlayingAction.GetIndex()) / 96;
 			// mLastTime makes each segment apply once; it is reset to -1 when a new step starts so
 			// segment 0 applies.
 			if (mtActionIndex > mLastTime &&
@@ -147,7 +147,7 @@ namespace Inventory {
 
 			foreach (ChartConfig.ScenarioStep action in ChartConfig.GetCurrent().d()) {
 
-				string clipName = action.a();
+				string clipName = action.GetTitle();
 
 				foreach (Player player in ExtendedEnumerable.Filter<Player>(PlayerManager.GetInstance(), p =>
 						   (p.d() == LocalPlayer.GetInstance().d() ? GameSession.Instance().g() :
@@ -189,7 +189,7 @@ namespace Inventory {
 				Player player = mPlayers[i];
 				// Slots line up with mPlayers by index, so a player list changed without
 				// RefreshPlayers would go out of step.
-				mPlayerAnimStates[i] = player.a(mtAction.a(), mtAction.c());
+				mPlayerAnimStates[i] = player.a(mtAction.GetTitle(), mtAction.GetCapacity());
 			}
 
 			mPlayingAction = mtAction;

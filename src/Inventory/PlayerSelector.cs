@@ -42,7 +42,7 @@ namespace Inventory
                 return null;
             }
             Animation animation = pPlayer.NN().CurrentAnimation;
-            if (animation == null || animation[this.finale.a()] == null)
+            if (animation == null || animation[this.finale.GetTitle()] == null)
             {
                 return null;
             }

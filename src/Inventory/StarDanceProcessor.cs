@@ -393,16 +393,16 @@ namespace Inventory
         private Vector3 GetHeartCenter()
         {
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
-            Transform transform = localPlayer.l();
+            Transform transform = localPlayer.b();
             if(null == transform)
             {
                 return Vector3.zero;
             }
 
             Vector3 center = transform.position;
-            if(null != this.pairedPlayer && null != this.pairedPlayer.l())
+            if(null != this.pairedPlayer && null != this.pairedPlayer.b())
             {
-                center = (center + this.pairedPlayer.l().position) * 0.5f;
+                center = (center + this.pairedPlayer.b().position) * 0.5f;
             }
             return center;
         }
@@ -414,7 +414,7 @@ namespace Inventory
         public void SpawnHearts(int count)
         {
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
-            Transform transform = localPlayer.l();
+            Transform transform = localPlayer.b();
             if(null == transform || count <= 0)
             {
                 return;
@@ -435,12 +435,12 @@ namespace Inventory
         public void FireHearts()
         {
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
-            Transform source = localPlayer.l();
+            Transform source = localPlayer.b();
             // The target stays null when there is no paired player.
             Transform target = null;
             if(null != this.pairedPlayer)
             {
-                target = this.pairedPlayer.l();
+                target = this.pairedPlayer.b();
             }
             MBStarResource resource = MBStarResource.Instance;
             resource.FireAllHearts(source, target);

@@ -105,7 +105,7 @@ namespace Tests
                 ChartConfig chart = Chart(version, sections, new[] { 96f, 2f });
                 Assert.Equal(9600, chart.f());
                 Assert.True(chart.g());
-                Assert.Equal(96, chart.d()[0].b());
+                Assert.Equal(96, chart.d()[0].GetIndex());
                 Assert.Equal(2f, chart.d()[0].bjz);
 
                 TrackGroup group = Sections(chart);

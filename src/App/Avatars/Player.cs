@@ -791,14 +791,6 @@ namespace App.Avatars
 		}
 
 		/// <summary>
-		/// The transform of the avatar, null while it is not built.
-		/// </summary>
-		public Transform l()
-		{
-			return this.b();
-		}
-
-		/// <summary>
 		/// The kind of player given at creation: Retry for the local player, Cancel for the others.
 		/// </summary>
 		public Response bbb()

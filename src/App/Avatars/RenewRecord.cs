@@ -62,14 +62,6 @@ namespace App.Avatars
         }
 
         /// <summary>
-        /// Gives the picture back; the item views call Delete under this name.
-        /// </summary>
-        public void Release()
-        {
-            Delete();
-        }
-
-        /// <summary>
         /// Puts the picture on the texture once it is there, if the check still passes then. A
         /// record that fails or is deleted first puts nothing.
         /// </summary>
