@@ -4,8 +4,9 @@ using UnityEngine;
 namespace Inventory
 {
     /// <summary>
-    /// The finale of a lovers round: the last step of the chart's dance timeline, which the players
-    /// dance together as soon as it is due. It is danced once, and only by the players whose avatar
+    /// The finale of a lovers round: the last step but one of the chart's dance timeline, which the
+    /// players dance together as soon as it is due, in place of that step. The last step still plays
+    /// after it, as it sets up the song's end. It is danced once, and only by the players whose avatar
     /// holds its clip.
     /// </summary>
     internal class PlayerSelector
@@ -19,16 +20,16 @@ namespace Inventory
 
         /// <summary>
         /// The finale of the round being danced; null when the round is not a lovers round or its
-        /// chart has no dance step.
+        /// chart has fewer than two dance steps.
         /// </summary>
         public static PlayerSelector c()
         {
             ChartConfig.ScenarioStep[] steps = ChartConfig.GetCurrent().d();
-            if (!GameOptions.GetInstance().f() || steps.Length == 0)
+            if (!GameOptions.GetInstance().f() || steps.Length < 2)
             {
                 return null;
             }
-            return new PlayerSelector(steps[steps.Length - 1]);
+            return new PlayerSelector(steps[steps.Length - 2]);
         }
 
         /// <summary>
