@@ -57,7 +57,7 @@ class MBMarkStarHitLong : MonoBehaviour
   {
     GameClock instance = GameClock.GetInstance();
     // Ticks left until the note's end: position + length - now. Example: 2000 + 800 - 2500 = 300.
-    int num = ((ChartMark)mark).GetPosition() + ((ChartMark)mark).GetLength() - instance.c();
+    int num = ((ChartMark)mark).GetPosition() + ((ChartMark)mark).GetLength() - instance.DeltaTime;
     // Notes already past their end get no sound.
     if (num <= 0)
     {

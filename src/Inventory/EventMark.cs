@@ -25,7 +25,7 @@ namespace Inventory
         public new void GetLength()
         {
             GameClock clock = GameClock.GetInstance();
-            int num = clock.c();
+            int num = clock.DeltaTime;
             // The hidden GetEndPosition here returns the state, not a position.
             switch (this.GetEndPosition())
             {

@@ -77,14 +77,9 @@ namespace App
         /// <summary>
         /// The chart position now, in ticks.
         /// </summary>
-        public int c()
-        {
-            return startPosition + (int)SecondsToPosition(seconds);
-        }
-
         public int DeltaTime
         {
-            get { return c(); }
+            get { return startPosition + (int)SecondsToPosition(seconds); }
         }
 
         /// <summary>

@@ -355,7 +355,7 @@ namespace Inventory
 		private void HandleKeyDown ( )
 		{
 			App.GameClock judgeTimer = App.HitCurve . GetInstance ( ) . GetClock ( ) ;
-			System.Int32 judgeMsec = judgeTimer . c ( ) ;
+			System.Int32 judgeMsec = judgeTimer . DeltaTime ;
 
 			// The walk starts at the current index. Notes whose right edge has passed get late
 			// processing. The first note not yet past its right edge stops the walk and gets early
@@ -395,7 +395,7 @@ namespace Inventory
 		private void UpdateNotes ( )
 		{
 			App.GameClock judgeTimer = App.HitCurve . GetInstance ( ) . GetClock ( ) ;
-			System.Int32 judgeMsec = judgeTimer . c ( ) ;
+			System.Int32 judgeMsec = judgeTimer . DeltaTime ;
 
 			for ( System.Int32 i = GetIndex ( ) ; i < GetChildren ( ) . Count ; ++i )
 			{

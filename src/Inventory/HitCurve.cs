@@ -47,7 +47,7 @@ namespace App
         public float GetRelativePos(int position)
         {
             GameClock clock = this.GetClock();
-            return (clock.c() - position) / clock.SecondsToPosition(1f);
+            return (clock.DeltaTime - position) / clock.SecondsToPosition(1f);
         }
 
 
@@ -98,7 +98,7 @@ namespace App
             {
                 return Quality.Medium;
             }
-            if (!this.ended && this.stopAtEnd && this.GetClock().c() >= this.endPosition)
+            if (!this.ended && this.stopAtEnd && this.GetClock().DeltaTime >= this.endPosition)
             {
                 this.ended = true;
                 if (this.onEnd != null)

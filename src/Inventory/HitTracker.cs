@@ -188,7 +188,7 @@ namespace Inventory
             public override void Submit(List<short> notes)
             {
                 GameClock clock = GameClock.GetInstance();
-                int position = clock.c();
+                int position = clock.DeltaTime;
                 // Shadow fires 128 ticks before the judge center and is scheduled 128 ticks ahead,
                 // so it lands at the center. The int.MaxValue sentinel stops it after the last
                 // note.
@@ -372,7 +372,7 @@ namespace Inventory
             public override void Submit(List<short> notes)
             {
                 GameClock clock = GameClock.GetInstance();
-                int num = clock.c();
+                int num = clock.DeltaTime;
                 bool flag = num >= this.nextSubmitPosition;
                 if (flag)
                 {

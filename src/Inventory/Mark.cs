@@ -73,7 +73,7 @@ namespace Inventory
         private void ResetTiming()
         {
             GameClock clock = GameClock.GetInstance();
-            startTime = clock.c();
+            startTime = clock.DeltaTime;
             // Example: position 1500, clock 1000, num 500, inverseDuration 0.002. After 250 ticks,
             // progress is 0.5.
             int num = base.GetPosition() - this.startTime;
@@ -127,13 +127,13 @@ namespace Inventory
             {
                 // Progress toward the hit time: 0 at activation, 1 at the mark's position, and
                 // above 1 once late.
-                float num = (float)(clock.c() - this.startTime) * this.inverseDuration;
+                float num = (float)(clock.DeltaTime - this.startTime) * this.inverseDuration;
                 this.judge.ApplySpeed(num);
                 return;
             }
             // With no judge, the focused mark still advances its group once its time arrives, so
             // the track cannot stall on a mark that has nothing to rate it.
-            if (this.IsFocused() && clock.c() >= base.GetPosition())
+            if (this.IsFocused() && clock.DeltaTime >= base.GetPosition())
             {
                 base.GetGroup().Advance();
             }

@@ -43,7 +43,7 @@ namespace Inventory
 
         public override void ApplySpeed(float p)
         {
-            if (!this.cueSent && SessionRegistry.n() != null && GameClock.GetInstance().c() + defaultRange > ((ChartMark)base.GetMark()).GetPosition())
+            if (!this.cueSent && SessionRegistry.n() != null && GameClock.GetInstance().DeltaTime + defaultRange > ((ChartMark)base.GetMark()).GetPosition())
             {
                 this.cueSent = true;
             }
@@ -60,7 +60,7 @@ namespace Inventory
         private void PlayUpdate()
         {
             GameClock instance = GameClock.GetInstance();
-            int num = instance.c();
+            int num = instance.DeltaTime;
 
             if (num > base.GetJudgeWindow())
             {
@@ -80,7 +80,7 @@ namespace Inventory
         private void GuideUpdate()
         {
             GameClock instance = GameClock.GetInstance();
-            int num = instance.c();
+            int num = instance.DeltaTime;
 
             if (num > base.GetJudgeWindow())
             {
@@ -220,7 +220,7 @@ namespace Inventory
             }
 
             GameClock instance = GameClock.GetInstance();
-            float durationTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.c());
+            float durationTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.DeltaTime);
 
             Vector3 position = this.firstVisual.GetRootObject().transform.position;
             MBAutoTranslateTouchNote translate = this.firstVisual.GetRootObject().GetComponent<MBAutoTranslateTouchNote>();

@@ -56,7 +56,7 @@ namespace Inventory
         private void PlayUpdate()
         {
             GameClock instance = GameClock.GetInstance();
-            int num = instance.c();
+            int num = instance.DeltaTime;
             if (num > base.GetJudgeWindow())
             {
                 MissHold();
@@ -84,7 +84,7 @@ namespace Inventory
         private void GuideUpdate()
         {
             GameClock instance = GameClock.GetInstance();
-            int num = instance.c();
+            int num = instance.DeltaTime;
 
             if (m.p().d())
             {
@@ -312,7 +312,7 @@ namespace Inventory
             if (isUse)
             {
                 GameClock instance = GameClock.GetInstance();
-                float durationStartTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.c());
+                float durationStartTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.DeltaTime);
                 float durationEndTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetEndPosition() - ((ChartMark)base.GetMark()).GetPosition());
 
                 MBAutoTranslateLongNote translate = visual.GetRootObject().GetComponent<MBAutoTranslateLongNote>();
@@ -330,7 +330,7 @@ namespace Inventory
             Vector3 position = visual.GetRootObject().transform.position;
 
             GameClock instance = GameClock.GetInstance();
-            float durationStartTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.c());
+            float durationStartTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.DeltaTime);
             float durationEndTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetEndPosition() - ((ChartMark)base.GetMark()).GetPosition());
             MBAutoTranslateLongTouchNote component = visual.GetRootObject().GetComponent<MBAutoTranslateLongTouchNote>();
             if (component == null)

@@ -41,7 +41,7 @@ namespace Inventory
         {
             this.visual.SetLerpFactor(p);
 
-            if (!this.cueSent && m.p().o() != null && GameClock.GetInstance().c() + defaultRange > ((ChartMark)base.GetMark()).GetPosition())
+            if (!this.cueSent && m.p().o() != null && GameClock.GetInstance().DeltaTime + defaultRange > ((ChartMark)base.GetMark()).GetPosition())
             {
                 this.cueSent = true;
                 m.p().o().a(Data.e.ScoreEvent.a, (int)base.GetNoteData().b());
@@ -59,7 +59,7 @@ namespace Inventory
         private void PlayUpdate()
         {
             GameClock instance = GameClock.GetInstance();
-            int num = instance.c();
+            int num = instance.DeltaTime;
 
             if (num > base.GetJudgeWindow())
             {
@@ -79,7 +79,7 @@ namespace Inventory
         private void GuideUpdate()
         {
             GameClock instance = GameClock.GetInstance();
-            int num = instance.c();
+            int num = instance.DeltaTime;
 
             if (num > base.GetJudgeWindow())
             {
@@ -173,7 +173,7 @@ namespace Inventory
             Vector3 position = this.visual.GetRootObject().transform.position;
 
             GameClock instance = GameClock.GetInstance();
-            float durationTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.c());
+            float durationTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.DeltaTime);
 
             float width = Screen.width;
             float height = Screen.height;
@@ -252,7 +252,7 @@ namespace Inventory
             Vector3 position = this.visual.GetRootObject().transform.position;
 
             GameClock instance = GameClock.GetInstance();
-            float durationTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.c());
+            float durationTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.DeltaTime);
 
             MBAutoTranslateTouchNote translate = this.visual.GetRootObject().GetComponent<MBAutoTranslateTouchNote>();
             if (translate == null)

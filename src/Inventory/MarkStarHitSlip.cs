@@ -56,7 +56,7 @@ namespace Inventory
         private void PlayUpdate()
         {
             GameClock instance = GameClock.GetInstance();
-            int num = instance.c();
+            int num = instance.DeltaTime;
 
             if (num > base.GetJudgeWindow())
             {
@@ -78,9 +78,9 @@ namespace Inventory
         {
 
             GameClock instance = GameClock.GetInstance();
-            int num = instance.c();
+            int num = instance.DeltaTime;
 
-            if (!this.cueSent && m.p().o() != null && instance.c() + cueOffset >= base.GetJudgeCount())
+            if (!this.cueSent && m.p().o() != null && instance.DeltaTime + cueOffset >= base.GetJudgeCount())
             {
                 this.cueSent = true;
                 if (GameOptions.GetInstance().d())
@@ -252,7 +252,7 @@ namespace Inventory
             if (isUse)
             {
                 GameClock instance = GameClock.GetInstance();
-                float durationTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.c());
+                float durationTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.DeltaTime);
 
                 MBAutoTranslate translate = this.visual.GetRootObject().GetComponent<MBAutoTranslate>();
                 if (translate == null)
@@ -269,7 +269,7 @@ namespace Inventory
             Vector3 position = this.visual.GetRootObject().transform.position;
 
             GameClock instance = GameClock.GetInstance();
-            float durationTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.c());
+            float durationTime = instance.BeatsToSeconds(((ChartMark)base.GetMark()).GetPosition() - instance.DeltaTime);
 
             MBAutoTranslateTouchNote translate = this.visual.GetRootObject().GetComponent<MBAutoTranslateTouchNote>();
             if (translate == null)

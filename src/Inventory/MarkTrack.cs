@@ -35,7 +35,7 @@ namespace Inventory
         public override void Relayout()
         {
             GameClock current_info = GameClock.GetInstance();
-            int position = current_info.c();
+            int position = current_info.DeltaTime;
             StarDanceProcessor processor = StarDanceProcessor.GetInstance();
             int num = processor.BaseCombo();
             int i = base.GetIndex();

@@ -102,7 +102,7 @@ namespace Inventory
         /// </summary>
         public bool CanJudge()
         {
-            return AutoPlayRules.o() && GameClock.GetInstance().c() >= ((ChartMark)this.GetMark()).GetPosition();
+            return AutoPlayRules.o() && GameClock.GetInstance().DeltaTime >= ((ChartMark)this.GetMark()).GetPosition();
         }
 
         /// <summary>

@@ -99,7 +99,7 @@ namespace Inventory {
 			}
 
 			// 调整速度
-			int mtActionIndex = (mTimeLogic.c() - mPlayingAction.GetIndex()) / 96;
+			int mtActionIndex = (mTimeLogic.DeltaTime - mPlayingAction.GetIndex()) / 96;
 			// mLastTime makes each segment apply once; it is reset to -1 when a new step starts so
 			// segment 0 applies.
 			if (mtActionIndex > mLastTime &&
@@ -217,7 +217,7 @@ namespace Inventory {
 		}
 
 		private bool IsFishAlived(IPageInfo action) {
-			int diff = action.GetIndex() - mTimeLogic.c();
+			int diff = action.GetIndex() - mTimeLogic.DeltaTime;
 
 			// A step is due once its index is reached, or up to 4 units early when the target's
 			// DD() is false.

@@ -89,7 +89,7 @@ namespace Inventory
         public new void GetLength()
         {
             GameClock clock = GameClock.GetInstance();
-            int num = clock.c();
+            int num = clock.DeltaTime;
             switch (this.state)
             {
                 case ShowTimeMark.ShowTimeState.Waiting:

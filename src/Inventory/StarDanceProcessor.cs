@@ -534,7 +534,7 @@ namespace Inventory
             {
                 return;
             }
-            int tick = this.clock.c();
+            int tick = this.clock.DeltaTime;
             foreach (MarkTrigger trigger in this.triggers)
             {
                 if (trigger != null)
@@ -1566,7 +1566,7 @@ namespace Inventory
             {
                 StarDanceProcessor processor = GetInstance();
                 GameClock gameClock = GameClock.GetInstance();
-                processor.SetTargetNoteIndex(gameClock.c());
+                processor.SetTargetNoteIndex(gameClock.DeltaTime);
                 if (null != MBStarCountdown1New.Instance)
                 {
                     MBStarCountdown1New.Instance.CountDownType = Gender2.Female;

@@ -78,7 +78,7 @@ namespace Inventory
         public override void Relayout()
         {
             GameClock p = GameClock.GetInstance();
-            int v = p.c();
+            int v = p.DeltaTime;
             // Walks from the current play index over sections that have already started by the
             // clock time, and stops at the first one that starts later.
             for (int ar = this.GetIndex(); ar < this.GetChildren().Count; ar++)

@@ -645,7 +645,7 @@ namespace App.Avatars
 
 		private IEnumerator SideShadowsAt(int pPosition)
 		{
-			while (App.GameClock.GetInstance().c() < pPosition)
+			while (App.GameClock.GetInstance().DeltaTime < pPosition)
 			{
 				yield return null;
 			}
