@@ -2,32 +2,14 @@ using UnityEngine;
 
 /// <summary>
 /// Brings a long touch note to its spot like a touch note (from the middle of the screen, arriving
-/// when the first time has passed) and keeps it there for the hold. Its hold effect is the one of
-/// the note's MBLongNote.
+/// when the first time has passed) and keeps it there for the hold, as a long note is moved. Its
+/// hold effect is the one of the note's MBLongNote.
 /// </summary>
-public class MBAutoTranslateLongTouchNote : MonoBehaviour
+public class MBAutoTranslateLongTouchNote : MBAutoTranslateLongNote
 {
-	private Vector3 _from;
-
-	private Vector3 _to;
-
-	private float _moveTime;
-
-	private float _holdTime;
-
-	private float _elapsed;
-
-	private bool _moving;
-
 	public void MoveTo(Vector3 position, float moveTime, float holdTime)
 	{
-		_from = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, position.z);
-		_to = position;
-		_moveTime = moveTime;
-		_holdTime = holdTime;
-		_elapsed = 0f;
-		_moving = true;
-		transform.position = _moveTime > 0f ? _from : _to;
+		MoveTo(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, position.z), position, moveTime, holdTime);
 	}
 
 	/// <summary>
@@ -39,25 +21,6 @@ public class MBAutoTranslateLongTouchNote : MonoBehaviour
 		if (longNote != null)
 		{
 			longNote.ActiveGFX(active);
-		}
-	}
-
-	void Update()
-	{
-		if (!_moving)
-		{
-			return;
-		}
-		_elapsed += Time.deltaTime;
-		if (_elapsed < _moveTime)
-		{
-			transform.position = Vector3.Lerp(_from, _to, _elapsed / _moveTime);
-			return;
-		}
-		transform.position = _to;
-		if (_elapsed >= _moveTime + _holdTime)
-		{
-			_moving = false;
 		}
 	}
 }
