@@ -47,7 +47,7 @@ public class MBDialogServerSelList : MBDlgBase
 		foreach (ServerListConfig.SubServerConfig subServer in zones[server].subServers)
 		{
 			int id = subServer.serverid;
-			AddButton(_subServerTemplate, _subServers, "Server" + id, zones[server].hostName + " #" + id).onClick = delegate(GameObject go)
+			AddButton(_subServerTemplate, _subServers, "Server" + id, MBLogin.ServerName(zones[server], id)).onClick = delegate(GameObject go)
 			{
 				UIControllerProvider.GetLoginController().SetDefaultSubServer(id);
 				LoginController.SaveSubServer(id);

@@ -49,8 +49,8 @@ public class MBLogin : MBDlgBase
 	/// </summary>
 	public void ShowLogin()
 	{
-		string userName = PlayerPrefs.GetString("User Name", string.Empty);
-		string password = PlayerPrefs.GetString("Password", string.Empty);
+		string userName = ServerManager.GetInstance().GetUserName();
+		string password = ServerManager.GetInstance().GetPassword();
 		_rememberUser.isChecked = !string.IsNullOrEmpty(userName);
 		_rememberPassword.isChecked = !string.IsNullOrEmpty(password);
 		_userName.text = userName;
@@ -107,6 +107,11 @@ public class MBLogin : MBDlgBase
 		{
 			return string.Empty;
 		}
-		return ServerList.GetAddresses()[zone].hostName + " #" + controller.GetDefaultSubServer();
+		return ServerName(ServerList.GetAddresses()[zone], controller.GetDefaultSubServer());
+	}
+
+	public static string ServerName(Metadata.ServerAddress zone, int subServer)
+	{
+		return zone.hostName + " #" + subServer;
 	}
 }
