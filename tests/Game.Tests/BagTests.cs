@@ -198,13 +198,6 @@ namespace Tests
             Assert.Equal(23, Assert.IsType<InventoryEnlarge>(heard[0]).new_capacity);
         }
 
-        static GameObject Find(string path)
-        {
-            GameObject root = UIRootObjectMananger.GetRoot(path.Substring(0, path.IndexOf('/')));
-            Transform found = root == null ? null : root.transform.Find(path.Substring(path.IndexOf('/') + 1));
-            return found == null ? null : found.gameObject;
-        }
-
         static bool Shown(string path)
         {
             return Find(path) != null && Find(path).activeInHierarchy;

@@ -46,13 +46,6 @@ namespace Tests
             Until(() => Shown("MBRootLogin/dialog_modeselect"));
         }
 
-        static GameObject Find(string path)
-        {
-            GameObject root = UIRootObjectMananger.GetRoot(path.Substring(0, path.IndexOf('/')));
-            Transform found = root == null ? null : root.transform.Find(path.Substring(path.IndexOf('/') + 1));
-            return found == null ? null : found.gameObject;
-        }
-
         static bool Shown(string path)
         {
             return Find(path) != null && Find(path).activeInHierarchy;

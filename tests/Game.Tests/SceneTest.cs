@@ -31,6 +31,14 @@ namespace Tests
             Assert.True(done());
         }
 
+        /// <summary>An object of a loaded screen by its path: the root's name, then the path below it.</summary>
+        protected static GameObject Find(string path)
+        {
+            GameObject root = UIRootObjectMananger.GetRoot(path.Substring(0, path.IndexOf('/')));
+            Transform found = root == null ? null : root.transform.Find(path.Substring(path.IndexOf('/') + 1));
+            return found == null ? null : found.gameObject;
+        }
+
         protected static GameObject Child(GameObject parent, string name)
         {
             GameObject go = new GameObject(name);

@@ -35,13 +35,6 @@ namespace Tests
             world = new TestWorld();
         }
 
-        static GameObject Find(string path)
-        {
-            GameObject root = UIRootObjectMananger.GetRoot(path.Substring(0, path.IndexOf('/')));
-            Transform found = root == null ? null : root.transform.Find(path.Substring(path.IndexOf('/') + 1));
-            return found == null ? null : found.gameObject;
-        }
-
         static string Label(string path)
         {
             return Find(path).GetComponent<UILabel>().text;

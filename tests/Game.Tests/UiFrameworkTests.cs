@@ -30,13 +30,6 @@ namespace Tests
             Until(() => global::Game.CurProgress == 1f && UIComponentLoader.GetInstance().Init().MoveNext() == false);
         }
 
-        static GameObject Find(string path)
-        {
-            GameObject root = UIRootObjectMananger.GetRoot(path.Substring(0, path.IndexOf('/')));
-            Transform found = root == null ? null : root.transform.Find(path.Substring(path.IndexOf('/') + 1));
-            return found == null ? null : found.gameObject;
-        }
-
         [Fact]
         public void TheConnectingHintShowsItsTextWhileTheGameWaits()
         {
