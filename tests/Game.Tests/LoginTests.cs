@@ -14,73 +14,8 @@ namespace Tests
 {
     /// <summary>The login world as the game enters it from its start, against the server stand-in on the
     /// ports the server list config names.</summary>
-    public class LoginTests : SceneTest
+    public class LoginTests : GameTest
     {
-        private Server server;
-
-        public LoginTests()
-        {
-            Application.dataPath = Assets.Folder;
-            DownloadPaths.UpdateUrl = null;
-            UIControllerManager.ClearUIController();
-            ActiveIO.Close();
-            global::Game.CurProgress = 0f;
-        }
-
-        public override void Dispose()
-        {
-            ActiveIO.Close();
-            if (server != null) server.Stop();
-            base.Dispose();
-        }
-
-        void StartServer(int port)
-        {
-            server = new Server();
-            server.Start(port);
-        }
-
-        void StartGame()
-        {
-            new GameObject("Game").AddComponent<global::Game>();
-            Until(() => Shown("MBRootLogin/dialog_modeselect"));
-        }
-
-        static bool Shown(string path)
-        {
-            return Find(path) != null && Find(path).activeInHierarchy;
-        }
-
-        static string Text(string path)
-        {
-            return Find(path).GetComponent<UILabel>().text;
-        }
-
-        static void Click(string path)
-        {
-            Find(path).SendMessage("OnClick");
-        }
-
-        static void Type(string path, string text)
-        {
-            Find(path).GetComponent<UIInput>().text = text;
-        }
-
-        static void LogIn(string user, string password, bool rememberUser = false)
-        {
-            Click("MBRootLogin/dialog_modeselect/Button_enter");
-            Assert.True(Shown("MBRootLogin/dialog_login"));
-            Type("MBRootLogin/dialog_login/Input_username", user);
-            Type("MBRootLogin/dialog_login/Input_password", password);
-            if (rememberUser) Click("MBRootLogin/dialog_login/Checkbox_rememberuser");
-            Click("MBRootLogin/dialog_login/Button_login");
-        }
-
-        static bool MessageShown(string text)
-        {
-            return Shown("UIMessageBoxRoot/dialog_messagebox") && Text("UIMessageBoxRoot/dialog_messagebox/Label_content") == text;
-        }
-
         [Fact]
         public void TheStartShowsTheLoginScreenWithTheSavedUserNameAndTheServer()
         {
