@@ -93,6 +93,7 @@ public class Game : MonoBehaviour
 		}
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
+		gameObject.AddComponent<SystemMessageReciever>();
 	}
 
 	IEnumerator Start()

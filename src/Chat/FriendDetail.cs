@@ -1,3 +1,5 @@
+using Metadata;
+
 namespace Chat
 {
     /// <summary>
@@ -6,5 +8,7 @@ namespace Chat
     public class FriendDetail
     {
         public long flv;
+        public string Name;
+        public Gender Gender;
     }
 }

@@ -1,7 +1,10 @@
+using Metadata;
+
 namespace Chat
 {
     /// <summary>
-    /// A friend of the local player: the name shown and whether the friend is online now.
+    /// A friend of the local player: the role, the name shown, its gender and whether the friend is
+    /// online now.
     /// </summary>
     public class FriendInfo
     {
@@ -11,9 +14,13 @@ namespace Chat
         /// </summary>
         public class FriendListData
         {
+            public static readonly FriendListData Friends = new FriendListData();
+            public static readonly FriendListData Black = new FriendListData();
         }
 
+        public long RoleId;
         public string Name;
+        public Gender Gender;
         public bool IsOnline;
     }
 }

@@ -1,15 +1,22 @@
 using System;
 using System.Collections.Generic;
+using App;
+using App.Avatars;
+using LANRAREL;
+using LANRAREL.Rpcdata;
+using Metadata;
 
 namespace Chat
 {
     /// <summary>
-    /// The local player's friends and fans, and the players' details asked for. Every change is told
-    /// through the events; details go to the detail listeners (a/b) and line friends' details to the
-    /// friend-line listeners.
+    /// The local player's friends, fans and blacklist, from the server's list answers, and the players'
+    /// details asked for. Every change is told through the events; details go to the detail listeners
+    /// (a/b) and line friends' details to the friend-line listeners.
     /// </summary>
     public static class FriendManager
     {
+        private const string Tag = "FriendManager";
+
         public static event Action<FriendInfo> FriendAdded;
         public static event Action<FriendInfo> FriendModified;
         public static event Action<FriendInfo, FriendInfo.FriendListData> FriendRemoved;
@@ -20,10 +27,35 @@ namespace Chat
         public static event Action<long, bool> FriendLineStateChanged;
 
         private static readonly Dictionary<long, FriendInfo> friends = new Dictionary<long, FriendInfo>();
+        private static readonly Dictionary<long, FriendInfo> blacklist = new Dictionary<long, FriendInfo>();
+        private static readonly Dictionary<long, FanInfo> fans = new Dictionary<long, FanInfo>();
         private static readonly Dictionary<long, FriendDetail> details = new Dictionary<long, FriendDetail>();
         private static readonly Dictionary<long, FriendDetail> lineFriends = new Dictionary<long, FriendDetail>();
         private static readonly List<Action<FriendDetail>> detailListeners = new List<Action<FriendDetail>>();
         private static readonly List<Action<FriendDetail>> lineListeners = new List<Action<FriendDetail>>();
+
+        public static IEnumerable<FriendInfo> Friends
+        {
+            get { return friends.Values; }
+        }
+
+        public static IEnumerable<FanInfo> Fans
+        {
+            get { return fans.Values; }
+        }
+
+        /// <summary>
+        /// Hears the list answers, the friends' logins and logouts and the players' details; a
+        /// registration under the same tag replaces the earlier one, so the requests call it first.
+        /// </summary>
+        public static void Listen()
+        {
+            MessageDispatcher.AddProtocolHandler(Tag, FriendListGet_Re.PROTOCOL_TYPE, MessageDispatcher.BaseLimit, OnFriendList);
+            MessageDispatcher.AddProtocolHandler(Tag, BlackListGet_Re.PROTOCOL_TYPE, MessageDispatcher.BaseLimit, OnBlackList);
+            MessageDispatcher.AddProtocolHandler(Tag, FriendApplyListGet_Re.PROTOCOL_TYPE, MessageDispatcher.BaseLimit, OnFanList);
+            MessageDispatcher.AddProtocolHandler(Tag, FriendOnlineNotify.PROTOCOL_TYPE, MessageDispatcher.BaseLimit, OnFriendOnline);
+            MessageDispatcher.AddCommandHandler(Tag, GetPlayerShowInfo_Re.COMMAND_TYPE, MessageDispatcher.BaseLimit, OnShowInfo);
+        }
 
         public static FriendInfo GetFriend(long roleId)
         {
@@ -47,6 +79,118 @@ namespace Chat
             return count;
         }
 
+        /// <summary>
+        /// The friends (or the blacklist) as the server told them: those gone are removed, the others
+        /// added.
+        /// </summary>
+        private static void SetList(Dictionary<long, FriendInfo> list, FriendInfo.FriendListData way, List<FriendBriefInfo> roles)
+        {
+            foreach (FriendInfo old in new List<FriendInfo>(list.Values))
+            {
+                list.Remove(old.RoleId);
+                if (FriendRemoved != null)
+                {
+                    FriendRemoved(old, way);
+                }
+            }
+            foreach (FriendBriefInfo role in roles)
+            {
+                FriendInfo friend = new FriendInfo { RoleId = role.roleid, Name = role.name.getString(), Gender = (Gender)role.gender, IsOnline = role.online != 0 };
+                list[friend.RoleId] = friend;
+                if (way == FriendInfo.FriendListData.Friends && FriendAdded != null)
+                {
+                    FriendAdded(friend);
+                }
+            }
+            if (FriendListAdded != null)
+            {
+                FriendListAdded(way);
+            }
+        }
+
+        private static bool OnFriendList(LANRAREL.IO.Protocol p)
+        {
+            SetList(friends, FriendInfo.FriendListData.Friends, ((FriendListGet_Re)p).friends);
+            return false;
+        }
+
+        private static bool OnBlackList(LANRAREL.IO.Protocol p)
+        {
+            SetList(blacklist, FriendInfo.FriendListData.Black, ((BlackListGet_Re)p).roles);
+            return false;
+        }
+
+        /// <summary>
+        /// The fans as the server told them: a new one is told as added, one gone as removed.
+        /// </summary>
+        private static bool OnFanList(LANRAREL.IO.Protocol p)
+        {
+            Dictionary<long, FanInfo> told = new Dictionary<long, FanInfo>();
+            foreach (FriendBriefInfo role in ((FriendApplyListGet_Re)p).applicants)
+            {
+                told[role.roleid] = new FanInfo { RoleId = role.roleid, Name = role.name.getString(), Gender = (Gender)role.gender };
+            }
+            foreach (FanInfo old in new List<FanInfo>(fans.Values))
+            {
+                if (!told.ContainsKey(old.RoleId))
+                {
+                    fans.Remove(old.RoleId);
+                    if (FanRemoved != null)
+                    {
+                        FanRemoved(old);
+                    }
+                }
+            }
+            foreach (FanInfo fan in told.Values)
+            {
+                bool known = fans.ContainsKey(fan.RoleId);
+                fans[fan.RoleId] = fan;
+                Action<FanInfo> tell = known ? FanModified : FanAdded;
+                if (tell != null)
+                {
+                    tell(fan);
+                }
+            }
+            return false;
+        }
+
+        private static bool OnFriendOnline(LANRAREL.IO.Protocol p)
+        {
+            FriendOnlineNotify notice = (FriendOnlineNotify)p;
+            FriendInfo friend = GetFriend(notice.roleid);
+            if (friend != null)
+            {
+                friend.IsOnline = notice.online != 0;
+            }
+            if (FriendLineStateChanged != null)
+            {
+                FriendLineStateChanged(notice.roleid, notice.online != 0);
+            }
+            return false;
+        }
+
+        private static bool OnShowInfo(Command c)
+        {
+            GetPlayerShowInfo_Re answer = (GetPlayerShowInfo_Re)c;
+            if (answer.retcode != 0)
+            {
+                return false;
+            }
+            FriendDetail detail;
+            if (!details.TryGetValue(answer.roleid, out detail))
+            {
+                detail = new FriendDetail { flv = answer.roleid };
+                details[answer.roleid] = detail;
+            }
+            detail.Name = answer.name.getString();
+            detail.Gender = (Gender)answer.gender;
+            foreach (Action<FriendDetail> listener in detailListeners.ToArray())
+            {
+                listener(detail);
+            }
+            return false;
+        }
+
         public static void AddFriendLineListener(Action<FriendDetail> listener)
         {
             lineListeners.Add(listener);
@@ -68,20 +212,13 @@ namespace Chat
         }
 
         /// <summary>
-        /// Asks for a player's details: the detail listeners get them once known.
+        /// Asks the server for a player's details: the detail listeners get them once the answer
+        /// comes.
         /// </summary>
         public static void c(long roleId)
         {
-            FriendDetail detail;
-            if (!details.TryGetValue(roleId, out detail))
-            {
-                detail = new FriendDetail { flv = roleId };
-                details[roleId] = detail;
-            }
-            foreach (Action<FriendDetail> listener in detailListeners.ToArray())
-            {
-                listener(detail);
-            }
+            Listen();
+            CommandSender.Send(new GetPlayerShowInfo { roleid = roleId });
         }
 
         /// <summary>

@@ -113,7 +113,7 @@ namespace Chat
             // Each upload gets a fresh GUID as its file name, so two uploads never share a name.
             form.AddBinaryData("image", data, Guid.NewGuid().ToString(), "image/jpg");
 
-            WWW upload = new WWW("http://photo.example/photo/mTouchUpload.action", form);
+            WWW upload = new WWW(Config.Item<PhotoConfig>().uploadUrl, form);
 
             yield return upload;
 

@@ -14,6 +14,8 @@ public class UIPersonalInfoRoot : MBRootBase
     private UITexture _selfHead;
     private UITexture _otherHead;
     private UILabel _labelNotify;
+    private UILabel _selfName;
+    private UILabel _otherName;
     private GameObject _buttonFormerName;
     private GameObject _lover;
     private PersonalInfoController _controller;
@@ -42,6 +44,8 @@ public class UIPersonalInfoRoot : MBRootBase
         _selfHead = _dialogSelf.GetDlgItem<UITexture>("Texture_head");
         _otherHead = _dialogOther.GetDlgItem<UITexture>("Texture_head");
         _labelNotify = _dialogSelf.GetDlgItem<UILabel>("Label_notify");
+        _selfName = _dialogSelf.GetDlgItem<UILabel>("Label_name");
+        _otherName = _dialogOther.GetDlgItem<UILabel>("Label_name");
         _buttonFormerName = _dialogSelf.GetDlgItem("Button_formername");
         _lover = _dialogSelf.GetDlgItem("Panel_lover");
         _dialogSelf.Show(false);
@@ -52,10 +56,18 @@ public class UIPersonalInfoRoot : MBRootBase
         _controller.BindInfoRoot(this);
     }
 
+    /// <summary>
+    /// The player's own card for the local player, the other card for anyone else; the photo of
+    /// the player shown is asked for.
+    /// </summary>
     public void Show(FriendDetail detail)
     {
         _shown = detail;
-        _dialogOther.Show(true);
+        bool other = detail.flv != App.Avatars.LocalPlayer.GetInstance().d();
+        (other ? _otherName : _selfName).text = detail.Name;
+        _dialogSelf.Show(!other);
+        _dialogOther.Show(other);
+        Chat.ii.MessageBus.a(Game.Instance.CurServerId, detail.flv, other);
     }
 
     public void Hide()

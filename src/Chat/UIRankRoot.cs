@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Root of the ranking screen: one dialog listing the ranking table chosen, with the local
-/// player's club and photo.
+/// player's club and photo; its next button goes through the tables in turn.
 /// </summary>
 public class UIRankRoot : MBRootBase
 {
@@ -12,6 +12,7 @@ public class UIRankRoot : MBRootBase
     private UILabel _labelClub;
     private UITexture _texturePhoto;
     private UILabel _labelFriendRank;
+    private RankController _controller;
 
     private UU.RankKind _table;
 
@@ -43,7 +44,9 @@ public class UIRankRoot : MBRootBase
         _texturePhoto = _dialog.GetDlgItem<UITexture>("Texture_photo");
         _labelFriendRank = _dialog.GetDlgItem<UILabel>("Label_friendRank");
         _dialog.GetEventHandler("Button_close").onClick = delegate(GameObject go) { Show(false); };
-        UIControllerManager.GetUIController<RankController>("UIRankController").BindRankRoot(this);
+        _dialog.GetEventHandler("Button_next").onClick = delegate(GameObject go) { Table = Table == UU.RankKind.g ? UU.RankKind.b : Table + 1; };
+        _controller = Data.UIControllerProvider.GetRankController();
+        _controller.BindRankRoot(this);
     }
 
     public void Show(bool show)
@@ -84,6 +87,9 @@ public class UIRankRoot : MBRootBase
 
     void OnDestroy()
     {
-        UIControllerManager.GetUIController<RankController>("UIRankController").BindRankRoot(null);
+        if (_controller != null)
+        {
+            _controller.BindRankRoot(null);
+        }
     }
 }

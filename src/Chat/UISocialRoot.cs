@@ -5,12 +5,14 @@ using UnityEngine;
 
 /// <summary>
 /// Root of the social screen: a page of friends and a page of fans (names, online marks, photos),
-/// and the line friend dialogs with their pictures and recall buttons.
+/// as FriendManager holds them, and the line friend dialogs with their pictures and recall buttons.
+/// The friends page's rows open the player menu on their friend.
 /// </summary>
 public class UISocialRoot : MBRootBase
 {
     private const int PageFriends = 0;
     private const int PageFans = 1;
+    private const int FriendRows = 4;
 
     private MBDlgBase _dialog;
     private MBDlgBase _dialogLineFriend;
@@ -24,8 +26,8 @@ public class UISocialRoot : MBRootBase
     private GameObject _lover;
     private SocialController _controller;
     private int _page = PageFriends;
-    private readonly List<FriendInfo> _friends = new List<FriendInfo>();
-    private readonly List<FanInfo> _fans = new List<FanInfo>();
+    private readonly List<GameObject> _friendRows = new List<GameObject>();
+    private readonly List<FriendInfo> _rowFriends = new List<FriendInfo>();
     private readonly Dictionary<string, Texture2D> _lineImages = new Dictionary<string, Texture2D>();
     private readonly Dictionary<string, bool> _recallStates = new Dictionary<string, bool>();
     private readonly Dictionary<long, Texture2D> _photos = new Dictionary<long, Texture2D>();
@@ -44,8 +46,8 @@ public class UISocialRoot : MBRootBase
 
     protected override void OnPostInit()
     {
-        _labelFriends = _dialog.GetDlgItem<UILabel>("Label_friends");
-        _labelFans = _dialog.GetDlgItem<UILabel>("Label_fans");
+        _labelFriends = _dialog.GetDlgItem<UILabel>("Page_friends/Label_friends");
+        _labelFans = _dialog.GetDlgItem<UILabel>("Page_fans/Label_fans");
         _pageFriends = _dialog.GetDlgItem("Page_friends");
         _pageFans = _dialog.GetDlgItem("Page_fans");
         _lover = _dialog.GetDlgItem("Sprite_lover");
@@ -53,10 +55,20 @@ public class UISocialRoot : MBRootBase
         _buttonRecall = _dialogLineFriend.GetDlgItem("Button_recall");
         _dialog.GetEventHandler("Button_friends").onClick = delegate(GameObject go) { _page = PageFriends; ShowCurrentPage(); };
         _dialog.GetEventHandler("Button_fans").onClick = delegate(GameObject go) { _page = PageFans; ShowCurrentPage(); };
+        for (int i = 0; i < FriendRows; i++)
+        {
+            int row = i;
+            _friendRows.Add(_dialog.GetDlgItem("Page_friends/Button_friend" + i));
+            _dialog.GetEventHandler("Page_friends/Button_friend" + i).onClick = delegate(GameObject go)
+            {
+                FriendInfo f = _rowFriends[row];
+                _controller.RequestSocialAction(f.RoleId, f.Gender, f.Name);
+            };
+        }
         _dialog.Show(false);
         _dialogLineFriend.Show(false);
         _dialogLineFriendRole.Show(false);
-        _controller = UIControllerManager.GetUIController<SocialController>("UISocialController");
+        _controller = Data.UIControllerProvider.GetSocialController();
         _controller.BindRoot(this);
     }
 
@@ -81,15 +93,25 @@ public class UISocialRoot : MBRootBase
         StringBuilder sb = new StringBuilder();
         if (_page == PageFriends)
         {
-            foreach (FriendInfo f in _friends)
+            _rowFriends.Clear();
+            foreach (FriendInfo f in FriendManager.Friends)
             {
                 sb.AppendLine(f.Name + (f.IsOnline ? "" : " (offline)"));
+                _rowFriends.Add(f);
             }
             _labelFriends.text = sb.ToString();
+            for (int i = 0; i < FriendRows; i++)
+            {
+                NGUITools.SetActive(_friendRows[i], i < _rowFriends.Count);
+                if (i < _rowFriends.Count)
+                {
+                    _friendRows[i].GetComponentInChildren<UILabel>().text = _rowFriends[i].Name;
+                }
+            }
         }
         else
         {
-            foreach (FanInfo f in _fans)
+            foreach (FanInfo f in FriendManager.Fans)
             {
                 sb.AppendLine(f.Name);
             }
@@ -150,43 +172,31 @@ public class UISocialRoot : MBRootBase
 
     public void OnAdd(FriendInfo f)
     {
-        _friends.Add(f);
         UpdateCurrentPage();
     }
 
     public void OnAdd(FanInfo f)
     {
-        _fans.Add(f);
         UpdateCurrentPage();
     }
 
     public void OnModify(FriendInfo f)
     {
-        if (!_friends.Contains(f))
-        {
-            _friends.Add(f);
-        }
         UpdateCurrentPage();
     }
 
     public void OnModify(FanInfo f)
     {
-        if (!_fans.Contains(f))
-        {
-            _fans.Add(f);
-        }
         UpdateCurrentPage();
     }
 
     public void OnRemove(FriendInfo f, FriendInfo.FriendListData way)
     {
-        _friends.Remove(f);
         UpdateCurrentPage();
     }
 
     public void OnRemove(FanInfo f)
     {
-        _fans.Remove(f);
         UpdateCurrentPage();
     }
 

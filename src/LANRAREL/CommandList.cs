@@ -118,6 +118,8 @@ public class CommandList
 		Command.Register(3401, new GetAllDanceScoreRecord());
 		Command.Register(3403, new GetDanceScoreRecord());
 		Command.Register(4301, new WebTouchGetReward());
+		Command.Register(2012, new GetPlayerShowInfo_Re());
+		Command.Register(2011, new GetPlayerShowInfo()); //<请求>查看玩家信息
 #if UNDEFINED_MESSAGES
 		// Classes that no other file names and whose fields nothing tells: they are not written, so
 		// their registrations stay out of the build (README, "Messages not written").
@@ -138,7 +140,6 @@ public class CommandList
 		Command.Register(4025, new ShoppingCartGet()); //<请求>玩家查看购物车
 		Command.Register(2017, new PlayerVIPPrivilegeSet()); //<请求>玩家设置书生特权
 		Command.Register(2054, new PlayerCustomizeDataSet()); //<请求>设置玩家自定义数据
-		Command.Register(2012, new GetPlayerShowInfo_Re());
 		Command.Register(2039, new PlayerGoodRequireDel_Re());
 		Command.Register(4081, new EquipmentGet()); //<请求>获取装备
 		Command.Register(2005, new MoneyNotify()); //<非响应>游戏币通知
@@ -206,7 +207,6 @@ public class CommandList
 		Command.Register(1088, new BubblePlayerStatusNotify()); //<非响应>玩家舞蹈状态通知(泡泡点点点)
 		Command.Register(2503, new MusicCollectionRemove_Re());
 		Command.Register(2038, new PlayerGoodRequireDel());
-		Command.Register(2011, new GetPlayerShowInfo()); //<请求>查看玩家信息
 		Command.Register(1080, new StarRoundWinnerNotify()); //<非响应>点星单轮胜者通知
 		Command.Register(2035, new PlayerShopTrialNotify()); //<非响应>玩家试用通知
 		Command.Register(1012, new PlayerStopMoveNotify()); //<非响应>在场角色停止走动通知

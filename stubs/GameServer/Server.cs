@@ -30,6 +30,7 @@ namespace GameServer
         {
             AddItemAnswers();
             AddLoginAnswers();
+            AddFriendAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
         }
 
@@ -52,6 +53,7 @@ namespace GameServer
         public void Stop()
         {
             listener.Stop();
+            StopPhotos();
             lock (sessions)
             {
                 foreach (Session session in sessions)
@@ -116,6 +118,13 @@ namespace GameServer
                 sessions.Remove(session);
             }
             session.Client.Close();
+            lock (State)
+            {
+                if (session.Role != null)
+                {
+                    TellFriends(session.Role, false);
+                }
+            }
         }
 
         private void Handle(Session session, Protocol request)
@@ -133,7 +142,12 @@ namespace GameServer
             }
             lock (State)
             {
+                Role before = session.Role;
                 answer(session, request);
+                if (session.Role != null && session.Role != before)
+                {
+                    TellFriends(session.Role, true);
+                }
             }
         }
 

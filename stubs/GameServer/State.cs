@@ -58,6 +58,9 @@ namespace GameServer
         public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
         /// <summary>Amounts by currency type.</summary>
         public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
+        /// <summary>The ids of the roles this role made its friends.</summary>
+        public readonly HashSet<long> Friends = new HashSet<long>();
+        public readonly HashSet<long> Blacklist = new HashSet<long>();
 
         /// <summary>Puts the item at the first free position; -1 when the inventory is full.</summary>
         public int Put(Item item)

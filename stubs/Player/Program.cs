@@ -5,6 +5,7 @@
 //   click <path>          deliver a click to the object at that path, as NGUI does
 //   type <path> <text>    set the text of the input at that path
 //   key <KeyCode>         press and release a key
+//   native <path> <text>  deliver a native text message to the object at that path, as the platform does
 //   wait <seconds>        let the game run
 //   quit                  end the program
 // Options: --data <folder> (the player's data folder, default: the repo's assets/), --script <file>.
@@ -99,6 +100,12 @@ namespace Player
                     if (input == null) Console.WriteLine("no active input " + typed[0]);
                     else input.text = typed.Length > 1 ? typed[1] : string.Empty;
                     break;
+                case "native":
+                    string[] message = arg.Split(new[] { ' ' }, 2);
+                    GameObject receiver = Find(message[0]);
+                    if (receiver == null) Console.WriteLine("no active object " + message[0]);
+                    else receiver.SendMessage("SystemMessageHandler", message.Length > 1 ? message[1] : string.Empty);
+                    break;
                 case "key":
                     KeyCode key;
                     if (!Enum.TryParse(arg, out key))
@@ -150,6 +157,8 @@ namespace Player
             UIInput input = t.GetComponent<UIInput>();
             if (label != null) text.Append(" \"").Append(label.text).Append('"');
             if (input != null) text.Append(" [input \"").Append(input.text).Append("\"]");
+            UITexture texture = t.GetComponent<UITexture>();
+            if (texture != null && texture.mainTexture != null) text.Append(" [texture ").Append(texture.mainTexture.name).Append(']');
             if (t.GetComponent<UIButton>() != null || t.GetComponent<UIImageButton>() != null) text.Append(" [button]");
             UICheckbox checkbox = t.GetComponent<UICheckbox>();
             if (checkbox != null) text.Append(checkbox.isChecked ? " [x]" : " [ ]");

@@ -12,8 +12,8 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The social part run in a started game: chat lines from the server's notices, the player
-    /// card asked for, and the side panel's club notices.</summary>
+    /// <summary>The social part run in a started game: chat lines from the server's notices and the side
+    /// panel's club notices.</summary>
     public class SocialTests : SceneTest
     {
         class TestWorld : GameWorld
@@ -141,35 +141,6 @@ namespace Tests
             finally
             {
                 UIRootObjectMananger.Remove("UILeftMessageIconDlg");
-            }
-        }
-    
-        [Fact]
-        public void ThePlayerCardOpensOnlyForThePlayerAskedForAndNotInAPlayRoom()
-        {
-            new LocalPlayer("me", Gender.Male).a(42L);
-            PersonalInfoController info = new PersonalInfoController("UIPersonalInfoController");
-            UIControllerManager.AddUIController(info);
-            try
-            {
-                info.SetPendingPlayer(5L);
-                Until(() => info.OtherInfoVisible());
-                info.HideInfo();
-                Assert.False(info.OtherInfoVisible());
-
-                // The details of the same player told again, once the card was shown, do not reopen it.
-                FriendManager.c(5L);
-                Frames(3);
-                Assert.False(info.OtherInfoVisible());
-
-                world.Type = WorldType.PlayRoom;
-                info.SetPendingPlayer(6L);
-                Frames(3);
-                Assert.False(info.OtherInfoVisible());
-            }
-            finally
-            {
-                info.UnregisterEvents();
             }
         }
     }

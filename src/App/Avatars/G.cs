@@ -40,6 +40,7 @@ namespace Chat
         /// </summary>
         public void n()
         {
+            FriendManager.Listen();
             CommandSender.Send(new FriendApplyListGet { roleid = Data.Session.GetInstance().l() });
         }
 

@@ -15,6 +15,7 @@ namespace Data
         /// </summary>
         public static void r()
         {
+            FriendManager.Listen();
             CommandSender.Send(new FriendListGet { roleid = Session.GetInstance().l() });
         }
 
@@ -31,6 +32,7 @@ namespace Data
         /// </summary>
         public static void q()
         {
+            FriendManager.Listen();
             CommandSender.Send(new BlackListGet { roleid = Session.GetInstance().l() });
         }
 

@@ -1,0 +1,184 @@
+// Stand-in for the game server's social part: the friend lists (a role's friends; its fans, the roles
+// that have it among their friends but are not among its own; its blacklist), the friends told when a
+// role logs in or out, the card info of a player, and the photo server, which keeps each uploaded photo
+// as <folder>/<server>_<role>.jpg, the file the game then fetches.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+using LANRAREL;
+using LANRAREL.Common;
+using LANRAREL.Rpcdata;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        private HttpListener photos;
+
+        private void AddFriendAnswers()
+        {
+            Answer<FriendListGet>(FriendListGet.PROTOCOL_TYPE, (session, request) =>
+                session.Send(new FriendListGet_Re { roleid = request.roleid, friends = Briefs(FriendsOf(request.roleid)) }));
+            Answer<FriendApplyListGet>(FriendApplyListGet.PROTOCOL_TYPE, (session, request) =>
+                session.Send(new FriendApplyListGet_Re { roleid = request.roleid, applicants = Briefs(FansOf(request.roleid)) }));
+            Answer<BlackListGet>(BlackListGet.PROTOCOL_TYPE, (session, request) =>
+                session.Send(new BlackListGet_Re { roleid = request.roleid, roles = Briefs(BlacklistOf(request.roleid)) }));
+            Answer<GetPlayerShowInfo>(GetPlayerShowInfo.COMMAND_TYPE, OnGetPlayerShowInfo);
+        }
+
+        private IEnumerable<long> FriendsOf(long roleId)
+        {
+            Role role;
+            return State.Roles.TryGetValue(roleId, out role) ? role.Friends : new HashSet<long>();
+        }
+
+        private IEnumerable<long> BlacklistOf(long roleId)
+        {
+            Role role;
+            return State.Roles.TryGetValue(roleId, out role) ? role.Blacklist : new HashSet<long>();
+        }
+
+        private IEnumerable<long> FansOf(long roleId)
+        {
+            foreach (Role role in State.Roles.Values)
+            {
+                if (role.Friends.Contains(roleId) && !new List<long>(FriendsOf(roleId)).Contains(role.Id))
+                {
+                    yield return role.Id;
+                }
+            }
+        }
+
+        private RpcDataVector<FriendBriefInfo> Briefs(IEnumerable<long> roleIds)
+        {
+            RpcDataVector<FriendBriefInfo> briefs = new RpcDataVector<FriendBriefInfo>();
+            foreach (long id in roleIds)
+            {
+                Role role;
+                if (State.Roles.TryGetValue(id, out role))
+                {
+                    briefs.Add(new FriendBriefInfo { roleid = id, name = new Octets(role.Name), online = (byte)(SessionOf(id) != null ? 1 : 0) });
+                }
+            }
+            return briefs;
+        }
+
+        private Session SessionOf(long roleId)
+        {
+            lock (sessions)
+            {
+                return sessions.Find(s => s.Role != null && s.Role.Id == roleId);
+            }
+        }
+
+        /// <summary>Tells the role's friends that are online that it logged in or out.</summary>
+        private void TellFriends(Role role, bool online)
+        {
+            foreach (Role other in State.Roles.Values)
+            {
+                Session friend = other.Friends.Contains(role.Id) ? SessionOf(other.Id) : null;
+                if (friend != null)
+                {
+                    friend.Send(new FriendOnlineNotify { roleid = role.Id, online = (byte)(online ? 1 : 0) });
+                }
+            }
+        }
+
+        private void OnGetPlayerShowInfo(Session session, GetPlayerShowInfo request)
+        {
+            Role role;
+            GetPlayerShowInfo_Re answer = new GetPlayerShowInfo_Re { roleid = request.roleid };
+            if (State.Roles.TryGetValue(request.roleid, out role))
+            {
+                answer.name = new Octets(role.Name);
+            }
+            else
+            {
+                answer.retcode = Failed;
+            }
+            session.Send(answer);
+        }
+
+        /// <summary>
+        /// Starts the photo server on the port: a multipart POST whose gameinfo field reads
+        /// "server=&lt;id&gt;&amp;roleid=&lt;id&gt;" has its image kept in the folder.
+        /// </summary>
+        public void StartPhotos(int port, string folder)
+        {
+            photos = new HttpListener();
+            photos.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            photos.Start();
+            Thread thread = new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        KeepPhoto(photos.GetContext(), folder);
+                    }
+                }
+                catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is InvalidOperationException)
+                {
+                    // StopPhotos closed the listener.
+                }
+            });
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        public void StopPhotos()
+        {
+            if (photos != null)
+            {
+                photos.Close();
+            }
+        }
+
+        private static void KeepPhoto(HttpListenerContext context, string folder)
+        {
+            MemoryStream body = new MemoryStream();
+            context.Request.InputStream.CopyTo(body);
+            string boundary = "--" + context.Request.ContentType.Split(new[] { "boundary=" }, StringSplitOptions.None)[1].Trim('"');
+            Dictionary<string, byte[]> fields = MultipartFields(body.ToArray(), boundary);
+            byte[] gameinfo, image;
+            bool ok = fields.TryGetValue("gameinfo", out gameinfo) && fields.TryGetValue("image", out image);
+            if (ok)
+            {
+                Dictionary<string, string> info = new Dictionary<string, string>();
+                foreach (string pair in Encoding.UTF8.GetString(gameinfo).Split('&'))
+                {
+                    string[] kv = pair.Split('=');
+                    info[kv[0]] = kv.Length > 1 ? kv[1] : string.Empty;
+                }
+                Directory.CreateDirectory(folder);
+                File.WriteAllBytes(Path.Combine(folder, info["server"] + "_" + info["roleid"] + ".jpg"), fields["image"]);
+            }
+            context.Response.StatusCode = ok ? 200 : 400;
+            context.Response.Close();
+        }
+
+        /// <summary>The parts of a multipart/form-data body by their field name.</summary>
+        private static Dictionary<string, byte[]> MultipartFields(byte[] body, string boundary)
+        {
+            Dictionary<string, byte[]> fields = new Dictionary<string, byte[]>();
+            string text = Encoding.Latin1.GetString(body);
+            string[] parts = text.Split(new[] { boundary }, StringSplitOptions.None);
+            foreach (string part in parts)
+            {
+                int headersEnd = part.IndexOf("\r\n\r\n", StringComparison.Ordinal);
+                int name = part.IndexOf("name=", StringComparison.Ordinal);
+                if (headersEnd < 0 || name < 0 || name > headersEnd)
+                {
+                    continue;
+                }
+                string fieldName = part.Substring(name + 5).Split(';', '\r')[0].Trim('"');
+                string content = part.Substring(headersEnd + 4);
+                fields[fieldName] = Encoding.Latin1.GetBytes(content.EndsWith("\r\n") ? content.Substring(0, content.Length - 2) : content);
+            }
+            return fields;
+        }
+    }
+}
