@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using App;
+using App.Avatars;
+using LANRAREL;
 
 namespace Chat
 {
@@ -8,7 +12,11 @@ namespace Chat
     /// </summary>
     public class GameHost
     {
+        private const string Tag = "GameHost";
+
         private static GameHost instance;
+
+        private readonly List<string> formerNames = new List<string>();
 
         /// <summary>A lover of the player's team changed: the role and whether it was added.</summary>
         public event Action<long, bool> TeamLoverChanged;
@@ -22,7 +30,7 @@ namespace Chat
         public event Action cxs;
         /// <summary>A former name was updated.</summary>
         public event Action cxt;
-        /// <summary>Naming the lover succeeded: the server's text.</summary>
+        /// <summary>The rename succeeded: the new name.</summary>
         public event Action<string> cxu;
         /// <summary>Whether the player has former names to show.</summary>
         public event Action<bool> cxv;
@@ -36,6 +44,87 @@ namespace Chat
                 instance = new GameHost();
             }
             return instance;
+        }
+
+        /// <summary>
+        /// The former names of the role last asked for, oldest first.
+        /// </summary>
+        public List<string> FormerNames
+        {
+            get { return formerNames; }
+        }
+
+        private void Listen()
+        {
+            MessageDispatcher.AddCommandHandler(Tag, ModifyName_Re.COMMAND_TYPE, MessageDispatcher.BaseLimit, OnModifyName);
+            MessageDispatcher.AddCommandHandler(Tag, GetFormerName_Re.COMMAND_TYPE, MessageDispatcher.BaseLimit, OnFormerNames);
+        }
+
+        /// <summary>
+        /// A rename asked for: the listeners of cxs check that it can be paid and open the rename.
+        /// </summary>
+        public void RequestRename()
+        {
+            if (cxs != null)
+            {
+                cxs();
+            }
+        }
+
+        /// <summary>
+        /// Asks the server to rename the player's role; cxu tells the new name once done.
+        /// </summary>
+        public void ModifyName(string name)
+        {
+            Listen();
+            CommandSender.Send(new ModifyName { name = new LANRAREL.Common.Octets(name) });
+        }
+
+        /// <summary>
+        /// Asks for a role's former names; cxv tells whether there are any and cxr that the list is
+        /// known.
+        /// </summary>
+        public void GetFormerNames(long roleId)
+        {
+            Listen();
+            CommandSender.Send(new GetFormerName { roleid = roleId });
+        }
+
+        private bool OnModifyName(Command c)
+        {
+            ModifyName_Re answer = (ModifyName_Re)c;
+            if (answer.retcode == 0)
+            {
+                LocalPlayer.GetInstance().SetPlayerName(answer.name.getString());
+                if (cxu != null)
+                {
+                    cxu(answer.name.getString());
+                }
+                if (cxv != null)
+                {
+                    cxv(true);
+                }
+            }
+            return false;
+        }
+
+        private bool OnFormerNames(Command c)
+        {
+            GetFormerName_Re answer = (GetFormerName_Re)c;
+            formerNames.Clear();
+            foreach (LANRAREL.Common.Octets name in answer.names)
+            {
+                formerNames.Add(name.getString());
+            }
+            if (cxv != null)
+            {
+                cxv(formerNames.Count > 0);
+            }
+            if (cxr != null)
+            {
+                cxr();
+            }
+            return false;
         }
 
         /// <summary>

@@ -16,6 +16,7 @@ public class UIPersonalInfoRoot : MBRootBase
     private UILabel _labelNotify;
     private UILabel _selfName;
     private UILabel _otherName;
+    private UILabel _formerNames;
     private GameObject _buttonFormerName;
     private GameObject _lover;
     private PersonalInfoController _controller;
@@ -48,6 +49,13 @@ public class UIPersonalInfoRoot : MBRootBase
         _otherName = _dialogOther.GetDlgItem<UILabel>("Label_name");
         _buttonFormerName = _dialogSelf.GetDlgItem("Button_formername");
         _lover = _dialogSelf.GetDlgItem("Panel_lover");
+        _formerNames = _dialogFormerName.GetDlgItem<UILabel>("Label_names");
+        _dialogSelf.GetEventHandler("Button_modifyname").onClick = delegate(GameObject go) { GameHost.GetInstance().RequestRename(); };
+        _dialogSelf.GetEventHandler("Button_formername").onClick = delegate(GameObject go) { GameHost.GetInstance().GetFormerNames(_shown.flv); };
+        _dialogModifyName.GetEventHandler("Button_confirm").onClick = delegate(GameObject go)
+        {
+            GameHost.GetInstance().ModifyName(_dialogModifyName.GetDlgItem<UIInput>("Input_name").text);
+        };
         _dialogSelf.Show(false);
         _dialogOther.Show(false);
         _dialogModifyName.Show(false);
@@ -119,6 +127,7 @@ public class UIPersonalInfoRoot : MBRootBase
 
     public void OnUpdateFormerNameList()
     {
+        _formerNames.text = string.Join("\n", GameHost.GetInstance().FormerNames.ToArray());
         _dialogFormerName.Show(true);
     }
 

@@ -102,8 +102,7 @@ namespace Data
         {
             if (playerRole != null)
             {
-                // Throws if no player menu controller has been registered under this name yet.
-                UIControllerManager.GetUIController<PlayerMenuController>("UIPlayerMenuController").ShowPlayerMenu(playerRole.RoomRoleInfo.roleid, (Metadata.Gender)playerRole.RoomRoleInfo.gender, playerRole.RoomRoleInfo.name.getString());
+                UIControllerProvider.GetPlayerMenuController().ShowPlayerMenu(playerRole.RoomRoleInfo.roleid, (Metadata.Gender)playerRole.RoomRoleInfo.gender, playerRole.RoomRoleInfo.name.getString());
             }
         }
     }

@@ -120,6 +120,10 @@ public class CommandList
 		Command.Register(4301, new WebTouchGetReward());
 		Command.Register(2012, new GetPlayerShowInfo_Re());
 		Command.Register(2011, new GetPlayerShowInfo()); //<请求>查看玩家信息
+		Command.Register(3000, new ModifyName()); //<请求>修改玩家姓名
+		Command.Register(3001, new ModifyName_Re());
+		Command.Register(3005, new GetFormerName()); //<请求>查询玩家姓名历史
+		Command.Register(3006, new GetFormerName_Re());
 #if UNDEFINED_MESSAGES
 		// Classes that no other file names and whose fields nothing tells: they are not written, so
 		// their registrations stay out of the build (README, "Messages not written").
@@ -293,10 +297,6 @@ public class CommandList
 		Command.Register(4101, new AccumulateLoginObtainReward()); //<请求>累积登录领取奖励
 		Command.Register(4102, new AccumulateLoginObtainReward_Re());
 		Command.Register(3117, new RingInfoUpdateNotify());
-		Command.Register(3000, new ModifyName()); //<请求>修改玩家姓名
-		Command.Register(3001, new ModifyName_Re());
-		Command.Register(3005, new GetFormerName()); //<请求>查询玩家姓名历史
-		Command.Register(3006, new GetFormerName_Re());
 		Command.Register(1413, new DatingTaskNotify());
 		Command.Register(1120, new ModeQuestionNotify()); //<通知>通知玩家开启某种模式的答题功能
 		Command.Register(1121, new ModeQuestionPlayerResponse()); //<请求>玩家答题答案向GS提交

@@ -1,6 +1,6 @@
 // Stand-in for the game server's social part: the friend lists (a role's friends; its fans, the roles
 // that have it among their friends but are not among its own; its blacklist), the friends told when a
-// role logs in or out, the card info of a player, and the photo server, which keeps each uploaded photo
+// role logs in or out, the card info of a player, the rename and the former names, and the photo server, which keeps each uploaded photo
 // as <folder>/<server>_<role>.jpg, the file the game then fetches.
 using System;
 using System.Collections.Generic;
@@ -27,6 +27,8 @@ namespace GameServer
             Answer<BlackListGet>(BlackListGet.PROTOCOL_TYPE, (session, request) =>
                 session.Send(new BlackListGet_Re { roleid = request.roleid, roles = Briefs(BlacklistOf(request.roleid)) }));
             Answer<GetPlayerShowInfo>(GetPlayerShowInfo.COMMAND_TYPE, OnGetPlayerShowInfo);
+            Answer<ModifyName>(ModifyName.COMMAND_TYPE, OnModifyName);
+            Answer<GetFormerName>(GetFormerName.COMMAND_TYPE, OnGetFormerName);
         }
 
         private IEnumerable<long> FriendsOf(long roleId)
@@ -94,6 +96,35 @@ namespace GameServer
             if (State.Roles.TryGetValue(request.roleid, out role))
             {
                 answer.name = new Octets(role.Name);
+            }
+            else
+            {
+                answer.retcode = Failed;
+            }
+            session.Send(answer);
+        }
+
+        /// <summary>Renames the role to a name no role has; the old name becomes a former name.</summary>
+        private void OnModifyName(Session session, ModifyName request)
+        {
+            string name = request.name.getString();
+            Role role = session.Role;
+            bool ok = role != null && name.Length > 0 && State.FindRole(name) == null;
+            if (ok)
+            {
+                role.FormerNames.Add(role.Name);
+                role.Name = name;
+            }
+            session.Send(new ModifyName_Re { retcode = ok ? 0 : Failed, name = new Octets(role == null ? string.Empty : role.Name) });
+        }
+
+        private void OnGetFormerName(Session session, GetFormerName request)
+        {
+            Role role;
+            GetFormerName_Re answer = new GetFormerName_Re { roleid = request.roleid };
+            if (State.Roles.TryGetValue(request.roleid, out role))
+            {
+                answer.names = role.FormerNames.ConvertAll(n => new Octets(n));
             }
             else
             {

@@ -61,6 +61,8 @@ namespace GameServer
         /// <summary>The ids of the roles this role made its friends.</summary>
         public readonly HashSet<long> Friends = new HashSet<long>();
         public readonly HashSet<long> Blacklist = new HashSet<long>();
+        /// <summary>The names the role had before a rename, oldest first.</summary>
+        public readonly List<string> FormerNames = new List<string>();
 
         /// <summary>Puts the item at the first free position; -1 when the inventory is full.</summary>
         public int Put(Item item)

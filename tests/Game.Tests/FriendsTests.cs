@@ -108,6 +108,32 @@ namespace Tests
         }
 
         [Fact]
+        public void ARenameCardRenamesMeAndMyFormerNamesShowTheOldName()
+        {
+            StartServer(29000);
+            server.RequestReceived += p =>
+            {
+                FriendListGet get = p as FriendListGet;
+                if (get != null) server.State.Roles[get.roleid].Put(new Item { Id = 1001 });
+            };
+            EnterHall("alice");
+            long me = server.State.FindAccount("alice").RoleId;
+            UIControllerProvider.GetPersonalInfoController().SetPendingPlayer(me);
+            Until(() => Shown("UIPersonalInfoRoot/dialog_selfinfo"));
+            Click("UIPersonalInfoRoot/dialog_selfinfo/Button_modifyname");
+            Assert.True(Shown("UIPersonalInfoRoot/dialog_modifyname"));
+            Type("UIPersonalInfoRoot/dialog_modifyname/Input_name", "Ann Bell");
+            Click("UIPersonalInfoRoot/dialog_modifyname/Button_confirm");
+            Until(() => !Shown("UIPersonalInfoRoot/dialog_modifyname"));
+            Assert.Equal("Ann Bell", Text("UIPersonalInfoRoot/dialog_selfinfo/Label_notify"));
+            Assert.Equal("Ann Bell", server.State.Roles[me].Name);
+
+            Click("UIPersonalInfoRoot/dialog_selfinfo/Button_formername");
+            Until(() => Shown("UIPersonalInfoRoot/dialog_formername"));
+            Assert.Equal("Ann Lee", Text("UIPersonalInfoRoot/dialog_formername/Label_names"));
+        }
+
+        [Fact]
         public void TheRankingsOpenSwitchTablesAndClose()
         {
             EnterHall("alice");
