@@ -145,7 +145,8 @@ public class Game : MonoBehaviour
 
 	/// <summary>
 	/// A refused login shows the server's error and gives the login panel back; an accepted one takes the
-	/// role the account has (none yet is 0: the account creates its first role) and leaves the login world.
+	/// role the account has (none yet is 0: the account creates its first role), makes the local player
+	/// from it, and leaves the login world.
 	/// </summary>
 	private bool _OnLoginAnswer(LANRAREL.IO.Protocol proto)
 	{
@@ -160,6 +161,10 @@ public class Game : MonoBehaviour
 		_serverTimeOffset = answer.servertime - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		Data.Session.GetInstance().SetRoleId(answer.roleid);
 		Data.Session.GetInstance().b(answer.roleid == 0);
+		if (answer.roleid != 0)
+		{
+			new App.Avatars.LocalPlayer(answer.roleinfo.name.ToString(), (Metadata.Gender)answer.gender).ApplyBriefInfo(answer.roleinfo);
+		}
 		App.Avatars.RoleCreateRoom2.Enter();
 		return true;
 	}

@@ -38,6 +38,7 @@ public class UIRoleCreateRoomRoot : MBRootBase
         _confirmDialog.GetEventHandler("Input_lastname").onInputChanged = delegate(GameObject go, UIInput input) { _controller.SetLastName(input.text); };
         _confirmDialog.GetEventHandler("Button_random").onClick = delegate(GameObject go) { _controller.RequestRandomName(); };
         _confirmDialog.GetEventHandler("Button_back").onClick = delegate(GameObject go) { _controller.ToggleSelect(); };
+        _confirmDialog.GetEventHandler("Button_create").onClick = delegate(GameObject go) { _controller.CreateRole(); };
         _controller.SetRoleCreateRoot(this);
     }
 

@@ -25,6 +25,39 @@ namespace Chat
 			// Receives the random name reply; returning false leaves the protocol to other
 			// handlers.
 			MessageDispatcher.AddProtocolHandler(name, 92, 1000, GetRandomRoleName);
+			MessageDispatcher.AddProtocolHandler(name, LANRAREL.CreateRole_Re.PROTOCOL_TYPE, 1000, OnRoleCreated);
+		}
+
+		/// <summary>
+		/// A refused name shows the server's error; a new role becomes the local player and the
+		/// world is entered again with it.
+		/// </summary>
+		private bool OnRoleCreated(LANRAREL.IO.Protocol protocol)
+		{
+			LANRAREL.CreateRole_Re answer = (LANRAREL.CreateRole_Re)protocol;
+			if (answer.retcode != 0)
+			{
+				MessageBoxService.a(answer.retcode);
+				return true;
+			}
+			Data.Session.GetInstance().SetRoleId(answer.roleid);
+			new LocalPlayer(answer.roleinfo.name.ToString(), (Metadata.Gender)answer.gender).ApplyBriefInfo(answer.roleinfo);
+			RoleCreateRoom2.Enter();
+			return true;
+		}
+
+		/// <summary>
+		/// Asks the server for the role with the name typed and the chosen pattern's pieces.
+		/// </summary>
+		public void CreateRole()
+		{
+			RoleCreateConfig.RoleCreatePattern pattern = Inventory.RoleCreateState.m().patterns[_RoleCreate.b()];
+			LANRAREL.CreateRole request = new LANRAREL.CreateRole { rolename = new LANRAREL.Common.Octets(_RoleCreate.GetName()), gender = (sbyte)pattern.gender };
+			foreach (int id in new int[] { pattern.head, pattern.face, pattern.upper, pattern.lower, pattern.foot })
+			{
+				request.equipment.Add(new LANRAREL.Rpcdata.GInventory { id = id });
+			}
+			CommandSender.Send(request);
 		}
 
 		private bool GetRandomRoleName(LANRAREL.IO.Protocol protocol)

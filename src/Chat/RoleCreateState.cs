@@ -79,5 +79,13 @@ namespace Inventory
         {
             _lastName = lastName;
         }
+
+        /// <summary>
+        /// The role's name: the first name, then the last name after a space.
+        /// </summary>
+        public string GetName()
+        {
+            return (_firstName + " " + _lastName).Trim();
+        }
     }
 }

@@ -146,6 +146,8 @@ namespace GameServer
         public class Session
         {
             public TcpClient Client;
+            /// <summary>The account logged in on this connection.</summary>
+            public Account Account;
             /// <summary>The role this connection plays, once chosen by SelectRole.</summary>
             public Role Role;
 

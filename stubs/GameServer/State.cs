@@ -1,5 +1,7 @@
 // Stand-in for the game server's data: the accounts, and the roles with their money and inventory, kept in memory.
 using System.Collections.Generic;
+using LANRAREL.Common;
+using LANRAREL.Rpcdata;
 
 namespace GameServer
 {
@@ -53,11 +55,26 @@ namespace GameServer
     {
         public long Id;
         public string Name;
+        /// <summary>1: female, 0: male.</summary>
+        public sbyte Gender;
+        /// <summary>The template ids of the pieces the role wears.</summary>
+        public readonly List<int> Equipment = new List<int>();
         public int Capacity = 48;
         /// <summary>Items by their position in the inventory.</summary>
         public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
         /// <summary>Amounts by currency type.</summary>
         public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
+
+        /// <summary>The role as the client's PlayerBriefInfo carries it.</summary>
+        public PlayerBriefInfo BriefInfo()
+        {
+            PlayerBriefInfo info = new PlayerBriefInfo { name = new Octets(Name) };
+            foreach (int id in Equipment)
+            {
+                info.equipment.Add(new GInventory { id = id });
+            }
+            return info;
+        }
 
         /// <summary>Puts the item at the first free position; -1 when the inventory is full.</summary>
         public int Put(Item item)

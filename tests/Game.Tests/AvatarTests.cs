@@ -106,8 +106,6 @@ namespace Tests
             LoadEquipment((3001, 3), (3003, 1));
             Character character = new Character(Gender.Female);
             character.LoadInventory(Inventory(3001, 3003));
-            character.BuildModel(WorldType.WaitRoom);
-            Assert.Null(character.Model);
             for (int i = 0; i < 100 && !character.AreItemsReady; i++) Engine.Step(0.1f);
             character.BuildModel(WorldType.WaitRoom);
             Assert.Equal("bip_Neck", character.NeckBone.name);

@@ -22,14 +22,15 @@ namespace App.Avatars
 		/// </summary>
 		private static void ShowRoleCreateOrHall(bool showRoleCreate)
 		{
+			RoleCreateController roleCreate = global::Data.UIControllerProvider.GetRoleCreateRoomController();
+			WaitHallController waitHall = global::Data.UIControllerProvider.GetWaitHallController();
+			roleCreate.SetVisible(showRoleCreate);
 			if (showRoleCreate)
 			{
-				RoleCreateController roleCreate = global::Data.UIControllerProvider.GetRoleCreateRoomController();
-				roleCreate.SetVisible(true);
+				waitHall.c(false);
 			}
 			else
 			{
-				WaitHallController waitHall = global::Data.UIControllerProvider.GetWaitHallController();
 				waitHall.d();
 			}
 		}
@@ -176,6 +177,7 @@ namespace App.Avatars
 			}
 			yield return Game.StartCoroutine(global::Chat.MessageBoxService.Load());
 			global::Data.UIControllerProvider.GetCoveredSelectController();
+			AvatarPreview.CreateDemos();
 			for (int index = 0; index < controllers.Count; index++)
 			{
 				if (GameWorld.GetWorldHost().GetWorldType() != WorldType.RoleCreateRoom)
@@ -199,7 +201,7 @@ namespace App.Avatars
 					{
 						LeftMessageIconController.PushMessage(new LeftMessage.FriendMessage());
 					}
-					if(ExtendedEnumerable.Any<Mail>(global::Chat.G.p().g().Values, ms => !global::Chat.G.a(ms) || ExtendedEnumerable.Any<Mail>(global::Chat.G.p().h().Values, mu => !global::Chat.G.a(mu))))
+					if(ExtendedEnumerable.Any<Mail>(global::Chat.G.p().g().Values, ms => !global::Chat.G.a(ms)) || ExtendedEnumerable.Any<Mail>(global::Chat.G.p().h().Values, mu => !global::Chat.G.a(mu)))
 					{
 						LeftMessageIconController.PushMessage(new LeftMessage.MailMessage());
 					}
@@ -214,6 +216,7 @@ namespace App.Avatars
 			{
 			    yield break;
 			}
+			global::Data.UIControllerProvider.GetLoginController().SetVisible(false);
 			MBLoadingUIRoot.Instance.Close();
 			EventCenter.c().a(EventCenter.EventType.b);
 		}

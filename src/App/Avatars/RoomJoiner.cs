@@ -80,6 +80,8 @@ namespace App.Avatars
 			yield return this.download.WaitForDownload();
 			if (this.download.noerror)
 			{
+				// A scene bundle's level can be loaded only once the bundle is read.
+				AssetBundle scene = this.download.assetBundle;
 				Application.LoadLevelAdditive(this.levelName.ToLower());
 			}
 			this.built = true;
