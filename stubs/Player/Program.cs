@@ -7,7 +7,8 @@
 //   key <KeyCode>         press and release a key
 //   wait <seconds>        let the game run
 //   quit                  end the program
-// Options: --data <folder> (the player's data folder, default: the repo's assets/), --script <file>.
+// Options: --data <folder> (the player's data folder, default: the repo's assets/), --script <file>,
+// --update <url> (the update folder, file:// or http:// on this machine: the game patches from it at the start).
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -28,6 +29,7 @@ namespace Player
             {
                 if (args[i] == "--data") data = args[i + 1];
                 else if (args[i] == "--script") script = args[i + 1];
+                else if (args[i] == "--update") App.Transforms.DownloadPaths.UpdateUrl = args[i + 1];
             }
             Application.dataPath = data ?? FindAssets();
             TextReader input = script != null ? new StreamReader(script) : Console.In;
