@@ -1,5 +1,7 @@
 // Stand-in for the game server's data: the accounts, and the roles with their money and inventory, kept in memory.
 using System.Collections.Generic;
+using LANRAREL.Common;
+using LANRAREL.Rpcdata;
 
 namespace GameServer
 {
@@ -53,6 +55,10 @@ namespace GameServer
     {
         public long Id;
         public string Name;
+        /// <summary>1: female, 0: male.</summary>
+        public sbyte Gender;
+        /// <summary>The template ids of the pieces the role wears.</summary>
+        public readonly List<int> Equipment = new List<int>();
         public int Capacity = 48;
         /// <summary>Items by their position in the inventory.</summary>
         public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
@@ -63,6 +69,17 @@ namespace GameServer
         public readonly HashSet<long> Blacklist = new HashSet<long>();
         /// <summary>The names the role had before a rename, oldest first.</summary>
         public readonly List<string> FormerNames = new List<string>();
+
+        /// <summary>The role as the client's PlayerBriefInfo carries it.</summary>
+        public PlayerBriefInfo BriefInfo()
+        {
+            PlayerBriefInfo info = new PlayerBriefInfo { name = new Octets(Name) };
+            foreach (int id in Equipment)
+            {
+                info.equipment.Add(new GInventory { id = id });
+            }
+            return info;
+        }
 
         /// <summary>Puts the item at the first free position; -1 when the inventory is full.</summary>
         public int Put(Item item)
