@@ -62,7 +62,7 @@ namespace GameServer
                 Role role;
                 if (State.Roles.TryGetValue(id, out role))
                 {
-                    briefs.Add(new FriendBriefInfo { roleid = id, name = new Octets(role.Name), online = (byte)(SessionOf(id) != null ? 1 : 0) });
+                    briefs.Add(new FriendBriefInfo { roleid = id, name = new Octets(role.Name), gender = (byte)role.Gender, online = (byte)(SessionOf(id) != null ? 1 : 0) });
                 }
             }
             return briefs;
@@ -96,6 +96,7 @@ namespace GameServer
             if (State.Roles.TryGetValue(request.roleid, out role))
             {
                 answer.name = new Octets(role.Name);
+                answer.gender = (byte)role.Gender;
             }
             else
             {
