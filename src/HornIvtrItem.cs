@@ -3,7 +3,7 @@ using LANRAREL;
 using LANRAREL.Common;
 
 /// <summary>
-/// Horn item whose Use does nothing, so using it sends no command.
+/// Horn item: its use opens the chat window on the big horn, whose line goes to everyone.
 /// </summary>
 class HornIvtrItem : IvtrItem
 {
@@ -15,6 +15,6 @@ class HornIvtrItem : IvtrItem
 
     public override void Use()
     {
-
+        global::Data.UIControllerProvider.GetChatController().ShowChatDialog(Chat.Season.Spring, Chat.ChatChannel.bighorn);
     }
 }

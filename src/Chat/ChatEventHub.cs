@@ -74,12 +74,19 @@ namespace Chat
 
         private static bool OnChatProtocol(Protocol p)
         {
-            ChatMessage message = new ChatMessage(p);
+            Post(new ChatMessage(p));
+            return true;
+        }
+
+        /// <summary>
+        /// Hands a chat line to the message listeners.
+        /// </summary>
+        public static void Post(ChatMessage message)
+        {
             foreach (Action<ChatMessage> listener in messageListeners.ToArray())
             {
                 listener(message);
             }
-            return true;
         }
     }
 }

@@ -57,9 +57,58 @@ namespace Chat
 			}
 		}
 
+		/// <summary>
+		/// The chat window opens once loaded.
+		/// </summary>
 		public override System.Collections.IEnumerator LoadView()
 		{
-			return UIComponentLoader.GetInstance().Load(typeof(UIChatRoot));
+			yield return UIComponentLoader.GetInstance().Load(typeof(UIChatRoot));
+			this.ShowChatDialog(Season.Spring);
+		}
+
+		/// <summary>
+		/// Says the text in the channel: a whisper to the role named toName, the club, one of the horns,
+		/// or else the room the player is in (the hall's or a wait room's). An empty line is not sent.
+		/// </summary>
+		public void SendChat(ChatChannel channel, string toName, string text)
+		{
+			if (text == null || text.Trim().Length == 0)
+			{
+				return;
+			}
+			switch (channel)
+			{
+				case ChatChannel.whisper:
+					RequestSender.SendPrivateChat(toName, text);
+					break;
+				case ChatChannel.club:
+					RequestSender.SendFactionChat(text);
+					break;
+				case ChatChannel.smallhorn:
+					RequestSender.SendSmallSpeaker(text);
+					break;
+				case ChatChannel.bighorn:
+					RequestSender.SendHugeSpeakerText(text, false);
+					break;
+				case ChatChannel.luxuryhorn:
+					RequestSender.SendHugeSpeakerText(text, true);
+					break;
+				default:
+					RequestSender.SendRoomChat(text);
+					break;
+			}
+		}
+
+		/// <summary>
+		/// Opens the chat window on the given channel, as a horn's use does.
+		/// </summary>
+		public void ShowChatDialog(Season i, ChatChannel channel)
+		{
+			this.ShowChatDialog(i);
+			if (this.mCtl != null)
+			{
+				this.mCtl.Channel = channel;
+			}
 		}
 
 		public void EndRecording()

@@ -58,21 +58,13 @@ namespace Chat
         private void OnFriendMessage(LeftMessageGroup group)
         {
             group.messages.Clear();
-            SocialController controller = UIControllerManager.GetUIController<SocialController>("UISocialController");
-            if (controller != null)
-            {
-                controller.ShowSocialView(true);
-            }
+            UIControllerProvider.GetSocialController().ShowSocialView(true);
         }
 
         private void OnMailMessage(LeftMessageGroup group)
         {
             group.messages.Clear();
-            MailController controller = UIControllerManager.GetUIController<MailController>("UIMailController");
-            if (controller != null)
-            {
-                controller.SetVisible(true);
-            }
+            UIControllerProvider.GetMailController().SetVisible(true);
         }
 
         /// <summary>
@@ -232,11 +224,7 @@ namespace Chat
 
         public static void PushMessage(LeftMessage message)
         {
-            LeftMessageIconController controller = UIControllerManager.GetUIController<LeftMessageIconController>("UILeftMessageIconController");
-            if (controller != null)
-            {
-                controller.AddMessage(message);
-            }
+            UIControllerProvider.GetLeftMessageIconController().AddMessage(message);
         }
 
         public static void RemoveMessage(LeftMessage message)

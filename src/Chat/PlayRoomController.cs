@@ -24,9 +24,9 @@ namespace Chat
 
         public PlayRoomController(string s) : base(s)
         {
-            Inventory.XXXX.a(OnDownloadLog);
-            Inventory.XXXX.a(OnUpdateDialog);
-            Inventory.XXXX.c(OnUploadLog);
+            ChatEventHub.AddListener(OnDownloadLog);
+            ChatEventHub.AddListener(OnUpdateDialog);
+            ChatEventHub.AddVoiceStatusListener(OnUploadLog);
         }
 
         private void OnUploadLog()
@@ -55,9 +55,9 @@ namespace Chat
 
         public override void UnregisterEvents()
         {
-            Inventory.XXXX.b(OnDownloadLog);
-            Inventory.XXXX.b(OnUpdateDialog);
-            Inventory.XXXX.d(OnUploadLog);
+            ChatEventHub.RemoveListener(OnDownloadLog);
+            ChatEventHub.RemoveListener(OnUpdateDialog);
+            ChatEventHub.RemoveVoiceStatusListener(OnUploadLog);
         }
 
         public override IEnumerator LoadView()

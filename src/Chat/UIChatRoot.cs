@@ -5,16 +5,22 @@ using UnityEngine;
 
 /// <summary>
 /// Root of the chat window: the lines received (the latest ones), the input, the channel spoken in
-/// and the voice recording and upload marks.
+/// and the voice recording and upload marks. The send button says the input's text in the channel
+/// chosen with the channel buttons (a whisper goes to the name in the receiver's input).
 /// </summary>
 public class UIChatRoot : MBRootBase
 {
     private const int MaxLines = 50;
+    private static readonly ChatChannel[] SpokenChannels =
+    {
+        ChatChannel.World, ChatChannel.whisper, ChatChannel.club, ChatChannel.smallhorn, ChatChannel.bighorn, ChatChannel.luxuryhorn
+    };
 
     private MBDlgBase _dialog;
     private UILabel _labelContent;
     private UILabel _labelChannel;
     private UIInput _input;
+    private UIInput _inputTo;
     private GameObject _buttonVoice;
     private GameObject _recording;
     private GameObject _uploading;
@@ -45,7 +51,18 @@ public class UIChatRoot : MBRootBase
         _buttonVoice = _dialog.GetDlgItem("Button_voice");
         _recording = _dialog.GetDlgItem("Sprite_recording");
         _uploading = _dialog.GetDlgItem("Sprite_uploading");
+        _inputTo = _dialog.GetDlgItem<UIInput>("Input_to");
         _labelChannel.text = _channel.ToString();
+        foreach (ChatChannel channel in SpokenChannels)
+        {
+            ChatChannel chosen = channel;
+            _dialog.GetEventHandler("Button_" + channel).onClick = delegate(GameObject go) { Channel = chosen; };
+        }
+        _dialog.GetEventHandler("Button_send").onClick = delegate(GameObject go)
+        {
+            _controller.SendChat(_channel, _inputTo.text, _input.text);
+            _input.text = string.Empty;
+        };
         _controller = UIControllerManager.GetUIController<ChatRoomController>("UIChatController");
         _controller.SetChatRoot(this);
     }

@@ -435,6 +435,19 @@ namespace Data
             return controller;
         }
 
+        public static LeftMessageIconController GetLeftMessageIconController()
+        {
+            string name = "UILeftMessageIconController";
+            LeftMessageIconController controller = UIControllerManager.GetUIController<LeftMessageIconController>(name);
+            if (controller == null)
+            {
+                UIControllerManager.RemoveUIController(name);
+                controller = new LeftMessageIconController(name);
+                UIControllerManager.AddUIController(controller);
+            }
+            return controller;
+        }
+
         public static SocialController GetSocialController()
         {
             string name = "UISocialController";

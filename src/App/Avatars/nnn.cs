@@ -19,11 +19,12 @@ namespace Data
         }
 
         /// <summary>
-        /// Asks for the role's mails.
+        /// Asks for the role's mails, with the mail window's controller told of them and of new mail.
         /// </summary>
         public static void p()
         {
-            CommandSender.Send(new MailListGet { roleid = Session.GetInstance().l() });
+            UIControllerProvider.GetMailController();
+            GameProxy.Current.AskForMails(Session.GetInstance().l());
         }
 
         /// <summary>
