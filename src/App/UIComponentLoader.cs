@@ -239,6 +239,11 @@ namespace App
                 {
                     yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(levelName, false));
                 }
+                // A load of the same screen begun earlier may still be downloading it.
+                while (InterfaceBundle.GetBundle(levelName) != null && !InterfaceBundle.GetBundle(levelName).IsDownloaded())
+                {
+                    yield return null;
+                }
                 yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(levelName));
                 component = _Find(type);
             }

@@ -108,12 +108,16 @@ namespace GameServer
 
         /// <summary>
         /// A gift bought in the shop for the role named receiver_name: only the receiver is checked, no
-        /// money is taken.
+        /// money is taken; the gift arrives in the receiver's players' mailbox.
         /// </summary>
         private void OnItemShoppingSend(Session session, ItemShoppingSend request)
         {
             Role receiver = State.FindRole(request.receiver_name.getString());
             bool ok = session.Role != null && receiver != null && receiver != session.Role;
+            if (ok)
+            {
+                Deliver(receiver, new Mail(), false);
+            }
             session.Send(new ItemShoppingSend_Re { retcode = ok ? 0 : Failed, receiver_name = (Octets)request.receiver_name.Clone() });
         }
     }

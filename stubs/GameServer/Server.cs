@@ -30,6 +30,7 @@ namespace GameServer
         {
             AddItemAnswers();
             AddLoginAnswers();
+            AddChatAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
         }
 

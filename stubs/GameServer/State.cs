@@ -64,6 +64,8 @@ namespace GameServer
         public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
         /// <summary>Amounts by currency type.</summary>
         public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
+        /// <summary>The mails of the system and of the players.</summary>
+        public readonly List<LANRAREL.Rpcdata.Mail> SystemMails = new List<LANRAREL.Rpcdata.Mail>(), UserMails = new List<LANRAREL.Rpcdata.Mail>();
 
         /// <summary>The role as the client's PlayerBriefInfo carries it.</summary>
         public PlayerBriefInfo BriefInfo()

@@ -38,7 +38,6 @@ namespace Tests
                 no_item_in_shopcart = "cart empty", not_enough_money = "not enough", send_success = "sent", will_send_all_items = "send all?",
                 hint_give_rbind_item_will_cost_r = "bound costs R"
             });
-            Config.Add(new MailString { giveGiftTitle_Shop = "A gift from {0}" });
             Shop.Init(new[] { Entry(101, 5001, MoneyType.RAll, Gender.Both, 80), Entry(102, 5002, MoneyType.R, Gender.Both, 10, 0, 25), Entry(103, 5003, MoneyType.GameCoin, Gender.Male, 5) });
 
             server.State.AddRole(7, "Mei");

@@ -43,9 +43,6 @@ namespace Tests
         [Fact]
         public void ChatLinesNameTheWhisperToThePlayerAndDecodeTheCoupleHorn()
         {
-            Config.Add(new ChatPrefixConfig { whisper = "W", bighorn = "B", system = "S", to = " to ", you = "you", speak = ": " });
-            Config.Add(new MarryConfig { succeseBeCouple = "{0} and {1} are a couple" });
-            Config.Add(new VIPConfig { open_vip_system = false });
             new LocalPlayer("me", Gender.Female).a(42L);
             ChatRoomController chat = new ChatRoomController("UIChatController");
             UIControllerManager.AddUIController(chat);
@@ -61,7 +58,7 @@ namespace Tests
                 whisper.message.toname = new Octets("me");
                 whisper.message.content = new Octets("hi");
                 MessageDispatcher.SendProtocol(whisper);
-                Assert.Equal("[-][[]W[]][^FF58DF][@[[]Bo[]] Player_7][-] to you: hi", Label("UIChatRoot/dialog_chat/Label_content").Trim());
+                Assert.Equal("[-][[]Whisper[]][^FF58DF][@[[]Bo[]] Player_7][-] to you: hi", Label("UIChatRoot/dialog_chat/Label_content").Trim());
 
                 OctetsStream couple = new OctetsStream();
                 couple.marshal(11L).marshal(new Octets("Ann")).marshal(12L).marshal(new Octets("Ben"));
@@ -71,7 +68,7 @@ namespace Tests
                 MessageDispatcher.SendProtocol(horn);
                 string[] lines = Label("UIChatRoot/dialog_chat/Label_content").Trim().Split('\n');
                 Assert.Equal(2, lines.Length);
-                Assert.Equal("[-][[]S[]]Ann and Ben are a couple", lines[1].Trim());
+                Assert.Equal("[-][[]System[]]Ann and Ben are now a couple.", lines[1].Trim());
 
                 // Entering a wait room forces its channel; leaving it goes back to the world channel.
                 world.Type = WorldType.WaitRoom;

@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Sockets;
+using LANRAREL;
+using LANRAREL.Common;
+using LANRAREL.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Chat and mail in the hall, with a second player on the server stand-in: a bare connection
+    /// playing a role that the test puts in the server's state.</summary>
+    public class ChatTests : GameTest
+    {
+        const string Chat = "UIChatRoot/dialog_chat/";
+
+        /// <summary>The second player: sends requests and keeps every message the server sends it.</summary>
+        class Peer : IDisposable
+        {
+            readonly TcpClient client;
+            readonly OctetsStream incoming = new OctetsStream();
+            public readonly List<Protocol> Received = new List<Protocol>();
+
+            public Peer(int port, long roleid)
+            {
+                client = new TcpClient("127.0.0.1", port);
+                Send(new SelectRole { roleid = roleid });
+            }
+
+            public void Send(Protocol p)
+            {
+                byte[] frame = new OctetsStream().marshal(p).getBytes();
+                client.GetStream().Write(frame, 0, frame.Length);
+            }
+
+            public T Last<T>() where T : Protocol
+            {
+                byte[] chunk = new byte[8192];
+                while (client.Available > 0)
+                {
+                    int n = client.GetStream().Read(chunk, 0, chunk.Length);
+                    incoming.append(chunk, 0, n);
+                }
+                while (incoming.hasFrame()) Received.Add(incoming.unmarshal_Protocol());
+                incoming.compact();
+                return (T)Received.FindLast(p => p is T);
+            }
+
+            public void Dispose() { client.Close(); }
+        }
+
+        Peer EnterHallWithPeer()
+        {
+            StartServer(29000);
+            server.State.AddRole(99, "Bo").Gender = 0;
+            Peer bo = new Peer(29000, 99);
+            EnterHall("alice");
+            return bo;
+        }
+
+        static string[] Lines()
+        {
+            string text = Text(Chat + "Label_content").Trim();
+            return text.Length == 0 ? new string[0] : text.Split('\n');
+        }
+
+        void Say(string channel, string text)
+        {
+            Click(Chat + "Button_" + channel);
+            Type(Chat + "Input_chat", text);
+            Click(Chat + "Button_send");
+        }
+
+        [Fact]
+        public void PlayersTalkInTheRoomWhisperToANamedPlayerAndHornToEveryone()
+        {
+            using Peer bo = EnterHallWithPeer();
+            Assert.True(Shown(Chat + "Label_content"));
+            Assert.Equal("World", Text(Chat + "Label_channel"));
+
+            Say("World", "hello");
+            Until(() => bo.Last<MessageRecvRoom>() != null && Lines().Length == 1);
+            Assert.Equal("hello", bo.Last<MessageRecvRoom>().message.content.getString());
+            Assert.Equal("Ann Lee", bo.Last<MessageRecvRoom>().message.fromname.getString());
+            Assert.Equal("[-][[]Room[]][^FF58DF][@Ann Lee Player_2][-]:hello", Lines()[0].Trim());
+
+            // A whisper reaches the named player and comes back as "you to"; one to Ann is "to you".
+            Type(Chat + "Input_to", "Bo");
+            Say("whisper", "psst");
+            Until(() => bo.Last<MessageRecvChat>() != null && Lines().Length == 2);
+            Assert.Equal("[-][[]Whisper[]]you to [^66B2FD][@Bo Player_99][-]: psst", Lines()[1].Trim());
+            bo.Send(new MessagePostChat { roleid = 99, chat_type = 1, toname = new Octets("Ann Lee"), content = new Octets("hi") });
+            Until(() => Lines().Length == 3);
+            Assert.Equal("[-][[]Whisper[]][^66B2FD][@Bo Player_99][-] to you: hi", Lines()[2].Trim());
+
+            // An unknown name is refused; an empty line is not sent.
+            Type(Chat + "Input_to", "Nobody");
+            Say("whisper", "lost");
+            Until(() => Lines().Length == 4);
+            Assert.Equal("[-][[]System[]]No player is named Nobody.", Lines()[3].Trim());
+            int posts = 0;
+            server.RequestReceived += p => posts++;
+            Say("World", "  ");
+            Frames(5);
+            Assert.Equal(0, posts);
+
+            // Each horn reaches everyone with its kind.
+            Say("bighorn", "big");
+            Say("luxuryhorn", "lux");
+            Say("smallhorn", "small");
+            Until(() => Lines().Length == 7 && bo.Last<MessageRecvHugeSpeaker>().message.type == 4);
+            Assert.Equal("[-][[]Big horn[]][^FF58DF][@Ann Lee Player_2][-]:big", Lines()[4].Trim());
+            Assert.StartsWith("[-][[]Luxury horn[]]", Lines()[5].Trim());
+            Assert.StartsWith("[-][[]Small horn[]]", Lines()[6].Trim());
+            Assert.Equal(new[] { 1, 2, 4 }, bo.Received.FindAll(p => p is MessageRecvHugeSpeaker).ConvertAll(p => ((MessageRecvHugeSpeaker)p).message.type));
+        }
+
+        [Fact]
+        public void AGiftArrivesAsMailWithItsNoticeAndPanelIconAndAFullBoxWarns()
+        {
+            using Peer bo = EnterHallWithPeer();
+            Assert.Null(Find("UILeftMessageIconDlg/dialog_message"));
+            ItemShoppingSend gift = new ItemShoppingSend { receiver_name = new Octets("Ann Lee") };
+            bo.Send(gift);
+            bo.Send(gift);
+            Until(() => Shown("UILeftMessageIconDlg/dialog_message/Button_message0"));
+            Assert.Equal("You have new mail.", GameObject.Find("SysNotifyText").GetComponent<UILabel>().text);
+            Assert.False(Shown("UILeftMessageIconDlg/dialog_message/Button_message1"));
+
+            Click("UILeftMessageIconDlg/dialog_message/Button_message0");
+            Until(() => Shown("UIMailRoot/dialog_mailbox") && Text("UIMailRoot/dialog_mailbox/Label_usercount") == "2");
+            Assert.Equal("0", Text("UIMailRoot/dialog_mailbox/Label_systemcount"));
+            Assert.False(Shown("UILeftMessageIconDlg/dialog_message/Button_message0"));
+
+            for (int i = 2; i < 50; i++) bo.Send(gift);
+            Until(() => Text("UIMailRoot/dialog_mailbox/Label_usercount") == "50");
+            Until(() => MessageShown("Your mailbox is full. Open it and make room?"));
+            Assert.Equal("50", Text("UIMailRoot/dialog_mailbox/Label_usercount"));
+        }
+    }
+}
