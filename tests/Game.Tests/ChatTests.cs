@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
+using GameServer;
 using LANRAREL;
 using LANRAREL.Common;
 using LANRAREL.IO;
+using LANRAREL.Rpcdata;
 using UnityEngine;
 using Xunit;
 
@@ -114,6 +116,33 @@ namespace Tests
             Assert.StartsWith("[-][[]Luxury horn[]]", Lines()[5].Trim());
             Assert.StartsWith("[-][[]Small horn[]]", Lines()[6].Trim());
             Assert.Equal(new[] { 1, 2, 4 }, bo.Received.FindAll(p => p is MessageRecvHugeSpeaker).ConvertAll(p => ((MessageRecvHugeSpeaker)p).message.type));
+        }
+
+        [Fact]
+        public void TheMailsHeldOnEntryFillTheMailboxWithoutANewMailNotice()
+        {
+            StartServer(29000);
+            server.State.AddRole(99, "Bo");
+            server.State.AddAccount("carol", "pw").RoleId = 5;
+            Role carol = server.State.AddRole(5, "Cy Lee");
+            carol.Gender = 1;
+            carol.Equipment.AddRange(new[] { 3101, 3103 });
+            carol.SystemMails.Add(new Mail());
+            carol.UserMails.Add(new Mail { isread = 1 });
+            carol.UserMails.Add(new Mail { isread = 1 });
+            using Peer bo = new Peer(29000, 99);
+            StartGame();
+            LogIn("carol", "pw");
+            Until(() => Shown("UIWaitHallRoot/dialog_hall") && !MBLoadingUIRoot.Instance.Opened);
+            Frames(10);
+            Assert.Null(GameObject.Find("SysNotifyText"));
+
+            bo.Send(new ItemShoppingSend { receiver_name = new Octets("Cy Lee") });
+            Until(() => Shown("UILeftMessageIconDlg/dialog_message/Button_message0"));
+            Assert.NotNull(GameObject.Find("SysNotifyText"));
+            Click("UILeftMessageIconDlg/dialog_message/Button_message0");
+            Until(() => Shown("UIMailRoot/dialog_mailbox"));
+            Assert.Equal(new[] { "1", "3" }, new[] { Text("UIMailRoot/dialog_mailbox/Label_systemcount"), Text("UIMailRoot/dialog_mailbox/Label_usercount") });
         }
 
         [Fact]
