@@ -239,8 +239,10 @@ namespace App
                 {
                     yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(levelName, false));
                 }
-                // A load of the same screen begun earlier may still be downloading it.
-                while (InterfaceBundle.GetBundle(levelName) != null && !InterfaceBundle.GetBundle(levelName).IsDownloaded())
+                // A load of the same screen begun earlier may still be downloading it; a failed
+                // download is not waited for.
+                InterfaceBundle pending = InterfaceBundle.GetBundle(levelName);
+                while (pending != null && !pending.IsDownloaded() && !(pending.Download() != null && pending.Download().isDone && !pending.Download().noerror))
                 {
                     yield return null;
                 }
