@@ -69,6 +69,8 @@ namespace GameServer
         public readonly HashSet<long> Blacklist = new HashSet<long>();
         /// <summary>The names the role had before a rename, oldest first.</summary>
         public readonly List<string> FormerNames = new List<string>();
+        /// <summary>The mails of the system and of the players.</summary>
+        public readonly List<LANRAREL.Rpcdata.Mail> SystemMails = new List<LANRAREL.Rpcdata.Mail>(), UserMails = new List<LANRAREL.Rpcdata.Mail>();
 
         /// <summary>The role as the client's PlayerBriefInfo carries it.</summary>
         public PlayerBriefInfo BriefInfo()
