@@ -1,7 +1,10 @@
-// Stand-in for the game server: the console entry point. Usage: GameServer <port> [<photo folder>]
+// Stand-in for the game server: the console entry point.
+// Usage: GameServer <port> [<photo folder>] [--friend <role> <friend>]... [--black <role> <shunned>]...
 // The photo server listens on <port> + 80 and keeps the photos in the folder (default: the repo's
-// assets/photo, the player's data folder's photos).
+// assets/photo, the player's data folder's photos). No message of the game makes a friend or
+// blacklists a role: --friend and --black give those lists, by role name.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 
@@ -12,8 +15,18 @@ namespace GameServer
         public static void Main(string[] args)
         {
             Server server = new Server();
+            string photos = Path.Combine(FindAssets(), "photo");
+            for (int i = 1; i < args.Length; i++)
+            {
+                if (args[i] == "--friend" || args[i] == "--black")
+                {
+                    (args[i] == "--friend" ? server.State.Friends : server.State.Blacklist).Add(new KeyValuePair<string, string>(args[i + 1], args[i + 2]));
+                    i += 2;
+                }
+                else photos = args[i];
+            }
             server.Start(int.Parse(args[0]));
-            server.StartPhotos(server.Port + 80, args.Length > 1 ? args[1] : Path.Combine(FindAssets(), "photo"));
+            server.StartPhotos(server.Port + 80, photos);
             Console.WriteLine("Game server stand-in listening on 127.0.0.1:" + server.Port);
             Thread.Sleep(Timeout.Infinite);
         }

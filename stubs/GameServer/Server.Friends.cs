@@ -1,10 +1,11 @@
-// Stand-in for the game server's social part: the friend lists (a role's friends; its fans, the roles
-// that have it among their friends but are not among its own; its blacklist), the friends told when a
+// Stand-in for the game server's social part: the friend lists, kept by role name (a role's friends; its
+// fans, the roles that have it among their friends but are not among its own; its blacklist), the friends told when a
 // role logs in or out, the card info of a player, the rename and the former names, and the photo server, which keeps each uploaded photo
 // as <folder>/<server>_<role>.jpg, the file the game then fetches.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -33,23 +34,35 @@ namespace GameServer
 
         private IEnumerable<long> FriendsOf(long roleId)
         {
-            Role role;
-            return State.Roles.TryGetValue(roleId, out role) ? role.Friends : new HashSet<long>();
+            return Related(State.Friends, roleId, false);
         }
 
         private IEnumerable<long> BlacklistOf(long roleId)
         {
-            Role role;
-            return State.Roles.TryGetValue(roleId, out role) ? role.Blacklist : new HashSet<long>();
+            return Related(State.Blacklist, roleId, false);
         }
 
+        /// <summary>The roles that made the role their friend but are not among its own.</summary>
         private IEnumerable<long> FansOf(long roleId)
         {
-            foreach (Role role in State.Roles.Values)
+            List<long> friends = new List<long>(FriendsOf(roleId));
+            return Related(State.Friends, roleId, true).Where(id => !friends.Contains(id));
+        }
+
+        /// <summary>The roles the role names in the pairs (or, reversed, that name it).</summary>
+        private IEnumerable<long> Related(List<KeyValuePair<string, string>> pairs, long roleId, bool reversed)
+        {
+            Role role;
+            if (!State.Roles.TryGetValue(roleId, out role))
             {
-                if (role.Friends.Contains(roleId) && !new List<long>(FriendsOf(roleId)).Contains(role.Id))
+                yield break;
+            }
+            foreach (KeyValuePair<string, string> pair in pairs)
+            {
+                Role other = (reversed ? pair.Value : pair.Key) == role.Name ? State.FindRole(reversed ? pair.Key : pair.Value) : null;
+                if (other != null)
                 {
-                    yield return role.Id;
+                    yield return other.Id;
                 }
             }
         }
@@ -79,9 +92,9 @@ namespace GameServer
         /// <summary>Tells the role's friends that are online that it logged in or out.</summary>
         private void TellFriends(Role role, bool online)
         {
-            foreach (Role other in State.Roles.Values)
+            foreach (long other in Related(State.Friends, role.Id, true))
             {
-                Session friend = other.Friends.Contains(role.Id) ? SessionOf(other.Id) : null;
+                Session friend = SessionOf(other);
                 if (friend != null)
                 {
                     friend.Send(new FriendOnlineNotify { roleid = role.Id, online = (byte)(online ? 1 : 0) });
@@ -114,9 +127,19 @@ namespace GameServer
             if (ok)
             {
                 role.FormerNames.Add(role.Name);
+                Rename(State.Friends, role.Name, name);
+                Rename(State.Blacklist, role.Name, name);
                 role.Name = name;
             }
             session.Send(new ModifyName_Re { retcode = ok ? 0 : Failed, name = new Octets(role == null ? string.Empty : role.Name) });
+        }
+
+        private static void Rename(List<KeyValuePair<string, string>> pairs, string from, string to)
+        {
+            for (int i = 0; i < pairs.Count; i++)
+            {
+                pairs[i] = new KeyValuePair<string, string>(pairs[i].Key == from ? to : pairs[i].Key, pairs[i].Value == from ? to : pairs[i].Value);
+            }
         }
 
         private void OnGetFormerName(Session session, GetFormerName request)

@@ -9,6 +9,10 @@ namespace GameServer
     {
         public readonly Dictionary<long, Role> Roles = new Dictionary<long, Role>();
         public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
+        /// <summary>Who made whom a friend, by role name: (the role, its friend).</summary>
+        public readonly List<KeyValuePair<string, string>> Friends = new List<KeyValuePair<string, string>>();
+        /// <summary>Who put whom on a blacklist, by role name: (the role, the one it shuns).</summary>
+        public readonly List<KeyValuePair<string, string>> Blacklist = new List<KeyValuePair<string, string>>();
 
         public Account AddAccount(string name, string password)
         {
@@ -64,9 +68,6 @@ namespace GameServer
         public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
         /// <summary>Amounts by currency type.</summary>
         public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
-        /// <summary>The ids of the roles this role made its friends.</summary>
-        public readonly HashSet<long> Friends = new HashSet<long>();
-        public readonly HashSet<long> Blacklist = new HashSet<long>();
         /// <summary>The names the role had before a rename, oldest first.</summary>
         public readonly List<string> FormerNames = new List<string>();
         /// <summary>The mails of the system and of the players.</summary>

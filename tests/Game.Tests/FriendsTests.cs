@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
 using Data;
@@ -15,20 +16,15 @@ namespace Tests
     {
         const long BobId = 900, CarolId = 901;
 
-        /// <summary>Bob is made Alice's friend and Carol her fan as her hall asks for its lists.</summary>
+        /// <summary>Bob is Alice's friend and she is Carol's, so Carol is her fan.</summary>
         void AddFriends()
         {
             StartServer(29000);
             server.State.AddAccount("bob", "pw").RoleId = BobId;
             server.State.AddRole(BobId, "Bob");
             server.State.AddRole(CarolId, "Carol");
-            server.RequestReceived += p =>
-            {
-                FriendListGet get = p as FriendListGet;
-                if (get == null) return;
-                server.State.Roles[get.roleid].Friends.Add(BobId);
-                server.State.Roles[CarolId].Friends.Add(get.roleid);
-            };
+            server.State.Friends.Add(new KeyValuePair<string, string>("Ann Lee", "Bob"));
+            server.State.Friends.Add(new KeyValuePair<string, string>("Carol", "Ann Lee"));
         }
 
         static string FloatText()
