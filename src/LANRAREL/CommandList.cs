@@ -118,20 +118,26 @@ public class CommandList
 		Command.Register(3401, new GetAllDanceScoreRecord());
 		Command.Register(3403, new GetDanceScoreRecord());
 		Command.Register(4301, new WebTouchGetReward());
+		Command.Register(1002, new RoomCreate_Re());
+		Command.Register(1019, new RoomNotify()); //<非响应>通知客户端房间信息
+		Command.Register(1203, new RoomAction_Re());
+		Command.Register(1010, new PlayerMoveNotify()); //<非响应>在场角色走动通知
+		Command.Register(1200, new RoomRandomEnter()); //<请求>请求随机进入一个房间
+		Command.Register(1006, new RoomLeave_Re()); //<响应>玩家请求离开当前房间
+		Command.Register(1004, new RoomEnter_Re()); //<响应>进入房间
+		Command.Register(1012, new PlayerStopMoveNotify()); //<非响应>在场角色停止走动通知
+		Command.Register(1008, new RoomOperate_Re()); //<非响应>房间操作通知
+		Command.Register(1201, new RoomRandomEnter_Re());
 #if UNDEFINED_MESSAGES
 		// Classes that no other file names and whose fields nothing tells: they are not written, so
 		// their registrations stay out of the build (README, "Messages not written").
-		Command.Register(1002, new RoomCreate_Re());
-		Command.Register(1019, new RoomNotify()); //<非响应>通知客户端房间信息
 		Command.Register(2023, new CashAddAwardsNotify()); //<通知>VIP每日奖励通知
 		Command.Register(2002, new BaseInfoNotify()); //<UNKNOW>基础信息通知
 		Command.Register(2001, new AcquireLoginInfo()); //<请求>获取玩家登陆信息
 		Command.Register(2014, new PlayerVIPExpNotify()); //<非响应>玩家VIP经验值通知
-		Command.Register(1203, new RoomAction_Re());
 		Command.Register(2009, new BasicInfoUpdate_Re());
 		Command.Register(2209, new LoveEventFinishNotify()); //<通知>恋爱任务完成通知
 		Command.Register(1205, new RoomActionEnd_Re());
-		Command.Register(1010, new PlayerMoveNotify()); //<非响应>在场角色走动通知
 		Command.Register(2300, new AstrologyDetailNotify()); //<通知>星象星座信息通知
 		Command.Register(1056, new GetGameInfo_Re());
 		Command.Register(1410, new RandomTaskNotify()); //<非响应>随机任务通知
@@ -171,7 +177,6 @@ public class CommandList
 		Command.Register(2200, new LoverPrivateNotify()); //<非响应>通知恋人关系信息
 		Command.Register(2034, new PlayerScheduleAward_Re());
 		Command.Register(2008, new BasicInfoUpdate()); //<请求>基础信息更新
-		Command.Register(1200, new RoomRandomEnter()); //<请求>请求随机进入一个房间
 		Command.Register(1063, new VosPlayerStatusNotify()); //<非响应>玩家舞蹈状态通知(节奏感应)
 		Command.Register(1206, new RoomActionRequest()); //<请求>玩家请求动作实例包括玩家的参与情况
 		Command.Register(1091, new PlayerAeratinEndNotify()); //<非响应>表情招待结束通知
@@ -196,9 +201,7 @@ public class CommandList
 		Command.Register(2206, new LoveValueNotify()); //<非响应>爱情值改变通知
 		Command.Register(2051, new PlayerCashAddAwardGet()); //<请求>获取每日登录奖励
 		Command.Register(2402, new CollectStarBuy()); //<请求>点星购买物品
-		Command.Register(1006, new RoomLeave_Re()); //<响应>玩家请求离开当前房间
 		Command.Register(1407, new ObtainTask_Re()); //<响应>获取任务响应
-		Command.Register(1004, new RoomEnter_Re()); //<响应>进入房间
 		Command.Register(4022, new ShoppingCartAdd_Re());
 		Command.Register(2041, new PlayerScheduleUpdateNotify()); //<非响应>玩家进度更新通知
 		Command.Register(2208, new LoverEventsGet_Re());
@@ -209,20 +212,17 @@ public class CommandList
 		Command.Register(2011, new GetPlayerShowInfo()); //<请求>查看玩家信息
 		Command.Register(1080, new StarRoundWinnerNotify()); //<非响应>点星单轮胜者通知
 		Command.Register(2035, new PlayerShopTrialNotify()); //<非响应>玩家试用通知
-		Command.Register(1012, new PlayerStopMoveNotify()); //<非响应>在场角色停止走动通知
 		Command.Register(3007, new PVPMusicEnd()); //<非响应>pvp音乐结束
 		Command.Register(2032, new PlayerScheduleGet_Re());
 		Command.Register(1055, new GetGameInfo()); //<请求>客户端请求得到游戏的详细的基本信息通知
 		Command.Register(1082, new StarLoverMutualNotify()); //<非响应>星侣默契度通知
 		Command.Register(2405, new CollectStarConvertBindCash_Re());
-		Command.Register(1008, new RoomOperate_Re()); //<非响应>房间操作通知
 		Command.Register(2015, new PlayerVIPDailyAwardNotify()); //<非响应>玩家VIP每日奖励通知
 		Command.Register(1094, new PlayerAeratinBeginNotify()); //<非响应>表情招待开始通知
 		Command.Register(4067, new InventoryDesignActive());
 		Command.Register(10000, new DebugGSCmd()); //!<调试命令
 		Command.Register(2211, new LoverNotify()); //<非响应>通知恋爱值通知
 		Command.Register(1401, new GetTaskInfo_Re()); //<响应>玩家任务请求响应
-		Command.Register(1201, new RoomRandomEnter_Re());
 		Command.Register(1067, new PlayerVote());
 		Command.Register(1210, new RoomActionPerform()); //<请求>在下一阶段内，做某件事
 		Command.Register(2040, new PlayerGoodRequireAddNotify()); //<非响应>玩家清单录入时的通知消息

@@ -30,6 +30,7 @@ namespace GameServer
         {
             AddItemAnswers();
             AddLoginAnswers();
+            AddRoomAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
         }
 
@@ -114,6 +115,10 @@ namespace GameServer
             lock (sessions)
             {
                 sessions.Remove(session);
+            }
+            lock (State)
+            {
+                Leave(session.Role);
             }
             session.Client.Close();
         }

@@ -1,4 +1,5 @@
-// Stand-in for the game server's data: the accounts, and the roles with their money and inventory, kept in memory.
+// Stand-in for the game server's data: the accounts, the roles with their money and inventory, and the rooms,
+// kept in memory.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -7,6 +8,8 @@ namespace GameServer
     {
         public readonly Dictionary<long, Role> Roles = new Dictionary<long, Role>();
         public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
+        public readonly List<Room> Rooms = new List<Room>();
+        public int NextRoomId = 1;
 
         public Account AddAccount(string name, string password)
         {
@@ -58,6 +61,13 @@ namespace GameServer
         public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
         /// <summary>Amounts by currency type.</summary>
         public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
+        /// <summary>0 male, 1 female.</summary>
+        public byte Gender;
+        /// <summary>The room the role is in, or null; its ready flag, team and place there.</summary>
+        public Room Room;
+        public sbyte Ready;
+        public sbyte Team;
+        public float[] Position;
 
         /// <summary>Puts the item at the first free position; -1 when the inventory is full.</summary>
         public int Put(Item item)
@@ -82,5 +92,18 @@ namespace GameServer
         /// <summary>What one unit sells for, and in which currency.</summary>
         public int Price;
         public sbyte CurrencyType;
+    }
+
+    public class Room
+    {
+        public int Id;
+        public int Hall;
+        public string Password;
+        public int Scene;
+        public int Mode;
+        public int MusicId;
+        public int PlayerLimit = 6;
+        public Role Owner;
+        public readonly List<Role> Members = new List<Role>();
     }
 }
