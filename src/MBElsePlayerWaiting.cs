@@ -54,6 +54,7 @@ internal class MBElsePlayerWaiting : MonoBehaviour
         }
 
         player.a(player.ddd(), player.GetCurrentRotation(), Metadata.WorldType.WaitRoom);
+        player.SpawnComponents(Game.Instance.waitRoom);
         player.Activate();
         player.SetIsStopped(true);
     }

@@ -17,7 +17,7 @@ public class UIWaitingRoomBuffDlg : MBDlgBase
         Transform t1 = transform.Find("subdialog_buff/awardTwo");
         displayers.Add(_FindSlotCtrl(t1));
 
-        controller = UIControllerManager.GetUIController<WaitingRoomController>("UIWaitingRoomController");
+        controller = UIControllerProvider.GetWaitingRoomController();
         controller.Register(this);
     }
 

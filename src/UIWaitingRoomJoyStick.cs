@@ -55,7 +55,7 @@ public class UIWaitingRoomJoyStick : MBDlgBase
         Init();
         Instance = this;
 
-        WaitingRoomController controller = UIControllerManager.GetUIController<WaitingRoomController>("UIWaitingRoomController");
+        WaitingRoomController controller = UIControllerProvider.GetWaitingRoomController();
         controller.Register(this);
     }
 

@@ -105,7 +105,7 @@ public class UIWaitingRoomRoot : MBRootBase
 
     protected override void OnPreInit()
     {
-        _controller = UIControllerManager.GetUIController<WaitingRoomController>("UIWaitingRoomController");
+        _controller = UIControllerProvider.GetWaitingRoomController();
         _CreateUIDialog();
     }
 
@@ -130,6 +130,7 @@ public class UIWaitingRoomRoot : MBRootBase
         _CreateDlgJoyStick();
         _CreateDlgStartChapter();
         _CreateDlgMeet();
+        _dlgBack = CreateDialog<MBDlgBase>("dialog_back").GetComponent<MBDlgBase>();
         CreateDialog<UIWaitingRoomPlayerList>("dialog_playerlist");
         CreateDialog<UIWaitingRoomLookerList>("dialog_spectatorList");
         CreateDialog<UIWaitingRoomBuffDlg>("dialog_buff");
@@ -326,6 +327,7 @@ public class UIWaitingRoomRoot : MBRootBase
 
     void _InitDlgBack()
     {
+        _dlgBack.GetEventHandler("Button_back").onClick += OnClickBack;
     }
 
     void _RegisterEvent()

@@ -25,6 +25,21 @@ public class GameLoop : GameWorld
     }
 
     /// <summary>
+    /// Enters the room that the server let the player in: its members come with the room's notices, which the
+    /// waiting room's controller reads.
+    /// </summary>
+    public static GameLoop Enter(int roomId)
+    {
+        GameLoop world = new GameLoop();
+        GameSession.Instance().d();
+        GameSession.Instance().SetCurrRoomID(roomId);
+        RoleRoster.Instance().Clear();
+        PlayerManager.GetInstance().Clear();
+        Data.UIControllerProvider.GetWaitingRoomController();
+        return world;
+    }
+
+    /// <summary>
     /// Leaves the waiting room for the hall's world.
     /// </summary>
     public static void m()

@@ -14,6 +14,7 @@ namespace Framework
         private UILabel _labelName;
         private UILabel _labelPlayers;
         private UILabel _labelLookers;
+        private UILabel _labelRoles;
         private RoomInfoController _controller;
 
         protected override void OnPostInit()
@@ -22,6 +23,7 @@ namespace Framework
             _labelName = GetDlgItem<UILabel>("Label_name");
             _labelPlayers = GetDlgItem<UILabel>("Label_players");
             _labelLookers = GetDlgItem<UILabel>("Label_lookers");
+            _labelRoles = GetDlgItem<UILabel>("Label_roles");
             _controller = UIControllerProvider.GetCreateRoomInfoController();
             GetEventHandler("Button_close").onClick = delegate(GameObject go) { _controller.HideRoomInfo(); };
             ClickModalPanelToClose = true;
@@ -37,7 +39,8 @@ namespace Framework
         }
 
         /// <summary>
-        /// Shows the room's brief; the server's reply, when there is one, comes for that same room.
+        /// Shows the room's brief; the server's reply, when there is one, comes for that same room and names
+        /// its roles.
         /// </summary>
         public void RefreshRoomInfo(LANRAREL.GetRoomBriefInfo_Re response, RoomBrief brief)
         {
@@ -45,6 +48,14 @@ namespace Framework
             _labelName.text = brief.Name;
             _labelPlayers.text = (brief.MaleCount + brief.FemaleCount).ToString() + "/" + brief.PlayerLimit.ToString();
             _labelLookers.text = (brief.LookerMaleCount + brief.LookerFemaleCount).ToString() + "/" + brief.LookerLimit.ToString();
+            _labelRoles.text = string.Empty;
+            if (response != null)
+            {
+                foreach (LANRAREL.Rpcdata.RoomRoleBriefInfo role in response.roles)
+                {
+                    _labelRoles.text += (_labelRoles.text.Length > 0 ? ", " : string.Empty) + role.name.getString();
+                }
+            }
         }
     }
 }

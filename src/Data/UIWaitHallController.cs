@@ -21,6 +21,14 @@ namespace Data
         public RoomRoleBriefInfo RoomRoleInfo;
     }
 
+    /// <summary>
+    /// A room of the wait hall's list.
+    /// </summary>
+    public class RoomListItem : RefreshableGroup
+    {
+        public RoomBrief Room;
+    }
+
     public class RoomInfoController : UIControllerBase
     {
 

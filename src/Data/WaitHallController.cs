@@ -1,7 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
+using App;
 using App.Avatars;
 using App.Transforms;
+using Chat;
+using Inventory;
 using UnityEngine;
 
 namespace Data
@@ -16,12 +19,65 @@ namespace Data
         /// </summary>
         private const string LevelName = "UIWaitHallRoot";
 
+        /// <summary>
+        /// The hall whose rooms are listed and entered, and how many rooms a query asks for.
+        /// </summary>
+        public const int Hall = 0;
+
+        public const int PageSize = 20;
+
         private static CharacterDisplay display;
 
         private bool locked;
 
         public WaitHallController(string name) : base(name)
         {
+            MessageDispatcher.AddProtocolHandler(name, LANRAREL.GetRoomList_Re.PROTOCOL_TYPE, MessageDispatcher.MediumLimit, OnRoomList);
+            MessageDispatcher.AddCommandHandler(name, LANRAREL.RoomCreate_Re.COMMAND_TYPE, MessageDispatcher.MediumLimit, delegate(LANRAREL.Command answer)
+            {
+                return OnRoomEntered(((LANRAREL.RoomCreate_Re)answer).retcode, ((LANRAREL.RoomCreate_Re)answer).roomid);
+            });
+            MessageDispatcher.AddCommandHandler(name, LANRAREL.RoomEnter_Re.COMMAND_TYPE, MessageDispatcher.MediumLimit, delegate(LANRAREL.Command answer)
+            {
+                return OnRoomEntered(((LANRAREL.RoomEnter_Re)answer).retcode, ((LANRAREL.RoomEnter_Re)answer).roomid);
+            });
+            MessageDispatcher.AddCommandHandler(name, LANRAREL.RoomRandomEnter_Re.COMMAND_TYPE, MessageDispatcher.MediumLimit, delegate(LANRAREL.Command answer)
+            {
+                return OnRoomEntered(((LANRAREL.RoomRandomEnter_Re)answer).retcode, ((LANRAREL.RoomRandomEnter_Re)answer).roomid);
+            });
+        }
+
+        /// <summary>
+        /// Asks the server for the first page of the hall's rooms.
+        /// </summary>
+        public void QueryRooms()
+        {
+            RequestSender.SendRoomListQueryDefault(Hall, 0, PageSize - 1, 0, 0);
+        }
+
+        /// <summary>
+        /// The hall's rooms, in place of those listed before.
+        /// </summary>
+        private bool OnRoomList(LANRAREL.IO.Protocol protocol)
+        {
+            RoomList.Instance().GetRooms().Clear();
+            RoomList.Instance().Update(((LANRAREL.GetRoomList_Re)protocol).rooms);
+            return true;
+        }
+
+        /// <summary>
+        /// A room made or entered: the hall gives way to the waiting room; a refusal shows the server's error.
+        /// </summary>
+        private bool OnRoomEntered(int retcode, int roomId)
+        {
+            if (retcode != 0)
+            {
+                MessageBoxService.a(retcode);
+                return true;
+            }
+            c(false);
+            GameLoop.Enter(roomId);
+            return true;
         }
 
         public override IEnumerator LoadView()

@@ -5,6 +5,7 @@ using App.Transforms;
 using Chat;
 using Inventory;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace Data
 {
@@ -42,8 +43,175 @@ namespace Data
 
         private int _curTtlBless;
 
+        /// <summary>
+        /// The room's interface level, named after the root that its start script adds.
+        /// </summary>
+        private const string LevelName = "UIWaitingRoomRoot";
+
         public WaitingRoomController(string name) : base(name)
         {
+            MessageDispatcher.AddCommandHandler(name, LANRAREL.RoomNotify.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnRoomNotify);
+            MessageDispatcher.AddCommandHandler(name, LANRAREL.RoomOperate_Re.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnRoomOperate);
+            MessageDispatcher.AddCommandHandler(name, LANRAREL.RoomLeave_Re.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnRoomLeave);
+            MessageDispatcher.AddCommandHandler(name, LANRAREL.PlayerMoveNotify.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnPlayerMove);
+            MessageDispatcher.AddCommandHandler(name, LANRAREL.PlayerStopMoveNotify.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnPlayerStopMove);
+        }
+
+        /// <summary>
+        /// Joins the room's scene, then builds the room's screen.
+        /// </summary>
+        public override System.Collections.IEnumerator LoadView()
+        {
+            yield return Game.StartCoroutine(RoomJoiner.Join(Game.Instance.waitRoom, GameLoop.t().GetWorldId()));
+            yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(LevelName, false));
+            yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(LevelName));
+        }
+
+        /// <summary>
+        /// The room as it is now: the session takes its scene, mode and zone, the roster its members, and the
+        /// players the ones come in; those gone leave. The first notice of a room builds its screen.
+        /// </summary>
+        private bool OnRoomNotify(LANRAREL.Command command)
+        {
+            LANRAREL.RoomNotify room = (LANRAREL.RoomNotify)command;
+            GameSession session = GameSession.Instance();
+            if (GameLoop.t() == null || room.roomid != session.GetCurrRoomID())
+            {
+                return true;
+            }
+            session.SetRoom(room.scene, (Metadata.GameMode)room.mode, (Zone)room.type);
+            List<long> members = new List<long>();
+            foreach (LANRAREL.Rpcdata.RoomMemberInfo member in room.members)
+            {
+                members.Add(member.roleid);
+                PlayerRecord record = new PlayerRecord { RoleId = member.roleid, Name = member.name.ToString(), Gender = (sbyte)member.gender, Level = member.level, Role = member.role, Ready = member.ready, Team = member.team };
+                if (!RoleRoster.Instance().AddPlayer(record))
+                {
+                    ((PlayerList)RoleRoster.Instance()).AddPlayer(record);
+                }
+                Vector3 position = new Vector3(member.x, member.y, member.z);
+                if (member.roleid == LocalPlayer.GetInstance().d())
+                {
+                    session.SetTeam((Layer)member.team);
+                    if (BoundsChecker.IsInvalid(LocalPlayer.GetInstance().ddd()))
+                    {
+                        LocalPlayer.GetInstance().c(position);
+                    }
+                }
+                else if (PlayerManager.GetInstance().b(member.roleid) == null)
+                {
+                    ElsePlayer player = new ElsePlayer(member.roleid.ToString(), (Metadata.Gender)member.gender);
+                    player.a(member.roleid);
+                    player.c(position);
+                    player.NN().LoadInventory(member.equipment);
+                    player.NN().StartDownloads();
+                    PlayerManager.GetInstance().AddPlayer(player);
+                }
+            }
+            foreach (PlayerRecord record in new List<PlayerRecord>(RoleRoster.Instance().GetPlayers()))
+            {
+                if (!members.Contains(record.RoleId))
+                {
+                    RoleRoster.Instance().RemovePlayer(record.RoleId);
+                    PlayerManager.GetInstance().RemovePlayer(record.RoleId);
+                }
+            }
+            session.E().Clear();
+            session.E().AddRange(members);
+            Game.StartCoroutine(Load());
+            if (_root != null)
+            {
+                _root.UpdateUI();
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// A member got ready (oper 2), cancelled it (3) or took a team (14); a refusal shows the server's error.
+        /// </summary>
+        private bool OnRoomOperate(LANRAREL.Command command)
+        {
+            LANRAREL.RoomOperate_Re operate = (LANRAREL.RoomOperate_Re)command;
+            if (operate.retcode != 0)
+            {
+                MessageBoxService.a(operate.retcode);
+                return true;
+            }
+            PlayerRecord record = new PlayerRecord { RoleId = operate.roleid };
+            if (operate.oper == 14)
+            {
+                record.Team = (sbyte)operate.argument1;
+                if (operate.roleid == LocalPlayer.GetInstance().d())
+                {
+                    GameSession.Instance().SetTeam((Layer)operate.argument1);
+                }
+            }
+            else
+            {
+                record.Ready = (sbyte)(operate.oper == 2 ? 1 : 0);
+            }
+            RoleRoster.Instance().AddPlayer(record);
+            if (_root != null)
+            {
+                _root.UpdateState();
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The player has left the room: the other players and the room's screen go, and the hall's world
+        /// comes back.
+        /// </summary>
+        private bool OnRoomLeave(LANRAREL.Command command)
+        {
+            if (((LANRAREL.RoomLeave_Re)command).retcode != 0 || GameLoop.t() == null)
+            {
+                return true;
+            }
+            foreach (PlayerRecord record in RoleRoster.Instance().GetPlayers())
+            {
+                PlayerManager.GetInstance().RemovePlayer(record.RoleId);
+            }
+            if (_root != null)
+            {
+                Object.Destroy(_root.gameObject);
+            }
+            Release();
+            GameLoop.m();
+            return true;
+        }
+
+        /// <summary>
+        /// Another player walks: he heads for the place the server relays, facing the way he faced.
+        /// </summary>
+        private bool OnPlayerMove(LANRAREL.Command command)
+        {
+            LANRAREL.Rpcdata.PlayerMoveInfo info = ((LANRAREL.PlayerMoveNotify)command).info;
+            MoveElsePlayer(info.roleid, info.move_mode, new Vector3(info.x, info.y, info.z), info.use_time);
+            return true;
+        }
+
+        private bool OnPlayerStopMove(LANRAREL.Command command)
+        {
+            LANRAREL.Rpcdata.PlayerStopMoveInfo info = ((LANRAREL.PlayerStopMoveNotify)command).info;
+            MoveElsePlayer(info.roleid, info.move_mode, new Vector3(info.x, info.y, info.z), info.dir);
+            return true;
+        }
+
+        /// <summary>
+        /// The facing comes in hundredths of a degree (PlayerMovement.a).
+        /// </summary>
+        private static void MoveElsePlayer(long roleId, byte moveMode, Vector3 destination, int facing)
+        {
+            ElsePlayer player = PlayerManager.GetInstance().b(roleId) as ElsePlayer;
+            if (player == null)
+            {
+                return;
+            }
+            player.SetMoveMode(moveMode);
+            player.c(destination);
+            player.SetTargetRotation(Quaternion.Euler(0f, facing / 100f, 0f));
+            player.SetLastClickTime(Time.time);
         }
 
         public void Register(UIWaitingRoomJoyStick joyStick)

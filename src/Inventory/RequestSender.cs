@@ -753,6 +753,14 @@ namespace Inventory
 			});
 		}
 
+		public static void SendRoomRandomEnter(int hallId)
+		{
+			CommandSender.Send(new LANRAREL.RoomRandomEnter
+			{
+				hallid = hallId
+			});
+		}
+
 		public static void SendRoomCreateAuto(string roomName, string password, int scene, int hallId, int stageId, Zone roomType)
 		{
 			// The auto-password step only runs when the config entry exists, lists at least one

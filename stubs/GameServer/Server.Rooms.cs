@@ -38,7 +38,7 @@ namespace GameServer
             for (int i = request.rangestart; i <= request.rangeend && i < rooms.Count; i++)
             {
                 Room room = rooms[i];
-                RoomBriefInfo brief = new RoomBriefInfo { id = room.Id, logic_id = room.Id, status = 1, mode = room.Mode, musicid = room.MusicId, playerlimit = (byte)room.PlayerLimit };
+                RoomBriefInfo brief = new RoomBriefInfo { id = room.Id, logic_id = room.Id, status = 1, mode = room.Mode, musicid = room.MusicId, playerlimit = (byte)room.PlayerLimit, type = (byte)room.Type };
                 brief.needpassword = (byte)(room.Password.Length > 0 ? 1 : 0);
                 brief.malenumber = (byte)room.Members.FindAll(role => role.Gender == 0).Count;
                 brief.femalenumber = (byte)(room.Members.Count - brief.malenumber);
@@ -66,7 +66,7 @@ namespace GameServer
                 session.Send(new RoomCreate_Re { retcode = Failed });
                 return;
             }
-            Room room = new Room { Id = State.NextRoomId++, Hall = request.hallid, Scene = request.roomscene, Password = request.roompassword.ToString() };
+            Room room = new Room { Id = State.NextRoomId++, Hall = request.hallid, Type = request.roomtype, Scene = request.roomscene, Password = request.roompassword.ToString() };
             State.Rooms.Add(room);
             Join(role, room);
             session.Send(new RoomCreate_Re { roomid = room.Id });
@@ -234,7 +234,7 @@ namespace GameServer
         /// <summary>The room as it is now, to every member.</summary>
         private void Notify(Room room)
         {
-            RoomNotify notice = new RoomNotify { roomid = room.Id, scene = room.Scene, mode = room.Mode, musicid = room.MusicId };
+            RoomNotify notice = new RoomNotify { roomid = room.Id, type = room.Type, scene = room.Scene, mode = room.Mode, musicid = room.MusicId };
             foreach (Role role in room.Members)
             {
                 RoomMemberInfo member = new RoomMemberInfo { roleid = role.Id, name = new Octets(role.Name), gender = role.Gender, role = role == room.Owner ? Owner : Dancer, ready = role.Ready, team = role.Team };

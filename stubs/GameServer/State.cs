@@ -98,6 +98,8 @@ namespace GameServer
     {
         public int Id;
         public int Hall;
+        /// <summary>What the room was created for (RoomCreate's roomtype).</summary>
+        public int Type;
         public string Password;
         public int Scene;
         public int Mode;

@@ -107,6 +107,26 @@ namespace App.Avatars
 			return this.roomId;
 		}
 
+		public void SetCurrRoomID(int pRoomId)
+		{
+			this.roomId = pRoomId;
+		}
+
+		/// <summary>
+		/// The room as the server tells it: its scene, game mode and the zone it was made for.
+		/// </summary>
+		public void SetRoom(int pSceneId, GameMode pMode, Zone pZone)
+		{
+			this.sceneId = pSceneId;
+			this.mode = pMode;
+			this.zone = pZone;
+		}
+
+		public void SetTeam(Layer pTeam)
+		{
+			this.team = pTeam;
+		}
+
 		/// <summary>
 		/// The user's part in the room: Ok for a spectator, Cancel for a player.
 		/// </summary>

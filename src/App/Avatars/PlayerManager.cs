@@ -37,6 +37,27 @@ namespace App.Avatars
 		}
 
 		/// <summary>
+		/// Another player comes into the room.
+		/// </summary>
+		public void AddPlayer(Player pPlayer)
+		{
+			this.others[pPlayer.d()] = pPlayer;
+		}
+
+		/// <summary>
+		/// The other player leaves the room: his avatar is taken down.
+		/// </summary>
+		public void RemovePlayer(long pRoleId)
+		{
+			Player player;
+			if (this.others.TryGetValue(pRoleId, out player))
+			{
+				this.others.Remove(pRoleId);
+				player.NN().DestroyModel();
+			}
+		}
+
+		/// <summary>
 		/// Forgets the other players; the local player stays.
 		/// </summary>
 		public void Clear()

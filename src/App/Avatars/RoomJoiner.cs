@@ -78,7 +78,8 @@ namespace App.Avatars
 		private IEnumerator Build()
 		{
 			yield return this.download.WaitForDownload();
-			if (this.download.noerror)
+			// The scene's bundle is opened before its level is loaded, as a scene bundle must be.
+			if (this.download.noerror && this.download.assetBundle != null)
 			{
 				Application.LoadLevelAdditive(this.levelName.ToLower());
 			}

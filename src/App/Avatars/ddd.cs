@@ -111,7 +111,7 @@ namespace App.Avatars {
             roomIndices = new Dictionary<string, int>();
             // Row order matches the indices registered below: row 0 is the wait room and row 1 is
             // the play room.
-            roomComponents = new string[][]{new string[]{"MBElsePlayerWait"}, new string[0]};
+            roomComponents = new string[][]{new string[]{"MBWaitRoomPlayerListener"}, new string[0]};
             roomIndices.Add(Game.Instance.waitRoom, 0);
             roomIndices.Add(Game.Instance.playRoom, 1);
         }
@@ -184,7 +184,7 @@ namespace App.Avatars {
                 string name = components[i];
                 ((Player)this).c().AddComponent(name);
             }
-            ((Player)this).c().SendMessage("SetElsePlayer", this, SendMessageOptions.DontRequireReceiver);
+            ((Player)this).c().SendMessage("SetPlayer", this, SendMessageOptions.DontRequireReceiver);
         }
 
         public void RemoveComponents() {
