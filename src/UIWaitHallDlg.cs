@@ -40,7 +40,6 @@ public class UIWaitHallDlg : MBDlgBase
                 RequestSender.SendRoomEnter(((RoomListItem)_rooms.CurrentSelectedItem.GetData()).Room.Id, _password.text);
             }
         };
-        _controller.QueryRooms();
     }
 
     void OnEnable()

@@ -85,7 +85,12 @@ namespace Data
             {
                 members.Add(member.roleid);
                 PlayerRecord record = new PlayerRecord { RoleId = member.roleid, Name = member.name.ToString(), Gender = (sbyte)member.gender, Level = member.level, Role = member.role, Ready = member.ready, Team = member.team };
-                if (!RoleRoster.Instance().AddPlayer(record))
+                if (RoleRoster.Instance().AddPlayer(record))
+                {
+                    RoleRoster.Instance().b(member.roleid).Ready = member.ready;
+                    RoleRoster.Instance().b(member.roleid).Team = member.team;
+                }
+                else
                 {
                     ((PlayerList)RoleRoster.Instance()).AddPlayer(record);
                 }
@@ -137,7 +142,11 @@ namespace Data
                 MessageBoxService.a(operate.retcode);
                 return true;
             }
-            PlayerRecord record = new PlayerRecord { RoleId = operate.roleid };
+            PlayerRecord record = RoleRoster.Instance().b(operate.roleid);
+            if (record == null)
+            {
+                return true;
+            }
             if (operate.oper == 14)
             {
                 record.Team = (sbyte)operate.argument1;
@@ -150,7 +159,6 @@ namespace Data
             {
                 record.Ready = (sbyte)(operate.oper == 2 ? 1 : 0);
             }
-            RoleRoster.Instance().AddPlayer(record);
             if (_root != null)
             {
                 _root.UpdateState();
