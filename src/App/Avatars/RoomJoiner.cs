@@ -78,9 +78,10 @@ namespace App.Avatars
 		private IEnumerator Build()
 		{
 			yield return this.download.WaitForDownload();
-			// The scene's bundle is opened before its level is loaded, as a scene bundle must be.
-			if (this.download.noerror && this.download.assetBundle != null)
+			if (this.download.noerror)
 			{
+				// A scene bundle's level can be loaded only once the bundle is read.
+				AssetBundle scene = this.download.assetBundle;
 				Application.LoadLevelAdditive(this.levelName.ToLower());
 			}
 			this.built = true;
