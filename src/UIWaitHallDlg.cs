@@ -5,7 +5,7 @@ using Inventory;
 using UnityEngine;
 
 /// <summary>
-/// The wait hall's dialog ("dialog_hall"): the hall's rooms, asked for each time the hall shows; the room
+/// The wait hall's dialog ("dialog_hall"): the hall's rooms, asked for as the world shows the hall; the room
 /// chosen in the list shows its info or is entered, with the password typed in Input_password, which a
 /// room made here takes too. A meeting room (Zone.East) has teams.
 /// </summary>
@@ -40,14 +40,6 @@ public class UIWaitHallDlg : MBDlgBase
                 RequestSender.SendRoomEnter(((RoomListItem)_rooms.CurrentSelectedItem.GetData()).Room.Id, _password.text);
             }
         };
-    }
-
-    void OnEnable()
-    {
-        if (_controller != null)
-        {
-            _controller.QueryRooms();
-        }
     }
 
     void OnDestroy()

@@ -156,12 +156,13 @@ namespace Data
         }
 
         /// <summary>
-        /// Shows the hall with its character, as the world enters it.
+        /// Shows the hall with its character and asks for its rooms, as the world enters it.
         /// </summary>
         public void d()
         {
             c(true);
             q();
+            QueryRooms();
         }
 
         /// <summary>

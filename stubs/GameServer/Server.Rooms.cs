@@ -1,6 +1,7 @@
 // Stand-in for the game server: the wait hall's rooms. A role creates a room or enters one (its password, and
 // room for one more), takes a team, gets ready and leaves; every change goes to every member's connection as
 // the room's notice, and the members' moves and actions to the others.
+using System;
 using System.Collections.Generic;
 using LANRAREL;
 using LANRAREL.Common;
@@ -256,7 +257,14 @@ namespace GameServer
                 {
                     if (session.Role != null && session.Role.Room == room && session.Role != except)
                     {
-                        session.Send(notice);
+                        try
+                        {
+                            session.Send(notice);
+                        }
+                        catch (Exception e) when (e is System.IO.IOException || e is ObjectDisposedException)
+                        {
+                            // That connection is closing; its own loop takes its role out of the room.
+                        }
                     }
                 }
             }

@@ -20,7 +20,7 @@ namespace Tests
         private readonly List<Protocol> received = new List<Protocol>();
         public readonly Role Role;
 
-        public Peer(Server server, long roleId, string name, byte gender = 1)
+        public Peer(Server server, long roleId, string name, sbyte gender = 1)
         {
             lock (server.State)
             {
@@ -196,6 +196,117 @@ namespace Tests
 
             guest.Dispose();
             Assert.NotNull(owner.Last<RoomNotify>(n => n.members.Count == 1));
+        }
+    }
+
+    /// <summary>The hall's rooms and the waiting room, from the game's start, with another player as a raw
+    /// client.</summary>
+    public class WaitHallJobTests : GameTest
+    {
+        private const string Hall = "UIWaitHallRoot/dialog_hall/";
+        private const string Room = "UIWaitingRoomRoot/";
+        private Peer bob;
+
+        private static long Me
+        {
+            get { return LocalPlayer.GetInstance().d(); }
+        }
+
+        public override void Dispose()
+        {
+            if (bob != null) bob.Dispose();
+            base.Dispose();
+        }
+
+        /// <summary>Bob, a girl, makes a room of that type with that password.</summary>
+        private int BobsRoom(string password, Zone type = Zone.North)
+        {
+            if (server == null) StartServer(29000);
+            bob = new Peer(server, 900, "Bob");
+            bob.Send(new RoomCreate { roompassword = new Octets(password), roomtype = (int)type });
+            return bob.Last<RoomCreate_Re>().roomid;
+        }
+
+        private static void ChooseTheRoom()
+        {
+            Until(() => Shown(Hall + "List_rooms/item_room(Clone)"));
+            Click(Hall + "List_rooms/item_room(Clone)");
+        }
+
+        [Fact]
+        public void TheHallListsTheServersRoomsAndARoomsInfoNamesItsMembers()
+        {
+            StartServer(29000);
+            EnterHall("ann");
+            Frames(3);
+            Assert.False(Shown(Hall + "List_rooms/item_room(Clone)"));
+            int room = BobsRoom("pw");
+            Click(Hall + "Button_refresh");
+            ChooseTheRoom();
+            Assert.Equal(new[] { room.ToString(), "1/6", "Password" }, new[] { Text(Hall + "List_rooms/item_room(Clone)/Label_id"), Text(Hall + "List_rooms/item_room(Clone)/Label_players"), Text(Hall + "List_rooms/item_room(Clone)/Label_password") });
+
+            Click(Hall + "Button_info");
+            Until(() => Shown("UIWaitHallRoot/dialog_roomInfo") && Text("UIWaitHallRoot/dialog_roomInfo/Label_roles") == "Bob");
+            Assert.Equal(room.ToString(), Text("UIWaitHallRoot/dialog_roomInfo/Label_id"));
+        }
+
+        [Fact]
+        public void AWrongPasswordIsRefusedWithTheServersErrorAndTheRightOneEntersTheRoomBeforeItsOwner()
+        {
+            BobsRoom("pw");
+            EnterHall("ann");
+            ChooseTheRoom();
+            Type(Hall + "Input_password", "nope");
+            Click(Hall + "Button_enter");
+            Until(() => MessageShown("The room's password is wrong."));
+
+            Type(Hall + "Input_password", "pw");
+            Click(Hall + "Button_enter");
+            Until(() => Shown(Room + "dialog_start/ctrlgroup_startGuest/Button_ready"));
+            Assert.False(Shown("UIWaitHallRoot/dialog_hall"));
+            Assert.NotNull(bob.Last<RoomNotify>(n => n.members.Count == 2 && n.members[1].roleid == Me));
+            Assert.Equal(new object[] { "Bob", (sbyte)3 }, new object[] { RoleRoster.Instance().b(900).Name, RoleRoster.Instance().b(900).Role });
+        }
+
+        [Fact]
+        public void InAMeetingRoomTheGuestGetsReadyTakesATeamThatTheOwnerHearsAndBackReturnsToTheHall()
+        {
+            BobsRoom("", Zone.East);
+            EnterHall("ann");
+            Click(Hall + "Button_random");
+            Until(() => Shown(Room + "dialog_start/ctrlgroup_startGuest/Button_ready"));
+
+            Click(Room + "dialog_start/ctrlgroup_startGuest/Button_ready");
+            Until(() => Shown(Room + "dialog_start/ctrlgroup_startGuest/Button_cancel") && !Shown(Room + "dialog_start/ctrlgroup_startGuest/Button_ready"));
+            Click(Room + "dialog_start/ctrlgroup_startGuest/Button_chooseTeamGuest");
+            Assert.True(Shown(Room + "dialog_chooseTeam"));
+            Click(Room + "dialog_chooseTeam/Button_team2");
+            Assert.NotNull(bob.Last<RoomOperate_Re>(o => o.roleid == Me && o.oper == 14 && o.argument1 == 2));
+            Assert.NotNull(bob.Last<RoomOperate_Re>(o => o.roleid == Me && o.oper == 2));
+            Until(() => GameSession.Instance().h() == Layer.Overlay && RoleRoster.Instance().b(Me).Team == 2);
+
+            Click(Room + "dialog_back/Button_back");
+            Until(() => Shown("UIWaitHallRoot/dialog_hall") && !Shown(Room + "dialog_start"));
+            Assert.NotNull(bob.Last<RoomNotify>(n => n.members.Count == 1));
+        }
+
+        [Fact]
+        public void CreateMakesARoomThatItsOwnerHoldsAndStartsAndAnotherPlayerJoinsIt()
+        {
+            StartServer(29000);
+            List<RoomOperate> operations = new List<RoomOperate>();
+            server.RequestReceived += p => { if (p is RoomOperate) lock (operations) operations.Add((RoomOperate)p); };
+            EnterHall("ann");
+            Click(Hall + "Button_create");
+            Until(() => Shown(Room + "dialog_start/ctrlgroup_startHost/Button_start"));
+
+            bob = new Peer(server, 900, "Bob");
+            bob.Send(new RoomRandomEnter());
+            Assert.Equal(0, bob.Last<RoomRandomEnter_Re>().retcode);
+            Until(() => PlayerManager.GetInstance().b(900) is ElsePlayer && RoleRoster.Instance().b(900) != null);
+
+            Click(Room + "dialog_start/ctrlgroup_startHost/Button_start");
+            Until(() => { lock (operations) return operations.Exists(o => o.oper == 4); });
         }
     }
 }
