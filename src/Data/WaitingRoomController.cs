@@ -58,13 +58,13 @@ namespace Data
         }
 
         /// <summary>
-        /// Joins the room's scene, then builds the room's screen.
+        /// Builds the room's screen, then joins the room's scene, whose player reads the screen's joystick.
         /// </summary>
         public override System.Collections.IEnumerator LoadView()
         {
-            yield return Game.StartCoroutine(RoomJoiner.Join(Game.Instance.waitRoom, GameLoop.t().GetWorldId()));
             yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(LevelName, false));
             yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(LevelName));
+            yield return Game.StartCoroutine(RoomJoiner.Join(Game.Instance.waitRoom, GameLoop.t().GetWorldId()));
         }
 
         /// <summary>

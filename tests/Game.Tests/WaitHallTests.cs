@@ -308,5 +308,42 @@ namespace Tests
             Click(Room + "dialog_start/ctrlgroup_startHost/Button_start");
             Until(() => { lock (operations) return operations.Exists(o => o.oper == 4); });
         }
+
+        [Fact]
+        public void TwoPlayersInARoomSeeEachOtherComeWalkAndLeaveAndTheLocalPlayerWalksByJoystickAndClick()
+        {
+            BobsRoom("");
+            EnterHall("ann");
+            Click(Hall + "Button_random");
+            Until(() => LocalPlayer.GetInstance().c() != null && LocalPlayer.GetInstance().c().activeInHierarchy);
+            Assert.NotNull(bob.Last<PlayerStopMoveNotify>(n => n.info.roleid == Me));
+            ElsePlayer other = (ElsePlayer)PlayerManager.GetInstance().b(900);
+            Until(() => other.c() != null && other.c().activeInHierarchy);
+
+            GameObject me = LocalPlayer.GetInstance().c();
+            Vector3 start = me.transform.position;
+            GameObject stick = Find(Room + "dialog_joystick/subdialog_joyStick/Button_joyStick");
+            Vector3 centre = NGUITools.FindCameraForLayer(stick.layer).WorldToScreenPoint(stick.transform.position);
+            Input.touches = new[] { new Touch(1, new Vector2(centre.x, centre.y + 60f), TouchPhase.Began) };
+            Frames(10);
+            Input.touches = new[] { new Touch(1, new Vector2(centre.x, centre.y + 60f), TouchPhase.Ended) };
+            Frames(1);
+            Input.touches = null;
+            Assert.True(Vector3.Distance(start, me.transform.position) > 1f);
+            Assert.NotNull(bob.Last<PlayerStopMoveNotify>(n => n.info.roleid == Me && Vector3.Distance(new Vector3(n.info.x, n.info.y, n.info.z), me.transform.position) < 0.01f));
+
+            start = me.transform.position;
+            Input.mousePosition = new Vector3(Screen.width * 0.7f, Screen.height * 0.3f, 0f);
+            Input.Press(KeyCode.Mouse0);
+            Input.Release(KeyCode.Mouse0);
+            Frames(10);
+            Assert.True(Vector3.Distance(start, me.transform.position) > 0.5f);
+
+            bob.Send(new PlayerMove { info = new LANRAREL.Rpcdata.PlayerMoveInfo { move_mode = 1, x = 5f, z = 5f } });
+            Until(() => Vector3.Distance(other.c().transform.position, new Vector3(5f, 0f, 5f)) < 0.6f);
+
+            bob.Send(new RoomLeave());
+            Until(() => PlayerManager.GetInstance().b(900) == null && other.c() == null && RoleRoster.Instance().b(900) == null);
+        }
     }
 }
