@@ -48,6 +48,11 @@ namespace Data
         /// </summary>
         private const string LevelName = "UIWaitingRoomRoot";
 
+        /// <summary>
+        /// The room's scene, put away while the player is in the hall: a scene is joined once.
+        /// </summary>
+        private GameObject _scene;
+
         public WaitingRoomController(string name) : base(name)
         {
             MessageDispatcher.AddCommandHandler(name, LANRAREL.RoomNotify.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnRoomNotify);
@@ -65,6 +70,10 @@ namespace Data
             yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(LevelName, false));
             yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(LevelName));
             yield return Game.StartCoroutine(RoomJoiner.Join(Game.Instance.waitRoom, GameLoop.t().GetWorldId()));
+            if (_scene != null)
+            {
+                _scene.SetActive(true);
+            }
         }
 
         /// <summary>
@@ -167,8 +176,8 @@ namespace Data
         }
 
         /// <summary>
-        /// The player has left the room: the other players and the room's screen go, and the hall's world
-        /// comes back.
+        /// The player has left the room: the other players, the room's screen and its scene go, and the hall's
+        /// world comes back.
         /// </summary>
         private bool OnRoomLeave(LANRAREL.Command command)
         {
@@ -183,6 +192,11 @@ namespace Data
             if (_root != null)
             {
                 Object.Destroy(_root.gameObject);
+            }
+            if (MBCameraWaiting.Instance != null)
+            {
+                _scene = MBCameraWaiting.Instance.gameObject;
+                _scene.SetActive(false);
             }
             Release();
             GameLoop.m();

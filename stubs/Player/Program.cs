@@ -2,15 +2,21 @@
 // Game), runs the frame loop at 30 frames a second, prints the active UI as text and takes typed commands from
 // standard input or a script file:
 //   show                  print the active objects, with their labels' and inputs' text, their buttons and check boxes
-//   click <path>          deliver a click to the object at that path, as NGUI does
+//   click <path>          deliver a click to the object at that path, as NGUI does (<path>#<n>: the n-th of that path)
 //   type <path> <text>    set the text of the input at that path
 //   key <KeyCode>         press and release a key
+//   hold <KeyCode>        press a key and keep it down; release <KeyCode> lets it go
+//   mouse <x> <y>         move the mouse to that screen point
+//   touch <phase> <x> <y> [finger]  a finger (0 by default) begins, moves or ends at that screen point; it stays
+//                         on the screen over the frames until it ends
 //   wait <seconds>        let the game run
 //   quit                  end the program
 // Options: --data <folder> (the player's data folder, default: the repo's assets/), --script <file>,
 // --update <url> (the update folder, file:// or http:// on this machine: the game patches from it at the start).
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Threading;
@@ -21,6 +27,9 @@ namespace Player
     public static class Program
     {
         const float FrameTime = 1f / 30f;
+
+        /// <summary>The fingers on the screen, by id.</summary>
+        static readonly SortedDictionary<int, Touch> fingers = new SortedDictionary<int, Touch>();
 
         public static int Main(string[] args)
         {
@@ -51,7 +60,20 @@ namespace Player
                 {
                     if (!Run(command.Trim())) return 0;
                 }
-                Engine.Step(FrameTime);
+                Step();
+            }
+        }
+
+        /// <summary>One frame with the fingers on the screen; a finger that began stays still after it, one
+        /// that ended leaves.</summary>
+        static void Step()
+        {
+            Input.touches = new List<Touch>(fingers.Values).ToArray();
+            Engine.Step(FrameTime);
+            foreach (Touch touch in new List<Touch>(fingers.Values))
+            {
+                if (touch.phase == TouchPhase.Ended) fingers.Remove(touch.fingerId);
+                else fingers[touch.fingerId] = new Touch(touch.fingerId, touch.position, TouchPhase.Stationary);
             }
         }
 
@@ -81,7 +103,7 @@ namespace Player
                     for (float t = 0f; t < seconds; t += FrameTime)
                     {
                         Thread.Sleep((int)(FrameTime * 1000));
-                        Engine.Step(FrameTime);
+                        Step();
                     }
                     break;
                 case "click":
@@ -100,6 +122,27 @@ namespace Player
                     UIInput input = field == null ? null : field.GetComponent<UIInput>();
                     if (input == null) Console.WriteLine("no active input " + typed[0]);
                     else input.text = typed.Length > 1 ? typed[1] : string.Empty;
+                    break;
+                case "hold":
+                case "release":
+                    KeyCode held;
+                    if (!Enum.TryParse(arg, out held)) Console.WriteLine("unknown key " + arg);
+                    else if (parts[0] == "hold") Input.Press(held);
+                    else Input.Release(held);
+                    break;
+                case "mouse":
+                    string[] point = arg.Split(' ');
+                    Input.mousePosition = new Vector3(float.Parse(point[0], CultureInfo.InvariantCulture), float.Parse(point[1], CultureInfo.InvariantCulture), 0f);
+                    break;
+                case "touch":
+                    string[] touched = arg.Split(' ');
+                    TouchPhase phase;
+                    if (touched.Length < 3 || !Enum.TryParse(touched[0], true, out phase)) Console.WriteLine("touch <began|moved|ended> <x> <y> [finger]");
+                    else
+                    {
+                        int finger = touched.Length > 3 ? int.Parse(touched[3]) : 0;
+                        fingers[finger] = new Touch(finger, new Vector2(float.Parse(touched[1], CultureInfo.InvariantCulture), float.Parse(touched[2], CultureInfo.InvariantCulture)), phase);
+                    }
                     break;
                 case "key":
                     KeyCode key;
@@ -125,10 +168,14 @@ namespace Player
             return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
         }
 
+        /// <summary>The active object at that path; "path#n" is the n-th (from 1) of those at that path.</summary>
         static GameObject Find(string path)
         {
+            int hash = path.LastIndexOf('#'), n;
+            if (hash < 0 || !int.TryParse(path.Substring(hash + 1), out n)) n = 1;
+            else path = path.Substring(0, hash);
             foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
-                if (PathOf(go.transform) == path) return go;
+                if (PathOf(go.transform) == path && --n == 0) return go;
             return null;
         }
 

@@ -162,7 +162,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began = 0, Ended = 3, Canceled = 4 }
+    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
 
     public struct Touch
     {
