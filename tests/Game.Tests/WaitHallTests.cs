@@ -207,6 +207,12 @@ namespace Tests
         private const string Room = "UIWaitingRoomRoot/";
         private Peer bob;
 
+        public WaitHallJobTests()
+        {
+            // A scene is joined once a run; each test starts from an empty one.
+            ((System.Collections.IDictionary)typeof(RoomJoiner).GetField("joiners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+        }
+
         private static long Me
         {
             get { return LocalPlayer.GetInstance().d(); }
