@@ -261,7 +261,7 @@ namespace GameServer
                         {
                             session.Send(notice);
                         }
-                        catch (Exception e) when (e is System.IO.IOException || e is ObjectDisposedException)
+                        catch (Exception e) when (e is System.IO.IOException || e is ObjectDisposedException || e is InvalidOperationException)
                         {
                             // That connection is closing; its own loop takes its role out of the room.
                         }
