@@ -60,6 +60,7 @@ namespace Data
             MessageDispatcher.AddCommandHandler(name, LANRAREL.RoomLeave_Re.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnRoomLeave);
             MessageDispatcher.AddCommandHandler(name, LANRAREL.PlayerMoveNotify.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnPlayerMove);
             MessageDispatcher.AddCommandHandler(name, LANRAREL.PlayerStopMoveNotify.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnPlayerStopMove);
+            MessageDispatcher.AddCommandHandler(name, LANRAREL.RoomAction_Re.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnRoomAction);
         }
 
         /// <summary>
@@ -217,6 +218,22 @@ namespace Data
         {
             LANRAREL.Rpcdata.PlayerStopMoveInfo info = ((LANRAREL.PlayerStopMoveNotify)command).info;
             MoveElsePlayer(info.roleid, info.move_mode, new Vector3(info.x, info.y, info.z), info.dir);
+            return true;
+        }
+
+        /// <summary>
+        /// A member's action, the local player's too, runs on him (and his target) as the server tells it; a
+        /// refusal shows the server's error.
+        /// </summary>
+        private bool OnRoomAction(LANRAREL.Command command)
+        {
+            LANRAREL.RoomAction_Re action = (LANRAREL.RoomAction_Re)command;
+            if (action.retcode != 0)
+            {
+                MessageBoxService.a(action.retcode);
+                return true;
+            }
+            NonDanceActionManager.Instance().TryApplyAction(action.actionid, action.actiontype, action.roleid, action.targetroleid, false);
             return true;
         }
 

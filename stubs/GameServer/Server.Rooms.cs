@@ -1,6 +1,6 @@
 // Stand-in for the game server: the wait hall's rooms. A role creates a room or enters one (its password, and
 // room for one more), takes a team, gets ready and leaves; every change goes to every member's connection as
-// the room's notice, and the members' moves and actions to the others.
+// the room's notice, the members' moves to the others and their actions to all.
 using System;
 using System.Collections.Generic;
 using LANRAREL;
@@ -216,8 +216,8 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>An action is shown to the room's other members; one on a target needs the target in the
-        /// room.</summary>
+        /// <summary>An action is shown to every member of the room, its player too; one on a target needs the
+        /// target in the room.</summary>
         private void OnRoomAction(Session session, RoomAction request)
         {
             Role role = session.Role;
@@ -229,7 +229,7 @@ namespace GameServer
                 session.Send(notice);
                 return;
             }
-            SendToRoom(room, role, notice);
+            SendToRoom(room, null, notice);
         }
 
         /// <summary>The room as it is now, to every member.</summary>

@@ -180,7 +180,6 @@ namespace Tests
         static NonDanceActionManager Actions()
         {
             NonDanceActionManager actions = (NonDanceActionManager)Activator.CreateInstance(typeof(NonDanceActionManager), true);
-            actions.LoadTemplates();
             return actions;
         }
 

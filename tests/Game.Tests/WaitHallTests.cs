@@ -170,7 +170,7 @@ namespace Tests
         }
 
         [Fact]
-        public void MovesAndActionsGoToTheRoomsOtherMembersOnlyAndAClosedConnectionLeavesItsRoom()
+        public void MovesGoToTheRoomsOtherMembersActionsToAllOfThemAndAClosedConnectionLeavesItsRoom()
         {
             Peer owner = Join(1, "Ann");
             owner.Send(new RoomCreate());
@@ -191,7 +191,7 @@ namespace Tests
             Assert.Equal(new object[] { 1L, 5, 2L }, new object[] { guest.Last<RoomAction_Re>().roleid, guest.Last<RoomAction_Re>().actionid, guest.Last<RoomAction_Re>().targetroleid });
             Assert.Equal(2L, owner.Last<PlayerStopMoveNotify>().info.roleid);
             Assert.Equal(Server.Failed, outsider.Last<RoomAction_Re>().retcode);
-            Assert.Equal(new[] { 0, 0, 0 }, new[] { owner.Count<PlayerMoveNotify>(), guest.Count<PlayerStopMoveNotify>(), owner.Count<RoomAction_Re>() });
+            Assert.Equal(new[] { 0, 0, 1 }, new[] { owner.Count<PlayerMoveNotify>(), guest.Count<PlayerStopMoveNotify>(), owner.Count<RoomAction_Re>() });
             Assert.Equal(0, outsider.Count<PlayerMoveNotify>() + outsider.Count<RoomNotify>());
 
             guest.Dispose();
@@ -316,7 +316,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TwoPlayersInARoomSeeEachOtherComeWalkAndLeaveAndTheLocalPlayerWalksByJoystickAndClick()
+        public void TwoPlayersInARoomSeeEachOtherComeWalkActAndLeaveAndTheLocalPlayerWalksByJoystickAndClick()
         {
             BobsRoom("");
             EnterHall("ann");
@@ -347,6 +347,12 @@ namespace Tests
 
             bob.Send(new PlayerMove { info = new LANRAREL.Rpcdata.PlayerMoveInfo { move_mode = 1, x = 5f, z = 5f } });
             Until(() => Vector3.Distance(other.c().transform.position, new Vector3(5f, 0f, 5f)) < 0.6f);
+
+            bob.Send(new RoomAction { actionid = 5001 });
+            Until(() => other.IsActing() && other.W().A() == 5001);
+            Until(() => !other.IsActing());
+            bob.Send(new RoomAction { actiontype = 3, actionid = 5101, targetroleid = Me });
+            Until(() => other.IsActing() && other.W().A() == 5101 && other.W().y() == LocalPlayer.GetInstance());
 
             bob.Send(new RoomLeave());
             Until(() => PlayerManager.GetInstance().b(900) == null && other.c() == null && RoleRoster.Instance().b(900) == null);

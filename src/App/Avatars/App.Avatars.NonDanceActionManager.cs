@@ -80,11 +80,12 @@ namespace App.Avatars
 			this.singleTemplates = new Dictionary<string, Metadata.NonDanceActionSingleTemplate>();
 			this.interactiveTemplates = new Dictionary<string, Metadata.NonDanceActionInteractiveTemplate[]>();
 			this.messageConfig = Metadata.Config.Item<Metadata.NonDanceActionMsgConfig>();
+			this.LoadTemplates();
 		}
 
 		/// <summary>
-		/// Fills the lookup tables from metadata. Duplicate single-template commands make
-		/// Dictionary.Add throw, and a second call without clearing throws for the same reason.
+		/// Fills the lookup tables from metadata, as the manager is made. Duplicate single-template commands
+		/// make Dictionary.Add throw, and a second call without clearing throws for the same reason.
 		/// </summary>
 		public void LoadTemplates()
 		{
