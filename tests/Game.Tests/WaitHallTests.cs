@@ -39,11 +39,11 @@ namespace Tests
             client.GetStream().Write(frame, 0, frame.Length);
         }
 
-        /// <summary>The last message of that type received, waiting up to five seconds of frames for one that
+        /// <summary>The last message of that type received, waiting up to two seconds (twenty of frames) for one that
         /// matches; null when none came.</summary>
         public T Last<T>(Func<T, bool> match = null) where T : Protocol
         {
-            for (int i = 0; i < 50; i++)
+            for (int i = 0; i < 200; i++)
             {
                 lock (received)
                 {

@@ -188,6 +188,10 @@ namespace App.Avatars {
         }
 
         public void RemoveComponents() {
+            // A player without an avatar has nothing attached, as in SpawnComponents.
+            if (null == ((PlayerMovement)this).b()) {
+                return;
+            }
             // Every MonoBehaviour on the avatar object is destroyed, not only the ones
             // SpawnComponents added.
             MonoBehaviour[] cmps = ((Player)this).c().GetComponents<MonoBehaviour>();
