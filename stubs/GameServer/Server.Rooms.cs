@@ -120,14 +120,14 @@ namespace GameServer
             }
         }
 
-        /// <summary>The role joins the room, not ready, in team 0, one step beside the last member; the first
-        /// one holds it.</summary>
+        /// <summary>The role joins the room, not ready, in team 0, two steps along from the last member; the
+        /// first one holds it.</summary>
         private static void Join(Role role, Room room)
         {
             role.Room = room;
             role.Ready = 0;
             role.Team = 0;
-            role.Position = new float[] { 2f * room.Members.Count, 0f, 0f };
+            role.Position = new float[] { 2f * (room.Members.Count + 1), 0f, 0f };
             if (room.Members.Count == 0)
             {
                 room.Owner = role;

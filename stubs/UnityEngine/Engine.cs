@@ -1,6 +1,7 @@
 // The engine's part of the stand-in: it keeps the live objects, calls the scripts' Awake, OnEnable,
-// Start, Update, LateUpdate, OnDisable and OnDestroy as Unity does, steps coroutines once a frame and
-// destroys objects at the end of the frame. Step() runs one frame; the player and the tests call it.
+// Start, Update, LateUpdate, OnDisable and OnDestroy as Unity does, sends OnMouseEnter and OnMouseExit to the
+// collider under the mouse (seen by the main camera), steps coroutines once a frame and destroys objects at
+// the end of the frame. Step() runs one frame; the player and the tests call it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,6 +16,7 @@ namespace UnityEngine
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+        static GameObject s_Hovered;
 
         class InvokeEntry
         {
@@ -41,6 +43,7 @@ namespace UnityEngine
             Time.Advance(deltaTime);
             Input.BeginFrame();
             WWW.LoadPending();
+            Hover();
             foreach (MonoBehaviour mb in LiveBehaviours())
             {
                 if (mb.m_Started || mb.m_Destroyed || !mb.enabled || !mb.gameObject.activeInHierarchy) continue;
@@ -58,6 +61,19 @@ namespace UnityEngine
             RunDestroys();
         }
 
+        /// <summary>The object whose collider the mouse is over, as the main camera sees it, hears when the
+        /// mouse comes onto it and goes off it.</summary>
+        static void Hover()
+        {
+            Camera camera = Camera.main;
+            RaycastHit hit;
+            GameObject over = camera != null && Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out hit, float.PositiveInfinity, ~0) ? hit.transform.gameObject : null;
+            if (over == s_Hovered) return;
+            if (s_Hovered != null) s_Hovered.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
+            s_Hovered = over;
+            if (over != null) over.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
+        }
+
         /// <summary>Destroys every object and forgets every script, for a new game or test.</summary>
         public static void Reset()
         {
@@ -67,6 +83,7 @@ namespace UnityEngine
             s_Coroutines.Clear();
             s_Invokes.Clear();
             s_Destroys.Clear();
+            s_Hovered = null;
             Time.Reset();
             Input.Reset();
             PlayerPrefs.Reset();

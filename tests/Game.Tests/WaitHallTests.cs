@@ -316,7 +316,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TwoPlayersInARoomSeeEachOtherComeWalkActAndLeaveAndTheLocalPlayerWalksByJoystickAndClick()
+        public void TwoPlayersInARoomSeeEachOtherComeWalkActAndLeaveAndTheLocalPlayerWalksByJoystickAndClickAndSelectsTheOther()
         {
             BobsRoom("");
             EnterHall("ann");
@@ -344,6 +344,12 @@ namespace Tests
             Input.Release(KeyCode.Mouse0);
             Frames(10);
             Assert.True(Vector3.Distance(start, me.transform.position) > 0.5f);
+
+            Input.mousePosition = MBCameraWaiting.Instance.camera.WorldToScreenPoint(other.c().transform.position);
+            Input.Press(KeyCode.Mouse0);
+            Input.Release(KeyCode.Mouse0);
+            Frames(2);
+            Assert.Same(other, LocalPlayer.GetInstance().GetSelectedPlayer());
 
             bob.Send(new PlayerMove { info = new LANRAREL.Rpcdata.PlayerMoveInfo { move_mode = 1, x = 5f, z = 5f } });
             Until(() => Vector3.Distance(other.c().transform.position, new Vector3(5f, 0f, 5f)) < 0.6f);
