@@ -67,6 +67,8 @@ namespace GameServer
         public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
         /// <summary>Amounts by currency type.</summary>
         public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
+        /// <summary>The mails of the system and of the players.</summary>
+        public readonly List<LANRAREL.Rpcdata.Mail> SystemMails = new List<LANRAREL.Rpcdata.Mail>(), UserMails = new List<LANRAREL.Rpcdata.Mail>();
         /// <summary>The room the role is in, or null; its ready flag, team and place there.</summary>
         public Room Room;
         public sbyte Ready;
