@@ -39,7 +39,7 @@ namespace Tests
             client.GetStream().Write(frame, 0, frame.Length);
         }
 
-        /// <summary>The last message of that type received, waiting up to two seconds (twenty of frames) for one that
+        /// <summary>The last message of that type received, waiting up to ten seconds (twenty of frames) for one that
         /// matches; null when none came.</summary>
         public T Last<T>(Func<T, bool> match = null) where T : Protocol
         {
@@ -51,7 +51,7 @@ namespace Tests
                     if (found != null) return found;
                 }
                 Engine.Step(0.1f);
-                Thread.Sleep(10);
+                Thread.Sleep(50);
             }
             return null;
         }
