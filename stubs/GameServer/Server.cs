@@ -32,6 +32,7 @@ namespace GameServer
             AddLoginAnswers();
             AddFriendAnswers();
             AddChatAnswers();
+            AddRoomAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
         }
 
@@ -117,6 +118,10 @@ namespace GameServer
             lock (sessions)
             {
                 sessions.Remove(session);
+            }
+            lock (State)
+            {
+                Leave(session.Role);
             }
             session.Client.Close();
             lock (State)

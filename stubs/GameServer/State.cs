@@ -1,4 +1,5 @@
-// Stand-in for the game server's data: the accounts, and the roles with their money and inventory, kept in memory.
+// Stand-in for the game server's data: the accounts, the roles with their money and inventory, and the rooms,
+// kept in memory.
 using System.Collections.Generic;
 using LANRAREL.Common;
 using LANRAREL.Rpcdata;
@@ -13,6 +14,8 @@ namespace GameServer
         public readonly List<KeyValuePair<string, string>> Friends = new List<KeyValuePair<string, string>>();
         /// <summary>Who put whom on a blacklist, by role name: (the role, the one it shuns).</summary>
         public readonly List<KeyValuePair<string, string>> Blacklist = new List<KeyValuePair<string, string>>();
+        public readonly List<Room> Rooms = new List<Room>();
+        public int NextRoomId = 1;
 
         public Account AddAccount(string name, string password)
         {
@@ -72,6 +75,11 @@ namespace GameServer
         public readonly List<string> FormerNames = new List<string>();
         /// <summary>The mails of the system and of the players.</summary>
         public readonly List<LANRAREL.Rpcdata.Mail> SystemMails = new List<LANRAREL.Rpcdata.Mail>(), UserMails = new List<LANRAREL.Rpcdata.Mail>();
+        /// <summary>The room the role is in, or null; its ready flag, team and place there.</summary>
+        public Room Room;
+        public sbyte Ready;
+        public sbyte Team;
+        public float[] Position;
 
         /// <summary>The role as the client's PlayerBriefInfo carries it.</summary>
         public PlayerBriefInfo BriefInfo()
@@ -107,5 +115,20 @@ namespace GameServer
         /// <summary>What one unit sells for, and in which currency.</summary>
         public int Price;
         public sbyte CurrencyType;
+    }
+
+    public class Room
+    {
+        public int Id;
+        public int Hall;
+        /// <summary>What the room was created for (RoomCreate's roomtype).</summary>
+        public int Type;
+        public string Password;
+        public int Scene;
+        public int Mode;
+        public int MusicId;
+        public int PlayerLimit = 6;
+        public Role Owner;
+        public readonly List<Role> Members = new List<Role>();
     }
 }
