@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
+using System.Threading;
 using Data;
 using GameServer;
 using LANRAREL;
@@ -27,6 +29,17 @@ namespace Tests
             server.State.Friends.Add(new KeyValuePair<string, string>("Carol", "Ann Lee"));
         }
 
+        /// <summary>Runs frames until the condition holds, giving the server stand-in's threads real time between them.</summary>
+        static void UntilServed(Func<bool> done)
+        {
+            for (int i = 0; i < 500 && !done(); i++)
+            {
+                Thread.Sleep(10);
+                Frames(1);
+            }
+            Assert.True(done());
+        }
+
         static string FloatText()
         {
             GameObject text = GameObject.Find("FloatText");
@@ -39,18 +52,17 @@ namespace Tests
             AddFriends();
             EnterHall("alice");
             UIControllerProvider.GetSocialController().ShowSocialView(true);
-            Until(() => Shown("UISocialRoot/dialog_social"));
-            Assert.Equal("Bob (offline)", Text("UISocialRoot/dialog_social/Page_friends/Label_friends").Trim());
+            UntilServed(() => Shown("UISocialRoot/dialog_social") && Text("UISocialRoot/dialog_social/Page_friends/Label_friends").Trim() == "Bob (offline)");
             Click("UISocialRoot/dialog_social/Button_fans");
-            Assert.Equal("Carol", Text("UISocialRoot/dialog_social/Page_fans/Label_fans").Trim());
+            UntilServed(() => Text("UISocialRoot/dialog_social/Page_fans/Label_fans").Trim() == "Carol");
 
             using (TcpClient bob = new TcpClient("127.0.0.1", server.Port))
             {
                 byte[] login = new OctetsStream().marshal(new UserLogin { name = new Octets("bob"), password = new Octets("pw") }).getBytes();
                 bob.GetStream().Write(login, 0, login.Length);
-                Until(() => FloatText() == "Your friend Bob is online.");
+                UntilServed(() => FloatText() == "Your friend Bob is online.");
             }
-            Until(() => FloatText() == "Your friend Bob went offline.");
+            UntilServed(() => FloatText() == "Your friend Bob went offline.");
             Click("UISocialRoot/dialog_social/Button_friends");
             Assert.Equal("Bob (offline)", Text("UISocialRoot/dialog_social/Page_friends/Label_friends").Trim());
         }
@@ -61,14 +73,14 @@ namespace Tests
             AddFriends();
             EnterHall("alice");
             UIControllerProvider.GetSocialController().ShowSocialView(true);
-            Until(() => Shown("UISocialRoot/dialog_social/Page_friends/Button_friend0"));
+            UntilServed(() => Shown("UISocialRoot/dialog_social/Page_friends/Button_friend0"));
             Assert.False(Shown("UISocialRoot/dialog_social/Page_friends/Button_friend1"));
             Click("UISocialRoot/dialog_social/Page_friends/Button_friend0");
-            Until(() => Shown("UIPlayerMenuRoot/dialog_playermenu"));
+            UntilServed(() => Shown("UIPlayerMenuRoot/dialog_playermenu"));
             Assert.Equal("Bob", Text("UIPlayerMenuRoot/dialog_playermenu/Label_name"));
 
             Click("UIPlayerMenuRoot/dialog_playermenu/Button_detail");
-            Until(() => Shown("UIPersonalInfoRoot/dialog_otherinfo"));
+            UntilServed(() => Shown("UIPersonalInfoRoot/dialog_otherinfo"));
             Assert.False(Shown("UIPlayerMenuRoot/dialog_playermenu"));
             Assert.False(Shown("UIPersonalInfoRoot/dialog_selfinfo"));
             Assert.Equal("Bob", Text("UIPersonalInfoRoot/dialog_otherinfo/Label_name"));
@@ -88,12 +100,12 @@ namespace Tests
             try
             {
                 UIControllerProvider.GetPersonalInfoController().SetPendingPlayer(me);
-                Until(() => Shown("UIPersonalInfoRoot/dialog_selfinfo"));
+                UntilServed(() => Shown("UIPersonalInfoRoot/dialog_selfinfo"));
                 Assert.False(Shown("UIPersonalInfoRoot/dialog_otherinfo"));
                 Assert.Equal("Ann Lee", Text("UIPersonalInfoRoot/dialog_selfinfo/Label_name"));
 
                 GameObject.Find("Game").SendMessage("SystemMessageHandler", "101:file://" + shot);
-                Until(() => File.Exists(kept) && Find("UIPersonalInfoRoot/dialog_selfinfo/Texture_head").GetComponent<UITexture>().mainTexture.name == "1_" + me + ".jpg");
+                UntilServed(() => File.Exists(kept) && Find("UIPersonalInfoRoot/dialog_selfinfo/Texture_head").GetComponent<UITexture>().mainTexture.name == "1_" + me + ".jpg");
                 Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(kept));
             }
             finally
@@ -115,17 +127,17 @@ namespace Tests
             EnterHall("alice");
             long me = server.State.FindAccount("alice").RoleId;
             UIControllerProvider.GetPersonalInfoController().SetPendingPlayer(me);
-            Until(() => Shown("UIPersonalInfoRoot/dialog_selfinfo"));
+            UntilServed(() => Shown("UIPersonalInfoRoot/dialog_selfinfo"));
             Click("UIPersonalInfoRoot/dialog_selfinfo/Button_modifyname");
             Assert.True(Shown("UIPersonalInfoRoot/dialog_modifyname"));
             Type("UIPersonalInfoRoot/dialog_modifyname/Input_name", "Ann Bell");
             Click("UIPersonalInfoRoot/dialog_modifyname/Button_confirm");
-            Until(() => !Shown("UIPersonalInfoRoot/dialog_modifyname"));
+            UntilServed(() => !Shown("UIPersonalInfoRoot/dialog_modifyname"));
             Assert.Equal("Ann Bell", Text("UIPersonalInfoRoot/dialog_selfinfo/Label_notify"));
             Assert.Equal("Ann Bell", server.State.Roles[me].Name);
 
             Click("UIPersonalInfoRoot/dialog_selfinfo/Button_formername");
-            Until(() => Shown("UIPersonalInfoRoot/dialog_formername"));
+            UntilServed(() => Shown("UIPersonalInfoRoot/dialog_formername"));
             Assert.Equal("Ann Lee", Text("UIPersonalInfoRoot/dialog_formername/Label_names"));
         }
 
@@ -134,7 +146,7 @@ namespace Tests
         {
             EnterHall("alice");
             UIControllerProvider.GetRankController().ShowRank(true, UU.RankKind.g);
-            Until(() => Shown("UIRankRoot/dialog_rank"));
+            UntilServed(() => Shown("UIRankRoot/dialog_rank"));
             Assert.Equal("g", Text("UIRankRoot/dialog_rank/Label_table"));
             Click("UIRankRoot/dialog_rank/Button_next");
             Assert.Equal("b", Text("UIRankRoot/dialog_rank/Label_table"));
