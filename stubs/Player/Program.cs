@@ -1,8 +1,10 @@
 // Stand-in for the Unity player: it opens the first scene (a GameObject carrying the game's start component,
 // Game), runs the frame loop at 30 frames a second, prints the active UI as text and takes typed commands from
 // standard input or a script file:
-//   show                  print the active objects, with their labels' and inputs' text, their buttons and check boxes
-//   click <path>          deliver a click to the object at that path, as NGUI does
+//   show                  print the active objects, with their labels' and inputs' text, their buttons (greyed
+//                         when their button component is off) and check boxes
+//   click <path>          deliver a click to the object at that path, as NGUI does; a name in the path
+//                         followed by [N] is the Nth of the active objects of that name there (rows of a list)
 //   type <path> <text>    set the text of the input at that path
 //   key <KeyCode>         press and release a key
 //   wait <seconds>        let the game run
@@ -11,8 +13,10 @@
 // --update <url> (the update folder, file:// or http:// on this machine: the game patches from it at the start).
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 
@@ -127,8 +131,32 @@ namespace Player
 
         static GameObject Find(string path)
         {
+            List<Transform> roots = new List<Transform>();
             foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
-                if (PathOf(go.transform) == path) return go;
+                if (go.transform.parent == null) roots.Add(go.transform);
+            return Find(roots, path.Split('/'), 0);
+        }
+
+        /// <summary>The active object below one of the candidates that the path's segments from i name; a
+        /// segment "name[N]" takes only the Nth (from 1) of the active objects of that name there.</summary>
+        static GameObject Find(List<Transform> candidates, string[] segments, int i)
+        {
+            Match indexed = Regex.Match(segments[i], @"^(.*)\[(\d+)\]$");
+            string name = indexed.Success ? indexed.Groups[1].Value : segments[i];
+            List<Transform> named = candidates.FindAll(t => t.name == name && t.gameObject.activeInHierarchy);
+            if (indexed.Success)
+            {
+                int n = int.Parse(indexed.Groups[2].Value);
+                named = n >= 1 && n <= named.Count ? named.GetRange(n - 1, 1) : new List<Transform>();
+            }
+            foreach (Transform t in named)
+            {
+                if (i == segments.Length - 1) return t.gameObject;
+                List<Transform> children = new List<Transform>();
+                foreach (Transform child in t) children.Add(child);
+                GameObject found = Find(children, segments, i + 1);
+                if (found != null) return found;
+            }
             return null;
         }
 
@@ -152,7 +180,9 @@ namespace Player
             UIInput input = t.GetComponent<UIInput>();
             if (label != null) text.Append(" \"").Append(label.text).Append('"');
             if (input != null) text.Append(" [input \"").Append(input.text).Append("\"]");
-            if (t.GetComponent<UIButton>() != null || t.GetComponent<UIImageButton>() != null) text.Append(" [button]");
+            UIButton button = t.GetComponent<UIButton>();
+            if (button != null && !button.enabled) text.Append(" [button, greyed]");
+            else if (button != null || t.GetComponent<UIImageButton>() != null) text.Append(" [button]");
             UICheckbox checkbox = t.GetComponent<UICheckbox>();
             if (checkbox != null) text.Append(checkbox.isChecked ? " [x]" : " [ ]");
             text.AppendLine();

@@ -2,7 +2,8 @@
 // http:// URLs on this machine) at the start of the next frame; a bundle is the downloaded bytes, and a bundle
 // whose text starts with "#layout" carries an interface level. Levels are built from their layout, a text file
 // of one object a line: its path from the level's root, then its components' type names, each optionally
-// followed by field=value settings ("active=false" or "tag=..." before the first type set the object itself).
+// followed by field=value settings ("active=false" or "tag=..." before the first type set the object itself; a
+// vector is written x,y,z).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -282,10 +283,19 @@ namespace UnityEngine
                 result = go == null ? null : type == typeof(GameObject) ? (object)go : go.GetComponent(type);
             }
             else if (type.IsEnum) result = Enum.Parse(type, value);
+            else if (type == typeof(Vector3)) result = ParseVector3(value);
             else result = Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
             if (field != null) field.SetValue(target, result);
             else property.SetValue(target, result);
             return true;
+        }
+
+        /// <summary>A vector written "x,y,z".</summary>
+        static Vector3 ParseVector3(string value)
+        {
+            string[] parts = value.Split(',');
+            Func<int, float> at = i => float.Parse(parts[i], System.Globalization.CultureInfo.InvariantCulture);
+            return new Vector3(at(0), at(1), at(2));
         }
 
         /// <summary>Set once the game asked to quit.</summary>

@@ -82,5 +82,10 @@ namespace UnityEngine
             return float.TryParse(GetString(key, null), System.Globalization.NumberStyles.Float,
                 System.Globalization.CultureInfo.InvariantCulture, out value) ? value : defaultValue;
         }
+
+        public static void SetFloat(string key, float value)
+        {
+            Values[key] = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 }

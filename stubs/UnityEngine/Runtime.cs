@@ -184,7 +184,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        Tab = 9,
+        Tab = 9, Escape = 27,
         Mouse0 = 323, Mouse1,
         Space = 32,
         A = 97, D = 100, S = 115, W = 119,
