@@ -98,15 +98,23 @@ public class Game : MonoBehaviour
 	IEnumerator Start()
 	{
 		LANRAREL.CommandList.RegisterCommands();
+		bool updated = false;
 		if (DownloadPaths.p() != "file://" + DownloadPaths.c())
 		{
 			BundleDownloader patcher = BundleDownloader.GetInstance();
 			yield return StartCoroutine(patcher.DownloadManifest());
+			updated = patcher.HasItemDownLoad();
 			yield return StartCoroutine(patcher.RunUpdate());
 		}
 		yield return StartCoroutine(Metadata.Config.DownloadAll());
 		yield return StartCoroutine(Metadata.Template.DownloadAll());
+		App.Avatars.NonDanceActionManager.Instance().LoadTemplates();
 		yield return StartCoroutine(InterfaceBundle.LoadInterfaces());
+		if (updated)
+		{
+			// What the update brought is told before the login.
+			yield return StartCoroutine(Data.UIControllerProvider.GetUpdateInfoController().WaitForUpdateInfo());
+		}
 		CurProgress = 1f;
 		App.MessageDispatcher.AddProtocolHandler("Game", LANRAREL.UserLogin_Re.PROTOCOL_TYPE, 1000, _OnLoginAnswer);
 		App.Avatars.LoginWorld2.Enter(true);
@@ -121,12 +129,34 @@ public class Game : MonoBehaviour
 	{
 		if (NetworkState == LANRAREL.NetworkState.Offline)
 		{
+			_PlayOffline(user);
 			App.Avatars.RoleCreateRoom2.Enter();
 			return;
 		}
 		LANRAREL.IO.ActiveIO.Connect(host, port);
 		StartCoroutine(_lpfnLogin(user, password));
 	}
+
+	/// <summary>
+	/// Offline no server holds a role: the player plays one of the local session, dressed as the first
+	/// role pattern, so that the world is entered as with a role.
+	/// </summary>
+	private static void _PlayOffline(string user)
+	{
+		Metadata.RoleCreateConfig.RoleCreatePattern pattern = Metadata.Config.Item<Metadata.RoleCreateConfig>().patterns[0];
+		LANRAREL.Rpcdata.PlayerBriefInfo info = new LANRAREL.Rpcdata.PlayerBriefInfo { name = new LANRAREL.Common.Octets(user) };
+		foreach (int id in new int[] { pattern.head, pattern.face, pattern.upper, pattern.lower, pattern.foot })
+		{
+			info.equipment.Add(new LANRAREL.Rpcdata.GInventory { id = id });
+		}
+		Data.Session.GetInstance().SetRoleId(OfflineRoleId);
+		new App.Avatars.LocalPlayer(user, pattern.gender).ApplyBriefInfo(info);
+	}
+
+	/// <summary>
+	/// The role id of the offline session's one role.
+	/// </summary>
+	private const long OfflineRoleId = 1;
 
 	private static IEnumerator _lpfnLogin(string user, string password)
 	{
@@ -173,6 +203,11 @@ public class Game : MonoBehaviour
 	void Update()
 	{
 		LANRAREL.IO.ActiveIO.Dispatch();
+		// The back button (the Escape key) closes the top dialog, or asks to leave when none is open.
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			Data.UIControllerProvider.GetMainMenuController().HandleBackButton();
+		}
 		WebItem[] finalized;
 		lock (_finalized)
 		{

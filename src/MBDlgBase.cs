@@ -43,6 +43,17 @@ public class MBDlgBase : MonoBehaviour
 			_ctrlGroup = gameObject.AddComponent<UICtrlGroup>();
 		}
 		_ctrlGroup.Init(name);
+		Transform backdrop = transform.Find("ModelPanel");
+		if (backdrop != null)
+		{
+			UIEventListener.Get(backdrop.gameObject).onClick = delegate(GameObject go)
+			{
+				if (ClickModalPanelToClose)
+				{
+					Show(false);
+				}
+			};
+		}
 		OnPreInit();
 		OnPostInit();
 		IsReady = true;
@@ -88,21 +99,11 @@ public class MBDlgBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the dialog over its backdrop, the child named "ModelPanel" (Popup.ModelPanelName).
+	/// Shows the dialog over its backdrop, the child named "ModelPanel" (Popup.ModelPanelName), whose
+	/// click Init joined to ClickModalPanelToClose.
 	/// </summary>
 	public void DoModal()
 	{
-		Transform backdrop = transform.Find("ModelPanel");
-		if (backdrop != null)
-		{
-			UIEventListener.Get(backdrop.gameObject).onClick = delegate(GameObject go)
-			{
-				if (ClickModalPanelToClose)
-				{
-					Show(false);
-				}
-			};
-		}
 		Show(true);
 	}
 

@@ -61,7 +61,7 @@ public class UIMenuListItem : UIListItemBase
             }
 
             // Runs the command first, then closes whichever side panels are open.
-            Chat.MainMenuController ac = UIControllerManager.GetUIController<Chat.MainMenuController>("UIMainMenuController");
+            Chat.MainMenuController ac = Data.UIControllerProvider.GetMainMenuController();
             if (ac.IsRightPanelOpen())
             {
                 ac.ClickRightButton();

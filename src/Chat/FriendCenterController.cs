@@ -3,22 +3,25 @@ namespace Chat
     using Data;
 
     /// <summary>
-    /// The friend center screen's controller.
+    /// The friend center's controller: the player starts and stops meeting other players; while a
+    /// meeting is on, the navigation page's meet button shows it (FriendCenterConfig's words) and
+    /// stops it when clicked.
     /// </summary>
     public class FriendCenterController : UIControllerBase
     {
-        private bool shown;
+        private bool meeting;
 
         public FriendCenterController(string name) : base(name)
         {
         }
 
         /// <summary>
-        /// Opens the friend center when closed, closes it when open.
+        /// Starts meeting when none is on, stops it when one is.
         /// </summary>
         public void c()
         {
-            shown = !shown;
+            meeting = !meeting;
+            UIControllerProvider.GetNavigationPageController().UpdateMeetButton(meeting, true);
         }
     }
 }

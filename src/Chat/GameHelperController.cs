@@ -1,14 +1,14 @@
 namespace Chat
 {
+    using App;
     using Data;
+    using UnityEngine;
 
     /// <summary>
-    /// The game helper screen's controller.
+    /// The game helper screen's controller: the help screen (UIGameHelperRoot) and its dialog.
     /// </summary>
     public class GameHelperController : UIControllerBase
     {
-        private bool shown;
-
         public GameHelperController(string name) : base(name)
         {
         }
@@ -18,7 +18,17 @@ namespace Chat
         /// </summary>
         public void a(bool show)
         {
-            shown = show;
+            if (show)
+            {
+                UIComponentLoader.GetInstance().Show(typeof(UIGameHelperRoot), delegate(Component root)
+                {
+                    root.gameObject.GetComponentsInChildren<UIGameHelperDlg>(true)[0].Show(true);
+                });
+            }
+            else
+            {
+                NGUITools.SetActive(UIRootObjectMananger.GetRoot("UIGameHelperRoot"), false);
+            }
         }
     }
 }

@@ -73,16 +73,34 @@ namespace Chat
     {
       dialogStates.Clear();
       dialogStates.Add("dialog_chat", true);
+      menuItems = null;
       FocusHelper.onFocusTypeChanged += OnFocusTypeChanged;
       showActions = true;
       NonDanceActionManager.Instance().onCleared += RefreshActionList;
       actionItems.Add(new UIComponentLoader.ActionItem(UIComponentLoader.GetInstance().g));
+      Inventory.RefreshEvents.AddListener(new Action<int>(OnTaskChanged));
+      Inventory.RefreshEvents.AddListener(new Action(RefreshTaskGuideButtons));
     }
 
     public override void UnregisterEvents()
     {
       FocusHelper.onFocusTypeChanged -= OnFocusTypeChanged;
       NonDanceActionManager.Instance().onCleared -= RefreshActionList;
+      Inventory.RefreshEvents.RemoveListener(new Action<int>(OnTaskChanged));
+      Inventory.RefreshEvents.RemoveListener(new Action(RefreshTaskGuideButtons));
+    }
+
+    private void OnTaskChanged(int id)
+    {
+      RefreshTaskGuideButtons();
+    }
+
+    /// <summary>
+    /// The task guide's button, which the player guide points at; null before the menu is loaded.
+    /// </summary>
+    public UIButton GetTaskGuideButton()
+    {
+      return taskGuideButton;
     }
 
     private void OnActionMenuToggled(bool opened)
@@ -144,7 +162,7 @@ namespace Chat
 
     public void RefreshTaskGuideButtons()
     {
-      if (leftDialog.IsShow())
+      if (leftDialog != null && leftDialog.IsShow())
       {
         var allStars = TaskRegistry.GetInstance().GetTasks().Values;
         if (ExtendedEnumerable.Any(allStars, IsAirEntry))
@@ -344,7 +362,7 @@ namespace Chat
         ConfirmSwitch(text, () =>
                  {
                    GameLoop.m();
-                   WaitHallController wd = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController");
+                   WaitHallController wd = UIControllerProvider.GetWaitHallController();
                    wd.c(true);
                  });
       }
@@ -368,7 +386,7 @@ namespace Chat
         ConfirmSwitch(text, () =>
                  {
                    GameLoop.m();
-                   WaitHallController wd = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController");
+                   WaitHallController wd = UIControllerProvider.GetWaitHallController();
                    wd.c(true);
                  });
       }
@@ -434,31 +452,31 @@ namespace Chat
 
     private static void OnItemBag(object context)
     {
-      ItemBagController itemBag = UIControllerManager.GetUIController<ItemBagController>("UIItemBagController");
+      ItemBagController itemBag = UIControllerProvider.GetItemBagController();
       itemBag.SetVisible(!itemBag.IsShown());
     }
 
     private static void OnShop(object context)
     {
-      ShopController shop = UIControllerManager.GetUIController<ShopController>("UIShopController");
+      ShopController shop = UIControllerProvider.GetShopController();
       shop.SetVisible(!shop.IsShowing());
     }
 
     private static void OnRank(object context)
     {
-      RankController rank = UIControllerManager.GetUIController<RankController>("UIRankController");
+      RankController rank = UIControllerProvider.GetRankController();
       rank.ShowRank(!rank.IsRankVisible(), UU.RankKind.g);
     }
 
     private static void OnSocial(object context)
     {
-      SocialController social = UIControllerManager.GetUIController<SocialController>("UISocialController");
+      SocialController social = UIControllerProvider.GetSocialController();
       social.ShowSocialView(!social.IsSocialVisible());
     }
 
     private static void OnLineFriend(object context)
     {
-      SocialController social = UIControllerManager.GetUIController<SocialController>("UISocialController");
+      SocialController social = UIControllerProvider.GetSocialController();
       if (!social.IsLineFriendListShown())
       {
         App.Avatars.Logger.Info("UIMainMenuController：OnLineFriendOpen---start FetchPlatformFriendList time:{0}",
@@ -473,13 +491,13 @@ namespace Chat
 
     private static void OnTask(object context)
     {
-      TaskController task = UIControllerManager.GetUIController<TaskController>("UITaskController");
+      TaskController task = UIControllerProvider.GetTaskController();
       task.a(!task.d(), 0);
     }
 
     private static void OnPersonalInfo(object context)
     {
-      PersonalInfoController info = UIControllerManager.GetUIController<PersonalInfoController>("UIPersonalInfoController");
+      PersonalInfoController info = UIControllerProvider.GetPersonalInfoController();
       if (!info.SelfInfoVisible())
       {
         info.SetPendingPlayer(LocalPlayer.GetInstance().d());
@@ -499,7 +517,7 @@ namespace Chat
       }
       else if (LocalPlayer.GetInstance().t() == 0)
       {
-        CoupleController couple = UIControllerManager.GetUIController<CoupleController>("UICoupleController");
+        CoupleController couple = UIControllerProvider.GetCoupleController();
         if (couple != null)
         {
           couple.c(LocalPlayer.GetInstance().d(), false);
@@ -507,7 +525,7 @@ namespace Chat
       }
       else
       {
-        PersonalInfoController info = UIControllerManager.GetUIController<PersonalInfoController>("UIPersonalInfoController");
+        PersonalInfoController info = UIControllerProvider.GetPersonalInfoController();
         if (info != null)
         {
           info.RegisterPersonalInfoView();
@@ -517,25 +535,25 @@ namespace Chat
 
     private static void OnOption(object context)
     {
-      SystemSettingController setting = UIControllerManager.GetUIController<SystemSettingController>("UISystemSettingController");
+      SystemSettingController setting = UIControllerProvider.GetSystemSettingController();
       setting.dzp(!setting.j());
     }
 
     private static void OnMail(object context)
     {
-      MailController mail = UIControllerManager.GetUIController<MailController>("UIMailController");
+      MailController mail = UIControllerProvider.GetMailController();
       mail.SetVisible(!mail.IsVisible);
     }
 
     private static void OnVip(object context)
     {
-      VipController vip = UIControllerManager.GetUIController<VipController>("UIVIPController");
+      VipController vip = UIControllerProvider.GetVipController();
       vip.ShowVip(!vip.IsVipVisible());
     }
 
     private static void OnActivity(object context)
     {
-      ActivityMainController activity = UIControllerManager.GetUIController<ActivityMainController>("UIActivityMainController");
+      ActivityMainController activity = UIControllerProvider.GetActivityMainController();
       activity.c();
     }
 
@@ -578,7 +596,7 @@ namespace Chat
 
     private static void OnFriendCenter(object context)
     {
-      FriendCenterController friendCenter = UIControllerManager.GetUIController<FriendCenterController>("UIFriendCenterController");
+      FriendCenterController friendCenter = UIControllerProvider.GetFriendCenterController();
       if (friendCenter != null)
       {
         friendCenter.c();
@@ -597,7 +615,7 @@ namespace Chat
 
     private static void OnCareer(object context)
     {
-      ChapterController chapter = UIControllerManager.GetUIController<ChapterController>("UIChapterController");
+      ChapterController chapter = UIControllerProvider.GetChapterController();
       if (chapter.d() || chapter.c())
       {
         chapter.f();
@@ -766,19 +784,30 @@ namespace Chat
       return pair.Value.b() == Element.Water;
     }
 
-    private static void OnLeftExpandClick(GameObject sender)
+    private void OnLeftExpandClick(GameObject sender)
     {
       GlitterManager.GetInstance().Dispatch("SpandMenu");
+      PlayPanelTween(leftTween, !IsLeftPanelOpen());
     }
 
-    private static void OnRightExpandClick(GameObject sender)
+    private void OnRightExpandClick(GameObject sender)
     {
       GlitterManager.GetInstance().Dispatch("SpandActionMenu");
+      PlayPanelTween(rightTween, !IsRightPanelOpen());
+    }
+
+    /// <summary>
+    /// Slides a panel open (its tween forward) or closed (backward), from where it stands.
+    /// </summary>
+    private static void PlayPanelTween(TweenPosition tween, bool open)
+    {
+      tween.direction = open ? Direction.Forward : Direction.Backward;
+      tween.enabled = true;
     }
 
     private static void OnOpenLellowStarList(GameObject sender)
     {
-      TaskController taskController = UIControllerManager.GetUIController<TaskController>("UITaskController");
+      TaskController taskController = UIControllerProvider.GetTaskController();
       if (ExtendedEnumerable.Any(TaskRegistry.GetInstance().GetTasks().Values, IsAirEntry))
       {
         taskController.a(true, ExtendedEnumerable.FirstOrDefault(TaskRegistry.GetInstance().GetTasks(), IsAirPair, default(KeyValuePair<int, TaskEntry>)).Key);

@@ -26,9 +26,9 @@ namespace Chat
             // "NavigationPage" action menu.
             PageItems.Add(new UIComponentLoader.ActionItem(UIComponentLoader.GetInstance().g));
 
-            // The liveness controller is registered here, so ShowLiveness and HideLiveness only
-            // find it once this page controller exists; until then both do nothing.
-            UIControllerManager.AddUIController(new LivenessController("UILivenessController"));
+            // The liveness controller is made with the page, so that it hears the liveness events
+            // from the start.
+            UIControllerProvider.GetLivenessController();
         }
 
         public override IEnumerator LoadView()
@@ -139,7 +139,7 @@ namespace Chat
         /// </summary>
         public void OpenChapterController()
         {
-            ChapterController m = UIControllerManager.GetUIController<ChapterController>("UIChapterController");
+            ChapterController m = UIControllerProvider.GetChapterController();
             if (m.d() || m.c())
             {
                 m.f();
@@ -149,21 +149,21 @@ namespace Chat
                 m.a(-1, -1, -1);
             }
 
-            MainMenuController o = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
+            MainMenuController o = UIControllerProvider.GetMainMenuController();
             o.ClickLeftBack();
         }
 
         public void OpenWaitHall()
         {
-            UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController").l();
-            MainMenuController m = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
+            UIControllerProvider.GetWaitHallController().l();
+            MainMenuController m = UIControllerProvider.GetMainMenuController();
             m.ClickLeftBack();
         }
 
         public void OpenWaitHallLocked()
         {
-            UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController").b(true);
-            MainMenuController m = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
+            UIControllerProvider.GetWaitHallController().b(true);
+            MainMenuController m = UIControllerProvider.GetMainMenuController();
             m.ClickLeftBack();
         }
 
@@ -172,26 +172,26 @@ namespace Chat
         /// </summary>
         public void OpenShop()
         {
-            ShopController m = UIControllerManager.GetUIController<ShopController>("UIShopController");
+            ShopController m = UIControllerProvider.GetShopController();
             m.SetVisible(!m.IsShowing());
-            MainMenuController o = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
+            MainMenuController o = UIControllerProvider.GetMainMenuController();
             o.ClickLeftBack();
         }
 
         public void OpenRank()
         {
-            RankController m = UIControllerManager.GetUIController<RankController>("UIRankController");
+            RankController m = UIControllerProvider.GetRankController();
             // Like the shop, this toggles the rank window and selects table g when it opens.
             m.ShowRank(!m.IsRankVisible(), UU.RankKind.g);
-            MainMenuController o = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
+            MainMenuController o = UIControllerProvider.GetMainMenuController();
             o.ClickLeftBack();
         }
 
         public void OpenActivity()
         {
-            ActivityMainController m = UIControllerManager.GetUIController<ActivityMainController>("UIActivityMainController");
+            ActivityMainController m = UIControllerProvider.GetActivityMainController();
             m.c();
-            MainMenuController o = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
+            MainMenuController o = UIControllerProvider.GetMainMenuController();
             o.ClickLeftBack();
         }
 
@@ -201,15 +201,15 @@ namespace Chat
 
         public void OpenActivityFromMenu()
         {
-            ActivityMainController m = UIControllerManager.GetUIController<ActivityMainController>("UIActivityMainController");
+            ActivityMainController m = UIControllerProvider.GetActivityMainController();
             m.c();
-            MainMenuController o = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
+            MainMenuController o = UIControllerProvider.GetMainMenuController();
             o.ClickLeftBack();
         }
 
         public void ShowLiveness()
         {
-            LivenessController m = UIControllerManager.GetUIController<LivenessController>("UILivenessController");
+            LivenessController m = UIControllerProvider.GetLivenessController();
             if (m != null)
             {
                 m.OpenLiveness();
@@ -218,7 +218,7 @@ namespace Chat
 
         public void HideLiveness()
         {
-            LivenessController m = UIControllerManager.GetUIController<LivenessController>("UILivenessController");
+            LivenessController m = UIControllerProvider.GetLivenessController();
             if (m != null)
             {
                 m.ResetState();

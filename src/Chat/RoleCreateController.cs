@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using App;
 using App.Avatars;
+using Data;
 using Metadata;
 using UnityEngine;
 
@@ -199,7 +200,7 @@ namespace Chat
 		{
 			if (m_RoleCreateRoom.IsSelecting)
 			{
-				UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController").OnQuitRequested();
+				UIControllerProvider.GetMainMenuController().OnQuitRequested();
 			}
 			else
 			{

@@ -1,13 +1,16 @@
 namespace Chat
 {
+    using App;
     using Data;
+    using UnityEngine;
 
     /// <summary>
-    /// The system settings screen's controller.
+    /// The system settings screen's controller: the settings are the VolumeSettings, kept with the
+    /// player's preferences.
     /// </summary>
     public class SystemSettingController : UIControllerBase
     {
-        private bool shown;
+        private UISystemSettingRoot root;
 
         public SystemSettingController(string name) : base(name)
         {
@@ -18,7 +21,14 @@ namespace Chat
         /// </summary>
         public void dzp(bool show)
         {
-            shown = show;
+            if (show)
+            {
+                UIComponentLoader.GetInstance().Load(typeof(UISystemSettingRoot), delegate(Component component) { root.Show(true); });
+            }
+            else if (root != null)
+            {
+                root.Show(false);
+            }
         }
 
         /// <summary>
@@ -26,7 +36,13 @@ namespace Chat
         /// </summary>
         public bool j()
         {
-            return shown;
+            return root != null && root.Visible;
+        }
+
+        public void SetRoot(UISystemSettingRoot settingRoot)
+        {
+            root = settingRoot;
+            hasView = root != null;
         }
     }
 }

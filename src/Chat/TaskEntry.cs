@@ -25,4 +25,13 @@ public class TaskEntry
     {
         return state;
     }
+
+    /// <summary>
+    /// The task and its state as the screens list it: "Task id: state".
+    /// </summary>
+    public string Describe()
+    {
+        string text = state == Element.Air ? "completed" : state == Element.Earth ? "in progress" : "new";
+        return "Task " + id + ": " + text;
+    }
 }

@@ -1,17 +1,17 @@
-using System.Collections.Generic;
 using Chat;
+using Data;
 using UnityEngine;
 
 /// <summary>
-/// Root of the liveness (daily activity) screen: a dialog whose entries are redrawn when the
-/// liveness of an entry, a task or an award changes.
+/// Root of the liveness (daily activity) screen: a dialog listing the role's tasks, the entries whose
+/// completion makes the day's liveness; it is redrawn when the liveness of an entry, a task or an
+/// award changes.
 /// </summary>
 public class UILivenessRoot : MBRootBase
 {
     private MBDlgBase _dialog;
     private UILabel _labelLiveness;
-    private List<int> _changedEntries = new List<int>();
-    private List<int> _changedAwards = new List<int>();
+    private LivenessController _controller;
 
     protected override void OnPreInit()
     {
@@ -22,7 +22,8 @@ public class UILivenessRoot : MBRootBase
     {
         _labelLiveness = _dialog.GetDlgItem<UILabel>("Label_liveness");
         _dialog.GetEventHandler("Button_close").onClick = delegate(GameObject go) { _dialog.Show(false); };
-        UIControllerManager.GetUIController<LivenessController>("UILivenessController").SetLivenessRoot(this);
+        _controller = UIControllerProvider.GetLivenessController();
+        _controller.SetLivenessRoot(this);
     }
 
     public void ShowLiveness()
@@ -36,9 +37,7 @@ public class UILivenessRoot : MBRootBase
     /// </summary>
     public void Refresh()
     {
-        _changedEntries.Clear();
-        _changedAwards.Clear();
-        _labelLiveness.text = string.Empty;
+        _labelLiveness.text = TaskRegistry.GetInstance().Describe();
     }
 
     /// <summary>
@@ -46,11 +45,7 @@ public class UILivenessRoot : MBRootBase
     /// </summary>
     public void Refresh(int id)
     {
-        if (!_changedEntries.Contains(id))
-        {
-            _changedEntries.Add(id);
-        }
-        _labelLiveness.text = string.Join(",", _changedEntries);
+        Refresh();
     }
 
     /// <summary>
@@ -58,14 +53,14 @@ public class UILivenessRoot : MBRootBase
     /// </summary>
     public void RefreshAward(int id)
     {
-        if (!_changedAwards.Contains(id))
-        {
-            _changedAwards.Add(id);
-        }
+        Refresh();
     }
 
     void OnDestroy()
     {
-        UIControllerManager.GetUIController<LivenessController>("UILivenessController").SetLivenessRoot(null);
+        if (_controller != null)
+        {
+            _controller.SetLivenessRoot(null);
+        }
     }
 }

@@ -634,6 +634,19 @@ namespace Data
             return controller;
         }
 
+        public static LivenessController GetLivenessController()
+        {
+            string name = "UILivenessController";
+            LivenessController controller = UIControllerManager.GetUIController<LivenessController>(name);
+            if (controller == null)
+            {
+                UIControllerManager.RemoveUIController(name);
+                controller = new LivenessController(name);
+                UIControllerManager.AddUIController(controller);
+            }
+            return controller;
+        }
+
         public static UpdateInfoController GetUpdateInfoController()
         {
             string name = "UIUpdateInfoController";

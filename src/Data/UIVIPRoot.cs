@@ -1,3 +1,4 @@
+using App.Avatars;
 using Data;
 using UnityEngine;
 
@@ -12,6 +13,7 @@ namespace Framework
         private MBDlgBase _vipDialog;
         private MBDlgBase _awardDialog;
         private MBDlgBase _settingDialog;
+        private UILabel _labelVipLevel;
         private UILabel _labelAwardLevel;
         private UILabel _labelAwardState;
         private VipController _controller;
@@ -33,6 +35,7 @@ namespace Framework
             }
             _vipDialog.GetEventHandler("Button_setting").onClick = delegate(GameObject go) { _controller.ShowVipSetting(); };
             _vipDialog.GetEventHandler("Button_close").onClick = delegate(GameObject go) { _controller.ShowVip(false); };
+            _labelVipLevel = _vipDialog.GetDlgItem<UILabel>("Label_level");
             _labelAwardLevel = _awardDialog.GetDlgItem<UILabel>("Label_level");
             _labelAwardState = _awardDialog.GetDlgItem<UILabel>("Label_state");
             _awardDialog.ClickModalPanelToClose = true;
@@ -68,10 +71,12 @@ namespace Framework
         }
 
         /// <summary>
-        /// Each level's award button stays lit while its award can still be received.
+        /// The player's VIP level; each level's award button stays lit while its award can still be
+        /// received.
         /// </summary>
         public void UpdateInfo()
         {
+            _labelVipLevel.text = "VIP " + LocalPlayer.GetInstance().GetMaxVipLevel();
             for (int i = 0; _vipDialog.GetDlgItem("Button_award" + i) != null; i++)
             {
                 Transform available = _vipDialog.GetDlgItem("Button_award" + i).transform.Find("Sprite_available");
@@ -80,12 +85,13 @@ namespace Framework
         }
 
         /// <summary>
-        /// The award of that VIP level and whether it was received.
+        /// The award of that VIP level and whether it was received (VipController.CheckAwardState: 0
+        /// waiting, 1 above the player's level, 2 received).
         /// </summary>
         public void ShowAward(int level)
         {
-            _labelAwardLevel.text = level.ToString();
-            _labelAwardState.text = VipController.CheckAwardState(level).ToString();
+            _labelAwardLevel.text = "VIP " + level;
+            _labelAwardState.text = new string[] { "Waiting for you", "Not reached yet", "Received" }[VipController.CheckAwardState(level)];
             _awardDialog.DoModal();
         }
     }

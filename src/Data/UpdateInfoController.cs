@@ -19,23 +19,17 @@ namespace Data
 
         /// <summary>
         /// Yields until the panel has loaded and then until it is hidden again, so a caller waits
-        /// out the whole time the panel is on screen.
+        /// out the whole time the panel is on screen; without the panel's level it ends at once.
         /// </summary>
         public IEnumerator WaitForUpdateInfo()
         {
-            bool loaded = false;
-            UIComponentLoader.GetInstance().Load(typeof(UIUpdateInfoRoot), delegate(Component obj)
+            // The root is set through SetUpdateInfoRoot while it loads; a missing level leaves it null.
+            yield return Game.StartCoroutine(UIComponentLoader.GetInstance().Load(typeof(UIUpdateInfoRoot)));
+            if (this.updateInfoRoot != null)
             {
-                // The root is expected to have been set through SetUpdateInfoRoot while it loaded;
-                // if it was not, the panel is not shown here.
-                if (this.updateInfoRoot != null)
-                {
-                    this.updateInfoRoot.Show();
-                }
-                loaded = true;
-            });
-            // Once loaded, a null root throws here.
-            while (!loaded || this.updateInfoRoot.Visible)
+                this.updateInfoRoot.Show();
+            }
+            while (this.IsRootVisible())
             {
                 yield return null;
             }

@@ -57,7 +57,18 @@ namespace Inventory
         }
 
         /// <summary>
-        /// Entering a world: the listeners read everything again.
+        /// A task changed: its listeners redraw it.
+        /// </summary>
+        public static void OnTaskChanged(int id)
+        {
+            if (taskChanged != null)
+            {
+                taskChanged(id);
+            }
+        }
+
+        /// <summary>
+        /// Entering a world, or the tasks read anew: the listeners read everything again.
         /// </summary>
         public static void a()
         {

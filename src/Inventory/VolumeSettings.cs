@@ -21,12 +21,18 @@ namespace Inventory
             return PlayerPrefs.GetFloat("SoundVolume", 1f);
         }
 
+        public static void SetVolume(float volume)
+        {
+            PlayerPrefs.SetFloat("SoundVolume", Mathf.Clamp01(volume));
+        }
+
         /// <summary>
         /// Set when the player chose to dance without the scene's objects.
         /// </summary>
         public static bool chp
         {
             get { return PlayerPrefs.GetInt("HideScene", 0) != 0; }
+            set { PlayerPrefs.SetInt("HideScene", value ? 1 : 0); }
         }
     }
 }

@@ -118,6 +118,12 @@ public class CommandList
 		Command.Register(3401, new GetAllDanceScoreRecord());
 		Command.Register(3403, new GetDanceScoreRecord());
 		Command.Register(4301, new WebTouchGetReward());
+		Command.Register(1400, new GetTaskInfo()); //<请求>玩家任务请求
+		Command.Register(1401, new GetTaskInfo_Re()); //<响应>玩家任务请求响应
+		Command.Register(1405, new VaryTaskNotify()); //<非响应>任务变化通知
+		Command.Register(1404, new FinishTaskNotify()); //<非响应>完成任务通知
+		Command.Register(2016, new PlayerVIPInfoUpdate()); //<请求>玩家VIP更新通知
+		Command.Register(2006, new PlayerLevelUp()); //<非响应>玩家升级通知
 #if UNDEFINED_MESSAGES
 		// Classes that no other file names and whose fields nothing tells: they are not written, so
 		// their registrations stay out of the build (README, "Messages not written").
@@ -143,8 +149,6 @@ public class CommandList
 		Command.Register(4081, new EquipmentGet()); //<请求>获取装备
 		Command.Register(2005, new MoneyNotify()); //<非响应>游戏币通知
 		Command.Register(1079, new StarRoundFullComboNotify()); //<非响应>点星所有轮次的FullCombo，通知消息
-		Command.Register(1400, new GetTaskInfo()); //<请求>玩家任务请求
-		Command.Register(1404, new FinishTaskNotify()); //<非响应>完成任务通知
 		Command.Register(2033, new PlayerScheduleAward()); //<请求>玩家领取进度奖励
 		Command.Register(1209, new PlayerLoadingPercentNotify()); //<非响应>玩家加载百分比通知
 		Command.Register(10001, new DebugGSCmd_Re()); //!<调试命令响应
@@ -167,7 +171,6 @@ public class CommandList
 		Command.Register(1207, new RoomActionAck()); //<非响应>通知玩家参与动作+Ack
 		Command.Register(4027, new MoneyBagOpenNotify()); //<通知>玩家打开货币袋通知
 		Command.Register(2020, new PlayerVIPAwardGet_Re());
-		Command.Register(2006, new PlayerLevelUp()); //<非响应>玩家升级通知
 		Command.Register(2200, new LoverPrivateNotify()); //<非响应>通知恋人关系信息
 		Command.Register(2034, new PlayerScheduleAward_Re());
 		Command.Register(2008, new BasicInfoUpdate()); //<请求>基础信息更新
@@ -221,7 +224,6 @@ public class CommandList
 		Command.Register(4067, new InventoryDesignActive());
 		Command.Register(10000, new DebugGSCmd()); //!<调试命令
 		Command.Register(2211, new LoverNotify()); //<非响应>通知恋爱值通知
-		Command.Register(1401, new GetTaskInfo_Re()); //<响应>玩家任务请求响应
 		Command.Register(1201, new RoomRandomEnter_Re());
 		Command.Register(1067, new PlayerVote());
 		Command.Register(1210, new RoomActionPerform()); //<请求>在下一阶段内，做某件事
@@ -229,12 +231,10 @@ public class CommandList
 		Command.Register(2013, new PlayerVIPLevelUp()); //<请求>玩家VIP升级
 		Command.Register(4026, new ShoppingCartGet_Re());
 		Command.Register(4023, new ShoppingCartDel());
-		Command.Register(1405, new VaryTaskNotify()); //<非响应>任务变化通知
 		Command.Register(4083, new EquipChangeNotify()); //<请求>通知装备更改
 		Command.Register(2205, new LoverForceBreakNotify()); //<非响应>恋人强制分手通知
 		Command.Register(2305, new AstrologyGoldStarConvert_Re());
 		Command.Register(2004, new BindCashNotify()); //<非响应>绑定点券通知
-		Command.Register(2016, new PlayerVIPInfoUpdate()); //<请求>玩家VIP更新通知
 		Command.Register(2303, new AstrologyNormalStarConvert_Re());
 		Command.Register(2007, new ExpNotify()); //<非响应>经验值通知
 		Command.Register(2019, new PlayerVIPAwardGet());

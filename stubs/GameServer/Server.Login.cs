@@ -52,6 +52,7 @@ namespace GameServer
                 }
             }
             session.Send(answer);
+            SendRoleNotices(session);
         }
 
         /// <summary>A first and a last name for the gender (1: female) that no role has, numbered once all are taken.</summary>
@@ -105,6 +106,7 @@ namespace GameServer
                 answer.roleinfo = role.BriefInfo();
             }
             session.Send(answer);
+            SendRoleNotices(session);
         }
     }
 }

@@ -30,6 +30,7 @@ namespace GameServer
         {
             AddItemAnswers();
             AddLoginAnswers();
+            AddProgressAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
         }
 
@@ -141,6 +142,7 @@ namespace GameServer
         private void OnSelectRole(Session session, SelectRole request)
         {
             State.Roles.TryGetValue(request.roleid, out session.Role);
+            SendRoleNotices(session);
         }
 
         public class Session

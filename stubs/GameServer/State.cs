@@ -64,6 +64,12 @@ namespace GameServer
         public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
         /// <summary>Amounts by currency type.</summary>
         public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
+        public int Level = 1;
+        public int VipLevel;
+        /// <summary>The VIP awards taken: bit n for the award of VIP level n.</summary>
+        public int VipAwards;
+        /// <summary>The tasks held, by id, with their state (Server.TaskNew...); null until first asked for.</summary>
+        public SortedDictionary<int, int> Tasks;
 
         /// <summary>The role as the client's PlayerBriefInfo carries it.</summary>
         public PlayerBriefInfo BriefInfo()

@@ -83,11 +83,15 @@ namespace App.Avatars
 		}
 
 		/// <summary>
-		/// Fills the lookup tables from metadata. Duplicate single-template commands make
-		/// Dictionary.Add throw, and a second call without clearing throws for the same reason.
+		/// Fills the lookup tables from metadata, in place of what an earlier load put there (the game
+		/// loads them with each download of the templates). Duplicate single-template commands make
+		/// Dictionary.Add throw.
 		/// </summary>
 		public void LoadTemplates()
 		{
+			this.singleTemplates.Clear();
+			this.interactiveTemplates.Clear();
+			this.MarkCacheDirty();
 			IEnumerator<Metadata.NonDanceActionSingleTemplate> enumerator = Metadata.Template.Items<Metadata.NonDanceActionSingleTemplate>().GetEnumerator();
 			{
 				while (enumerator.MoveNext())

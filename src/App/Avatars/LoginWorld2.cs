@@ -88,6 +88,7 @@ namespace App.Avatars
             // Fetching these controllers after the clear registers them again before the scene
             // load.
             UIComponentLoader.Clear();
+            UIControllerManager.ClearUIController();
             UIControllerProvider.GetPlayerGuideController();
             UIControllerProvider.GetStarTutorialController();
             UIControllerProvider.GetWaitingHintController();

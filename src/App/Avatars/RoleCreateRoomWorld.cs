@@ -18,13 +18,18 @@ namespace App.Avatars
     class RoleCreateRoom2 : GameWorld
     {
 		/// <summary>
-		/// The role-creation view is shown when no role exists yet, the waiting hall otherwise.
+		/// The role-creation view is shown when no role exists yet, the waiting hall otherwise; the main
+		/// menu and the navigation page go with the hall.
 		/// </summary>
 		private static void ShowRoleCreateOrHall(bool showRoleCreate)
 		{
 			RoleCreateController roleCreate = global::Data.UIControllerProvider.GetRoleCreateRoomController();
 			WaitHallController waitHall = global::Data.UIControllerProvider.GetWaitHallController();
 			roleCreate.SetVisible(showRoleCreate);
+			MainMenuController mainMenu = global::Data.UIControllerProvider.GetMainMenuController();
+			mainMenu.SetActionState(!showRoleCreate);
+			mainMenu.SetMenuVisible(!showRoleCreate);
+			global::Data.UIControllerProvider.GetNavigationPageController().ShowDialog(!showRoleCreate);
 			if (showRoleCreate)
 			{
 				waitHall.c(false);
@@ -107,6 +112,8 @@ namespace App.Avatars
                 global::Data.nnn.q(); 
 				// 请求申请者信息
 				global::Chat.G.p().n();
+				// The role's tasks, which the main menu's task guide shows.
+				TaskRegistry.GetInstance().Request();
 				
 				// 请求富文本系统消息
                 global::Inventory.RefreshEvents.a();

@@ -417,6 +417,33 @@ namespace App.Avatars {
             LocalPlayer.SetInstance(this);
             this.playerLayerMask = 1 << UnityEngine.LayerMask.NameToLayer("Player");
             this.SetEquipmentIds(new List<int>());
+            // The server's notices of the role itself: its VIP state and its new levels.
+            MessageDispatcher.AddCommandHandler("LocalPlayer", LANRAREL.PlayerVIPInfoUpdate.COMMAND_TYPE, MessageDispatcher.BaseLimit, this.OnVipInfo);
+            MessageDispatcher.AddCommandHandler("LocalPlayer", LANRAREL.PlayerLevelUp.COMMAND_TYPE, MessageDispatcher.BaseLimit, this.OnLevelUp);
+        }
+
+        /// <summary>
+        /// The VIP level, and which awards of the levels up to it were taken (bit n: level n).
+        /// </summary>
+        private bool OnVipInfo(LANRAREL.Command command) {
+            LANRAREL.PlayerVIPInfoUpdate info = (LANRAREL.PlayerVIPInfoUpdate)command;
+            this.vipLevel = info.viplevel;
+            this.VipAwardReceived = new bool[info.viplevel + 1];
+            for (int level = 0; level <= info.viplevel; level++) {
+                this.VipAwardReceived[level] = (info.awards & (1 << level)) != 0;
+            }
+            global::Data.UIControllerProvider.GetVipController().RefreshVipInfo();
+            return false;
+        }
+
+        /// <summary>
+        /// A new level, told with what it opens.
+        /// </summary>
+        private bool OnLevelUp(LANRAREL.Command command) {
+            int newLevel = ((LANRAREL.PlayerLevelUp)command).level;
+            this.SetLevel(newLevel);
+            global::Data.UIControllerProvider.GetLevelupHintController().ShowLevelHint(newLevel);
+            return false;
         }
 
         static LocalPlayer() {

@@ -37,6 +37,14 @@ namespace App.Transforms
 			BeginDownLoadFile();
 		}
 		
+		/// <summary>
+		/// Whether the manifest last downloaded lists files that are new or changed: an update to fetch.
+		/// </summary>
+		public bool HasItemDownLoad()
+		{
+			return _hasItemDownLoad;
+		}
+		
 		public IEnumerator ProcessPendingTasks()
 		{
 			while (this._remoteitemList.Count > 0 || this._remoteItem != null)
