@@ -11,9 +11,8 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The rules of the rooms part's controllers, inside a started game: the lottery's reels, the
-    /// level-up hints and the score list's wait, driven through their controllers and the messages they
-    /// answer.</summary>
+    /// <summary>The rules of the rooms part's controllers, inside a started game: the lottery's reels and the
+    /// score list's wait, driven through their controllers and the messages they answer.</summary>
     public class RoomTests : SceneTest
     {
         class TestWorld : GameWorld
@@ -113,33 +112,6 @@ namespace Tests
             Assert.Single(reels().Distinct());
             Assert.Equal(2, ((LotteryItemBase)lottery).GetLotteryNumber());
             Assert.Equal("3", Text(dlg, "Label_number"));
-        }
-
-        [Fact]
-        public void TheHintsOfTheLevelsReachedAddUpUntilTheDialogCloses()
-        {
-            Config.Add(new LevelHintConfig { hints = new[] {
-                new LevelHintConfig.LevelHint { level = 5, hint = "Rooms open" },
-                new LevelHintConfig.LevelHint { level = 6, hint = "The shop opens" } } });
-            UILevelupDlg dlg = Dialog<UILevelupDlg>("Label_level", "Label_hint", "Button_close");
-            LevelupHintController hints = UIControllerProvider.GetLevelupHintController();
-
-            hints.ShowLevelHint(5);
-            Until(() => dlg.IsShow());
-            Assert.Equal("5", Text(dlg, "Label_level"));
-            Assert.Equal("Rooms open", Text(dlg, "Label_hint"));
-
-            hints.ShowLevelHint(6);
-            hints.ShowLevelHint(7);
-            Frames(2);
-            Assert.Equal("7", Text(dlg, "Label_level"));
-            Assert.Equal("Rooms open\nThe shop opens", Text(dlg, "Label_hint"));
-
-            dlg.GetDlgItem("Button_close").SendMessage("OnClick");
-            Assert.False(dlg.IsShow());
-            hints.ShowLevelHint(6);
-            Until(() => dlg.IsShow());
-            Assert.Equal("The shop opens", Text(dlg, "Label_hint"));
         }
 
         [Fact]

@@ -45,7 +45,6 @@ namespace Tests
         {
             Config.Add(new ChatPrefixConfig { whisper = "W", bighorn = "B", system = "S", to = " to ", you = "you", speak = ": " });
             Config.Add(new MarryConfig { succeseBeCouple = "{0} and {1} are a couple" });
-            Config.Add(new VIPConfig { open_vip_system = false });
             new LocalPlayer("me", Gender.Female).a(42L);
             ChatRoomController chat = new ChatRoomController("UIChatController");
             UIControllerManager.AddUIController(chat);
