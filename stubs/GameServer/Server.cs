@@ -31,6 +31,7 @@ namespace GameServer
             AddItemAnswers();
             AddLoginAnswers();
             AddProgressAnswers();
+            AddChatAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
         }
 

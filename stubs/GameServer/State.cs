@@ -70,6 +70,8 @@ namespace GameServer
         public int VipAwards;
         /// <summary>The tasks held, by id, with their state (Server.TaskNew...); null until first asked for.</summary>
         public SortedDictionary<int, int> Tasks;
+        /// <summary>The mails of the system and of the players.</summary>
+        public readonly List<LANRAREL.Rpcdata.Mail> SystemMails = new List<LANRAREL.Rpcdata.Mail>(), UserMails = new List<LANRAREL.Rpcdata.Mail>();
 
         /// <summary>The role as the client's PlayerBriefInfo carries it.</summary>
         public PlayerBriefInfo BriefInfo()
