@@ -85,7 +85,7 @@ namespace Tests
             Until(() => bo.Last<MessageRecvRoom>() != null && Lines().Length == 1);
             Assert.Equal("hello", bo.Last<MessageRecvRoom>().message.content.getString());
             Assert.Equal("Ann Lee", bo.Last<MessageRecvRoom>().message.fromname.getString());
-            Assert.Equal("[-][[]Room[]][^FF58DF][@Ann Lee Player_2][-]:hello", Lines()[0].Trim());
+            Assert.Equal("[-][[]Room[]][common_vip_sprite_a0][^FF58DF][@Ann Lee Player_2][-]:hello", Lines()[0].Trim());
 
             // A whisper reaches the named player and comes back as "you to"; one to Ann is "to you".
             Type(Chat + "Input_to", "Bo");
@@ -112,7 +112,7 @@ namespace Tests
             Say("luxuryhorn", "lux");
             Say("smallhorn", "small");
             Until(() => Lines().Length == 7 && bo.Last<MessageRecvHugeSpeaker>().message.type == 4);
-            Assert.Equal("[-][[]Big horn[]][^FF58DF][@Ann Lee Player_2][-]:big", Lines()[4].Trim());
+            Assert.Equal("[-][[]Big horn[]][common_vip_sprite_a0][^FF58DF][@Ann Lee Player_2][-]:big", Lines()[4].Trim());
             Assert.StartsWith("[-][[]Luxury horn[]]", Lines()[5].Trim());
             Assert.StartsWith("[-][[]Small horn[]]", Lines()[6].Trim());
             Assert.Equal(new[] { 1, 2, 4 }, bo.Received.FindAll(p => p is MessageRecvHugeSpeaker).ConvertAll(p => ((MessageRecvHugeSpeaker)p).message.type));
