@@ -58,7 +58,11 @@ namespace App
         }
 
         private Dictionary<string, ActionMenu> _actionMenus = new Dictionary<string, ActionMenu>();
-        private bool _watchingActionMenus;
+        /// <summary>
+        /// The game whose coroutine watches the action menus; null while none does, or once that game is
+        /// gone.
+        /// </summary>
+        private Game _actionMenuWatcher;
         private static UIComponentLoader _instance = new UIComponentLoader();
         private Dictionary<string, int> _priorities = new Dictionary<string, int>();
         private bool _manifestLoaded;
@@ -164,9 +168,9 @@ namespace App
             menu.Callback = callback;
             _actionMenus[key] = menu;
             _UpdateActionMenu(menu);
-            if (!_watchingActionMenus)
+            if (_actionMenuWatcher == null)
             {
-                _watchingActionMenus = true;
+                _actionMenuWatcher = Game.Instance;
                 Game.StartCoroutine(_WatchActionMenus());
             }
         }
@@ -194,7 +198,7 @@ namespace App
                 }
                 yield return null;
             }
-            _watchingActionMenus = false;
+            _actionMenuWatcher = null;
         }
 
         private static void _UpdateActionMenu(ActionMenu menu)

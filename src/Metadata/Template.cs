@@ -46,11 +46,11 @@ namespace Metadata
         }
 
         /// <summary>
-        /// The templates of a templates file as it is shipped (the gzip of its records), in its order.
+        /// The templates of a templates file as it is shipped (the gzip of its records), in its order,
+        /// each as soon as it is read.
         /// </summary>
-        public static List<Template> Read(byte[] data)
+        public static IEnumerable<Template> Read(byte[] data)
         {
-            List<Template> templates = new List<Template>();
             using (MemoryStream stream = new MemoryStream(data))
             {
                 using (ICSharpCode.SharpZipLib.GZip.GZipInputStream input = new ICSharpCode.SharpZipLib.GZip.GZipInputStream(stream))
@@ -72,12 +72,11 @@ namespace Metadata
                                 throw new Exception(error);
                             }
                             template.Load(reader);
-                            templates.Add(template);
+                            yield return template;
                         }
                     }
                 }
             }
-            return templates;
         }
 
         private static void Add(Template template)

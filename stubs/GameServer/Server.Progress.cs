@@ -138,15 +138,9 @@ namespace GameServer
         /// <summary>Sends to every connection that plays the role.</summary>
         private void SendTo(Role role, Protocol p)
         {
-            lock (sessions)
+            foreach (Session session in SessionsOf(r => r == role))
             {
-                foreach (Session session in sessions)
-                {
-                    if (session.Role == role)
-                    {
-                        session.Send(p);
-                    }
-                }
+                session.Send(p);
             }
         }
     }

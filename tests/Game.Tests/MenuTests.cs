@@ -223,6 +223,7 @@ namespace Tests
             Until(() => Shown("UILevelupDlg/dialog_levelup") && Text("UILevelupDlg/dialog_levelup/Label_level") == "3");
             Assert.Equal("The shop's new pieces are open to you.\nYou can now create rooms of the hard mode.", Text("UILevelupDlg/dialog_levelup/Label_hint"));
             Assert.Equal(3, LocalPlayer.GetInstance().GetLevel());
+            Frames(5);
             Click("UILevelupDlg/dialog_levelup/Button_close");
             Assert.False(Shown("UILevelupDlg/dialog_levelup"));
             server.LevelUp(role);
