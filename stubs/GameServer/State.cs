@@ -67,6 +67,12 @@ namespace GameServer
         public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
         /// <summary>Amounts by currency type.</summary>
         public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
+        public int Level = 1;
+        public int VipLevel;
+        /// <summary>The VIP awards taken: bit n for the award of VIP level n.</summary>
+        public int VipAwards;
+        /// <summary>The tasks held, by id, with their state (Server.TaskNew...); null until first asked for.</summary>
+        public SortedDictionary<int, int> Tasks;
         /// <summary>The mails of the system and of the players.</summary>
         public readonly List<LANRAREL.Rpcdata.Mail> SystemMails = new List<LANRAREL.Rpcdata.Mail>(), UserMails = new List<LANRAREL.Rpcdata.Mail>();
         /// <summary>The room the role is in, or null; its ready flag, team and place there.</summary>
