@@ -1,8 +1,6 @@
 // Stand-in for the Unity player: it opens the first scene (a GameObject carrying the game's start component,
 // Game), runs the frame loop at 30 frames a second, prints the active UI as text and takes typed commands from
 // standard input or a script file:
-//   show                  print the active objects, with their labels' and inputs' text, their buttons and check boxes
-//   click <path>          deliver a click to the object at that path, as NGUI does (<path>#<n>: the n-th of that path)
 //   show                  print the active objects, with their labels' and inputs' text, their buttons (greyed
 //                         when their button component is off) and check boxes
 //   click <path>          deliver a click to the object at that path, as NGUI does; a name in the path
@@ -176,11 +174,6 @@ namespace Player
         /// <summary>The active object at that path; "path#n" is the n-th (from 1) of those at that path.</summary>
         static GameObject Find(string path)
         {
-            int hash = path.LastIndexOf('#'), n;
-            if (hash < 0 || !int.TryParse(path.Substring(hash + 1), out n)) n = 1;
-            else path = path.Substring(0, hash);
-            foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
-                if (PathOf(go.transform) == path && --n == 0) return go;
             List<Transform> roots = new List<Transform>();
             foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
                 if (go.transform.parent == null) roots.Add(go.transform);

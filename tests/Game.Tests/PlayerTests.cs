@@ -180,6 +180,7 @@ namespace Tests
         static NonDanceActionManager Actions()
         {
             NonDanceActionManager actions = (NonDanceActionManager)Activator.CreateInstance(typeof(NonDanceActionManager), true);
+            actions.LoadTemplates();
             return actions;
         }
 

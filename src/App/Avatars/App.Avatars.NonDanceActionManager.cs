@@ -80,12 +80,9 @@ namespace App.Avatars
 			this.singleTemplates = new Dictionary<string, Metadata.NonDanceActionSingleTemplate>();
 			this.interactiveTemplates = new Dictionary<string, Metadata.NonDanceActionInteractiveTemplate[]>();
 			this.messageConfig = Metadata.Config.Item<Metadata.NonDanceActionMsgConfig>();
-			this.LoadTemplates();
 		}
 
 		/// <summary>
-		/// Fills the lookup tables from metadata, as the manager is made. Duplicate single-template commands
-		/// make Dictionary.Add throw, and a second call without clearing throws for the same reason.
 		/// Fills the lookup tables from metadata, in place of what an earlier load put there (the game
 		/// loads them with each download of the templates). Duplicate single-template commands make
 		/// Dictionary.Add throw.
