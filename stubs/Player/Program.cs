@@ -5,6 +5,9 @@
 //   click <path>          deliver a click to the object at that path, as NGUI does
 //   type <path> <text>    set the text of the input at that path
 //   key <KeyCode>         press and release a key
+//   level <name>          load the level levels/<name>.txt of the data folder beside the scene (the effects
+//                         example: level effects)
+//   inspect <path>        print the object's transform, active flag, components and its renderers' material values
 //   wait <seconds>        let the game run
 //   quit                  end the program
 // Options: --data <folder> (the player's data folder, default: the repo's assets/), --script <file>,
@@ -101,6 +104,12 @@ namespace Player
                     if (input == null) Console.WriteLine("no active input " + typed[0]);
                     else input.text = typed.Length > 1 ? typed[1] : string.Empty;
                     break;
+                case "level":
+                    Application.LoadLevelAdditive(arg);
+                    break;
+                case "inspect":
+                    Console.Write(Inspect(arg));
+                    break;
                 case "key":
                     KeyCode key;
                     if (!Enum.TryParse(arg, out key))
@@ -130,6 +139,32 @@ namespace Player
             foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
                 if (PathOf(go.transform) == path) return go;
             return null;
+        }
+
+        /// <summary>An object, active or not, below an active root: its transform, active flag, components and the
+        /// values of its renderers' materials.</summary>
+        static string Inspect(string path)
+        {
+            int slash = path.IndexOf('/');
+            GameObject root = Find(slash < 0 ? path : path.Substring(0, slash));
+            Transform t = root == null ? null : slash < 0 ? root.transform : root.transform.Find(path.Substring(slash + 1));
+            if (t == null) return "no object " + path + "\n";
+            StringBuilder text = new StringBuilder(path).Append(t.gameObject.activeSelf ? " active" : " inactive")
+                .Append(" position=").Append(t.position).Append(" rotation=").Append(t.eulerAngles).Append(" scale=").Append(t.localScale)
+                .Append(" children=").Append(t.childCount).AppendLine();
+            foreach (Component c in t.gameObject.GetComponents<Component>())
+            {
+                Behaviour behaviour = c as Behaviour;
+                text.Append("  ").Append(c.GetType().Name).Append(behaviour != null && !behaviour.enabled ? " (disabled)" : string.Empty).AppendLine();
+                Renderer renderer = c as Renderer;
+                if (renderer != null)
+                    foreach (Material material in renderer.sharedMaterials) text.Append("    material ").Append(material.ToString()).AppendLine();
+                Light light = c as Light;
+                if (light != null) text.Append("    color=").Append(light.color).Append(" intensity=").Append(light.intensity).AppendLine();
+                UIWidget widget = c as UIWidget;
+                if (widget != null && widget.material != null) text.Append("    material ").Append(widget.material.ToString()).AppendLine();
+            }
+            return text.ToString();
         }
 
         /// <summary>The active objects, one a line with their path and components.</summary>

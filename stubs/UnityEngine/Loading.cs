@@ -2,7 +2,8 @@
 // http:// URLs on this machine) at the start of the next frame; a bundle is the downloaded bytes, and a bundle
 // whose text starts with "#layout" carries an interface level. Levels are built from their layout, a text file
 // of one object a line: its path from the level's root, then its components' type names, each optionally
-// followed by field=value settings ("active=false" or "tag=..." before the first type set the object itself).
+// followed by field=value settings ("active=false", "tag=..." or "position=x,y,z" before the first type set the
+// object itself).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -231,6 +232,12 @@ namespace UnityEngine
                     string key = tokens[i].Substring(0, eq), value = tokens[i].Substring(eq + 1);
                     if (current == null && key == "active") active[go] = bool.Parse(value);
                     else if (current == null && key == "tag") go.tag = value;
+                    else if (current == null && key == "position")
+                    {
+                        object position;
+                        Parse(typeof(Vector3), value, null, out position);
+                        go.transform.localPosition = (Vector3)position;
+                    }
                     else if (current != null && !Set(current, key, value, null)) references.Add(new KeyValuePair<Component, string[]>(current, new[] { key, value }));
                 }
             }
@@ -263,18 +270,72 @@ namespace UnityEngine
         }
 
         /// <summary>Sets a field or property from its text; a reference to another object of the level is set
-        /// once all objects exist (objects is null before that).</summary>
-        static bool Set(Component target, string key, string value, Dictionary<string, GameObject> objects)
+        /// once all objects exist (objects is null before that). A key may name a member of a nested record or an
+        /// array's element ("States[1].Items"), made or grown on the way; an array's elements are separated by
+        /// ';', a vector's or colour's numbers by ','; a material or texture is a new one of the given name.</summary>
+        static bool Set(object target, string key, string value, Dictionary<string, GameObject> objects)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            int dot = key.IndexOf('.');
+            string name = dot < 0 ? key : key.Substring(0, dot), rest = dot < 0 ? null : key.Substring(dot + 1);
+            int index = -1, bracket = name.IndexOf('[');
+            if (bracket >= 0)
+            {
+                index = int.Parse(name.Substring(bracket + 1, name.Length - bracket - 2));
+                name = name.Substring(0, bracket);
+            }
             FieldInfo field = null;
             for (Type t = target.GetType(); field == null && t != null; t = t.BaseType)
-                field = t.GetField(key, flags | BindingFlags.DeclaredOnly);
-            PropertyInfo property = field == null ? target.GetType().GetProperty(key, flags) : null;
+                field = t.GetField(name, flags | BindingFlags.DeclaredOnly);
+            PropertyInfo property = field == null ? target.GetType().GetProperty(name, flags) : null;
             Type type = field != null ? field.FieldType : property != null ? property.PropertyType : null;
-            if (type == null) { Debug.LogError("Layout: " + target.GetType().Name + " has no field " + key); return true; }
+            if (type == null) { Debug.LogError("Layout: " + target.GetType().Name + " has no field " + name); return true; }
             object result;
-            if (typeof(Object).IsAssignableFrom(type))
+            if (index >= 0)
+            {
+                Array array = (Array)(field != null ? field.GetValue(target) : property.GetValue(target));
+                if (array == null || array.Length <= index)
+                {
+                    Array grown = Array.CreateInstance(type.GetElementType(), index + 1);
+                    if (array != null) Array.Copy(array, grown, array.Length);
+                    array = grown;
+                }
+                object element = array.GetValue(index);
+                if (rest != null && element == null) element = Activator.CreateInstance(type.GetElementType());
+                if (rest == null ? !Parse(type.GetElementType(), value, objects, out element) : !Set(element, rest, value, objects))
+                    return false;
+                array.SetValue(element, index);
+                result = array;
+            }
+            else if (rest != null)
+            {
+                result = (field != null ? field.GetValue(target) : property.GetValue(target)) ?? Activator.CreateInstance(type);
+                if (!Set(result, rest, value, objects)) return false;
+            }
+            else if (!Parse(type, value, objects, out result)) return false;
+            if (field != null) field.SetValue(target, result);
+            else property.SetValue(target, result);
+            return true;
+        }
+
+        static bool Parse(Type type, string value, Dictionary<string, GameObject> objects, out object result)
+        {
+            result = null;
+            if (type.IsArray)
+            {
+                string[] items = value.Length == 0 ? new string[0] : value.Split(';');
+                Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+                for (int i = 0; i < items.Length; i++)
+                {
+                    object item;
+                    if (!Parse(type.GetElementType(), items[i], objects, out item)) return false;
+                    array.SetValue(item, i);
+                }
+                result = array;
+            }
+            else if (type == typeof(Material)) result = new Material((Shader)null) { name = value };
+            else if (typeof(Texture).IsAssignableFrom(type)) result = new Texture2D(1, 1) { name = value };
+            else if (typeof(Object).IsAssignableFrom(type))
             {
                 if (objects == null) return false;
                 GameObject go;
@@ -282,9 +343,9 @@ namespace UnityEngine
                 result = go == null ? null : type == typeof(GameObject) ? (object)go : go.GetComponent(type);
             }
             else if (type.IsEnum) result = Enum.Parse(type, value);
+            else if (value.Contains(",") && type.IsValueType)
+                result = Activator.CreateInstance(type, Array.ConvertAll(value.Split(','), v => (object)float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)));
             else result = Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
-            if (field != null) field.SetValue(target, result);
-            else property.SetValue(target, result);
             return true;
         }
 

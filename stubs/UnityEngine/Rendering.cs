@@ -119,6 +119,18 @@ namespace UnityEngine
 
         public void SetTextureScale(string propertyName, Vector2 scale) { m_Scales[propertyName] = scale; }
 
+        /// <summary>The name, render queue and every value set on the material, as the player prints them.</summary>
+        public override string ToString()
+        {
+            System.Text.StringBuilder text = new System.Text.StringBuilder(name).Append(" queue=").Append(renderQueue);
+            foreach (KeyValuePair<string, Color> p in m_Colors) text.Append(' ').Append(p.Key).Append('=').Append(p.Value);
+            foreach (KeyValuePair<string, float> p in m_Floats) text.Append(' ').Append(p.Key).Append('=').Append(p.Value.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture));
+            foreach (KeyValuePair<string, Texture> p in m_Textures) text.Append(' ').Append(p.Key).Append('=').Append(p.Value == null ? "none" : p.Value.name);
+            foreach (KeyValuePair<string, Vector2> p in m_Offsets) text.Append(' ').Append(p.Key).Append(".offset=").Append(p.Value);
+            foreach (KeyValuePair<string, Vector2> p in m_Scales) text.Append(' ').Append(p.Key).Append(".scale=").Append(p.Value);
+            return text.ToString();
+        }
+
         /// <summary>True when the property was given a value on this material (the stand-in keeps no shader
         /// property list).</summary>
         public bool HasProperty(string propertyName)

@@ -6,6 +6,46 @@ namespace Tests
 {
     public class ArtScriptTests : SceneTest
     {
+        /// <summary>The effects example as the player loads it ("level effects"), its objects looked at frame by frame
+        /// as "inspect" prints them.</summary>
+        [Fact]
+        public void TheEffectsExampleShowsEachScriptAtWork()
+        {
+            Application.dataPath = Assets.Folder;
+            Application.LoadLevelAdditive("effects");
+            Transform effects = GameObject.Find("Effects").transform;
+            System.Func<string, Transform> at = path => effects.Find(path);
+            System.Func<string, Material> material = path => at(path).renderer.sharedMaterials[0];
+            Frames(1);
+            Assert.Equal(new Vector3(3f, 7f, 0f), at("Linked").position);
+            Assert.Equal(new[] { false, true, true }, new[] { "StateA", "StateB", "StateShared" }.Select(n => at(n).gameObject.activeSelf));
+            Assert.Equal(3000, material("RenderQueue").renderQueue);
+            Assert.Equal(4, at("MiddleModel").childCount);
+            Assert.False(at("Level/Mirror").GetComponent<MirrorReflection>().enabled);
+            Assert.Equal(Color.black, material("Toggled").color);
+            Frames(4);
+            Assert.True(material("TextureAnimator").mainTextureOffset.x > 0f);
+            Assert.True(at("Snapshot").localScale.x > 1f);
+            Frames(10);
+            Assert.True(at("Shown").gameObject.activeSelf);
+            Assert.Equal(1, at("PrefabParticle").childCount);
+            Assert.Equal("emitter(Clone)", at("ParticleCreater").GetChild(0).name);
+            Assert.True(material("UVAnimator").mainTextureOffset.y > 0f);
+            Assert.NotEqual(Color.white, effects.Find("Lamp").light.color);
+            Frames(10);
+            Assert.Equal(Color.black, material("Darkened").color);
+            Assert.Equal(new Vector2(0.5f, 0.5f), at("Split/TopLeft").GetComponent<UITexture>().material.GetTextureScale("_MainTex"));
+            Frames(10);
+            Assert.True(at("Destroyer") == null && at("Snapshot") == null && at("Split") == null);
+            Assert.False(at("Shown").gameObject.activeSelf);
+            Assert.True(at("SecondCamera").gameObject.activeSelf);
+            Assert.True(at("Level/High").gameObject.activeSelf);
+            Inventory.GfxLevelManager.Instance.SetLevel(0);
+            Assert.False(at("Level/High").gameObject.activeSelf);
+            Inventory.GfxLevelManager.Instance.SetLevel(3);
+            Assert.True(at("Level/High").gameObject.activeSelf);
+        }
+
         [Fact]
         public void DestroyersRemoveTheirObjectAfterTheirTime()
         {
