@@ -64,6 +64,9 @@ namespace GameServer
         public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
         /// <summary>Amounts by currency type.</summary>
         public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
+        /// <summary>The ids of the roles this role made its friends.</summary>
+        public readonly HashSet<long> Friends = new HashSet<long>();
+        public readonly HashSet<long> Blacklist = new HashSet<long>();
 
         /// <summary>The role as the client's PlayerBriefInfo carries it.</summary>
         public PlayerBriefInfo BriefInfo()

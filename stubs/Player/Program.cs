@@ -5,6 +5,7 @@
 //   click <path>          deliver a click to the object at that path, as NGUI does
 //   type <path> <text>    set the text of the input at that path
 //   key <KeyCode>         press and release a key
+//   native <path> <text>  deliver a native text message to the object at that path, as the platform does
 //   level <name>          load the level levels/<name>.txt of the data folder beside the scene (the effects
 //                         example: level effects)
 //   inspect <path>        print the object's transform, active flag, components and its renderers' material values
@@ -110,6 +111,12 @@ namespace Player
                 case "inspect":
                     Console.Write(Inspect(arg));
                     break;
+                case "native":
+                    string[] message = arg.Split(new[] { ' ' }, 2);
+                    GameObject receiver = Find(message[0]);
+                    if (receiver == null) Console.WriteLine("no active object " + message[0]);
+                    else receiver.SendMessage("SystemMessageHandler", message.Length > 1 ? message[1] : string.Empty);
+                    break;
                 case "key":
                     KeyCode key;
                     if (!Enum.TryParse(arg, out key))
@@ -187,6 +194,8 @@ namespace Player
             UIInput input = t.GetComponent<UIInput>();
             if (label != null) text.Append(" \"").Append(label.text).Append('"');
             if (input != null) text.Append(" [input \"").Append(input.text).Append("\"]");
+            UITexture texture = t.GetComponent<UITexture>();
+            if (texture != null && texture.mainTexture != null) text.Append(" [texture ").Append(texture.mainTexture.name).Append(']');
             if (t.GetComponent<UIButton>() != null || t.GetComponent<UIImageButton>() != null) text.Append(" [button]");
             UICheckbox checkbox = t.GetComponent<UICheckbox>();
             if (checkbox != null) text.Append(checkbox.isChecked ? " [x]" : " [ ]");
