@@ -23,6 +23,50 @@ public class IvtrItem
         Capacity = int.MaxValue;
         Count = 1;
         OtherUsedItems = new List<IvtrItem>();
+        CanSell = template.can_sell;
+        AllowBatchUse = template.allow_batch_use;
+        SubCategory0 = template.sub_category0;
+        SubCagegory1 = template.sub_category1;
+    }
+
+    /// <summary>
+    /// The item of the kind its template names, from the server's values; null for an id no
+    /// item template has. The server's permanent expire date, -1, is 0 here.
+    /// </summary>
+    public static IvtrItem Create(int id, int count, int createDate, int expireDate, Octets data)
+    {
+        IvtrItemTemplate template = Template.GetValue(id) as IvtrItemTemplate;
+        if (template == null)
+        {
+            return null;
+        }
+        if (expireDate == -1)
+        {
+            expireDate = 0;
+        }
+        IvtrItem item;
+        if (template is GiftBagTemplate)
+        {
+            item = new GiftBagIvtrItem((GiftBagTemplate)template, createDate, expireDate, data);
+        }
+        else if (template is EquipmentTemplate)
+        {
+            item = new EquipIvtrItem((EquipmentTemplate)template, createDate, expireDate, data);
+        }
+        else if (template is FlyAdornmentTemplate)
+        {
+            item = new FlyAdornmentIvtrItem((FlyAdornmentTemplate)template, createDate, expireDate, data);
+        }
+        else if (template.element_type == ItemType.IT_EXPANDCARD)
+        {
+            item = new ExpandCardIvtrItem(template, createDate, expireDate, data);
+        }
+        else
+        {
+            item = new IvtrItem(template, createDate, expireDate, data);
+        }
+        item.Count = count;
+        return item;
     }
 
     public IvtrItemTemplate BackupTemplate { get; private set; }
@@ -55,7 +99,7 @@ public class IvtrItem
 
     public int CreateDate { get; private set; }
 
-    public int ExpireDate { get; private set; }
+    public int ExpireDate { get; set; }
 
     public Octets Data { get; private set; }
 

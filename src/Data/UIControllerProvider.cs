@@ -221,6 +221,19 @@ namespace Data
             return controller;
         }
 
+        public static ItemQuickUseController GetItemQuickUseController()
+        {
+            string name = "UIItemQuickUseController";
+            ItemQuickUseController controller = UIControllerManager.GetUIController<ItemQuickUseController>(name);
+            if (controller == null)
+            {
+                UIControllerManager.RemoveUIController(name);
+                controller = new ItemQuickUseController(name);
+                UIControllerManager.AddUIController(controller);
+            }
+            return controller;
+        }
+
         public static FastBuyController GetFastBuyController()
         {
             string name = "UIFastBuyController";

@@ -118,6 +118,9 @@ public class CommandList
 		Command.Register(3401, new GetAllDanceScoreRecord());
 		Command.Register(3403, new GetDanceScoreRecord());
 		Command.Register(4301, new WebTouchGetReward());
+		Command.Register(2005, new MoneyNotify()); //<非响应>游戏币通知
+		Command.Register(2003, new CashNotify()); //<非响应>点券通知
+		Command.Register(2004, new BindCashNotify()); //<非响应>绑定点券通知
 #if UNDEFINED_MESSAGES
 		// Classes that no other file names and whose fields nothing tells: they are not written, so
 		// their registrations stay out of the build (README, "Messages not written").
@@ -141,7 +144,6 @@ public class CommandList
 		Command.Register(2012, new GetPlayerShowInfo_Re());
 		Command.Register(2039, new PlayerGoodRequireDel_Re());
 		Command.Register(4081, new EquipmentGet()); //<请求>获取装备
-		Command.Register(2005, new MoneyNotify()); //<非响应>游戏币通知
 		Command.Register(1079, new StarRoundFullComboNotify()); //<非响应>点星所有轮次的FullCombo，通知消息
 		Command.Register(1400, new GetTaskInfo()); //<请求>玩家任务请求
 		Command.Register(1404, new FinishTaskNotify()); //<非响应>完成任务通知
@@ -176,7 +178,6 @@ public class CommandList
 		Command.Register(1206, new RoomActionRequest()); //<请求>玩家请求动作实例包括玩家的参与情况
 		Command.Register(1091, new PlayerAeratinEndNotify()); //<非响应>表情招待结束通知
 		Command.Register(2212, new LoverBreakNotify()); //<非响应>恋人关系解除通知
-		Command.Register(2003, new CashNotify()); //<非响应>点券通知
 		Command.Register(2037, new PlayerGoodRequireList_Re());
 		Command.Register(4082, new EquipmentGet_Re());
 		Command.Register(2036, new PlayerGoodRequireList()); //<请求>玩家请求返还
@@ -233,7 +234,6 @@ public class CommandList
 		Command.Register(4083, new EquipChangeNotify()); //<请求>通知装备更改
 		Command.Register(2205, new LoverForceBreakNotify()); //<非响应>恋人强制分手通知
 		Command.Register(2305, new AstrologyGoldStarConvert_Re());
-		Command.Register(2004, new BindCashNotify()); //<非响应>绑定点券通知
 		Command.Register(2016, new PlayerVIPInfoUpdate()); //<请求>玩家VIP更新通知
 		Command.Register(2303, new AstrologyNormalStarConvert_Re());
 		Command.Register(2007, new ExpNotify()); //<非响应>经验值通知

@@ -1,5 +1,6 @@
 // Stand-in for the game server's data: the accounts, and the roles with their money and inventory, kept in memory.
 using System.Collections.Generic;
+using Inventory;
 
 namespace GameServer
 {
@@ -53,16 +54,28 @@ namespace GameServer
     {
         public long Id;
         public string Name;
+        /// <summary>Backpack slots; they are the client's positions from InventoryManager.BackpackOffset on.</summary>
         public int Capacity = 48;
         /// <summary>Items by their position in the inventory.</summary>
         public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
-        /// <summary>Amounts by currency type.</summary>
+        /// <summary>Amounts by currency type (MoneyType: 0 game coins, 1 cash, 2 bound cash).</summary>
         public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
 
-        /// <summary>Puts the item at the first free position; -1 when the inventory is full.</summary>
+        /// <summary>
+        /// Puts the item onto a stack of the same item and expire date, else at the first free backpack
+        /// position; that position, or -1 when the backpack is full.
+        /// </summary>
         public int Put(Item item)
         {
-            for (int pos = 0; pos < Capacity; pos++)
+            foreach (KeyValuePair<int, Item> held in Items)
+            {
+                if (held.Key >= InventoryManager.BackpackOffset && held.Value.Id == item.Id && held.Value.ExpireDate == item.ExpireDate)
+                {
+                    held.Value.Count += item.Count;
+                    return held.Key;
+                }
+            }
+            for (int pos = InventoryManager.BackpackOffset; pos < InventoryManager.BackpackOffset + Capacity; pos++)
             {
                 if (!Items.ContainsKey(pos))
                 {
@@ -71,6 +84,13 @@ namespace GameServer
                 }
             }
             return -1;
+        }
+
+        public int GetMoney(int type)
+        {
+            int money;
+            Money.TryGetValue(type, out money);
+            return money;
         }
     }
 
@@ -82,5 +102,8 @@ namespace GameServer
         /// <summary>What one unit sells for, and in which currency.</summary>
         public int Price;
         public sbyte CurrencyType;
+        /// <summary>Seconds of server time; an expire date of -1 never expires.</summary>
+        public int CreateDate;
+        public int ExpireDate = -1;
     }
 }

@@ -37,6 +37,7 @@ namespace Tests
                     w.Write(id);
                     w.Write("piece " + id);
                     w.Write((int)ItemType.IT_EQUIP);
+                    w.Write(0); w.Write(0); w.Write(false); w.Write(false);
                     w.Write(slot);
                 }
             });

@@ -149,6 +149,7 @@ namespace Tests
                 w.Write(3001);
                 w.Write("piece");
                 w.Write((int)ItemType.IT_EQUIP);
+                w.Write(0); w.Write(0); w.Write(false); w.Write(false);
                 w.Write(3);
                 w.Write("NonDanceActionRestrictTemplate");
                 w.Write(900);
