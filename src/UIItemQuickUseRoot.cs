@@ -22,7 +22,7 @@ public class UIItemQuickUseRoot : MBRootBase
     {
         _labelName = _dialog.GetDlgItem<UILabel>("Label_name");
         _labelCount = _dialog.GetDlgItem<UILabel>("Label_count");
-        _controller = UIControllerManager.GetUIController<ItemQuickUseController>("UIItemQuickUseController");
+        _controller = UIControllerProvider.GetItemQuickUseController();
         _dialog.GetEventHandler("Button_use").onClick = delegate(GameObject go) { OnUse(); };
         _dialog.GetEventHandler("Button_close").onClick = delegate(GameObject go) { _controller.RemoveLastQueued(); };
         _controller.SetQuickUseRoot(this);

@@ -20,6 +20,9 @@ public class UISyntheticRoot : MBRootBase
     private UILabel _labelFormula;
     private UILabel _labelResult;
     private UILabel _labelGiftBag;
+    private UILabel _labelGift;
+    private int[] _gifts;
+    private int _gift;
     private ItemSyntheticFormulaTemplate _formula;
     private SyntheticController _controller;
 
@@ -38,9 +41,17 @@ public class UISyntheticRoot : MBRootBase
         _labelFormula = _synthetic.GetDlgItem<UILabel>("Label_name");
         _labelResult = _synthetic.GetDlgItem<UILabel>("Label_result");
         _labelGiftBag = _giftBag.GetDlgItem<UILabel>("Label_name");
+        _labelGift = _giftBag.GetDlgItem<UILabel>("Label_gift");
         _viewer.GetEventHandler("Button_close").onClick = delegate(GameObject go) { CloseAll(); };
         _synthetic.GetEventHandler("Button_close").onClick = delegate(GameObject go) { _synthetic.Show(false); };
         _giftBag.GetEventHandler("Button_close").onClick = delegate(GameObject go) { _giftBag.Show(false); };
+        _giftBag.GetEventHandler("Button_next").onClick = delegate(GameObject go) { ShowGift((_gift + 1) % _gifts.Length); };
+        // The bag is opened with the gift on show.
+        _giftBag.GetEventHandler("Button_open").onClick = delegate(GameObject go)
+        {
+            _giftBag.Show(false);
+            UIControllerManager.GetUIController<GiftBagUIController>("UIGiftbagController").Select(_gift);
+        };
         // Asks the server to craft the formula shown; the answer comes back through OnSynthetic.
         _synthetic.GetEventHandler("Button_synthetic").onClick = delegate(GameObject go)
         {
@@ -100,20 +111,32 @@ public class UISyntheticRoot : MBRootBase
         _synthetic.DoModal();
     }
 
+    /// <summary>
+    /// Shows the gift bag with its gifts to choose from, the first one first.
+    /// </summary>
     public void ShowGiftBagViewer(GiftBagTemplate template)
     {
         _labelGiftBag.text = template.name;
+        _gifts = template.items;
+        ShowGift(0);
         _giftBag.DoModal();
     }
 
+    private void ShowGift(int index)
+    {
+        _gift = index;
+        IvtrItemTemplate gift = Template.GetValue(_gifts[index]) as IvtrItemTemplate;
+        _labelGift.text = gift == null ? string.Empty : gift.name;
+    }
+
     /// <summary>
-    /// The craft's answer: the item obtained, or the failure's code.
+    /// The craft's answer: the item obtained, or the server's error.
     /// </summary>
     public void OnSynthetic(ItemCombine_Re result)
     {
         if (result.retcode != 0)
         {
-            _labelResult.text = result.retcode.ToString();
+            _labelResult.text = ConfigProvider.c().a(result.retcode);
             return;
         }
         IvtrItemTemplate item = Template.GetValue(result.obtain_itemid) as IvtrItemTemplate;

@@ -7,6 +7,8 @@ namespace Chat
     /// </summary>
     public class GiftBagUIController : UIControllerBase
     {
+        private int bagPos;
+
         public GiftBagUIController(string uiName) : base(uiName)
         {
         }
@@ -17,8 +19,22 @@ namespace Chat
         /// </summary>
         public void b(int pos)
         {
+            bagPos = pos;
             IvtrItem bag = Inventory.InventoryManager.GetItemAt(pos);
             UIControllerProvider.GetSyntheticController().OpenGiftBagViewer((Metadata.GiftBagTemplate)bag.BackupTemplate);
+        }
+
+        /// <summary>
+        /// Opens the bag shown in the viewer with the gift chosen there, by its index in the bag.
+        /// </summary>
+        public void Select(int gift)
+        {
+            GiftBagIvtrItem bag = Inventory.InventoryManager.GetItemAt(bagPos) as GiftBagIvtrItem;
+            if (bag != null)
+            {
+                bag.SelectGiftID = gift;
+                bag.Use();
+            }
         }
     }
 }

@@ -434,7 +434,7 @@ namespace Chat
 
     private static void OnItemBag(object context)
     {
-      ItemBagController itemBag = UIControllerManager.GetUIController<ItemBagController>("UIItemBagController");
+      ItemBagController itemBag = UIControllerProvider.GetItemBagController();
       itemBag.SetVisible(!itemBag.IsShown());
     }
 

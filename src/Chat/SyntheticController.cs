@@ -19,6 +19,11 @@ namespace Chat
         public SyntheticController(string name)
             : base(name)
         {
+            MessageDispatcher.AddCommandHandler(name, ItemCombine_Re.COMMAND_TYPE, MessageDispatcher.MediumLimit, delegate (Command command)
+            {
+                OnSyntheticResult((ItemCombine_Re)command);
+                return false;
+            });
         }
 
         /// <summary>

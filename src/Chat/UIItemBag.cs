@@ -342,7 +342,7 @@ namespace Chat
 
         public void ShowRenew(IvtrItem item)
         {
-            ItemRenewController ctrl = UIControllerManager.GetUIController<ItemRenewController>("UIRenewController");
+            ItemRenewController ctrl = UIControllerProvider.GetRenewController();
             ctrl.Open(item);
         }
 
@@ -1326,6 +1326,7 @@ namespace Chat
                 itemrecharge.index = curShopItem.GShopID;
                 // Debit maps to slot 0 and every other balance maps to slot 2.
                 itemrecharge.slot = (sbyte)((selMoneyType == Balance.Debit) ? 0 : 2);
+                itemrecharge.currency_type = (byte)curShopItem.MoneyType;
                 CommandSender.Send(itemrecharge);
                 m_renewdlg.Show(false);
             }

@@ -130,6 +130,7 @@ namespace Tests
             IvtrItem worn = Put(18, 6, 1, 6);
             worn.CanSell = worn.Active = true;
             bag.ShowItemSelect();
+            Until(() => Shown("UIItemSelectDlg/dialog_itemselect"));
             ItemSelectController sell = UIControllerManager.GetUIController<ItemSelectController>("UIItemSelectController");
             Assert.Equal(new[] { 16 }, sell.GetItems(0, 255, SortRule.Available).Select(i => i.PosInInventory));
             sell.Submit(new Dictionary<int, int>());
@@ -144,10 +145,12 @@ namespace Tests
         {
             Connect();
             World world = new World { Type = WorldType.WaitRoom };
-            ItemQuickUseController quick = new ItemQuickUseController("UIItemQuickUseController");
+            ItemQuickUseController quick = UIControllerProvider.GetItemQuickUseController();
             Put(13, 1, 1, 1, type: ItemType.IT_GIFT_BAG_ORDINARY);
             Put(14, 2, 1, 2, type: ItemType.IT_EQUIP);
             Assert.Equal(13, quick.GetLastQueued().PosInInventory);
+            Until(() => Shown("UIItemQuickUseRoot/dialog_quickuse"));
+            Assert.Equal("bag 1", Find("UIItemQuickUseRoot/dialog_quickuse/Label_name").GetComponent<UILabel>().text);
             IvtrItem chosen = Put(15, 3, 1, 3, type: ItemType.IT_GIFT_BAG_SELECT);
             Put(13, 1, 1, 4, type: ItemType.IT_GIFT_BAG_ORDINARY);
             Assert.Equal(15, quick.GetLastQueued().PosInInventory);
@@ -189,7 +192,7 @@ namespace Tests
             Assert.Equal(9, InventoryManager.GetItemAt(34).ID);
             Assert.Equal(5, InventoryManager.GetItemAt(13).Count);
 
-            Config.Add(new ItemBagConfig { will_use_expand_card = "Add {0} slot?" });
+            Config.Item<ItemBagConfig>().will_use_expand_card = "Add {0} slot?";
             new ExpandCardIvtrItem(new IvtrItemTemplate { id = 10, element_type = ItemType.IT_EXPANDCARD }, 7, 0, null).Use();
             Until(() => Shown("UIMessageBoxRoot/dialog_messagebox"));
             Assert.Equal("Add 1 slot?", Find("UIMessageBoxRoot/dialog_messagebox/Label_content").GetComponent<UILabel>().text);
