@@ -17,8 +17,8 @@ namespace GameServer
     {
         /// <summary>The retcode of a payment the role's money does not cover: the text of system message 2.</summary>
         public const int NotEnoughMoney = 2;
-        /// <summary>The retcode of a request for items the role does not hold: the text of system message 4.</summary>
-        public const int MissingItems = 4;
+        /// <summary>The retcode of a request for items the role does not hold: the text of system message 6.</summary>
+        public const int MissingItems = 6;
 
         /// <summary>The shipped templates by id, as their JSON records.</summary>
         private static readonly Dictionary<int, JsonElement> templates = LoadTemplates();
@@ -166,6 +166,11 @@ namespace GameServer
                 {
                     Item item = held.Value;
                     reply.items.Add(new GInventory { id = item.Id, pos = held.Key, count = item.Count, create_date = item.CreateDate, expire_date = item.ExpireDate });
+                }
+                // The pieces worn, at the equipment positions below the backpack: their wear locations.
+                foreach (int id in session.Role.Equipment)
+                {
+                    reply.items.Add(new GInventory { id = id, pos = TemplateInt(id, "equip_location"), count = 1, expire_date = -1 });
                 }
                 reply.capacity = session.Role.Capacity;
             }

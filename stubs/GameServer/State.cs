@@ -1,6 +1,8 @@
 // Stand-in for the game server's data: the accounts, and the roles with their money and inventory, kept in memory.
 using System.Collections.Generic;
 using Inventory;
+using LANRAREL.Common;
+using LANRAREL.Rpcdata;
 
 namespace GameServer
 {
@@ -54,12 +56,27 @@ namespace GameServer
     {
         public long Id;
         public string Name;
+        /// <summary>1: female, 0: male.</summary>
+        public sbyte Gender;
+        /// <summary>The template ids of the pieces the role wears.</summary>
+        public readonly List<int> Equipment = new List<int>();
         /// <summary>Backpack slots; they are the client's positions from InventoryManager.BackpackOffset on.</summary>
         public int Capacity = 48;
         /// <summary>Items by their position in the inventory.</summary>
         public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
         /// <summary>Amounts by currency type (MoneyType: 0 game coins, 1 cash, 2 bound cash).</summary>
         public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
+
+        /// <summary>The role as the client's PlayerBriefInfo carries it.</summary>
+        public PlayerBriefInfo BriefInfo()
+        {
+            PlayerBriefInfo info = new PlayerBriefInfo { name = new Octets(Name) };
+            foreach (int id in Equipment)
+            {
+                info.equipment.Add(new GInventory { id = id });
+            }
+            return info;
+        }
 
         /// <summary>
         /// Puts the item onto a stack of the same item and expire date, else at the first free backpack
