@@ -57,6 +57,10 @@ public class IvtrItem
         {
             item = new FlyAdornmentIvtrItem((FlyAdornmentTemplate)template, createDate, expireDate, data);
         }
+        else if (template is LotteryTemplate)
+        {
+            item = new LotteryIvtrItem((LotteryTemplate)template, createDate, expireDate, data);
+        }
         else if (template.element_type == ItemType.IT_EXPANDCARD)
         {
             item = new ExpandCardIvtrItem(template, createDate, expireDate, data);

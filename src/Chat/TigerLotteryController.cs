@@ -56,6 +56,19 @@ namespace Chat
 			//Add update monitor
 			MessageDispatcher.AddCommandHandler(name, 4005, 3000, OnLotteryCommand);
 			MessageDispatcher.AddCommandHandler(name, 4006, 3000, OnLotteryCommand);
+			MessageDispatcher.AddCommandHandler(name, ItemUse_Re.COMMAND_TYPE, 3000, OnItemUseResult);
+        }
+
+        /// <summary>
+        /// A use the server refuses draws nothing, so the roll waiting for it ends with no prize.
+        /// </summary>
+        private bool OnItemUseResult(Command command)
+        {
+            if (((ItemUse_Re)command).retcode != 0 && m_dialog != null && m_dialog.IsShow())
+            {
+                OnLotteryNumberChanged(0);
+            }
+            return false;
         }
 
 		private bool OnLotteryCommand(Command command)
@@ -117,6 +130,19 @@ namespace Chat
                 m_pendingCount = 20;
                 //Get all usable items
                 ArrayList puzzleList = LotteryManager.GetItemPositions(base.GetTemplate().id);
+                if (TryUseItem())
+                {
+                    // With the use-all box every item of a stack plays, not one a stack.
+                    ArrayList allItems = new ArrayList();
+                    foreach (int pos in puzzleList)
+                    {
+                        for (int i = 0; i < InventoryManager.GetItemAt(pos).Count; i++)
+                        {
+                            allItems.Add(pos);
+                        }
+                    }
+                    puzzleList = allItems;
+                }
                 
                 if (puzzleList.Count < m_pendingCount)
                 {
@@ -166,7 +192,7 @@ namespace Chat
             if (m_pendingCount <= 0)
             {
                 int[] allIndex = new int[3];
-                if (m_prizeRules.Length >= m_bestIndex)
+                if (m_bestIndex >= 1 && m_prizeRules.Length >= m_bestIndex)
                 {
                     PrizeRule rule = m_prizeRules[m_bestIndex - 1];
                     SlotRoller.Roll(allIndex, 3 - rule.Tier + 1, 3,

@@ -243,6 +243,10 @@ namespace GameServer
                 return;
             }
             Take(session, request.pos, request.count);
+            for (int i = 0; type == ItemType.IT_LOTTERY_CHARGE && i < request.count; i++)
+            {
+                DrawLottery(session, item.Id);
+            }
             if (gifts.Count > 0)
             {
                 ItemGiftBagOpenNotify opened = new ItemGiftBagOpenNotify { id = item.Id, gift_type = (int)type };

@@ -24,9 +24,16 @@ namespace GameServer
             return Accounts.TryGetValue(name, out account) ? account : null;
         }
 
+        /// <summary>The items every new role starts with (the server's --items option).</summary>
+        public readonly List<Item> StartItems = new List<Item>();
+
         public Role AddRole(long id, string name)
         {
             Role role = new Role { Id = id, Name = name };
+            foreach (Item item in StartItems)
+            {
+                role.Put(new Item { Id = item.Id, Count = item.Count });
+            }
             Roles[id] = role;
             return role;
         }

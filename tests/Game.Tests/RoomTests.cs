@@ -89,6 +89,9 @@ namespace Tests
                 Assert.Equal(2, reels().Distinct().Count());
                 Assert.Contains(reels().GroupBy(r => r).First(g => g.Count() == 2).Key, new[] { "bell", "plum", "star", "seven" });
 
+                MessageDispatcher.SendCommand(new ItemLotteryOpenNotify { id = 9001, slot = 0 });
+                Assert.Equal(3, reels().Distinct().Count());
+
                 MessageDispatcher.SendCommand(new ItemLotteryOpenNotify { id = 9001, slot = 9 });
                 Assert.Equal(3, reels().Distinct().Count());
                 Assert.Equal(9, ((LotteryItemBase)lottery).GetLotteryNumber());
@@ -113,6 +116,12 @@ namespace Tests
             Assert.Single(reels().Distinct());
             Assert.Equal(2, ((LotteryItemBase)lottery).GetLotteryNumber());
             Assert.Equal("3", Text(dlg, "Label_number"));
+
+            // A use the server refuses ends the roll with no prize.
+            dlg.GetDlgItem("Checkbox_autoplay").SendMessage("OnClick");
+            dlg.GetDlgItem("Button_start").SendMessage("OnClick");
+            MessageDispatcher.SendCommand(new ItemUse_Re { retcode = 1, pos = 20 });
+            Assert.Equal(3, reels().Distinct().Count());
         }
 
         [Fact]

@@ -1,0 +1,73 @@
+using System.Linq;
+using App;
+using Data;
+using GameServer;
+using Inventory;
+using LANRAREL;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The slot-machine lottery from the bag, and native text messages, from the start.</summary>
+    public class LotteryTests : GameTest
+    {
+        const string Machine = "UITigerLotteryDlg/dialog_lottery";
+
+        string[] Reels()
+        {
+            return Enumerable.Range(0, 3).Select(i => Find(Machine + "/Sprite_reel" + i).GetComponent<UISprite>().spriteName).ToArray();
+        }
+
+        [Fact]
+        public void ATicketFromTheBagOpensTheMachineWhoseRollsShowTheDrawnSlotsAndPutThePrizesInTheBag()
+        {
+            StartServer(29000);
+            server.State.StartItems.Add(new Item { Id = 1201, Count = 3 });
+            EnterHall("lucky");
+            UIControllerProvider.GetItemBagController().SetVisible(true);
+            Until(() => Shown("UIDlgItemBag/dialog_itembag/List_item/item_itemInfo(Clone)/slot0"));
+            Click("UIDlgItemBag/dialog_itembag/List_item/item_itemInfo(Clone)/slot0");
+            Until(() => Shown("UIDlgItemBag/dialog_itembag/Button_use"));
+            Click("UIDlgItemBag/dialog_itembag/Button_use");
+            Until(() => Shown(Machine));
+            Assert.Equal("3", Text(Machine + "/Label_number"));
+            Assert.StartsWith("Three crowns", Text(Machine + "/Label_award"));
+
+            int slot = 0;
+            MessageDispatcher.AddCommandHandler("LotteryTests", ItemLotteryOpenNotify.COMMAND_TYPE, MessageDispatcher.SmallLimit,
+                c => { slot = ((ItemLotteryOpenNotify)c).slot; return false; });
+            Click(Machine + "/Button_start");
+            Until(() => Text(Machine + "/Label_number") == "2" && slot != 0);
+            string[] reels = Reels();
+            // Slots 1 and 3 pair the crowns, 2 and 4 another face; 1 and 2 on all three reels.
+            string paired = reels.GroupBy(r => r).OrderByDescending(g => g.Count()).First().Key;
+            Assert.Equal(slot <= 2 ? 1 : slot <= 4 ? 2 : 3, reels.Distinct().Count());
+            Assert.True(slot > 4 || (paired == "face_crown") == (slot % 2 == 1));
+            int[] prizes = Server.LotteryPrizes;
+            Assert.Equal(slot <= 4 ? 1 : 0, InventoryManager.CountValidByID(slot <= 4 ? prizes[slot - 1] : prizes[0]));
+
+            // Played on by itself with every ticket, the two left roll at once.
+            Click(Machine + "/Checkbox_autoplay");
+            Click(Machine + "/Checkbox_useall");
+            Click(Machine + "/Button_start");
+            Until(() => Text(Machine + "/Label_number") == "0");
+            Until(() => prizes.Sum(id => InventoryManager.CountValidByID(id)) == server.State.Roles.Values.Single().Items.Values.Where(i => prizes.Contains(i.Id)).Sum(i => i.Count));
+
+            // With none left, the buy prompt.
+            Click(Machine + "/Button_start");
+            Until(() => Shown("UIMessageBoxRoot/dialog_messagebox"));
+            Assert.Equal("You have no ticket left.\nBuy these items?", Text("UIMessageBoxRoot/dialog_messagebox/Label_content"));
+        }
+
+        [Fact]
+        public void ANativeMessageOfAnIdWithNoHandlerReachesNobodyAndDoesNoHarm()
+        {
+            StartServer(29000);
+            StartGame();
+            GameObject.Find("Game").SendMessage("SystemMessageHandler", "102:back");
+            LogIn("nobody", "pw");
+            Until(() => Shown("UIRoleCreateRoomRoot/dialog_select"));
+        }
+    }
+}
