@@ -1,29 +1,48 @@
 namespace Chat
 {
+    using System.Collections;
+    using App;
     using Data;
+    using Inventory;
+    using UnityEngine;
 
     /// <summary>
     /// The activities screen's controller: the main menu and the navigation page open and close it.
     /// </summary>
     public class ActivityMainController : UIControllerBase
     {
-        private bool shown;
+        private UIActivityMainDlg dialog;
 
         public ActivityMainController(string name) : base(name)
         {
         }
 
+        public override IEnumerator LoadView()
+        {
+            return UIComponentLoader.GetInstance().Load(typeof(UIActivityMainDlg));
+        }
+
         /// <summary>
-        /// Opens the screen when closed, closes it when open.
+        /// Opens the screen when closed, closes it when open; an opened screen asks for the list again.
         /// </summary>
         public void c()
         {
-            shown = !shown;
+            if (IsShown())
+            {
+                dialog.Show(false);
+                return;
+            }
+            ActivityManager.GetInstance().RequestActivityList();
+            UIComponentLoader.GetInstance().Show(typeof(UIActivityMainDlg), delegate(Component obj)
+            {
+                dialog = obj as UIActivityMainDlg;
+                dialog.Refresh();
+            });
         }
 
         public bool IsShown()
         {
-            return shown;
+            return dialog != null && dialog.IsShow();
         }
     }
 }

@@ -31,6 +31,7 @@ namespace GameServer
             AddItemAnswers();
             AddLoginAnswers();
             AddFriendAnswers();
+            AddActivitiesAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
         }
 

@@ -76,6 +76,8 @@ namespace GameServer
         /// <summary>The ids of the roles this role made its friends.</summary>
         public readonly HashSet<long> Friends = new HashSet<long>();
         public readonly HashSet<long> Blacklist = new HashSet<long>();
+        /// <summary>The activities whose award the role took.</summary>
+        public readonly HashSet<int> ClaimedActivities = new HashSet<int>();
 
         /// <summary>The role as the client's PlayerBriefInfo carries it.</summary>
         public PlayerBriefInfo BriefInfo()

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The slot-machine lottery from the bag, and native text messages, from the start.</summary>
+    /// <summary>The slot-machine lottery from the bag, native text messages and the activities, from the start.</summary>
     public class LotteryTests : GameTest
     {
         const string Machine = "UITigerLotteryDlg/dialog_lottery";
@@ -68,6 +68,26 @@ namespace Tests
             GameObject.Find("Game").SendMessage("SystemMessageHandler", "102:back");
             LogIn("nobody", "pw");
             Until(() => Shown("UIRoleCreateRoomRoot/dialog_select"));
+        }
+
+        [Fact]
+        public void TheActivitiesListWhatTheServerSendsAndAClaimedAwardGivesItsCoinsOnce()
+        {
+            EnterHall("active");
+            UIControllerProvider.GetActivityMainController().c();
+            Until(() => Shown("UIActivityMainDlg/dialog_activity") && Text("UIActivityMainDlg/dialog_activity/Label_list").Contains("claimable"));
+            Assert.Equal("Web visit gift: claimable, 100 coins x100 claimable\n", Text("UIActivityMainDlg/dialog_activity/Label_list"));
+            Click("UIActivityMainDlg/dialog_activity/Button_claim");
+            Until(() => MessageShown("Web visit gift: you got 100 coins."));
+            Assert.Equal("Web visit gift: claimed, 100 coins x100 claimed\n", Text("UIActivityMainDlg/dialog_activity/Label_list"));
+            Click("UIActivityMainDlg/dialog_activity/Button_claim");
+            Click("UIActivityMainDlg/dialog_activity/Button_close");
+            Assert.False(UIControllerProvider.GetActivityMainController().IsShown());
+            UIControllerProvider.GetActivityMainController().c();
+            Until(() => Shown("UIActivityMainDlg/dialog_activity"));
+            Frames(10);
+            Assert.Equal("Web visit gift: claimed, 100 coins x100 claimed\n", Text("UIActivityMainDlg/dialog_activity/Label_list"));
+            Assert.Equal(100, server.State.Roles.Values.Single().GetMoney((int)Metadata.MoneyType.GameCoin));
         }
     }
 }
