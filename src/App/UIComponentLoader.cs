@@ -235,9 +235,15 @@ namespace App
             if (component == null)
             {
                 string levelName = type.Name;
-                if (InterfaceBundle.GetBundle(levelName) == null)
+                InterfaceBundle bundle = InterfaceBundle.GetBundle(levelName);
+                if (bundle == null)
                 {
                     yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(levelName, false));
+                }
+                else if (!bundle.IsDownloaded() && bundle.Download() != null)
+                {
+                    // An earlier load is fetching the level: its download is waited for.
+                    yield return bundle.Download().WaitForDownload();
                 }
                 yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(levelName));
                 component = _Find(type);

@@ -23,8 +23,6 @@ namespace GameServer
         /// <summary>The shipped templates by id, as their JSON records.</summary>
         private static readonly Dictionary<int, JsonElement> templates = LoadTemplates();
 
-        private static readonly Random random = new Random();
-
         private void AddItemAnswers()
         {
             Answer<InventoryGet>(InventoryGet.COMMAND_TYPE, OnInventoryGet);
@@ -166,11 +164,6 @@ namespace GameServer
                 {
                     Item item = held.Value;
                     reply.items.Add(new GInventory { id = item.Id, pos = held.Key, count = item.Count, create_date = item.CreateDate, expire_date = item.ExpireDate });
-                }
-                // The pieces worn, at the equipment positions below the backpack: their wear locations.
-                foreach (int id in session.Role.Equipment)
-                {
-                    reply.items.Add(new GInventory { id = id, pos = TemplateInt(id, "equip_location"), count = 1, expire_date = -1 });
                 }
                 reply.capacity = session.Role.Capacity;
             }

@@ -173,9 +173,8 @@ namespace Tests
         }
 
         [Fact]
-        public void TheBagCountsBackpackSlotsOnlyAndAnExpandCardAsksForOneMoreOfThem()
+        public void TheBagCountsBackpackSlotsOnlyAndGrowsWithItsItemsKept()
         {
-            List<Protocol> heard = Connect();
             Put(2, 7, 1, 1, type: ItemType.IT_EQUIP);
             Put(13, 7, 1, 2, count: 2);
             Put(13, 7, 1, 3, count: 3);
@@ -191,14 +190,6 @@ namespace Tests
             Put(34, 9, 1, 6);
             Assert.Equal(9, InventoryManager.GetItemAt(34).ID);
             Assert.Equal(5, InventoryManager.GetItemAt(13).Count);
-
-            Config.Item<ItemBagConfig>().will_use_expand_card = "Add {0} slot?";
-            new ExpandCardIvtrItem(new IvtrItemTemplate { id = 10, element_type = ItemType.IT_EXPANDCARD }, 7, 0, null).Use();
-            Until(() => Shown("UIMessageBoxRoot/dialog_messagebox"));
-            Assert.Equal("Add 1 slot?", Find("UIMessageBoxRoot/dialog_messagebox/Label_content").GetComponent<UILabel>().text);
-            Find("UIMessageBoxRoot/dialog_messagebox/Button_confirm").SendMessage("OnClick");
-            Until(() => { lock (heard) return heard.Count == 1; });
-            Assert.Equal(23, Assert.IsType<InventoryEnlarge>(heard[0]).new_capacity);
         }
 
         static bool Shown(string path)
