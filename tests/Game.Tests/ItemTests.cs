@@ -147,7 +147,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AnExpandCardIsUsedUpForASlotAndGiftBagsOpenIntoTheirGiftsOneChosenInTheViewer()
+        public void AnExpandCardIsUsedUpGiftBagsOpenIntoTheirGiftsOneChosenInTheViewerAndANewGiftIsOfferedForQuickUse()
         {
             EnterWith(0, 0, 0, Made(1102, 1, 1), Made(1101, 2, 2), Made(1003, 1, 3));
             UntilSlots("Bag expansion card, Starter gift bag x2, Choice gift bag");
@@ -162,6 +162,10 @@ namespace Tests
             Until(() => MessageShown("Rose x1, Lucky star x1, Rose x1, Lucky star x1"));
             UntilSlots("Lucky star x2, Rose x2, Choice gift bag");
             Click("UIMessageBoxRoot/dialog_messagebox/Button_confirm");
+            Until(() => Shown("UIItemQuickUseRoot/dialog_quickuse"));
+            Assert.Equal("Lucky star", Text("UIItemQuickUseRoot/dialog_quickuse/Label_name"));
+            Click("UIItemQuickUseRoot/dialog_quickuse/Button_use");
+            UntilSlots("Lucky star, Rose x2, Choice gift bag");
 
             Click(Rows + "item_itemInfo(Clone)/slot2");
             Until(() => Shown(Bag + "/Button_use"));
@@ -171,7 +175,7 @@ namespace Tests
             Click("UISyntheticRoot/dialog_giftbag/Button_next");
             Assert.Equal("Party hat", Text("UISyntheticRoot/dialog_giftbag/Label_gift"));
             Click("UISyntheticRoot/dialog_giftbag/Button_open");
-            UntilSlots("Party hat, Lucky star x2, Rose x2");
+            UntilSlots("Party hat, Lucky star, Rose x2");
         }
     }
 }
