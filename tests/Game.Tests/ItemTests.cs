@@ -177,5 +177,22 @@ namespace Tests
             Click("UISyntheticRoot/dialog_giftbag/Button_open");
             UntilSlots("Party hat, Lucky star, Rose x2");
         }
+
+        [Fact]
+        public void AFormulaCraftedShowsItsItemAndARefusedOneTheServersError()
+        {
+            EnterWith(60, 0, 0, Made(1004, 1, 1), Made(1005, 1, 2));
+            UntilSlots("Lucky star, Rose");
+            // Nothing of the first commit opens the crafting dialog: it is opened as its controller offers.
+            UIControllerProvider.GetSyntheticController().OpenSynthetic("Star bouquet", (ItemSyntheticFormulaTemplate)Template.GetValue(6001));
+            Until(() => Shown("UISyntheticRoot/dialog_synthetic"));
+            Click("UISyntheticRoot/dialog_synthetic/Button_synthetic");
+            Until(() => Text("UISyntheticRoot/dialog_synthetic/Label_result") == "Star bouquet");
+            UntilSlots("Star bouquet");
+            Until(() => Money() == "0/0/10");
+
+            Click("UISyntheticRoot/dialog_synthetic/Button_synthetic");
+            Until(() => Text("UISyntheticRoot/dialog_synthetic/Label_result") == "You do not hold the items this needs.");
+        }
     }
 }
