@@ -165,11 +165,6 @@ namespace GameServer
                     Item item = held.Value;
                     reply.items.Add(new GInventory { id = item.Id, pos = held.Key, count = item.Count, create_date = item.CreateDate, expire_date = item.ExpireDate });
                 }
-                // The pieces worn, at the equipment positions below the backpack: their wear locations.
-                foreach (int id in session.Role.Equipment)
-                {
-                    reply.items.Add(new GInventory { id = id, pos = TemplateInt(id, "equip_location"), count = 1, expire_date = -1 });
-                }
                 reply.capacity = session.Role.Capacity;
             }
             session.Send(reply);
@@ -400,12 +395,16 @@ namespace GameServer
 
         /// <summary>
         /// A gift bought in the shop for the role named receiver_name: only the receiver is checked, no
-        /// money is taken.
+        /// money is taken; the gift arrives in the receiver's players' mailbox.
         /// </summary>
         private void OnItemShoppingSend(Session session, ItemShoppingSend request)
         {
             Role receiver = State.FindRole(request.receiver_name.getString());
             bool ok = session.Role != null && receiver != null && receiver != session.Role;
+            if (ok)
+            {
+                Deliver(receiver, new Mail(), false);
+            }
             session.Send(new ItemShoppingSend_Re { retcode = ok ? 0 : Failed, receiver_name = (Octets)request.receiver_name.Clone() });
         }
     }

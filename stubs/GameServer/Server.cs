@@ -32,6 +32,7 @@ namespace GameServer
             AddLoginAnswers();
             AddFriendAnswers();
             AddActivitiesAnswers();
+            AddChatAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
         }
 

@@ -78,6 +78,8 @@ namespace GameServer
         public readonly HashSet<long> Blacklist = new HashSet<long>();
         /// <summary>The activities whose award the role took.</summary>
         public readonly HashSet<int> ClaimedActivities = new HashSet<int>();
+        /// <summary>The mails of the system and of the players.</summary>
+        public readonly List<LANRAREL.Rpcdata.Mail> SystemMails = new List<LANRAREL.Rpcdata.Mail>(), UserMails = new List<LANRAREL.Rpcdata.Mail>();
 
         /// <summary>The role as the client's PlayerBriefInfo carries it.</summary>
         public PlayerBriefInfo BriefInfo()
