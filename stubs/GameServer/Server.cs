@@ -32,6 +32,7 @@ namespace GameServer
             AddLoginAnswers();
             AddFriendAnswers();
             AddActivitiesAnswers();
+            AddProgressAnswers();
             AddChatAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
         }
@@ -157,6 +158,7 @@ namespace GameServer
         private void OnSelectRole(Session session, SelectRole request)
         {
             State.Roles.TryGetValue(request.roleid, out session.Role);
+            SendRoleNotices(session);
         }
 
         public class Session

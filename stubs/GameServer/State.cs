@@ -78,6 +78,12 @@ namespace GameServer
         public readonly HashSet<long> Blacklist = new HashSet<long>();
         /// <summary>The activities whose award the role took.</summary>
         public readonly HashSet<int> ClaimedActivities = new HashSet<int>();
+        public int Level = 1;
+        public int VipLevel;
+        /// <summary>The VIP awards taken: bit n for the award of VIP level n.</summary>
+        public int VipAwards;
+        /// <summary>The tasks held, by id, with their state (Server.TaskNew...); null until first asked for.</summary>
+        public SortedDictionary<int, int> Tasks;
         /// <summary>The mails of the system and of the players.</summary>
         public readonly List<LANRAREL.Rpcdata.Mail> SystemMails = new List<LANRAREL.Rpcdata.Mail>(), UserMails = new List<LANRAREL.Rpcdata.Mail>();
 

@@ -3,7 +3,7 @@
 // whose text starts with "#layout" carries an interface level. Levels are built from their layout, a text file
 // of one object a line: its path from the level's root, then its components' type names, each optionally
 // followed by field=value settings ("active=false", "tag=..." or "position=x,y,z" before the first type set the
-// object itself).
+// object itself; a vector is written x,y,z).
 using System;
 using System.Collections.Generic;
 using System.IO;

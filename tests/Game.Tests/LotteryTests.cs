@@ -73,6 +73,8 @@ namespace Tests
         [Fact]
         public void TheActivitiesListWhatTheServerSendsAndAClaimedAwardGivesItsCoinsOnce()
         {
+            // The manager lives as long as the program and registers its handlers once: a new one for this game.
+            typeof(ActivityManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             EnterHall("active");
             UIControllerProvider.GetActivityMainController().c();
             Until(() => Shown("UIActivityMainDlg/dialog_activity") && Text("UIActivityMainDlg/dialog_activity/Label_list").Contains("claimable"));
