@@ -2,7 +2,7 @@
 // Game), runs the frame loop at 30 frames a second, prints the active UI as text and takes typed commands from
 // standard input or a script file:
 //   show                  print the active objects, with their labels' and inputs' text, their buttons (greyed
-//                         when their button component is off) and check boxes
+//                         when their button component is off), check boxes and sprites
 //   click <path>          deliver a click to the object at that path, as NGUI does; a name in the path
 //                         followed by [N] is the Nth of the active objects of that name there (rows of a list)
 //   type <path> <text>    set the text of the input at that path
@@ -227,6 +227,8 @@ namespace Player
             else if (button != null || t.GetComponent<UIImageButton>() != null) text.Append(" [button]");
             UITexture texture = t.GetComponent<UITexture>();
             if (texture != null && texture.mainTexture != null) text.Append(" [texture ").Append(texture.mainTexture.name).Append(']');
+            UISprite sprite = t.GetComponent<UISprite>();
+            if (sprite != null && sprite.spriteName.Length > 0) text.Append(" [sprite ").Append(sprite.spriteName).Append(']');
             UICheckbox checkbox = t.GetComponent<UICheckbox>();
             if (checkbox != null) text.Append(checkbox.isChecked ? " [x]" : " [ ]");
             text.AppendLine();
