@@ -123,7 +123,7 @@ public class IvtrItem
 
     public bool OutOfDate
     {
-        get { return ExpireDate != 0 && ExpireDate <= LocalPlayer.GetInstance().GetServerTime(); }
+        get { return ExpireDate != 0 && ExpireDate <= Game.Instance.CurrentTimeServer; }
     }
 
     /// <summary>

@@ -34,7 +34,7 @@ namespace Tests
             InventoryManager.SlotFilled = InventoryManager.SlotChanged = InventoryManager.SlotEmptied = InventoryManager.SlotStacked = null;
             InventoryManager.Initialize(20);
             InventoryManager.Clear();
-            new LocalPlayer("me", Gender.Female).SetServerTime(1000);
+            new LocalPlayer("me", Gender.Female);
         }
 
         public override void Dispose()
@@ -85,6 +85,7 @@ namespace Tests
         [Fact]
         public void TheBagsRowsTakeNewItemsFirstCloseTheGapOfAnEmptiedSlotAndShowOnlyTheTab()
         {
+            Connect();
             ItemBagController bag = new ItemBagController();
             UIListView tabs = new GameObject("tabs").AddComponent<UIListView>();
             UIListView rows = new GameObject("rows").AddComponent<UIListView>();
@@ -175,6 +176,7 @@ namespace Tests
         [Fact]
         public void TheBagCountsBackpackSlotsOnlyAndGrowsWithItsItemsKept()
         {
+            Connect();
             Put(2, 7, 1, 1, type: ItemType.IT_EQUIP);
             Put(13, 7, 1, 2, count: 2);
             Put(13, 7, 1, 3, count: 3);

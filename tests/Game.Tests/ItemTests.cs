@@ -87,7 +87,7 @@ namespace Tests
         [Fact]
         public void EnteringTheHallFillsTheBagFromTheServerByTabWithTheMoney()
         {
-            EnterWith(300, 20, 5, Made(1004, 2, 1), Made(1101, 1, 2), Made(1006, 1, 3));
+            EnterWith(300, 20, 5, Made(1004, 2, 1), Made(1101, 1, 2), Made(1006, 1, 3), Made(1005, 1, 4, expire: 1000));
             UntilSlots("Party hat, Starter gift bag, Rose x2");
             Assert.Equal("20/5/300", Money());
             Assert.Equal(13, Inventory.InventoryManager.GetBackpackItemsByID(1004).Single().PosInInventory);

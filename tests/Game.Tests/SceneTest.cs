@@ -12,6 +12,9 @@ namespace Tests
         protected SceneTest()
         {
             Engine.Reset();
+            // The downloads a test left running went with its scene: the next one starts with none queued.
+            typeof(global::Game).GetField("_downloader", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, new App.Transforms.PriorityDownloader());
         }
 
         public virtual void Dispose()
