@@ -8,9 +8,8 @@
 //   type <path> <text>    set the text of the input at that path
 //   key <KeyCode>         press and release a key
 //   native <path> <text>  deliver a native text message to the object at that path, as the platform does
-//   level <name>          load the level levels/<name>.txt of the data folder beside the scene (the effects
-//                         example: level effects)
-//   inspect <path>        print the object's transform, active flag, components and its renderers' material values
+//   level <name>          load the level levels/<name>.txt of the data folder beside the scene (level effects)
+//   inspect <path>        print the object's transform, active flag, components, lights and material values
 //   wait <seconds>        let the game run
 //   quit                  end the program
 // Options: --data <folder> (the player's data folder, default: the repo's assets/), --script <file>,
