@@ -48,6 +48,35 @@ namespace Inventory
 			return result;
 		}
 
+		/// <summary>
+		/// One award a level of the template: taken, reached by the local player, or not yet.
+		/// </summary>
+		public override System.Collections.Generic.List<ItemData> GetAwards()
+		{
+			System.Collections.Generic.List<ItemData> awards = new System.Collections.Generic.List<ItemData>();
+			UpgradeAwardActivityTemplate upgradeAwardActivityTemplate = this.Template as UpgradeAwardActivityTemplate;
+			for (int i = 0; upgradeAwardActivityTemplate != null && i < upgradeAwardActivityTemplate.levels.Length; i++)
+			{
+				awards.Add(new ItemData
+				{
+					bwv = this.IsLevelRewardObtained(i) ? ItemData.AwardStatus.b
+						: LocalPlayer.GetInstance().GetLevel() >= upgradeAwardActivityTemplate.levels[i] ? ItemData.AwardStatus.c : ItemData.AwardStatus.a
+				});
+			}
+			return awards;
+		}
+
+		/// <summary>
+		/// The reward of the level at that index of the template.
+		/// </summary>
+		public override void RequestReward(int rewardIndex)
+		{
+			CommandSender.Send(new LevelUpRewardObtain
+			{
+				id = rewardIndex
+			});
+		}
+
 		public bool IsLevelRewardObtained(int index)
 		{
 			return (this.obtainMask >> index & 1L) == 1L;

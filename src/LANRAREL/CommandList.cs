@@ -129,6 +129,7 @@ public class CommandList
 		Command.Register(1404, new FinishTaskNotify()); //<非响应>完成任务通知
 		Command.Register(2016, new PlayerVIPInfoUpdate()); //<请求>玩家VIP更新通知
 		Command.Register(2006, new PlayerLevelUp()); //<非响应>玩家升级通知
+		Command.Register(3201, new LevelUpRewardObtain()); //<请求>玩家等级奖励领取
 #if UNDEFINED_MESSAGES
 		// Classes that no other file names and whose fields nothing tells: they are not written, so
 		// their registrations stay out of the build (README, "Messages not written").
@@ -287,7 +288,6 @@ public class CommandList
 		Command.Register(3107, new RingUpgrade_Re());
 		Command.Register(3100, new RoomWedInfoNotify()); //<通知>婚戒信息通知
 		Command.Register(3114, new SpouseNotify()); //<通知>结婚通知
-		Command.Register(3201, new LevelUpRewardObtain()); //<请求>玩家等级奖励领取
 		Command.Register(3523, new StageObtainRmoneyReward()); //<请求>领取闯关奖励鲤鱼卡
 		Command.Register(4103, new AccumulateLoginStatusNotify()); //<通知>玩家累积登录状态通知
 		Command.Register(4101, new AccumulateLoginObtainReward()); //<请求>累积登录领取奖励

@@ -15,7 +15,11 @@ namespace GameServer
         {
             Answer<ActivityGetList>(ActivityGetList.PROTOCOL_TYPE, OnActivityGetList);
             Answer<WebTouchGetReward>(WebTouchGetReward.COMMAND_TYPE, OnWebTouchGetReward);
+            Answer<LevelUpRewardObtain>(LevelUpRewardObtain.COMMAND_TYPE, OnLevelUpRewardObtain);
         }
+
+        /// <summary>The game coins the award of a level reached gives.</summary>
+        public const int LevelAwardCoins = 100;
 
         /// <summary>The shipped activity templates: their ids by template type.</summary>
         private static IEnumerable<KeyValuePair<int, string>> ActivityTemplates()
@@ -44,6 +48,10 @@ namespace GameServer
                 {
                     session.Send(new WebTouchRewardNotify { roleid = session.Role.Id });
                 }
+                if (activity.Value == "UpgradeAwardActivityTemplate")
+                {
+                    session.Send(new LevelUpRewardInfoNotify { reward_obtain_mask = session.Role.LevelAwards });
+                }
             }
         }
 
@@ -63,6 +71,29 @@ namespace GameServer
                 return;
             }
             session.Send(new WebTouchGetReward_Re { retcode = Failed });
+        }
+
+        /// <summary>The award of the level at that index of the level-up activity, once the role reached it: its coins, once.</summary>
+        private void OnLevelUpRewardObtain(Session session, LevelUpRewardObtain request)
+        {
+            bool ok = false;
+            foreach (KeyValuePair<int, string> activity in ActivityTemplates())
+            {
+                List<int> levels = TemplateInts(activity.Key, "levels");
+                if (activity.Value == "UpgradeAwardActivityTemplate" && request.id >= 0 && request.id < levels.Count
+                    && session.Role.Level >= levels[request.id] && (session.Role.LevelAwards & (1L << request.id)) == 0)
+                {
+                    session.Role.LevelAwards |= 1L << request.id;
+                    session.Role.Money[(int)MoneyType.GameCoin] = session.Role.GetMoney((int)MoneyType.GameCoin) + LevelAwardCoins;
+                    ok = true;
+                    break;
+                }
+            }
+            session.Send(new LevelUpRewardObtain_Re { retcode = ok ? 0 : Failed, id = request.id });
+            if (ok)
+            {
+                SendMoney(session);
+            }
         }
     }
 }

@@ -78,6 +78,8 @@ namespace GameServer
         public readonly HashSet<long> Blacklist = new HashSet<long>();
         /// <summary>The activities whose award the role took.</summary>
         public readonly HashSet<int> ClaimedActivities = new HashSet<int>();
+        /// <summary>The level-up awards taken: bit n for the level at index n of the level-up activity.</summary>
+        public long LevelAwards;
         public int Level = 1;
         public int VipLevel;
         /// <summary>The VIP awards taken: bit n for the award of VIP level n.</summary>

@@ -73,23 +73,33 @@ namespace Tests
         [Fact]
         public void TheActivitiesListWhatTheServerSendsAndAClaimedAwardGivesItsCoinsOnce()
         {
+            const string List = "UIActivityMainDlg/dialog_activity/Label_list";
             // The manager lives as long as the program and registers its handlers once: a new one for this game.
             typeof(ActivityManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             EnterHall("active");
+            Role role = server.State.Roles.Values.Single();
             UIControllerProvider.GetActivityMainController().c();
-            Until(() => Shown("UIActivityMainDlg/dialog_activity") && Text("UIActivityMainDlg/dialog_activity/Label_list").Contains("claimable"));
-            Assert.Equal("Web visit gift: claimable, 100 coins x100 claimable\n", Text("UIActivityMainDlg/dialog_activity/Label_list"));
+            Until(() => Shown("UIActivityMainDlg/dialog_activity") && Text(List).Contains("claimable"));
+            Assert.Equal("Web visit gift: claimable, 100 coins x100 claimable\nLevel gifts: not yet\n", Text(List));
             Click("UIActivityMainDlg/dialog_activity/Button_claim");
             Until(() => MessageShown("Web visit gift: you got 100 coins."));
-            Assert.Equal("Web visit gift: claimed, 100 coins x100 claimed\n", Text("UIActivityMainDlg/dialog_activity/Label_list"));
+            Assert.Equal("Web visit gift: claimed, 100 coins x100 claimed\nLevel gifts: not yet\n", Text(List));
             Click("UIActivityMainDlg/dialog_activity/Button_claim");
             Click("UIActivityMainDlg/dialog_activity/Button_close");
             Assert.False(UIControllerProvider.GetActivityMainController().IsShown());
+
+            // A level reached makes its award claimable; claimed, it is not offered again.
+            server.LevelUp(role);
+            Until(() => App.Avatars.LocalPlayer.GetInstance().GetLevel() == 2);
             UIControllerProvider.GetActivityMainController().c();
-            Until(() => Shown("UIActivityMainDlg/dialog_activity"));
+            Until(() => Shown("UIActivityMainDlg/dialog_activity") && Text(List).Contains("Level gifts: claimable"));
+            Click("UIActivityMainDlg/dialog_activity/Button_claim");
+            Until(() => { lock (server.State) return role.GetMoney((int)Metadata.MoneyType.GameCoin) == 200; });
             Frames(10);
-            Assert.Equal("Web visit gift: claimed, 100 coins x100 claimed\n", Text("UIActivityMainDlg/dialog_activity/Label_list"));
-            Assert.Equal(100, server.State.Roles.Values.Single().GetMoney((int)Metadata.MoneyType.GameCoin));
+            Click("UIActivityMainDlg/dialog_activity/Button_claim");
+            Frames(10);
+            Assert.Equal(200, role.GetMoney((int)Metadata.MoneyType.GameCoin));
+            Assert.Equal(1L, role.LevelAwards);
         }
     }
 }

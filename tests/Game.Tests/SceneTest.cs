@@ -27,10 +27,15 @@ namespace Tests
             for (int i = 0; i < count; i++) Engine.Step(deltaTime);
         }
 
-        /// <summary>Runs frames of a tenth of a second until the condition holds, at most the given count.</summary>
+        /// <summary>Runs frames of a tenth of a second until the condition holds, at most the given count; each frame
+        /// also lets a millisecond pass, for the answers of a server on a busy machine.</summary>
         protected static void Until(Func<bool> done, int frames = 300)
         {
-            for (int i = 0; i < frames && !done(); i++) Engine.Step(0.1f);
+            for (int i = 0; i < frames && !done(); i++)
+            {
+                System.Threading.Thread.Sleep(1);
+                Engine.Step(0.1f);
+            }
             Assert.True(done());
         }
 
