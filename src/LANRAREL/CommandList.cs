@@ -128,12 +128,18 @@ public class CommandList
 		Command.Register(1012, new PlayerStopMoveNotify()); //<非响应>在场角色停止走动通知
 		Command.Register(1008, new RoomOperate_Re()); //<非响应>房间操作通知
 		Command.Register(1201, new RoomRandomEnter_Re());
+		Command.Register(2012, new GetPlayerShowInfo_Re());
+		Command.Register(2011, new GetPlayerShowInfo()); //<请求>查看玩家信息
+		Command.Register(2005, new MoneyNotify()); //<非响应>游戏币通知
+		Command.Register(2003, new CashNotify()); //<非响应>点券通知
+		Command.Register(2004, new BindCashNotify()); //<非响应>绑定点券通知
 		Command.Register(1400, new GetTaskInfo()); //<请求>玩家任务请求
 		Command.Register(1401, new GetTaskInfo_Re()); //<响应>玩家任务请求响应
 		Command.Register(1405, new VaryTaskNotify()); //<非响应>任务变化通知
 		Command.Register(1404, new FinishTaskNotify()); //<非响应>完成任务通知
 		Command.Register(2016, new PlayerVIPInfoUpdate()); //<请求>玩家VIP更新通知
 		Command.Register(2006, new PlayerLevelUp()); //<非响应>玩家升级通知
+		Command.Register(3201, new LevelUpRewardObtain()); //<请求>玩家等级奖励领取
 #if UNDEFINED_MESSAGES
 		// Classes that no other file names and whose fields nothing tells: they are not written, so
 		// their registrations stay out of the build (README, "Messages not written").
@@ -150,10 +156,8 @@ public class CommandList
 		Command.Register(4025, new ShoppingCartGet()); //<请求>玩家查看购物车
 		Command.Register(2017, new PlayerVIPPrivilegeSet()); //<请求>玩家设置书生特权
 		Command.Register(2054, new PlayerCustomizeDataSet()); //<请求>设置玩家自定义数据
-		Command.Register(2012, new GetPlayerShowInfo_Re());
 		Command.Register(2039, new PlayerGoodRequireDel_Re());
 		Command.Register(4081, new EquipmentGet()); //<请求>获取装备
-		Command.Register(2005, new MoneyNotify()); //<非响应>游戏币通知
 		Command.Register(1079, new StarRoundFullComboNotify()); //<非响应>点星所有轮次的FullCombo，通知消息
 		Command.Register(2033, new PlayerScheduleAward()); //<请求>玩家领取进度奖励
 		Command.Register(1209, new PlayerLoadingPercentNotify()); //<非响应>玩家加载百分比通知
@@ -184,7 +188,6 @@ public class CommandList
 		Command.Register(1206, new RoomActionRequest()); //<请求>玩家请求动作实例包括玩家的参与情况
 		Command.Register(1091, new PlayerAeratinEndNotify()); //<非响应>表情招待结束通知
 		Command.Register(2212, new LoverBreakNotify()); //<非响应>恋人关系解除通知
-		Command.Register(2003, new CashNotify()); //<非响应>点券通知
 		Command.Register(2037, new PlayerGoodRequireList_Re());
 		Command.Register(4082, new EquipmentGet_Re());
 		Command.Register(2036, new PlayerGoodRequireList()); //<请求>玩家请求返还
@@ -212,7 +215,6 @@ public class CommandList
 		Command.Register(1088, new BubblePlayerStatusNotify()); //<非响应>玩家舞蹈状态通知(泡泡点点点)
 		Command.Register(2503, new MusicCollectionRemove_Re());
 		Command.Register(2038, new PlayerGoodRequireDel());
-		Command.Register(2011, new GetPlayerShowInfo()); //<请求>查看玩家信息
 		Command.Register(1080, new StarRoundWinnerNotify()); //<非响应>点星单轮胜者通知
 		Command.Register(2035, new PlayerShopTrialNotify()); //<非响应>玩家试用通知
 		Command.Register(3007, new PVPMusicEnd()); //<非响应>pvp音乐结束
@@ -236,7 +238,6 @@ public class CommandList
 		Command.Register(4083, new EquipChangeNotify()); //<请求>通知装备更改
 		Command.Register(2205, new LoverForceBreakNotify()); //<非响应>恋人强制分手通知
 		Command.Register(2305, new AstrologyGoldStarConvert_Re());
-		Command.Register(2004, new BindCashNotify()); //<非响应>绑定点券通知
 		Command.Register(2303, new AstrologyNormalStarConvert_Re());
 		Command.Register(2007, new ExpNotify()); //<非响应>经验值通知
 		Command.Register(2019, new PlayerVIPAwardGet());
@@ -289,7 +290,6 @@ public class CommandList
 		Command.Register(3107, new RingUpgrade_Re());
 		Command.Register(3100, new RoomWedInfoNotify()); //<通知>婚戒信息通知
 		Command.Register(3114, new SpouseNotify()); //<通知>结婚通知
-		Command.Register(3201, new LevelUpRewardObtain()); //<请求>玩家等级奖励领取
 		Command.Register(3523, new StageObtainRmoneyReward()); //<请求>领取闯关奖励鲤鱼卡
 		Command.Register(4103, new AccumulateLoginStatusNotify()); //<通知>玩家累积登录状态通知
 		Command.Register(4101, new AccumulateLoginObtainReward()); //<请求>累积登录领取奖励

@@ -30,6 +30,8 @@ namespace GameServer
         {
             AddItemAnswers();
             AddLoginAnswers();
+            AddFriendAnswers();
+            AddActivitiesAnswers();
             AddProgressAnswers();
             AddChatAnswers();
             AddRoomAnswers();
@@ -55,6 +57,7 @@ namespace GameServer
         public void Stop()
         {
             listener.Stop();
+            StopPhotos();
             lock (sessions)
             {
                 foreach (Session session in sessions)
@@ -123,6 +126,13 @@ namespace GameServer
                 Leave(session.Role);
             }
             session.Client.Close();
+            lock (State)
+            {
+                if (session.Role != null)
+                {
+                    TellFriends(session.Role, false);
+                }
+            }
         }
 
         private void Handle(Session session, Protocol request)
@@ -140,7 +150,12 @@ namespace GameServer
             }
             lock (State)
             {
+                Role before = session.Role;
                 answer(session, request);
+                if (session.Role != null && session.Role != before)
+                {
+                    TellFriends(session.Role, true);
+                }
             }
         }
 

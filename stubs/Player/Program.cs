@@ -2,7 +2,7 @@
 // Game), runs the frame loop at 30 frames a second, prints the active UI as text and takes typed commands from
 // standard input or a script file:
 //   show                  print the active objects, with their labels' and inputs' text, their buttons (greyed
-//                         when their button component is off) and check boxes
+//                         when their button component is off), check boxes and sprites
 //   click <path>          deliver a click to the object at that path, as NGUI does; a name in the path
 //                         followed by [N] is the Nth of the active objects of that name there (rows of a list)
 //   type <path> <text>    set the text of the input at that path
@@ -11,6 +11,9 @@
 //   mouse <x> <y>         move the mouse to that screen point
 //   touch <phase> <x> <y> [finger]  a finger (0 by default) begins, moves or ends at that screen point; it stays
 //                         on the screen over the frames until it ends
+//   native <path> <text>  deliver a native text message to the object at that path, as the platform does
+//   level <name>          load the level levels/<name>.txt of the data folder beside the scene (level effects)
+//   inspect <path>        print the object's transform, active flag, components, lights and material values
 //   wait <seconds>        let the game run
 //   quit                  end the program
 // Options: --data <folder> (the player's data folder, default: the repo's assets/), --script <file>,
@@ -146,6 +149,17 @@ namespace Player
                         int finger = touched.Length > 3 ? int.Parse(touched[3]) : 0;
                         fingers[finger] = new Touch(finger, new Vector2(float.Parse(touched[1], CultureInfo.InvariantCulture), float.Parse(touched[2], CultureInfo.InvariantCulture)), phase);
                     }
+                case "level":
+                    Application.LoadLevelAdditive(arg);
+                    break;
+                case "inspect":
+                    Console.Write(Inspect(arg));
+                    break;
+                case "native":
+                    string[] message = arg.Split(new[] { ' ' }, 2);
+                    GameObject receiver = Find(message[0]);
+                    if (receiver == null) Console.WriteLine("no active object " + message[0]);
+                    else receiver.SendMessage("SystemMessageHandler", message.Length > 1 ? message[1] : string.Empty);
                     break;
                 case "key":
                     KeyCode key;
@@ -203,6 +217,32 @@ namespace Player
             return null;
         }
 
+        /// <summary>An object, active or not, below an active root: its transform, active flag, components and the
+        /// values of its renderers' materials.</summary>
+        static string Inspect(string path)
+        {
+            int slash = path.IndexOf('/');
+            GameObject root = Find(slash < 0 ? path : path.Substring(0, slash));
+            Transform t = root == null ? null : slash < 0 ? root.transform : root.transform.Find(path.Substring(slash + 1));
+            if (t == null) return "no object " + path + "\n";
+            StringBuilder text = new StringBuilder(path).Append(t.gameObject.activeSelf ? " active" : " inactive")
+                .Append(" position=").Append(t.position).Append(" rotation=").Append(t.eulerAngles).Append(" scale=").Append(t.localScale)
+                .Append(" children=").Append(t.childCount).AppendLine();
+            foreach (Component c in t.gameObject.GetComponents<Component>())
+            {
+                Behaviour behaviour = c as Behaviour;
+                text.Append("  ").Append(c.GetType().Name).Append(behaviour != null && !behaviour.enabled ? " (disabled)" : string.Empty).AppendLine();
+                Renderer renderer = c as Renderer;
+                if (renderer != null)
+                    foreach (Material material in renderer.sharedMaterials) text.Append("    material ").Append(material.ToString()).AppendLine();
+                Light light = c as Light;
+                if (light != null) text.Append("    color=").Append(light.color).Append(" intensity=").Append(light.intensity).AppendLine();
+                UIWidget widget = c as UIWidget;
+                if (widget != null && widget.material != null) text.Append("    material ").Append(widget.material.ToString()).AppendLine();
+            }
+            return text.ToString();
+        }
+
         /// <summary>The active objects, one a line with their path and components.</summary>
         public static string Show()
         {
@@ -226,6 +266,10 @@ namespace Player
             UIButton button = t.GetComponent<UIButton>();
             if (button != null && !button.enabled) text.Append(" [button, greyed]");
             else if (button != null || t.GetComponent<UIImageButton>() != null) text.Append(" [button]");
+            UITexture texture = t.GetComponent<UITexture>();
+            if (texture != null && texture.mainTexture != null) text.Append(" [texture ").Append(texture.mainTexture.name).Append(']');
+            UISprite sprite = t.GetComponent<UISprite>();
+            if (sprite != null && sprite.spriteName.Length > 0) text.Append(" [sprite ").Append(sprite.spriteName).Append(']');
             UICheckbox checkbox = t.GetComponent<UICheckbox>();
             if (checkbox != null) text.Append(checkbox.isChecked ? " [x]" : " [ ]");
             text.AppendLine();

@@ -21,6 +21,13 @@ namespace Tests
             UIControllerManager.ClearUIController();
             ActiveIO.Close();
             global::Game.CurProgress = 0f;
+            // What one run of the game keeps once loaded (the hall's scene and data, the demo characters, the bag)
+            // is loaded anew by each test's game.
+            DownloadPaths.hro = false;
+            typeof(App.Avatars.RoomJoiner).GetField("joiners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, new System.Collections.Generic.Dictionary<string, App.Avatars.RoomJoiner>());
+            App.Avatars.AvatarPreview.ReleaseDemos();
+            typeof(iiii).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new iiii());
         }
 
         public override void Dispose()
@@ -30,6 +37,10 @@ namespace Tests
             ActiveIO.Close();
             if (server != null) server.Stop();
             base.Dispose();
+            // The watch of the menus' action menus ended with the game's coroutines: a later test watches its own.
+            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            ((System.Collections.IDictionary)typeof(App.UIComponentLoader).GetField("_actionMenus", flags).GetValue(App.UIComponentLoader.GetInstance())).Clear();
+            typeof(App.UIComponentLoader).GetField("_watchingActionMenus", flags).SetValue(App.UIComponentLoader.GetInstance(), false);
         }
 
         protected void StartServer(int port)

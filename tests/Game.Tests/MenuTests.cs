@@ -113,7 +113,7 @@ namespace Tests
             Click(Nav + "ctrlgroup_level/Button_level");
             Assert.True(UIControllerProvider.GetChapterController().d());
             Click(Nav + "ctrlgroup_activity/Button_activity");
-            Assert.True(UIControllerProvider.GetActivityMainController().IsShown());
+            Until(() => UIControllerProvider.GetActivityMainController().IsShown());
             Click(Nav + "ctrlgroup_shop/Button_shop");
             Click(Nav + "ctrlgroup_rank/Button_rank");
             Assert.NotNull(UIControllerManager.GetUIController("UIShopController"));
