@@ -227,8 +227,6 @@ public class CommandList
 		Command.Register(4067, new InventoryDesignActive());
 		Command.Register(10000, new DebugGSCmd()); //!<调试命令
 		Command.Register(2211, new LoverNotify()); //<非响应>通知恋爱值通知
-		Command.Register(1401, new GetTaskInfo_Re()); //<响应>玩家任务请求响应
-		Command.Register(1201, new RoomRandomEnter_Re());
 		Command.Register(1067, new PlayerVote());
 		Command.Register(1210, new RoomActionPerform()); //<请求>在下一阶段内，做某件事
 		Command.Register(2040, new PlayerGoodRequireAddNotify()); //<非响应>玩家清单录入时的通知消息

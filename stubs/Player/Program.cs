@@ -149,6 +149,7 @@ namespace Player
                         int finger = touched.Length > 3 ? int.Parse(touched[3]) : 0;
                         fingers[finger] = new Touch(finger, new Vector2(float.Parse(touched[1], CultureInfo.InvariantCulture), float.Parse(touched[2], CultureInfo.InvariantCulture)), phase);
                     }
+                    break;
                 case "level":
                     Application.LoadLevelAdditive(arg);
                     break;

@@ -37,10 +37,6 @@ namespace Tests
             ActiveIO.Close();
             if (server != null) server.Stop();
             base.Dispose();
-            // The watch of the menus' action menus ended with the game's coroutines: a later test watches its own.
-            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-            ((System.Collections.IDictionary)typeof(App.UIComponentLoader).GetField("_actionMenus", flags).GetValue(App.UIComponentLoader.GetInstance())).Clear();
-            typeof(App.UIComponentLoader).GetField("_watchingActionMenus", flags).SetValue(App.UIComponentLoader.GetInstance(), false);
         }
 
         protected void StartServer(int port)

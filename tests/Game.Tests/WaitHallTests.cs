@@ -354,11 +354,11 @@ namespace Tests
             bob.Send(new PlayerMove { info = new LANRAREL.Rpcdata.PlayerMoveInfo { move_mode = 1, x = 5f, z = 5f } });
             Until(() => Vector3.Distance(other.c().transform.position, new Vector3(5f, 0f, 5f)) < 0.6f);
 
-            bob.Send(new RoomAction { actionid = 5001 });
-            Until(() => other.IsActing() && other.W().A() == 5001);
+            bob.Send(new RoomAction { actionid = 8201 });
+            Until(() => other.IsActing() && other.W().A() == 8201);
             Until(() => !other.IsActing());
-            bob.Send(new RoomAction { actiontype = 3, actionid = 5101, targetroleid = Me });
-            Until(() => other.IsActing() && other.W().A() == 5101 && other.W().y() == LocalPlayer.GetInstance());
+            bob.Send(new RoomAction { actiontype = 3, actionid = 8203, targetroleid = Me });
+            Until(() => other.IsActing() && other.W().A() == 8203 && other.W().y() == LocalPlayer.GetInstance());
 
             bob.Send(new RoomLeave());
             Until(() => PlayerManager.GetInstance().b(900) == null && other.c() == null && RoleRoster.Instance().b(900) == null);
