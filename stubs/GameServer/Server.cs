@@ -31,6 +31,8 @@ namespace GameServer
             AddItemAnswers();
             AddLoginAnswers();
             AddFriendAnswers();
+            AddActivitiesAnswers();
+            AddProgressAnswers();
             AddChatAnswers();
             AddRoomAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
@@ -161,6 +163,7 @@ namespace GameServer
         private void OnSelectRole(Session session, SelectRole request)
         {
             State.Roles.TryGetValue(request.roleid, out session.Role);
+            SendRoleNotices(session);
         }
 
         public class Session
