@@ -17,6 +17,7 @@ namespace Tests
     public class FriendsTests : GameTest
     {
         const long BobId = 900, CarolId = 901;
+        const string MenuRows = "UIMainMenuRoot/dialog_limitGameTypesBar/listDynamic_left";
 
         /// <summary>Bob is Alice's friend and she is Carol's, so Carol is her fan.</summary>
         void AddFriends()
@@ -40,6 +41,25 @@ namespace Tests
             Assert.True(done());
         }
 
+        /// <summary>The button of the main menu's row of that name; null before the menu lists it.</summary>
+        static GameObject MenuRow(string name)
+        {
+            if (Find(MenuRows) != null)
+                foreach (Transform row in Find(MenuRows).transform)
+                {
+                    Transform button = row.Find("Image Button");
+                    if (row.gameObject.activeSelf && button.Find("Label").GetComponent<UILabel>().text == name) return button.gameObject;
+                }
+            return null;
+        }
+
+        /// <summary>Clicks the main menu's row of that name, as the player does.</summary>
+        static void ClickMenuRow(string name)
+        {
+            UntilServed(() => MenuRow(name) != null);
+            MenuRow(name).SendMessage("OnClick");
+        }
+
         static string FloatText()
         {
             GameObject text = GameObject.Find("FloatText");
@@ -51,7 +71,7 @@ namespace Tests
         {
             AddFriends();
             EnterHall("alice");
-            UIControllerProvider.GetSocialController().ShowSocialView(true);
+            ClickMenuRow("Friends");
             UntilServed(() => Shown("UISocialRoot/dialog_social") && Text("UISocialRoot/dialog_social/Page_friends/Label_friends").Trim() == "Bob (offline)");
             Click("UISocialRoot/dialog_social/Button_fans");
             UntilServed(() => Text("UISocialRoot/dialog_social/Page_fans/Label_fans").Trim() == "Carol");
@@ -72,7 +92,7 @@ namespace Tests
         {
             AddFriends();
             EnterHall("alice");
-            UIControllerProvider.GetSocialController().ShowSocialView(true);
+            ClickMenuRow("Friends");
             UntilServed(() => Shown("UISocialRoot/dialog_social/Page_friends/Button_friend0"));
             Assert.False(Shown("UISocialRoot/dialog_social/Page_friends/Button_friend1"));
             Click("UISocialRoot/dialog_social/Page_friends/Button_friend0");
@@ -99,7 +119,7 @@ namespace Tests
             string kept = Path.Combine(folder, "1_" + me + ".jpg");
             try
             {
-                UIControllerProvider.GetPersonalInfoController().SetPendingPlayer(me);
+                ClickMenuRow("Profile");
                 UntilServed(() => Shown("UIPersonalInfoRoot/dialog_selfinfo"));
                 Assert.False(Shown("UIPersonalInfoRoot/dialog_otherinfo"));
                 Assert.Equal("Ann Lee", Text("UIPersonalInfoRoot/dialog_selfinfo/Label_name"));
@@ -126,7 +146,7 @@ namespace Tests
             };
             EnterHall("alice");
             long me = server.State.FindAccount("alice").RoleId;
-            UIControllerProvider.GetPersonalInfoController().SetPendingPlayer(me);
+            ClickMenuRow("Profile");
             UntilServed(() => Shown("UIPersonalInfoRoot/dialog_selfinfo"));
             Click("UIPersonalInfoRoot/dialog_selfinfo/Button_modifyname");
             Assert.True(Shown("UIPersonalInfoRoot/dialog_modifyname"));
@@ -145,7 +165,7 @@ namespace Tests
         public void TheRankingsOpenSwitchTablesAndClose()
         {
             EnterHall("alice");
-            UIControllerProvider.GetRankController().ShowRank(true, UU.RankKind.g);
+            Click("UINavigationPageRoot/dialog_navigationPage/subdialog_navigationButtons/ctrlgroup_rank/Button_rank");
             UntilServed(() => Shown("UIRankRoot/dialog_rank"));
             Assert.Equal("g", Text("UIRankRoot/dialog_rank/Label_table"));
             Click("UIRankRoot/dialog_rank/Button_next");
