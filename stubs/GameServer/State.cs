@@ -1,4 +1,5 @@
-// Stand-in for the game server's data: the accounts, and the roles with their money and inventory, kept in memory.
+// Stand-in for the game server's data: the accounts, the roles with their money and inventory, and the rooms,
+// kept in memory.
 using System.Collections.Generic;
 using LANRAREL.Common;
 using LANRAREL.Rpcdata;
@@ -9,6 +10,8 @@ namespace GameServer
     {
         public readonly Dictionary<long, Role> Roles = new Dictionary<long, Role>();
         public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
+        public readonly List<Room> Rooms = new List<Room>();
+        public int NextRoomId = 1;
 
         public Account AddAccount(string name, string password)
         {
@@ -64,6 +67,13 @@ namespace GameServer
         public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
         /// <summary>Amounts by currency type.</summary>
         public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
+        /// <summary>0 male, 1 female.</summary>
+        public byte Gender;
+        /// <summary>The room the role is in, or null; its ready flag, team and place there.</summary>
+        public Room Room;
+        public sbyte Ready;
+        public sbyte Team;
+        public float[] Position;
 
         /// <summary>The role as the client's PlayerBriefInfo carries it.</summary>
         public PlayerBriefInfo BriefInfo()
@@ -99,5 +109,20 @@ namespace GameServer
         /// <summary>What one unit sells for, and in which currency.</summary>
         public int Price;
         public sbyte CurrencyType;
+    }
+
+    public class Room
+    {
+        public int Id;
+        public int Hall;
+        /// <summary>What the room was created for (RoomCreate's roomtype).</summary>
+        public int Type;
+        public string Password;
+        public int Scene;
+        public int Mode;
+        public int MusicId;
+        public int PlayerLimit = 6;
+        public Role Owner;
+        public readonly List<Role> Members = new List<Role>();
     }
 }
