@@ -53,7 +53,7 @@ namespace GameServer
             Room room = State.Rooms.Find(r => r.Id == request.roomid);
             foreach (Role role in room == null ? new List<Role>() : room.Members)
             {
-                reply.roles.Add(new RoomRoleBriefInfo { roleid = role.Id, gender = role.Gender, name = new Octets(role.Name) });
+                reply.roles.Add(new RoomRoleBriefInfo { roleid = role.Id, gender = (byte)role.Gender, name = new Octets(role.Name) });
             }
             session.Send(reply);
         }
@@ -237,7 +237,7 @@ namespace GameServer
             RoomNotify notice = new RoomNotify { roomid = room.Id, type = room.Type, scene = room.Scene, mode = room.Mode, musicid = room.MusicId };
             foreach (Role role in room.Members)
             {
-                RoomMemberInfo member = new RoomMemberInfo { roleid = role.Id, name = new Octets(role.Name), gender = role.Gender, role = role == room.Owner ? Owner : Dancer, ready = role.Ready, team = role.Team };
+                RoomMemberInfo member = new RoomMemberInfo { roleid = role.Id, name = new Octets(role.Name), gender = (byte)role.Gender, role = role == room.Owner ? Owner : Dancer, ready = role.Ready, team = role.Team };
                 member.x = role.Position[0];
                 member.y = role.Position[1];
                 member.z = role.Position[2];

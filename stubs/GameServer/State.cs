@@ -67,8 +67,6 @@ namespace GameServer
         public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
         /// <summary>Amounts by currency type.</summary>
         public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
-        /// <summary>0 male, 1 female.</summary>
-        public byte Gender;
         /// <summary>The room the role is in, or null; its ready flag, team and place there.</summary>
         public Room Room;
         public sbyte Ready;

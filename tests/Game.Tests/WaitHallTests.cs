@@ -20,7 +20,7 @@ namespace Tests
         private readonly List<Protocol> received = new List<Protocol>();
         public readonly Role Role;
 
-        public Peer(Server server, long roleId, string name, byte gender = 1)
+        public Peer(Server server, long roleId, string name, sbyte gender = 1)
         {
             lock (server.State)
             {
