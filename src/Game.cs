@@ -109,6 +109,8 @@ public class Game : MonoBehaviour
 		yield return StartCoroutine(InterfaceBundle.LoadInterfaces());
 		CurProgress = 1f;
 		App.MessageDispatcher.AddProtocolHandler("Game", LANRAREL.UserLogin_Re.PROTOCOL_TYPE, 1000, _OnLoginAnswer);
+		App.MessageDispatcher.AddCommandHandler("Game", LANRAREL.DanceStart.COMMAND_TYPE, 1000, App.Avatars.PlayRoomWorld.OnDanceStart);
+		App.MessageDispatcher.AddCommandHandler("Game", LANRAREL.DanceSync.COMMAND_TYPE, 1000, App.Avatars.PlayRoomWorld.OnDanceSync);
 		App.Avatars.LoginWorld2.Enter(true);
 	}
 

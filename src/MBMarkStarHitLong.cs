@@ -21,8 +21,8 @@ class MBMarkStarHitLong : MonoBehaviour
   private void Start()
   {
     StarDanceProcessor processor = StarDanceProcessor.GetInstance();
-    _fadeTime = processor.TrackSpeed();
-    // A track speed of zero would make this rate infinite.
+    _fadeTime = processor.FadeOutTime();
+    // A fade time of zero would make this rate infinite.
     _inverseFadeTime = 1f / _fadeTime;
   }
 

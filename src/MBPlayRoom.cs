@@ -14,6 +14,16 @@ while (!playRoom.InitSceneRootObjects2())
 {
 	yield return null;
 }
+yield return StartCoroutine(playRoom.BeginRound());
+}
+
+private void Update()
+{
+PlayRoomWorld playRoom = PlayRoomWorld.Current();
+if (playRoom != null)
+{
+	playRoom.UpdateRound();
+}
 }
 
 private void OnDestroy()

@@ -13,8 +13,6 @@ namespace App
     {
         private int[] judgeCounts = new int[4];
 
-        private Metadata.JudgeSection[] judgeSections = new Metadata.JudgeSection[0];
-
         private bool inShowTime;
 
         public GameData(long roleId, Metadata.Gender gender) : base(roleId, gender)
@@ -124,11 +122,11 @@ namespace App
         }
 
         /// <summary>
-        /// The judge windows of the round.
+        /// The judge windows of the round, from the star rules' config.
         /// </summary>
         public Metadata.JudgeSection[] s()
         {
-            return judgeSections;
+            return Metadata.Config.Item<Metadata.StarDanceProcessorConfig>().JudgeSections;
         }
 
         /// <summary>

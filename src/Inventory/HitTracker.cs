@@ -71,6 +71,14 @@ namespace Inventory
             this.strategy.Submit(this.hits);
         }
 
+        /// <summary>
+        /// The round ends: the hits not sent yet go at once.
+        /// </summary>
+        public void End()
+        {
+            this.strategy.End(this.hits);
+        }
+
         public override string ToString()
         {
             // Only kinds 0-2 are counted; a kind of 3 or more in bits 4-7 would index past this
@@ -383,6 +391,14 @@ namespace Inventory
                 }
             }
 
+            public override void End(List<short> notes)
+            {
+                if (notes.Count > 0)
+                {
+                    this.SendKeyStar(notes);
+                }
+            }
+
             private void SendKeyStar(List<short> notes)
             {
                 // When m.p().d() is true the batch is discarded instead of sent, but still
@@ -401,6 +417,10 @@ namespace Inventory
         private abstract class HitStrategy
         {
             public abstract void Submit(List<short> notes);
+
+            public virtual void End(List<short> notes)
+            {
+            }
 
             protected HitStrategy()
             {

@@ -16,10 +16,10 @@ namespace Inventory
         }
 
         /// <summary>
-        /// Count-prefixed list of marks. The version argument is added to each stored position,
-        /// then Load reads position again and overwrites it.
+        /// Count-prefixed list of marks, each its position (the version argument added to it) and
+        /// its note data.
         /// </summary>
-        public void Read(BinaryReader reader, int version)
+        public override void Read(BinaryReader reader, int version)
         {
             int num = reader.ReadInt32();
             for (int i = 0; i < num; i++)

@@ -113,6 +113,10 @@ namespace Inventory
                     ar = new TrackGroup();
                     ar.SetKind(ItemKind.j);
                     break;
+                case ItemKind.Score:
+                    ar = new KeyLaneTrack();
+                    ar.SetKind(ItemKind.Score);
+                    break;
             }
             if (ar != null)
             {
@@ -170,12 +174,6 @@ namespace Inventory
          */
         public virtual void Read(BinaryReader p, int v)
         {
-            // A MarkTrack group reads nothing. It consumes no bytes, so whatever follows in the
-            // stream must not belong to it.
-            if (this is MarkTrack)
-            {
-                return;
-            }
             // A leading field is consumed here, then any subclass fields, then an Int32 count
             // followed by that many marks.
             JudgeWeight.a(p);

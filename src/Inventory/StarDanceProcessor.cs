@@ -635,6 +635,10 @@ namespace Inventory
         
         public override void OnStop()
         {
+            if (this.hitTracker != null)
+            {
+                this.hitTracker.End();
+            }
             if (GameSession.Instance().e())
             {
                 PlayRoomController playRoom = UIControllerProvider.GetPlayRoomController();
@@ -1134,8 +1138,8 @@ namespace Inventory
         private void LoadConfig()
         {
             Metadata.StarDanceProcessorConfig config = Metadata.Config.Item<Metadata.StarDanceProcessorConfig>();
-            SetFadeOutTime(config.NoteBaseScale);
-            SetTrackSpeed(config.LongNoteAudioFadeOutTime);
+            SetFadeOutTime(config.LongNoteAudioFadeOutTime);
+            SetTrackSpeed(config.NoteBaseScale);
         }
 
         /// <summary>
@@ -1175,14 +1179,15 @@ namespace Inventory
         }
         
         /// <summary>
-        /// Returns Miss whenever there is no game data or no hit tracker, and no hit is recorded in
-        /// that case. In perfect mode, any non-miss result is raised to Perfect.
+        /// Returns Miss whenever there is no game data. In perfect mode, any non-miss result is
+        /// raised to Perfect. The hit is recorded for the server when the round has a hit tracker
+        /// (a local round has none).
         /// </summary>
         public JudgeType JudgeInput(int lane, NoteJudge.JudgeInfo info)
         {
             JudgeType result = JudgeType.Miss;
             GameData gameData = GameData.A();
-            if(gameData != null && this.hitTracker != null)
+            if(gameData != null)
             {
                 gameData.a(info);
                 result = MBVosPanel.GetJudgeType(gameData.GetPrimaryCue());
@@ -1191,7 +1196,10 @@ namespace Inventory
                 {
                     result = JudgeType.Perfect;
                 }
-                this.hitTracker.RecordHit(lane, info.mark);
+                if(this.hitTracker != null)
+                {
+                    this.hitTracker.RecordHit(lane, info.mark);
+                }
             }
             return result;
         }
@@ -1255,11 +1263,19 @@ namespace Inventory
             }
         }
         
+        /// <summary>
+        /// The chart's show-time marks; none when it has no show-time group.
+        /// </summary>
         public IEnumerable<ChartMark> EnumerateMarks()
         {
-            ShowTimeMark showTime = new ShowTimeMark();
-            showTime.SetPosition(-38960520);
-            yield return showTime;
+            if (this.trackGroup == null)
+            {
+                yield break;
+            }
+            foreach (ChartMark showTime in this.trackGroup.GetChildren())
+            {
+                yield return showTime;
+            }
         }
 
         /// <summary>

@@ -7,12 +7,14 @@ namespace Metadata
     {
         public float LongNoteAudioFadeOutTime;
         public float NoteBaseScale;
+        public JudgeSection[] JudgeSections;
 
         protected override void _Load(BinaryReader reader)
         {
             base._Load(reader);
             LongNoteAudioFadeOutTime = reader.ReadSingle();
             NoteBaseScale = reader.ReadSingle();
+            JudgeSections = ReadArray<JudgeSection>(reader);
         }
     }
 }

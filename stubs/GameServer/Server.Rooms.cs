@@ -166,6 +166,11 @@ namespace GameServer
         {
             Role role = session.Role;
             Room room = role == null ? null : role.Room;
+            if (request.oper == 4 && room != null && room.Owner == role)
+            {
+                StartDance(room);
+                return;
+            }
             if (request.oper != 2 && request.oper != 3 && request.oper != 14)
             {
                 return;

@@ -161,7 +161,14 @@ namespace GameServer
                 byte[] frame = new OctetsStream().marshal(p).getBytes();
                 lock (this)
                 {
-                    Client.GetStream().Write(frame, 0, frame.Length);
+                    try
+                    {
+                        Client.GetStream().Write(frame, 0, frame.Length);
+                    }
+                    catch (Exception e) when (e is System.IO.IOException || e is InvalidOperationException || e is ObjectDisposedException)
+                    {
+                        // The connection closed: its own frame loop ends it.
+                    }
                 }
             }
         }

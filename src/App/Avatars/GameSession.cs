@@ -128,6 +128,17 @@ namespace App.Avatars
 		}
 
 		/// <summary>
+		/// The dance the server starts: its scene, the roles that dance, and the result: Ok while the
+		/// user only watches, Cancel when he dances.
+		/// </summary>
+		public void SetDance(Scene pScene, List<long> pRoles, Response pResult)
+		{
+			this.scene = pScene;
+			this.roles = pRoles;
+			this.result = pResult;
+		}
+
+		/// <summary>
 		/// The user's part in the room: Ok for a spectator, Cancel for a player.
 		/// </summary>
 		public Response GetIdentity()

@@ -1,5 +1,8 @@
 using UnityEngine;
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
 using App.Transforms;
 
 namespace App.Avatars
@@ -125,6 +128,7 @@ namespace App.Avatars
 				Metadata.TutorialConfig tutorialConfig = Metadata.Config.Item<Metadata.TutorialConfig>();
 				world.a(tutorialConfig.sceneId);
 				WebItem webItem = Game.TryDownloadAssetBundle("notes/notes1.unity3d");
+				world.chartDownload = webItem;
                 // Progress is the mean over three interface bundles plus the notes download, so
                 // each counts a quarter; with two bundles done, one missing and notes at 0.5, the
                 // result is 2.5 / 4 = 0.625.
@@ -163,6 +167,88 @@ namespace App.Avatars
 			EventCenter.c().a(EventCenter.EventType.b);
 			return world;
 		}
+		/// <summary>
+		/// The server starts the room's dance: the session takes its scene, mode and dancers (the user
+		/// dances when he is one of them), the game's options follow the mode, and the play room is
+		/// entered with the chart of the dance's music.
+		/// </summary>
+		public static bool OnDanceStart(LANRAREL.Command command)
+		{
+			LANRAREL.DanceStart start = (LANRAREL.DanceStart)command;
+			GameSession session = GameSession.Instance();
+			Metadata.GameMode mode = (Metadata.GameMode)start.mode;
+			List<long> roles = new List<long>();
+			foreach (LANRAREL.Rpcdata.DanceRoleInfo player in start.players)
+			{
+				roles.Add(player.roleid);
+			}
+			session.SetRoom(start.scene, mode, session.i());
+			session.SetDance(Metadata.Template.GetValue(start.scene) as Metadata.Scene, roles, roles.Contains(LocalPlayer.GetInstance().d()) ? Response.Cancel : Response.Ok);
+			global::Inventory.m.p().a(global::Inventory.Loop.Once, mode);
+			countdown = 0;
+			PlayRoomWorld world = Enter(session.GetCurrRoomID());
+			world.chartDownload = Game.TryDownloadAssetBundle("notes/notes" + start.musicid + ".unity3d");
+			return true;
+		}
+
+		/// <summary>
+		/// The seconds left before the dance's music starts.
+		/// </summary>
+		public static bool OnDanceSync(LANRAREL.Command command)
+		{
+			countdown = ((LANRAREL.DanceSync)command).sec;
+			return true;
+		}
+
+		/// <summary>
+		/// Once the scene is set up: the room's HUD and the chart are loaded, the mode's rules (the
+		/// key lanes' for VOS, the stars' for the others) begin, the song ends at the chart's end, and
+		/// the clock runs the countdown before the chart's start.
+		/// </summary>
+		public IEnumerator BeginRound()
+		{
+			yield return Game.StartCoroutine(Data.UIControllerProvider.GetPlayRoomController().Load());
+			yield return chartDownload.WaitForDownload();
+			global::Inventory.ChartConfig chart = global::Inventory.ChartConfig.GetCurrent();
+			chart.Load(new BinaryReader(new MemoryStream(((TextAsset)chartDownload.assetBundle.mainAsset).bytes)));
+			// The chart holds no tempo: the clock keeps its own.
+			GameClock clock = GameClock.GetInstance();
+			clock.Play(clock.i(), 0);
+			AutoPlayRules rules;
+			if (GameSession.Instance().m() == Metadata.GameMode.VOSNormal4Key && roomType == PlayRoomKind.Standard)
+			{
+				rules = new global::Inventory.JudgeSystem();
+			}
+			else
+			{
+				rules = new global::Inventory.StarDanceProcessor();
+			}
+			AutoPlayRules.Begin(rules, GameSession.Instance().g() == Response.Ok && roomType == PlayRoomKind.Standard);
+			HitCurve curve = HitCurve.GetInstance();
+			curve.d(chart.f());
+			curve.c(true);
+			rules.Tick(-countdown * 1000L);
+		}
+
+		/// <summary>
+		/// One frame of the round; the chart's end ends it: the rules stop and release what they built.
+		/// The round's scores (the score lists) follow from here.
+		/// </summary>
+		public void UpdateRound()
+		{
+			AutoPlayRules rules = AutoPlayRules.p();
+			if (rules == null)
+			{
+				return;
+			}
+			Quality state = HitCurve.GetInstance().k();
+			rules.Update(state);
+			if (state == Quality.High)
+			{
+				rules.End();
+			}
+		}
+
         /// <summary>
         /// Returns false when the scene root or its MBPlayRoomObjects is absent so the caller can
         /// retry; returns true at once when the chp setting is on, leaving sceneObjects null.
@@ -283,6 +369,13 @@ namespace App.Avatars
         private PlayRoomWorld.PlayRoomKind roomType;
 
         private static MBLoadingProgress.ProgressCallback progressCallback;
+
+        /// <summary>
+        /// The chart of the round, downloaded as the room is entered.
+        /// </summary>
+        private WebItem chartDownload;
+
+        private static int countdown;
     }
 
 }

@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using App;
+using GameServer;
+using LANRAREL;
+using LANRAREL.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The dance round from the room's start, as the player plays it: the shipped charts, the touches
+    /// and keys at the notes' times, the hits sent and the round's end.</summary>
+    public class DanceRoundTests : GameTest
+    {
+        private const string StartButton = "UIWaitingRoomRoot/dialog_start/ctrlgroup_startHost/Button_start";
+        private readonly List<Protocol> sent = new List<Protocol>();
+
+        /// <summary>Enters the hall, creates a room, waits in it and starts its dance.</summary>
+        private void StartDance(string user)
+        {
+            StartServer(29000);
+            server.RequestReceived += p => { lock (sent) sent.Add(p); };
+            EnterHall(user);
+            Click("UIWaitHallRoot/dialog_hall/Button_create");
+            Until(() => Shown(StartButton));
+            Click(StartButton);
+            Until(() => AutoPlayRules.p() != null);
+        }
+
+        /// <summary>A touch in the first frame at or past the chart position (a frame is 19.2 ticks).</summary>
+        private static void Touch(int position, float x, float y)
+        {
+            Until(() => GameClock.GetInstance().DeltaTime + 19.2f >= position, 200);
+            Input.touches = new[] { new Touch(0, new Vector2(x, y), TouchPhase.Began) };
+            Engine.Step(0.1f);
+            Input.touches = null;
+        }
+
+        /// <summary>The hits the server received, in the order sent.</summary>
+        private List<short> Hits()
+        {
+            List<short> hits = new List<short>();
+            lock (sent) foreach (Protocol p in sent) if (p is KeyStar) hits.AddRange(((KeyStar)p).keygroup);
+            return hits;
+        }
+
+        private static bool Judged(string grade)
+        {
+            GameObject judge = GameObject.Find("Judge_" + grade + "(Clone)");
+            return judge != null && judge.activeInHierarchy;
+        }
+
+        [Fact]
+        public void AStarRoundJudgesTouchesAtTheNotesTimesSendsTheHitsAndEndsAtTheChartsEnd()
+        {
+            StartDance("ann");
+            Assert.True(Shown("UIdanceRoom/dialog_playroom"));
+            // The countdown: the chart starts three seconds on.
+            Assert.InRange(GameClock.GetInstance().DeltaTime, -576, -500);
+
+            // The chart's notes (their position is the chart's plus its version, 9): the top left zone at 201,
+            // a little early, the middle left at 393, a little late, and the bottom left at 585 missed.
+            Until(() => GameObject.Find("Star_a(Clone)") != null);
+            Touch(180, 100f, 560f);
+            Assert.True(Judged("Perfect"));
+            Touch(400, 100f, 300f);
+            Assert.True(Judged("Cool"));
+            Until(() => Judged("Miss"));
+            int[] counts = GameData.A().z();
+            Assert.Equal(new[] { 1, 1, 0, 1 }, counts);
+
+            Until(() => AutoPlayRules.p() == null, 200);
+            Assert.Equal(new[] { 1, 1, 0, 5 }, GameData.A().z());
+            // Two rounds, the show time between them.
+            Assert.Equal("2", Text("UIdanceRoom/dialog_playroom/RoundCountDown/Label_round"));
+            // Every judged note is sent, the last batch at the end.
+            Until(() => Hits().Count == 7);
+        }
+    }
+}
