@@ -20,6 +20,14 @@ namespace App
 
 
         /// <summary>
+        /// A new round begins: the plays of the last one are forgotten.
+        /// </summary>
+        public void Clear()
+        {
+            actors.Clear();
+        }
+
+        /// <summary>
         /// The play of a dancer, or null when he has none.
         /// </summary>
         public ModeActorBase GetActor(long roleId)

@@ -196,7 +196,10 @@ namespace Inventory
 			// When the data object is missing, the grade is not recorded, but the level and time
 			// are still reported.
 			if ( data != null )
+			{
 				data . a ( time , grade ) ;
+				MBVosCombo . UpdateComboNum ( data . GetStageIndex ( ) ) ;
+			}
 
 			if ( done )
 			{

@@ -15,14 +15,21 @@ namespace Tests
         private const string StartButton = "UIWaitingRoomRoot/dialog_start/ctrlgroup_startHost/Button_start";
         private readonly List<Protocol> sent = new List<Protocol>();
 
-        /// <summary>Enters the hall, creates a room, waits in it and starts its dance.</summary>
-        private void StartDance(string user)
+        public DanceRoundTests()
+        {
+            // A room's scene is joined once a run; each test's scene is new.
+            ((System.Collections.IDictionary)typeof(App.Avatars.RoomJoiner).GetField("joiners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+        }
+
+        /// <summary>Enters the hall, creates a room of the game mode, waits in it and starts its dance.</summary>
+        private void StartDance(string user, Metadata.GameMode mode = Metadata.GameMode.StarNormal)
         {
             StartServer(29000);
             server.RequestReceived += p => { lock (sent) sent.Add(p); };
             EnterHall(user);
             Click("UIWaitHallRoot/dialog_hall/Button_create");
             Until(() => Shown(StartButton));
+            lock (server.State) server.State.Rooms[0].Mode = (int)mode;
             Click(StartButton);
             Until(() => AutoPlayRules.p() != null);
         }
@@ -44,10 +51,16 @@ namespace Tests
             return hits;
         }
 
+        /// <summary>Whether an object of the name is shown.</summary>
+        private static bool Active(string name)
+        {
+            foreach (GameObject go in Object.FindObjectsOfType(typeof(GameObject))) if (go.name == name && go.activeInHierarchy) return true;
+            return false;
+        }
+
         private static bool Judged(string grade)
         {
-            GameObject judge = GameObject.Find("Judge_" + grade + "(Clone)");
-            return judge != null && judge.activeInHierarchy;
+            return Active("Judge_" + grade + "(Clone)");
         }
 
         [Fact]
@@ -75,6 +88,38 @@ namespace Tests
             Assert.Equal("2", Text("UIdanceRoom/dialog_playroom/RoundCountDown/Label_round"));
             // Every judged note is sent, the last batch at the end.
             Until(() => Hits().Count == 7);
+        }
+    
+        /// <summary>A key pressed in the first frame at or past the chart position, released in the frame at or
+        /// past another.</summary>
+        private static void Hold(KeyCode key, int press, int release)
+        {
+            Until(() => GameClock.GetInstance().DeltaTime + 19.2f >= press, 200);
+            Input.Press(key);
+            Engine.Step(0.1f);
+            Until(() => GameClock.GetInstance().DeltaTime + 19.2f >= release, 200);
+            Input.Release(key);
+            Engine.Step(0.1f);
+        }
+
+        [Fact]
+        public void AKeyLaneRoundJudgesHeldKeysOnTheChartsLanesAndEnds()
+        {
+            StartDance("bob", Metadata.GameMode.VOSNormal4Key);
+            // The chart's lanes: d (notes at 192 and 768), f (a long note from 384 to 576), j (960), k.
+            Assert.Equal(new[] { "d", "f", "j", "k" }, System.Array.ConvertAll(Inventory.JudgeSystem.Instance.Notes, lane => lane.Current()));
+            Hold(KeyCode.D, 180, 200);
+            Assert.True(Active("Perfect"));
+            Hold(KeyCode.F, 380, 570);
+            // The long note is judged at its head and every 24 ticks held: nine, a combo of ten.
+            Assert.Equal(new[] { 10, 0, 0, 0 }, GameData.A().z());
+            Assert.True(Active("Digit1") && Active("Digit0"));
+            Hold(KeyCode.D, 780, 800);
+            Assert.True(Active("Cool"));
+            Until(() => AutoPlayRules.p() == null, 200);
+            // The note of lane j was missed: it breaks the combo.
+            Assert.Equal(new[] { 10, 1, 0, 1 }, GameData.A().z());
+            Assert.Equal(0, GameData.A().GetStageIndex());
         }
     }
 }

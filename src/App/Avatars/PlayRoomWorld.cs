@@ -201,8 +201,8 @@ namespace App.Avatars
 		}
 
 		/// <summary>
-		/// Once the scene is set up: the room's HUD and the chart are loaded, the mode's rules (the
-		/// key lanes' for VOS, the stars' for the others) begin, the song ends at the chart's end, and
+		/// Once the scene is set up: the room's HUD and the chart are loaded, the plays of the last round
+		/// are forgotten, the mode's rules (the key lanes' for VOS, the stars' for the others) begin, the song ends at the chart's end, and
 		/// the clock runs the countdown before the chart's start.
 		/// </summary>
 		public IEnumerator BeginRound()
@@ -211,6 +211,7 @@ namespace App.Avatars
 			yield return chartDownload.WaitForDownload();
 			global::Inventory.ChartConfig chart = global::Inventory.ChartConfig.GetCurrent();
 			chart.Load(new BinaryReader(new MemoryStream(((TextAsset)chartDownload.assetBundle.mainAsset).bytes)));
+			DanceDataManager.Instance().Clear();
 			// The chart holds no tempo: the clock keeps its own.
 			GameClock clock = GameClock.GetInstance();
 			clock.Play(clock.i(), 0);
