@@ -1179,8 +1179,8 @@ namespace Inventory
         }
         
         /// <summary>
-        /// Returns Miss whenever there is no game data. In perfect mode, any non-miss result is
-        /// raised to Perfect. The hit is recorded for the server when the round has a hit tracker
+        /// Returns Miss whenever there is no game data; the combo shows on the room's HUD. In perfect
+        /// mode, any non-miss result is raised to Perfect. The hit is recorded for the server when the round has a hit tracker
         /// (a local round has none).
         /// </summary>
         public JudgeType JudgeInput(int lane, NoteJudge.JudgeInfo info)
@@ -1192,6 +1192,7 @@ namespace Inventory
                 gameData.a(info);
                 result = MBVosPanel.GetJudgeType(gameData.GetPrimaryCue());
                 gameData.a(result);
+                gameData.f();
                 if(this.IsPerfectMode() && result != JudgeType.Miss)
                 {
                     result = JudgeType.Perfect;

@@ -5,6 +5,8 @@
 //   click <path>          deliver a click to the object at that path, as NGUI does
 //   type <path> <text>    set the text of the input at that path
 //   key <KeyCode>         press and release a key
+//   press <KeyCode>       press a key and hold it; release <KeyCode> lets it go
+//   touch <x> <y> [phase] a finger at the screen position for one frame, Began (default) or Ended
 //   wait <seconds>        let the game run
 //   quit                  end the program
 // Options: --data <folder> (the player's data folder, default: the repo's assets/), --script <file>.
@@ -98,6 +100,21 @@ namespace Player
                     UIInput input = field == null ? null : field.GetComponent<UIInput>();
                     if (input == null) Console.WriteLine("no active input " + typed[0]);
                     else input.text = typed.Length > 1 ? typed[1] : string.Empty;
+                    break;
+                case "press":
+                case "release":
+                    KeyCode held;
+                    if (!Enum.TryParse(arg, out held)) Console.WriteLine("unknown key " + arg);
+                    else if (parts[0] == "press") Input.Press(held);
+                    else Input.Release(held);
+                    break;
+                case "touch":
+                    string[] at = arg.Split(' ');
+                    TouchPhase phase = at.Length > 2 ? (TouchPhase)Enum.Parse(typeof(TouchPhase), at[2]) : TouchPhase.Began;
+                    Vector2 position = new Vector2(float.Parse(at[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(at[1], System.Globalization.CultureInfo.InvariantCulture));
+                    Input.touches = new[] { new Touch(0, position, phase) };
+                    Engine.Step(FrameTime);
+                    Input.touches = null;
                     break;
                 case "key":
                     KeyCode key;

@@ -78,6 +78,7 @@ namespace Tests
             Assert.True(Judged("Perfect"));
             Touch(400, 100f, 300f);
             Assert.True(Judged("Cool"));
+            Assert.Equal("2", Text("UIdanceRoom/dialog_playroom/Combo/Label_num"));
             Until(() => Judged("Miss"));
             int[] counts = GameData.A().z();
             Assert.Equal(new[] { 1, 1, 0, 1 }, counts);
@@ -120,6 +121,59 @@ namespace Tests
             // The note of lane j was missed: it breaks the combo.
             Assert.Equal(new[] { 10, 1, 0, 1 }, GameData.A().z());
             Assert.Equal(0, GameData.A().GetStageIndex());
+        }
+    }
+
+    /// <summary>The server stand-in's start of a room's dance, played by raw clients.</summary>
+    public class DanceServerTests : System.IDisposable
+    {
+        private readonly Server server = new Server();
+        private readonly List<Peer> peers = new List<Peer>();
+
+        public DanceServerTests()
+        {
+            server.Start(0);
+        }
+
+        public void Dispose()
+        {
+            foreach (Peer peer in peers) peer.Dispose();
+            server.Stop();
+        }
+
+        private Peer Join(long roleId, int room)
+        {
+            Peer peer = new Peer(server, roleId, "D" + roleId);
+            peers.Add(peer);
+            peer.Send(new RoomEnter { roomid = room, password = new LANRAREL.Common.Octets("") });
+            peer.Last<RoomEnter_Re>();
+            return peer;
+        }
+
+        [Fact]
+        public void OnlyTheOwnerStartsTheDanceOfTheOwnerAndTheReadyMembersAndEveryMemberHearsItAndItsCountdown()
+        {
+            Peer owner = new Peer(server, 1, "Ann");
+            peers.Add(owner);
+            owner.Send(new RoomCreate());
+            int room = owner.Last<RoomCreate_Re>().roomid;
+            Peer ready = Join(2, room);
+            Peer watching = Join(3, room);
+            ready.Send(new RoomOperate { oper = 2 });
+            owner.Last<RoomOperate_Re>();
+            lock (server.State) server.State.Rooms[0].Mode = (int)Metadata.GameMode.VOSNormal4Key;
+
+            watching.Send(new RoomOperate { oper = 4 });
+            owner.Send(new RoomOperate { oper = 4 });
+            foreach (Peer peer in new[] { owner, ready, watching })
+            {
+                DanceStart start = peer.Last<DanceStart>();
+                Assert.Equal(new[] { 1L, 2L }, System.Linq.Enumerable.Select(start.players, p => p.roleid));
+                // No song chosen: the first of the key lanes' mode.
+                Assert.Equal(new[] { 2, 1 }, new[] { start.musicid, start.mode });
+                Assert.Equal(Server.Countdown, peer.Last<DanceSync>().sec);
+                Assert.Equal(1, peer.Count<DanceStart>());
+            }
         }
     }
 }
