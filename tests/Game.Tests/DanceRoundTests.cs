@@ -30,8 +30,9 @@ namespace Tests
             Click("UIWaitHallRoot/dialog_hall/Button_create");
             Until(() => Shown(StartButton));
             lock (server.State) server.State.Rooms[0].Mode = (int)mode;
+            AutoPlayRules before = AutoPlayRules.p();
             Click(StartButton);
-            Until(() => AutoPlayRules.p() != null);
+            Until(() => AutoPlayRules.p() != null && AutoPlayRules.p() != before);
         }
 
         /// <summary>A touch in the first frame at or past the chart position (a frame is 19.2 ticks).</summary>

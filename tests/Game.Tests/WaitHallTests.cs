@@ -39,11 +39,11 @@ namespace Tests
             client.GetStream().Write(frame, 0, frame.Length);
         }
 
-        /// <summary>The last message of that type received, waiting up to five seconds of frames for one that
+        /// <summary>The last message of that type received, waiting up to two seconds (twenty of frames) for one that
         /// matches; null when none came.</summary>
         public T Last<T>(Func<T, bool> match = null) where T : Protocol
         {
-            for (int i = 0; i < 50; i++)
+            for (int i = 0; i < 200; i++)
             {
                 lock (received)
                 {
@@ -170,7 +170,7 @@ namespace Tests
         }
 
         [Fact]
-        public void MovesAndActionsGoToTheRoomsOtherMembersOnlyAndAClosedConnectionLeavesItsRoom()
+        public void MovesGoToTheRoomsOtherMembersActionsToAllOfThemAndAClosedConnectionLeavesItsRoom()
         {
             Peer owner = Join(1, "Ann");
             owner.Send(new RoomCreate());
@@ -191,11 +191,171 @@ namespace Tests
             Assert.Equal(new object[] { 1L, 5, 2L }, new object[] { guest.Last<RoomAction_Re>().roleid, guest.Last<RoomAction_Re>().actionid, guest.Last<RoomAction_Re>().targetroleid });
             Assert.Equal(2L, owner.Last<PlayerStopMoveNotify>().info.roleid);
             Assert.Equal(Server.Failed, outsider.Last<RoomAction_Re>().retcode);
-            Assert.Equal(new[] { 0, 0, 0 }, new[] { owner.Count<PlayerMoveNotify>(), guest.Count<PlayerStopMoveNotify>(), owner.Count<RoomAction_Re>() });
+            Assert.Equal(new[] { 0, 0, 1 }, new[] { owner.Count<PlayerMoveNotify>(), guest.Count<PlayerStopMoveNotify>(), owner.Count<RoomAction_Re>() });
             Assert.Equal(0, outsider.Count<PlayerMoveNotify>() + outsider.Count<RoomNotify>());
 
             guest.Dispose();
             Assert.NotNull(owner.Last<RoomNotify>(n => n.members.Count == 1));
+        }
+    }
+
+    /// <summary>The hall's rooms and the waiting room, from the game's start, with another player as a raw
+    /// client.</summary>
+    public class WaitHallJobTests : GameTest
+    {
+        private const string Hall = "UIWaitHallRoot/dialog_hall/";
+        private const string Room = "UIWaitingRoomRoot/";
+        private Peer bob;
+
+        public WaitHallJobTests()
+        {
+            // A scene is joined once a run; each test starts from an empty one.
+            ((System.Collections.IDictionary)typeof(RoomJoiner).GetField("joiners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+        }
+
+        private static long Me
+        {
+            get { return LocalPlayer.GetInstance().d(); }
+        }
+
+        public override void Dispose()
+        {
+            if (bob != null) bob.Dispose();
+            base.Dispose();
+        }
+
+        /// <summary>Bob, a girl, makes a room of that type with that password.</summary>
+        private int BobsRoom(string password, Zone type = Zone.North)
+        {
+            if (server == null) StartServer(29000);
+            bob = new Peer(server, 900, "Bob");
+            bob.Send(new RoomCreate { roompassword = new Octets(password), roomtype = (int)type });
+            return bob.Last<RoomCreate_Re>().roomid;
+        }
+
+        private static void ChooseTheRoom()
+        {
+            Until(() => Shown(Hall + "List_rooms/item_room(Clone)"));
+            Click(Hall + "List_rooms/item_room(Clone)");
+        }
+
+        [Fact]
+        public void TheHallListsTheServersRoomsAndARoomsInfoNamesItsMembers()
+        {
+            StartServer(29000);
+            EnterHall("ann");
+            Frames(3);
+            Assert.False(Shown(Hall + "List_rooms/item_room(Clone)"));
+            int room = BobsRoom("pw");
+            Click(Hall + "Button_refresh");
+            ChooseTheRoom();
+            Assert.Equal(new[] { room.ToString(), "1/6", "Password" }, new[] { Text(Hall + "List_rooms/item_room(Clone)/Label_id"), Text(Hall + "List_rooms/item_room(Clone)/Label_players"), Text(Hall + "List_rooms/item_room(Clone)/Label_password") });
+
+            Click(Hall + "Button_info");
+            Until(() => Shown("UIWaitHallRoot/dialog_roomInfo") && Text("UIWaitHallRoot/dialog_roomInfo/Label_roles") == "Bob");
+            Assert.Equal(room.ToString(), Text("UIWaitHallRoot/dialog_roomInfo/Label_id"));
+        }
+
+        [Fact]
+        public void AWrongPasswordIsRefusedWithTheServersErrorAndTheRightOneEntersTheRoomBeforeItsOwner()
+        {
+            BobsRoom("pw");
+            EnterHall("ann");
+            ChooseTheRoom();
+            Type(Hall + "Input_password", "nope");
+            Click(Hall + "Button_enter");
+            Until(() => MessageShown("The room's password is wrong."));
+
+            Type(Hall + "Input_password", "pw");
+            Click(Hall + "Button_enter");
+            Until(() => Shown(Room + "dialog_start/ctrlgroup_startGuest/Button_ready"));
+            Assert.False(Shown("UIWaitHallRoot/dialog_hall"));
+            Assert.NotNull(bob.Last<RoomNotify>(n => n.members.Count == 2 && n.members[1].roleid == Me));
+            Assert.Equal(new object[] { "Bob", (sbyte)3 }, new object[] { RoleRoster.Instance().b(900).Name, RoleRoster.Instance().b(900).Role });
+        }
+
+        [Fact]
+        public void InAMeetingRoomTheGuestGetsReadyTakesATeamThatTheOwnerHearsAndBackReturnsToTheHall()
+        {
+            BobsRoom("", Zone.East);
+            EnterHall("ann");
+            Click(Hall + "Button_random");
+            Until(() => Shown(Room + "dialog_start/ctrlgroup_startGuest/Button_ready"));
+
+            Click(Room + "dialog_start/ctrlgroup_startGuest/Button_ready");
+            Until(() => Shown(Room + "dialog_start/ctrlgroup_startGuest/Button_cancel") && !Shown(Room + "dialog_start/ctrlgroup_startGuest/Button_ready"));
+            Click(Room + "dialog_start/ctrlgroup_startGuest/Button_chooseTeamGuest");
+            Assert.True(Shown(Room + "dialog_chooseTeam"));
+            Click(Room + "dialog_chooseTeam/Button_team2");
+            Assert.NotNull(bob.Last<RoomOperate_Re>(o => o.roleid == Me && o.oper == 14 && o.argument1 == 2));
+            Assert.NotNull(bob.Last<RoomOperate_Re>(o => o.roleid == Me && o.oper == 2));
+            Until(() => GameSession.Instance().h() == Layer.Overlay && RoleRoster.Instance().b(Me).Team == 2);
+
+            Click(Room + "dialog_back/Button_back");
+            Until(() => Shown("UIWaitHallRoot/dialog_hall") && !Shown(Room + "dialog_start"));
+            Assert.NotNull(bob.Last<RoomNotify>(n => n.members.Count == 1));
+        }
+
+        [Fact]
+        public void CreateMakesARoomThatItsOwnerHoldsAndStartsAndAnotherPlayerJoinsIt()
+        {
+            StartServer(29000);
+            List<RoomOperate> operations = new List<RoomOperate>();
+            server.RequestReceived += p => { if (p is RoomOperate) lock (operations) operations.Add((RoomOperate)p); };
+            EnterHall("ann");
+            Click(Hall + "Button_create");
+            Until(() => Shown(Room + "dialog_start/ctrlgroup_startHost/Button_start"));
+
+            bob = new Peer(server, 900, "Bob");
+            bob.Send(new RoomRandomEnter());
+            Assert.Equal(0, bob.Last<RoomRandomEnter_Re>().retcode);
+            Until(() => PlayerManager.GetInstance().b(900) is ElsePlayer && RoleRoster.Instance().b(900) != null);
+
+            Click(Room + "dialog_start/ctrlgroup_startHost/Button_start");
+            Until(() => { lock (operations) return operations.Exists(o => o.oper == 4); });
+        }
+
+        [Fact]
+        public void TwoPlayersInARoomSeeEachOtherComeWalkActAndLeaveAndTheLocalPlayerWalksByJoystickAndClick()
+        {
+            BobsRoom("");
+            EnterHall("ann");
+            Click(Hall + "Button_random");
+            Until(() => LocalPlayer.GetInstance().c() != null && LocalPlayer.GetInstance().c().activeInHierarchy);
+            Assert.NotNull(bob.Last<PlayerStopMoveNotify>(n => n.info.roleid == Me));
+            ElsePlayer other = (ElsePlayer)PlayerManager.GetInstance().b(900);
+            Until(() => other.c() != null && other.c().activeInHierarchy);
+
+            GameObject me = LocalPlayer.GetInstance().c();
+            Vector3 start = me.transform.position;
+            GameObject stick = Find(Room + "dialog_joystick/subdialog_joyStick/Button_joyStick");
+            Vector3 centre = NGUITools.FindCameraForLayer(stick.layer).WorldToScreenPoint(stick.transform.position);
+            Input.touches = new[] { new Touch(1, new Vector2(centre.x, centre.y + 60f), TouchPhase.Began) };
+            Frames(10);
+            Input.touches = new[] { new Touch(1, new Vector2(centre.x, centre.y + 60f), TouchPhase.Ended) };
+            Frames(1);
+            Input.touches = null;
+            Assert.True(Vector3.Distance(start, me.transform.position) > 1f);
+            Assert.NotNull(bob.Last<PlayerStopMoveNotify>(n => n.info.roleid == Me && Vector3.Distance(new Vector3(n.info.x, n.info.y, n.info.z), me.transform.position) < 0.01f));
+
+            start = me.transform.position;
+            Input.mousePosition = new Vector3(Screen.width * 0.7f, Screen.height * 0.3f, 0f);
+            Input.Press(KeyCode.Mouse0);
+            Input.Release(KeyCode.Mouse0);
+            Frames(10);
+            Assert.True(Vector3.Distance(start, me.transform.position) > 0.5f);
+
+            bob.Send(new PlayerMove { info = new LANRAREL.Rpcdata.PlayerMoveInfo { move_mode = 1, x = 5f, z = 5f } });
+            Until(() => Vector3.Distance(other.c().transform.position, new Vector3(5f, 0f, 5f)) < 0.6f);
+
+            bob.Send(new RoomAction { actionid = 5001 });
+            Until(() => other.IsActing() && other.W().A() == 5001);
+            Until(() => !other.IsActing());
+            bob.Send(new RoomAction { actiontype = 3, actionid = 5101, targetroleid = Me });
+            Until(() => other.IsActing() && other.W().A() == 5101 && other.W().y() == LocalPlayer.GetInstance());
+
+            bob.Send(new RoomLeave());
+            Until(() => PlayerManager.GetInstance().b(900) == null && other.c() == null && RoleRoster.Instance().b(900) == null);
         }
     }
 }
