@@ -90,6 +90,8 @@ namespace Tests
             Assert.Equal("2", Text("UIdanceRoom/dialog_playroom/RoundCountDown/Label_round"));
             // Every judged note is sent, the last batch at the end.
             Until(() => Hits().Count == 7);
+            // A hit's lowest four bits are its cue: the perfect's, then the cool's.
+            Assert.Equal(new[] { (int)Offset.Eleventh, (int)Offset.Ninth }, new[] { Hits()[0] & 15, Hits()[1] & 15 });
         }
     
         /// <summary>A key pressed in the first frame at or past the chart position, released in the frame at or
