@@ -58,7 +58,11 @@ namespace App
         }
 
         private Dictionary<string, ActionMenu> _actionMenus = new Dictionary<string, ActionMenu>();
-        private bool _watchingActionMenus;
+        /// <summary>
+        /// The game whose coroutine watches the action menus; null while none does, or once that game is
+        /// gone.
+        /// </summary>
+        private Game _actionMenuWatcher;
         private static UIComponentLoader _instance = new UIComponentLoader();
         private Dictionary<string, int> _priorities = new Dictionary<string, int>();
         private bool _manifestLoaded;
@@ -164,9 +168,9 @@ namespace App
             menu.Callback = callback;
             _actionMenus[key] = menu;
             _UpdateActionMenu(menu);
-            if (!_watchingActionMenus)
+            if (_actionMenuWatcher == null)
             {
-                _watchingActionMenus = true;
+                _actionMenuWatcher = Game.Instance;
                 Game.StartCoroutine(_WatchActionMenus());
             }
         }
@@ -194,7 +198,7 @@ namespace App
                 }
                 yield return null;
             }
-            _watchingActionMenus = false;
+            _actionMenuWatcher = null;
         }
 
         private static void _UpdateActionMenu(ActionMenu menu)
@@ -238,6 +242,13 @@ namespace App
                 if (InterfaceBundle.GetBundle(levelName) == null)
                 {
                     yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(levelName, false));
+                }
+                // A load of the same screen begun earlier may still be downloading it; a failed
+                // download is not waited for.
+                InterfaceBundle pending = InterfaceBundle.GetBundle(levelName);
+                while (pending != null && !pending.IsDownloaded() && !(pending.Download() != null && pending.Download().isDone && !pending.Download().noerror))
+                {
+                    yield return null;
                 }
                 yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(levelName));
                 component = _Find(type);

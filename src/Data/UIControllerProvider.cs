@@ -221,6 +221,19 @@ namespace Data
             return controller;
         }
 
+        public static ItemQuickUseController GetItemQuickUseController()
+        {
+            string name = "UIItemQuickUseController";
+            ItemQuickUseController controller = UIControllerManager.GetUIController<ItemQuickUseController>(name);
+            if (controller == null)
+            {
+                UIControllerManager.RemoveUIController(name);
+                controller = new ItemQuickUseController(name);
+                UIControllerManager.AddUIController(controller);
+            }
+            return controller;
+        }
+
         public static FastBuyController GetFastBuyController()
         {
             string name = "UIFastBuyController";
@@ -435,6 +448,19 @@ namespace Data
             return controller;
         }
 
+        public static LeftMessageIconController GetLeftMessageIconController()
+        {
+            string name = "UILeftMessageIconController";
+            LeftMessageIconController controller = UIControllerManager.GetUIController<LeftMessageIconController>(name);
+            if (controller == null)
+            {
+                UIControllerManager.RemoveUIController(name);
+                controller = new LeftMessageIconController(name);
+                UIControllerManager.AddUIController(controller);
+            }
+            return controller;
+        }
+
         public static SocialController GetSocialController()
         {
             string name = "UISocialController";
@@ -629,6 +655,19 @@ namespace Data
             {
                 UIControllerManager.RemoveUIController(name);
                 controller = new TaskController(name);
+                UIControllerManager.AddUIController(controller);
+            }
+            return controller;
+        }
+
+        public static LivenessController GetLivenessController()
+        {
+            string name = "UILivenessController";
+            LivenessController controller = UIControllerManager.GetUIController<LivenessController>(name);
+            if (controller == null)
+            {
+                UIControllerManager.RemoveUIController(name);
+                controller = new LivenessController(name);
                 UIControllerManager.AddUIController(controller);
             }
             return controller;

@@ -1,6 +1,7 @@
 // Stand-in for the game server's data: the accounts, the roles with their money and inventory, and the rooms,
 // kept in memory.
 using System.Collections.Generic;
+using Inventory;
 using LANRAREL.Common;
 using LANRAREL.Rpcdata;
 
@@ -26,9 +27,16 @@ namespace GameServer
             return Accounts.TryGetValue(name, out account) ? account : null;
         }
 
+        /// <summary>The items every new role starts with (the server's --items option).</summary>
+        public readonly List<Item> StartItems = new List<Item>();
+
         public Role AddRole(long id, string name)
         {
             Role role = new Role { Id = id, Name = name };
+            foreach (Item item in StartItems)
+            {
+                role.Put(new Item { Id = item.Id, Count = item.Count });
+            }
             Roles[id] = role;
             return role;
         }
@@ -62,11 +70,27 @@ namespace GameServer
         public sbyte Gender;
         /// <summary>The template ids of the pieces the role wears.</summary>
         public readonly List<int> Equipment = new List<int>();
+        /// <summary>Backpack slots; they are the client's positions from InventoryManager.BackpackOffset on.</summary>
         public int Capacity = 48;
         /// <summary>Items by their position in the inventory.</summary>
         public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
-        /// <summary>Amounts by currency type.</summary>
+        /// <summary>Amounts by currency type (MoneyType: 0 game coins, 1 cash, 2 bound cash).</summary>
         public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
+        /// <summary>The ids of the roles this role made its friends.</summary>
+        public readonly HashSet<long> Friends = new HashSet<long>();
+        public readonly HashSet<long> Blacklist = new HashSet<long>();
+        /// <summary>The activities whose award the role took.</summary>
+        public readonly HashSet<int> ClaimedActivities = new HashSet<int>();
+        /// <summary>The level-up awards taken: bit n for the level at index n of the level-up activity.</summary>
+        public long LevelAwards;
+        public int Level = 1;
+        public int VipLevel;
+        /// <summary>The VIP awards taken: bit n for the award of VIP level n.</summary>
+        public int VipAwards;
+        /// <summary>The tasks held, by id, with their state (Server.TaskNew...); null until first asked for.</summary>
+        public SortedDictionary<int, int> Tasks;
+        /// <summary>The mails of the system and of the players.</summary>
+        public readonly List<LANRAREL.Rpcdata.Mail> SystemMails = new List<LANRAREL.Rpcdata.Mail>(), UserMails = new List<LANRAREL.Rpcdata.Mail>();
         /// <summary>The room the role is in, or null; its ready flag, team and place there.</summary>
         public Room Room;
         public sbyte Ready;
@@ -84,10 +108,21 @@ namespace GameServer
             return info;
         }
 
-        /// <summary>Puts the item at the first free position; -1 when the inventory is full.</summary>
+        /// <summary>
+        /// Puts the item onto a stack of the same item and expire date, else at the first free backpack
+        /// position; that position, or -1 when the backpack is full.
+        /// </summary>
         public int Put(Item item)
         {
-            for (int pos = 0; pos < Capacity; pos++)
+            foreach (KeyValuePair<int, Item> held in Items)
+            {
+                if (held.Key >= InventoryManager.BackpackOffset && held.Value.Id == item.Id && held.Value.ExpireDate == item.ExpireDate)
+                {
+                    held.Value.Count += item.Count;
+                    return held.Key;
+                }
+            }
+            for (int pos = InventoryManager.BackpackOffset; pos < InventoryManager.BackpackOffset + Capacity; pos++)
             {
                 if (!Items.ContainsKey(pos))
                 {
@@ -96,6 +131,13 @@ namespace GameServer
                 }
             }
             return -1;
+        }
+
+        public int GetMoney(int type)
+        {
+            int money;
+            Money.TryGetValue(type, out money);
+            return money;
         }
     }
 
@@ -107,6 +149,9 @@ namespace GameServer
         /// <summary>What one unit sells for, and in which currency.</summary>
         public int Price;
         public sbyte CurrencyType;
+        /// <summary>Seconds of server time; an expire date of -1 never expires.</summary>
+        public int CreateDate;
+        public int ExpireDate = -1;
     }
 
     public class Room

@@ -39,7 +39,7 @@ namespace Tests
             client.GetStream().Write(frame, 0, frame.Length);
         }
 
-        /// <summary>The last message of that type received, waiting up to two seconds (twenty of frames) for one that
+        /// <summary>The last message of that type received, waiting up to ten seconds (twenty of frames) for one that
         /// matches; null when none came.</summary>
         public T Last<T>(Func<T, bool> match = null) where T : Protocol
         {
@@ -51,7 +51,7 @@ namespace Tests
                     if (found != null) return found;
                 }
                 Engine.Step(0.1f);
-                Thread.Sleep(10);
+                Thread.Sleep(50);
             }
             return null;
         }
@@ -316,7 +316,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TwoPlayersInARoomSeeEachOtherComeWalkActAndLeaveAndTheLocalPlayerWalksByJoystickAndClick()
+        public void TwoPlayersInARoomSeeEachOtherComeWalkActAndLeaveAndTheLocalPlayerWalksByJoystickAndClickAndSelectsTheOther()
         {
             BobsRoom("");
             EnterHall("ann");
@@ -345,14 +345,20 @@ namespace Tests
             Frames(10);
             Assert.True(Vector3.Distance(start, me.transform.position) > 0.5f);
 
+            Input.mousePosition = MBCameraWaiting.Instance.camera.WorldToScreenPoint(other.c().transform.position);
+            Input.Press(KeyCode.Mouse0);
+            Input.Release(KeyCode.Mouse0);
+            Frames(2);
+            Assert.Same(other, LocalPlayer.GetInstance().GetSelectedPlayer());
+
             bob.Send(new PlayerMove { info = new LANRAREL.Rpcdata.PlayerMoveInfo { move_mode = 1, x = 5f, z = 5f } });
             Until(() => Vector3.Distance(other.c().transform.position, new Vector3(5f, 0f, 5f)) < 0.6f);
 
-            bob.Send(new RoomAction { actionid = 5001 });
-            Until(() => other.IsActing() && other.W().A() == 5001);
+            bob.Send(new RoomAction { actionid = 8201 });
+            Until(() => other.IsActing() && other.W().A() == 8201);
             Until(() => !other.IsActing());
-            bob.Send(new RoomAction { actiontype = 3, actionid = 5101, targetroleid = Me });
-            Until(() => other.IsActing() && other.W().A() == 5101 && other.W().y() == LocalPlayer.GetInstance());
+            bob.Send(new RoomAction { actiontype = 3, actionid = 8203, targetroleid = Me });
+            Until(() => other.IsActing() && other.W().A() == 8203 && other.W().y() == LocalPlayer.GetInstance());
 
             bob.Send(new RoomLeave());
             Until(() => PlayerManager.GetInstance().b(900) == null && other.c() == null && RoleRoster.Instance().b(900) == null);

@@ -15,15 +15,17 @@ namespace Data
         /// </summary>
         public static void r()
         {
+            FriendManager.Listen();
             CommandSender.Send(new FriendListGet { roleid = Session.GetInstance().l() });
         }
 
         /// <summary>
-        /// Asks for the role's mails.
+        /// Asks for the role's mails, with the mail window's controller told of them and of new mail.
         /// </summary>
         public static void p()
         {
-            CommandSender.Send(new MailListGet { roleid = Session.GetInstance().l() });
+            UIControllerProvider.GetMailController();
+            GameProxy.Current.AskForMails(Session.GetInstance().l());
         }
 
         /// <summary>
@@ -31,6 +33,7 @@ namespace Data
         /// </summary>
         public static void q()
         {
+            FriendManager.Listen();
             CommandSender.Send(new BlackListGet { roleid = Session.GetInstance().l() });
         }
 
