@@ -1,0 +1,182 @@
+using System.Collections.Generic;
+using App;
+using GameServer;
+using LANRAREL;
+using LANRAREL.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The dance round from the room's start, as the player plays it: the shipped charts, the touches
+    /// and keys at the notes' times, the hits sent and the round's end.</summary>
+    public class DanceRoundTests : GameTest
+    {
+        private const string StartButton = "UIWaitingRoomRoot/dialog_start/ctrlgroup_startHost/Button_start";
+        private readonly List<Protocol> sent = new List<Protocol>();
+
+        public DanceRoundTests()
+        {
+            // A room's scene is joined once a run; each test's scene is new.
+            ((System.Collections.IDictionary)typeof(App.Avatars.RoomJoiner).GetField("joiners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+        }
+
+        /// <summary>Enters the hall, creates a room of the game mode, waits in it and starts its dance.</summary>
+        private void StartDance(string user, Metadata.GameMode mode = Metadata.GameMode.StarNormal)
+        {
+            StartServer(29000);
+            server.RequestReceived += p => { lock (sent) sent.Add(p); };
+            EnterHall(user);
+            Click("UIWaitHallRoot/dialog_hall/Button_create");
+            Until(() => Shown(StartButton));
+            lock (server.State) server.State.Rooms[0].Mode = (int)mode;
+            AutoPlayRules before = AutoPlayRules.p();
+            Click(StartButton);
+            Until(() => AutoPlayRules.p() != null && AutoPlayRules.p() != before);
+        }
+
+        /// <summary>A touch in the first frame at or past the chart position (a frame is 19.2 ticks).</summary>
+        private static void Touch(int position, float x, float y)
+        {
+            Until(() => GameClock.GetInstance().DeltaTime + 19.2f >= position, 200);
+            Input.touches = new[] { new Touch(0, new Vector2(x, y), TouchPhase.Began) };
+            Engine.Step(0.1f);
+            Input.touches = null;
+        }
+
+        /// <summary>The hits the server received, in the order sent.</summary>
+        private List<short> Hits()
+        {
+            List<short> hits = new List<short>();
+            lock (sent) foreach (Protocol p in sent) if (p is KeyStar) hits.AddRange(((KeyStar)p).keygroup);
+            return hits;
+        }
+
+        /// <summary>Whether an object of the name is shown.</summary>
+        private static bool Active(string name)
+        {
+            foreach (GameObject go in Object.FindObjectsOfType(typeof(GameObject))) if (go.name == name && go.activeInHierarchy) return true;
+            return false;
+        }
+
+        private static bool Judged(string grade)
+        {
+            return Active("Judge_" + grade + "(Clone)");
+        }
+
+        [Fact]
+        public void AStarRoundJudgesTouchesAtTheNotesTimesSendsTheHitsAndEndsAtTheChartsEnd()
+        {
+            StartDance("ann");
+            Assert.True(Shown("UIdanceRoom/dialog_playroom"));
+            // The countdown: the chart starts three seconds on.
+            Assert.InRange(GameClock.GetInstance().DeltaTime, -576, -500);
+
+            // The chart's notes (their position is the chart's plus its version, 9): the top left zone at 201,
+            // a little early, the middle left at 393, a little late, and the bottom left at 585 missed.
+            Until(() => GameObject.Find("Star_a(Clone)") != null);
+            Touch(180, 100f, 560f);
+            Assert.True(Judged("Perfect"));
+            Touch(400, 100f, 300f);
+            Assert.True(Judged("Cool"));
+            Assert.Equal("2", Text("UIdanceRoom/dialog_playroom/Combo/Label_num"));
+            Until(() => Judged("Miss"));
+            int[] counts = GameData.A().z();
+            Assert.Equal(new[] { 1, 1, 0, 1 }, counts);
+
+            Until(() => AutoPlayRules.p() == null, 200);
+            Assert.Equal(new[] { 1, 1, 0, 5 }, GameData.A().z());
+            // Two rounds, the show time between them.
+            Assert.Equal("2", Text("UIdanceRoom/dialog_playroom/RoundCountDown/Label_round"));
+            // Every judged note is sent, the last batch at the end.
+            Until(() => Hits().Count == 7);
+            // A hit's lowest four bits are its cue: the perfect's, then the cool's.
+            Assert.Equal(new[] { (int)Offset.Eleventh, (int)Offset.Ninth }, new[] { Hits()[0] & 15, Hits()[1] & 15 });
+        }
+    
+        /// <summary>A key pressed in the first frame at or past the chart position, released in the frame at or
+        /// past another.</summary>
+        private static void Hold(KeyCode key, int press, int release)
+        {
+            Until(() => GameClock.GetInstance().DeltaTime + 19.2f >= press, 200);
+            Input.Press(key);
+            Engine.Step(0.1f);
+            Until(() => GameClock.GetInstance().DeltaTime + 19.2f >= release, 200);
+            Input.Release(key);
+            Engine.Step(0.1f);
+        }
+
+        [Fact]
+        public void AKeyLaneRoundJudgesHeldKeysOnTheChartsLanesAndEnds()
+        {
+            StartDance("bob", Metadata.GameMode.VOSNormal4Key);
+            // The chart's lanes: d (notes at 192 and 768), f (a long note from 384 to 576), j (960), k.
+            Assert.Equal(new[] { "d", "f", "j", "k" }, System.Array.ConvertAll(Inventory.JudgeSystem.Instance.Notes, lane => lane.Current()));
+            Hold(KeyCode.D, 180, 200);
+            Assert.True(Active("Perfect"));
+            Hold(KeyCode.F, 380, 570);
+            // The long note is judged at its head and every 24 ticks held: nine, a combo of ten.
+            Assert.Equal(new[] { 10, 0, 0, 0 }, GameData.A().z());
+            Assert.True(Active("Digit1") && Active("Digit0"));
+            Hold(KeyCode.D, 780, 800);
+            Assert.True(Active("Cool"));
+            Until(() => AutoPlayRules.p() == null, 200);
+            // The note of lane j was missed: it breaks the combo.
+            Assert.Equal(new[] { 10, 1, 0, 1 }, GameData.A().z());
+            Assert.Equal(0, GameData.A().GetStageIndex());
+        }
+    }
+
+    /// <summary>The server stand-in's start of a room's dance, played by raw clients.</summary>
+    public class DanceServerTests : System.IDisposable
+    {
+        private readonly Server server = new Server();
+        private readonly List<Peer> peers = new List<Peer>();
+
+        public DanceServerTests()
+        {
+            server.Start(0);
+        }
+
+        public void Dispose()
+        {
+            foreach (Peer peer in peers) peer.Dispose();
+            server.Stop();
+        }
+
+        private Peer Join(long roleId, int room)
+        {
+            Peer peer = new Peer(server, roleId, "D" + roleId);
+            peers.Add(peer);
+            peer.Send(new RoomEnter { roomid = room, password = new LANRAREL.Common.Octets("") });
+            peer.Last<RoomEnter_Re>();
+            return peer;
+        }
+
+        [Fact]
+        public void OnlyTheOwnerStartsTheDanceOfTheOwnerAndTheReadyMembersAndEveryMemberHearsItAndItsCountdown()
+        {
+            Peer owner = new Peer(server, 1, "Ann");
+            peers.Add(owner);
+            owner.Send(new RoomCreate());
+            int room = owner.Last<RoomCreate_Re>().roomid;
+            Peer ready = Join(2, room);
+            Peer watching = Join(3, room);
+            ready.Send(new RoomOperate { oper = 2 });
+            owner.Last<RoomOperate_Re>();
+            lock (server.State) server.State.Rooms[0].Mode = (int)Metadata.GameMode.VOSNormal4Key;
+
+            watching.Send(new RoomOperate { oper = 4 });
+            owner.Send(new RoomOperate { oper = 4 });
+            foreach (Peer peer in new[] { owner, ready, watching })
+            {
+                DanceStart start = peer.Last<DanceStart>();
+                Assert.Equal(new[] { 1L, 2L }, System.Linq.Enumerable.Select(start.players, p => p.roleid));
+                // No song chosen: the first of the key lanes' mode.
+                Assert.Equal(new[] { 2, 1 }, new[] { start.musicid, start.mode });
+                Assert.Equal(Server.Countdown, peer.Last<DanceSync>().sec);
+                Assert.Equal(1, peer.Count<DanceStart>());
+            }
+        }
+    }
+}
