@@ -64,7 +64,8 @@ namespace Data
         }
 
         /// <summary>
-        /// Builds the room's screen, then joins the room's scene, whose player reads the screen's joystick.
+        /// Builds the room's screen, then joins the room's scene, whose player reads the screen's joystick; the
+        /// chat window then takes the room's channel.
         /// </summary>
         public override System.Collections.IEnumerator LoadView()
         {
@@ -75,6 +76,7 @@ namespace Data
             {
                 _scene.SetActive(true);
             }
+            UIControllerProvider.GetChatController().ShowChatDialog(Chat.Season.Spring);
         }
 
         /// <summary>

@@ -32,8 +32,8 @@ namespace GameServer
             }
         }
 
-        /// <summary>The line goes to the roles in the sender's room; the server holds no rooms, so
-        /// every role stands in the hall's one room.</summary>
+        /// <summary>The line goes to the roles in the sender's room: a waiting room's members, or every role in
+        /// the hall (no room).</summary>
         private void OnPostRoom(Session session, MessagePostRoom request)
         {
             Role from = session.Role;
@@ -43,7 +43,7 @@ namespace GameServer
             }
             MessageRecvRoom line = new MessageRecvRoom();
             line.message = new ChannelChatMessage { from = from.Id, fromname = new Octets(from.Name), fromgender = (byte)from.Gender, content = request.content };
-            foreach (Session to in SessionsOf(role => true))
+            foreach (Session to in SessionsOf(role => role.Room == from.Room))
             {
                 to.Send(line);
             }
