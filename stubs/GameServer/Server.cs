@@ -31,6 +31,7 @@ namespace GameServer
             AddItemAnswers();
             AddLoginAnswers();
             AddChatAnswers();
+            AddRoomAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
         }
 
@@ -115,6 +116,10 @@ namespace GameServer
             lock (sessions)
             {
                 sessions.Remove(session);
+            }
+            lock (State)
+            {
+                Leave(session.Role);
             }
             session.Client.Close();
         }

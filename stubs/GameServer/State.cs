@@ -1,4 +1,5 @@
-// Stand-in for the game server's data: the accounts, and the roles with their money and inventory, kept in memory.
+// Stand-in for the game server's data: the accounts, the roles with their money and inventory, and the rooms,
+// kept in memory.
 using System.Collections.Generic;
 using Inventory;
 using LANRAREL.Common;
@@ -10,6 +11,8 @@ namespace GameServer
     {
         public readonly Dictionary<long, Role> Roles = new Dictionary<long, Role>();
         public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
+        public readonly List<Room> Rooms = new List<Room>();
+        public int NextRoomId = 1;
 
         public Account AddAccount(string name, string password)
         {
@@ -68,6 +71,11 @@ namespace GameServer
         public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
         /// <summary>The mails of the system and of the players.</summary>
         public readonly List<LANRAREL.Rpcdata.Mail> SystemMails = new List<LANRAREL.Rpcdata.Mail>(), UserMails = new List<LANRAREL.Rpcdata.Mail>();
+        /// <summary>The room the role is in, or null; its ready flag, team and place there.</summary>
+        public Room Room;
+        public sbyte Ready;
+        public sbyte Team;
+        public float[] Position;
 
         /// <summary>The role as the client's PlayerBriefInfo carries it.</summary>
         public PlayerBriefInfo BriefInfo()
@@ -124,5 +132,20 @@ namespace GameServer
         /// <summary>Seconds of server time; an expire date of -1 never expires.</summary>
         public int CreateDate;
         public int ExpireDate = -1;
+    }
+
+    public class Room
+    {
+        public int Id;
+        public int Hall;
+        /// <summary>What the room was created for (RoomCreate's roomtype).</summary>
+        public int Type;
+        public string Password;
+        public int Scene;
+        public int Mode;
+        public int MusicId;
+        public int PlayerLimit = 6;
+        public Role Owner;
+        public readonly List<Role> Members = new List<Role>();
     }
 }
