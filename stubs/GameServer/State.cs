@@ -27,9 +27,16 @@ namespace GameServer
             return Accounts.TryGetValue(name, out account) ? account : null;
         }
 
+        /// <summary>The items every new role starts with (the server's --items option).</summary>
+        public readonly List<Item> StartItems = new List<Item>();
+
         public Role AddRole(long id, string name)
         {
             Role role = new Role { Id = id, Name = name };
+            foreach (Item item in StartItems)
+            {
+                role.Put(new Item { Id = item.Id, Count = item.Count });
+            }
             Roles[id] = role;
             return role;
         }
@@ -69,6 +76,19 @@ namespace GameServer
         public readonly SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
         /// <summary>Amounts by currency type (MoneyType: 0 game coins, 1 cash, 2 bound cash).</summary>
         public readonly Dictionary<int, int> Money = new Dictionary<int, int>();
+        /// <summary>The ids of the roles this role made its friends.</summary>
+        public readonly HashSet<long> Friends = new HashSet<long>();
+        public readonly HashSet<long> Blacklist = new HashSet<long>();
+        /// <summary>The activities whose award the role took.</summary>
+        public readonly HashSet<int> ClaimedActivities = new HashSet<int>();
+        /// <summary>The level-up awards taken: bit n for the level at index n of the level-up activity.</summary>
+        public long LevelAwards;
+        public int Level = 1;
+        public int VipLevel;
+        /// <summary>The VIP awards taken: bit n for the award of VIP level n.</summary>
+        public int VipAwards;
+        /// <summary>The tasks held, by id, with their state (Server.TaskNew...); null until first asked for.</summary>
+        public SortedDictionary<int, int> Tasks;
         /// <summary>The mails of the system and of the players.</summary>
         public readonly List<LANRAREL.Rpcdata.Mail> SystemMails = new List<LANRAREL.Rpcdata.Mail>(), UserMails = new List<LANRAREL.Rpcdata.Mail>();
         /// <summary>The room the role is in, or null; its ready flag, team and place there.</summary>
