@@ -20,7 +20,7 @@ namespace Tests
         Role role;
 
         /// <summary>Enters the hall with a new role that the server gives these items and money as the game
-        /// asks for its bag, then opens the bag.</summary>
+        /// asks for its bag, then opens the bag from the main menu.</summary>
         void EnterWith(int coins, int cash, int bound, params Item[] items)
         {
             StartServer(29000);
@@ -37,7 +37,10 @@ namespace Tests
                 }
             };
             EnterHall("bagger");
-            UIControllerProvider.GetItemBagController().SetVisible(true);
+            // The main menu's second row, the bag.
+            Until(() => Find("UIMainMenuRoot/dialog_limitGameTypesBar/listDynamic_left/item_left(Clone)") != null);
+            Find("UIMainMenuRoot/dialog_limitGameTypesBar/listDynamic_left").transform.Cast<Transform>()
+                .Where(row => row.gameObject.activeSelf).ElementAt(1).Find("Image Button").SendMessage("OnClick");
             Until(() => Shown(Bag));
         }
 
