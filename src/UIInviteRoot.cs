@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Root of the friend picker's screen (level "UIinvite") that InviteController opens: its picker
+/// Root of the friend picker's screen (level "UIInviteRoot") that InviteController opens: its picker
 /// dialog is created here, and its close button hides the screen.
 /// </summary>
 public class UIInviteRoot : MBRootBase

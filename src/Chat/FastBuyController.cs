@@ -36,6 +36,8 @@ namespace Chat
             }
             else
             {
+                // The cart controller shows the purchase result, once, as for the cart's purchase.
+                Data.UIControllerProvider.GetShoppingCartController().SetPendingPurchase(true);
                 for (int i = 0; i < items.Count; ++i)
                 {
                     ShopItem item = items[i];
@@ -51,7 +53,7 @@ namespace Chat
 
         public static void OpenFastBuy(int itemID)
         {
-            FastBuyController ctrl = UIControllerManager.GetUIController<FastBuyController>("UIFastBuyController");
+            FastBuyController ctrl = Data.UIControllerProvider.GetFastBuyController();
             if (ctrl != null)
             {
                 ctrl.SetItems(new int[] { itemID }, new int[] { 1 });
@@ -142,7 +144,7 @@ namespace Chat
                             break;
                         case Metadata.MoneyType.RBinding:
                             {
-                                rCost += price * item.ShoppingCount;
+                                bindingCost += price * item.ShoppingCount;
                             }
                             break;
                         case Metadata.MoneyType.RAll:

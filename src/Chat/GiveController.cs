@@ -87,7 +87,7 @@ namespace Chat
 
         public void OpenInvite()
         {
-            InviteController uiinvi = UIControllerManager.GetUIController<InviteController>("UIInviteController");
+            InviteController uiinvi = Data.UIControllerProvider.GetInviteController();
             uiinvi.a(Stance.Kneeling, false);
             // The chosen friend fills in the receiver name.
             uiinvi.dkl = CbOnClickFriend;

@@ -30,9 +30,9 @@ public class InviteController : Data.UIControllerBase
     /// </summary>
     public override IEnumerator LoadView()
     {
-        yield return Game.StartCoroutine(InterfaceBundle.LoadLevel("UIinvite", false));
+        yield return Game.StartCoroutine(InterfaceBundle.LoadLevel("UIInviteRoot", false));
 
-        yield return Game.StartCoroutine(InterfaceBundle.LoadLevel("UIinvite"));
+        yield return Game.StartCoroutine(InterfaceBundle.LoadLevel("UIInviteRoot"));
     }
 
     /// <summary>

@@ -132,11 +132,7 @@ namespace Chat
 
         private static void OnConfirm(CallbackUserdata dlg)
         {
-            RechargeController cls = UIControllerManager.GetUIController<RechargeController>("UIRechargeController");
-            if (cls != null)
-            {
-                cls.Open();
-            }
+            Data.UIControllerProvider.GetRechargeController().Open();
         }
     }
 }

@@ -115,9 +115,9 @@ namespace Chat
         {
             // The same bundle is loaded twice, first with the extra flag false and then with the
             // default.
-            yield return Game.StartCoroutine(InterfaceBundle.LoadLevel("UIshop", false));
+            yield return Game.StartCoroutine(InterfaceBundle.LoadLevel("UIShopRoot", false));
 
-            yield return Game.StartCoroutine(InterfaceBundle.LoadLevel("UIshop"));
+            yield return Game.StartCoroutine(InterfaceBundle.LoadLevel("UIShopRoot"));
         }
 
         // control window
@@ -237,9 +237,11 @@ namespace Chat
             }
             else
             {
-                if (shopDialog != null)
+                if (IsShowing())
+                {
                     shopDialog.Show(false);
-
+                    CloseShop();
+                }
             }
         }
 
@@ -268,7 +270,7 @@ namespace Chat
 
         public void OpenRecharge()
         {
-            RechargeController ll = UIControllerManager.GetUIController<RechargeController>("UIRechargeController");
+            RechargeController ll = UIControllerProvider.GetRechargeController();
             ll.Open();
         }
 
@@ -298,6 +300,8 @@ namespace Chat
         {
             this.itemList = itemList;
             itemList.Controller = this;
+            itemList.SetPrefabType<ShopItemListItemUI>("item_shopItem");
+            itemList.DefaultItemType = "item_shopItem";
         }
 
         // initiate shop categories
@@ -305,6 +309,8 @@ namespace Chat
         {
             categoryList = reveived_dux;
             categoryList.Controller = this;
+            categoryList.SetPrefabType<ShopCategoryListItemUI>("item_category");
+            categoryList.DefaultItemType = "item_category";
             // Rebuilt from the fixed categories array. If no category is chosen yet, the first
             // one, the all-items entry with Id -1, becomes the selection.
             categoryList.RemoveAll();
@@ -521,7 +527,7 @@ namespace Chat
         {
             if (GetCart().Count > 0)
             {
-                ShoppingCartController uIController = UIControllerManager.GetUIController<ShoppingCartController>("UIShoppingCartController");
+                ShoppingCartController uIController = UIControllerProvider.GetShoppingCartController();
                 uIController.ShowCart(true, GetGender());
                 ReloadItems();
             }
@@ -885,6 +891,26 @@ namespace Chat
             UIControllerProvider.GetFastBuyController();
             UIControllerProvider.GetRenewController();
             UIControllerProvider.GetGiveController();
+
+            MessageDispatcher.AddCommandHandler(name, ItemShopping_Re.COMMAND_TYPE, 3000, (Command command) =>
+            {
+                ItemShopping_Re result = command as ItemShopping_Re;
+                // A refused purchase shows the server's reason; the pending hint waits for a success.
+                if (result.retcode == 0)
+                {
+                    ShowPurchaseResult(result.gshop_idx);
+                }
+                else
+                {
+                    MessageBoxService.a(result.retcode);
+                }
+                return false;
+            });
+        }
+
+        public override void UnregisterEvents()
+        {
+            MessageDispatcher.RemoveCommandHandler(GetName(), ItemShopping_Re.COMMAND_TYPE);
         }
 
         /// <summary>
@@ -918,6 +944,8 @@ namespace Chat
         {
             this.cartList = shoppingList;
             shoppingList.Controller = this;
+            shoppingList.SetPrefabType<CartListItemUI>("item_cartItem");
+            shoppingList.DefaultItemType = "item_cartItem";
         }
 
         public void SetCartRoot(UIShoppingCartRoot uIShoppingCartRoot)
@@ -1189,16 +1217,15 @@ namespace Chat
                 {
                     price2 = item.shopItem.Price3;
                 }
-                // RBinding and R prices both add to rTotal here, and bindingTotal is reset to zero
-                // above, so only the RAll share below can raise bindingTotal. A money type not
-                // listed in the switch adds to no total.
+                // RBinding prices add to bindingTotal, R prices to rTotal, and the RAll share is
+                // split below. A money type not listed in the switch adds to no total.
                 switch (item.shopItem.MoneyType)
                 {
                     case MoneyType.GameCoin:
                         gameCoinTotal += price2 * item.shopItem.ShoppingCount;
                         break;
                     case MoneyType.RBinding:
-                        rTotal += price2 * item.shopItem.ShoppingCount;
+                        bindingTotal += price2 * item.shopItem.ShoppingCount;
                         break;
                     case MoneyType.RAll:
                         num += price2 * item.shopItem.ShoppingCount;

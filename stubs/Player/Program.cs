@@ -7,6 +7,7 @@
 //   key <KeyCode>         press and release a key
 //   wait <seconds>        let the game run
 //   quit                  end the program
+// A path may end with #<n>: the nth (from 1) of the objects at that path, as the rows of a list.
 // Options: --data <folder> (the player's data folder, default: the repo's assets/), --script <file>.
 using System;
 using System.Collections.Concurrent;
@@ -125,8 +126,10 @@ namespace Player
 
         static GameObject Find(string path)
         {
+            int hash = path.LastIndexOf('#'), nth = 1;
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) path = path.Substring(0, hash);
             foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
-                if (PathOf(go.transform) == path) return go;
+                if (PathOf(go.transform) == path && --nth == 0) return go;
             return null;
         }
 

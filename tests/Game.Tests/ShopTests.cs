@@ -32,13 +32,11 @@ namespace Tests
             global::Game.CurProgress = 0f;
             new GameObject("Game").AddComponent<global::Game>();
             Until(() => GameWorld.GetWorldHost() is LoginWorld2 && UIRootObjectMananger.GetRoot("MBRootLogin") != null);
-            Config.Add(new ShopWords
-            {
-                ask_when_need_recharge = "Recharge {0}? You hold {1}.", hint_buy_wrong_gender = "wrong gender", no_item_hint = "no such item",
-                no_item_in_shopcart = "cart empty", not_enough_money = "not enough", send_success = "sent", will_send_all_items = "send all?",
-                hint_give_rbind_item_will_cost_r = "bound costs R"
-            });
-            Config.Add(new MailString { giveGiftTitle_Shop = "A gift from {0}" });
+            ShopWords words = Config.Item<ShopWords>();
+            words.ask_when_need_recharge = "Recharge {0}? You hold {1}."; words.hint_buy_wrong_gender = "wrong gender"; words.no_item_hint = "no such item";
+            words.no_item_in_shopcart = "cart empty"; words.not_enough_money = "not enough"; words.send_success = "sent"; words.will_send_all_items = "send all?";
+            words.hint_give_rbind_item_will_cost_r = "bound costs R";
+            Config.Item<MailString>().giveGiftTitle_Shop = "A gift from {0}";
             Shop.Init(new[] { Entry(101, 5001, MoneyType.RAll, Gender.Both, 80), Entry(102, 5002, MoneyType.R, Gender.Both, 10, 0, 25), Entry(103, 5003, MoneyType.GameCoin, Gender.Male, 5) });
 
             server.State.AddRole(7, "Mei");
