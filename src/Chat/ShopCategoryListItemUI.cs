@@ -20,7 +20,7 @@ namespace Chat
             }
             _background = transform.Find("Background").GetComponent<UISprite>();
             _checkmark = transform.Find("Checkmark").GetComponent<UISprite>();
-            UIEventListener.Get(gameObject).onClick = OnClick;
+            UIEventListener.Get(gameObject).onClick = OnClickRow;
         }
 
         protected override void OnBindProxy(IRefreshable proxy)
@@ -37,7 +37,7 @@ namespace Chat
             NGUITools.SetActive(_checkmark.gameObject, Proxy.h());
         }
 
-        void OnClick(GameObject go)
+        void OnClickRow(GameObject go)
         {
             (Proxy.GetListView().Controller as ShopController).SelectCategory(Proxy);
         }

@@ -26,7 +26,7 @@ namespace Chat
             _price = transform.Find("Label_price").GetComponent<UILabel>();
             _currency = transform.Find("Label_currency").GetComponent<UILabel>();
             _checkmark = transform.Find("Checkmark").gameObject;
-            UIEventListener.Get(gameObject).onClick = OnClick;
+            UIEventListener.Get(gameObject).onClick = OnClickRow;
         }
 
         protected override void OnBindProxy(IRefreshable proxy)
@@ -45,7 +45,7 @@ namespace Chat
             NGUITools.SetActive(_checkmark, (Proxy.GetListView().Controller as ShopController).IsInCart(item));
         }
 
-        void OnClick(GameObject go)
+        void OnClickRow(GameObject go)
         {
             ShopController controller = Proxy.GetListView().Controller as ShopController;
             ShopItem item = (Proxy.GetData() as ShopItemPreview).shopItem;

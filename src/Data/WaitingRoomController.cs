@@ -194,7 +194,7 @@ namespace Data
         /// </summary>
         public void OnClickEnergyAdd()
         {
-            Game.StartCoroutine(UIControllerProvider.GetShopController().Load());
+            UIControllerProvider.GetShopController().SetVisible(true);
         }
 
         /// <summary>

@@ -94,6 +94,10 @@ namespace GameServer
             {
                 Role role = State.AddRole(State.Roles.Count + 1, name);
                 role.Gender = request.gender;
+                // A new role starts with money to spend in the shop: game coins, cash and bound cash.
+                role.Money[(int)Metadata.MoneyType.GameCoin] = 1000;
+                role.Money[(int)Metadata.MoneyType.R] = 50;
+                role.Money[(int)Metadata.MoneyType.RBinding] = 30;
                 foreach (LANRAREL.Rpcdata.GInventory piece in request.equipment)
                 {
                     role.Equipment.Add(piece.id);

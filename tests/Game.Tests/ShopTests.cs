@@ -1,255 +1,195 @@
 using System.Collections.Generic;
 using System.Linq;
-using App;
 using App.Avatars;
-using App.Transforms;
 using Chat;
 using Data;
-using GameServer;
-using LANRAREL;
-using LANRAREL.IO;
+using Inventory;
 using Metadata;
 using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
-    /// <summary>The shop's cart, quick purchase and gifts of a started game, logged in as a role of the
-    /// server stand-in, with the screens built as their interface levels lay them out.</summary>
-    public class ShopTests : SceneTest
+    /// <summary>The shop of the started game, from the hall, against the server stand-in: a new role holds
+    /// 50 cash, 30 bound cash and 1000 game coins; its items are the female entries of the shipped shop.</summary>
+    public class ShopTests : GameTest
     {
-        class Row : UIListItemBase { }
+        const string Shop = "UIShopRoot/dialog_shop/";
+        const string Cart = "UIShoppingCartRoot/dialog_shoppingcart/";
+        const string Box = "UIMessageBoxRoot/dialog_messagebox/";
 
-        private readonly Server server = new Server();
-        private readonly List<Protocol> received = new List<Protocol>();
-
-        public ShopTests()
+        void OpenShop()
         {
-            Application.dataPath = Assets.Folder;
-            DownloadPaths.UpdateUrl = null;
-            UIControllerManager.ClearUIController();
-            ActiveIO.Close();
-            global::Game.CurProgress = 0f;
-            new GameObject("Game").AddComponent<global::Game>();
-            Until(() => GameWorld.GetWorldHost() is LoginWorld2 && UIRootObjectMananger.GetRoot("MBRootLogin") != null);
-            ShopWords words = Config.Item<ShopWords>();
-            words.ask_when_need_recharge = "Recharge {0}? You hold {1}."; words.hint_buy_wrong_gender = "wrong gender"; words.no_item_hint = "no such item";
-            words.no_item_in_shopcart = "cart empty"; words.not_enough_money = "not enough"; words.send_success = "sent"; words.will_send_all_items = "send all?";
-            words.hint_give_rbind_item_will_cost_r = "bound costs R";
-            Config.Item<MailString>().giveGiftTitle_Shop = "A gift from {0}";
-            Shop.Init(new[] { Entry(101, 5001, MoneyType.RAll, Gender.Both, 80), Entry(102, 5002, MoneyType.R, Gender.Both, 10, 0, 25), Entry(103, 5003, MoneyType.GameCoin, Gender.Male, 5) });
-
-            server.State.AddRole(7, "Mei");
-            server.State.AddRole(8, "Lan");
-            server.RequestReceived += p => { lock (received) received.Add(p); };
-            server.Start(0);
-            ActiveIO.Connect("127.0.0.1", server.Port);
-            Until(() => ActiveIO.ConnectSuccess || ActiveIO.ConnectError);
-            SelectRole select = (SelectRole)Protocol.Create(SelectRole.PROTOCOL_TYPE);
-            select.roleid = 7;
-            CommandSender.Send(select);
-
-            new LocalPlayer("Mei", Gender.Female).SetPlayerName("Mei");
-            Money(100, 50, 0);
-            UIControllerProvider.GetShopController();
-            UIControllerProvider.GetShoppingCartController();
+            EnterHall("shopper");
+            UIControllerProvider.GetShopController().SetVisible(true);
+            Until(() => Shown(Shop + "list_item") && Names(Shop + "list_item").Count > 0);
         }
 
-        public override void Dispose()
+        /// <summary>The rows of a list, in its order, as the player's "path#n" names them.</summary>
+        static List<GameObject> Rows(string list)
         {
-            ActiveIO.Close();
-            server.Stop();
-            base.Dispose();
+            return Find(list).transform.Cast<Transform>().Select(t => t.gameObject).Where(go => go.activeSelf).ToList();
         }
 
-        static ShopItemTemplate Entry(int id, int item, MoneyType money, Gender gender, params int[] prices)
+        static List<string> Names(string list)
         {
-            return new ShopItemTemplate { id = id, item_id = item, money_type = money, gender = gender, prices = prices };
+            return Rows(list).Select(row => row.transform.Find("Label_name").GetComponent<UILabel>().text).ToList();
         }
 
-        static void Money(int r, int binding, int gameCoin)
+        static void ClickRow(string list, string name)
         {
-            LocalPlayer.GetInstance().SetMoneyR(r);
-            LocalPlayer.GetInstance().SetMoneyBinding(binding);
-            LocalPlayer.GetInstance().SetMoneyGameCoin(gameCoin);
+            Rows(list).First(row => row.transform.Find("Label_name").GetComponent<UILabel>().text == name).SendMessage("OnClick");
         }
 
-        /// <summary>An interface level's root with one dialog holding the named items, as the level lays them out.</summary>
-        static GameObject Screen(string root, string dialog, params string[] items)
+        static string[] Costs()
         {
-            GameObject go = new GameObject(root);
-            GameObject dlg = Child(go, dialog);
-            foreach (string name in items)
-            {
-                GameObject item = Child(dlg, name);
-                if (name.StartsWith("Label")) item.AddComponent<UILabel>();
-                if (name.StartsWith("Input")) item.AddComponent<UIInput>();
-                if (name.StartsWith("Button")) item.AddComponent<UIButton>();
-                if (name.StartsWith("list"))
-                {
-                    Child(item, "item").SetActive(false);
-                    item.AddComponent<UIList>();
-                    UIListView list = item.AddComponent<UIListView>();
-                    list.SetPrefabType<Row>("item");
-                    list.DefaultItemType = "item";
-                }
-            }
-            return dlg;
+            return new[] { Text(Cart + "Label_cost_R"), Text(Cart + "Label_cost_RBinding"), Text(Cart + "Label_cost_G") };
         }
 
-        static GameObject CartScreen()
+        static int[] Money()
         {
-            GameObject dlg = Screen("UIShoppingCartRoot", "dialog_shoppingcart", "list_item", "Label_cost_R", "Label_cost_RBinding", "Label_cost_G",
-                "Label_own_R", "Label_own_RBinding", "Label_own_G", "Button_buy", "Button_give", "Button_close");
-            dlg.transform.parent.gameObject.AddComponent<UIShoppingCartRoot>();
-            dlg.SetActive(false);
-            return dlg;
+            LocalPlayer player = LocalPlayer.GetInstance();
+            return new[] { player.GetMoneyR(), player.GetMoneyBinding(), player.GetMoneyGameCoin() };
         }
 
-        /// <summary>A dialog of type T alone under the level's root named after it.</summary>
-        static GameObject Dialog<T>(string dialog, params string[] items) where T : MBDlgBase
+        /// <summary>Waits for the message box's text and answers it with its confirm button.</summary>
+        static void Answer(string text)
         {
-            GameObject dlg = Screen(typeof(T).Name, dialog, items);
-            dlg.transform.parent.gameObject.AddComponent<MBRootBase>();
-            dlg.AddComponent<T>().Init();
-            dlg.SetActive(false);
-            return dlg;
+            Until(() => MessageShown(text));
+            Click(Box + "Button_confirm");
         }
 
-        static string Text(GameObject dlg, string item)
+        void OpenCartWith(params string[] items)
         {
-            return dlg.transform.Find(item).GetComponent<UILabel>().text;
-        }
-
-        static void Click(GameObject dlg, string item)
-        {
-            dlg.transform.Find(item).gameObject.SendMessage("OnClick");
-        }
-
-        static GameObject MessageBox()
-        {
-            GameObject root = UIRootObjectMananger.GetRoot("UIMessageBoxRoot");
-            return root == null ? null : root.transform.Find("dialog_messagebox").gameObject;
-        }
-
-        /// <summary>The text of the message box once it shows one, answered with its confirm button.</summary>
-        static string Answer()
-        {
-            Until(() => MessageBox() != null && MessageBox().activeSelf);
-            string text = Text(MessageBox(), "Label_content");
-            Click(MessageBox(), "Button_confirm");
-            return text;
-        }
-
-        List<T> Sent<T>(int count) where T : Protocol
-        {
-            Until(() => { lock (received) return received.OfType<T>().Count() >= count; });
-            Frames(3);
-            lock (received) return received.OfType<T>().ToList();
-        }
-
-        /// <summary>Each purchase sent: entry, count, price slot and currency.</summary>
-        List<string> Bought()
-        {
-            return Sent<ItemShopping>(2).ConvertAll(b => b.detail.gshop_idx + " x" + b.detail.count + " slot " + b.detail.slot + " in " + b.currency_type);
+            foreach (string item in items) ClickRow(Shop + "list_item", item);
+            Click(Shop + "Button_quickStart");
+            Until(() => Shown(Cart + "list_item") && Rows(Cart + "list_item").Count == items.Length);
         }
 
         [Fact]
-        public void TheCartPaysAllRPricesFromBoundMoneyFirstAndBuysEachEntryAtItsChosenPrice()
+        public void TheShopShowsItsTabsAndTheGendersItemsAndTheTriedOnItemIsWornAndInTheCart()
         {
-            GameObject cart = CartScreen();
-            ShoppingCartController controller = UIControllerProvider.GetShoppingCartController();
-            controller.AddItemsToCart(new[] { 5001, 5002 }, new[] { 1, 2 }, Gender.Female);
-            Until(() => cart.activeSelf);
+            OpenShop();
+            Assert.Equal(new[] { "Red dress", "Pink skirt", "White sandals", "Ponytail", "Gold gown", "Rename card" }, Names(Shop + "list_item"));
+            Assert.Equal(new[] { "50", "30", "1000" }, new[] { Text(Shop + "subdialog_R_golden/Label_coin_RGolden_value"),
+                Text(Shop + "subdialog_R_blue/Label_coin_RBlue_value"), Text(Shop + "subdialog_G/Label_coin_G_value") });
 
-            // The all-R entry (80) takes the 50 bound first and 30 from R, beside the R entry's 2 x 10.
-            Assert.Equal(new[] { "50", "50", "0" }, new[] { Text(cart, "Label_cost_R"), Text(cart, "Label_cost_RBinding"), Text(cart, "Label_cost_G") });
+            // The third tab lists the tops.
+            Rows(Shop + "list_category")[2].SendMessage("OnClick");
+            Until(() => Names(Shop + "list_item").SequenceEqual(new[] { "Red dress", "Gold gown" }));
+            Assert.True(Rows(Shop + "list_category")[2].transform.Find("Checkmark").gameObject.activeSelf);
+            Assert.False(Rows(Shop + "list_category")[0].transform.Find("Checkmark").gameObject.activeSelf);
 
-            ((CartItem)cart.transform.Find("list_item").GetComponent<UIListView>()[1].GetData()).buyMode = Balance.Credit;
-            controller.RecalculateTotals();
-            Assert.Equal("80", Text(cart, "Label_cost_R"));
+            Click(Shop + "Checkbox_male");
+            Until(() => Names(Shop + "list_item").SequenceEqual(new[] { "Blue jacket" }));
+            Click(Shop + "Checkbox_female");
+            Until(() => Names(Shop + "list_item").SequenceEqual(new[] { "Red dress", "Gold gown" }));
 
-            Click(cart, "Button_buy");
-            Assert.Equal(new[] { "101 x1 slot 0 in 3", "102 x2 slot 2 in 1" }, Bought());
-            Assert.False(cart.activeSelf);
+            ClickRow(Shop + "list_item", "Red dress");
+            Assert.NotNull(ShopController.GetActor().Character.GetItemById(3111));
+            Assert.Equal("Cart(1)", Text(Shop + "Button_quickStart/Label"));
+            Frames(2);
+            Assert.True(Rows(Shop + "list_item")[0].transform.Find("Checkmark").gameObject.activeSelf);
+            ClickRow(Shop + "list_item", "Red dress");
+            Assert.Null(ShopController.GetActor().Character.GetItemById(3111));
+            Assert.Equal("Cart(0)", Text(Shop + "Button_quickStart/Label"));
+
+            Click(Shop + "Button_close");
+            Assert.False(Shown(Shop + "list_item"));
         }
 
         [Fact]
-        public void ACartThePlayerCannotPayOrWearIsNotBought()
+        public void TheCartTotalsEachCurrencyAndTheBoughtItemsAreInTheBagAndPaid()
         {
-            GameObject cart = CartScreen();
-            ShoppingCartController controller = UIControllerProvider.GetShoppingCartController();
-            controller.AddItemsToCart(new[] { 5002, 9999 }, null, Gender.Female);
-            Assert.Equal("no such item", Answer());
-            Assert.False(cart.activeSelf);
+            OpenShop();
+            OpenCartWith("Red dress", "Pink skirt", "White sandals", "Ponytail");
+            // Bound cash pays the skirt (20) and 10 of the all-cash ponytail, cash the dress and the other 15.
+            Assert.Equal(new[] { "45", "30", "100" }, Costs());
+            Rows(Cart + "list_item")[2].transform.Find("Button_remove").SendMessage("OnClick");
+            Until(() => Rows(Cart + "list_item").Count == 3);
+            Assert.Equal(new[] { "45", "30", "0" }, Costs());
 
-            Money(20, 50, 0);
-            controller.AddItemsToCart(new[] { 5001 }, null, Gender.Female);
-            Until(() => cart.activeSelf);
-            Click(cart, "Button_buy");
-            Assert.Equal("Recharge 30? You hold 20.", Answer());
-
-            Money(20, 0, 5);
-            controller.AddItemsToCart(new[] { 5003 }, null, Gender.Male);
-            Until(() => cart.activeSelf);
-            Click(cart, "Button_buy");
-            Assert.Equal("wrong gender", Answer());
-            Frames(3);
-            lock (received) Assert.Empty(received.OfType<ItemShopping>());
+            Click(Cart + "Button_buy");
+            Answer("Bought. The items are in your bag.");
+            Until(() => Money().SequenceEqual(new[] { 5, 0, 1000 }));
+            Assert.Equal(new[] { 1, 1, 0, 1 }, new[] { 3111, 3112, 3113, 3114 }.Select(InventoryManager.CountValidByID));
+            Assert.Equal("5", Text(Shop + "subdialog_R_golden/Label_coin_RGolden_value"));
+            Assert.False(Shown(Cart + "list_item"));
+            Assert.Equal("Cart(0)", Text(Shop + "Button_quickStart/Label"));
         }
 
         [Fact]
-        public void QuickPurchaseBuysTheCountedItemsOnlyWhenEveryCurrencyCoversItsShare()
+        public void ACartTheRoleCannotPayAsksForARechargeThatTheBillingServiceLeavesUnpaid()
         {
-            GameObject dlg = Dialog<UIFastBuyDlg>("dialog_fastbuy", "Label_cost_R", "Label_cost_RBinding", "Label_cost_G", "Label_own_R", "Label_own_RBinding",
-                "Label_own_G", "Label_name", "Label_count", "Label_price", "Button_confirm", "Button_close");
-            FastBuyController controller = UIControllerProvider.GetFastBuyController();
-            controller.SetItems(new[] { 5002, 9999 }, null);
-            Assert.Equal("no such item", Answer());
-            Assert.False(dlg.activeSelf);
-
-            controller.SetItems(new[] { 5002, 5003 }, new[] { 3 });
-            Until(() => dlg.activeSelf);
-            Assert.Equal(new[] { "3", "10", "30", "0", "5" },
-                new[] { Text(dlg, "Label_count"), Text(dlg, "Label_price"), Text(dlg, "Label_cost_R"), Text(dlg, "Label_cost_RBinding"), Text(dlg, "Label_cost_G") });
-            Click(dlg, "Button_confirm");
-            Assert.Equal("not enough", Answer());
-            Assert.True(dlg.activeSelf);
-
-            Money(100, 50, 5);
-            Click(dlg, "Button_confirm");
-            Assert.Equal(new[] { "102 x3 slot 0 in 1", "103 x1 slot 0 in 0" }, Bought());
-            Assert.False(dlg.activeSelf);
+            OpenShop();
+            OpenCartWith("Gold gown");
+            Click(Cart + "Button_buy");
+            Until(() => MessageShown("This costs 80 cash; you hold 50. Recharge now?"));
+            Click(Box + "Button_confirm");
+            Until(() => Shown("UIRechargeRoot/dialog_recharge"));
+            Click("UIRechargeRoot/dialog_recharge/Button_offer_30");
+            Click("UIRechargeRoot/dialog_recharge/Button_confirm");
+            Until(() => !Shown("UIRechargeRoot/dialog_recharge"));
+            Frames(5);
+            Assert.Equal(new[] { 50, 30, 1000 }, Money());
+            Assert.Empty(server.State.Roles.Values.Single(r => r.Name == "Ann Lee").Items);
         }
 
         [Fact]
-        public void AGiftOfTheCartIsMailedToTheNamedRoleAndTheServersAnswerIsShown()
+        public void ACartOfTheOtherGendersItemsIsNotBought()
         {
-            GameObject cart = CartScreen();
-            GameObject give = Dialog<UIGiveDlg>("dialog_give", "Input_friendName", "Input_content", "Button_friend", "Button_confirm", "Button_close");
-            UIControllerProvider.GetShoppingCartController().AddItemsToCart(new[] { 5002, 5001 }, new[] { 2 }, Gender.Female);
-            Until(() => cart.activeSelf);
-            ((CartItem)cart.transform.Find("list_item").GetComponent<UIListView>()[0].GetData()).buyMode = Balance.Credit;
+            OpenShop();
+            Click(Shop + "Checkbox_male");
+            Until(() => Names(Shop + "list_item").Contains("Blue jacket"));
+            OpenCartWith("Blue jacket");
+            Click(Cart + "Button_buy");
+            Answer("The cart holds items for the other gender.");
+            Frames(5);
+            Assert.Equal(new[] { 50, 30, 1000 }, Money());
+        }
 
-            Click(cart, "Button_give");
-            Until(() => give.activeSelf);
-            Assert.Equal("A gift from Mei", give.transform.Find("Input_content").GetComponent<UIInput>().text);
-            give.transform.Find("Input_friendName").GetComponent<UIInput>().text = "Lan";
-            Click(give, "Button_confirm");
-            Assert.Equal("bound costs R", Answer());
-            ItemShoppingSend gift = Sent<ItemShoppingSend>(1)[0];
-            Assert.Equal(new[] { "102 x2 slot 2", "101 x1 slot 0" }, gift.details.Select(d => d.gshop_idx + " x" + d.count + " slot " + d.slot));
-            Assert.Equal(new[] { "Lan", "A gift from Mei" }, new[] { gift.receiver_name.ToString(), gift.content.ToString() });
-            Assert.Equal("sent", Answer());
-            Assert.False(give.activeSelf);
+        [Fact]
+        public void TheCartIsGivenToARoleByNameAndPaidInCashButNotToAnUnknownName()
+        {
+            StartServer(29000);
+            server.State.AddRole(90, "Mei Star");
+            OpenShop();
+            OpenCartWith("Pink skirt", "White sandals");
+            Click(Cart + "Button_give");
+            Until(() => Shown("UIGiveDlg/dialog_give"));
+            Assert.Equal("A gift from Ann Lee", Find("UIGiveDlg/dialog_give/Input_content").GetComponent<UIInput>().text);
+            Type("UIGiveDlg/dialog_give/Input_friendName", "Nobody");
+            Click("UIGiveDlg/dialog_give/Button_confirm");
+            Answer("Items priced in bound cash are paid in cash when given. Send them?");
+            Answer("The server is busy.");
+            Assert.False(Shown("UIGiveDlg/dialog_give"));
 
-            Click(cart, "Button_give");
-            Until(() => give.activeSelf);
-            give.transform.Find("Input_friendName").GetComponent<UIInput>().text = "Nobody";
-            Click(give, "Button_confirm");
-            Answer();
-            Assert.Equal("The server is busy.", Answer());
-            Assert.False(give.activeSelf);
+            Click(Cart + "Button_give");
+            Until(() => Shown("UIGiveDlg/dialog_give"));
+            Type("UIGiveDlg/dialog_give/Input_friendName", "Mei Star");
+            Click("UIGiveDlg/dialog_give/Button_confirm");
+            Answer("Items priced in bound cash are paid in cash when given. Send them?");
+            Answer("The gift is sent.");
+            Until(() => Money().SequenceEqual(new[] { 30, 30, 900 }));
+            Assert.Equal(new[] { 3112, 3113 }, server.State.Roles[90].Items.Values.Select(item => item.Id));
+        }
+
+        [Fact]
+        public void TheRenameCardIsBoughtQuicklyWhenTheRoleHoldsNone()
+        {
+            EnterHall("renamer");
+            // The rename's check, as the own card's rename button makes it.
+            Assert.True(FastBuyController.CheckItemCountForPurchase(Config.Item<PersonalInfoString>().modifyNameCardItemId, 1));
+            Until(() => MessageShown("You have no Rename card. Buy one?"));
+            Click(Box + "Button_confirm");
+            Until(() => Shown("UIFastBuyDlg/dialog_fastbuy"));
+            Assert.Equal(new[] { "Rename card", "1", "10", "0", "10" }, new[] { "Label_name", "Label_count", "Label_price", "Label_cost_R", "Label_cost_RBinding" }
+                .Select(label => Text("UIFastBuyDlg/dialog_fastbuy/" + label)));
+            Click("UIFastBuyDlg/dialog_fastbuy/Button_confirm");
+            Answer("Bought. The items are in your bag.");
+            Until(() => InventoryManager.CountValidByID(1001) == 1);
+            Assert.Equal(new[] { 50, 20, 1000 }, Money());
+            Assert.False(FastBuyController.CheckItemCountForPurchase(1001, 1));
         }
     }
 }
