@@ -8,7 +8,8 @@
 //   wait <seconds>        let the game run
 //   quit                  end the program
 // A path may end with #<n>: the nth (from 1) of the objects at that path, as the rows of a list.
-// Options: --data <folder> (the player's data folder, default: the repo's assets/), --script <file>.
+// Options: --data <folder> (the player's data folder, default: the repo's assets/), --script <file>,
+// --update <url> (the update folder, file:// or http:// on this machine: the game patches from it at the start).
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -29,6 +30,7 @@ namespace Player
             {
                 if (args[i] == "--data") data = args[i + 1];
                 else if (args[i] == "--script") script = args[i + 1];
+                else if (args[i] == "--update") App.Transforms.DownloadPaths.UpdateUrl = args[i + 1];
             }
             Application.dataPath = data ?? FindAssets();
             TextReader input = script != null ? new StreamReader(script) : Console.In;

@@ -18,11 +18,31 @@ namespace Tests
         const string Cart = "UIShoppingCartRoot/dialog_shoppingcart/";
         const string Box = "UIMessageBoxRoot/dialog_messagebox/";
 
+        public ShopTests()
+        {
+            // The game fetches the inventory (and the money with it) and joins a room's scene once a run:
+            // each test is a run.
+            const System.Reflection.BindingFlags Static = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+            typeof(iiii).GetField("instance", Static).SetValue(null, new iiii());
+            ((System.Collections.IDictionary)typeof(RoomJoiner).GetField("joiners", Static).GetValue(null)).Clear();
+        }
+
+        /// <summary>Until, over real time too, for what waits on the server stand-in's answers.</summary>
+        static void Wait(System.Func<bool> done)
+        {
+            for (int i = 0; i < 500 && !done(); i++)
+            {
+                Frames(1);
+                System.Threading.Thread.Sleep(10);
+            }
+            Assert.True(done());
+        }
+
         void OpenShop()
         {
             EnterHall("shopper");
             UIControllerProvider.GetShopController().SetVisible(true);
-            Until(() => Shown(Shop + "list_item") && Names(Shop + "list_item").Count > 0);
+            Wait(() => Shown(Shop + "list_item") && Names(Shop + "list_item").Count > 0 && Text(Shop + "subdialog_G/Label_coin_G_value") == "1000");
         }
 
         /// <summary>The rows of a list, in its order, as the player's "path#n" names them.</summary>
@@ -55,8 +75,13 @@ namespace Tests
         /// <summary>Waits for the message box's text and answers it with its confirm button.</summary>
         static void Answer(string text)
         {
-            Until(() => MessageShown(text));
+            Wait(() => MessageShown(text) || Shown(Box + "Label_content") && Text(Box + "Label_content") != text && Fail(Text(Box + "Label_content")));
             Click(Box + "Button_confirm");
+        }
+
+        static bool Fail(string shown)
+        {
+            throw new System.Exception("shown: " + shown);
         }
 
         void OpenCartWith(params string[] items)
@@ -70,26 +95,26 @@ namespace Tests
         public void TheShopShowsItsTabsAndTheGendersItemsAndTheTriedOnItemIsWornAndInTheCart()
         {
             OpenShop();
-            Assert.Equal(new[] { "Red dress", "Pink skirt", "White sandals", "Ponytail", "Gold gown", "Rename card" }, Names(Shop + "list_item"));
+            Assert.Equal(new[] { "Party hat", "Red dress", "Pink skirt", "White sandals", "Ponytail", "Gold gown", "Rename card" }, Names(Shop + "list_item"));
             Assert.Equal(new[] { "50", "30", "1000" }, new[] { Text(Shop + "subdialog_R_golden/Label_coin_RGolden_value"),
                 Text(Shop + "subdialog_R_blue/Label_coin_RBlue_value"), Text(Shop + "subdialog_G/Label_coin_G_value") });
 
             // The third tab lists the tops.
             Rows(Shop + "list_category")[2].SendMessage("OnClick");
-            Until(() => Names(Shop + "list_item").SequenceEqual(new[] { "Red dress", "Gold gown" }));
+            Until(() => Names(Shop + "list_item").SequenceEqual(new[] { "Party hat", "Red dress", "Gold gown" }));
             Assert.True(Rows(Shop + "list_category")[2].transform.Find("Checkmark").gameObject.activeSelf);
             Assert.False(Rows(Shop + "list_category")[0].transform.Find("Checkmark").gameObject.activeSelf);
 
             Click(Shop + "Checkbox_male");
-            Until(() => Names(Shop + "list_item").SequenceEqual(new[] { "Blue jacket" }));
+            Until(() => Names(Shop + "list_item").SequenceEqual(new[] { "Party hat", "Blue jacket" }));
             Click(Shop + "Checkbox_female");
-            Until(() => Names(Shop + "list_item").SequenceEqual(new[] { "Red dress", "Gold gown" }));
+            Until(() => Names(Shop + "list_item").SequenceEqual(new[] { "Party hat", "Red dress", "Gold gown" }));
 
             ClickRow(Shop + "list_item", "Red dress");
             Assert.NotNull(ShopController.GetActor().Character.GetItemById(3111));
             Assert.Equal("Cart(1)", Text(Shop + "Button_quickStart/Label"));
             Frames(2);
-            Assert.True(Rows(Shop + "list_item")[0].transform.Find("Checkmark").gameObject.activeSelf);
+            Assert.True(Rows(Shop + "list_item")[1].transform.Find("Checkmark").gameObject.activeSelf);
             ClickRow(Shop + "list_item", "Red dress");
             Assert.Null(ShopController.GetActor().Character.GetItemById(3111));
             Assert.Equal("Cart(0)", Text(Shop + "Button_quickStart/Label"));
@@ -111,7 +136,7 @@ namespace Tests
 
             Click(Cart + "Button_buy");
             Answer("Bought. The items are in your bag.");
-            Until(() => Money().SequenceEqual(new[] { 5, 0, 1000 }));
+            Wait(() => Money().SequenceEqual(new[] { 5, 0, 1000 }));
             Assert.Equal(new[] { 1, 1, 0, 1 }, new[] { 3111, 3112, 3113, 3114 }.Select(InventoryManager.CountValidByID));
             Assert.Equal("5", Text(Shop + "subdialog_R_golden/Label_coin_RGolden_value"));
             Assert.False(Shown(Cart + "list_item"));
@@ -170,7 +195,7 @@ namespace Tests
             Click("UIGiveDlg/dialog_give/Button_confirm");
             Answer("Items priced in bound cash are paid in cash when given. Send them?");
             Answer("The gift is sent.");
-            Until(() => Money().SequenceEqual(new[] { 30, 30, 900 }));
+            Wait(() => Money().SequenceEqual(new[] { 30, 30, 900 }));
             Assert.Equal(new[] { 3112, 3113 }, server.State.Roles[90].Items.Values.Select(item => item.Id));
         }
 
@@ -178,6 +203,7 @@ namespace Tests
         public void TheRenameCardIsBoughtQuicklyWhenTheRoleHoldsNone()
         {
             EnterHall("renamer");
+            Wait(() => Money()[2] == 1000);
             // The rename's check, as the own card's rename button makes it.
             Assert.True(FastBuyController.CheckItemCountForPurchase(Config.Item<PersonalInfoString>().modifyNameCardItemId, 1));
             Until(() => MessageShown("You have no Rename card. Buy one?"));
@@ -187,7 +213,7 @@ namespace Tests
                 .Select(label => Text("UIFastBuyDlg/dialog_fastbuy/" + label)));
             Click("UIFastBuyDlg/dialog_fastbuy/Button_confirm");
             Answer("Bought. The items are in your bag.");
-            Until(() => InventoryManager.CountValidByID(1001) == 1);
+            Wait(() => InventoryManager.CountValidByID(1001) == 1);
             Assert.Equal(new[] { 50, 20, 1000 }, Money());
             Assert.False(FastBuyController.CheckItemCountForPurchase(1001, 1));
         }
