@@ -157,7 +157,11 @@ namespace Tests
             Until(() => !Shown("UIRechargeRoot/dialog_recharge"));
             Frames(5);
             Assert.Equal(new[] { 50, 30, 1000 }, Money());
-            Assert.Empty(server.State.Roles.Values.Single(r => r.Name == "Ann Lee").Items);
+            Assert.Equal(0, InventoryManager.CountValidByID(3115));
+
+            Click(Cart + "Button_close");
+            Click(Shop + "Button_recharge");
+            Until(() => Shown("UIRechargeRoot/dialog_recharge"));
         }
 
         [Fact]
