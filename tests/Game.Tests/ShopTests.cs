@@ -18,15 +18,6 @@ namespace Tests
         const string Cart = "UIShoppingCartRoot/dialog_shoppingcart/";
         const string Box = "UIMessageBoxRoot/dialog_messagebox/";
 
-        public ShopTests()
-        {
-            // The game fetches the inventory (and the money with it) and joins a room's scene once a run:
-            // each test is a run.
-            const System.Reflection.BindingFlags Static = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
-            typeof(iiii).GetField("instance", Static).SetValue(null, new iiii());
-            ((System.Collections.IDictionary)typeof(RoomJoiner).GetField("joiners", Static).GetValue(null)).Clear();
-        }
-
         /// <summary>Until, over real time too, for what waits on the server stand-in's answers.</summary>
         static void Wait(System.Func<bool> done)
         {
@@ -41,8 +32,15 @@ namespace Tests
         void OpenShop()
         {
             EnterHall("shopper");
-            UIControllerProvider.GetShopController().SetVisible(true);
+            ClickMenuShop();
             Wait(() => Shown(Shop + "list_item") && Names(Shop + "list_item").Count > 0 && Text(Shop + "subdialog_G/Label_coin_G_value") == "1000");
+        }
+
+        /// <summary>What the main menu's Shop row does: the shop opens, or closes when it shows.</summary>
+        static void ClickMenuShop()
+        {
+            ShopController shop = UIControllerProvider.GetShopController();
+            shop.SetVisible(!shop.IsShowing());
         }
 
         /// <summary>The rows of a list, in its order, as the player's "path#n" names them.</summary>
@@ -119,6 +117,13 @@ namespace Tests
             Assert.Null(ShopController.GetActor().Character.GetItemById(3111));
             Assert.Equal("Cart(0)", Text(Shop + "Button_quickStart/Label"));
 
+            // Closed from the menu, the shop is left as its close button leaves it: the cart emptied.
+            ClickRow(Shop + "list_item", "Red dress");
+            ClickMenuShop();
+            Assert.False(Shown(Shop + "list_item"));
+            ClickMenuShop();
+            Until(() => Shown(Shop + "list_item"));
+            Assert.Equal("Cart(0)", Text(Shop + "Button_quickStart/Label"));
             Click(Shop + "Button_close");
             Assert.False(Shown(Shop + "list_item"));
         }
