@@ -235,15 +235,16 @@ namespace App
             if (component == null)
             {
                 string levelName = type.Name;
-                InterfaceBundle bundle = InterfaceBundle.GetBundle(levelName);
-                if (bundle == null)
+                if (InterfaceBundle.GetBundle(levelName) == null)
                 {
                     yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(levelName, false));
                 }
-                else if (!bundle.IsDownloaded() && bundle.Download() != null)
+                // A load of the same screen begun earlier may still be downloading it; a failed
+                // download is not waited for.
+                InterfaceBundle pending = InterfaceBundle.GetBundle(levelName);
+                while (pending != null && !pending.IsDownloaded() && !(pending.Download() != null && pending.Download().isDone && !pending.Download().noerror))
                 {
-                    // An earlier load is fetching the level: its download is waited for.
-                    yield return bundle.Download().WaitForDownload();
+                    yield return null;
                 }
                 yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(levelName));
                 component = _Find(type);

@@ -45,8 +45,8 @@ namespace GameServer
 
         /// <summary>
         /// A gift bought in the shop for the role named receiver_name: the giver pays the whole of it,
-        /// in game coins what is priced so and in cash the rest (bound cash is not given), and the
-        /// items go to the receiver.
+        /// in game coins what is priced so and in cash the rest (bound cash is not given), the items go
+        /// to the receiver and a mail in the receiver's players' mailbox tells of them.
         /// </summary>
         private void OnItemShoppingSend(Session session, ItemShoppingSend request)
         {
@@ -77,7 +77,11 @@ namespace GameServer
                 {
                     receiver.Put(new Item { Id = TemplateInt(detail.gshop_idx, "item_id"), Count = detail.count, CreateDate = Now() });
                 }
-                SendMoney(session);
+                Deliver(receiver, new Mail(), false);
+                if (cash + coins > 0)
+                {
+                    SendMoney(session);
+                }
             }
             session.Send(new ItemShoppingSend_Re { retcode = retcode, receiver_name = (Octets)request.receiver_name.Clone() });
         }

@@ -31,6 +31,7 @@ namespace GameServer
             AddItemAnswers();
             AddShopAnswers();
             AddLoginAnswers();
+            AddChatAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
         }
 

@@ -206,6 +206,7 @@ namespace Tests
             Answer("The gift is sent.");
             Wait(() => Money().SequenceEqual(new[] { 30, 30, 900 }));
             Assert.Equal(new[] { 3112, 3113 }, server.State.Roles[90].Items.Values.Select(item => item.Id));
+            Assert.Single(server.State.Roles[90].UserMails);
         }
 
         [Fact]
