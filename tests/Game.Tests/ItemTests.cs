@@ -87,7 +87,7 @@ namespace Tests
         [Fact]
         public void EnteringTheHallFillsTheBagFromTheServerByTabWithTheMoney()
         {
-            EnterWith(300, 20, 5, Made(1004, 2, 1), Made(1101, 1, 2), Made(1006, 1, 3));
+            EnterWith(300, 20, 5, Made(1004, 2, 1), Made(1101, 1, 2), Made(1006, 1, 3), Made(1005, 1, 4, expire: 1000));
             UntilSlots("Party hat, Starter gift bag, Rose x2");
             Assert.Equal("20/5/300", Money());
             Assert.Equal(13, Inventory.InventoryManager.GetBackpackItemsByID(1004).Single().PosInInventory);
@@ -147,7 +147,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AnExpandCardIsUsedUpForASlotAndGiftBagsOpenIntoTheirGiftsOneChosenInTheViewer()
+        public void AnExpandCardIsUsedUpGiftBagsOpenIntoTheirGiftsOneChosenInTheViewerAndANewGiftIsOfferedForQuickUse()
         {
             EnterWith(0, 0, 0, Made(1102, 1, 1), Made(1101, 2, 2), Made(1003, 1, 3));
             UntilSlots("Bag expansion card, Starter gift bag x2, Choice gift bag");
@@ -162,6 +162,10 @@ namespace Tests
             Until(() => MessageShown("Rose x1, Lucky star x1, Rose x1, Lucky star x1"));
             UntilSlots("Lucky star x2, Rose x2, Choice gift bag");
             Click("UIMessageBoxRoot/dialog_messagebox/Button_confirm");
+            Until(() => Shown("UIItemQuickUseRoot/dialog_quickuse"));
+            Assert.Equal("Lucky star", Text("UIItemQuickUseRoot/dialog_quickuse/Label_name"));
+            Click("UIItemQuickUseRoot/dialog_quickuse/Button_use");
+            UntilSlots("Lucky star, Rose x2, Choice gift bag");
 
             Click(Rows + "item_itemInfo(Clone)/slot2");
             Until(() => Shown(Bag + "/Button_use"));
@@ -171,7 +175,24 @@ namespace Tests
             Click("UISyntheticRoot/dialog_giftbag/Button_next");
             Assert.Equal("Party hat", Text("UISyntheticRoot/dialog_giftbag/Label_gift"));
             Click("UISyntheticRoot/dialog_giftbag/Button_open");
-            UntilSlots("Party hat, Lucky star x2, Rose x2");
+            UntilSlots("Party hat, Lucky star, Rose x2");
+        }
+
+        [Fact]
+        public void AFormulaCraftedShowsItsItemAndARefusedOneTheServersError()
+        {
+            EnterWith(60, 0, 0, Made(1004, 1, 1), Made(1005, 1, 2));
+            UntilSlots("Lucky star, Rose");
+            // Nothing of the first commit opens the crafting dialog: it is opened as its controller offers.
+            UIControllerProvider.GetSyntheticController().OpenSynthetic("Star bouquet", (ItemSyntheticFormulaTemplate)Template.GetValue(6001));
+            Until(() => Shown("UISyntheticRoot/dialog_synthetic"));
+            Click("UISyntheticRoot/dialog_synthetic/Button_synthetic");
+            Until(() => Text("UISyntheticRoot/dialog_synthetic/Label_result") == "Star bouquet");
+            UntilSlots("Star bouquet");
+            Until(() => Money() == "0/0/10");
+
+            Click("UISyntheticRoot/dialog_synthetic/Button_synthetic");
+            Until(() => Text("UISyntheticRoot/dialog_synthetic/Label_result") == "You do not hold the items this needs.");
         }
     }
 }
