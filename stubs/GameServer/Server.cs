@@ -31,7 +31,11 @@ namespace GameServer
             AddItemAnswers();
             AddShopAnswers();
             AddLoginAnswers();
+            AddFriendAnswers();
+            AddActivitiesAnswers();
+            AddProgressAnswers();
             AddChatAnswers();
+            AddRoomAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
         }
 
@@ -54,6 +58,7 @@ namespace GameServer
         public void Stop()
         {
             listener.Stop();
+            StopPhotos();
             lock (sessions)
             {
                 foreach (Session session in sessions)
@@ -117,7 +122,18 @@ namespace GameServer
             {
                 sessions.Remove(session);
             }
+            lock (State)
+            {
+                Leave(session.Role);
+            }
             session.Client.Close();
+            lock (State)
+            {
+                if (session.Role != null)
+                {
+                    TellFriends(session.Role, false);
+                }
+            }
         }
 
         private void Handle(Session session, Protocol request)
@@ -135,7 +151,12 @@ namespace GameServer
             }
             lock (State)
             {
+                Role before = session.Role;
                 answer(session, request);
+                if (session.Role != null && session.Role != before)
+                {
+                    TellFriends(session.Role, true);
+                }
             }
         }
 
@@ -143,6 +164,7 @@ namespace GameServer
         private void OnSelectRole(Session session, SelectRole request)
         {
             State.Roles.TryGetValue(request.roleid, out session.Role);
+            SendRoleNotices(session);
         }
 
         public class Session

@@ -162,7 +162,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began = 0, Ended = 3, Canceled = 4 }
+    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
 
     public struct Touch
     {
@@ -184,7 +184,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        Tab = 9,
+        Tab = 9, Escape = 27,
         Mouse0 = 323, Mouse1,
         Space = 32,
         A = 97, D = 100, S = 115, W = 119,

@@ -17,6 +17,7 @@ namespace Tests
         const string Shop = "UIShopRoot/dialog_shop/";
         const string Cart = "UIShoppingCartRoot/dialog_shoppingcart/";
         const string Box = "UIMessageBoxRoot/dialog_messagebox/";
+        const string Menu = "UIMainMenuRoot/dialog_limitGameTypesBar/";
 
         /// <summary>Until, over real time too, for what waits on the server stand-in's answers.</summary>
         static void Wait(System.Func<bool> done)
@@ -32,15 +33,18 @@ namespace Tests
         void OpenShop()
         {
             EnterHall("shopper");
+            Until(() => Shown("UIItemHintDlg/dialog_itemhint"));
+            Click("UIItemHintDlg/dialog_itemhint/ModelPanel");
+            Click(Menu + "ImageButton_left");
             ClickMenuShop();
             Wait(() => Shown(Shop + "list_item") && Names(Shop + "list_item").Count > 0 && Text(Shop + "subdialog_G/Label_coin_G_value") == "1000");
         }
 
-        /// <summary>What the main menu's Shop row does: the shop opens, or closes when it shows.</summary>
+        /// <summary>The main menu's Shop row, which opens the shop or closes it.</summary>
         static void ClickMenuShop()
         {
-            ShopController shop = UIControllerProvider.GetShopController();
-            shop.SetVisible(!shop.IsShowing());
+            Rows(Menu + "listDynamic_left").Select(row => row.transform.Find("Image Button").gameObject)
+                .First(button => button.transform.Find("Label").GetComponent<UILabel>().text == "Shop").SendMessage("OnClick");
         }
 
         /// <summary>The rows of a list, in its order, as the player's "path#n" names them.</summary>
