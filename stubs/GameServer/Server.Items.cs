@@ -33,7 +33,6 @@ namespace GameServer
             Answer<ItemRecharge>(ItemRecharge.COMMAND_TYPE, OnItemRecharge);
             Answer<ItemCombine>(ItemCombine.COMMAND_TYPE, OnItemCombine);
             Answer<ItemSend>(ItemSend.COMMAND_TYPE, OnItemSend);
-            Answer<ItemShoppingSend>(ItemShoppingSend.COMMAND_TYPE, OnItemShoppingSend);
         }
 
         private static Dictionary<int, JsonElement> LoadTemplates()
@@ -391,21 +390,6 @@ namespace GameServer
                 }
             }
             session.Send(new ItemSend_Re { retcode = ok ? 0 : Failed, receiver_name = (Octets)request.receiver_name.Clone() });
-        }
-
-        /// <summary>
-        /// A gift bought in the shop for the role named receiver_name: only the receiver is checked, no
-        /// money is taken; the gift arrives in the receiver's players' mailbox.
-        /// </summary>
-        private void OnItemShoppingSend(Session session, ItemShoppingSend request)
-        {
-            Role receiver = State.FindRole(request.receiver_name.getString());
-            bool ok = session.Role != null && receiver != null && receiver != session.Role;
-            if (ok)
-            {
-                Deliver(receiver, new Mail(), false);
-            }
-            session.Send(new ItemShoppingSend_Re { retcode = ok ? 0 : Failed, receiver_name = (Octets)request.receiver_name.Clone() });
         }
     }
 }

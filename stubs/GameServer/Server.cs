@@ -29,6 +29,7 @@ namespace GameServer
         public Server()
         {
             AddItemAnswers();
+            AddShopAnswers();
             AddLoginAnswers();
             AddFriendAnswers();
             AddActivitiesAnswers();

@@ -153,6 +153,8 @@ namespace Tests
             ItemShoppingSend gift = new ItemShoppingSend { receiver_name = new Octets("Ann Lee") };
             bo.Send(gift);
             bo.Send(gift);
+            Until(() => server.State.FindRole("Ann Lee").UserMails.Count == 2);
+            Frames(5);
             Until(() => Shown("UILeftMessageIconDlg/dialog_message/Button_message0"));
             Assert.Equal("You have new mail.", GameObject.Find("SysNotifyText").GetComponent<UILabel>().text);
             Assert.False(Shown("UILeftMessageIconDlg/dialog_message/Button_message1"));

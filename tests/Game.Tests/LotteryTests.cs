@@ -94,11 +94,12 @@ namespace Tests
             UIControllerProvider.GetActivityMainController().c();
             Until(() => Shown("UIActivityMainDlg/dialog_activity") && Text(List).Contains("Level gifts: claimable"));
             Click("UIActivityMainDlg/dialog_activity/Button_claim");
-            Until(() => { lock (server.State) return role.GetMoney((int)Metadata.MoneyType.GameCoin) == 200; });
+            // A new role's 1000 game coins and the two awards' 100 each.
+            Until(() => { lock (server.State) return role.GetMoney((int)Metadata.MoneyType.GameCoin) == 1200; });
             Frames(10);
             Click("UIActivityMainDlg/dialog_activity/Button_claim");
             Frames(10);
-            Assert.Equal(200, role.GetMoney((int)Metadata.MoneyType.GameCoin));
+            Assert.Equal(1200, role.GetMoney((int)Metadata.MoneyType.GameCoin));
             Assert.Equal(1L, role.LevelAwards);
         }
     }
