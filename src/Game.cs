@@ -111,6 +111,7 @@ public class Game : MonoBehaviour
 		App.MessageDispatcher.AddProtocolHandler("Game", LANRAREL.UserLogin_Re.PROTOCOL_TYPE, 1000, _OnLoginAnswer);
 		App.MessageDispatcher.AddCommandHandler("Game", LANRAREL.DanceStart.COMMAND_TYPE, 1000, App.Avatars.PlayRoomWorld.OnDanceStart);
 		App.MessageDispatcher.AddCommandHandler("Game", LANRAREL.DanceSync.COMMAND_TYPE, 1000, App.Avatars.PlayRoomWorld.OnDanceSync);
+		App.MessageDispatcher.AddCommandHandler("Game", LANRAREL.MusicEnd.COMMAND_TYPE, 1000, Chat.ScoreListManager.OnMusicEnd);
 		App.Avatars.LoginWorld2.Enter(true);
 	}
 

@@ -11,6 +11,7 @@ public class UIScoreListCareerMulti : MBDlgBase
     protected override void OnPostInit()
     {
         _controller = UIControllerManager.GetUIController<MultiStageScoreListController>("UIMultiStageScoreListController");
+        EventDialogShow = Data.UIControllerProvider.GetScoreListController().FillScores;
         GetEventHandler("Button_close").onClick = delegate(GameObject go)
         {
             Show(false);

@@ -11,6 +11,7 @@ public class UIScoreListCareerSingle : MBDlgBase
     protected override void OnPostInit()
     {
         _controller = UIControllerManager.GetUIController<SingleStageScoreListController>("UISingleStageScoreListController");
+        EventDialogShow = Data.UIControllerProvider.GetScoreListController().FillScores;
         GetEventHandler("Button_close").onClick = delegate(GameObject go)
         {
             Show(false);

@@ -16,6 +16,7 @@ public class UIScoreListLoversRoot : MBRootBase
 
     protected override void OnPostInit()
     {
+        _dialog.EventDialogShow = Data.UIControllerProvider.GetScoreListController().FillScores;
         _dialog.GetEventHandler("Button_close").onClick = delegate(GameObject go) { Show(false); };
         _controller = UIControllerManager.GetUIController<LoversScoreListController>("UILoversScoreListController");
         _controller.loversRoot = this;

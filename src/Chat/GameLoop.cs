@@ -40,6 +40,17 @@ public class GameLoop : GameWorld
     }
 
     /// <summary>
+    /// Back from the room's dance: the waiting room is the world again, with its players and its screen as
+    /// they were, and the dance's HUD is hidden.
+    /// </summary>
+    public static GameLoop Back()
+    {
+        GameLoop world = new GameLoop();
+        Data.UIControllerProvider.GetPlayRoomController().ShowAll(false);
+        return world;
+    }
+
+    /// <summary>
     /// Leaves the waiting room for the hall's world.
     /// </summary>
     public static void m()

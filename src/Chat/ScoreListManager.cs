@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Collections.Generic;
 using Metadata;
 using App;
 using App.Avatars;
@@ -19,6 +21,12 @@ namespace Chat
 		/// Read once when the manager is built, so later config changes are not seen.
 		/// </summary>
 		DialogWaitConfig waitConfig = Config.Item<DialogWaitConfig>();
+
+        /// <summary>
+        /// The dancers' scores of the last dance, the highest first, and the list that shows them.
+        /// </summary>
+        List<Data.PlayerDanceScoreItem> scores = new List<Data.PlayerDanceScoreItem>();
+        MBDlgBase shownList;
           
         public ScoreListManager(string name)
             :base(name)
@@ -58,6 +66,60 @@ namespace Chat
             else
             {
                 UINormalScoreListController.SetNormalVisible(isShow);
+            }
+        }
+
+        /// <summary>
+        /// The dance's music ended for every dancer: the server's scores are kept and the list shows them.
+        /// </summary>
+        public static bool OnMusicEnd(LANRAREL.Command command)
+        {
+            ScoreListManager manager = Data.UIControllerProvider.GetScoreListController();
+            manager.scores.Clear();
+            foreach (LANRAREL.Rpcdata.PlayerDanceScore score in ((LANRAREL.MusicEnd)command).scores)
+            {
+                manager.scores.Add(new Data.PlayerDanceScoreItem(score));
+            }
+            Game.StartCoroutine(manager.ShowScores());
+            return true;
+        }
+
+        /// <summary>
+        /// The list shows for its wait time or until the player closes it; once it may close (no award
+        /// pending), the play room is left for the waiting room.
+        /// </summary>
+        IEnumerator ShowScores()
+        {
+            shownList = null;
+            SetVisible(true);
+            float closeAt = UnityEngine.Time.time + GetWaitTime();
+            while (UnityEngine.Time.time < closeAt && (shownList == null || shownList.IsShow()))
+            {
+                yield return null;
+            }
+            SetVisible(false);
+            while (!CanClose())
+            {
+                yield return null;
+            }
+            GameLoop.Back();
+        }
+
+        /// <summary>
+        /// A list is shown: each row ("Label_player1" on) tells a dancer's ranking, name and score.
+        /// </summary>
+        public void FillScores(MBDlgBase list)
+        {
+            shownList = list;
+            for (int i = 1; list.GetDlgItem<UILabel>("Label_player" + i) != null; i++)
+            {
+                string text = string.Empty;
+                if (i <= scores.Count)
+                {
+                    Data.PlayerDanceScoreItem item = scores[i - 1];
+                    text = i + ". " + (item.Role != null ? item.Role.Name : item.Score.roleid.ToString()) + " " + item.Score.score;
+                }
+                list.GetDlgItem<UILabel>("Label_player" + i).text = text;
             }
         }
 

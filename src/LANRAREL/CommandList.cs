@@ -128,6 +128,7 @@ public class CommandList
 		Command.Register(1012, new PlayerStopMoveNotify()); //<非响应>在场角色停止走动通知
 		Command.Register(1008, new RoomOperate_Re()); //<非响应>房间操作通知
 		Command.Register(1201, new RoomRandomEnter_Re());
+		Command.Register(1066, new MusicEnd());
 #if UNDEFINED_MESSAGES
 		// Classes that no other file names and whose fields nothing tells: they are not written, so
 		// their registrations stay out of the build (README, "Messages not written").
@@ -156,7 +157,6 @@ public class CommandList
 		Command.Register(10001, new DebugGSCmd_Re()); //!<调试命令响应
 		Command.Register(1090, new LoverAeratinEndNotify()); //<非响应>恋爱表情招待结束通知
 		Command.Register(1014, new RoomDetailInfo_Re());
-		Command.Register(1066, new MusicEnd());
 		Command.Register(2055, new PopularityNotify()); //<非响应>玩家人气值通知
 		Command.Register(1301, new FactionInfoUpdateNotify()); //<非响应>世界信息更新并通知
 		Command.Register(1212, new RoomBroadCastFactionModifyTitleName()); //<请求>当前城镇广播世界修改称号名字

@@ -31,6 +31,7 @@ namespace GameServer
             AddItemAnswers();
             AddLoginAnswers();
             AddRoomAnswers();
+            AddScoreAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
         }
 

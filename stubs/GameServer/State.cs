@@ -72,6 +72,9 @@ namespace GameServer
         public sbyte Ready;
         public sbyte Team;
         public float[] Position;
+        /// <summary>The score of the dance being danced, and whether its music ended.</summary>
+        public int Score;
+        public bool MusicEnded;
 
         /// <summary>The role as the client's PlayerBriefInfo carries it.</summary>
         public PlayerBriefInfo BriefInfo()

@@ -246,6 +246,10 @@ namespace App.Avatars
 			if (state == Quality.High)
 			{
 				rules.End();
+				if (roomType == PlayRoomKind.Standard && GameSession.Instance().g() != Response.Ok)
+				{
+					CommandSender.Send(new LANRAREL.MusicEnd());
+				}
 			}
 		}
 

@@ -4,27 +4,31 @@ using LANRAREL.Common;
 namespace LANRAREL.Rpcdata
 {
     /// <summary>
-    /// The score of one role in a dance. Only the role id is read.
+    /// The score of one role in a dance.
     /// </summary>
     public class PlayerDanceScore : IMarshal, ICloneable
     {
         public long roleid;
+        public int score;
 
         public PlayerDanceScore()
         {
             roleid = 0;
+            score = 0;
         }
 
         public object Clone()
         {
             return new PlayerDanceScore {
-                roleid = (long)roleid
+                roleid = (long)roleid,
+                score = (int)score
             };
         }
 
         public OctetsStream marshal(OctetsStream os)
         {
             os.marshal(roleid);
+            os.marshal(score);
 
             return os;
         }
@@ -32,6 +36,7 @@ namespace LANRAREL.Rpcdata
         public OctetsStream unmarshal(OctetsStream os)
         {
             roleid = os.unmarshal_long();
+            score = os.unmarshal_int();
 
             return os;
         }
