@@ -145,11 +145,11 @@ namespace Tests
         [Fact]
         public void TheScoreListWaitsItsBaseAndATurnForEachDancer()
         {
-            Config.Add(new DialogWaitConfig { ScoreList = 5f, ScoreWaitFactor = 1.5f });
             GameSession.Instance().d();
             GameSession.Instance().E().AddRange(new long[] { 11, 12, 13 });
             ScoreListManager scores = UIControllerProvider.GetScoreListController();
-            Assert.Equal(9, scores.GetWaitTime());
+            // The shipped DialogWaitConfig: five seconds, and two more for each dancer.
+            Assert.Equal(11, scores.GetWaitTime());
             GameSession.Instance().d();
             Assert.Equal(5, scores.GetWaitTime());
         }

@@ -1,5 +1,8 @@
+using System.Linq;
 using App;
-using App.Transforms;
+using App.Avatars;
+using LANRAREL;
+using LANRAREL.Common;
 using UnityEngine;
 using Xunit;
 
@@ -12,29 +15,53 @@ namespace Tests
         private const string StartButton = "UIWaitingRoomRoot/dialog_start/ctrlgroup_startHost/Button_start";
         private const string List = "UIScoreListRoot/dialog_scorelist";
 
+        public ScoreTests()
+        {
+            // A room's scene is joined once a run; each test's scene is new.
+            ((System.Collections.IDictionary)typeof(App.Avatars.RoomJoiner).GetField("joiners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+        }
+
         [Fact]
-        public void AfterARoomsRoundTheListShowsTheScoresAndClosingItReturnsToTheWaitingRoom()
+        public void AfterARoomsRoundTheListRanksEachDancersScoreAndClosingItReturnsToTheWaitingRoom()
         {
             EnterHall("ann");
             Click("UIWaitHallRoot/dialog_hall/Button_create");
             // The room's screen is shown before its level is done loading; the start waits for it.
             Until(() => Shown(StartButton) && Data.UIControllerProvider.GetWaitingRoomController().isReady);
-            Click(StartButton);
-            Until(() => AutoPlayRules.p() != null);
-            // The chart's first note (the top left zone at 201), hit a little early: a Perfect, worth 10.
-            Until(() => GameObject.Find("Star_a(Clone)") != null && GameClock.GetInstance().DeltaTime + 19.2f >= 180, 200);
-            Input.touches = new[] { new Touch(0, new Vector2(100f, 560f), TouchPhase.Began) };
-            Engine.Step(0.1f);
-            Input.touches = null;
+            // Bob comes in and gets ready: he dances too.
+            using (Peer bob = new Peer(server, 900, "Bob"))
+            {
+                bob.Send(new RoomEnter { roomid = server.State.Rooms[0].Id, password = new Octets("") });
+                bob.Send(new RoomOperate { oper = 2, argument3 = new Octets("") });
+                Until(() => { lock (server.State) return server.State.Rooms[0].Members.Count == 2 && server.State.Rooms[0].Members[1].Ready == 1; });
+                Until(() => RoleRoster.Instance().GetPlayers().Count() == 2);
+                Click(StartButton);
+                Until(() => AutoPlayRules.p() != null);
+                Assert.NotNull(bob.Last<DanceStart>());
+                // Ann hits the chart's first note (the top left zone at 201) a little early: a Perfect, worth 10.
+                Until(() => GameObject.Find("Star_a(Clone)") != null && GameClock.GetInstance().DeltaTime + 19.2f >= 180, 200);
+                Input.touches = new[] { new Touch(0, new Vector2(100f, 560f), TouchPhase.Began) };
+                Engine.Step(0.1f);
+                Input.touches = null;
+                // Bob's Cool (cue 4) and Miss: 8; his music ends first, and the scores wait for Ann's.
+                KeyStar hits = new KeyStar();
+                hits.keygroup.Add(4);
+                hits.keygroup.Add(0);
+                bob.Send(hits);
+                bob.Send(new MusicEnd());
 
-            Until(() => Shown(List), 300);
-            Assert.Equal("1. Ann Lee 10", Text(List + "/Label_player1"));
-            Assert.Equal("", Text(List + "/Label_player2"));
-            Click(List + "/Button_close");
-            Until(() => GameLoop.t() != null);
-            Assert.False(Shown(List));
-            Assert.False(Shown("UIdanceRoom/dialog_playroom"));
-            Assert.True(Shown(StartButton));
+                Until(() => Shown(List), 300);
+                Assert.Equal("1. Ann Lee 10", Text(List + "/Label_player1"));
+                Assert.Equal("2. Bob 8", Text(List + "/Label_player2"));
+                Assert.Equal("", Text(List + "/Label_player3"));
+                Assert.Equal(2, bob.Last<MusicEnd>().scores.Count);
+                Click(List + "/Button_close");
+                Until(() => GameLoop.t() != null);
+                Assert.False(Shown(List));
+                Assert.False(Shown("UIdanceRoom/dialog_playroom"));
+                Assert.True(Shown(StartButton));
+                Assert.Equal(2, RoleRoster.Instance().GetPlayers().Count());
+            }
         }
     }
 }
