@@ -8,7 +8,7 @@ Each source is a JSON list of records. A record is an object whose "type" names 
 other keys are that class's fields in the order the class loads them (base part first). The
 output is the gzip of the records as .NET's BinaryReader reads them: the type name, then each
 field. Strings are a 7-bit encoded length and UTF-8 bytes, booleans one byte, integers 32-bit
-little-endian, numbers written with a decimal point 32-bit floats; a list is a 32-bit count and
+little-endian, numbers written with a decimal point 32-bit floats, {"double": n} a 64-bit float; a list is a 32-bit count and
 its elements; an object is a nested record's fields. A config's base part is its optional
 "name": a boolean, then the name when it is there.
 
@@ -43,6 +43,8 @@ def value(v):
         return string(v)
     if isinstance(v, list):
         return struct.pack("<i", len(v)) + b"".join(value(e) for e in v)
+    if isinstance(v, dict) and list(v) == ["double"]:
+        return struct.pack("<d", v["double"])
     if isinstance(v, dict):
         return b"".join(value(e) for e in v.values())
     raise ValueError("no encoding for %r" % (v,))

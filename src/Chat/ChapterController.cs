@@ -38,6 +38,14 @@ namespace Chat
         }
 
         /// <summary>
+        /// The sub-chapter the screen opened on, -1 for none.
+        /// </summary>
+        public int GetSubChapterId()
+        {
+            return subChapterId;
+        }
+
+        /// <summary>
         /// Closes the screen.
         /// </summary>
         public void f()

@@ -27,6 +27,11 @@ namespace Chat
         /// </summary>
         List<Data.PlayerDanceScoreItem> scores = new List<Data.PlayerDanceScoreItem>();
         MBDlgBase shownList;
+
+        /// <summary>
+        /// The grader of a career stage's sub-chapter, null after a room's dance.
+        /// </summary>
+        Inventory.ChapterGrader grader;
           
         public ScoreListManager(string name)
             :base(name)
@@ -80,6 +85,11 @@ namespace Chat
             {
                 manager.scores.Add(new Data.PlayerDanceScoreItem(score));
             }
+            manager.grader = null;
+            if (GameSession.Instance().e())
+            {
+                manager.Grade(((LANRAREL.MusicEnd)command).scores);
+            }
             Game.StartCoroutine(manager.ShowScores());
             return true;
         }
@@ -121,6 +131,28 @@ namespace Chat
                 }
                 list.GetDlgItem<UILabel>("Label_player" + i).text = text;
             }
+            if (grader != null && list.GetDlgItem<UILabel>("Label_grade") != null)
+            {
+                list.GetDlgItem<UILabel>("Label_grade").text = grader.Grade.ToString();
+            }
+        }
+
+        /// <summary>
+        /// A career stage's sub-chapter is graded by the dancers' scores and the local player's judgements.
+        /// </summary>
+        void Grade(List<LANRAREL.Rpcdata.PlayerDanceScore> danceScores)
+        {
+            grader = Inventory.ChapterGrader.CreateForChapter(Data.UIControllerProvider.GetChapterController().GetSubChapterId());
+            foreach (LANRAREL.Rpcdata.PlayerDanceScore score in danceScores)
+            {
+                Inventory.ChapterGrader.SetRecord(score.score, score.roleid, ChapterGradeCondition.DataType.Score);
+            }
+            long self = LocalPlayer.GetInstance().d();
+            int[] counts = App.GameData.A().z();
+            Inventory.ChapterGrader.SetRecord(counts[(int)JudgeType.Perfect], self, ChapterGradeCondition.DataType.PerfectNum);
+            Inventory.ChapterGrader.SetRecord(counts[(int)JudgeType.Cool], self, ChapterGradeCondition.DataType.CoolNum);
+            Inventory.ChapterGrader.SetRecord(counts[(int)JudgeType.Bad], self, ChapterGradeCondition.DataType.GoodNum);
+            Inventory.ChapterGrader.SetRecord(counts[(int)JudgeType.Miss], self, ChapterGradeCondition.DataType.MissNum);
         }
 
         public int GetWaitTime()

@@ -11,11 +11,24 @@ namespace Inventory
 	/// </summary>
 	public class ChapterGrader
 	{
+		/// <summary>
+		/// A new grader starts new trackers for the data types that the chapter's conditions read.
+		/// </summary>
 		private ChapterGrader(int chapterId)
 		{
-			this.Grade = chapterId;
 			// The template may be null. CalculateGrade then returns 0.
 			this.chapterTemplate = CareerProgress.c().t(chapterId);
+			if (this.chapterTemplate == null || this.chapterTemplate.grades == null)
+			{
+				return;
+			}
+			foreach (SubChapterTemplate.Grade grade in this.chapterTemplate.grades)
+			{
+				foreach (ChapterGradeCondition condition in grade.conditions ?? new ChapterGradeCondition[0])
+				{
+					ChapterGrader.trackers[condition.data_type] = this.CreateTracker(condition.data_type);
+				}
+			}
 		}
 
 		private ChapterGrader.IGradeTracker CreateTracker(ChapterGradeCondition.DataType dataType)
@@ -140,15 +153,14 @@ namespace Inventory
 			}
 		}
 
+		/// <summary>
+		/// The grade the recorded values reach now.
+		/// </summary>
 		public int Grade
 		{
 			get
 			{
-				return this.grade;
-			}
-			private set
-			{
-				this.grade = value;
+				return this.CalculateGrade();
 			}
 		}
 
@@ -159,8 +171,6 @@ namespace Inventory
 		/// ResetTracker clears them.
 		/// </summary>
 		private static Dictionary<ChapterGradeCondition.DataType, ChapterGrader.IGradeTracker> trackers = new Dictionary<ChapterGradeCondition.DataType, ChapterGrader.IGradeTracker>();
-
-		private int grade;
 
 		private interface IGradeTracker
 		{

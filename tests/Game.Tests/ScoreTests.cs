@@ -1,8 +1,11 @@
 using System.Linq;
 using App;
 using App.Avatars;
+using Data;
 using LANRAREL;
 using LANRAREL.Common;
+using Inventory;
+using Metadata;
 using UnityEngine;
 using Xunit;
 
@@ -62,6 +65,44 @@ namespace Tests
                 Assert.True(Shown(StartButton));
                 Assert.Equal(2, RoleRoster.Instance().GetPlayers().Count());
             }
+        }
+    
+        [Fact]
+        public void TheListShownFollowsTheZoneThenTheLoversOption()
+        {
+            StartGame();
+            GameSession.Instance().SetRoom(0, GameMode.StarNormal, Zone.West);
+            UIControllerProvider.GetScoreListController().SetVisible(true);
+            Until(() => Shown("UIScoreListCareerMulti/dialog_levelScoreMulti"));
+            GameSession.Instance().SetRoom(0, GameMode.StarNormal, Zone.South);
+            UIControllerProvider.GetScoreListController().SetVisible(true);
+            Until(() => Shown("UIScoreListCareerSingle/dialog_levelScoreSingle"));
+            Assert.False(Shown(List));
+            GameSession.Instance().SetRoom(0, GameMode.StarNormal, Zone.North);
+            UIControllerProvider.GetScoreListController().SetVisible(true);
+            Until(() => Shown(List));
+        }
+
+        [Fact]
+        public void AChaptersGradeIsTheHighestWhoseConditionsAllHoldAndANewGraderStartsAfresh()
+        {
+            StartGame();
+            // The shipped sub-chapter 7001: grade 1 always, 2 for a highest score of 10, 3 for a lowest score of
+            // 10 and no miss at all.
+            ChapterGrader grader = ChapterGrader.CreateForChapter(7001);
+            Assert.Equal(1, grader.Grade);
+            ChapterGrader.SetRecord(12, 1, ChapterGradeCondition.DataType.Score);
+            ChapterGrader.SetRecord(8, 2, ChapterGradeCondition.DataType.Score);
+            Assert.Equal(2, grader.Grade);
+            ChapterGrader.SetRecord(10, 2, ChapterGradeCondition.DataType.Score);
+            ChapterGrader.AddRecord(1, 1, ChapterGradeCondition.DataType.MissNum);
+            Assert.Equal(2, grader.Grade);
+            ChapterGrader.SetRecord(0, 1, ChapterGradeCondition.DataType.MissNum);
+            Assert.Equal(3, grader.Grade);
+
+            ChapterGrader next = ChapterGrader.CreateForChapter(7001);
+            Assert.Equal(1, next.Grade);
+            Assert.Equal(0, ChapterGrader.CreateForChapter(7999).Grade);
         }
     }
 }
