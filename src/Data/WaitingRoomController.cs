@@ -48,6 +48,11 @@ namespace Data
         /// </summary>
         private const string LevelName = "UIWaitingRoomRoot";
 
+        /// <summary>
+        /// The room's scene, put away while the player is in the hall: a scene is joined once.
+        /// </summary>
+        private GameObject _scene;
+
         public WaitingRoomController(string name) : base(name)
         {
             MessageDispatcher.AddCommandHandler(name, LANRAREL.RoomNotify.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnRoomNotify);
@@ -55,16 +60,21 @@ namespace Data
             MessageDispatcher.AddCommandHandler(name, LANRAREL.RoomLeave_Re.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnRoomLeave);
             MessageDispatcher.AddCommandHandler(name, LANRAREL.PlayerMoveNotify.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnPlayerMove);
             MessageDispatcher.AddCommandHandler(name, LANRAREL.PlayerStopMoveNotify.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnPlayerStopMove);
+            MessageDispatcher.AddCommandHandler(name, LANRAREL.RoomAction_Re.COMMAND_TYPE, MessageDispatcher.MediumLimit, OnRoomAction);
         }
 
         /// <summary>
-        /// Joins the room's scene, then builds the room's screen.
+        /// Builds the room's screen, then joins the room's scene, whose player reads the screen's joystick.
         /// </summary>
         public override System.Collections.IEnumerator LoadView()
         {
-            yield return Game.StartCoroutine(RoomJoiner.Join(Game.Instance.waitRoom, GameLoop.t().GetWorldId()));
             yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(LevelName, false));
             yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(LevelName));
+            yield return Game.StartCoroutine(RoomJoiner.Join(Game.Instance.waitRoom, GameLoop.t().GetWorldId()));
+            if (_scene != null)
+            {
+                _scene.SetActive(true);
+            }
         }
 
         /// <summary>
@@ -85,7 +95,12 @@ namespace Data
             {
                 members.Add(member.roleid);
                 PlayerRecord record = new PlayerRecord { RoleId = member.roleid, Name = member.name.ToString(), Gender = (sbyte)member.gender, Level = member.level, Role = member.role, Ready = member.ready, Team = member.team };
-                if (!RoleRoster.Instance().AddPlayer(record))
+                if (RoleRoster.Instance().AddPlayer(record))
+                {
+                    RoleRoster.Instance().b(member.roleid).Ready = member.ready;
+                    RoleRoster.Instance().b(member.roleid).Team = member.team;
+                }
+                else
                 {
                     ((PlayerList)RoleRoster.Instance()).AddPlayer(record);
                 }
@@ -137,7 +152,11 @@ namespace Data
                 MessageBoxService.a(operate.retcode);
                 return true;
             }
-            PlayerRecord record = new PlayerRecord { RoleId = operate.roleid };
+            PlayerRecord record = RoleRoster.Instance().b(operate.roleid);
+            if (record == null)
+            {
+                return true;
+            }
             if (operate.oper == 14)
             {
                 record.Team = (sbyte)operate.argument1;
@@ -150,7 +169,6 @@ namespace Data
             {
                 record.Ready = (sbyte)(operate.oper == 2 ? 1 : 0);
             }
-            RoleRoster.Instance().AddPlayer(record);
             if (_root != null)
             {
                 _root.UpdateState();
@@ -159,8 +177,8 @@ namespace Data
         }
 
         /// <summary>
-        /// The player has left the room: the other players and the room's screen go, and the hall's world
-        /// comes back.
+        /// The player has left the room: the other players, the room's screen and its scene go, and the hall's
+        /// world comes back.
         /// </summary>
         private bool OnRoomLeave(LANRAREL.Command command)
         {
@@ -175,6 +193,11 @@ namespace Data
             if (_root != null)
             {
                 Object.Destroy(_root.gameObject);
+            }
+            if (MBCameraWaiting.Instance != null)
+            {
+                _scene = MBCameraWaiting.Instance.gameObject;
+                _scene.SetActive(false);
             }
             Release();
             GameLoop.m();
@@ -195,6 +218,22 @@ namespace Data
         {
             LANRAREL.Rpcdata.PlayerStopMoveInfo info = ((LANRAREL.PlayerStopMoveNotify)command).info;
             MoveElsePlayer(info.roleid, info.move_mode, new Vector3(info.x, info.y, info.z), info.dir);
+            return true;
+        }
+
+        /// <summary>
+        /// A member's action, the local player's too, runs on him (and his target) as the server tells it; a
+        /// refusal shows the server's error.
+        /// </summary>
+        private bool OnRoomAction(LANRAREL.Command command)
+        {
+            LANRAREL.RoomAction_Re action = (LANRAREL.RoomAction_Re)command;
+            if (action.retcode != 0)
+            {
+                MessageBoxService.a(action.retcode);
+                return true;
+            }
+            NonDanceActionManager.Instance().TryApplyAction(action.actionid, action.actiontype, action.roleid, action.targetroleid, false);
             return true;
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the game server: the wait hall's rooms. A role creates a room or enters one (its password, and
 // room for one more), takes a team, gets ready and leaves; every change goes to every member's connection as
-// the room's notice, and the members' moves and actions to the others.
+// the room's notice, the members' moves to the others and their actions to all.
+using System;
 using System.Collections.Generic;
 using LANRAREL;
 using LANRAREL.Common;
@@ -220,8 +221,8 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>An action is shown to the room's other members; one on a target needs the target in the
-        /// room.</summary>
+        /// <summary>An action is shown to every member of the room, its player too; one on a target needs the
+        /// target in the room.</summary>
         private void OnRoomAction(Session session, RoomAction request)
         {
             Role role = session.Role;
@@ -233,7 +234,7 @@ namespace GameServer
                 session.Send(notice);
                 return;
             }
-            SendToRoom(room, role, notice);
+            SendToRoom(room, null, notice);
         }
 
         /// <summary>The room as it is now, to every member.</summary>
@@ -243,6 +244,7 @@ namespace GameServer
             foreach (Role role in room.Members)
             {
                 RoomMemberInfo member = new RoomMemberInfo { roleid = role.Id, name = new Octets(role.Name), gender = (byte)role.Gender, role = role == room.Owner ? Owner : Dancer, ready = role.Ready, team = role.Team };
+                member.equipment = role.BriefInfo().equipment;
                 member.x = role.Position[0];
                 member.y = role.Position[1];
                 member.z = role.Position[2];
@@ -260,7 +262,14 @@ namespace GameServer
                 {
                     if (session.Role != null && session.Role.Room == room && session.Role != except)
                     {
-                        session.Send(notice);
+                        try
+                        {
+                            session.Send(notice);
+                        }
+                        catch (Exception e) when (e is System.IO.IOException || e is ObjectDisposedException || e is InvalidOperationException)
+                        {
+                            // That connection is closing; its own loop takes its role out of the room.
+                        }
                     }
                 }
             }

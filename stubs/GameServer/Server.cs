@@ -162,14 +162,7 @@ namespace GameServer
                 byte[] frame = new OctetsStream().marshal(p).getBytes();
                 lock (this)
                 {
-                    try
-                    {
-                        Client.GetStream().Write(frame, 0, frame.Length);
-                    }
-                    catch (Exception e) when (e is System.IO.IOException || e is InvalidOperationException || e is ObjectDisposedException)
-                    {
-                        // The connection closed: its own frame loop ends it.
-                    }
+                    Client.GetStream().Write(frame, 0, frame.Length);
                 }
             }
         }

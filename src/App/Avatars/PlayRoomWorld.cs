@@ -209,12 +209,7 @@ namespace App.Avatars
 		{
 			yield return Game.StartCoroutine(Data.UIControllerProvider.GetPlayRoomController().Load());
 			yield return chartDownload.WaitForDownload();
-			global::Inventory.ChartConfig chart = global::Inventory.ChartConfig.GetCurrent();
-			chart.Load(new BinaryReader(new MemoryStream(((TextAsset)chartDownload.assetBundle.mainAsset).bytes)));
-			DanceDataManager.Instance().Clear();
-			// The chart holds no tempo: the clock keeps its own.
-			GameClock clock = GameClock.GetInstance();
-			clock.Play(clock.i(), 0);
+			// The new rules end the last round's (its chart and its clock) before the new chart is read.
 			AutoPlayRules rules;
 			if (GameSession.Instance().m() == Metadata.GameMode.VOSNormal4Key && roomType == PlayRoomKind.Standard)
 			{
@@ -224,6 +219,12 @@ namespace App.Avatars
 			{
 				rules = new global::Inventory.StarDanceProcessor();
 			}
+			global::Inventory.ChartConfig chart = global::Inventory.ChartConfig.GetCurrent();
+			chart.Load(new BinaryReader(new MemoryStream(((TextAsset)chartDownload.assetBundle.mainAsset).bytes)));
+			DanceDataManager.Instance().Clear();
+			// The chart holds no tempo: the clock keeps its own.
+			GameClock clock = GameClock.GetInstance();
+			clock.Play(clock.i(), 0);
 			AutoPlayRules.Begin(rules, GameSession.Instance().g() == Response.Ok && roomType == PlayRoomKind.Standard);
 			HitCurve curve = HitCurve.GetInstance();
 			curve.d(chart.f());

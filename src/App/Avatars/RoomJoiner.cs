@@ -78,8 +78,7 @@ namespace App.Avatars
 		private IEnumerator Build()
 		{
 			yield return this.download.WaitForDownload();
-			// The scene's bundle is opened before its level is loaded, as a scene bundle must be.
-			if (this.download.noerror && this.download.assetBundle != null)
+			if (this.download.noerror)
 			{
 				// A scene bundle's level can be loaded only once the bundle is read.
 				AssetBundle scene = this.download.assetBundle;
