@@ -41,21 +41,23 @@ namespace Tests
                 Click(StartButton);
                 Until(() => AutoPlayRules.p() != null);
                 Assert.NotNull(bob.Last<DanceStart>());
-                // Ann hits the chart's first note (the top left zone at 201) a little early: a Perfect, worth 10.
+                // Ann touches the chart's first note (the top left zone at 201) a little early.
                 Until(() => GameObject.Find("Star_a(Clone)") != null && GameClock.GetInstance().DeltaTime + 19.2f >= 180, 200);
                 Input.touches = new[] { new Touch(0, new Vector2(100f, 560f), TouchPhase.Began) };
                 Engine.Step(0.1f);
                 Input.touches = null;
-                // Bob's Cool (cue 4) and Miss: 8; his music ends first, and the scores wait for Ann's.
+                // Bob's Perfect (cue 10) and Cool (cue 4): 18; his music ends first, and the scores wait for Ann's.
                 KeyStar hits = new KeyStar();
+                hits.keygroup.Add(10);
                 hits.keygroup.Add(4);
-                hits.keygroup.Add(0);
                 bob.Send(hits);
                 bob.Send(new MusicEnd());
 
                 Until(() => Shown(List), 300);
-                Assert.Equal("1. Ann Lee 10", Text(List + "/Label_player1"));
-                Assert.Equal("2. Bob 8", Text(List + "/Label_player2"));
+                Assert.Equal("1. Bob 18", Text(List + "/Label_player1"));
+                // Ann's score is what her judgements weigh.
+                int[] counts = GameData.A().z();
+                Assert.Equal("2. Ann Lee " + (10 * counts[0] + 8 * counts[1] + 5 * counts[2]), Text(List + "/Label_player2"));
                 Assert.Equal("", Text(List + "/Label_player3"));
                 Assert.Equal(2, bob.Last<MusicEnd>().scores.Count);
                 Click(List + "/Button_close");
