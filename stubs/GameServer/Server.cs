@@ -30,6 +30,10 @@ namespace GameServer
         {
             AddItemAnswers();
             AddLoginAnswers();
+            AddFriendAnswers();
+            AddActivitiesAnswers();
+            AddProgressAnswers();
+            AddChatAnswers();
             AddRoomAnswers();
             AddScoreAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
@@ -54,6 +58,7 @@ namespace GameServer
         public void Stop()
         {
             listener.Stop();
+            StopPhotos();
             lock (sessions)
             {
                 foreach (Session session in sessions)
@@ -122,6 +127,13 @@ namespace GameServer
                 Leave(session.Role);
             }
             session.Client.Close();
+            lock (State)
+            {
+                if (session.Role != null)
+                {
+                    TellFriends(session.Role, false);
+                }
+            }
         }
 
         private void Handle(Session session, Protocol request)
@@ -139,7 +151,12 @@ namespace GameServer
             }
             lock (State)
             {
+                Role before = session.Role;
                 answer(session, request);
+                if (session.Role != null && session.Role != before)
+                {
+                    TellFriends(session.Role, true);
+                }
             }
         }
 
@@ -147,6 +164,7 @@ namespace GameServer
         private void OnSelectRole(Session session, SelectRole request)
         {
             State.Roles.TryGetValue(request.roleid, out session.Role);
+            SendRoleNotices(session);
         }
 
         public class Session

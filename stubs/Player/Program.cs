@@ -1,14 +1,19 @@
 // Stand-in for the Unity player: it opens the first scene (a GameObject carrying the game's start component,
 // Game), runs the frame loop at 30 frames a second, prints the active UI as text and takes typed commands from
 // standard input or a script file:
-//   show                  print the active objects, with their labels' and inputs' text, their buttons and check boxes
-//   click <path>          deliver a click to the object at that path, as NGUI does (<path>#<n>: the n-th of that path)
+//   show                  print the active objects, with their labels' and inputs' text, their buttons (greyed
+//                         when their button component is off), check boxes and sprites
+//   click <path>          deliver a click to the object at that path, as NGUI does; a name in the path
+//                         followed by [N] is the Nth of the active objects of that name there (rows of a list)
 //   type <path> <text>    set the text of the input at that path
 //   key <KeyCode>         press and release a key
 //   hold <KeyCode>        press a key and keep it down; release <KeyCode> lets it go
 //   mouse <x> <y>         move the mouse to that screen point
 //   touch <phase> <x> <y> [finger]  a finger (0 by default) begins, moves or ends at that screen point; it stays
 //                         on the screen over the frames until it ends
+//   native <path> <text>  deliver a native text message to the object at that path, as the platform does
+//   level <name>          load the level levels/<name>.txt of the data folder beside the scene (level effects)
+//   inspect <path>        print the object's transform, active flag, components, lights and material values
 //   wait <seconds>        let the game run
 //   quit                  end the program
 // Options: --data <folder> (the player's data folder, default: the repo's assets/), --script <file>,
@@ -19,6 +24,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 
@@ -144,6 +150,18 @@ namespace Player
                         fingers[finger] = new Touch(finger, new Vector2(float.Parse(touched[1], CultureInfo.InvariantCulture), float.Parse(touched[2], CultureInfo.InvariantCulture)), phase);
                     }
                     break;
+                case "level":
+                    Application.LoadLevelAdditive(arg);
+                    break;
+                case "inspect":
+                    Console.Write(Inspect(arg));
+                    break;
+                case "native":
+                    string[] message = arg.Split(new[] { ' ' }, 2);
+                    GameObject receiver = Find(message[0]);
+                    if (receiver == null) Console.WriteLine("no active object " + message[0]);
+                    else receiver.SendMessage("SystemMessageHandler", message.Length > 1 ? message[1] : string.Empty);
+                    break;
                 case "key":
                     KeyCode key;
                     if (!Enum.TryParse(arg, out key))
@@ -171,12 +189,59 @@ namespace Player
         /// <summary>The active object at that path; "path#n" is the n-th (from 1) of those at that path.</summary>
         static GameObject Find(string path)
         {
-            int hash = path.LastIndexOf('#'), n;
-            if (hash < 0 || !int.TryParse(path.Substring(hash + 1), out n)) n = 1;
-            else path = path.Substring(0, hash);
+            List<Transform> roots = new List<Transform>();
             foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
-                if (PathOf(go.transform) == path && --n == 0) return go;
+                if (go.transform.parent == null) roots.Add(go.transform);
+            return Find(roots, path.Split('/'), 0);
+        }
+
+        /// <summary>The active object below one of the candidates that the path's segments from i name; a
+        /// segment "name[N]" takes only the Nth (from 1) of the active objects of that name there.</summary>
+        static GameObject Find(List<Transform> candidates, string[] segments, int i)
+        {
+            Match indexed = Regex.Match(segments[i], @"^(.*)\[(\d+)\]$");
+            string name = indexed.Success ? indexed.Groups[1].Value : segments[i];
+            List<Transform> named = candidates.FindAll(t => t.name == name && t.gameObject.activeInHierarchy);
+            if (indexed.Success)
+            {
+                int n = int.Parse(indexed.Groups[2].Value);
+                named = n >= 1 && n <= named.Count ? named.GetRange(n - 1, 1) : new List<Transform>();
+            }
+            foreach (Transform t in named)
+            {
+                if (i == segments.Length - 1) return t.gameObject;
+                List<Transform> children = new List<Transform>();
+                foreach (Transform child in t) children.Add(child);
+                GameObject found = Find(children, segments, i + 1);
+                if (found != null) return found;
+            }
             return null;
+        }
+
+        /// <summary>An object, active or not, below an active root: its transform, active flag, components and the
+        /// values of its renderers' materials.</summary>
+        static string Inspect(string path)
+        {
+            int slash = path.IndexOf('/');
+            GameObject root = Find(slash < 0 ? path : path.Substring(0, slash));
+            Transform t = root == null ? null : slash < 0 ? root.transform : root.transform.Find(path.Substring(slash + 1));
+            if (t == null) return "no object " + path + "\n";
+            StringBuilder text = new StringBuilder(path).Append(t.gameObject.activeSelf ? " active" : " inactive")
+                .Append(" position=").Append(t.position).Append(" rotation=").Append(t.eulerAngles).Append(" scale=").Append(t.localScale)
+                .Append(" children=").Append(t.childCount).AppendLine();
+            foreach (Component c in t.gameObject.GetComponents<Component>())
+            {
+                Behaviour behaviour = c as Behaviour;
+                text.Append("  ").Append(c.GetType().Name).Append(behaviour != null && !behaviour.enabled ? " (disabled)" : string.Empty).AppendLine();
+                Renderer renderer = c as Renderer;
+                if (renderer != null)
+                    foreach (Material material in renderer.sharedMaterials) text.Append("    material ").Append(material.ToString()).AppendLine();
+                Light light = c as Light;
+                if (light != null) text.Append("    color=").Append(light.color).Append(" intensity=").Append(light.intensity).AppendLine();
+                UIWidget widget = c as UIWidget;
+                if (widget != null && widget.material != null) text.Append("    material ").Append(widget.material.ToString()).AppendLine();
+            }
+            return text.ToString();
         }
 
         /// <summary>The active objects, one a line with their path and components.</summary>
@@ -199,7 +264,13 @@ namespace Player
             UIInput input = t.GetComponent<UIInput>();
             if (label != null) text.Append(" \"").Append(label.text).Append('"');
             if (input != null) text.Append(" [input \"").Append(input.text).Append("\"]");
-            if (t.GetComponent<UIButton>() != null || t.GetComponent<UIImageButton>() != null) text.Append(" [button]");
+            UIButton button = t.GetComponent<UIButton>();
+            if (button != null && !button.enabled) text.Append(" [button, greyed]");
+            else if (button != null || t.GetComponent<UIImageButton>() != null) text.Append(" [button]");
+            UITexture texture = t.GetComponent<UITexture>();
+            if (texture != null && texture.mainTexture != null) text.Append(" [texture ").Append(texture.mainTexture.name).Append(']');
+            UISprite sprite = t.GetComponent<UISprite>();
+            if (sprite != null && sprite.spriteName.Length > 0) text.Append(" [sprite ").Append(sprite.spriteName).Append(']');
             UICheckbox checkbox = t.GetComponent<UICheckbox>();
             if (checkbox != null) text.Append(checkbox.isChecked ? " [x]" : " [ ]");
             text.AppendLine();

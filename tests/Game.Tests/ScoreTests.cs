@@ -89,9 +89,9 @@ namespace Tests
         public void AChaptersGradeIsTheHighestWhoseConditionsAllHoldAndANewGraderStartsAfresh()
         {
             StartGame();
-            // The shipped sub-chapter 7001: grade 1 always, 2 for a highest score of 10, 3 for a lowest score of
+            // The shipped sub-chapter 4701: grade 1 always, 2 for a highest score of 10, 3 for a lowest score of
             // 10 and no miss at all.
-            ChapterGrader grader = ChapterGrader.CreateForChapter(7001);
+            ChapterGrader grader = ChapterGrader.CreateForChapter(4701);
             Assert.Equal(1, grader.Grade);
             ChapterGrader.SetRecord(12, 1, ChapterGradeCondition.DataType.Score);
             ChapterGrader.SetRecord(8, 2, ChapterGradeCondition.DataType.Score);
@@ -102,9 +102,9 @@ namespace Tests
             ChapterGrader.SetRecord(0, 1, ChapterGradeCondition.DataType.MissNum);
             Assert.Equal(3, grader.Grade);
 
-            ChapterGrader next = ChapterGrader.CreateForChapter(7001);
+            ChapterGrader next = ChapterGrader.CreateForChapter(4701);
             Assert.Equal(1, next.Grade);
-            Assert.Equal(0, ChapterGrader.CreateForChapter(7999).Grade);
+            Assert.Equal(0, ChapterGrader.CreateForChapter(4799).Grade);
         }
     }
 }

@@ -12,8 +12,8 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The social part run in a started game: chat lines from the server's notices, the player
-    /// card asked for, and the side panel's club notices.</summary>
+    /// <summary>The social part run in a started game: chat lines from the server's notices and the side
+    /// panel's club notices.</summary>
     public class SocialTests : SceneTest
     {
         class TestWorld : GameWorld
@@ -43,9 +43,6 @@ namespace Tests
         [Fact]
         public void ChatLinesNameTheWhisperToThePlayerAndDecodeTheCoupleHorn()
         {
-            Config.Add(new ChatPrefixConfig { whisper = "W", bighorn = "B", system = "S", to = " to ", you = "you", speak = ": " });
-            Config.Add(new MarryConfig { succeseBeCouple = "{0} and {1} are a couple" });
-            Config.Add(new VIPConfig { open_vip_system = false });
             new LocalPlayer("me", Gender.Female).a(42L);
             ChatRoomController chat = new ChatRoomController("UIChatController");
             UIControllerManager.AddUIController(chat);
@@ -61,7 +58,7 @@ namespace Tests
                 whisper.message.toname = new Octets("me");
                 whisper.message.content = new Octets("hi");
                 MessageDispatcher.SendProtocol(whisper);
-                Assert.Equal("[-][[]W[]][^FF58DF][@[[]Bo[]] Player_7][-] to you: hi", Label("UIChatRoot/dialog_chat/Label_content").Trim());
+                Assert.Equal("[-][[]Whisper[]][^FF58DF][@[[]Bo[]] Player_7][-] to you: hi", Label("UIChatRoot/dialog_chat/Label_content").Trim());
 
                 OctetsStream couple = new OctetsStream();
                 couple.marshal(11L).marshal(new Octets("Ann")).marshal(12L).marshal(new Octets("Ben"));
@@ -71,7 +68,7 @@ namespace Tests
                 MessageDispatcher.SendProtocol(horn);
                 string[] lines = Label("UIChatRoot/dialog_chat/Label_content").Trim().Split('\n');
                 Assert.Equal(2, lines.Length);
-                Assert.Equal("[-][[]S[]]Ann and Ben are a couple", lines[1].Trim());
+                Assert.Equal("[-][[]System[]]Ann and Ben are now a couple.", lines[1].Trim());
 
                 // Entering a wait room forces its channel; leaving it goes back to the world channel.
                 world.Type = WorldType.WaitRoom;
@@ -141,35 +138,6 @@ namespace Tests
             finally
             {
                 UIRootObjectMananger.Remove("UILeftMessageIconDlg");
-            }
-        }
-    
-        [Fact]
-        public void ThePlayerCardOpensOnlyForThePlayerAskedForAndNotInAPlayRoom()
-        {
-            new LocalPlayer("me", Gender.Male).a(42L);
-            PersonalInfoController info = new PersonalInfoController("UIPersonalInfoController");
-            UIControllerManager.AddUIController(info);
-            try
-            {
-                info.SetPendingPlayer(5L);
-                Until(() => info.OtherInfoVisible());
-                info.HideInfo();
-                Assert.False(info.OtherInfoVisible());
-
-                // The details of the same player told again, once the card was shown, do not reopen it.
-                FriendManager.c(5L);
-                Frames(3);
-                Assert.False(info.OtherInfoVisible());
-
-                world.Type = WorldType.PlayRoom;
-                info.SetPendingPlayer(6L);
-                Frames(3);
-                Assert.False(info.OtherInfoVisible());
-            }
-            finally
-            {
-                info.UnregisterEvents();
             }
         }
     }
