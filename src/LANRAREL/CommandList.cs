@@ -144,6 +144,7 @@ public class CommandList
 		Command.Register(3001, new ModifyName_Re());
 		Command.Register(3005, new GetFormerName()); //<请求>查询玩家姓名历史
 		Command.Register(3006, new GetFormerName_Re());
+		Command.Register(1066, new MusicEnd());
 #if UNDEFINED_MESSAGES
 		// Classes that no other file names and whose fields nothing tells: they are not written, so
 		// their registrations stay out of the build (README, "Messages not written").
@@ -168,7 +169,6 @@ public class CommandList
 		Command.Register(10001, new DebugGSCmd_Re()); //!<调试命令响应
 		Command.Register(1090, new LoverAeratinEndNotify()); //<非响应>恋爱表情招待结束通知
 		Command.Register(1014, new RoomDetailInfo_Re());
-		Command.Register(1066, new MusicEnd());
 		Command.Register(2055, new PopularityNotify()); //<非响应>玩家人气值通知
 		Command.Register(1301, new FactionInfoUpdateNotify()); //<非响应>世界信息更新并通知
 		Command.Register(1212, new RoomBroadCastFactionModifyTitleName()); //<请求>当前城镇广播世界修改称号名字

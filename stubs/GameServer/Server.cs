@@ -36,6 +36,7 @@ namespace GameServer
             AddProgressAnswers();
             AddChatAnswers();
             AddRoomAnswers();
+            AddScoreAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
         }
 

@@ -1,0 +1,110 @@
+using System.Linq;
+using App;
+using App.Avatars;
+using Data;
+using LANRAREL;
+using LANRAREL.Common;
+using Inventory;
+using Metadata;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>After the dance: the server's scores in the list the zone and options choose, and the way back to
+    /// the waiting room.</summary>
+    public class ScoreTests : GameTest
+    {
+        private const string StartButton = "UIWaitingRoomRoot/dialog_start/ctrlgroup_startHost/Button_start";
+        private const string List = "UIScoreListRoot/dialog_scorelist";
+
+        public ScoreTests()
+        {
+            // A room's scene is joined once a run; each test's scene is new.
+            ((System.Collections.IDictionary)typeof(App.Avatars.RoomJoiner).GetField("joiners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+        }
+
+        [Fact]
+        public void AfterARoomsRoundTheListRanksEachDancersScoreAndClosingItReturnsToTheWaitingRoom()
+        {
+            EnterHall("ann");
+            Click("UIWaitHallRoot/dialog_hall/Button_create");
+            // The room's screen is shown before its level is done loading; the start waits for it.
+            Until(() => Shown(StartButton) && Data.UIControllerProvider.GetWaitingRoomController().isReady);
+            // Bob comes in and gets ready: he dances too.
+            using (Peer bob = new Peer(server, 900, "Bob"))
+            {
+                bob.Send(new RoomEnter { roomid = server.State.Rooms[0].Id, password = new Octets("") });
+                bob.Send(new RoomOperate { oper = 2, argument3 = new Octets("") });
+                Until(() => { lock (server.State) return server.State.Rooms[0].Members.Count == 2 && server.State.Rooms[0].Members[1].Ready == 1; });
+                Until(() => RoleRoster.Instance().GetPlayers().Count() == 2);
+                Click(StartButton);
+                Until(() => AutoPlayRules.p() != null);
+                Assert.NotNull(bob.Last<DanceStart>());
+                // Ann touches the chart's first note (the top left zone at 201) a little early.
+                Until(() => GameObject.Find("Star_a(Clone)") != null && GameClock.GetInstance().DeltaTime + 19.2f >= 180, 200);
+                Input.touches = new[] { new Touch(0, new Vector2(100f, 560f), TouchPhase.Began) };
+                Engine.Step(0.1f);
+                Input.touches = null;
+                // Bob's Perfect (cue 10) and Cool (cue 4): 18; his music ends first, and the scores wait for Ann's.
+                KeyStar hits = new KeyStar();
+                hits.keygroup.Add(10);
+                hits.keygroup.Add(4);
+                bob.Send(hits);
+                bob.Send(new MusicEnd());
+
+                Until(() => Shown(List), 300);
+                Assert.Equal("1. Bob 18", Text(List + "/Label_player1"));
+                // Ann's score is what her judgements weigh.
+                int[] counts = GameData.A().z();
+                Assert.Equal("2. Ann Lee " + (10 * counts[0] + 8 * counts[1] + 5 * counts[2]), Text(List + "/Label_player2"));
+                Assert.Equal("", Text(List + "/Label_player3"));
+                Assert.Equal(2, bob.Last<MusicEnd>().scores.Count);
+                Click(List + "/Button_close");
+                Until(() => GameLoop.t() != null);
+                Assert.False(Shown(List));
+                Assert.False(Shown("UIdanceRoom/dialog_playroom"));
+                Assert.True(Shown(StartButton));
+                Assert.Equal(2, RoleRoster.Instance().GetPlayers().Count());
+            }
+        }
+    
+        [Fact]
+        public void TheListShownFollowsTheZoneThenTheLoversOption()
+        {
+            StartGame();
+            GameSession.Instance().SetRoom(0, GameMode.StarNormal, Zone.West);
+            UIControllerProvider.GetScoreListController().SetVisible(true);
+            Until(() => Shown("UIScoreListCareerMulti/dialog_levelScoreMulti"));
+            GameSession.Instance().SetRoom(0, GameMode.StarNormal, Zone.South);
+            UIControllerProvider.GetScoreListController().SetVisible(true);
+            Until(() => Shown("UIScoreListCareerSingle/dialog_levelScoreSingle"));
+            Assert.False(Shown(List));
+            GameSession.Instance().SetRoom(0, GameMode.StarNormal, Zone.North);
+            UIControllerProvider.GetScoreListController().SetVisible(true);
+            Until(() => Shown(List));
+        }
+
+        [Fact]
+        public void AChaptersGradeIsTheHighestWhoseConditionsAllHoldAndANewGraderStartsAfresh()
+        {
+            StartGame();
+            // The shipped sub-chapter 4701: grade 1 always, 2 for a highest score of 10, 3 for a lowest score of
+            // 10 and no miss at all.
+            ChapterGrader grader = ChapterGrader.CreateForChapter(4701);
+            Assert.Equal(1, grader.Grade);
+            ChapterGrader.SetRecord(12, 1, ChapterGradeCondition.DataType.Score);
+            ChapterGrader.SetRecord(8, 2, ChapterGradeCondition.DataType.Score);
+            Assert.Equal(2, grader.Grade);
+            ChapterGrader.SetRecord(10, 2, ChapterGradeCondition.DataType.Score);
+            ChapterGrader.AddRecord(1, 1, ChapterGradeCondition.DataType.MissNum);
+            Assert.Equal(2, grader.Grade);
+            ChapterGrader.SetRecord(0, 1, ChapterGradeCondition.DataType.MissNum);
+            Assert.Equal(3, grader.Grade);
+
+            ChapterGrader next = ChapterGrader.CreateForChapter(4701);
+            Assert.Equal(1, next.Grade);
+            Assert.Equal(0, ChapterGrader.CreateForChapter(4799).Grade);
+        }
+    }
+}
