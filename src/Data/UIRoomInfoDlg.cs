@@ -5,8 +5,8 @@ using UnityEngine;
 namespace Framework
 {
     /// <summary>
-    /// The wait hall's dialog about one room: its number, name, and how many dancers and lookers
-    /// it holds.
+    /// The wait hall's dialog about one room: its number, name, how many dancers and lookers it holds, and
+    /// a button for each of its roles, which opens the player menu on that role.
     /// </summary>
     public class UIRoomInfoDlg : MBDlgBase
     {
@@ -14,8 +14,12 @@ namespace Framework
         private UILabel _labelName;
         private UILabel _labelPlayers;
         private UILabel _labelLookers;
-        private UILabel _labelRoles;
         private RoomInfoController _controller;
+
+        /// <summary>
+        /// The roles the buttons Button_role1, Button_role2... stand for, in the order of the server's reply.
+        /// </summary>
+        private readonly RoomRoleListItem[] _roles = new RoomRoleListItem[6];
 
         protected override void OnPostInit()
         {
@@ -23,8 +27,12 @@ namespace Framework
             _labelName = GetDlgItem<UILabel>("Label_name");
             _labelPlayers = GetDlgItem<UILabel>("Label_players");
             _labelLookers = GetDlgItem<UILabel>("Label_lookers");
-            _labelRoles = GetDlgItem<UILabel>("Label_roles");
             _controller = UIControllerProvider.GetCreateRoomInfoController();
+            for (int i = 0; i < _roles.Length; i++)
+            {
+                int index = i;
+                GetEventHandler("Button_role" + (i + 1)).onClick = delegate(GameObject go) { _controller.ShowPlayerMenu(_roles[index]); };
+            }
             GetEventHandler("Button_close").onClick = delegate(GameObject go) { _controller.HideRoomInfo(); };
             ClickModalPanelToClose = true;
             _controller.SetRoomInfoDialog(this);
@@ -48,12 +56,15 @@ namespace Framework
             _labelName.text = brief.Name;
             _labelPlayers.text = (brief.MaleCount + brief.FemaleCount).ToString() + "/" + brief.PlayerLimit.ToString();
             _labelLookers.text = (brief.LookerMaleCount + brief.LookerFemaleCount).ToString() + "/" + brief.LookerLimit.ToString();
-            _labelRoles.text = string.Empty;
-            if (response != null)
+            for (int i = 0; i < _roles.Length; i++)
             {
-                foreach (LANRAREL.Rpcdata.RoomRoleBriefInfo role in response.roles)
+                GameObject button = GetDlgItem("Button_role" + (i + 1));
+                bool shown = response != null && i < response.roles.Count;
+                _roles[i] = shown ? new RoomRoleListItem { RoomRoleInfo = response.roles[i] } : null;
+                NGUITools.SetActive(button, shown);
+                if (shown)
                 {
-                    _labelRoles.text += (_labelRoles.text.Length > 0 ? ", " : string.Empty) + role.name.getString();
+                    button.transform.Find("Label").GetComponent<UILabel>().text = response.roles[i].name.getString();
                 }
             }
         }

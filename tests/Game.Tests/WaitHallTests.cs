@@ -252,8 +252,11 @@ namespace Tests
             Assert.Equal(new[] { room.ToString(), "1/6", "Password" }, new[] { Text(Hall + "List_rooms/item_room(Clone)/Label_id"), Text(Hall + "List_rooms/item_room(Clone)/Label_players"), Text(Hall + "List_rooms/item_room(Clone)/Label_password") });
 
             Click(Hall + "Button_info");
-            Until(() => Shown("UIWaitHallRoot/dialog_roomInfo") && Text("UIWaitHallRoot/dialog_roomInfo/Label_roles") == "Bob");
+            Until(() => Shown("UIWaitHallRoot/dialog_roomInfo/Button_role1") && Text("UIWaitHallRoot/dialog_roomInfo/Button_role1/Label") == "Bob");
             Assert.Equal(room.ToString(), Text("UIWaitHallRoot/dialog_roomInfo/Label_id"));
+            Assert.False(Shown("UIWaitHallRoot/dialog_roomInfo/Button_role2"));
+            Click("UIWaitHallRoot/dialog_roomInfo/Button_role1");
+            Until(() => Shown("UIPlayerMenuRoot/dialog_playermenu") && Text("UIPlayerMenuRoot/dialog_playermenu/Label_name") == "Bob");
         }
 
         [Fact]
