@@ -1,6 +1,7 @@
 // Stand-in for the game server: the wait hall's rooms. A role creates a room or enters one (its password, and
-// room for one more), takes a team, gets ready and leaves; every change goes to every member's connection as
-// the room's notice, the members' moves to the others and their actions to all.
+// room for one more), takes a team, gets ready and leaves, its owner chooses its music, mode and scene; every
+// change goes to every member's connection as the room's notice, the members' moves to the others and their
+// actions to all.
 using System;
 using System.Collections.Generic;
 using LANRAREL;
@@ -162,7 +163,7 @@ namespace GameServer
 
         /// <summary>A member gets ready (oper 2), cancels it (3) or takes a team (14, the team in
         /// argument1), and every member hears it; the owner starts rather than gets ready. The start (4)
-        /// and the other operations are not answered here.</summary>
+        /// and the choices (5, 6, 10) are answered apart.</summary>
         private void OnRoomOperate(Session session, RoomOperate request)
         {
             Role role = session.Role;
@@ -170,6 +171,11 @@ namespace GameServer
             if (request.oper == 4 && room != null && room.Owner == role)
             {
                 StartDance(room);
+                return;
+            }
+            if (request.oper == 5 || request.oper == 6 || request.oper == 10)
+            {
+                Choose(session, room, request);
                 return;
             }
             if (request.oper != 2 && request.oper != 3 && request.oper != 14)
@@ -190,6 +196,30 @@ namespace GameServer
                 role.Ready = (sbyte)(request.oper == 2 ? 1 : 0);
             }
             SendToRoom(room, null, new RoomOperate_Re { roleid = role.Id, oper = request.oper, argument1 = request.argument1 });
+        }
+
+        /// <summary>The owner chooses the room's music (oper 5), mode (6) or scene (10), each in argument1, and
+        /// every member is told the room as it is then; another member is refused.</summary>
+        private void Choose(Session session, Room room, RoomOperate request)
+        {
+            if (room == null || room.Owner != session.Role)
+            {
+                session.Send(new RoomOperate_Re { retcode = Failed, roleid = session.Role == null ? 0 : session.Role.Id, oper = request.oper, argument1 = request.argument1 });
+                return;
+            }
+            if (request.oper == 5)
+            {
+                room.MusicId = (int)request.argument1;
+            }
+            else if (request.oper == 6)
+            {
+                room.Mode = (int)request.argument1;
+            }
+            else
+            {
+                room.Scene = (int)request.argument1;
+            }
+            Notify(room);
         }
 
         private void OnPlayerMove(Session session, PlayerMove request)

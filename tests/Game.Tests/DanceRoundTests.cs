@@ -21,15 +21,27 @@ namespace Tests
             ((System.Collections.IDictionary)typeof(App.Avatars.RoomJoiner).GetField("joiners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
         }
 
-        /// <summary>Enters the hall, creates a room of the game mode, waits in it and starts its dance.</summary>
-        private void StartDance(string user, Metadata.GameMode mode = Metadata.GameMode.StarNormal)
+        /// <summary>Enters the hall, creates a room, has the owner choose the mode and music given, waits in it
+        /// and starts its dance.</summary>
+        private void StartDance(string user, Metadata.GameMode mode = Metadata.GameMode.StarNormal, int music = 0)
         {
             StartServer(29000);
             server.RequestReceived += p => { lock (sent) sent.Add(p); };
             EnterHall(user);
             Click("UIWaitHallRoot/dialog_hall/Button_create");
             Until(() => Shown(StartButton));
-            lock (server.State) server.State.Rooms[0].Mode = (int)mode;
+            if (music != 0)
+            {
+                const string Chooser = "UICreateDanceSceneRoot/dialog_createDanceScene/";
+                Click("UIWaitingRoomRoot/dialog_title/Button_chooseMuisc");
+                Until(() => Shown(Chooser + "Button_close"));
+                Click(Chooser + "Button_mode" + mode);
+                Click(Chooser + "Button_music" + music);
+                Click(Chooser + "Button_close");
+                // The room's notice tells the mode chosen.
+                Until(() => Text("UIWaitingRoomRoot/dialog_title/Label_playingModel") == ModeVisualCatalog.GetInstance().GetName(mode));
+                Assert.False(Shown(Chooser + "Button_close"));
+            }
             AutoPlayRules before = AutoPlayRules.p();
             Click(StartButton);
             Until(() => AutoPlayRules.p() != null && AutoPlayRules.p() != before);
@@ -109,7 +121,7 @@ namespace Tests
         [Fact]
         public void AKeyLaneRoundJudgesHeldKeysOnTheChartsLanesAndEnds()
         {
-            StartDance("bob", Metadata.GameMode.VOSNormal4Key);
+            StartDance("bob", Metadata.GameMode.VOSNormal4Key, 2);
             // The chart's lanes: d (notes at 192 and 768), f (a long note from 384 to 576), j (960), k.
             Assert.Equal(new[] { "d", "f", "j", "k" }, System.Array.ConvertAll(Inventory.JudgeSystem.Instance.Notes, lane => lane.Current()));
             Hold(KeyCode.D, 180, 200);
@@ -154,7 +166,7 @@ namespace Tests
         }
 
         [Fact]
-        public void OnlyTheOwnerStartsTheDanceOfTheOwnerAndTheReadyMembersAndEveryMemberHearsItAndItsCountdown()
+        public void OnlyTheOwnerChoosesTheModeAndStartsTheDanceOfTheOwnerAndTheReadyMembersAndEveryMemberHearsItAndItsCountdown()
         {
             Peer owner = new Peer(server, 1, "Ann");
             peers.Add(owner);
@@ -164,7 +176,10 @@ namespace Tests
             Peer watching = Join(3, room);
             ready.Send(new RoomOperate { oper = 2 });
             owner.Last<RoomOperate_Re>();
-            lock (server.State) server.State.Rooms[0].Mode = (int)Metadata.GameMode.VOSNormal4Key;
+            ready.Send(new RoomOperate { oper = 6, argument1 = (int)Metadata.GameMode.VOSNormal4Key });
+            Assert.NotNull(ready.Last<RoomOperate_Re>(r => r.oper == 6 && r.retcode != 0));
+            owner.Send(new RoomOperate { oper = 6, argument1 = (int)Metadata.GameMode.VOSNormal4Key });
+            Assert.NotNull(watching.Last<RoomNotify>(n => n.mode == (int)Metadata.GameMode.VOSNormal4Key));
 
             watching.Send(new RoomOperate { oper = 4 });
             owner.Send(new RoomOperate { oper = 4 });
