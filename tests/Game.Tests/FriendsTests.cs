@@ -71,7 +71,9 @@ namespace Tests
         {
             AddFriends();
             EnterHall("alice");
-            ClickMenuRow("Friends");
+            // Carol, a fan, is told by the side panel's icon, whose click opens the social view.
+            UntilServed(() => Shown("UILeftMessageIconDlg/dialog_message/Button_message0"));
+            Click("UILeftMessageIconDlg/dialog_message/Button_message0");
             UntilServed(() => Shown("UISocialRoot/dialog_social") && Text("UISocialRoot/dialog_social/Page_friends/Label_friends").Trim() == "Bob (offline)");
             Click("UISocialRoot/dialog_social/Button_fans");
             UntilServed(() => Text("UISocialRoot/dialog_social/Page_fans/Label_fans").Trim() == "Carol");

@@ -11,10 +11,11 @@ namespace Data
     public class nnn
     {
         /// <summary>
-        /// Asks for the role's friends.
+        /// Asks for the role's friends, with the social view's controller told of them and of new fans.
         /// </summary>
         public static void r()
         {
+            UIControllerProvider.GetSocialController();
             FriendManager.Listen();
             CommandSender.Send(new FriendListGet { roleid = Session.GetInstance().l() });
         }
