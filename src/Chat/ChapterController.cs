@@ -1,9 +1,13 @@
 namespace Chat
 {
+    using System.Collections;
+    using App;
     using Data;
+    using Inventory;
 
     /// <summary>
     /// The career chapters screen's controller: it is open on the chapter list or on a chapter, and opens on a chapter, sub-chapter and stage (-1 for none).
+    /// A stage chosen is sent to the server (SendStageSelect), which starts its dance.
     /// </summary>
     public class ChapterController : UIControllerBase
     {
@@ -17,8 +21,28 @@ namespace Chat
 
         private int stageId = -1;
 
+        private UIChapterRoot _root;
+
         public ChapterController(string name) : base(name)
         {
+        }
+
+        /// <summary>
+        /// Loads the screen and shows it; closed, a later load shows it again.
+        /// </summary>
+        public override IEnumerator LoadView()
+        {
+            yield return Game.StartCoroutine(UIComponentLoader.GetInstance().Load(typeof(UIChapterRoot)));
+            if (_root != null)
+            {
+                _root.Show(true);
+            }
+        }
+
+        public void SetRoot(UIChapterRoot root)
+        {
+            _root = root;
+            hasView = _root != null;
         }
 
         /// <summary>
@@ -52,6 +76,11 @@ namespace Chat
         {
             chapterListShown = false;
             chapterShown = false;
+            if (_root != null)
+            {
+                _root.Show(false);
+            }
+            Release();
         }
 
         /// <summary>
@@ -64,6 +93,18 @@ namespace Chat
             stageId = stage;
             chapterShown = chapter >= 0;
             chapterListShown = !chapterShown;
+            Game.StartCoroutine(Load());
+        }
+
+        /// <summary>
+        /// Plays a sub-chapter's stage alone: the screen closes and the server starts its dance.
+        /// </summary>
+        public void SelectStage(int stage)
+        {
+            subChapterId = stage;
+            stageId = stage;
+            f();
+            RequestSender.SendStageSelect(stage, false);
         }
     }
 }

@@ -21,13 +21,14 @@ namespace GameServer
 
         private readonly Random seeds = new Random();
 
-        /// <summary>Starts the room's dance for every member.</summary>
-        public void StartDance(Room room)
+        /// <summary>Starts the room's dance for every member; its dancers are the one given (a career stage played
+        /// alone), else the owner and the members who are ready.</summary>
+        public void StartDance(Room room, Role alone = null)
         {
             DanceStart start = new DanceStart { dancetype = room.Type, musicid = SongOf(room), mode = room.Mode, scene = room.Scene, seed = seeds.Next() };
             foreach (Role role in room.Members)
             {
-                if (role == room.Owner || role.Ready == 1)
+                if (alone == null ? role == room.Owner || role.Ready == 1 : role == alone)
                 {
                     start.players.Add(new DanceRoleInfo { roleid = role.Id });
                 }

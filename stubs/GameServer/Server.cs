@@ -37,6 +37,7 @@ namespace GameServer
             AddChatAnswers();
             AddRoomAnswers();
             AddScoreAnswers();
+            AddCareerAnswers();
             Answer<SelectRole>(SelectRole.PROTOCOL_TYPE, OnSelectRole);
         }
 

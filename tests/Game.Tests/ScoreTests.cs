@@ -70,6 +70,34 @@ namespace Tests
         }
     
         [Fact]
+        public void ACareerStageChosenInTheRoomIsDancedAloneAndItsListShowsTheSubChaptersGrade()
+        {
+            const string Chapters = "UIChapterRoot/dialog_chapter/";
+            const string Career = "UIScoreListCareerSingle/dialog_levelScoreSingle";
+            EnterHall("cara");
+            Click("UIWaitHallRoot/dialog_hall/Button_create");
+            Until(() => Shown(StartButton) && Data.UIControllerProvider.GetWaitingRoomController().isReady);
+            Click("UIWaitingRoomRoot/dialog_title/Button_switch");
+            Until(() => Shown("UIWaitingRoomRoot/dialog_title/Button_chooseLevel"));
+            Click("UIWaitingRoomRoot/dialog_title/Button_chooseLevel");
+            Until(() => Shown(Chapters + "Button_stage1"));
+            Assert.Equal("4701", Text(Chapters + "Label_stage1"));
+            AutoPlayRules before = AutoPlayRules.p();
+            Click(Chapters + "Button_stage1");
+            Until(() => AutoPlayRules.p() != null && AutoPlayRules.p() != before);
+            Assert.False(Shown(Chapters + "Button_stage1"));
+            Assert.Equal(Zone.South, GameSession.Instance().i());
+            // Untouched, the stage's score is 0: the sub-chapter's first grade.
+            Until(() => Shown(Career), 300);
+            Until(() => Text(Career + "/Label_grade") == "1");
+            Click(Career + "/Button_close");
+            Until(() => GameLoop.t() != null && Shown("UIWaitingRoomRoot/dialog_startChallenge/ctrlgroup_challengeHost/Button_challenge"));
+            // Back to a normal room.
+            Click("UIWaitingRoomRoot/dialog_title/Button_switch");
+            Until(() => Shown(StartButton));
+        }
+
+        [Fact]
         public void TheListShownFollowsTheZoneThenTheLoversOption()
         {
             StartGame();

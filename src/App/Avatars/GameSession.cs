@@ -113,13 +113,15 @@ namespace App.Avatars
 		}
 
 		/// <summary>
-		/// The room as the server tells it: its scene, game mode and the zone it was made for.
+		/// The room as the server tells it: its scene, game mode and the zone it was made for; the career
+		/// stages' zones (South single, West multi) make a stage session.
 		/// </summary>
 		public void SetRoom(int pSceneId, GameMode pMode, Zone pZone)
 		{
 			this.sceneId = pSceneId;
 			this.mode = pMode;
 			this.zone = pZone;
+			this.isStage = pZone == Zone.South || pZone == Zone.West;
 		}
 
 		public void SetTeam(Layer pTeam)
