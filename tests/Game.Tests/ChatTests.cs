@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net.Sockets;
 using GameServer;
 using LANRAREL;
 using LANRAREL.Common;
@@ -17,46 +16,10 @@ namespace Tests
     {
         const string Chat = "UIChatRoot/dialog_chat/";
 
-        /// <summary>The second player: sends requests and keeps every message the server sends it.</summary>
-        class Peer : IDisposable
-        {
-            readonly TcpClient client;
-            readonly OctetsStream incoming = new OctetsStream();
-            public readonly List<Protocol> Received = new List<Protocol>();
-
-            public Peer(int port, long roleid)
-            {
-                client = new TcpClient("127.0.0.1", port);
-                Send(new SelectRole { roleid = roleid });
-            }
-
-            public void Send(Protocol p)
-            {
-                byte[] frame = new OctetsStream().marshal(p).getBytes();
-                client.GetStream().Write(frame, 0, frame.Length);
-            }
-
-            public T Last<T>() where T : Protocol
-            {
-                byte[] chunk = new byte[8192];
-                while (client.Available > 0)
-                {
-                    int n = client.GetStream().Read(chunk, 0, chunk.Length);
-                    incoming.append(chunk, 0, n);
-                }
-                while (incoming.hasFrame()) Received.Add(incoming.unmarshal_Protocol());
-                incoming.compact();
-                return (T)Received.FindLast(p => p is T);
-            }
-
-            public void Dispose() { client.Close(); }
-        }
-
         Peer EnterHallWithPeer()
         {
             StartServer(29000);
-            server.State.AddRole(99, "Bo").Gender = 0;
-            Peer bo = new Peer(29000, 99);
+            Peer bo = new Peer(server, 99, "Bo", 0);
             EnterHall("alice");
             return bo;
         }
@@ -115,14 +78,13 @@ namespace Tests
             Assert.Equal("[-][[]Big horn[]][common_vip_sprite_a0][^FF58DF][@Ann Lee Player_2][-]:big", Lines()[4].Trim());
             Assert.StartsWith("[-][[]Luxury horn[]]", Lines()[5].Trim());
             Assert.StartsWith("[-][[]Small horn[]]", Lines()[6].Trim());
-            Assert.Equal(new[] { 1, 2, 4 }, bo.Received.FindAll(p => p is MessageRecvHugeSpeaker).ConvertAll(p => ((MessageRecvHugeSpeaker)p).message.type));
+            Assert.Equal(new[] { 1, 2, 4 }, bo.All<MessageRecvHugeSpeaker>().ConvertAll(p => p.message.type));
         }
 
         [Fact]
         public void TheMailsHeldOnEntryFillTheMailboxWithoutANewMailNotice()
         {
             StartServer(29000);
-            server.State.AddRole(99, "Bo");
             server.State.AddAccount("carol", "pw").RoleId = 5;
             Role carol = server.State.AddRole(5, "Cy Lee");
             carol.Gender = 1;
@@ -130,7 +92,7 @@ namespace Tests
             carol.SystemMails.Add(new Mail());
             carol.UserMails.Add(new Mail { isread = 1 });
             carol.UserMails.Add(new Mail { isread = 1 });
-            using Peer bo = new Peer(29000, 99);
+            using Peer bo = new Peer(server, 99, "Bo", 0);
             StartGame();
             LogIn("carol", "pw");
             Until(() => Shown("UIWaitHallRoot/dialog_hall") && !MBLoadingUIRoot.Instance.Opened);

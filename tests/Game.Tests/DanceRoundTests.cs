@@ -15,12 +15,6 @@ namespace Tests
         private const string StartButton = "UIWaitingRoomRoot/dialog_start/ctrlgroup_startHost/Button_start";
         private readonly List<Protocol> sent = new List<Protocol>();
 
-        public DanceRoundTests()
-        {
-            // A room's scene is joined once a run; each test's scene is new.
-            ((System.Collections.IDictionary)typeof(App.Avatars.RoomJoiner).GetField("joiners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
-        }
-
         /// <summary>Enters the hall, creates a room, has the owner choose the mode and music given, waits in it
         /// and starts its dance.</summary>
         private void StartDance(string user, Metadata.GameMode mode = Metadata.GameMode.StarNormal, int music = 0)

@@ -18,12 +18,6 @@ namespace Tests
         private const string StartButton = "UIWaitingRoomRoot/dialog_start/ctrlgroup_startHost/Button_start";
         private const string List = "UIScoreListRoot/dialog_scorelist";
 
-        public ScoreTests()
-        {
-            // A room's scene is joined once a run; each test's scene is new.
-            ((System.Collections.IDictionary)typeof(App.Avatars.RoomJoiner).GetField("joiners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
-        }
-
         [Fact]
         public void AfterARoomsRoundTheListRanksEachDancersScoreAndClosingItReturnsToTheWaitingRoom()
         {

@@ -56,9 +56,15 @@ namespace Tests
             return null;
         }
 
+        /// <summary>The messages of that type received so far, in order.</summary>
+        public List<T> All<T>() where T : Protocol
+        {
+            lock (received) return received.FindAll(p => p is T).ConvertAll(p => (T)p);
+        }
+
         public int Count<T>() where T : Protocol
         {
-            lock (received) return received.FindAll(p => p is T).Count;
+            return All<T>().Count;
         }
 
         private void Read()
@@ -206,12 +212,6 @@ namespace Tests
         private const string Hall = "UIWaitHallRoot/dialog_hall/";
         private const string Room = "UIWaitingRoomRoot/";
         private Peer bob;
-
-        public WaitHallJobTests()
-        {
-            // A scene is joined once a run; each test starts from an empty one.
-            ((System.Collections.IDictionary)typeof(RoomJoiner).GetField("joiners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
-        }
 
         private static long Me
         {
