@@ -23,15 +23,6 @@ namespace GameServer
             Answer<MailListGet>(MailListGet.PROTOCOL_TYPE, OnMailListGet);
         }
 
-        /// <summary>The connections playing a role that the filter takes.</summary>
-        private List<Session> SessionsOf(System.Predicate<Role> filter)
-        {
-            lock (sessions)
-            {
-                return sessions.FindAll(s => s.Role != null && filter(s.Role));
-            }
-        }
-
         /// <summary>The line goes to the roles in the sender's room: a waiting room's members, or every role in
         /// the hall (no room).</summary>
         private void OnPostRoom(Session session, MessagePostRoom request)

@@ -286,21 +286,15 @@ namespace GameServer
         /// <summary>Sends to the connection of every member of the room but one (null: every member).</summary>
         private void SendToRoom(Room room, Role except, Command notice)
         {
-            lock (sessions)
+            foreach (Session session in SessionsOf(role => role.Room == room && role != except))
             {
-                foreach (Session session in sessions)
+                try
                 {
-                    if (session.Role != null && session.Role.Room == room && session.Role != except)
-                    {
-                        try
-                        {
-                            session.Send(notice);
-                        }
-                        catch (Exception e) when (e is System.IO.IOException || e is ObjectDisposedException || e is InvalidOperationException)
-                        {
-                            // That connection is closing; its own loop takes its role out of the room.
-                        }
-                    }
+                    session.Send(notice);
+                }
+                catch (Exception e) when (e is System.IO.IOException || e is ObjectDisposedException || e is InvalidOperationException)
+                {
+                    // That connection is closing; its own loop takes its role out of the room.
                 }
             }
         }

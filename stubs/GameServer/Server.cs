@@ -162,6 +162,15 @@ namespace GameServer
             }
         }
 
+        /// <summary>The connections playing a role that the filter takes.</summary>
+        private List<Session> SessionsOf(System.Predicate<Role> filter)
+        {
+            lock (sessions)
+            {
+                return sessions.FindAll(s => s.Role != null && filter(s.Role));
+            }
+        }
+
         /// <summary>Binds the connection to the role it plays.</summary>
         private void OnSelectRole(Session session, SelectRole request)
         {
