@@ -2,7 +2,6 @@
 // the sender's name, gender and VIP level, to whom its channel names (the room's members, the named
 // role and the sender, every connection for a horn); each role's mails are kept, sent whole on
 // request and again, to the role's connections, when a mail arrives.
-using System.Collections.Generic;
 using LANRAREL;
 using LANRAREL.Common;
 using LANRAREL.Rpcdata;
