@@ -15,7 +15,7 @@ namespace GameServer
         public static void Main(string[] args)
         {
             Server server = new Server();
-            string photos = Path.Combine(FindAssets(), "photo");
+            string photos = Path.Combine(server.DataFolder, "photo");
             for (int i = 1; i < args.Length; i++)
             {
                 if (args[i] == "--friend" || args[i] == "--black")
@@ -37,14 +37,6 @@ namespace GameServer
             server.StartPhotos(server.Port + 80, photos);
             Console.WriteLine("Game server stand-in listening on 127.0.0.1:" + server.Port);
             Thread.Sleep(Timeout.Infinite);
-        }
-
-        /// <summary>The repo's assets/ folder, found from the working folder upward.</summary>
-        static string FindAssets()
-        {
-            for (DirectoryInfo dir = new DirectoryInfo(Directory.GetCurrentDirectory()); dir != null; dir = dir.Parent)
-                if (Directory.Exists(Path.Combine(dir.FullName, "assets"))) return Path.Combine(dir.FullName, "assets");
-            return "assets";
         }
     }
 }
