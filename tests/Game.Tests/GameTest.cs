@@ -32,8 +32,6 @@ namespace Tests
 
         public override void Dispose()
         {
-            // The downloads in flight end, so that none is left waiting for the next test's start.
-            Frames(50);
             ActiveIO.Close();
             if (server != null) server.Stop();
             base.Dispose();
