@@ -97,14 +97,15 @@ namespace Chat
         }
 
         /// <summary>
-        /// Plays a sub-chapter's stage alone: the screen closes and the server starts its dance.
+        /// Plays a sub-chapter's stage: the screen closes and the server starts its dance, alone
+        /// (single), or with the room's players when others are in the room (multi).
         /// </summary>
         public void SelectStage(int stage)
         {
             subChapterId = stage;
             stageId = stage;
             f();
-            RequestSender.SendStageSelect(stage, false);
+            RequestSender.SendStageSelect(stage, App.Avatars.RoleRoster.Instance().GetPlayers().Count > 1);
         }
     }
 }

@@ -138,7 +138,8 @@ namespace Chat
         }
 
         /// <summary>
-        /// A career stage's sub-chapter is graded by the dancers' scores and the local player's judgements.
+        /// A career stage's sub-chapter is graded by the dancers' scores and the local player's judgements;
+        /// the grade is the role's career progress.
         /// </summary>
         void Grade(List<LANRAREL.Rpcdata.PlayerDanceScore> danceScores)
         {
@@ -153,6 +154,7 @@ namespace Chat
             Inventory.ChapterGrader.SetRecord(counts[(int)JudgeType.Cool], self, ChapterGradeCondition.DataType.CoolNum);
             Inventory.ChapterGrader.SetRecord(counts[(int)JudgeType.Bad], self, ChapterGradeCondition.DataType.GoodNum);
             Inventory.ChapterGrader.SetRecord(counts[(int)JudgeType.Miss], self, ChapterGradeCondition.DataType.MissNum);
+            Inventory.CareerProgress.c().Played(Data.UIControllerProvider.GetChapterController().GetSubChapterId(), grader.Grade);
         }
 
         public int GetWaitTime()

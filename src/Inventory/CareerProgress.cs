@@ -3,9 +3,9 @@ using System.Collections.Generic;
 namespace Inventory
 {
     /// <summary>
-    /// The role's progress through the career chapters: per chapter, whether it was cleared in
-    /// normal and elite play and the stars got against the stars it offers; and the chapter
-    /// being played.
+    /// The role's progress through the career chapters, as their plays graded them: per chapter,
+    /// whether it was cleared and the stars got against the stars it offers; and the chapter
+    /// played last. Elite play is not played by this client (no request asks for it).
     /// </summary>
     public class CareerProgress
     {
@@ -14,17 +14,11 @@ namespace Inventory
         /// </summary>
         public class ChapterProgress
         {
-            public bool NormalCleared;
+            public bool Cleared;
 
-            public bool EliteCleared;
+            public int Stars;
 
-            public int NormalStars;
-
-            public int EliteStars;
-
-            public int NormalMaxStars;
-
-            public int EliteMaxStars;
+            public int MaxStars;
 
             /// <summary>
             /// Set when the last play completed the chapter and its award is still to be shown.
@@ -52,7 +46,7 @@ namespace Inventory
         }
 
         /// <summary>
-        /// The chapter being played.
+        /// The chapter played last.
         /// </summary>
         public ChapterProgress b()
         {
@@ -65,11 +59,7 @@ namespace Inventory
         public bool a(int chapterId, bool elite)
         {
             ChapterProgress progress;
-            if (!chapters.TryGetValue(chapterId, out progress))
-            {
-                return false;
-            }
-            return elite ? progress.EliteCleared : progress.NormalCleared;
+            return !elite && chapters.TryGetValue(chapterId, out progress) && progress.Cleared;
         }
 
         /// <summary>
@@ -80,15 +70,30 @@ namespace Inventory
         public int d(int chapterId, bool got, bool elite)
         {
             ChapterProgress progress;
-            if (!chapters.TryGetValue(chapterId, out progress))
+            if (elite || !chapters.TryGetValue(chapterId, out progress))
             {
                 return got ? 0 : -1;
             }
-            if (elite)
+            return got ? progress.Stars : progress.MaxStars;
+        }
+
+        /// <summary>
+        /// A play of the chapter reached the grade (0 for none): a grade clears it, its stars are
+        /// the best grade got of the grades it offers, and its award is pending when this play
+        /// cleared it first. It becomes the chapter played last.
+        /// </summary>
+        public void Played(int chapterId, int grade)
+        {
+            if (!chapters.TryGetValue(chapterId, out current))
             {
-                return got ? progress.EliteStars : progress.EliteMaxStars;
+                current = new ChapterProgress();
+                chapters[chapterId] = current;
             }
-            return got ? progress.NormalStars : progress.NormalMaxStars;
+            Metadata.SubChapterTemplate template = t(chapterId);
+            current.MaxStars = template != null && template.grades != null ? template.grades.Length : 0;
+            current.AwardPending = grade > 0 && !current.Cleared;
+            current.Cleared |= grade > 0;
+            current.Stars = System.Math.Max(current.Stars, grade);
         }
     
         /// <summary>

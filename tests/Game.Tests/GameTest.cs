@@ -21,13 +21,14 @@ namespace Tests
             UIControllerManager.ClearUIController();
             ActiveIO.Close();
             global::Game.CurProgress = 0f;
-            // What one run of the game keeps once loaded (the hall's scene and data, the demo characters, the bag)
+            // What one run of the game keeps once loaded (the hall's scene and data, the demo characters, the bag, the career)
             // is loaded anew by each test's game.
             DownloadPaths.hro = false;
             typeof(App.Avatars.RoomJoiner).GetField("joiners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
                 .SetValue(null, new System.Collections.Generic.Dictionary<string, App.Avatars.RoomJoiner>());
             App.Avatars.AvatarPreview.ReleaseDemos();
             typeof(iiii).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new iiii());
+            typeof(Inventory.CareerProgress).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new Inventory.CareerProgress());
         }
 
         public override void Dispose()

@@ -17,6 +17,7 @@ namespace Tests
     {
         private const string StartButton = "UIWaitingRoomRoot/dialog_start/ctrlgroup_startHost/Button_start";
         private const string List = "UIScoreListRoot/dialog_scorelist";
+        private const string Award = "UIScoreListStageAward/dialog_stageAward";
 
         [Fact]
         public void AfterARoomsRoundTheListRanksEachDancersScoreAndClosingItReturnsToTheWaitingRoom()
@@ -84,11 +85,70 @@ namespace Tests
             // Untouched, the stage's score is 0: the sub-chapter's first grade.
             Until(() => Shown(Career), 300);
             Until(() => Text(Career + "/Label_grade") == "1");
+            // The grade cleared the sub-chapter first: its award follows the list, and the room waits for it.
             Click(Career + "/Button_close");
+            Until(() => Shown(Award));
+            Frames(20);
+            Assert.Null(GameLoop.t());
+            Click(Award + "/Button_close");
             Until(() => GameLoop.t() != null && Shown("UIWaitingRoomRoot/dialog_startChallenge/ctrlgroup_challengeHost/Button_challenge"));
+            Assert.True(CareerProgress.c().a(4701, false));
             // Back to a normal room.
             Click("UIWaitingRoomRoot/dialog_title/Button_switch");
             Until(() => Shown(StartButton));
+        }
+
+        [Fact]
+        public void AStageChosenWithOthersInTheRoomIsDancedByTheRoomAndItsListLeadsToTheAward()
+        {
+            const string Career = "UIScoreListCareerMulti/dialog_levelScoreMulti";
+            EnterHall("dora");
+            Click("UIWaitHallRoot/dialog_hall/Button_create");
+            Until(() => Shown(StartButton) && Data.UIControllerProvider.GetWaitingRoomController().isReady);
+            using (Peer bob = new Peer(server, 901, "Bob"))
+            {
+                bob.Send(new RoomEnter { roomid = server.State.Rooms[0].Id, password = new Octets("") });
+                bob.Send(new RoomOperate { oper = 2, argument3 = new Octets("") });
+                Until(() => RoleRoster.Instance().GetPlayers().Count == 2 && RoleRoster.Instance().GetPlayers()[1].Ready == 1);
+                Click("UIWaitingRoomRoot/dialog_title/Button_switch");
+                Until(() => Shown("UIWaitingRoomRoot/dialog_title/Button_chooseLevel"));
+                Click("UIWaitingRoomRoot/dialog_title/Button_chooseLevel");
+                Until(() => Shown("UIChapterRoot/dialog_chapter/Button_stage1"));
+                Click("UIChapterRoot/dialog_chapter/Button_stage1");
+                Assert.Equal(2, bob.Last<DanceStart>().players.Count);
+                Until(() => AutoPlayRules.p() != null);
+                Assert.Equal(Zone.West, GameSession.Instance().i());
+                KeyStar hit = new KeyStar();
+                hit.keygroup.Add(10);
+                bob.Send(hit);
+                bob.Send(new MusicEnd());
+                Until(() => Shown(Career), 300);
+                Assert.Equal("1. Bob 10", Text(Career + "/Label_player1"));
+                Click(Career + "/Button_close");
+                Until(() => Shown(Award));
+                Click(Award + "/Button_close");
+                Until(() => GameLoop.t() != null && Shown("UIWaitingRoomRoot/dialog_title/Button_switch"));
+                Click("UIWaitingRoomRoot/dialog_title/Button_switch");
+                Until(() => Shown(StartButton));
+            }
+        }
+
+        [Fact]
+        public void AChaptersFirstClearMakesItsAwardPendingAndItsStarsAreTheBestGrade()
+        {
+            StartGame();
+            CareerProgress career = CareerProgress.c();
+            Assert.Equal(-1, career.d(4701, false, false));
+            career.Played(4701, 0);
+            Assert.False(career.a(4701, false));
+            Assert.False(career.b().o());
+            career.Played(4701, 2);
+            Assert.True(career.a(4701, false));
+            Assert.True(career.b().o());
+            career.Played(4701, 1);
+            Assert.False(career.b().o());
+            Assert.Equal(2, career.d(4701, true, false));
+            Assert.Equal(3, career.d(4701, false, false));
         }
 
         [Fact]

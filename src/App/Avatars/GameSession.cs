@@ -131,7 +131,7 @@ namespace App.Avatars
 
 		/// <summary>
 		/// The dance the server starts: its scene, the roles that dance, and the result: Ok while the
-		/// user only watches, Cancel when he dances.
+		/// user only watches, the local player's kind (Retry) when he dances.
 		/// </summary>
 		public void SetDance(Scene pScene, List<long> pRoles, Response pResult)
 		{

@@ -183,7 +183,7 @@ namespace App.Avatars
 				roles.Add(player.roleid);
 			}
 			session.SetRoom(start.scene, mode, session.i());
-			session.SetDance(Metadata.Template.GetValue(start.scene) as Metadata.Scene, roles, roles.Contains(LocalPlayer.GetInstance().d()) ? Response.Cancel : Response.Ok);
+			session.SetDance(Metadata.Template.GetValue(start.scene) as Metadata.Scene, roles, roles.Contains(LocalPlayer.GetInstance().d()) ? Response.Retry : Response.Ok);
 			global::Inventory.m.p().a(global::Inventory.Loop.Once, mode);
 			countdown = 0;
 			PlayRoomWorld world = Enter(session.GetCurrRoomID());
