@@ -7,7 +7,7 @@ namespace Chat
 
     /// <summary>
     /// The career chapters screen's controller: it is open on the chapter list or on a chapter, and opens on a chapter, sub-chapter and stage (-1 for none).
-    /// A stage chosen is sent to the server (SendStageSelect), which starts its dance.
+    /// A stage chosen is sent to the server (SendStageSelect, or a room made for it).
     /// </summary>
     public class ChapterController : UIControllerBase
     {
@@ -98,13 +98,19 @@ namespace Chat
 
         /// <summary>
         /// Plays a sub-chapter's stage: the screen closes and the server starts its dance, alone
-        /// (single), or with the room's players when others are in the room (multi).
+        /// (single), or with the room's players when others are in the room (multi). Outside a room,
+        /// a room is made for the single stage (its zone), which the room's start begins.
         /// </summary>
         public void SelectStage(int stage)
         {
             subChapterId = stage;
             stageId = stage;
             f();
+            if (GameLoop.t() == null)
+            {
+                RequestSender.SendRoomCreateAuto(string.Empty, string.Empty, 0, WaitHallController.Hall, stage, App.Avatars.Zone.South);
+                return;
+            }
             RequestSender.SendStageSelect(stage, App.Avatars.RoleRoster.Instance().GetPlayers().Count > 1);
         }
     }

@@ -65,23 +65,19 @@ namespace Tests
         }
     
         [Fact]
-        public void ACareerStageChosenInTheRoomIsDancedAloneAndItsListShowsTheSubChaptersGrade()
+        public void AStageChosenInTheHallMakesItsRoomItsListShowsTheSubChaptersGradeAndAFirstClearItsAward()
         {
             const string Chapters = "UIChapterRoot/dialog_chapter/";
             const string Career = "UIScoreListCareerSingle/dialog_levelScoreSingle";
             EnterHall("cara");
-            Click("UIWaitHallRoot/dialog_hall/Button_create");
-            Until(() => Shown(StartButton) && Data.UIControllerProvider.GetWaitingRoomController().isReady);
-            Click("UIWaitingRoomRoot/dialog_title/Button_switch");
-            Until(() => Shown("UIWaitingRoomRoot/dialog_title/Button_chooseLevel"));
-            Click("UIWaitingRoomRoot/dialog_title/Button_chooseLevel");
+            Click("UINavigationPageRoot/dialog_navigationPage/subdialog_navigationButtons/ctrlgroup_level/Button_level");
             Until(() => Shown(Chapters + "Button_stage1"));
             Assert.Equal("4701", Text(Chapters + "Label_stage1"));
-            AutoPlayRules before = AutoPlayRules.p();
             Click(Chapters + "Button_stage1");
-            Until(() => AutoPlayRules.p() != null && AutoPlayRules.p() != before);
+            Until(() => Shown(StartButton) && Data.UIControllerProvider.GetWaitingRoomController().isReady);
             Assert.False(Shown(Chapters + "Button_stage1"));
             Assert.Equal(Zone.South, GameSession.Instance().i());
+            Click(StartButton);
             // Untouched, the stage's score is 0: the sub-chapter's first grade.
             Until(() => Shown(Career), 300);
             Until(() => Text(Career + "/Label_grade") == "1");
@@ -91,11 +87,8 @@ namespace Tests
             Frames(20);
             Assert.Null(GameLoop.t());
             Click(Award + "/Button_close");
-            Until(() => GameLoop.t() != null && Shown("UIWaitingRoomRoot/dialog_startChallenge/ctrlgroup_challengeHost/Button_challenge"));
+            Until(() => GameLoop.t() != null && Shown(StartButton));
             Assert.True(CareerProgress.c().a(4701, false));
-            // Back to a normal room.
-            Click("UIWaitingRoomRoot/dialog_title/Button_switch");
-            Until(() => Shown(StartButton));
         }
 
         [Fact]
