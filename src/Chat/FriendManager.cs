@@ -80,26 +80,34 @@ namespace Chat
         }
 
         /// <summary>
-        /// The friends (or the blacklist) as the server told them: those gone are removed, the others
-        /// added.
+        /// The friends (or the blacklist) as the server told them: those gone are removed, those known
+        /// modified, the others added.
         /// </summary>
         private static void SetList(Dictionary<long, FriendInfo> list, FriendInfo.FriendListData way, List<FriendBriefInfo> roles)
         {
-            foreach (FriendInfo old in new List<FriendInfo>(list.Values))
-            {
-                list.Remove(old.RoleId);
-                if (FriendRemoved != null)
-                {
-                    FriendRemoved(old, way);
-                }
-            }
+            Dictionary<long, FriendInfo> told = new Dictionary<long, FriendInfo>();
             foreach (FriendBriefInfo role in roles)
             {
-                FriendInfo friend = new FriendInfo { RoleId = role.roleid, Name = role.name.getString(), Gender = (Gender)role.gender, IsOnline = role.online != 0 };
-                list[friend.RoleId] = friend;
-                if (way == FriendInfo.FriendListData.Friends && FriendAdded != null)
+                told[role.roleid] = new FriendInfo { RoleId = role.roleid, Name = role.name.getString(), Gender = (Gender)role.gender, IsOnline = role.online != 0 };
+            }
+            foreach (FriendInfo old in new List<FriendInfo>(list.Values))
+            {
+                if (!told.ContainsKey(old.RoleId))
                 {
-                    FriendAdded(friend);
+                    list.Remove(old.RoleId);
+                    if (FriendRemoved != null)
+                    {
+                        FriendRemoved(old, way);
+                    }
+                }
+            }
+            foreach (FriendInfo friend in told.Values)
+            {
+                Action<FriendInfo> tell = list.ContainsKey(friend.RoleId) ? FriendModified : FriendAdded;
+                list[friend.RoleId] = friend;
+                if (way == FriendInfo.FriendListData.Friends && tell != null)
+                {
+                    tell(friend);
                 }
             }
             if (FriendListAdded != null)
