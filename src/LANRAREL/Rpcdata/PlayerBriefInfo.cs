@@ -18,9 +18,11 @@ namespace LANRAREL.Rpcdata
 
         public object Clone()
         {
-            return new PlayerBriefInfo {
-                name = (Octets)name.Clone(), equipment = (RpcDataVector<GInventory>)equipment.Clone()
-            };
+            // A copy of the same type, so that a GRoleInfo copies as a GRoleInfo.
+            PlayerBriefInfo copy = (PlayerBriefInfo)MemberwiseClone();
+            copy.name = (Octets)name.Clone();
+            copy.equipment = (RpcDataVector<GInventory>)equipment.Clone();
+            return copy;
         }
 
         public OctetsStream marshal(OctetsStream os)
