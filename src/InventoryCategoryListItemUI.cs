@@ -1,44 +1,20 @@
 using App;
 using Chat;
-using UnityEngine;
 
 /// <summary>
-/// A tab of the item bag: its checkbox sprites come from the category, its checkmark shows while
-/// the tab is selected, and a click selects it.
+/// A tab of the item bag, over an item category.
 /// </summary>
-public class InventoryCategoryListItemUI : UIListItemBase
+public class InventoryCategoryListItemUI : CategoryTabUI
 {
-    private UISprite _background;
-    private UISprite _checkmark;
-
-    void FindCtrls()
+    protected override void GetSprites(RefreshableGroup group, out string background, out string checkmark)
     {
-        if (_background != null)
-        {
-            return;
-        }
-        _background = transform.Find("Background").GetComponent<UISprite>();
-        _checkmark = transform.Find("Checkmark").GetComponent<UISprite>();
-        UIEventListener.Get(gameObject).onClick = OnClick;
-    }
-
-    protected override void OnBindProxy(IRefreshable proxy)
-    {
-        FindCtrls();
-    }
-
-    protected override void OnUpdateItem(RefreshableGroup group)
-    {
-        FindCtrls();
         ItemBagController.ItemCategory category = (group as CategoryListItem).Category;
-        _background.spriteName = category.BackgroundSprite;
-        _checkmark.spriteName = category.CheckmarkSprite;
-        NGUITools.SetActive(_checkmark.gameObject, Proxy.h());
+        background = category.BackgroundSprite;
+        checkmark = category.CheckmarkSprite;
     }
 
-    void OnClick(GameObject go)
+    protected override void Select()
     {
-        ItemBagController controller = Proxy.GetListView().Controller as ItemBagController;
-        controller.SelectCategory(Proxy);
+        (Proxy.GetListView().Controller as ItemBagController).SelectCategory(Proxy);
     }
 }

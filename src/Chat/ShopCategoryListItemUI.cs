@@ -1,43 +1,20 @@
 using App;
-using UnityEngine;
 
 namespace Chat
 {
     /// <summary>
-    /// A tab of the shop: its checkbox sprites come from the category, its checkmark shows while
-    /// the tab is selected, and a click selects it.
+    /// A tab of the shop, over a shop category.
     /// </summary>
-    public class ShopCategoryListItemUI : UIListItemBase
+    public class ShopCategoryListItemUI : CategoryTabUI
     {
-        private UISprite _background;
-        private UISprite _checkmark;
-
-        void FindCtrls()
+        protected override void GetSprites(RefreshableGroup group, out string background, out string checkmark)
         {
-            if (_background != null)
-            {
-                return;
-            }
-            _background = transform.Find("Background").GetComponent<UISprite>();
-            _checkmark = transform.Find("Checkmark").GetComponent<UISprite>();
-            UIEventListener.Get(gameObject).onClick = OnClickRow;
-        }
-
-        protected override void OnBindProxy(IRefreshable proxy)
-        {
-            FindCtrls();
-        }
-
-        protected override void OnUpdateItem(RefreshableGroup group)
-        {
-            FindCtrls();
             ShopController.ShopCategory category = (group as ItemSlotContext).ItemSlot;
-            _background.spriteName = category.BackgroundSprite;
-            _checkmark.spriteName = category.CheckmarkSprite;
-            NGUITools.SetActive(_checkmark.gameObject, Proxy.h());
+            background = category.BackgroundSprite;
+            checkmark = category.CheckmarkSprite;
         }
 
-        void OnClickRow(GameObject go)
+        protected override void Select()
         {
             (Proxy.GetListView().Controller as ShopController).SelectCategory(Proxy);
         }
