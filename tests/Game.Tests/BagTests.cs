@@ -20,12 +20,6 @@ namespace Tests
     /// events, and the requests its items send.</summary>
     public class BagTests : SceneTest
     {
-        class World : GameWorld
-        {
-            public WorldType Type;
-            public override WorldType GetWorldType() { return Type; }
-        }
-
         private Server server;
 
         public BagTests()
@@ -145,7 +139,7 @@ namespace Tests
         public void TheQuickUsePopupQueuesNewItemsOfItsKindsAndDropsThemOnceUsedOrGone()
         {
             Connect();
-            World world = new World { Type = WorldType.WaitRoom };
+            TestWorld world = new TestWorld { Type = WorldType.WaitRoom };
             ItemQuickUseController quick = UIControllerProvider.GetItemQuickUseController();
             Put(13, 1, 1, 1, type: ItemType.IT_GIFT_BAG_ORDINARY);
             Put(14, 2, 1, 2, type: ItemType.IT_EQUIP);

@@ -1,7 +1,6 @@
 using System.Linq;
 using App;
 using App.Avatars;
-using App.Transforms;
 using Chat;
 using Data;
 using LANRAREL;
@@ -15,20 +14,9 @@ namespace Tests
     /// score list's wait, driven through their controllers and the messages they answer.</summary>
     public class RoomTests : SceneTest
     {
-        class TestWorld : GameWorld
-        {
-            public override Metadata.WorldType GetWorldType() { return Metadata.WorldType.RoleCreateRoom; }
-        }
-
         public RoomTests()
         {
-            Application.dataPath = Assets.Folder;
-            DownloadPaths.UpdateUrl = null;
-            UIControllerManager.ClearUIController();
-            global::Game.CurProgress = 0f;
-            new GameObject("Game").AddComponent<global::Game>();
-            new TestWorld();
-            Until(() => global::Game.CurProgress == 1f && UIComponentLoader.GetInstance().Init().MoveNext() == false);
+            StartLoadedGame(Metadata.WorldType.RoleCreateRoom);
         }
 
         /// <summary>A screen as an interface level would build it: a registered root and below it the dialog

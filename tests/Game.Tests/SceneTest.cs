@@ -22,6 +22,26 @@ namespace Tests
             Engine.Reset();
         }
 
+        /// <summary>A world of the type a test sets, for the parts that ask the world they run in.</summary>
+        protected class TestWorld : App.Avatars.GameWorld
+        {
+            public Metadata.WorldType Type = Metadata.WorldType.LoginWorld;
+            public override Metadata.WorldType GetWorldType() { return Type; }
+        }
+
+        /// <summary>Starts the game with the repo's assets, waits until its downloads and interface bundles are in,
+        /// then enters a test world of that type.</summary>
+        protected static TestWorld StartLoadedGame(Metadata.WorldType type)
+        {
+            Application.dataPath = Assets.Folder;
+            App.Transforms.DownloadPaths.UpdateUrl = null;
+            UIControllerManager.ClearUIController();
+            global::Game.CurProgress = 0f;
+            new GameObject("Game").AddComponent<global::Game>();
+            Until(() => global::Game.CurProgress == 1f && App.UIComponentLoader.GetInstance().Init().MoveNext() == false);
+            return new TestWorld { Type = type };
+        }
+
         protected static void Frames(int count, float deltaTime = 0.1f)
         {
             for (int i = 0; i < count; i++) Engine.Step(deltaTime);

@@ -1,7 +1,6 @@
 using System;
 using App;
 using App.Avatars;
-using App.Transforms;
 using Chat;
 using Data;
 using LANRAREL;
@@ -16,23 +15,11 @@ namespace Tests
     /// panel's club notices.</summary>
     public class SocialTests : SceneTest
     {
-        class TestWorld : GameWorld
-        {
-            public WorldType Type = WorldType.LoginWorld;
-            public override WorldType GetWorldType() { return Type; }
-        }
-
         readonly TestWorld world;
 
         public SocialTests()
         {
-            Application.dataPath = Assets.Folder;
-            DownloadPaths.UpdateUrl = null;
-            UIControllerManager.ClearUIController();
-            global::Game.CurProgress = 0f;
-            new GameObject("Game").AddComponent<global::Game>();
-            Until(() => global::Game.CurProgress == 1f && UIComponentLoader.GetInstance().Init().MoveNext() == false);
-            world = new TestWorld();
+            world = StartLoadedGame(WorldType.LoginWorld);
         }
 
         static string Label(string path)

@@ -14,20 +14,9 @@ namespace Tests
     /// levels by a started game, inside a world.</summary>
     public class UiFrameworkTests : SceneTest
     {
-        class TestWorld : GameWorld
-        {
-            public override Metadata.WorldType GetWorldType() { return Metadata.WorldType.LoginWorld; }
-        }
-
         public UiFrameworkTests()
         {
-            Application.dataPath = Assets.Folder;
-            DownloadPaths.UpdateUrl = null;
-            UIControllerManager.ClearUIController();
-            global::Game.CurProgress = 0f;
-            new GameObject("Game").AddComponent<global::Game>();
-            new TestWorld();
-            Until(() => global::Game.CurProgress == 1f && UIComponentLoader.GetInstance().Init().MoveNext() == false);
+            StartLoadedGame(Metadata.WorldType.LoginWorld);
         }
 
         [Fact]
