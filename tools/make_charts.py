@@ -24,17 +24,9 @@ import json
 import os
 import struct
 
+from make_metadata import string
+
 ROOT = os.path.join(os.path.dirname(os.path.abspath(__file__)), "..")
-
-
-def string(text):
-    data = text.encode("utf-8")
-    n, prefix = len(data), bytearray()
-    while n >= 0x80:
-        prefix.append((n & 0x7F) | 0x80)
-        n >>= 7
-    prefix.append(n)
-    return bytes(prefix) + data
 
 
 def ints(*values):
