@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.IO.Compression;
 using App.Avatars;
 using App.Transforms;
 using LANRAREL.Common;
@@ -15,21 +14,10 @@ namespace Tests
     {
         readonly string _data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"), "data");
 
-        /// <summary>Writes a metadata file of the data folder: the gzip of the records.</summary>
-        void Write(string folder, Action<BinaryWriter> records)
-        {
-            string path = Path.Combine(_data, "metadata", folder, "all.txt");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            using (FileStream file = File.Create(path))
-            using (GZipStream gzip = new GZipStream(file, CompressionMode.Compress))
-            using (BinaryWriter w = new BinaryWriter(gzip))
-                records(w);
-        }
-
         /// <summary>Starts the game on a data folder whose templates are the given equipment pieces (id, slot).</summary>
         void LoadEquipment(params (int id, int slot)[] pieces)
         {
-            Write("templates", w =>
+            Assets.WriteMetadata(_data, "templates", w =>
             {
                 foreach ((int id, int slot) in pieces)
                 {
@@ -189,7 +177,7 @@ namespace Tests
         [Fact]
         public void ASkinMaterialIsFoundByTheNamePatternConfiguredForItsType()
         {
-            Write("configs", w =>
+            Assets.WriteMetadata(_data, "configs", w =>
             {
                 w.Write("SkinMaterials");
                 w.Write(false);

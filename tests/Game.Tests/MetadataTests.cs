@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.IO.Compression;
 using App.Transforms;
 using Metadata;
 using UnityEngine;
@@ -28,17 +27,6 @@ namespace Tests
             global::Game.CurProgress = 0f;
             new GameObject("Game").AddComponent<global::Game>();
             Until(() => global::Game.CurProgress == 1f, 600);
-        }
-
-        /// <summary>Writes a metadata file: the gzip of the records.</summary>
-        void Write(string folder, Action<BinaryWriter> records)
-        {
-            string path = Path.Combine(_data, "metadata", folder, "all.txt");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            using (FileStream file = File.Create(path))
-            using (GZipStream gzip = new GZipStream(file, CompressionMode.Compress))
-            using (BinaryWriter writer = new BinaryWriter(gzip))
-                records(writer);
         }
 
         static void Animation(BinaryWriter w, int id, string name)
@@ -92,7 +80,7 @@ namespace Tests
         [Fact]
         public void TemplatesComeInTheFileOrder()
         {
-            Write("templates", w =>
+            Assets.WriteMetadata(_data, "templates", w =>
             {
                 Animation(w, 3, "wave");
                 Animation(w, 1, "stand");
@@ -106,12 +94,12 @@ namespace Tests
         [Fact]
         public void ATypeOrIdLoadedTwiceFailsTheLoad()
         {
-            Write("configs", w =>
+            Assets.WriteMetadata(_data, "configs", w =>
             {
                 LoginString(w, "first");
                 LoginString(w, "second");
             });
-            Write("templates", w =>
+            Assets.WriteMetadata(_data, "templates", w =>
             {
                 Animation(w, 1, "stand");
                 Animation(w, 1, "wave");

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.IO.Compression;
 using App.Avatars;
 using App.Transforms;
 using Data;
@@ -95,17 +94,6 @@ namespace Tests
             Assert.Equal(Vector2.zero, joyStick.Position);
         }
 
-        /// <summary>Writes a metadata file of the data folder: the gzip of the records.</summary>
-        void Write(string folder, Action<BinaryWriter> records)
-        {
-            string path = Path.Combine(_data, "metadata", folder, "all.txt");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            using (FileStream file = File.Create(path))
-            using (GZipStream gzip = new GZipStream(file, CompressionMode.Compress))
-            using (BinaryWriter w = new BinaryWriter(gzip))
-                records(w);
-        }
-
         static void Action(BinaryWriter w, string type, int id, string command, Gender initiator, int restrict)
         {
             w.Write(type);
@@ -136,14 +124,14 @@ namespace Tests
         /// (3001) and a restriction (900) that asks for it to be worn.</summary>
         void LoadActions()
         {
-            Write("configs", w =>
+            Assets.WriteMetadata(_data, "configs", w =>
             {
                 w.Write("NonDanceActionMsgConfig");
                 w.Write(false);
                 foreach (string text in new[] { "downloading", "in mall", "no selection", "other action", "wrong gender" })
                     w.Write(text);
             });
-            Write("templates", w =>
+            Assets.WriteMetadata(_data, "templates", w =>
             {
                 w.Write("EquipmentTemplate");
                 w.Write(3001);

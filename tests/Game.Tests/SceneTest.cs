@@ -94,5 +94,16 @@ namespace Tests
                 if (System.IO.Directory.Exists(System.IO.Path.Combine(dir.FullName, "assets"))) return System.IO.Path.Combine(dir.FullName, "assets");
             throw new InvalidOperationException("no assets folder above " + AppContext.BaseDirectory);
         }
+
+        /// <summary>Writes a metadata file (configs or templates) of a data folder: the gzip of the records.</summary>
+        public static void WriteMetadata(string data, string folder, Action<System.IO.BinaryWriter> records)
+        {
+            string path = System.IO.Path.Combine(data, "metadata", folder, "all.txt");
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+            using (System.IO.FileStream file = System.IO.File.Create(path))
+            using (System.IO.Compression.GZipStream gzip = new System.IO.Compression.GZipStream(file, System.IO.Compression.CompressionMode.Compress))
+            using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(gzip))
+                records(writer);
+        }
     }
 }
