@@ -1,5 +1,7 @@
 // Stand-in for the game server's role progress: the tasks each role holds (a new role is given every
 // shipped task template as a new task), its VIP state and its level, with the notices its client hears.
+// Its rule: when a role's round ends (its room's scores are sent), its tasks in progress are done and it goes
+// up a level.
 using System.Collections.Generic;
 using System.IO;
 using LANRAREL;
@@ -101,8 +103,17 @@ namespace GameServer
             session.Send(new VaryTaskNotify { taskid = taskId, state = state });
         }
 
-        /// <summary>The role's task in progress is done, as the game decides (a round's end, say): its reward
-        /// waits to be taken.</summary>
+        /// <summary>The role's round ended: its tasks in progress are done and it goes up a level.</summary>
+        private void EndRound(Role role)
+        {
+            foreach (int taskId in new List<int>(TasksOf(role).Keys))
+            {
+                FinishTask(role, taskId);
+            }
+            LevelUp(role);
+        }
+
+        /// <summary>The role's task in progress is done: its reward waits to be taken.</summary>
         public void FinishTask(Role role, int taskId)
         {
             lock (State)
@@ -116,7 +127,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>The role reaches its next level, as the game decides (its experience from rounds).</summary>
+        /// <summary>The role reaches its next level.</summary>
         public void LevelUp(Role role)
         {
             lock (State)

@@ -77,6 +77,7 @@ namespace GameServer
                 dancer.MusicEnded = false;
             }
             SendToRoom(room, null, result);
+            dancers.ForEach(EndRound);
         }
     }
 }
