@@ -21,7 +21,8 @@ namespace Tests
             UIControllerManager.ClearUIController();
             ActiveIO.Close();
             global::Game.CurProgress = 0f;
-            // What one run of the game keeps once loaded (the hall's scene and data, the demo characters, the bag, the career)
+            // What one run of the game keeps once loaded (the hall's scene and data, the demo characters, the bag, the career,
+            // the activities, whose manager registers its handlers once)
             // is loaded anew by each test's game.
             DownloadPaths.hro = false;
             typeof(App.Avatars.RoomJoiner).GetField("joiners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
@@ -29,6 +30,7 @@ namespace Tests
             App.Avatars.AvatarPreview.ReleaseDemos();
             typeof(iiii).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new iiii());
             typeof(Inventory.CareerProgress).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new Inventory.CareerProgress());
+            typeof(Inventory.ActivityManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
 
         public override void Dispose()

@@ -74,8 +74,6 @@ namespace Tests
         public void TheActivitiesListWhatTheServerSendsAndAClaimedAwardGivesItsCoinsOnce()
         {
             const string List = "UIActivityMainDlg/dialog_activity/Label_list";
-            // The manager lives as long as the program and registers its handlers once: a new one for this game.
-            typeof(ActivityManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             EnterHall("active");
             Role role = server.State.Roles.Values.Single();
             UIControllerProvider.GetActivityMainController().c();

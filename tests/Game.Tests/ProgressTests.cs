@@ -1,0 +1,51 @@
+using GameServer;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>A role's progress from the start: a round's end finishes its tasks in progress and brings its next
+    /// level, whose reward, hint and gift the player takes.</summary>
+    public class ProgressTests : GameTest
+    {
+        const string Guide = "UIMainMenuRoot/dialog_limitGameTypesBar/ctrlgroup_taskGuide/";
+        const string Task = "UITaskRoot/dialog_task/";
+        const string Hint = "UILevelupDlg/dialog_levelup/";
+        const string Activities = "UIActivityMainDlg/dialog_activity/";
+
+        [Fact]
+        public void ARoundsEndFinishesTheTasksInProgressAndLevelsUpSoTheRewardAndTheLevelGiftAreTaken()
+        {
+            EnterHall("prog");
+            Role role = server.State.FindRole("Ann Lee");
+            Click(Guide + "Button_taskGuide");
+            Until(() => Shown(Task + "Button_obtain"));
+            Click(Task + "Button_obtain");
+            Until(() => Text(Task + "Label_task") == "Task 8001: in progress");
+            Click(Task + "Button_close");
+
+            // An untouched round: its end is all the rule asks.
+            Click("UIWaitHallRoot/dialog_hall/Button_create");
+            Until(() => Shown("UIWaitingRoomRoot/dialog_start/ctrlgroup_startHost/Button_start") && Data.UIControllerProvider.GetWaitingRoomController().isReady);
+            Click("UIWaitingRoomRoot/dialog_start/ctrlgroup_startHost/Button_start");
+            Until(() => Shown("UIScoreListRoot/dialog_scorelist") && Shown(Hint + "Label_level"), 300);
+            Assert.Equal("2", Text(Hint + "Label_level"));
+            Assert.Equal("The shop's new pieces are open to you.", Text(Hint + "Label_hint"));
+            Click(Hint + "Button_close");
+            Click("UIScoreListRoot/dialog_scorelist/Button_close");
+            Until(() => Shown(Guide + "ctrlgroup_completed"));
+
+            Click(Guide + "Button_taskGuide");
+            Until(() => Text(Task + "Label_task") == "Task 8001: completed");
+            Click(Task + "Button_reward");
+            Until(() => Text(Task + "Label_tasks") == "Task 8002: new\nTask 8003: new");
+            Click(Task + "Button_close");
+
+            Click("UIWaitingRoomRoot/dialog_back/Button_back");
+            Until(() => Shown("UINavigationPageRoot/dialog_navigationPage/subdialog_navigationButtons/ctrlgroup_activity/Button_activity"));
+            Click("UINavigationPageRoot/dialog_navigationPage/subdialog_navigationButtons/ctrlgroup_activity/Button_activity");
+            Until(() => Shown(Activities + "Label_list") && Text(Activities + "Label_list").Contains("Level gifts: claimable"));
+            Click(Activities + "Button_claim");
+            Until(() => { lock (server.State) return role.LevelAwards == 1L; });
+        }
+    }
+}
