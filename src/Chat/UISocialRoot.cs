@@ -105,7 +105,7 @@ public class UISocialRoot : MBRootBase
                 NGUITools.SetActive(_friendRows[i], i < _rowFriends.Count);
                 if (i < _rowFriends.Count)
                 {
-                    _friendRows[i].GetComponentInChildren<UILabel>().text = _rowFriends[i].Name;
+                    _friendRows[i].GetComponentsInChildren<UILabel>(true)[0].text = _rowFriends[i].Name;
                 }
             }
         }

@@ -70,6 +70,23 @@ namespace Tests
         public void TheSocialViewListsFriendsAndFansAndTellsAFriendLoggingInAndOut()
         {
             AddFriends();
+            StringWriter log = new StringWriter();
+            TextWriter console = UnityEngine.Debug.Writer;
+            UnityEngine.Debug.Writer = log;
+            try
+            {
+                FriendsComeAndGo();
+            }
+            finally
+            {
+                UnityEngine.Debug.Writer = console;
+            }
+            Assert.DoesNotContain("Exception", log.ToString());
+        }
+
+        /// <summary>The lists show; Bob logs in and out while the social view is closed, and it shows him offline again.</summary>
+        void FriendsComeAndGo()
+        {
             EnterHall("alice");
             // Carol, a fan, is told by the side panel's icon, whose click opens the social view.
             UntilServed(() => Shown("UILeftMessageIconDlg/dialog_message/Button_message0"));
@@ -77,6 +94,9 @@ namespace Tests
             UntilServed(() => Shown("UISocialRoot/dialog_social") && Text("UISocialRoot/dialog_social/Page_friends/Label_friends").Trim() == "Bob (offline)");
             Click("UISocialRoot/dialog_social/Button_fans");
             UntilServed(() => Text("UISocialRoot/dialog_social/Page_fans/Label_fans").Trim() == "Carol");
+            Click("UISocialRoot/dialog_social/Button_friends");
+            ClickMenuRow("Friends");
+            Assert.False(Shown("UISocialRoot/dialog_social"));
 
             using (TcpClient bob = new TcpClient("127.0.0.1", server.Port))
             {
@@ -85,8 +105,9 @@ namespace Tests
                 UntilServed(() => FloatText() == "Your friend Bob is online.");
             }
             UntilServed(() => FloatText() == "Your friend Bob went offline.");
-            Click("UISocialRoot/dialog_social/Button_friends");
+            ClickMenuRow("Friends");
             Assert.Equal("Bob (offline)", Text("UISocialRoot/dialog_social/Page_friends/Label_friends").Trim());
+            Assert.Equal("Bob", Find("UISocialRoot/dialog_social/Page_friends/Button_friend0").GetComponentsInChildren<UILabel>(true)[0].text);
         }
 
         [Fact]
