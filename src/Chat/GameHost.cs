@@ -90,10 +90,17 @@ namespace Chat
             CommandSender.Send(new GetFormerName { roleid = roleId });
         }
 
+        /// <summary>
+        /// The rename's answer: the new name, or the server's error.
+        /// </summary>
         private bool OnModifyName(Command c)
         {
             ModifyName_Re answer = (ModifyName_Re)c;
-            if (answer.retcode == 0)
+            if (answer.retcode != 0)
+            {
+                MessageBoxService.a(answer.retcode);
+            }
+            else
             {
                 LocalPlayer.GetInstance().SetPlayerName(answer.name.getString());
                 if (cxu != null)

@@ -144,6 +144,7 @@ public class UIPersonalInfoRoot : MBRootBase
     public void OnModifyNameNotify(string result)
     {
         _dialogModifyName.Show(false);
+        _selfName.text = result;
         _labelNotify.text = result;
     }
 

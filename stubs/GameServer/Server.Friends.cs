@@ -1,6 +1,6 @@
 // Stand-in for the game server's social part: the friend lists, kept by role name (a role's friends; its
 // fans, the roles that have it among their friends but are not among its own; its blacklist), the friends told when a
-// role logs in or out, the card info of a player, the rename and the former names, and the photo server, which keeps each uploaded photo
+// role logs in or out, the card info of a player, the rename (for a rename card) and the former names, and the photo server, which keeps each uploaded photo
 // as <folder>/<server>_<role>.jpg, the file the game then fetches.
 using System;
 using System.Collections.Generic;
@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.Json;
 using System.Threading;
 using LANRAREL;
 using LANRAREL.Common;
@@ -118,20 +119,37 @@ namespace GameServer
             session.Send(answer);
         }
 
-        /// <summary>Renames the role to a name no role has; the old name becomes a former name.</summary>
+        /// <summary>Renames the role to a name no role has, for one of its rename cards; the old name becomes a
+        /// former name.</summary>
         private void OnModifyName(Session session, ModifyName request)
         {
             string name = request.name.getString();
             Role role = session.Role;
-            bool ok = role != null && name.Length > 0 && State.FindRole(name) == null;
-            if (ok)
+            int card = RenameCard();
+            int cardPos = role == null ? -1 : role.Items.Where(held => held.Value.Id == card).Select(held => held.Key).DefaultIfEmpty(-1).First();
+            int retcode = role == null ? Failed : cardPos < 0 ? MissingItems : name.Length == 0 ? EmptyName : State.FindRole(name) != null ? NameTaken : 0;
+            if (retcode == 0)
             {
+                Take(session, cardPos, 1);
                 role.FormerNames.Add(role.Name);
                 Rename(State.Friends, role.Name, name);
                 Rename(State.Blacklist, role.Name, name);
                 role.Name = name;
             }
-            session.Send(new ModifyName_Re { retcode = ok ? 0 : Failed, name = new Octets(role == null ? string.Empty : role.Name) });
+            session.Send(new ModifyName_Re { retcode = retcode, name = new Octets(role == null ? string.Empty : role.Name) });
+        }
+
+        /// <summary>The rename card: the item that the shipped PersonalInfoString config names.</summary>
+        private int RenameCard()
+        {
+            foreach (JsonElement config in JsonDocument.Parse(File.ReadAllText(Path.Combine(DataFolder, "metadata", "configs", "all.json"))).RootElement.EnumerateArray())
+            {
+                if (config.GetProperty("type").GetString() == "PersonalInfoString")
+                {
+                    return config.GetProperty("modifyNameCardItemId").GetInt32();
+                }
+            }
+            return 0;
         }
 
         private static void Rename(List<KeyValuePair<string, string>> pairs, string from, string to)

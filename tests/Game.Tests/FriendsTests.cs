@@ -159,25 +159,30 @@ namespace Tests
         }
 
         [Fact]
-        public void ARenameCardRenamesMeAndMyFormerNamesShowTheOldName()
+        public void ARenameCardRenamesMeToAFreeNameAndIsUsedUpAndMyFormerNamesShowTheOldName()
         {
             StartServer(29000);
-            server.RequestReceived += p =>
-            {
-                FriendListGet get = p as FriendListGet;
-                if (get != null) server.State.Roles[get.roleid].Put(new Item { Id = 1001 });
-            };
+            server.State.StartItems.Add(new Item { Id = 1001, Count = 1 });
+            server.State.AddRole(BobId, "Bob");
             EnterHall("alice");
             long me = server.State.FindAccount("alice").RoleId;
             ClickMenuRow("Profile");
             UntilServed(() => Shown("UIPersonalInfoRoot/dialog_selfinfo"));
             Click("UIPersonalInfoRoot/dialog_selfinfo/Button_modifyname");
             Assert.True(Shown("UIPersonalInfoRoot/dialog_modifyname"));
+            Type("UIPersonalInfoRoot/dialog_modifyname/Input_name", "Bob");
+            Click("UIPersonalInfoRoot/dialog_modifyname/Button_confirm");
+            UntilServed(() => MessageShown("That name is taken."));
+            Click("UIMessageBoxRoot/dialog_messagebox/Button_confirm");
+            Assert.True(Shown("UIPersonalInfoRoot/dialog_modifyname"));
+
             Type("UIPersonalInfoRoot/dialog_modifyname/Input_name", "Ann Bell");
             Click("UIPersonalInfoRoot/dialog_modifyname/Button_confirm");
             UntilServed(() => !Shown("UIPersonalInfoRoot/dialog_modifyname"));
-            Assert.Equal("Ann Bell", Text("UIPersonalInfoRoot/dialog_selfinfo/Label_notify"));
+            Assert.Equal("Ann Bell", Text("UIPersonalInfoRoot/dialog_selfinfo/Label_name"));
             Assert.Equal("Ann Bell", server.State.Roles[me].Name);
+            UntilServed(() => Inventory.InventoryManager.CountValidByID(1001) == 0);
+            Assert.DoesNotContain(server.State.Roles[me].Items.Values, item => item.Id == 1001);
 
             Click("UIPersonalInfoRoot/dialog_selfinfo/Button_formername");
             UntilServed(() => Shown("UIPersonalInfoRoot/dialog_formername"));
