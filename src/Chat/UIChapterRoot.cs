@@ -34,6 +34,7 @@ public class UIChapterRoot : MBRootBase
             i++;
         }
         _dialog.GetEventHandler("Button_close").onClick = delegate(GameObject go) { _controller.f(); };
+        _dialog.EventBackButton = delegate(MBDlgBase dlg, object param) { _controller.f(); return true; };
         _controller.SetRoot(this);
     }
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Root of the menu opened on a player: one dialog with the player's name, shown over the screen
-/// until hidden, and its one entry the code offers: the player's details (PlayerMenuVisible.Detail),
+/// until the back button (PlayerMenuController.ClosePlayerMenu) or its entry hides it, and its one entry the code offers: the player's details (PlayerMenuVisible.Detail),
 /// which open the player's card.
 /// </summary>
 public class UIPlayerMenuRoot : MBRootBase
@@ -30,6 +30,7 @@ public class UIPlayerMenuRoot : MBRootBase
         _dialog.Show(false);
         _controller = UIControllerManager.GetUIController<PlayerMenuController>("UIPlayerMenuController");
         _controller.SetMenuRoot(this);
+        _dialog.EventBackButton = delegate(MBDlgBase dlg, object param) { return _controller.ClosePlayerMenu(); };
     }
 
     public void Show(long roleId, Gender gender, string name)

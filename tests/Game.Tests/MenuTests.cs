@@ -51,6 +51,12 @@ namespace Tests
             Frames(1);
         }
 
+        /// <summary>Whether the career, activities, shop and rank screens show.</summary>
+        static List<bool> OnlineScreensShown()
+        {
+            return new List<string> { "UIChapterRoot/dialog_chapter", "UIActivityMainDlg/dialog_activity", "UIShopRoot/dialog_shop", "UIRankRoot/dialog_rank" }.ConvertAll(Shown);
+        }
+
         static string Label(GameObject go)
         {
             return go.transform.Find("Label").GetComponent<UILabel>().text;
@@ -126,8 +132,13 @@ namespace Tests
             Click("UILivenessRoot/dialog_liveness/Button_close");
             Assert.False(Shown("UILivenessRoot/dialog_liveness"));
 
-            // Back to the login screen, then offline.
+            // The back key closes the career, activities, shop and rank screens opened above, one a press, before it asks to
+            // leave for the login screen; then offline.
             Frames(5);
+            Assert.True(OnlineScreensShown().TrueForAll(shown => shown));
+            for (int i = 0; i < 4; i++) Back();
+            Assert.True(OnlineScreensShown().TrueForAll(shown => !shown));
+            Assert.False(Shown("UIMessageBoxRoot/dialog_messagebox"));
             Back();
             Until(() => MessageShown("Leave and go back to the login screen?"));
             Click("UIMessageBoxRoot/dialog_messagebox/Button_confirm");
@@ -191,6 +202,32 @@ namespace Tests
             Back();
             Assert.False(Shown("UIMessageBoxRoot/dialog_messagebox"));
             Assert.IsType<RoleCreateRoom2>(GameWorld.GetWorldHost());
+        }
+
+        [Fact]
+        public void TheBackKeyClosesThePlayerMenuOverTheFriendsThenTheFriendsAndTheCard()
+        {
+            StartServer(29000);
+            server.State.AddRole(900, "Bob");
+            server.State.Friends.Add(new KeyValuePair<string, string>("Ann Lee", "Bob"));
+            Hall("card");
+            Rows(Left + "listDynamic_left").Find(row => Label(row) == "Friends").SendMessage("OnClick");
+            Until(() => Shown("UISocialRoot/dialog_social/Page_friends/Button_friend0"));
+            Click("UISocialRoot/dialog_social/Page_friends/Button_friend0");
+            Until(() => Shown("UIPlayerMenuRoot/dialog_playermenu"));
+
+            Back();
+            Assert.False(Shown("UIPlayerMenuRoot/dialog_playermenu"));
+            Assert.True(Shown("UISocialRoot/dialog_social"));
+            Back();
+            Assert.False(Shown("UISocialRoot/dialog_social"));
+            Rows(Left + "listDynamic_left").Find(row => Label(row) == "Profile").SendMessage("OnClick");
+            Until(() => Shown("UIPersonalInfoRoot/dialog_selfinfo"));
+            Back();
+            Assert.False(Shown("UIPersonalInfoRoot/dialog_selfinfo"));
+            Assert.False(Shown("UIMessageBoxRoot/dialog_messagebox"));
+            Back();
+            Until(() => MessageShown("Leave and go back to the login screen?"));
         }
 
         [Fact]
