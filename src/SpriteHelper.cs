@@ -7,13 +7,18 @@ public static class SpriteHelper
 {
     /// <summary>
     /// Makes a button usable or greys it out: its button colour components, and those of its
-    /// children, follow the flag.
+    /// children, follow the flag, and a button greyed out takes no click.
     /// </summary>
     public static void a(GameObject button, bool enabled)
     {
         foreach (UIButtonColor buttonColor in button.GetComponentsInChildren<UIButtonColor>(true))
         {
             buttonColor.enabled = enabled;
+            UIButton usable = buttonColor as UIButton;
+            if (usable != null)
+            {
+                usable.isEnabled = enabled;
+            }
         }
     }
 

@@ -44,6 +44,7 @@ public class UICheckbox : MonoBehaviour
 public class UIButtonColor : MonoBehaviour { }
 public class UIButton : UIButtonColor
 {
+    /// <summary>Off, the button takes no click: NGUI turns its collider off, so no touch reaches it.</summary>
     public bool isEnabled = true;
 }
 public class UIImageButton : MonoBehaviour { }

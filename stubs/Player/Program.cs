@@ -3,8 +3,9 @@
 // standard input or a script file:
 //   show                  print the active objects, with their labels' and inputs' text, their buttons (greyed
 //                         when their button component is off), check boxes and sprites
-//   click <path>          deliver a click to the object at that path, as NGUI does; a name in the path
-//                         followed by [N] is the Nth of the active objects of that name there (rows of a list)
+//   click <path>          deliver a click to the object at that path, as NGUI does (none to a button whose
+//                         isEnabled is off); a name in the path followed by [N] is the Nth of the active objects
+//                         of that name there (rows of a list)
 //   type <path> <text>    set the text of the input at that path
 //   key <KeyCode>         press and release a key
 //   hold <KeyCode>        press a key and keep it down; release <KeyCode> lets it go
@@ -114,8 +115,9 @@ namespace Player
                     break;
                 case "click":
                     GameObject target = Find(arg);
+                    UIButton clicked = target == null ? null : target.GetComponent<UIButton>();
                     if (target == null) Console.WriteLine("no active object " + arg);
-                    else
+                    else if (clicked == null || clicked.isEnabled)
                     {
                         target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
                         target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);

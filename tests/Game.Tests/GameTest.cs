@@ -60,9 +60,11 @@ namespace Tests
             return Find(path).GetComponent<UILabel>().text;
         }
 
+        /// <summary>A click as the player delivers it: none to a button whose isEnabled is off.</summary>
         protected static void Click(string path)
         {
-            Find(path).SendMessage("OnClick");
+            UIButton button = Find(path).GetComponent<UIButton>();
+            if (button == null || button.isEnabled) Find(path).SendMessage("OnClick");
         }
 
         protected static void Type(string path, string text)

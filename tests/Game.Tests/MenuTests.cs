@@ -146,9 +146,15 @@ namespace Tests
             Click("MBRootLogin/dialog_modeselect/Button_offline");
             Click("UIMessageBoxRoot/dialog_messagebox/Button_confirm");
             Until(() => Shown("UINavigationPageRoot/dialog_navigationPage") && Rows(Left + "listDynamic_left").Count > 0);
+            // A greyed button takes no click.
             foreach (string group in new[] { "level/Button_level", "shop/Button_shop", "rank/Button_rank", "activity/Button_activity" })
+            {
                 Assert.False(Find(Nav + "ctrlgroup_" + group).GetComponent<UIButton>().enabled);
+                Click(Nav + "ctrlgroup_" + group);
+            }
             Assert.True(Shown(Nav + "ctrlgroup_shop/Sprite (chinese_login_sprite_b13)_disable"));
+            Frames(5);
+            Assert.True(OnlineScreensShown().TrueForAll(shown => !shown));
             Assert.True(Find(Nav + "ctrlgroup_new/Button_roomList").GetComponent<UIButton>().enabled);
             Assert.False(Shown(Top + "Button_liveness"));
             Assert.Equal(new[] { "Career", "Help", "Feedback", "Settings" }, Rows(Left + "listDynamic_left").ConvertAll(Label));
