@@ -156,12 +156,14 @@ namespace Data
         }
 
         /// <summary>
-        /// Shows the hall with its character and asks for its rooms, as the world enters it.
+        /// Shows the hall with the role's own character, dressed in its worn items, and asks for its
+        /// rooms, as the world enters it with a role.
         /// </summary>
         public void d()
         {
             c(true);
-            q();
+            a(AvatarPreview.GetDemo(LocalPlayer.GetInstance().uu()));
+            AvatarPreview.LoadDefaultDemo();
             QueryRooms();
         }
 
