@@ -250,8 +250,12 @@ namespace Tests
             {
                 Application.dataPath = Path.Combine(data, "assets");
                 DownloadPaths.UpdateUrl = "file://" + update;
+                // As at a start of the program, no world is entered yet while the update info loads.
+                typeof(GameWorld).GetField("_host", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
                 new GameObject("Game").AddComponent<global::Game>();
                 Until(() => Shown("UIUpdateInfoRoot/dialog_updateinfo"));
+                Frames(5);
+                Assert.DoesNotContain("Exception", log.ToString());
                 Assert.Equal("The main menu, the navigation page, tasks and VIP awards.", Text("UIUpdateInfoRoot/dialog_updateinfo/Label_content"));
                 Assert.False(Shown("MBRootLogin/dialog_modeselect"));
                 Click("UIUpdateInfoRoot/dialog_updateinfo/Button_close");

@@ -104,6 +104,16 @@ namespace App.Transforms
         }
 
         /// <summary>
+        /// The type of the world entered last; None before the first one (the update info shows
+        /// before the login).
+        /// </summary>
+        private static Metadata.WorldType CurrentWorldType()
+        {
+            GameWorld world = GameWorld.GetWorldHost();
+            return world == null ? Metadata.WorldType.None : world.GetWorldType();
+        }
+
+        /// <summary>
         /// Assembles a screen whose package is already registered. A root that is active and has no
         /// parent is reused rather than loaded a second time.
         /// </summary>
@@ -132,9 +142,9 @@ namespace App.Transforms
             Application.LoadLevelAdditive(levelName);
             // The world type is sampled before yielding. If it changes while the scene assembles,
             // the new root belongs to a world that is gone, so it is destroyed and unregistered.
-            Metadata.WorldType worldType = GameWorld.GetWorldHost().GetWorldType();
+            Metadata.WorldType worldType = CurrentWorldType();
             yield return Game.StartCoroutine(YYYY.b(levelName));
-            if (GameWorld.GetWorldHost().GetWorldType() != worldType)
+            if (CurrentWorldType() != worldType)
             {
                 if (UIRootObjectMananger.ContainsKey(levelName))
                 {
