@@ -1,3 +1,4 @@
+using System.Linq;
 using App.Avatars;
 using Chat;
 using Data;
@@ -85,6 +86,7 @@ namespace Tests
             Role role = server.State.AddRole(7, "Yui Sky");
             role.Gender = 1;
             role.Equipment.AddRange(new[] { 3101, 3103 });
+            role.Put(new Item { Id = 1004, Count = 2 });
             StartGame();
             LogIn("cat", "pw");
             Until(() => Shown("UIWaitHallRoot/dialog_hall") && !MBLoadingUIRoot.Instance.Opened);
@@ -94,6 +96,20 @@ namespace Tests
             Assert.Equal("Yui Sky", me.GetPlayerName());
             Assert.Equal(Metadata.Gender.Female, me.uu());
             Assert.Equal(3103, me.NN().GetSlot(3).ID);
+
+            // The hall's character is the role's own, dressed in its worn items, as after a creation.
+            CharacterDisplay hall = UIControllerProvider.GetWaitHallController().s();
+            Assert.Same(AvatarPreview.GetDemo(Metadata.Gender.Female), hall);
+            Until(() => hall.CharacterModel != null);
+            Assert.Equal(3103, hall.Character.GetSlot(3).ID);
+            Assert.Equal(3101, hall.Character.GetSlot(2).ID);
+
+            // The bag opens on it and lists the role's items (the main menu's second row).
+            Until(() => Find("UIMainMenuRoot/dialog_limitGameTypesBar/listDynamic_left/item_left(Clone)") != null);
+            Find("UIMainMenuRoot/dialog_limitGameTypesBar/listDynamic_left").transform.Cast<Transform>()
+                .Where(row => row.gameObject.activeSelf).ElementAt(1).Find("Image Button").SendMessage("OnClick");
+            Until(() => Shown("UIDlgItemBag/dialog_itembag/List_item/item_itemInfo(Clone)/slot0"));
+            Assert.Equal("Rose", Text("UIDlgItemBag/dialog_itembag/List_item/item_itemInfo(Clone)/slot0/Label_name"));
         }
     }
 }
