@@ -93,6 +93,8 @@ namespace Tests
             EnterWith(300, 20, 5, Made(1004, 2, 1), Made(1101, 1, 2), Made(1006, 1, 3), Made(1005, 1, 4, expire: 1000));
             UntilSlots("Party hat, Starter gift bag, Rose x2");
             Assert.Equal("20/5/300", Money());
+            // No item is chosen yet, so none of an item's actions is offered.
+            Assert.DoesNotContain(new[] { "Button_use", "Button_sell", "Button_renew" }, button => Shown(Bag + "/" + button));
             Assert.Equal(13, Inventory.InventoryManager.GetBackpackItemsByID(1004).Single().PosInInventory);
 
             List<Transform> tabs = Find(Bag + "/List_category").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToList();
