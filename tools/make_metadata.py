@@ -7,7 +7,8 @@
 Each source is a JSON list of records. A record is an object whose "type" names the class; its
 other keys are that class's fields in the order the class loads them (base part first). The
 output is the gzip of the records as .NET's BinaryReader reads them: the type name, then each
-field. Strings are a 7-bit encoded length and UTF-8 bytes, booleans one byte, integers 32-bit
+field; a key that starts with "server_" is the server stand-in's alone (what an item sells for) and
+is not written. Strings are a 7-bit encoded length and UTF-8 bytes, booleans one byte, integers 32-bit
 little-endian, numbers written with a decimal point 32-bit floats, {"double": n} a 64-bit float; a list is a 32-bit count and
 its elements; an object is a nested record's fields. A config's base part is its optional
 "name": a boolean, then the name when it is there.
@@ -51,7 +52,7 @@ def value(v):
 
 
 def record(rec, is_config):
-    rec = dict(rec)
+    rec = {key: v for key, v in rec.items() if not key.startswith("server_")}
     out = string(rec.pop("type"))
     if is_config:
         name = rec.pop("name", None)

@@ -253,7 +253,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>Sells count units of the item at pos, if its template lets it be sold; what they brought, or -1.</summary>
+        /// <summary>Sells count units of the item at pos, if its template lets it be sold, for its template's worth; what they brought, or -1.</summary>
         private static int Sell(Session session, int pos, int count)
         {
             Item item = ItemAt(session.Role, pos);
@@ -261,7 +261,7 @@ namespace GameServer
             {
                 return -1;
             }
-            int earned = item.Price * count;
+            int earned = TemplateInt(item.Id, "server_sell_price") * count;
             session.Role.Money[item.CurrencyType] = session.Role.GetMoney(item.CurrencyType) + earned;
             Take(session, pos, count);
             return earned;
@@ -380,7 +380,7 @@ namespace GameServer
             Role receiver = State.FindRole(request.receiver_name.getString());
             bool ok = item != null && receiver != null && receiver != session.Role
                 && request.count > 0 && request.count <= item.Count
-                && receiver.Put(new Item { Id = item.Id, Count = (int)request.count, Price = item.Price, CurrencyType = item.CurrencyType }) >= 0;
+                && receiver.Put(new Item { Id = item.Id, Count = (int)request.count, CurrencyType = item.CurrencyType }) >= 0;
             if (ok)
             {
                 item.Count -= (int)request.count;

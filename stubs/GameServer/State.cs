@@ -152,8 +152,7 @@ namespace GameServer
         /// <summary>Template id.</summary>
         public int Id;
         public int Count = 1;
-        /// <summary>What one unit sells for, and in which currency.</summary>
-        public int Price;
+        /// <summary>The currency a sale pays in (its worth is the template's server_sell_price).</summary>
         public sbyte CurrencyType;
         /// <summary>Seconds of server time; an expire date of -1 never expires.</summary>
         public int CreateDate;

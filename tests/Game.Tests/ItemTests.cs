@@ -82,9 +82,9 @@ namespace Tests
             Click(Bag + "/" + action);
         }
 
-        static Item Made(int id, int count = 1, int date = 1, int price = 0, int expire = -1)
+        static Item Made(int id, int count = 1, int date = 1, int expire = -1)
         {
-            return new Item { Id = id, Count = count, CreateDate = date, Price = price, CurrencyType = (sbyte)MoneyType.GameCoin, ExpireDate = expire };
+            return new Item { Id = id, Count = count, CreateDate = date, CurrencyType = (sbyte)MoneyType.GameCoin, ExpireDate = expire };
         }
 
         [Fact]
@@ -105,7 +105,7 @@ namespace Tests
         [Fact]
         public void ItemsAreUsedOneOrACountAtATimeAndSoldOneOrSeveralForTheirPrice()
         {
-            EnterWith(0, 0, 0, Made(1004, 3, 1, price: 10), Made(1005, 1, 2, price: 7), Made(1002, 5, 3, price: 2));
+            EnterWith(0, 0, 0, Made(1004, 3, 1), Made(1005, 1, 2), Made(1002, 5, 3));
             UntilSlots("Energy drink x5, Lucky star, Rose x3");
 
             OnNewest("Button_use");

@@ -56,7 +56,7 @@ namespace Tests
         [Fact]
         public void AReplyReachesTheHandlersOnTheMainThreadByPriority()
         {
-            server.State.AddRole(7, "Mei").Items[2] = new Item { Id = 1004, Count = 3, Price = 20, CurrencyType = 1 };
+            server.State.AddRole(7, "Mei").Items[2] = new Item { Id = 1004, Count = 3, CurrencyType = 1 };
             int mainThread = Thread.CurrentThread.ManagedThreadId;
             List<string> calls = new List<string>();
             ItemSell_Re reply = null;
@@ -80,7 +80,7 @@ namespace Tests
 
             Until(() => { ActiveIO.Dispatch(); return reply != null; });
             Assert.Equal(new[] { "high", "medium" }, calls);
-            Assert.Equal(new object[] { 0, 1004, (sbyte)1, 60 }, new object[] { reply.retcode, reply.id, reply.currency_type, reply.currency });
+            Assert.Equal(new object[] { 0, 1004, (sbyte)1, 30 }, new object[] { reply.retcode, reply.id, reply.currency_type, reply.currency });
         }
 
         [Fact]
