@@ -326,13 +326,19 @@ namespace GameServer
                 : !Pay(session.Role, (MoneyType)request.currency_type, prices[request.slot]) ? NotEnoughMoney : 0;
             if (retcode == 0)
             {
-                item.ExpireDate = Math.Max(item.ExpireDate, Now()) + (request.slot == 0 ? 7 : 30) * 24 * 3600;
+                item.ExpireDate = Math.Max(item.ExpireDate, Now()) + Term(request.slot);
             }
             session.Send(new ItemRecharge_Re { retcode = retcode, pos = request.pos, expire_date = item == null ? 0 : item.ExpireDate });
             if (retcode == 0)
             {
                 SendMoney(session);
             }
+        }
+
+        /// <summary>The time a price slot buys: slot 0 a week, the others a month.</summary>
+        private static int Term(int slot)
+        {
+            return (slot == 0 ? 7 : 30) * 24 * 3600;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 // Stand-in for the game server: the answers to the shop's purchases and gifts, priced by the shipped
 // shop entries (the ShopItemTemplate records of assets/metadata/templates/all.json) and paid from the
-// role's money; a purchase is followed by the item notice and the money notices.
+// role's money; a purchase is followed by the item notice and the money notices. A piece bought lasts the
+// time its price slot buys, as a renewal does.
 using LANRAREL;
 using LANRAREL.Common;
 using LANRAREL.Rpcdata;
@@ -23,6 +24,12 @@ namespace GameServer
             return detail.count <= 0 || detail.slot >= prices.Count ? -1 : prices[detail.slot] * detail.count;
         }
 
+        /// <summary>What the purchase gives: the entry's item, lasting the time its price slot buys.</summary>
+        private static Item Bought(ShoppingDetail detail)
+        {
+            return new Item { Id = TemplateInt(detail.gshop_idx, "item_id"), Count = detail.count, CreateDate = Now(), ExpireDate = Now() + Term(detail.slot) };
+        }
+
         /// <summary>
         /// Buys count of the entry in its currency (all cash: the bound cash first): the item and money
         /// notices, then the answer; refused when no entry prices it, the backpack is full or the money
@@ -37,7 +44,7 @@ namespace GameServer
                 : !Pay(role, (MoneyType)TemplateInt(detail.gshop_idx, "money_type"), price) ? NotEnoughMoney : 0;
             if (retcode == 0)
             {
-                Give(session, new Item { Id = TemplateInt(detail.gshop_idx, "item_id"), Count = detail.count, CreateDate = Now() });
+                Give(session, Bought(detail));
                 SendMoney(session);
             }
             session.Send(new ItemShopping_Re { retcode = retcode, gshop_idx = detail.gshop_idx });
@@ -75,7 +82,7 @@ namespace GameServer
                 Pay(role, MoneyType.GameCoin, coins);
                 foreach (ShoppingDetail detail in request.details)
                 {
-                    receiver.Put(new Item { Id = TemplateInt(detail.gshop_idx, "item_id"), Count = detail.count, CreateDate = Now() });
+                    receiver.Put(Bought(detail));
                 }
                 Deliver(receiver, new Mail(), false);
                 if (cash + coins > 0)

@@ -41,10 +41,10 @@ namespace Tests
         }
 
         /// <summary>The main menu's Shop row, which opens the shop or closes it.</summary>
-        static void ClickMenuShop()
+        static void ClickMenuShop(string row = "Shop")
         {
-            Rows(Menu + "listDynamic_left").Select(row => row.transform.Find("Image Button").gameObject)
-                .First(button => button.transform.Find("Label").GetComponent<UILabel>().text == "Shop").SendMessage("OnClick");
+            Rows(Menu + "listDynamic_left").Select(button => button.transform.Find("Image Button").gameObject)
+                .First(button => button.transform.Find("Label").GetComponent<UILabel>().text == row).SendMessage("OnClick");
         }
 
         /// <summary>The rows of a list, in its order, as the player's "path#n" names them.</summary>
@@ -211,6 +211,42 @@ namespace Tests
             Wait(() => Money().SequenceEqual(new[] { 30, 30, 900 }));
             Assert.Equal(new[] { 3112, 3113 }, server.State.Roles[90].Items.Values.Select(item => item.Id));
             Assert.Single(server.State.Roles[90].UserMails);
+        }
+
+        [Fact]
+        public void APieceBoughtLastsTheWeekItsPriceBuysAndTheBagRenewsItUnlessTheMoneyIsShort()
+        {
+            const string Bag = "UIDlgItemBag/dialog_itembag/", Renew = "UIItemRenewDlg/dialog_renew/";
+            OpenShop();
+            OpenCartWith("Ponytail");
+            Click(Cart + "Button_buy");
+            Answer("Bought. The items are in your bag.");
+            Wait(() => Money().SequenceEqual(new[] { 50, 5, 1000 }));
+            GameServer.Item piece = server.State.Roles.Values.Single().Items.Values.Single();
+            Assert.Equal(7 * 86400, piece.ExpireDate - piece.CreateDate);
+
+            Click(Cart + "Button_close");
+            ClickMenuShop();
+            ClickMenuShop("Bag");
+            Until(() => Shown(Bag + "List_item/item_itemInfo(Clone)/slot0"));
+            Click(Bag + "List_item/item_itemInfo(Clone)/slot0");
+            Until(() => Shown(Bag + "Button_renew"));
+            Click(Bag + "Button_renew");
+            Until(() => Shown(Renew + "Label_price"));
+            Assert.Equal("25/55", Text(Renew + "Label_price") + "/" + Text(Renew + "Label_money"));
+            Click(Renew + "Button_confirm");
+            Wait(() => Money().SequenceEqual(new[] { 30, 0, 1000 }));
+            Assert.Equal(14 * 86400, piece.ExpireDate - piece.CreateDate);
+
+            Click(Bag + "List_item/item_itemInfo(Clone)/slot0");
+            Until(() => Shown(Bag + "Button_renew"));
+            Click(Bag + "Button_renew");
+            Until(() => Shown(Renew + "Label_price"));
+            Click(Renew + "Button_credit");
+            Assert.True(Shown(Renew + "Label_notEnough"));
+            Click(Renew + "Button_confirm");
+            Answer("Not enough money.");
+            Assert.Equal(new[] { 30, 0, 1000 }, Money());
         }
 
         [Fact]
