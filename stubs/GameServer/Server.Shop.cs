@@ -2,6 +2,7 @@
 // shop entries (the ShopItemTemplate records of assets/metadata/templates/all.json) and paid from the
 // role's money; a purchase is followed by the item notice and the money notices. A piece bought lasts the
 // time its price slot buys, as a renewal does.
+using System.Linq;
 using LANRAREL;
 using LANRAREL.Common;
 using LANRAREL.Rpcdata;
@@ -53,7 +54,8 @@ namespace GameServer
         /// <summary>
         /// A gift bought in the shop for the role named receiver_name: the giver pays the whole of it,
         /// in game coins what is priced so and in cash the rest (bound cash is not given), the items go
-        /// to the receiver and a mail in the receiver's players' mailbox tells of them.
+        /// to the receiver (announced to his game when he plays) and a mail in the receiver's players' mailbox
+        /// tells of them.
         /// </summary>
         private void OnItemShoppingSend(Session session, ItemShoppingSend request)
         {
@@ -80,9 +82,17 @@ namespace GameServer
             {
                 Pay(role, MoneyType.R, cash);
                 Pay(role, MoneyType.GameCoin, coins);
+                Session online = SessionsOf(r => r == receiver).FirstOrDefault();
                 foreach (ShoppingDetail detail in request.details)
                 {
-                    receiver.Put(Bought(detail));
+                    if (online != null)
+                    {
+                        Give(online, Bought(detail));
+                    }
+                    else
+                    {
+                        receiver.Put(Bought(detail));
+                    }
                 }
                 Deliver(receiver, new Mail(), false);
                 if (cash + coins > 0)
