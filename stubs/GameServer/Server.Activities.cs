@@ -18,6 +18,9 @@ namespace GameServer
             Answer<LevelUpRewardObtain>(LevelUpRewardObtain.COMMAND_TYPE, OnLevelUpRewardObtain);
         }
 
+        /// <summary>The retcode of a second claim of the web-touch gift: the text of system message 7001.</summary>
+        public const int AlreadyClaimed = 7001;
+
         /// <summary>The game coins the award of a level reached gives.</summary>
         public const int LevelAwardCoins = 100;
 
@@ -55,7 +58,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>The web-touch award, once a role: the game coins its template's award counts.</summary>
+        /// <summary>The web-touch award, once a role: the game coins its template's award counts; a second claim is refused.</summary>
         private void OnWebTouchGetReward(Session session, WebTouchGetReward request)
         {
             foreach (KeyValuePair<int, string> activity in ActivityTemplates())
@@ -70,7 +73,7 @@ namespace GameServer
                 SendMoney(session);
                 return;
             }
-            session.Send(new WebTouchGetReward_Re { retcode = Failed });
+            session.Send(new WebTouchGetReward_Re { retcode = AlreadyClaimed });
         }
 
         /// <summary>The award of the level at that index of the level-up activity, once the role reached it: its coins, once.</summary>

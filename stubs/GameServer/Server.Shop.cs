@@ -12,6 +12,13 @@ namespace GameServer
 {
     public partial class Server
     {
+        /// <summary>The retcode of a gift to a name no role holds: the text of system message 4019.</summary>
+        public const int NoSuchRole = 4019;
+        /// <summary>The retcode of a gift to the giver: the text of system message 4020.</summary>
+        public const int GiftToSelf = 4020;
+        /// <summary>The retcode of a gift of what no shop entry prices: the text of system message 4021.</summary>
+        public const int NotSold = 4021;
+
         private void AddShopAnswers()
         {
             Answer<ItemShopping>(ItemShopping.COMMAND_TYPE, OnItemShopping);
@@ -76,7 +83,7 @@ namespace GameServer
                     cash += price;
                 }
             }
-            int retcode = role == null || receiver == null || receiver == role || !priced ? Failed
+            int retcode = role == null ? Failed : receiver == null ? NoSuchRole : receiver == role ? GiftToSelf : !priced ? NotSold
                 : role.GetMoney((int)MoneyType.R) < cash || role.GetMoney((int)MoneyType.GameCoin) < coins ? NotEnoughMoney : 0;
             if (retcode == 0)
             {

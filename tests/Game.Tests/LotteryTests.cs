@@ -81,8 +81,12 @@ namespace Tests
             UIControllerProvider.GetActivityMainController().c();
             Until(() => Shown("UIActivityMainDlg/dialog_activity") && Text(List).Contains("claimable"));
             Assert.Equal("Web visit gift: claimable, 100 coins x100 claimable\nLevel gifts: not yet\n", Text(List));
+            // Clicked twice before the answer, the second claim is refused as such.
+            Click("UIActivityMainDlg/dialog_activity/Button_claim");
             Click("UIActivityMainDlg/dialog_activity/Button_claim");
             Until(() => MessageShown("Web visit gift: you got 100 coins."));
+            Click("UIMessageBoxRoot/dialog_messagebox/Button_confirm");
+            Until(() => MessageShown("You have already claimed this gift."));
             Assert.Equal("Web visit gift: claimed, 100 coins x100 claimed\nLevel gifts: not yet\n", Text(List));
             Click("UIActivityMainDlg/dialog_activity/Button_claim");
             Click("UIActivityMainDlg/dialog_activity/Button_close");

@@ -199,7 +199,7 @@ namespace Tests
             Type("UIGiveDlg/dialog_give/Input_friendName", "Nobody");
             Click("UIGiveDlg/dialog_give/Button_confirm");
             Answer("Items priced in bound cash are paid in cash when given. Send them?");
-            Answer("The server is busy.");
+            Answer("No role has that name.");
             Assert.False(Shown("UIGiveDlg/dialog_give"));
 
             Click(Cart + "Button_give");
