@@ -58,6 +58,13 @@ namespace Tests
             Click(Machine + "/Button_start");
             Until(() => Shown("UIMessageBoxRoot/dialog_messagebox"));
             Assert.Equal("You have no ticket left.\nBuy these items?", Text("UIMessageBoxRoot/dialog_messagebox/Label_content"));
+            // Its buy-one sells a ticket in the quick buy, for game coins.
+            Click("UIMessageBoxRoot/dialog_messagebox/Button_confirm");
+            Until(() => Shown("UIFastBuyDlg/dialog_fastbuy"));
+            Assert.Equal("Slot ticket", Text("UIFastBuyDlg/dialog_fastbuy/Label_name"));
+            Click("UIFastBuyDlg/dialog_fastbuy/Button_confirm");
+            Until(() => MessageShown("Bought. The items are in your bag.") && InventoryManager.CountValidByID(1201) == 1);
+            Assert.Equal(900, App.Avatars.LocalPlayer.GetInstance().GetMoneyGameCoin());
         }
 
         [Fact]

@@ -97,7 +97,7 @@ namespace Tests
         public void TheShopShowsItsTabsAndTheGendersItemsAndTheTriedOnItemIsWornAndInTheCart()
         {
             OpenShop();
-            Assert.Equal(new[] { "Party hat", "Red dress", "Pink skirt", "White sandals", "Ponytail", "Gold gown", "Rename card" }, Names(Shop + "list_item"));
+            Assert.Equal(new[] { "Slot ticket", "Party hat", "Red dress", "Pink skirt", "White sandals", "Ponytail", "Gold gown", "Rename card" }, Names(Shop + "list_item"));
             Assert.Equal(new[] { "50", "30", "1000" }, new[] { Text(Shop + "subdialog_R_golden/Label_coin_RGolden_value"),
                 Text(Shop + "subdialog_R_blue/Label_coin_RBlue_value"), Text(Shop + "subdialog_G/Label_coin_G_value") });
 
