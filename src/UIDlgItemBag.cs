@@ -42,7 +42,7 @@ public class UIDlgItemBag : MBDlgBase
         GetEventHandler("Button_renew").onClick = delegate(GameObject go) { ContextMenu().Renew(); };
         EventDialogHide = delegate(MBDlgBase dlg)
         {
-            NGUITools.SetActive(_contextMenu, false);
+            HideContextMenu();
             controller.CloseBag();
         };
     }
@@ -66,9 +66,15 @@ public class UIDlgItemBag : MBDlgBase
         NGUITools.SetActive(_contextMenu, true);
     }
 
+    /// <summary>
+    /// Closes the context menu with its actions, which stand beside it in the dialog.
+    /// </summary>
     public void HideContextMenu()
     {
         NGUITools.SetActive(_contextMenu, false);
+        NGUITools.SetActive(_buttonUse, false);
+        NGUITools.SetActive(_buttonSell, false);
+        NGUITools.SetActive(_buttonRenew, false);
     }
 
     private static ItemContextMenuController ContextMenu()

@@ -118,6 +118,7 @@ namespace Tests
 
             OnNewest("Button_sell");
             Until(() => Slots() == "Lucky star, Rose x3" && Money() == "0/0/4");
+            Assert.False(Shown(Bag + "/Button_sell"));
 
             Click(Bag + "/Button_batchSell");
             Until(() => Shown("UIItemSelectDlg/dialog_itemselect"));
