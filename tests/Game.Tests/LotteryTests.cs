@@ -63,7 +63,7 @@ namespace Tests
             Until(() => Shown("UIFastBuyDlg/dialog_fastbuy"));
             Assert.Equal("Slot ticket", Text("UIFastBuyDlg/dialog_fastbuy/Label_name"));
             Click("UIFastBuyDlg/dialog_fastbuy/Button_confirm");
-            Until(() => MessageShown("Bought. The items are in your bag.") && InventoryManager.CountValidByID(1201) == 1);
+            Until(() => MessageShown("Bought. The items are in your bag.") && Text(Machine + "/Label_number") == "1");
             Assert.Equal(900, App.Avatars.LocalPlayer.GetInstance().GetMoneyGameCoin());
         }
 

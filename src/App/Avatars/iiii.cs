@@ -39,8 +39,9 @@ namespace Data
         {
             requested = true;
             MessageDispatcher.AddCommandHandler("iiii", InventoryGet_Re.COMMAND_TYPE, MessageDispatcher.BaseLimit, OnInventory);
-            MessageDispatcher.AddCommandHandler("iiii", ItemObstainNotify.COMMAND_TYPE, MessageDispatcher.BaseLimit, OnItemObtained);
-            MessageDispatcher.AddCommandHandler("iiii", ItemUseNotify.COMMAND_TYPE, MessageDispatcher.BaseLimit, OnItemUsed);
+            // The bag takes an item notice before the screens that count from it (the slot machine's, at 3000).
+            MessageDispatcher.AddCommandHandler("iiii", ItemObstainNotify.COMMAND_TYPE, MessageDispatcher.LargeLimit, OnItemObtained);
+            MessageDispatcher.AddCommandHandler("iiii", ItemUseNotify.COMMAND_TYPE, MessageDispatcher.LargeLimit, OnItemUsed);
             MessageDispatcher.AddCommandHandler("iiii", ItemExpireNotify.COMMAND_TYPE, MessageDispatcher.BaseLimit, OnItemExpired);
             MessageDispatcher.AddCommandHandler("iiii", InventoryEnlarge_Re.COMMAND_TYPE, MessageDispatcher.BaseLimit, OnEnlarged);
             MessageDispatcher.AddCommandHandler("iiii", ItemSell_Re.COMMAND_TYPE, MessageDispatcher.BaseLimit, OnSold);
