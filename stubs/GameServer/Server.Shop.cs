@@ -1,6 +1,8 @@
 // Stand-in for the game server: the answers to the shop's purchases and gifts, priced by the shipped
 // shop entries (the ShopItemTemplate records of assets/metadata/templates/all.json) and paid from the
-// role's money; a purchase is followed by the item notice and the money notices.
+// role's money; a purchase is followed by the item notice and the money notices. A piece bought lasts the
+// time its price slot buys, as a renewal does.
+using System.Linq;
 using LANRAREL;
 using LANRAREL.Common;
 using LANRAREL.Rpcdata;
@@ -10,6 +12,13 @@ namespace GameServer
 {
     public partial class Server
     {
+        /// <summary>The retcode of a gift to a name no role holds: the text of system message 4019.</summary>
+        public const int NoSuchRole = 4019;
+        /// <summary>The retcode of a gift to the giver: the text of system message 4020.</summary>
+        public const int GiftToSelf = 4020;
+        /// <summary>The retcode of a gift of what no shop entry prices: the text of system message 4021.</summary>
+        public const int NotSold = 4021;
+
         private void AddShopAnswers()
         {
             Answer<ItemShopping>(ItemShopping.COMMAND_TYPE, OnItemShopping);
@@ -21,6 +30,12 @@ namespace GameServer
         {
             System.Collections.Generic.List<int> prices = TemplateInts(detail.gshop_idx, "prices");
             return detail.count <= 0 || detail.slot >= prices.Count ? -1 : prices[detail.slot] * detail.count;
+        }
+
+        /// <summary>What the purchase gives: the entry's item, lasting the time its price slot buys.</summary>
+        private static Item Bought(ShoppingDetail detail)
+        {
+            return new Item { Id = TemplateInt(detail.gshop_idx, "item_id"), Count = detail.count, CreateDate = Now(), ExpireDate = Now() + Term(detail.slot) };
         }
 
         /// <summary>
@@ -37,7 +52,7 @@ namespace GameServer
                 : !Pay(role, (MoneyType)TemplateInt(detail.gshop_idx, "money_type"), price) ? NotEnoughMoney : 0;
             if (retcode == 0)
             {
-                Give(session, new Item { Id = TemplateInt(detail.gshop_idx, "item_id"), Count = detail.count, CreateDate = Now() });
+                Give(session, Bought(detail));
                 SendMoney(session);
             }
             session.Send(new ItemShopping_Re { retcode = retcode, gshop_idx = detail.gshop_idx });
@@ -46,7 +61,8 @@ namespace GameServer
         /// <summary>
         /// A gift bought in the shop for the role named receiver_name: the giver pays the whole of it,
         /// in game coins what is priced so and in cash the rest (bound cash is not given), the items go
-        /// to the receiver and a mail in the receiver's players' mailbox tells of them.
+        /// to the receiver (announced to his game when he plays) and a mail in the receiver's players' mailbox
+        /// tells of them.
         /// </summary>
         private void OnItemShoppingSend(Session session, ItemShoppingSend request)
         {
@@ -67,15 +83,23 @@ namespace GameServer
                     cash += price;
                 }
             }
-            int retcode = role == null || receiver == null || receiver == role || !priced ? Failed
+            int retcode = role == null ? Failed : receiver == null ? NoSuchRole : receiver == role ? GiftToSelf : !priced ? NotSold
                 : role.GetMoney((int)MoneyType.R) < cash || role.GetMoney((int)MoneyType.GameCoin) < coins ? NotEnoughMoney : 0;
             if (retcode == 0)
             {
                 Pay(role, MoneyType.R, cash);
                 Pay(role, MoneyType.GameCoin, coins);
+                Session online = SessionsOf(r => r == receiver).FirstOrDefault();
                 foreach (ShoppingDetail detail in request.details)
                 {
-                    receiver.Put(new Item { Id = TemplateInt(detail.gshop_idx, "item_id"), Count = detail.count, CreateDate = Now() });
+                    if (online != null)
+                    {
+                        Give(online, Bought(detail));
+                    }
+                    else
+                    {
+                        receiver.Put(Bought(detail));
+                    }
                 }
                 Deliver(receiver, new Mail(), false);
                 if (cash + coins > 0)

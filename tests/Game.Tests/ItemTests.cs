@@ -82,9 +82,9 @@ namespace Tests
             Click(Bag + "/" + action);
         }
 
-        static Item Made(int id, int count = 1, int date = 1, int price = 0, int expire = -1)
+        static Item Made(int id, int count = 1, int date = 1, int expire = -1)
         {
-            return new Item { Id = id, Count = count, CreateDate = date, Price = price, CurrencyType = (sbyte)MoneyType.GameCoin, ExpireDate = expire };
+            return new Item { Id = id, Count = count, CreateDate = date, CurrencyType = (sbyte)MoneyType.GameCoin, ExpireDate = expire };
         }
 
         [Fact]
@@ -93,6 +93,8 @@ namespace Tests
             EnterWith(300, 20, 5, Made(1004, 2, 1), Made(1101, 1, 2), Made(1006, 1, 3), Made(1005, 1, 4, expire: 1000));
             UntilSlots("Party hat, Starter gift bag, Rose x2");
             Assert.Equal("20/5/300", Money());
+            // No item is chosen yet, so none of an item's actions is offered.
+            Assert.DoesNotContain(new[] { "Button_use", "Button_sell", "Button_renew" }, button => Shown(Bag + "/" + button));
             Assert.Equal(13, Inventory.InventoryManager.GetBackpackItemsByID(1004).Single().PosInInventory);
 
             List<Transform> tabs = Find(Bag + "/List_category").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToList();
@@ -103,7 +105,7 @@ namespace Tests
         [Fact]
         public void ItemsAreUsedOneOrACountAtATimeAndSoldOneOrSeveralForTheirPrice()
         {
-            EnterWith(0, 0, 0, Made(1004, 3, 1, price: 10), Made(1005, 1, 2, price: 7), Made(1002, 5, 3, price: 2));
+            EnterWith(0, 0, 0, Made(1004, 3, 1), Made(1005, 1, 2), Made(1002, 5, 3));
             UntilSlots("Energy drink x5, Lucky star, Rose x3");
 
             OnNewest("Button_use");
@@ -116,6 +118,7 @@ namespace Tests
 
             OnNewest("Button_sell");
             Until(() => Slots() == "Lucky star, Rose x3" && Money() == "0/0/4");
+            Assert.False(Shown(Bag + "/Button_sell"));
 
             Click(Bag + "/Button_batchSell");
             Until(() => Shown("UIItemSelectDlg/dialog_itemselect"));

@@ -58,6 +58,13 @@ namespace Tests
             Click(Machine + "/Button_start");
             Until(() => Shown("UIMessageBoxRoot/dialog_messagebox"));
             Assert.Equal("You have no ticket left.\nBuy these items?", Text("UIMessageBoxRoot/dialog_messagebox/Label_content"));
+            // Its buy-one sells a ticket in the quick buy, for game coins.
+            Click("UIMessageBoxRoot/dialog_messagebox/Button_confirm");
+            Until(() => Shown("UIFastBuyDlg/dialog_fastbuy"));
+            Assert.Equal("Slot ticket", Text("UIFastBuyDlg/dialog_fastbuy/Label_name"));
+            Click("UIFastBuyDlg/dialog_fastbuy/Button_confirm");
+            Until(() => MessageShown("Bought. The items are in your bag.") && Text(Machine + "/Label_number") == "1");
+            Assert.Equal(900, App.Avatars.LocalPlayer.GetInstance().GetMoneyGameCoin());
         }
 
         [Fact]
@@ -79,8 +86,12 @@ namespace Tests
             UIControllerProvider.GetActivityMainController().c();
             Until(() => Shown("UIActivityMainDlg/dialog_activity") && Text(List).Contains("claimable"));
             Assert.Equal("Web visit gift: claimable, 100 coins x100 claimable\nLevel gifts: not yet\n", Text(List));
+            // Clicked twice before the answer, the second claim is refused as such.
+            Click("UIActivityMainDlg/dialog_activity/Button_claim");
             Click("UIActivityMainDlg/dialog_activity/Button_claim");
             Until(() => MessageShown("Web visit gift: you got 100 coins."));
+            Click("UIMessageBoxRoot/dialog_messagebox/Button_confirm");
+            Until(() => MessageShown("You have already claimed this gift."));
             Assert.Equal("Web visit gift: claimed, 100 coins x100 claimed\nLevel gifts: not yet\n", Text(List));
             Click("UIActivityMainDlg/dialog_activity/Button_claim");
             Click("UIActivityMainDlg/dialog_activity/Button_close");

@@ -41,10 +41,10 @@ namespace Tests
         }
 
         /// <summary>The main menu's Shop row, which opens the shop or closes it.</summary>
-        static void ClickMenuShop()
+        static void ClickMenuShop(string row = "Shop")
         {
-            Rows(Menu + "listDynamic_left").Select(row => row.transform.Find("Image Button").gameObject)
-                .First(button => button.transform.Find("Label").GetComponent<UILabel>().text == "Shop").SendMessage("OnClick");
+            Rows(Menu + "listDynamic_left").Select(button => button.transform.Find("Image Button").gameObject)
+                .First(button => button.transform.Find("Label").GetComponent<UILabel>().text == row).SendMessage("OnClick");
         }
 
         /// <summary>The rows of a list, in its order, as the player's "path#n" names them.</summary>
@@ -97,7 +97,7 @@ namespace Tests
         public void TheShopShowsItsTabsAndTheGendersItemsAndTheTriedOnItemIsWornAndInTheCart()
         {
             OpenShop();
-            Assert.Equal(new[] { "Party hat", "Red dress", "Pink skirt", "White sandals", "Ponytail", "Gold gown", "Rename card" }, Names(Shop + "list_item"));
+            Assert.Equal(new[] { "Slot ticket", "Party hat", "Red dress", "Pink skirt", "White sandals", "Ponytail", "Gold gown", "Rename card" }, Names(Shop + "list_item"));
             Assert.Equal(new[] { "50", "30", "1000" }, new[] { Text(Shop + "subdialog_R_golden/Label_coin_RGolden_value"),
                 Text(Shop + "subdialog_R_blue/Label_coin_RBlue_value"), Text(Shop + "subdialog_G/Label_coin_G_value") });
 
@@ -199,7 +199,7 @@ namespace Tests
             Type("UIGiveDlg/dialog_give/Input_friendName", "Nobody");
             Click("UIGiveDlg/dialog_give/Button_confirm");
             Answer("Items priced in bound cash are paid in cash when given. Send them?");
-            Answer("The server is busy.");
+            Answer("No role has that name.");
             Assert.False(Shown("UIGiveDlg/dialog_give"));
 
             Click(Cart + "Button_give");
@@ -211,6 +211,64 @@ namespace Tests
             Wait(() => Money().SequenceEqual(new[] { 30, 30, 900 }));
             Assert.Equal(new[] { 3112, 3113 }, server.State.Roles[90].Items.Values.Select(item => item.Id));
             Assert.Single(server.State.Roles[90].UserMails);
+        }
+
+        [Fact]
+        public void APieceBoughtLastsTheWeekItsPriceBuysAndTheBagRenewsItUnlessTheMoneyIsShort()
+        {
+            const string Bag = "UIDlgItemBag/dialog_itembag/", Renew = "UIItemRenewDlg/dialog_renew/";
+            OpenShop();
+            OpenCartWith("Ponytail");
+            Click(Cart + "Button_buy");
+            Answer("Bought. The items are in your bag.");
+            Wait(() => Money().SequenceEqual(new[] { 50, 5, 1000 }));
+            GameServer.Item piece = server.State.Roles.Values.Single().Items.Values.Single();
+            Assert.Equal(7 * 86400, piece.ExpireDate - piece.CreateDate);
+
+            Click(Cart + "Button_close");
+            ClickMenuShop();
+            ClickMenuShop("Bag");
+            Until(() => Shown(Bag + "List_item/item_itemInfo(Clone)/slot0"));
+            Click(Bag + "List_item/item_itemInfo(Clone)/slot0");
+            Until(() => Shown(Bag + "Button_renew"));
+            Click(Bag + "Button_renew");
+            Until(() => Shown(Renew + "Label_price"));
+            Assert.Equal("25/55", Text(Renew + "Label_price") + "/" + Text(Renew + "Label_money"));
+            Click(Renew + "Button_confirm");
+            Wait(() => Money().SequenceEqual(new[] { 30, 0, 1000 }));
+            Assert.Equal(14 * 86400, piece.ExpireDate - piece.CreateDate);
+
+            Click(Bag + "List_item/item_itemInfo(Clone)/slot0");
+            Until(() => Shown(Bag + "Button_renew"));
+            Click(Bag + "Button_renew");
+            Until(() => Shown(Renew + "Label_price"));
+            Click(Renew + "Button_credit");
+            Assert.True(Shown(Renew + "Label_notEnough"));
+            Click(Renew + "Button_confirm");
+            Answer("Not enough money.");
+            Assert.Equal(new[] { 30, 0, 1000 }, Money());
+        }
+
+        [Fact]
+        public void AGiftToAPlayerOnlineIsInHisBagAtOnce()
+        {
+            StartServer(29000);
+            server.State.AddAccount("bob", "pw").RoleId = 90;
+            server.State.AddRole(90, "Bob Ray").Money[(int)MoneyType.R] = 50;
+            EnterHall("shopper");
+            Wait(() => Money()[2] == 1000);
+            LANRAREL.ItemShoppingSend gift = new LANRAREL.ItemShoppingSend { receiver_name = new LANRAREL.Common.Octets("Ann Lee") };
+            gift.details.Add(new LANRAREL.Rpcdata.ShoppingDetail { gshop_idx = 5101, count = 1 });
+            using (System.Net.Sockets.TcpClient bob = new System.Net.Sockets.TcpClient("127.0.0.1", server.Port))
+            {
+                foreach (LANRAREL.IO.Protocol sent in new LANRAREL.IO.Protocol[] { new LANRAREL.UserLogin { name = new LANRAREL.Common.Octets("bob"), password = new LANRAREL.Common.Octets("pw") }, gift })
+                {
+                    byte[] bytes = new LANRAREL.Common.OctetsStream().marshal(sent).getBytes();
+                    bob.GetStream().Write(bytes, 0, bytes.Length);
+                }
+                Wait(() => InventoryManager.CountValidByID(3111) == 1);
+            }
+            Assert.Equal(20, server.State.Roles[90].GetMoney((int)MoneyType.R));
         }
 
         [Fact]
