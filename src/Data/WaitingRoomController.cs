@@ -28,7 +28,7 @@ namespace Data
         private UIWaitingRoomBuffDlg _buffDlg;
 
         /// <summary>
-        /// The song chosen for the room and its difficulty (a level from 0 to 6, as text).
+        /// The room's song and its difficulty (a level from 0 to 6, as text), as the room's notice tells them.
         /// </summary>
         private string _musicName = string.Empty;
 
@@ -80,8 +80,9 @@ namespace Data
         }
 
         /// <summary>
-        /// The room as it is now: the session takes its scene, mode and zone, the roster its members, and the
-        /// players the ones come in; those gone leave. The first notice of a room builds its screen.
+        /// The room as it is now: the session takes its scene, mode and zone, the screen its song's name and
+        /// difficulty (the song's template), the roster its members, and the players the ones come in; those
+        /// gone leave. The first notice of a room builds its screen.
         /// </summary>
         private bool OnRoomNotify(LANRAREL.Command command)
         {
@@ -92,6 +93,9 @@ namespace Data
                 return true;
             }
             session.SetRoom(room.scene, (Metadata.GameMode)room.mode, (Zone)room.type);
+            Metadata.MusicTemplate music = (Metadata.MusicTemplate)Metadata.Template.GetValue(room.musicid);
+            _musicName = music.name;
+            _musicDifficulty = music.difficulty.ToString();
             List<long> members = new List<long>();
             foreach (LANRAREL.Rpcdata.RoomMemberInfo member in room.members)
             {

@@ -267,10 +267,10 @@ namespace GameServer
             SendToRoom(room, null, notice);
         }
 
-        /// <summary>The room as it is now, to every member.</summary>
+        /// <summary>The room as it is now, to every member: its song is the one it plays (SongOf).</summary>
         private void Notify(Room room)
         {
-            RoomNotify notice = new RoomNotify { roomid = room.Id, type = room.Type, scene = room.Scene, mode = room.Mode, musicid = room.MusicId };
+            RoomNotify notice = new RoomNotify { roomid = room.Id, type = room.Type, scene = room.Scene, mode = room.Mode, musicid = SongOf(room) };
             foreach (Role role in room.Members)
             {
                 RoomMemberInfo member = new RoomMemberInfo { roleid = role.Id, name = new Octets(role.Name), gender = (byte)role.Gender, role = role == room.Owner ? Owner : Dancer, ready = role.Ready, team = role.Team };
