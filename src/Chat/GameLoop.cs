@@ -40,13 +40,14 @@ public class GameLoop : GameWorld
     }
 
     /// <summary>
-    /// Back from the room's dance: the waiting room is the world again, with its players and its screen as
-    /// they were, and the dance's HUD is hidden.
+    /// Back from the room's dance: the play room is left, and the waiting room is the world again, with its
+    /// players and its screen as they were, or as the room's notices told meanwhile.
     /// </summary>
     public static GameLoop Back()
     {
+        PlayRoomWorld.Current().Leave();
         GameLoop world = new GameLoop();
-        Data.UIControllerProvider.GetPlayRoomController().ShowAll(false);
+        Data.UIControllerProvider.GetWaitingRoomController().Back();
         return world;
     }
 

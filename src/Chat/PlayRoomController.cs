@@ -68,6 +68,20 @@ namespace Chat
             yield return Game.StartCoroutine(InterfaceBundle.LoadLevel("UIdanceRoom"));
         }
 
+        /// <summary>
+        /// The HUD goes with the play room: the controller is released and dropped, so that the next round
+        /// makes it again and loads the HUD anew.
+        /// </summary>
+        public void Unload()
+        {
+            if (target != null)
+            {
+                Object.Destroy(target.gameObject);
+            }
+            Release();
+            UIControllerManager.RemoveUIController(this);
+        }
+
         public void ForceEndRecord()
         {
             if (target != null)

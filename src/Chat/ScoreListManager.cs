@@ -95,15 +95,17 @@ namespace Chat
         }
 
         /// <summary>
-        /// The list shows for its wait time or until the player closes it; once it may close (no award
-        /// pending), the play room is left for the waiting room.
+        /// The list shows for its wait time, until the player closes it or until the room's next dance
+        /// starts; once it may close (no award pending), the play room is left for the waiting room, unless
+        /// the next dance left it.
         /// </summary>
         IEnumerator ShowScores()
         {
+            PlayRoomWorld round = PlayRoomWorld.Current();
             shownList = null;
             SetVisible(true);
             float closeAt = UnityEngine.Time.time + GetWaitTime();
-            while (UnityEngine.Time.time < closeAt && (shownList == null || shownList.IsShow()))
+            while (UnityEngine.Time.time < closeAt && (shownList == null || shownList.IsShow()) && PlayRoomWorld.Current() == round)
             {
                 yield return null;
             }
@@ -112,7 +114,10 @@ namespace Chat
             {
                 yield return null;
             }
-            GameLoop.Back();
+            if (PlayRoomWorld.Current() == round)
+            {
+                GameLoop.Back();
+            }
         }
 
         /// <summary>

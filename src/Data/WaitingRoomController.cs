@@ -35,6 +35,11 @@ namespace Data
         private string _musicDifficulty = "0";
 
         /// <summary>
+        /// The room's last notice while the player was in its play room.
+        /// </summary>
+        private LANRAREL.RoomNotify _noticeAway;
+
+        /// <summary>
         /// The challenge energy: what is left of the most the player can hold.
         /// </summary>
         private int _maxHp;
@@ -82,12 +87,18 @@ namespace Data
         /// <summary>
         /// The room as it is now: the session takes its scene, mode and zone, the screen its song's name and
         /// difficulty (the song's template), the roster its members, and the players the ones come in; those
-        /// gone leave. The first notice of a room builds its screen.
+        /// gone leave. The first notice of a room builds its screen; one that comes during the room's dance is
+        /// read on the way back.
         /// </summary>
         private bool OnRoomNotify(LANRAREL.Command command)
         {
             LANRAREL.RoomNotify room = (LANRAREL.RoomNotify)command;
             GameSession session = GameSession.Instance();
+            if (PlayRoomWorld.Current() != null && room.roomid == session.GetCurrRoomID())
+            {
+                _noticeAway = room;
+                return true;
+            }
             if (GameLoop.t() == null || room.roomid != session.GetCurrRoomID())
             {
                 return true;
@@ -145,6 +156,18 @@ namespace Data
                 _root.UpdateUI();
             }
             return true;
+        }
+
+        /// <summary>
+        /// Back from the room's dance: the room is as the last notice that came meanwhile tells.
+        /// </summary>
+        public void Back()
+        {
+            if (_noticeAway != null)
+            {
+                OnRoomNotify(_noticeAway);
+                _noticeAway = null;
+            }
         }
 
         /// <summary>

@@ -170,7 +170,7 @@ namespace App.Avatars
 		/// <summary>
 		/// The server starts the room's dance: the session takes its scene, mode and dancers (the user
 		/// dances when he is one of them), the game's options follow the mode, and the play room is
-		/// entered with the chart of the dance's music.
+		/// entered with the chart of the dance's music (the last dance's play room is left first).
 		/// </summary>
 		public static bool OnDanceStart(LANRAREL.Command command)
 		{
@@ -186,6 +186,11 @@ namespace App.Avatars
 			session.SetDance(Metadata.Template.GetValue(start.scene) as Metadata.Scene, roles, roles.Contains(LocalPlayer.GetInstance().d()) ? Response.Retry : Response.Ok);
 			global::Inventory.m.p().a(global::Inventory.Loop.Once, mode);
 			countdown = 0;
+			// A member still on the last dance's score list leaves its play room for the new one.
+			if (Current() != null)
+			{
+				Current().Leave();
+			}
 			PlayRoomWorld world = Enter(session.GetCurrRoomID());
 			world.chartDownload = Game.TryDownloadAssetBundle("notes/notes" + start.musicid + ".unity3d");
 			return true;
@@ -367,10 +372,23 @@ namespace App.Avatars
 		/// </summary>
 		private void a(int sceneId)
 		{
+			this.sceneId = sceneId;
 			RoomJoiner.a(Game.Instance.playRoom, sceneId);
 		}
 
+		/// <summary>
+		/// Leaves the play room: its level and its HUD go, so that the next round joins them again and begins
+		/// as the first did.
+		/// </summary>
+		public void Leave()
+		{
+			RoomJoiner.Leave(Game.Instance.playRoom, sceneId);
+			Data.UIControllerProvider.GetPlayRoomController().Unload();
+		}
+
         private int roomId;
+
+        private int sceneId;
         
         private PlayRoomWorld.PlayRoomKind roomType;
 

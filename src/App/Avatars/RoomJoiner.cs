@@ -7,7 +7,7 @@ namespace App.Avatars
 	/// <summary>
 	/// Downloads a room's scene bundle and builds the scene into the world once it arrives. A room
 	/// is named by its scene and a scene id (0 for a room with one scene); each is joined once, and
-	/// later joins of a built room only run their callback.
+	/// later joins of a built room only run their callback, until the room is left.
 	/// </summary>
 	public class RoomJoiner
 	{
@@ -22,6 +22,11 @@ namespace App.Avatars
 		private bool built;
 
 		private jjj onBuilt;
+
+		/// <summary>
+		/// The root objects that the room's level built.
+		/// </summary>
+		private List<GameObject> objects = new List<GameObject>();
 
 		private RoomJoiner(string pLevelName)
 		{
@@ -82,7 +87,15 @@ namespace App.Avatars
 			{
 				// A scene bundle's level can be loaded only once the bundle is read.
 				AssetBundle scene = this.download.assetBundle;
+				List<GameObject> before = RoomJoiner.Roots();
 				Application.LoadLevelAdditive(this.levelName.ToLower());
+				foreach (GameObject root in RoomJoiner.Roots())
+				{
+					if (!before.Contains(root))
+					{
+						this.objects.Add(root);
+					}
+				}
 			}
 			this.built = true;
 			if (this.onBuilt != null)
@@ -91,6 +104,32 @@ namespace App.Avatars
 				this.onBuilt = null;
 				callback();
 			}
+		}
+
+		private static List<GameObject> Roots()
+		{
+			List<GameObject> roots = new List<GameObject>();
+			foreach (GameObject go in Object.FindObjectsOfType(typeof(GameObject)))
+			{
+				if (go.transform.parent == null)
+				{
+					roots.Add(go);
+				}
+			}
+			return roots;
+		}
+
+		/// <summary>
+		/// Leaves the room: the objects its level built go, and a later join builds it again.
+		/// </summary>
+		public static void Leave(string pRoom, int pSceneId)
+		{
+			RoomJoiner joiner = RoomJoiner.e(pRoom, pSceneId);
+			foreach (GameObject root in joiner.objects)
+			{
+				Object.Destroy(root);
+			}
+			RoomJoiner.joiners.Remove(joiner.levelName);
 		}
 
 		/// <summary>
