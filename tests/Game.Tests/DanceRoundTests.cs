@@ -23,7 +23,7 @@ namespace Tests
             server.RequestReceived += p => { lock (sent) sent.Add(p); };
             EnterHall(user);
             Click("UIWaitHallRoot/dialog_hall/Button_create");
-            Until(() => Shown(StartButton));
+            Until(() => Shown(StartButton) && Data.UIControllerProvider.GetWaitingRoomController().isReady);
             if (music != 0)
             {
                 const string Chooser = "UICreateDanceSceneRoot/dialog_createDanceScene/";
@@ -130,6 +130,48 @@ namespace Tests
             // The note of lane j was missed: it breaks the combo.
             Assert.Equal(new[] { 10, 1, 0, 1 }, GameData.A().z());
             Assert.Equal(0, GameData.A().GetStageIndex());
+        }
+
+        /// <summary>The title's song, a window scrolling over it, and the difficulty's stars.</summary>
+        private static void SongShown(string name, int difficulty)
+        {
+            const string Title = "UIWaitingRoomRoot/dialog_title/";
+            Until(() => Text(Title + "Label_songModel") == name);
+            for (int star = 1; star <= 6; star++)
+            {
+                Assert.Equal(star <= difficulty ? "common_sprite_a100" : "common_sprite_a99", Find(Title + "Sprite_star" + star).GetComponent<UISprite>().spriteName);
+            }
+        }
+
+        [Fact]
+        public void EveryRoundOfARunPlaysAndEndsInItsListAndTheWayBackLeavesThePlayRoom()
+        {
+            const string List = "UIScoreListRoot/dialog_scorelist";
+            const string Chooser = "UICreateDanceSceneRoot/dialog_createDanceScene/";
+            StartDance("eve");
+            Until(() => Shown(List), 300);
+            Click(List + "/Button_close");
+            Until(() => GameLoop.t() != null);
+            Frames(1);
+            Assert.Null(GameObject.Find("PlayRoom"));
+            Assert.Null(GameObject.Find("StarResource"));
+            Assert.Null(GameObject.Find("UIdanceRoom"));
+            // The room played its mode's first song, none chosen; the owner chooses the key lanes' song.
+            SongShown("Music 1", 2);
+            Click("UIWaitingRoomRoot/dialog_title/Button_chooseMuisc");
+            Until(() => Shown(Chooser + "Button_close"));
+            Click(Chooser + "Button_modeVOSNormal4Key");
+            Click(Chooser + "Button_music2");
+            Click(Chooser + "Button_close");
+            SongShown("Music 2", 3);
+
+            // The second round begins and judges as the first did, and ends in its list.
+            Click(StartButton);
+            Until(() => AutoPlayRules.p() != null);
+            Hold(KeyCode.D, 180, 200);
+            Assert.True(Active("Perfect"));
+            Until(() => Shown(List), 300);
+            Assert.StartsWith("1. Ann Lee ", Text(List + "/Label_player1"));
         }
     }
 

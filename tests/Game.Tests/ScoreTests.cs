@@ -65,6 +65,43 @@ namespace Tests
         }
     
         [Fact]
+        public void AMemberStillOnTheListDancesTheNextRoundAndIsBackInTheRoomAsItsNoticesToldMeanwhile()
+        {
+            const string Song = "UIWaitingRoomRoot/dialog_title/Label_songModel";
+            EnterHall("fay");
+            using (Peer bob = new Peer(server, 902, "Bob"))
+            {
+                bob.Send(new RoomCreate());
+                Assert.NotNull(bob.Last<RoomCreate_Re>());
+                Click("UIWaitHallRoot/dialog_hall/Button_random");
+                Until(() => Shown("UIWaitingRoomRoot/dialog_start/ctrlgroup_startGuest/Button_ready") && Data.UIControllerProvider.GetWaitingRoomController().isReady);
+                // A member's title shows the room's song too: none chosen, its mode's first.
+                Until(() => Text(Song) == "Music 1");
+                Click("UIWaitingRoomRoot/dialog_start/ctrlgroup_startGuest/Button_ready");
+                Until(() => { lock (server.State) return server.State.Rooms[0].Members[1].Ready == 1; });
+                bob.Send(new RoomOperate { oper = 4, argument3 = new Octets("") });
+                Until(() => AutoPlayRules.p() != null);
+                bob.Send(new MusicEnd());
+                Until(() => Shown(List), 300);
+
+                // While Fay is on the list, Bob chooses the key lanes' song and starts again: she leaves the last
+                // play room for the new round, and the list goes.
+                bob.Send(new RoomOperate { oper = 6, argument1 = (int)GameMode.VOSNormal4Key, argument3 = new Octets("") });
+                bob.Send(new RoomOperate { oper = 5, argument1 = 2, argument3 = new Octets("") });
+                bob.Send(new RoomOperate { oper = 4, argument3 = new Octets("") });
+                Until(() => AutoPlayRules.p() is JudgeSystem);
+                Assert.False(Shown(List));
+                bob.Send(new MusicEnd());
+                Until(() => Shown(List), 300);
+                Click(List + "/Button_close");
+                Until(() => GameLoop.t() != null);
+                Until(() => Text(Song) == "Music 2");
+                Assert.Equal("VOS", Text("UIWaitingRoomRoot/dialog_title/Label_playingModel"));
+                Assert.Null(GameObject.Find("PlayRoom"));
+            }
+        }
+
+        [Fact]
         public void AStageChosenInTheHallMakesItsRoomItsListShowsTheSubChaptersGradeAndAFirstClearItsAward()
         {
             const string Chapters = "UIChapterRoot/dialog_chapter/";
@@ -89,6 +126,12 @@ namespace Tests
             Click(Award + "/Button_close");
             Until(() => GameLoop.t() != null && Shown(StartButton));
             Assert.True(CareerProgress.c().a(4701, false));
+            // The stage again in the same run: it ends in its list, and a second clear has no award.
+            Click(StartButton);
+            Until(() => Shown(Career), 300);
+            Click(Career + "/Button_close");
+            Until(() => GameLoop.t() != null && Shown(StartButton));
+            Assert.False(Shown(Award));
         }
 
         [Fact]
