@@ -28,11 +28,16 @@ namespace Data
         private UIWaitingRoomBuffDlg _buffDlg;
 
         /// <summary>
-        /// The song chosen for the room and its difficulty (a level from 0 to 6, as text).
+        /// The room's song and its difficulty (a level from 0 to 6, as text), as the room's notice tells them.
         /// </summary>
         private string _musicName = string.Empty;
 
         private string _musicDifficulty = "0";
+
+        /// <summary>
+        /// The room's last notice while the player was in its play room.
+        /// </summary>
+        private LANRAREL.RoomNotify _noticeAway;
 
         /// <summary>
         /// The challenge energy: what is left of the most the player can hold.
@@ -80,18 +85,28 @@ namespace Data
         }
 
         /// <summary>
-        /// The room as it is now: the session takes its scene, mode and zone, the roster its members, and the
-        /// players the ones come in; those gone leave. The first notice of a room builds its screen.
+        /// The room as it is now: the session takes its scene, mode and zone, the screen its song's name and
+        /// difficulty (the song's template), the roster its members, and the players the ones come in; those
+        /// gone leave. The first notice of a room builds its screen; one that comes during the room's dance is
+        /// read on the way back.
         /// </summary>
         private bool OnRoomNotify(LANRAREL.Command command)
         {
             LANRAREL.RoomNotify room = (LANRAREL.RoomNotify)command;
             GameSession session = GameSession.Instance();
+            if (PlayRoomWorld.Current() != null && room.roomid == session.GetCurrRoomID())
+            {
+                _noticeAway = room;
+                return true;
+            }
             if (GameLoop.t() == null || room.roomid != session.GetCurrRoomID())
             {
                 return true;
             }
             session.SetRoom(room.scene, (Metadata.GameMode)room.mode, (Zone)room.type);
+            Metadata.MusicTemplate music = (Metadata.MusicTemplate)Metadata.Template.GetValue(room.musicid);
+            _musicName = music.name;
+            _musicDifficulty = music.difficulty.ToString();
             List<long> members = new List<long>();
             foreach (LANRAREL.Rpcdata.RoomMemberInfo member in room.members)
             {
@@ -141,6 +156,18 @@ namespace Data
                 _root.UpdateUI();
             }
             return true;
+        }
+
+        /// <summary>
+        /// Back from the room's dance: the room is as the last notice that came meanwhile tells.
+        /// </summary>
+        public void Back()
+        {
+            if (_noticeAway != null)
+            {
+                OnRoomNotify(_noticeAway);
+                _noticeAway = null;
+            }
         }
 
         /// <summary>
