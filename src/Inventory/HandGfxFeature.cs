@@ -198,6 +198,7 @@ namespace Inventory
 			if ( data != null )
 			{
 				data . a ( time , grade ) ;
+				data . f ( ) ;
 				MBVosCombo . UpdateComboNum ( data . GetStageIndex ( ) ) ;
 			}
 

@@ -1,4 +1,6 @@
 using App;
+using App.Avatars;
+using LANRAREL;
 
 namespace Inventory
 {
@@ -13,6 +15,13 @@ namespace Inventory
             // Each JudgeType value must fall within 0..5 to index _counts.
             _counts[(int)type]++;
             MBVosJudge.Play(type);
+            // The hit goes to the server by its cue, as the star rounds' hits do; a local round sends nothing.
+            if (!m.p().d())
+            {
+                KeyRhythm keyRhythm = new KeyRhythm();
+                keyRhythm.keygroup.Add((byte)grade);
+                CommandSender.Send(keyRhythm);
+            }
         }
     }
 }

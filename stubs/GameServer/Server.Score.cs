@@ -1,4 +1,4 @@
-// Stand-in for the game server: a dance's result. Each dancer's hits (KeyStar) add up to its score, each judged
+// Stand-in for the game server: a dance's result. Each dancer's hits (KeyStar, the key lanes' KeyRhythm) add up to its score, each judged
 // note weighing what the client's JudgeWeight gives its judgement; when the music of every dancer of the room
 // ended (MusicEnd), every member hears the dancers' scores, the highest first, and the scores start again.
 using System.Collections.Generic;
@@ -12,6 +12,7 @@ namespace GameServer
         private void AddScoreAnswers()
         {
             Answer<KeyStar>(KeyStar.COMMAND_TYPE, OnKeyStar);
+            Answer<KeyRhythm>(KeyRhythm.COMMAND_TYPE, OnKeyRhythm);
             Answer<MusicEnd>(MusicEnd.COMMAND_TYPE, OnMusicEnd);
         }
 
@@ -42,6 +43,18 @@ namespace GameServer
                 return;
             }
             foreach (short hit in request.keygroup)
+            {
+                session.Role.Score += ScoreOf(hit);
+            }
+        }
+
+        private void OnKeyRhythm(Session session, KeyRhythm request)
+        {
+            if (session.Role == null)
+            {
+                return;
+            }
+            foreach (byte hit in request.keygroup)
             {
                 session.Role.Score += ScoreOf(hit);
             }

@@ -121,15 +121,19 @@ namespace Tests
             Hold(KeyCode.D, 180, 200);
             Assert.True(Active("Perfect"));
             Hold(KeyCode.F, 380, 570);
-            // The long note is judged at its head and every 24 ticks held: nine, a combo of ten.
+            // The long note is judged at its head and every 24 ticks held: nine, a combo of ten, on the HUD too.
             Assert.Equal(new[] { 10, 0, 0, 0 }, GameData.A().z());
             Assert.True(Active("Digit1") && Active("Digit0"));
+            Assert.Equal("10", Text("UIdanceRoom/dialog_playroom/Combo/Label_num"));
             Hold(KeyCode.D, 780, 800);
             Assert.True(Active("Cool"));
             Until(() => AutoPlayRules.p() == null, 200);
             // The note of lane j was missed: it breaks the combo.
             Assert.Equal(new[] { 10, 1, 0, 1 }, GameData.A().z());
             Assert.Equal(0, GameData.A().GetStageIndex());
+            // Each judgement went to the server by its cue (KeyRhythm): the list scores ten perfects and a cool.
+            Until(() => Shown("UIScoreListRoot/dialog_scorelist"), 300);
+            Assert.Equal("1. Ann Lee 108", Text("UIScoreListRoot/dialog_scorelist/Label_player1"));
         }
     }
 
