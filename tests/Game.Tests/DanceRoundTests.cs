@@ -89,13 +89,16 @@ namespace Tests
             Until(() => Judged("Miss"));
             int[] counts = GameData.A().z();
             Assert.Equal(new[] { 1, 1, 0, 1 }, counts);
+            // The long note of the second round (the top left zone at 1353): its hold plays the scene's clip.
+            Touch(1353, 100f, 560f);
+            Assert.True(GameObject.Find("HitLongClip(Clone)").GetComponent<AudioSource>().enabled);
 
             Until(() => AutoPlayRules.p() == null, 200);
-            Assert.Equal(new[] { 1, 1, 0, 5 }, GameData.A().z());
+            Assert.Equal(new[] { 1, 2, 0, 3 }, GameData.A().z());
             // Two rounds, the show time between them.
             Assert.Equal("2", Text("UIdanceRoom/dialog_playroom/RoundCountDown/Label_round"));
             // Every judged note is sent, the last batch at the end.
-            Until(() => Hits().Count == 7);
+            Until(() => Hits().Count == 6);
             // A hit's lowest four bits are its cue: the perfect's, then the cool's.
             Assert.Equal(new[] { (int)Offset.Eleventh, (int)Offset.Ninth }, new[] { Hits()[0] & 15, Hits()[1] & 15 });
         }
