@@ -353,6 +353,8 @@ namespace Tests
             Input.Release(KeyCode.Mouse0);
             Frames(2);
             Assert.Same(other, LocalPlayer.GetInstance().GetSelectedPlayer());
+            // The selection's art is downloaded and shown on him.
+            Until(() => other.c().transform.Find("PlayerSelected(Clone)") != null);
 
             bob.Send(new PlayerMove { info = new LANRAREL.Rpcdata.PlayerMoveInfo { move_mode = 1, x = 5f, z = 5f } });
             Until(() => Vector3.Distance(other.c().transform.position, new Vector3(5f, 0f, 5f)) < 0.6f);
