@@ -292,12 +292,26 @@ namespace UnityEngine
             {
                 Component from = pair.Key as Component;
                 if (from == null || from is Transform) continue;
-                for (Type t = from.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized)
-                            f.SetValue(pair.Value, Remap(f.GetValue(from), map));
+                CopySerialized(from, pair.Value, typeof(Component), map);
             }
             if (activeInHierarchy) Engine.HierarchyActiveChanged(this, true);
+        }
+
+        /// <summary>Copies the fields Unity serializes (public or [SerializeField], not [NonSerialized]) declared
+        /// below the type top.</summary>
+        static void CopySerialized(object from, object to, Type top, Dictionary<Object, Object> map)
+        {
+            for (Type t = from.GetType(); t != top && t != null; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized)
+                        f.SetValue(to, Remap(f.GetValue(from), map));
+        }
+
+        /// <summary>A [Serializable] class of the game's own, which Unity copies by value into a clone.</summary>
+        static bool IsRecord(Type type)
+        {
+            return type.IsClass && type.IsDefined(typeof(SerializableAttribute), false)
+                && (type.Namespace == null || !type.Namespace.StartsWith("System"));
         }
 
         static object Remap(object value, Dictionary<Object, Object> map)
@@ -309,11 +323,17 @@ namespace UnityEngine
                 return map.TryGetValue(o, out mapped) ? mapped : value;
             }
             Array array = value as Array;
-            if (array != null && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
+            if (array != null && (typeof(Object).IsAssignableFrom(array.GetType().GetElementType()) || IsRecord(array.GetType().GetElementType())))
             {
                 Array copy = (Array)array.Clone();
                 for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
                 return copy;
+            }
+            if (value != null && IsRecord(value.GetType()))
+            {
+                object record = Activator.CreateInstance(value.GetType(), true);
+                CopySerialized(value, record, typeof(object), map);
+                return record;
             }
             return value;
         }
