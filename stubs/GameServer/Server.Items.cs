@@ -201,7 +201,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Uses count units of the item: the reply, then the notice of the use. A gift bag opens: an
+        /// Uses count units of the item: the reply, then the notice of the use. A piece of equipment is put on. A gift bag opens: an
         /// ordinary one gives all its gifts for each bag, a random one one drawn, a select one the one
         /// chosen (reserved1, its index); each gift is announced, then the opening.
         /// </summary>
@@ -237,6 +237,10 @@ namespace GameServer
                 return;
             }
             Take(session, request.pos, request.count);
+            if (type == ItemType.IT_EQUIP)
+            {
+                Wear(session, item.Id);
+            }
             for (int i = 0; type == ItemType.IT_LOTTERY_CHARGE && i < request.count; i++)
             {
                 DrawLottery(session, item.Id);
@@ -251,6 +255,21 @@ namespace GameServer
                 }
                 session.Send(opened);
             }
+        }
+
+        /// <summary>The role puts the piece on, as its brief info tells from then on: it takes the place of the piece
+        /// worn at its location, which goes back to the backpack.</summary>
+        private static void Wear(Session session, int id)
+        {
+            Role role = session.Role;
+            int location = TemplateInt(id, "equip_location");
+            int worn = role.Equipment.Find(other => TemplateInt(other, "equip_location") == location);
+            if (worn != 0)
+            {
+                role.Equipment.Remove(worn);
+                Give(session, new Item { Id = worn, CreateDate = Now() });
+            }
+            role.Equipment.Add(id);
         }
 
         /// <summary>Sells count units of the item at pos, if its template lets it be sold; what they brought, or -1.</summary>
