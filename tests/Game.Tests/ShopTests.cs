@@ -97,7 +97,7 @@ namespace Tests
         public void TheShopShowsItsTabsAndTheGendersItemsAndTheTriedOnItemIsWornAndInTheCart()
         {
             OpenShop();
-            Assert.Equal(new[] { "Party hat", "Red dress", "Pink skirt", "White sandals", "Ponytail", "Gold gown", "Rename card" }, Names(Shop + "list_item"));
+            Assert.Equal(new[] { "Party hat", "Red dress", "Pink skirt", "White sandals", "Ponytail", "Gold gown", "Rename card", "Halo" }, Names(Shop + "list_item"));
             Assert.Equal(new[] { "50", "30", "1000" }, new[] { Text(Shop + "subdialog_R_golden/Label_coin_RGolden_value"),
                 Text(Shop + "subdialog_R_blue/Label_coin_RBlue_value"), Text(Shop + "subdialog_G/Label_coin_G_value") });
 
@@ -211,6 +211,38 @@ namespace Tests
             Wait(() => Money().SequenceEqual(new[] { 30, 30, 900 }));
             Assert.Equal(new[] { 3112, 3113 }, server.State.Roles[90].Items.Values.Select(item => item.Id));
             Assert.Single(server.State.Roles[90].UserMails);
+        }
+
+        [Fact]
+        public void APieceUsedFromTheBagIsWornFromThenOnAndThePreviewRunsTheStateScriptOfTheSlot56Piece()
+        {
+            StartServer(29000);
+            server.State.AddAccount("wearer", "pw").RoleId = 900;
+            using (Peer bob = new Peer(server, 900, "Bob"))
+            {
+                // Bob wears the girl's hair; the ponytail takes its place, which goes back to the backpack.
+                lock (server.State)
+                {
+                    bob.Role.Equipment.Add(3101);
+                    bob.Role.Put(new GameServer.Item { Id = 3114 });
+                    bob.Role.Put(new GameServer.Item { Id = 3301 });
+                }
+                bob.Send(new LANRAREL.ItemUse { pos = InventoryManager.BackpackOffset, count = 1 });
+                bob.Send(new LANRAREL.ItemUse { pos = InventoryManager.BackpackOffset + 1, count = 1 });
+                Assert.NotNull(bob.Last<LANRAREL.ItemObstainNotify>(n => n.id == 3101));
+                Assert.NotNull(bob.Last<LANRAREL.ItemUseNotify>(n => n.id == 3301));
+                lock (server.State) Assert.Equal(new[] { 3114, 3301 }, bob.Role.Equipment);
+            }
+            // Logged in, Bob wears them; in a room, the bag's preview shows him and the halo's Stand state shows its glow.
+            StartGame();
+            LogIn("wearer", "pw");
+            Until(() => Shown("UIWaitHallRoot/dialog_hall") && !MBLoadingUIRoot.Instance.Opened);
+            Click("UIWaitHallRoot/dialog_hall/Button_create");
+            Until(() => Shown("UIWaitingRoomRoot/dialog_start") && UIControllerProvider.GetWaitingRoomController().isReady);
+            Click(Menu + "ImageButton_left");
+            Rows(Menu + "listDynamic_left").Select(row => row.transform.Find("Image Button").gameObject)
+                .First(button => button.transform.Find("Label").GetComponent<UILabel>().text == "Bag").SendMessage("OnClick");
+            Until(() => Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Any(go => go.name == "Glow" && go.activeInHierarchy));
         }
 
         [Fact]
