@@ -89,13 +89,16 @@ namespace Tests
             Until(() => Judged("Miss"));
             int[] counts = GameData.A().z();
             Assert.Equal(new[] { 1, 1, 0, 1 }, counts);
+            // The long note of the second round (the top left zone at 1353): its hold plays the scene's clip.
+            Touch(1353, 100f, 560f);
+            Assert.True(GameObject.Find("HitLongClip(Clone)").GetComponent<AudioSource>().enabled);
 
             Until(() => AutoPlayRules.p() == null, 200);
-            Assert.Equal(new[] { 1, 1, 0, 5 }, GameData.A().z());
+            Assert.Equal(new[] { 1, 2, 0, 3 }, GameData.A().z());
             // Two rounds, the show time between them.
             Assert.Equal("2", Text("UIdanceRoom/dialog_playroom/RoundCountDown/Label_round"));
             // Every judged note is sent, the last batch at the end.
-            Until(() => Hits().Count == 7);
+            Until(() => Hits().Count == 6);
             // A hit's lowest four bits are its cue: the perfect's, then the cool's.
             Assert.Equal(new[] { (int)Offset.Eleventh, (int)Offset.Ninth }, new[] { Hits()[0] & 15, Hits()[1] & 15 });
         }
@@ -121,15 +124,19 @@ namespace Tests
             Hold(KeyCode.D, 180, 200);
             Assert.True(Active("Perfect"));
             Hold(KeyCode.F, 380, 570);
-            // The long note is judged at its head and every 24 ticks held: nine, a combo of ten.
+            // The long note is judged at its head and every 24 ticks held: nine, a combo of ten, on the HUD too.
             Assert.Equal(new[] { 10, 0, 0, 0 }, GameData.A().z());
             Assert.True(Active("Digit1") && Active("Digit0"));
+            Assert.Equal("10", Text("UIdanceRoom/dialog_playroom/Combo/Label_num"));
             Hold(KeyCode.D, 780, 800);
             Assert.True(Active("Cool"));
             Until(() => AutoPlayRules.p() == null, 200);
             // The note of lane j was missed: it breaks the combo.
             Assert.Equal(new[] { 10, 1, 0, 1 }, GameData.A().z());
             Assert.Equal(0, GameData.A().GetStageIndex());
+            // Each judgement went to the server by its cue (KeyRhythm): the list scores ten perfects and a cool.
+            Until(() => Shown("UIScoreListRoot/dialog_scorelist"), 300);
+            Assert.Equal("1. Ann Lee 108", Text("UIScoreListRoot/dialog_scorelist/Label_player1"));
         }
 
         /// <summary>The title's song, a window scrolling over it, and the difficulty's stars.</summary>
