@@ -69,6 +69,14 @@ namespace Tests
             if (button == null || button.isEnabled) Find(path).SendMessage("OnClick");
         }
 
+        /// <summary>The back button (Escape) pressed and released, and the frame that reads it.</summary>
+        protected static void Back()
+        {
+            Input.Press(KeyCode.Escape);
+            Input.Release(KeyCode.Escape);
+            Frames(1);
+        }
+
         protected static void Type(string path, string text)
         {
             Find(path).GetComponent<UIInput>().text = text;

@@ -43,14 +43,6 @@ namespace Tests
             return rows;
         }
 
-        /// <summary>The back button (Escape) pressed and released, and the frame that reads it.</summary>
-        static void Back()
-        {
-            Input.Press(KeyCode.Escape);
-            Input.Release(KeyCode.Escape);
-            Frames(1);
-        }
-
         /// <summary>Whether the career, activities, shop and rank screens show.</summary>
         static List<bool> OnlineScreensShown()
         {

@@ -247,6 +247,10 @@ namespace Tests
             Click(Renew + "Button_confirm");
             Answer("Not enough money.");
             Assert.Equal(new[] { 30, 0, 1000 }, Money());
+            // The back key closes the renewal opened over the bag first.
+            Back();
+            Assert.False(Shown(Renew + "Label_price"));
+            Assert.True(Shown(Bag + "Button_batchSell"));
         }
 
         [Fact]
