@@ -256,20 +256,14 @@ namespace Tests
         [Fact]
         public void AGiftToAPlayerOnlineIsInHisBagAtOnce()
         {
-            StartServer(29000);
-            server.State.AddAccount("bob", "pw").RoleId = 90;
-            server.State.AddRole(90, "Bob Ray").Money[(int)MoneyType.R] = 50;
             EnterHall("shopper");
             Wait(() => Money()[2] == 1000);
             LANRAREL.ItemShoppingSend gift = new LANRAREL.ItemShoppingSend { receiver_name = new LANRAREL.Common.Octets("Ann Lee") };
             gift.details.Add(new LANRAREL.Rpcdata.ShoppingDetail { gshop_idx = 5101, count = 1 });
-            using (System.Net.Sockets.TcpClient bob = new System.Net.Sockets.TcpClient("127.0.0.1", server.Port))
+            using (Peer bob = new Peer(server, 90, "Bob Ray"))
             {
-                foreach (LANRAREL.IO.Protocol sent in new LANRAREL.IO.Protocol[] { new LANRAREL.UserLogin { name = new LANRAREL.Common.Octets("bob"), password = new LANRAREL.Common.Octets("pw") }, gift })
-                {
-                    byte[] bytes = new LANRAREL.Common.OctetsStream().marshal(sent).getBytes();
-                    bob.GetStream().Write(bytes, 0, bytes.Length);
-                }
+                lock (server.State) bob.Role.Money[(int)MoneyType.R] = 50;
+                bob.Send(gift);
                 Wait(() => InventoryManager.CountValidByID(3111) == 1);
             }
             Assert.Equal(20, server.State.Roles[90].GetMoney((int)MoneyType.R));
