@@ -12,11 +12,19 @@ namespace GameServer
         /// <summary>Seconds from the dance's start to its music.</summary>
         public const int Countdown = 3;
 
-        /// <summary>The song of a room that has none chosen: the first of its mode's, 2 for the key lanes
-        /// (GameMode.VOSNormal4Key, 1), else 1.</summary>
+        /// <summary>The shipped song whose chart holds key lanes (GameMode.VOSNormal4Key, 1); the others' hold stars.</summary>
+        public const int KeyLaneSong = 2;
+
+        /// <summary>The song of a room that has none chosen: the first of its mode's, 2 for the key lanes, else 1.</summary>
         public static int SongOf(Room room)
         {
-            return room.MusicId != 0 ? room.MusicId : room.Mode == 1 ? 2 : 1;
+            return room.MusicId != 0 ? room.MusicId : room.Mode == 1 ? KeyLaneSong : 1;
+        }
+
+        /// <summary>Whether the room's mode plays the chart of its chosen song.</summary>
+        public static bool Plays(Room room)
+        {
+            return room.MusicId == 0 || (room.MusicId == KeyLaneSong) == (room.Mode == 1);
         }
 
         private readonly Random seeds = new Random();

@@ -199,7 +199,8 @@ namespace GameServer
         }
 
         /// <summary>The owner chooses the room's music (oper 5), mode (6) or scene (10), each in argument1, and
-        /// every member is told the room as it is then; another member is refused.</summary>
+        /// every member is told the room as it is then; another member is refused. A song brings the mode that
+        /// plays its chart, and a mode that does not play the chosen song's chart takes its own first song.</summary>
         private void Choose(Session session, Room room, RoomOperate request)
         {
             if (room == null || room.Owner != session.Role)
@@ -210,10 +211,18 @@ namespace GameServer
             if (request.oper == 5)
             {
                 room.MusicId = (int)request.argument1;
+                if (!Plays(room))
+                {
+                    room.Mode = room.MusicId == KeyLaneSong ? 1 : 0;
+                }
             }
             else if (request.oper == 6)
             {
                 room.Mode = (int)request.argument1;
+                if (!Plays(room))
+                {
+                    room.MusicId = 0;
+                }
             }
             else
             {

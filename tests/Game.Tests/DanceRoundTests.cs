@@ -209,6 +209,19 @@ namespace Tests
         }
 
         [Fact]
+        public void ASongBringsTheModeThatPlaysItsChartAndAModeThatDoesNotPlayTheChosenSongTakesItsOwnFirst()
+        {
+            Peer owner = new Peer(server, 1, "Ann");
+            peers.Add(owner);
+            owner.Send(new RoomCreate());
+            owner.Last<RoomCreate_Re>();
+            owner.Send(new RoomOperate { oper = 5, argument1 = Server.KeyLaneSong });
+            Assert.NotNull(owner.Last<RoomNotify>(n => n.musicid == Server.KeyLaneSong && n.mode == (int)Metadata.GameMode.VOSNormal4Key));
+            owner.Send(new RoomOperate { oper = 6, argument1 = (int)Metadata.GameMode.StarTouch });
+            Assert.NotNull(owner.Last<RoomNotify>(n => n.musicid == 1 && n.mode == (int)Metadata.GameMode.StarTouch));
+        }
+
+        [Fact]
         public void OnlyTheOwnerChoosesTheModeAndStartsTheDanceOfTheOwnerAndTheReadyMembersAndEveryMemberHearsItAndItsCountdown()
         {
             Peer owner = new Peer(server, 1, "Ann");
