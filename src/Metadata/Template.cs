@@ -33,49 +33,37 @@ namespace Metadata
         {
             try
             {
-                foreach (Template template in Read(web.bytes))
+                using (MemoryStream stream = new MemoryStream(web.bytes))
                 {
-                    Add(template);
+                    using (ICSharpCode.SharpZipLib.GZip.GZipInputStream input = new ICSharpCode.SharpZipLib.GZip.GZipInputStream(stream))
+                    {
+                        using (MemoryStream temp = new MemoryStream())
+                        {
+                            input.CopyTo(temp);
+                            temp.Position = 0;
+                            BinaryReader reader = new BinaryReader(temp);
+                            // As for the configs, a record that reads too few or too many bytes
+                            // shifts every later record.
+                            while (reader.BaseStream.Position < reader.BaseStream.Length)
+                            {
+                                string type = reader.ReadString();
+                                Template template = SerializeObjectFactory.Create(type) as Template;
+                                if (template == null)
+                                {
+                                    string error = string.Format("Template type {0} can not be created by Metadata.SerializeObjectFactory.Create or is not a Template type", type);
+                                    throw new Exception(error);
+                                }
+                                template.Load(reader);
+                                Add(template);
+                            }
+                        }
+                    }
                 }
             }
             catch (Exception e)
             {
                 App.Avatars.Logger.Error("fname= {0}, error = {1}", _allInOneFileName, e);
                 ErrorInfo = e;
-            }
-        }
-
-        /// <summary>
-        /// The templates of a templates file as it is shipped (the gzip of its records), in its order,
-        /// each as soon as it is read.
-        /// </summary>
-        public static IEnumerable<Template> Read(byte[] data)
-        {
-            using (MemoryStream stream = new MemoryStream(data))
-            {
-                using (ICSharpCode.SharpZipLib.GZip.GZipInputStream input = new ICSharpCode.SharpZipLib.GZip.GZipInputStream(stream))
-                {
-                    using (MemoryStream temp = new MemoryStream())
-                    {
-                        input.CopyTo(temp);
-                        temp.Position = 0;
-                        BinaryReader reader = new BinaryReader(temp);
-                        // As for the configs, a record that reads too few or too many bytes
-                        // shifts every later record.
-                        while (reader.BaseStream.Position < reader.BaseStream.Length)
-                        {
-                            string type = reader.ReadString();
-                            Template template = SerializeObjectFactory.Create(type) as Template;
-                            if (template == null)
-                            {
-                                string error = string.Format("Template type {0} can not be created by Metadata.SerializeObjectFactory.Create or is not a Template type", type);
-                                throw new Exception(error);
-                            }
-                            template.Load(reader);
-                            yield return template;
-                        }
-                    }
-                }
             }
         }
 

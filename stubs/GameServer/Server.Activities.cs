@@ -2,6 +2,7 @@
 // (assets/metadata/templates/all.json), running from a day before the request to a week after it; each kind's
 // notice follows it, and its claims are answered from the role's state.
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json;
 using LANRAREL;
 using LANRAREL.Rpcdata;
@@ -37,60 +38,55 @@ namespace GameServer
             }
         }
 
+        /// <summary>The id of the shipped activity of that template type; 0 when none is shipped.</summary>
+        private static int ActivityOf(string type)
+        {
+            return ActivityTemplates().FirstOrDefault(activity => activity.Value == type).Key;
+        }
+
         private void OnActivityGetList(Session session, ActivityGetList request)
         {
             ActivityListNotify list = new ActivityListNotify();
+            int now = Now();
             foreach (KeyValuePair<int, string> activity in ActivityTemplates())
             {
-                list.activities.Add(new ActivityInfo { activity_id = activity.Key, id = activity.Key, begin_time = Now() - 86400, end_time = Now() + 7 * 86400 });
+                list.activities.Add(new ActivityInfo { activity_id = activity.Key, id = activity.Key, begin_time = now - 86400, end_time = now + 7 * 86400 });
             }
             session.Send(list);
-            foreach (KeyValuePair<int, string> activity in ActivityTemplates())
+            int webTouch = ActivityOf("WebTouchTrialActivityTemplate");
+            if (webTouch != 0 && !session.Role.ClaimedActivities.Contains(webTouch))
             {
-                if (activity.Value == "WebTouchTrialActivityTemplate" && !session.Role.ClaimedActivities.Contains(activity.Key))
-                {
-                    session.Send(new WebTouchRewardNotify { roleid = session.Role.Id });
-                }
-                if (activity.Value == "UpgradeAwardActivityTemplate")
-                {
-                    session.Send(new LevelUpRewardInfoNotify { reward_obtain_mask = session.Role.LevelAwards });
-                }
+                session.Send(new WebTouchRewardNotify { roleid = session.Role.Id });
+            }
+            if (ActivityOf("UpgradeAwardActivityTemplate") != 0)
+            {
+                session.Send(new LevelUpRewardInfoNotify { reward_obtain_mask = session.Role.LevelAwards });
             }
         }
 
         /// <summary>The web-touch award, once a role: the game coins its template's award counts; a second claim is refused.</summary>
         private void OnWebTouchGetReward(Session session, WebTouchGetReward request)
         {
-            foreach (KeyValuePair<int, string> activity in ActivityTemplates())
+            int webTouch = ActivityOf("WebTouchTrialActivityTemplate");
+            if (webTouch == 0 || !session.Role.ClaimedActivities.Add(webTouch))
             {
-                if (activity.Value != "WebTouchTrialActivityTemplate" || !session.Role.ClaimedActivities.Add(activity.Key))
-                {
-                    continue;
-                }
-                int coins = templates[activity.Key].GetProperty("award").GetProperty("count").GetInt32();
-                session.Role.Money[(int)MoneyType.GameCoin] = session.Role.GetMoney((int)MoneyType.GameCoin) + coins;
-                session.Send(new WebTouchGetReward_Re { retcode = 0 });
-                SendMoney(session);
+                session.Send(new WebTouchGetReward_Re { retcode = AlreadyClaimed });
                 return;
             }
-            session.Send(new WebTouchGetReward_Re { retcode = AlreadyClaimed });
+            session.Role.Earn((int)MoneyType.GameCoin, templates[webTouch].GetProperty("award").GetProperty("count").GetInt32());
+            session.Send(new WebTouchGetReward_Re { retcode = 0 });
+            SendMoney(session);
         }
 
         /// <summary>The award of the level at that index of the level-up activity, once the role reached it: its coins, once.</summary>
         private void OnLevelUpRewardObtain(Session session, LevelUpRewardObtain request)
         {
-            bool ok = false;
-            foreach (KeyValuePair<int, string> activity in ActivityTemplates())
+            List<int> levels = TemplateInts(ActivityOf("UpgradeAwardActivityTemplate"), "levels");
+            bool ok = request.id >= 0 && request.id < levels.Count && session.Role.Level >= levels[request.id] && (session.Role.LevelAwards & (1L << request.id)) == 0;
+            if (ok)
             {
-                List<int> levels = TemplateInts(activity.Key, "levels");
-                if (activity.Value == "UpgradeAwardActivityTemplate" && request.id >= 0 && request.id < levels.Count
-                    && session.Role.Level >= levels[request.id] && (session.Role.LevelAwards & (1L << request.id)) == 0)
-                {
-                    session.Role.LevelAwards |= 1L << request.id;
-                    session.Role.Money[(int)MoneyType.GameCoin] = session.Role.GetMoney((int)MoneyType.GameCoin) + LevelAwardCoins;
-                    ok = true;
-                    break;
-                }
+                session.Role.LevelAwards |= 1L << request.id;
+                session.Role.Earn((int)MoneyType.GameCoin, LevelAwardCoins);
             }
             session.Send(new LevelUpRewardObtain_Re { retcode = ok ? 0 : Failed, id = request.id });
             if (ok)

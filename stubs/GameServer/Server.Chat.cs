@@ -33,10 +33,7 @@ namespace GameServer
             }
             MessageRecvRoom line = new MessageRecvRoom();
             line.message = new ChannelChatMessage { from = from.Id, fromname = new Octets(from.Name), fromgender = (byte)from.Gender, content = request.content };
-            foreach (Session to in SessionsOf(role => role.Room == from.Room))
-            {
-                to.Send(line);
-            }
+            SendToRoles(role => role.Room == from.Room, line);
         }
 
         /// <summary>A whisper reaches the named role and comes back to the sender; to an unknown name
@@ -62,10 +59,7 @@ namespace GameServer
                 from = from.Id, fromname = new Octets(from.Name), fromgender = (byte)from.Gender,
                 to = named.Id, toname = new Octets(named.Name), togender = (byte)named.Gender, content = request.content
             };
-            foreach (Session to in SessionsOf(role => role == from || role == named))
-            {
-                to.Send(line);
-            }
+            SendToRoles(role => role == from || role == named, line);
         }
 
         private void OnPostHugeSpeaker(Session session, MessagePostHugeSpeaker request)
@@ -87,10 +81,7 @@ namespace GameServer
             }
             MessageRecvHugeSpeaker line = new MessageRecvHugeSpeaker();
             line.message = new HugeSpeakerChatMessage { from = from.Id, fromname = new Octets(from.Name), fromgender = (byte)from.Gender, content = content, type = type };
-            foreach (Session to in SessionsOf(role => true))
-            {
-                to.Send(line);
-            }
+            SendToRoles(role => true, line);
         }
 
         private void OnMailListGet(Session session, MailListGet request)
@@ -114,10 +105,7 @@ namespace GameServer
         public void Deliver(Role role, Mail mail, bool system)
         {
             (system ? role.SystemMails : role.UserMails).Add(mail);
-            foreach (Session to in SessionsOf(r => r == role))
-            {
-                to.Send(MailList(role));
-            }
+            SendTo(role, MailList(role));
         }
     }
 }

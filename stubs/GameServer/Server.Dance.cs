@@ -34,12 +34,11 @@ namespace GameServer
         public void StartDance(Room room, Role alone = null)
         {
             DanceStart start = new DanceStart { dancetype = room.Type, musicid = SongOf(room), mode = room.Mode, scene = room.Scene, seed = seeds.Next() };
-            foreach (Role role in room.Members)
+            room.Dancers.Clear();
+            room.Dancers.AddRange(room.Members.FindAll(role => alone == null ? role == room.Owner || role.Ready == 1 : role == alone));
+            foreach (Role role in room.Dancers)
             {
-                if (alone == null ? role == room.Owner || role.Ready == 1 : role == alone)
-                {
-                    start.players.Add(new DanceRoleInfo { roleid = role.Id });
-                }
+                start.players.Add(new DanceRoleInfo { roleid = role.Id });
             }
             SendToRoom(room, null, start);
             SendToRoom(room, null, new DanceSync { sec = Countdown });

@@ -76,31 +76,17 @@ namespace GameServer
                 Role role;
                 if (State.Roles.TryGetValue(id, out role))
                 {
-                    briefs.Add(new FriendBriefInfo { roleid = id, name = new Octets(role.Name), gender = (byte)role.Gender, online = (byte)(SessionOf(id) != null ? 1 : 0) });
+                    briefs.Add(new FriendBriefInfo { roleid = id, name = new Octets(role.Name), gender = (byte)role.Gender, online = (byte)(SessionsOf(r => r == role).Count > 0 ? 1 : 0) });
                 }
             }
             return briefs;
         }
 
-        private Session SessionOf(long roleId)
-        {
-            lock (sessions)
-            {
-                return sessions.Find(s => s.Role != null && s.Role.Id == roleId);
-            }
-        }
-
         /// <summary>Tells the role's friends that are online that it logged in or out.</summary>
         private void TellFriends(Role role, bool online)
         {
-            foreach (long other in Related(State.Friends, role.Id, true))
-            {
-                Session friend = SessionOf(other);
-                if (friend != null)
-                {
-                    friend.Send(new FriendOnlineNotify { roleid = role.Id, online = (byte)(online ? 1 : 0) });
-                }
-            }
+            List<long> friends = Related(State.Friends, role.Id, true).ToList();
+            SendToRoles(r => friends.Contains(r.Id), new FriendOnlineNotify { roleid = role.Id, online = (byte)(online ? 1 : 0) });
         }
 
         private void OnGetPlayerShowInfo(Session session, GetPlayerShowInfo request)

@@ -126,13 +126,13 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>Gives the role the item and announces it; false when the backpack is full.</summary>
-        private static bool Give(Session session, Item item)
+        /// <summary>Gives the role the item and announces it to the role's connections; false when the backpack is full.</summary>
+        private bool Give(Role role, Item item)
         {
-            int pos = session.Role.Put(item);
+            int pos = role.Put(item);
             if (pos >= 0)
             {
-                session.Send(new ItemObstainNotify { id = item.Id, count = item.Count, slot_count = session.Role.Items[pos].Count, pos = pos, create_date = item.CreateDate, expire_date = item.ExpireDate });
+                SendTo(role, new ItemObstainNotify { id = item.Id, count = item.Count, slot_count = role.Items[pos].Count, pos = pos, create_date = item.CreateDate, expire_date = item.ExpireDate });
             }
             return pos >= 0;
         }
@@ -250,7 +250,7 @@ namespace GameServer
                 ItemGiftBagOpenNotify opened = new ItemGiftBagOpenNotify { id = item.Id, gift_type = (int)type };
                 foreach (int gift in gifts)
                 {
-                    Give(session, new Item { Id = gift, CreateDate = Now() });
+                    Give(session.Role, new Item { Id = gift, CreateDate = Now() });
                     opened.obtain_items.Add(new GPair { key = gift, value = 1 });
                 }
                 session.Send(opened);
@@ -259,7 +259,7 @@ namespace GameServer
 
         /// <summary>The role puts the piece on, as its brief info tells from then on: it takes the place of the piece
         /// worn at its location, which goes back to the backpack.</summary>
-        private static void Wear(Session session, int id)
+        private void Wear(Session session, int id)
         {
             Role role = session.Role;
             int location = TemplateInt(id, "equip_location");
@@ -267,7 +267,7 @@ namespace GameServer
             if (worn != 0)
             {
                 role.Equipment.Remove(worn);
-                Give(session, new Item { Id = worn, CreateDate = Now() });
+                Give(role, new Item { Id = worn, CreateDate = Now() });
             }
             role.Equipment.Add(id);
         }
@@ -281,7 +281,7 @@ namespace GameServer
                 return -1;
             }
             int earned = TemplateInt(item.Id, "server_sell_price") * count;
-            session.Role.Money[item.CurrencyType] = session.Role.GetMoney(item.CurrencyType) + earned;
+            session.Role.Earn(item.CurrencyType, earned);
             Take(session, pos, count);
             return earned;
         }
@@ -394,7 +394,7 @@ namespace GameServer
             {
                 Take(session, pos, 1);
             }
-            Give(session, new Item { Id = made, CreateDate = Now() });
+            Give(session.Role, new Item { Id = made, CreateDate = Now() });
             SendMoney(session);
         }
 

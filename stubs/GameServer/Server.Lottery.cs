@@ -16,7 +16,7 @@ namespace GameServer
         {
             int slot = random.Next(1, LotteryPrizes.Length + 2);
             ItemLotteryOpenNotify opened = new ItemLotteryOpenNotify { id = id, slot = slot };
-            if (slot <= LotteryPrizes.Length && Give(session, new Item { Id = LotteryPrizes[slot - 1], CreateDate = Now() }))
+            if (slot <= LotteryPrizes.Length && Give(session.Role, new Item { Id = LotteryPrizes[slot - 1], CreateDate = Now() }))
             {
                 opened.obtain_items.Add(new GPair { key = LotteryPrizes[slot - 1], value = 1 });
             }

@@ -4,10 +4,10 @@
 // up a level.
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Json;
 using LANRAREL;
 using LANRAREL.IO;
 using LANRAREL.Rpcdata;
-using Metadata;
 
 namespace GameServer
 {
@@ -18,8 +18,6 @@ namespace GameServer
 
         /// <summary>The data folder whose shipped templates the server reads: the repo's assets/ by default.</summary>
         public string DataFolder = FindAssets();
-
-        private List<int> taskIds;
 
         private void AddProgressAnswers()
         {
@@ -41,21 +39,13 @@ namespace GameServer
         {
             if (role.Tasks == null)
             {
-                if (taskIds == null)
-                {
-                    taskIds = new List<int>();
-                    foreach (Template template in Template.Read(File.ReadAllBytes(Path.Combine(DataFolder, "metadata", "templates", "all.txt"))))
-                    {
-                        if (template is TaskTemplate)
-                        {
-                            taskIds.Add(template.id);
-                        }
-                    }
-                }
                 role.Tasks = new SortedDictionary<int, int>();
-                foreach (int id in taskIds)
+                foreach (KeyValuePair<int, JsonElement> template in templates)
                 {
-                    role.Tasks[id] = TaskNew;
+                    if (template.Value.GetProperty("type").GetString() == "TaskTemplate")
+                    {
+                        role.Tasks[template.Key] = TaskNew;
+                    }
                 }
             }
             return role.Tasks;
@@ -149,10 +139,7 @@ namespace GameServer
         /// <summary>Sends to every connection that plays the role.</summary>
         private void SendTo(Role role, Protocol p)
         {
-            foreach (Session session in SessionsOf(r => r == role))
-            {
-                session.Send(p);
-            }
+            SendToRoles(r => r == role, p);
         }
     }
 }

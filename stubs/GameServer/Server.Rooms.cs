@@ -2,7 +2,6 @@
 // room for one more), takes a team, gets ready and leaves, its owner chooses its music, mode and scene; every
 // change goes to every member's connection as the room's notice, the members' moves to the others and their
 // actions to all.
-using System;
 using System.Collections.Generic;
 using LANRAREL;
 using LANRAREL.Common;
@@ -295,17 +294,7 @@ namespace GameServer
         /// <summary>Sends to the connection of every member of the room but one (null: every member).</summary>
         private void SendToRoom(Room room, Role except, Command notice)
         {
-            foreach (Session session in SessionsOf(role => role.Room == room && role != except))
-            {
-                try
-                {
-                    session.Send(notice);
-                }
-                catch (Exception e) when (e is System.IO.IOException || e is ObjectDisposedException || e is InvalidOperationException)
-                {
-                    // That connection is closing; its own loop takes its role out of the room.
-                }
-            }
+            SendToRoles(role => role.Room == room && role != except, notice);
         }
     }
 }

@@ -2,6 +2,7 @@
 // note weighing what the client's JudgeWeight gives its judgement; when the music of every dancer of the room
 // ended (MusicEnd), every member hears the dancers' scores, the highest first, and the scores start again.
 using System.Collections.Generic;
+using System.Linq;
 using LANRAREL;
 using LANRAREL.Rpcdata;
 
@@ -38,25 +39,23 @@ namespace GameServer
 
         private void OnKeyStar(Session session, KeyStar request)
         {
-            if (session.Role == null)
-            {
-                return;
-            }
-            foreach (short hit in request.keygroup)
-            {
-                session.Role.Score += ScoreOf(hit);
-            }
+            AddHits(session.Role, request.keygroup);
         }
 
         private void OnKeyRhythm(Session session, KeyRhythm request)
         {
-            if (session.Role == null)
+            AddHits(session.Role, request.keygroup.Select(hit => (short)hit));
+        }
+
+        private static void AddHits(Role role, IEnumerable<short> hits)
+        {
+            if (role == null)
             {
                 return;
             }
-            foreach (byte hit in request.keygroup)
+            foreach (short hit in hits)
             {
-                session.Role.Score += ScoreOf(hit);
+                role.Score += ScoreOf(hit);
             }
         }
 
@@ -69,17 +68,11 @@ namespace GameServer
             }
             role.MusicEnded = true;
             Room room = role.Room;
-            List<Role> dancers = new List<Role>();
-            foreach (Role member in room.Members)
+            // The dancers of its start that are still in the room.
+            List<Role> dancers = room.Dancers.FindAll(dancer => dancer.Room == room);
+            if (dancers.Exists(dancer => !dancer.MusicEnded))
             {
-                if (member == room.Owner || member.Ready == 1)
-                {
-                    if (!member.MusicEnded)
-                    {
-                        return;
-                    }
-                    dancers.Add(member);
-                }
+                return;
             }
             dancers.Sort((a, b) => b.Score.CompareTo(a.Score));
             MusicEnd result = new MusicEnd();

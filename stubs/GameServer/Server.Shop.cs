@@ -2,7 +2,6 @@
 // shop entries (the ShopItemTemplate records of assets/metadata/templates/all.json) and paid from the
 // role's money; a purchase is followed by the item notice and the money notices. A piece bought lasts the
 // time its price slot buys, as a renewal does.
-using System.Linq;
 using LANRAREL;
 using LANRAREL.Common;
 using LANRAREL.Rpcdata;
@@ -52,7 +51,7 @@ namespace GameServer
                 : !Pay(role, (MoneyType)TemplateInt(detail.gshop_idx, "money_type"), price) ? NotEnoughMoney : 0;
             if (retcode == 0)
             {
-                Give(session, Bought(detail));
+                Give(session.Role, Bought(detail));
                 SendMoney(session);
             }
             session.Send(new ItemShopping_Re { retcode = retcode, gshop_idx = detail.gshop_idx });
@@ -89,17 +88,9 @@ namespace GameServer
             {
                 Pay(role, MoneyType.R, cash);
                 Pay(role, MoneyType.GameCoin, coins);
-                Session online = SessionsOf(r => r == receiver).FirstOrDefault();
                 foreach (ShoppingDetail detail in request.details)
                 {
-                    if (online != null)
-                    {
-                        Give(online, Bought(detail));
-                    }
-                    else
-                    {
-                        receiver.Put(Bought(detail));
-                    }
+                    Give(receiver, Bought(detail));
                 }
                 Deliver(receiver, new Mail(), false);
                 if (cash + coins > 0)

@@ -124,13 +124,10 @@ namespace GameServer
             {
                 sessions.Remove(session);
             }
-            lock (State)
-            {
-                Leave(session.Role);
-            }
             session.Client.Close();
             lock (State)
             {
+                Leave(session.Role);
                 if (session.Role != null)
                 {
                     TellFriends(session.Role, false);
@@ -168,6 +165,22 @@ namespace GameServer
             lock (sessions)
             {
                 return sessions.FindAll(s => s.Role != null && filter(s.Role));
+            }
+        }
+
+        /// <summary>Sends to the connection of every role that the filter takes.</summary>
+        private void SendToRoles(System.Predicate<Role> filter, Protocol p)
+        {
+            foreach (Session session in SessionsOf(filter))
+            {
+                try
+                {
+                    session.Send(p);
+                }
+                catch (Exception e) when (e is System.IO.IOException || e is ObjectDisposedException || e is InvalidOperationException)
+                {
+                    // That connection is closing; its own loop takes its role out of the room.
+                }
             }
         }
 

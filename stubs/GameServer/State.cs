@@ -145,6 +145,11 @@ namespace GameServer
             Money.TryGetValue(type, out money);
             return money;
         }
+
+        public void Earn(int type, int amount)
+        {
+            Money[type] = GetMoney(type) + amount;
+        }
     }
 
     public class Item
@@ -172,5 +177,7 @@ namespace GameServer
         public int PlayerLimit = 6;
         public Role Owner;
         public readonly List<Role> Members = new List<Role>();
+        /// <summary>The dancers of the room's last start.</summary>
+        public readonly List<Role> Dancers = new List<Role>();
     }
 }

@@ -209,6 +209,22 @@ namespace Tests
         }
 
         [Fact]
+        public void TheRoundEndsWhenItsStartsDancersEndedThoughAMemberGotReadyMeanwhile()
+        {
+            Peer owner = new Peer(server, 1, "Ann");
+            peers.Add(owner);
+            owner.Send(new RoomCreate());
+            int room = owner.Last<RoomCreate_Re>().roomid;
+            owner.Send(new RoomOperate { oper = 4 });
+            owner.Last<DanceStart>();
+            Peer late = Join(2, room);
+            late.Send(new RoomOperate { oper = 2 });
+            owner.Last<RoomOperate_Re>(r => r.oper == 2);
+            owner.Send(new MusicEnd());
+            Assert.Single(late.Last<MusicEnd>().scores);
+        }
+
+        [Fact]
         public void ASongBringsTheModeThatPlaysItsChartAndAModeThatDoesNotPlayTheChosenSongTakesItsOwnFirst()
         {
             Peer owner = new Peer(server, 1, "Ann");
