@@ -1,6 +1,5 @@
 namespace Chat
 {
-    using System.Collections;
     using App;
     using Data;
     using Inventory;
@@ -15,11 +14,6 @@ namespace Chat
 
         public ActivityMainController(string name) : base(name)
         {
-        }
-
-        public override IEnumerator LoadView()
-        {
-            return UIComponentLoader.GetInstance().Load(typeof(UIActivityMainDlg));
         }
 
         /// <summary>

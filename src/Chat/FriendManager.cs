@@ -90,26 +90,8 @@ namespace Chat
             {
                 told[role.roleid] = new FriendInfo { RoleId = role.roleid, Name = role.name.getString(), Gender = (Gender)role.gender, IsOnline = role.online != 0 };
             }
-            foreach (FriendInfo old in new List<FriendInfo>(list.Values))
-            {
-                if (!told.ContainsKey(old.RoleId))
-                {
-                    list.Remove(old.RoleId);
-                    if (FriendRemoved != null)
-                    {
-                        FriendRemoved(old, way);
-                    }
-                }
-            }
-            foreach (FriendInfo friend in told.Values)
-            {
-                Action<FriendInfo> tell = list.ContainsKey(friend.RoleId) ? FriendModified : FriendAdded;
-                list[friend.RoleId] = friend;
-                if (way == FriendInfo.FriendListData.Friends && tell != null)
-                {
-                    tell(friend);
-                }
-            }
+            bool friendList = way == FriendInfo.FriendListData.Friends;
+            Reconcile(list, told, old => { if (FriendRemoved != null) FriendRemoved(old, way); }, friendList ? FriendAdded : null, friendList ? FriendModified : null);
             if (FriendListAdded != null)
             {
                 FriendListAdded(way);
@@ -138,28 +120,36 @@ namespace Chat
             {
                 told[role.roleid] = new FanInfo { RoleId = role.roleid, Name = role.name.getString(), Gender = (Gender)role.gender };
             }
-            foreach (FanInfo old in new List<FanInfo>(fans.Values))
+            Reconcile(fans, told, FanRemoved, FanAdded, FanModified);
+            return false;
+        }
+
+        /// <summary>
+        /// Makes the list what the server told: each one gone is removed and told as removed, each one told is kept
+        /// and told as modified if it was known, else as added (a null teller is not told).
+        /// </summary>
+        private static void Reconcile<T>(Dictionary<long, T> list, Dictionary<long, T> told, Action<T> removed, Action<T> added, Action<T> modified)
+        {
+            foreach (KeyValuePair<long, T> old in new List<KeyValuePair<long, T>>(list))
             {
-                if (!told.ContainsKey(old.RoleId))
+                if (!told.ContainsKey(old.Key))
                 {
-                    fans.Remove(old.RoleId);
-                    if (FanRemoved != null)
+                    list.Remove(old.Key);
+                    if (removed != null)
                     {
-                        FanRemoved(old);
+                        removed(old.Value);
                     }
                 }
             }
-            foreach (FanInfo fan in told.Values)
+            foreach (KeyValuePair<long, T> entry in told)
             {
-                bool known = fans.ContainsKey(fan.RoleId);
-                fans[fan.RoleId] = fan;
-                Action<FanInfo> tell = known ? FanModified : FanAdded;
+                Action<T> tell = list.ContainsKey(entry.Key) ? modified : added;
+                list[entry.Key] = entry.Value;
                 if (tell != null)
                 {
-                    tell(fan);
+                    tell(entry.Value);
                 }
             }
-            return false;
         }
 
         private static bool OnFriendOnline(LANRAREL.IO.Protocol p)

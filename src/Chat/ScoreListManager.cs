@@ -29,9 +29,9 @@ namespace Chat
         MBDlgBase shownList;
 
         /// <summary>
-        /// The grader of a career stage's sub-chapter, null after a room's dance.
+        /// The grade of a career stage's sub-chapter, -1 after a room's dance.
         /// </summary>
-        Inventory.ChapterGrader grader;
+        int grade = -1;
           
         public ScoreListManager(string name)
             :base(name)
@@ -85,7 +85,7 @@ namespace Chat
             {
                 manager.scores.Add(new Data.PlayerDanceScoreItem(score));
             }
-            manager.grader = null;
+            manager.grade = -1;
             if (GameSession.Instance().e())
             {
                 manager.Grade(((LANRAREL.MusicEnd)command).scores);
@@ -136,9 +136,9 @@ namespace Chat
                 }
                 list.GetDlgItem<UILabel>("Label_player" + i).text = text;
             }
-            if (grader != null && list.GetDlgItem<UILabel>("Label_grade") != null)
+            if (grade >= 0 && list.GetDlgItem<UILabel>("Label_grade") != null)
             {
-                list.GetDlgItem<UILabel>("Label_grade").text = grader.Grade.ToString();
+                list.GetDlgItem<UILabel>("Label_grade").text = grade.ToString();
             }
         }
 
@@ -148,7 +148,8 @@ namespace Chat
         /// </summary>
         void Grade(List<LANRAREL.Rpcdata.PlayerDanceScore> danceScores)
         {
-            grader = Inventory.ChapterGrader.CreateForChapter(Data.UIControllerProvider.GetChapterController().GetSubChapterId());
+            int subChapter = Data.UIControllerProvider.GetChapterController().GetSubChapterId();
+            Inventory.ChapterGrader grader = Inventory.ChapterGrader.CreateForChapter(subChapter);
             foreach (LANRAREL.Rpcdata.PlayerDanceScore score in danceScores)
             {
                 Inventory.ChapterGrader.SetRecord(score.score, score.roleid, ChapterGradeCondition.DataType.Score);
@@ -159,7 +160,8 @@ namespace Chat
             Inventory.ChapterGrader.SetRecord(counts[(int)JudgeType.Cool], self, ChapterGradeCondition.DataType.CoolNum);
             Inventory.ChapterGrader.SetRecord(counts[(int)JudgeType.Bad], self, ChapterGradeCondition.DataType.GoodNum);
             Inventory.ChapterGrader.SetRecord(counts[(int)JudgeType.Miss], self, ChapterGradeCondition.DataType.MissNum);
-            Inventory.CareerProgress.c().Played(Data.UIControllerProvider.GetChapterController().GetSubChapterId(), grader.Grade);
+            grade = grader.Grade;
+            Inventory.CareerProgress.c().Played(subChapter, grade);
         }
 
         public int GetWaitTime()

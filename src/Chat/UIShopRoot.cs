@@ -33,8 +33,7 @@ public class UIShopRoot : MBRootBase
 
     private void Close()
     {
-        _dialog.Show(false);
-        _controller.CloseShop();
+        _controller.SetVisible(false);
     }
 
     /// <summary>

@@ -466,7 +466,6 @@ namespace Data
         {
             ChapterController chapter = UIControllerProvider.GetChapterController();
             chapter.a(-1, -1, -1);
-            Game.StartCoroutine(chapter.Load());
         }
 
         /// <summary>

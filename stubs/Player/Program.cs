@@ -2,7 +2,7 @@
 // Game), runs the frame loop at 30 frames a second, prints the active UI as text and takes typed commands from
 // standard input or a script file:
 //   show                  print the active objects, with their labels' and inputs' text, their buttons (greyed
-//                         when their button component is off), check boxes and sprites
+//                         when their isEnabled is off), check boxes and sprites
 //   click <path>          deliver a click to the object at that path, as NGUI does (none to a button whose
 //                         isEnabled is off); a name in the path followed by [N] is the Nth of the active objects
 //                         of that name there (rows of a list)
@@ -188,7 +188,7 @@ namespace Player
             return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
         }
 
-        /// <summary>The active object at that path; "path#n" is the n-th (from 1) of those at that path.</summary>
+        /// <summary>The active object at that path.</summary>
         static GameObject Find(string path)
         {
             List<Transform> roots = new List<Transform>();
@@ -267,7 +267,7 @@ namespace Player
             if (label != null) text.Append(" \"").Append(label.text).Append('"');
             if (input != null) text.Append(" [input \"").Append(input.text).Append("\"]");
             UIButton button = t.GetComponent<UIButton>();
-            if (button != null && !button.enabled) text.Append(" [button, greyed]");
+            if (button != null && !button.isEnabled) text.Append(" [button, greyed]");
             else if (button != null || t.GetComponent<UIImageButton>() != null) text.Append(" [button]");
             UITexture texture = t.GetComponent<UITexture>();
             if (texture != null && texture.mainTexture != null) text.Append(" [texture ").Append(texture.mainTexture.name).Append(']');
