@@ -93,9 +93,7 @@ namespace Tests
             carol.UserMails.Add(new Mail { isread = 1 });
             carol.UserMails.Add(new Mail { isread = 1 });
             using Peer bo = new Peer(server, 99, "Bo", 0);
-            StartGame();
-            LogIn("carol", "pw");
-            Until(() => Shown("UIWaitHallRoot/dialog_hall") && !MBLoadingUIRoot.Instance.Opened);
+            LogInToHall("carol");
             Frames(10);
             Assert.Null(GameObject.Find("SysNotifyText"));
 

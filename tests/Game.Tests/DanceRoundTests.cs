@@ -12,7 +12,6 @@ namespace Tests
     /// and keys at the notes' times, the hits sent and the round's end.</summary>
     public class DanceRoundTests : GameTest
     {
-        private const string StartButton = "UIWaitingRoomRoot/dialog_start/ctrlgroup_startHost/Button_start";
         private readonly List<Protocol> sent = new List<Protocol>();
 
         /// <summary>Enters the hall, creates a room, has the owner choose the mode and music given, waits in it
@@ -22,8 +21,7 @@ namespace Tests
             StartServer(29000);
             server.RequestReceived += p => { lock (sent) sent.Add(p); };
             EnterHall(user);
-            Click("UIWaitHallRoot/dialog_hall/Button_create");
-            Until(() => Shown(StartButton) && Data.UIControllerProvider.GetWaitingRoomController().isReady);
+            CreateRoom();
             if (music != 0)
             {
                 const string Chooser = "UICreateDanceSceneRoot/dialog_createDanceScene/";
@@ -41,28 +39,12 @@ namespace Tests
             Until(() => AutoPlayRules.p() != null && AutoPlayRules.p() != before);
         }
 
-        /// <summary>A touch in the first frame at or past the chart position (a frame is 19.2 ticks).</summary>
-        private static void Touch(int position, float x, float y)
-        {
-            Until(() => GameClock.GetInstance().DeltaTime + 19.2f >= position, 200);
-            Input.touches = new[] { new Touch(0, new Vector2(x, y), TouchPhase.Began) };
-            Engine.Step(0.1f);
-            Input.touches = null;
-        }
-
         /// <summary>The hits the server received, in the order sent.</summary>
         private List<short> Hits()
         {
             List<short> hits = new List<short>();
             lock (sent) foreach (Protocol p in sent) if (p is KeyStar) hits.AddRange(((KeyStar)p).keygroup);
             return hits;
-        }
-
-        /// <summary>Whether an object of the name is shown.</summary>
-        private static bool Active(string name)
-        {
-            foreach (GameObject go in Object.FindObjectsOfType(typeof(GameObject))) if (go.name == name && go.activeInHierarchy) return true;
-            return false;
         }
 
         private static bool Judged(string grade)

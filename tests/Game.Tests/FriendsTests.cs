@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
-using System.Threading;
 using Data;
 using GameServer;
 using LANRAREL;
@@ -17,7 +15,6 @@ namespace Tests
     public class FriendsTests : GameTest
     {
         const long BobId = 900, CarolId = 901;
-        const string MenuRows = "UIMainMenuRoot/dialog_limitGameTypesBar/listDynamic_left";
 
         /// <summary>Bob is Alice's friend and she is Carol's, so Carol is her fan.</summary>
         void AddFriends()
@@ -30,36 +27,6 @@ namespace Tests
             server.State.Friends.Add(new KeyValuePair<string, string>("Carol", "Ann Lee"));
         }
 
-        /// <summary>Runs frames until the condition holds, giving the server stand-in's threads real time between them.</summary>
-        static void UntilServed(Func<bool> done)
-        {
-            for (int i = 0; i < 500 && !done(); i++)
-            {
-                Thread.Sleep(10);
-                Frames(1);
-            }
-            Assert.True(done());
-        }
-
-        /// <summary>The button of the main menu's row of that name; null before the menu lists it.</summary>
-        static GameObject MenuRow(string name)
-        {
-            if (Find(MenuRows) != null)
-                foreach (Transform row in Find(MenuRows).transform)
-                {
-                    Transform button = row.Find("Image Button");
-                    if (row.gameObject.activeSelf && button.Find("Label").GetComponent<UILabel>().text == name) return button.gameObject;
-                }
-            return null;
-        }
-
-        /// <summary>Clicks the main menu's row of that name, as the player does.</summary>
-        static void ClickMenuRow(string name)
-        {
-            UntilServed(() => MenuRow(name) != null);
-            MenuRow(name).SendMessage("OnClick");
-        }
-
         static string FloatText()
         {
             GameObject text = GameObject.Find("FloatText");
@@ -70,18 +37,7 @@ namespace Tests
         public void TheSocialViewListsFriendsAndFansAndTellsAFriendLoggingInAndOut()
         {
             AddFriends();
-            StringWriter log = new StringWriter();
-            TextWriter console = UnityEngine.Debug.Writer;
-            UnityEngine.Debug.Writer = log;
-            try
-            {
-                FriendsComeAndGo();
-            }
-            finally
-            {
-                UnityEngine.Debug.Writer = console;
-            }
-            Assert.DoesNotContain("Exception", log.ToString());
+            WithoutExceptions(FriendsComeAndGo);
         }
 
         /// <summary>The lists show; Bob logs in and out while the social view is closed, and it shows him offline again.</summary>

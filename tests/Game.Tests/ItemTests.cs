@@ -37,10 +37,7 @@ namespace Tests
                 }
             };
             EnterHall("bagger");
-            // The main menu's second row, the bag.
-            Until(() => Find("UIMainMenuRoot/dialog_limitGameTypesBar/listDynamic_left/item_left(Clone)") != null);
-            Find("UIMainMenuRoot/dialog_limitGameTypesBar/listDynamic_left").transform.Cast<Transform>()
-                .Where(row => row.gameObject.activeSelf).ElementAt(1).Find("Image Button").SendMessage("OnClick");
+            ClickMenuRow("Bag");
             Until(() => Shown(Bag));
         }
 

@@ -19,39 +19,10 @@ namespace Tests
         const string Nav = "UINavigationPageRoot/dialog_navigationPage/subdialog_navigationButtons/";
         const string Top = "UINavigationPageRoot/dialog_navigationPage/subdialog_topButtons/";
 
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter console = UnityEngine.Debug.Writer;
-
-        public MenuTests()
-        {
-            UnityEngine.Debug.Writer = log;
-        }
-
-        public override void Dispose()
-        {
-            UnityEngine.Debug.Writer = console;
-            base.Dispose();
-        }
-
-        /// <summary>The rows of a list, each its clone's "Image Button"; none before the list is loaded.</summary>
-        static List<GameObject> Rows(string list)
-        {
-            List<GameObject> rows = new List<GameObject>();
-            if (Find(list) != null)
-                foreach (Transform row in Find(list).transform)
-                    if (row.gameObject.activeSelf) rows.Add(row.Find("Image Button").gameObject);
-            return rows;
-        }
-
         /// <summary>Whether the career, activities, shop and rank screens show.</summary>
         static List<bool> OnlineScreensShown()
         {
             return new List<string> { "UIChapterRoot/dialog_chapter", "UIActivityMainDlg/dialog_activity", "UIShopRoot/dialog_shop", "UIRankRoot/dialog_rank" }.ConvertAll(Shown);
-        }
-
-        static string Label(GameObject go)
-        {
-            return go.transform.Find("Label").GetComponent<UILabel>().text;
         }
 
         /// <summary>Logs in the new account, makes its role, waits for the hall and closes the guide's hint.</summary>
@@ -69,8 +40,8 @@ namespace Tests
             MainMenuController menu = UIControllerProvider.GetMainMenuController();
             // Every command of the MainMenu config but the platform friends, which no platform account offers.
             Assert.Equal(new[] { "Profile", "Bag", "Shop", "Career", "Tasks", "Friends", "Mail", "Rank", "Activities", "VIP",
-                "Club", "Couple", "Meet", "Share", "Forum", "Help", "Feedback", "Settings" }, Rows(Left + "listDynamic_left").ConvertAll(Label));
-            Assert.Equal(new[] { "wave", "cheer" }, Rows(Right + "panel_actions/listDynamic_right").ConvertAll(Label));
+                "Club", "Couple", "Meet", "Share", "Forum", "Help", "Feedback", "Settings" }, MenuRows().ConvertAll(MenuLabel));
+            Assert.Equal(new[] { "wave", "cheer" }, MenuRows(Right + "panel_actions/listDynamic_right").ConvertAll(MenuLabel));
 
             Click(Left + "ImageButton_left");
             Until(() => menu.IsLeftPanelOpen() && !Find(Left + "listDynamic_left").GetComponent<TweenPosition>().enabled);
@@ -81,25 +52,26 @@ namespace Tests
             Click(Right + "ImageButton_right");
             Until(() => !menu.IsRightPanelOpen());
 
-            int logged = log.ToString().Length;
-            foreach (GameObject row in Rows(Left + "listDynamic_left"))
+            WithoutExceptions(() =>
             {
-                row.SendMessage("OnClick");
-                Frames(10);
-            }
-            Assert.True(Shown("UITaskRoot/dialog_task"));
-            Assert.True(Shown("UIVIPRoot/dialog_vip"));
-            Assert.True(Shown("UISystemSettingRoot/dialog_setting"));
-            Assert.True(Shown("UIGameHelperRoot/dialog_help"));
-            Assert.True(Shown("UIBugFeedBackRoot/dialog_bugFeedBack"));
-            Assert.Equal("Meeting...", Text(Top + "Button_meet/Label"));
-            Assert.True(MessageShown("You have no lover yet."));
-            // The screens of later issues: their controllers are made and asked to open them.
-            foreach (string name in new[] { "UIPersonalInfoController", "UIItemBagController", "UIShopController", "UIChapterController",
-                "UISocialController", "UIMailController", "UIRankController", "UIActivityMainController", "UIClubMainController" })
-                Assert.NotNull(UIControllerManager.GetUIController(name));
-            Assert.True(UIControllerProvider.GetChapterController().d());
-            Assert.DoesNotContain("Exception", log.ToString().Substring(logged));
+                foreach (GameObject row in MenuRows())
+                {
+                    row.SendMessage("OnClick");
+                    Frames(10);
+                }
+                Assert.True(Shown("UITaskRoot/dialog_task"));
+                Assert.True(Shown("UIVIPRoot/dialog_vip"));
+                Assert.True(Shown("UISystemSettingRoot/dialog_setting"));
+                Assert.True(Shown("UIGameHelperRoot/dialog_help"));
+                Assert.True(Shown("UIBugFeedBackRoot/dialog_bugFeedBack"));
+                Assert.Equal("Meeting...", Text(Top + "Button_meet/Label"));
+                Assert.True(MessageShown("You have no lover yet."));
+                // The screens of later issues: their controllers are made and asked to open them.
+                foreach (string name in new[] { "UIPersonalInfoController", "UIItemBagController", "UIShopController", "UIChapterController",
+                    "UISocialController", "UIMailController", "UIRankController", "UIActivityMainController", "UIClubMainController" })
+                    Assert.NotNull(UIControllerManager.GetUIController(name));
+                Assert.True(UIControllerProvider.GetChapterController().d());
+            });
         }
 
         [Fact]
@@ -137,7 +109,7 @@ namespace Tests
             Until(() => Shown("MBRootLogin/dialog_modeselect"));
             Click("MBRootLogin/dialog_modeselect/Button_offline");
             Click("UIMessageBoxRoot/dialog_messagebox/Button_confirm");
-            Until(() => Shown("UINavigationPageRoot/dialog_navigationPage") && Rows(Left + "listDynamic_left").Count > 0);
+            Until(() => Shown("UINavigationPageRoot/dialog_navigationPage") && MenuRows().Count > 0);
             // A greyed button takes no click.
             foreach (string group in new[] { "level/Button_level", "shop/Button_shop", "rank/Button_rank", "activity/Button_activity" })
             {
@@ -149,7 +121,7 @@ namespace Tests
             Assert.True(OnlineScreensShown().TrueForAll(shown => !shown));
             Assert.True(Find(Nav + "ctrlgroup_new/Button_roomList").GetComponent<UIButton>().enabled);
             Assert.False(Shown(Top + "Button_liveness"));
-            Assert.Equal(new[] { "Career", "Help", "Feedback", "Settings" }, Rows(Left + "listDynamic_left").ConvertAll(Label));
+            Assert.Equal(new[] { "Career", "Help", "Feedback", "Settings" }, MenuRows().ConvertAll(MenuLabel));
         }
 
         [Fact]
@@ -209,7 +181,7 @@ namespace Tests
             server.State.AddRole(900, "Bob");
             server.State.Friends.Add(new KeyValuePair<string, string>("Ann Lee", "Bob"));
             Hall("card");
-            Rows(Left + "listDynamic_left").Find(row => Label(row) == "Friends").SendMessage("OnClick");
+            ClickMenuRow("Friends");
             Until(() => Shown("UISocialRoot/dialog_social/Page_friends/Button_friend0"));
             Click("UISocialRoot/dialog_social/Page_friends/Button_friend0");
             Until(() => Shown("UIPlayerMenuRoot/dialog_playermenu"));
@@ -219,7 +191,7 @@ namespace Tests
             Assert.True(Shown("UISocialRoot/dialog_social"));
             Back();
             Assert.False(Shown("UISocialRoot/dialog_social"));
-            Rows(Left + "listDynamic_left").Find(row => Label(row) == "Profile").SendMessage("OnClick");
+            ClickMenuRow("Profile");
             Until(() => Shown("UIPersonalInfoRoot/dialog_selfinfo"));
             Back();
             Assert.False(Shown("UIPersonalInfoRoot/dialog_selfinfo"));
@@ -236,12 +208,9 @@ namespace Tests
             role.VipLevel = 2;
             role.VipAwards = 1;
             server.State.AddAccount("vip", "pw").RoleId = 7;
-            StartGame();
-            LogIn("vip", "pw");
-            Until(() => Rows(Left + "listDynamic_left").Count > 0 && !MBLoadingUIRoot.Instance.Opened, 3000);
+            LogInToHall("vip");
 
-            foreach (GameObject row in Rows(Left + "listDynamic_left"))
-                if (Label(row) == "VIP") row.SendMessage("OnClick");
+            ClickMenuRow("VIP");
             Until(() => Shown("UIVIPRoot/dialog_vip"));
             Assert.Equal("VIP 2", Text("UIVIPRoot/dialog_vip/Label_level"));
             // The award of level 0 was taken, those of 1 and 2 wait, the one of 3 is not reached.
@@ -283,14 +252,16 @@ namespace Tests
             File.WriteAllText(Path.Combine(update, "md5list.txt"), "news.txt,22af645d1859cb5ca6da0c484f1f37ea\n");
             try
             {
-                Application.dataPath = Path.Combine(data, "assets");
-                DownloadPaths.UpdateUrl = "file://" + update;
-                // As at a start of the program, no world is entered yet while the update info loads.
-                typeof(GameWorld).GetField("_host", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-                new GameObject("Game").AddComponent<global::Game>();
-                Until(() => Shown("UIUpdateInfoRoot/dialog_updateinfo"));
-                Frames(5);
-                Assert.DoesNotContain("Exception", log.ToString());
+                WithoutExceptions(() =>
+                {
+                    Application.dataPath = Path.Combine(data, "assets");
+                    DownloadPaths.UpdateUrl = "file://" + update;
+                    // As at a start of the program, no world is entered yet while the update info loads.
+                    typeof(GameWorld).GetField("_host", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                    new GameObject("Game").AddComponent<global::Game>();
+                    Until(() => Shown("UIUpdateInfoRoot/dialog_updateinfo"));
+                    Frames(5);
+                });
                 Assert.Equal("The main menu, the navigation page, tasks and VIP awards.", Text("UIUpdateInfoRoot/dialog_updateinfo/Label_content"));
                 Assert.False(Shown("MBRootLogin/dialog_modeselect"));
                 Click("UIUpdateInfoRoot/dialog_updateinfo/Button_close");

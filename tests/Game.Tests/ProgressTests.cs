@@ -24,9 +24,8 @@ namespace Tests
             Click(Task + "Button_close");
 
             // An untouched round: its end is all the rule asks.
-            Click("UIWaitHallRoot/dialog_hall/Button_create");
-            Until(() => Shown("UIWaitingRoomRoot/dialog_start/ctrlgroup_startHost/Button_start") && Data.UIControllerProvider.GetWaitingRoomController().isReady);
-            Click("UIWaitingRoomRoot/dialog_start/ctrlgroup_startHost/Button_start");
+            CreateRoom();
+            Click(StartButton);
             Until(() => Shown("UIScoreListRoot/dialog_scorelist") && Shown(Hint + "Label_level"), 300);
             Assert.Equal("2", Text(Hint + "Label_level"));
             Assert.Equal("The shop's new pieces are open to you.", Text(Hint + "Label_hint"));

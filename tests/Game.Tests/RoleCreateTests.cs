@@ -1,9 +1,7 @@
-using System.Linq;
 using App.Avatars;
 using Chat;
 using Data;
 using GameServer;
-using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -69,7 +67,7 @@ namespace Tests
 
             Type(Confirm + "Input_lastname", "Moon");
             Click(Confirm + "Button_create");
-            Until(() => Shown("UIWaitHallRoot/dialog_hall") && !MBLoadingUIRoot.Instance.Opened);
+            UntilHall();
             Assert.False(Shown("UIRoleCreateRoomRoot/dialog_confirm"));
             Role role = server.State.FindRole("Mei Moon");
             Assert.Equal(role.Id, server.State.FindAccount("ben").RoleId);
@@ -87,9 +85,7 @@ namespace Tests
             role.Gender = 1;
             role.Equipment.AddRange(new[] { 3101, 3103 });
             role.Put(new Item { Id = 1004, Count = 2 });
-            StartGame();
-            LogIn("cat", "pw");
-            Until(() => Shown("UIWaitHallRoot/dialog_hall") && !MBLoadingUIRoot.Instance.Opened);
+            LogInToHall("cat");
             Assert.Null(Find("UIRoleCreateRoomRoot/dialog_select"));
             Assert.False(Shown("MBRootLogin/dialog_login"));
             LocalPlayer me = LocalPlayer.GetInstance();
@@ -104,10 +100,8 @@ namespace Tests
             Assert.Equal(3103, hall.Character.GetSlot(3).ID);
             Assert.Equal(3101, hall.Character.GetSlot(2).ID);
 
-            // The bag opens on it and lists the role's items (the main menu's second row).
-            Until(() => Find("UIMainMenuRoot/dialog_limitGameTypesBar/listDynamic_left/item_left(Clone)") != null);
-            Find("UIMainMenuRoot/dialog_limitGameTypesBar/listDynamic_left").transform.Cast<Transform>()
-                .Where(row => row.gameObject.activeSelf).ElementAt(1).Find("Image Button").SendMessage("OnClick");
+            // The bag opens on it and lists the role's items.
+            ClickMenuRow("Bag");
             Until(() => Shown("UIDlgItemBag/dialog_itembag/List_item/item_itemInfo(Clone)/slot0"));
             Assert.Equal("Rose", Text("UIDlgItemBag/dialog_itembag/List_item/item_itemInfo(Clone)/slot0/Label_name"));
         }

@@ -15,7 +15,6 @@ namespace Tests
     /// the waiting room.</summary>
     public class ScoreTests : GameTest
     {
-        private const string StartButton = "UIWaitingRoomRoot/dialog_start/ctrlgroup_startHost/Button_start";
         private const string List = "UIScoreListRoot/dialog_scorelist";
         private const string Award = "UIScoreListStageAward/dialog_stageAward";
 
@@ -23,9 +22,7 @@ namespace Tests
         public void AfterARoomsRoundTheListRanksEachDancersScoreAndClosingItReturnsToTheWaitingRoom()
         {
             EnterHall("ann");
-            Click("UIWaitHallRoot/dialog_hall/Button_create");
-            // The room's screen is shown before its level is done loading; the start waits for it.
-            Until(() => Shown(StartButton) && Data.UIControllerProvider.GetWaitingRoomController().isReady);
+            CreateRoom();
             // Bob comes in and gets ready: he dances too.
             using (Peer bob = new Peer(server, 900, "Bob"))
             {
@@ -38,9 +35,7 @@ namespace Tests
                 Assert.NotNull(bob.Last<DanceStart>());
                 // Ann touches the chart's first note (the top left zone at 201) a little early.
                 Until(() => GameObject.Find("Star_a(Clone)") != null && GameClock.GetInstance().DeltaTime + 19.2f >= 180, 200);
-                Input.touches = new[] { new Touch(0, new Vector2(100f, 560f), TouchPhase.Began) };
-                Engine.Step(0.1f);
-                Input.touches = null;
+                Touch(180, 100f, 560f);
                 // Bob's Perfect (cue 10) and Cool (cue 4): 18; his music ends first, and the scores wait for Ann's.
                 KeyStar hits = new KeyStar();
                 hits.keygroup.Add(10);
@@ -139,8 +134,7 @@ namespace Tests
         {
             const string Career = "UIScoreListCareerMulti/dialog_levelScoreMulti";
             EnterHall("dora");
-            Click("UIWaitHallRoot/dialog_hall/Button_create");
-            Until(() => Shown(StartButton) && Data.UIControllerProvider.GetWaitingRoomController().isReady);
+            CreateRoom();
             using (Peer bob = new Peer(server, 901, "Bob"))
             {
                 bob.Send(new RoomEnter { roomid = server.State.Rooms[0].Id, password = new Octets("") });

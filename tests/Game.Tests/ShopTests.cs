@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using App.Avatars;
 using Chat;
-using Data;
 using Inventory;
 using Metadata;
 using UnityEngine;
@@ -19,32 +18,14 @@ namespace Tests
         const string Box = "UIMessageBoxRoot/dialog_messagebox/";
         const string Menu = "UIMainMenuRoot/dialog_limitGameTypesBar/";
 
-        /// <summary>Until, over real time too, for what waits on the server stand-in's answers.</summary>
-        static void Wait(System.Func<bool> done)
-        {
-            for (int i = 0; i < 500 && !done(); i++)
-            {
-                Frames(1);
-                System.Threading.Thread.Sleep(10);
-            }
-            Assert.True(done());
-        }
-
         void OpenShop()
         {
             EnterHall("shopper");
             Until(() => Shown("UIItemHintDlg/dialog_itemhint"));
             Click("UIItemHintDlg/dialog_itemhint/ModelPanel");
             Click(Menu + "ImageButton_left");
-            ClickMenuShop();
-            Wait(() => Shown(Shop + "list_item") && Names(Shop + "list_item").Count > 0 && Text(Shop + "subdialog_G/Label_coin_G_value") == "1000");
-        }
-
-        /// <summary>The main menu's Shop row, which opens the shop or closes it.</summary>
-        static void ClickMenuShop(string row = "Shop")
-        {
-            Rows(Menu + "listDynamic_left").Select(button => button.transform.Find("Image Button").gameObject)
-                .First(button => button.transform.Find("Label").GetComponent<UILabel>().text == row).SendMessage("OnClick");
+            ClickMenuRow("Shop");
+            UntilServed(() => Shown(Shop + "list_item") && Names(Shop + "list_item").Count > 0 && Text(Shop + "subdialog_G/Label_coin_G_value") == "1000");
         }
 
         /// <summary>The rows of a list, in its order, as the player's "path#n" names them.</summary>
@@ -77,7 +58,7 @@ namespace Tests
         /// <summary>Waits for the message box's text and answers it with its confirm button.</summary>
         static void Answer(string text)
         {
-            Wait(() => MessageShown(text) || Shown(Box + "Label_content") && Text(Box + "Label_content") != text && Fail(Text(Box + "Label_content")));
+            UntilServed(() => MessageShown(text) || Shown(Box + "Label_content") && Text(Box + "Label_content") != text && Fail(Text(Box + "Label_content")));
             Click(Box + "Button_confirm");
         }
 
@@ -123,9 +104,9 @@ namespace Tests
 
             // Closed from the menu, the shop is left as its close button leaves it: the cart emptied.
             ClickRow(Shop + "list_item", "Red dress");
-            ClickMenuShop();
+            ClickMenuRow("Shop");
             Assert.False(Shown(Shop + "list_item"));
-            ClickMenuShop();
+            ClickMenuRow("Shop");
             Until(() => Shown(Shop + "list_item"));
             Assert.Equal("Cart(0)", Text(Shop + "Button_quickStart/Label"));
             Click(Shop + "Button_close");
@@ -145,7 +126,7 @@ namespace Tests
 
             Click(Cart + "Button_buy");
             Answer("Bought. The items are in your bag.");
-            Wait(() => Money().SequenceEqual(new[] { 5, 0, 1000 }));
+            UntilServed(() => Money().SequenceEqual(new[] { 5, 0, 1000 }));
             Assert.Equal(new[] { 1, 1, 0, 1 }, new[] { 3111, 3112, 3113, 3114 }.Select(InventoryManager.CountValidByID));
             Assert.Equal("5", Text(Shop + "subdialog_R_golden/Label_coin_RGolden_value"));
             Assert.False(Shown(Cart + "list_item"));
@@ -208,7 +189,7 @@ namespace Tests
             Click("UIGiveDlg/dialog_give/Button_confirm");
             Answer("Items priced in bound cash are paid in cash when given. Send them?");
             Answer("The gift is sent.");
-            Wait(() => Money().SequenceEqual(new[] { 30, 30, 900 }));
+            UntilServed(() => Money().SequenceEqual(new[] { 30, 30, 900 }));
             Assert.Equal(new[] { 3112, 3113 }, server.State.Roles[90].Items.Values.Select(item => item.Id));
             Assert.Single(server.State.Roles[90].UserMails);
         }
@@ -221,13 +202,13 @@ namespace Tests
             OpenCartWith("Ponytail");
             Click(Cart + "Button_buy");
             Answer("Bought. The items are in your bag.");
-            Wait(() => Money().SequenceEqual(new[] { 50, 5, 1000 }));
+            UntilServed(() => Money().SequenceEqual(new[] { 50, 5, 1000 }));
             GameServer.Item piece = server.State.Roles.Values.Single().Items.Values.Single();
             Assert.Equal(7 * 86400, piece.ExpireDate - piece.CreateDate);
 
             Click(Cart + "Button_close");
-            ClickMenuShop();
-            ClickMenuShop("Bag");
+            ClickMenuRow("Shop");
+            ClickMenuRow("Bag");
             Until(() => Shown(Bag + "List_item/item_itemInfo(Clone)/slot0"));
             Click(Bag + "List_item/item_itemInfo(Clone)/slot0");
             Until(() => Shown(Bag + "Button_renew"));
@@ -235,7 +216,7 @@ namespace Tests
             Until(() => Shown(Renew + "Label_price"));
             Assert.Equal("25/55", Text(Renew + "Label_price") + "/" + Text(Renew + "Label_money"));
             Click(Renew + "Button_confirm");
-            Wait(() => Money().SequenceEqual(new[] { 30, 0, 1000 }));
+            UntilServed(() => Money().SequenceEqual(new[] { 30, 0, 1000 }));
             Assert.Equal(14 * 86400, piece.ExpireDate - piece.CreateDate);
 
             Click(Bag + "List_item/item_itemInfo(Clone)/slot0");
@@ -257,14 +238,14 @@ namespace Tests
         public void AGiftToAPlayerOnlineIsInHisBagAtOnce()
         {
             EnterHall("shopper");
-            Wait(() => Money()[2] == 1000);
+            UntilServed(() => Money()[2] == 1000);
             LANRAREL.ItemShoppingSend gift = new LANRAREL.ItemShoppingSend { receiver_name = new LANRAREL.Common.Octets("Ann Lee") };
             gift.details.Add(new LANRAREL.Rpcdata.ShoppingDetail { gshop_idx = 5101, count = 1 });
             using (Peer bob = new Peer(server, 90, "Bob Ray"))
             {
                 lock (server.State) bob.Role.Money[(int)MoneyType.R] = 50;
                 bob.Send(gift);
-                Wait(() => InventoryManager.CountValidByID(3111) == 1);
+                UntilServed(() => InventoryManager.CountValidByID(3111) == 1);
             }
             Assert.Equal(20, server.State.Roles[90].GetMoney((int)MoneyType.R));
         }
@@ -290,22 +271,18 @@ namespace Tests
                 lock (server.State) Assert.Equal(new[] { 3114, 3301 }, bob.Role.Equipment);
             }
             // Logged in, Bob wears them; in a room, the bag's preview shows him and the halo's Stand state shows its glow.
-            StartGame();
-            LogIn("wearer", "pw");
-            Until(() => Shown("UIWaitHallRoot/dialog_hall") && !MBLoadingUIRoot.Instance.Opened);
-            Click("UIWaitHallRoot/dialog_hall/Button_create");
-            Until(() => Shown("UIWaitingRoomRoot/dialog_start") && UIControllerProvider.GetWaitingRoomController().isReady);
+            LogInToHall("wearer");
+            CreateRoom();
             Click(Menu + "ImageButton_left");
-            Rows(Menu + "listDynamic_left").Select(row => row.transform.Find("Image Button").gameObject)
-                .First(button => button.transform.Find("Label").GetComponent<UILabel>().text == "Bag").SendMessage("OnClick");
-            Until(() => Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Any(go => go.name == "Glow" && go.activeInHierarchy));
+            ClickMenuRow("Bag");
+            Until(() => Active("Glow"));
         }
 
         [Fact]
         public void TheRenameCardIsBoughtQuicklyWhenTheRoleHoldsNone()
         {
             EnterHall("renamer");
-            Wait(() => Money()[2] == 1000);
+            UntilServed(() => Money()[2] == 1000);
             // The rename's check, as the own card's rename button makes it.
             Assert.True(FastBuyController.CheckItemCountForPurchase(Config.Item<PersonalInfoString>().modifyNameCardItemId, 1));
             Until(() => MessageShown("You have no Rename card. Buy one?"));
@@ -315,7 +292,7 @@ namespace Tests
                 .Select(label => Text("UIFastBuyDlg/dialog_fastbuy/" + label)));
             Click("UIFastBuyDlg/dialog_fastbuy/Button_confirm");
             Answer("Bought. The items are in your bag.");
-            Wait(() => InventoryManager.CountValidByID(1001) == 1);
+            UntilServed(() => InventoryManager.CountValidByID(1001) == 1);
             Assert.Equal(new[] { 50, 20, 1000 }, Money());
             Assert.False(FastBuyController.CheckItemCountForPurchase(1001, 1));
         }
