@@ -27,8 +27,8 @@ namespace Tests
             ActiveIO.Close();
             global::Game.CurProgress = 0f;
             // What one run of the game keeps once loaded (the hall's scene and data, the demo characters, the bag, the career,
-            // the activities, whose manager registers its handlers once)
-            // is loaded anew by each test's game.
+            // the activities, whose manager registers its handlers once, the tasks the last role held until the server tells
+            // the new role's) is loaded anew by each test's game.
             DownloadPaths.hro = false;
             typeof(App.Avatars.RoomJoiner).GetField("joiners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
                 .SetValue(null, new System.Collections.Generic.Dictionary<string, App.Avatars.RoomJoiner>());
@@ -36,6 +36,7 @@ namespace Tests
             typeof(iiii).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new iiii());
             typeof(Inventory.CareerProgress).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new Inventory.CareerProgress());
             typeof(Inventory.ActivityManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            TaskRegistry.GetInstance().Clear();
         }
 
         public override void Dispose()
