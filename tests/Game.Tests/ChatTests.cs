@@ -82,7 +82,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TheMailsHeldOnEntryFillTheMailboxWithoutANewMailNotice()
+        public void TheMailsHeldOnEntryAreNotToldAsNewAndAGiftArrivesAsMailWithItsNoticeAndPanelIconAndAFullBoxWarns()
         {
             StartServer(29000);
             server.State.AddAccount("carol", "pw").RoleId = 5;
@@ -96,35 +96,23 @@ namespace Tests
             LogInToHall("carol");
             Frames(10);
             Assert.Null(GameObject.Find("SysNotifyText"));
-
-            bo.Send(new ItemShoppingSend { receiver_name = new Octets("Cy Lee") });
-            Until(() => Shown("UILeftMessageIconDlg/dialog_message/Button_message0"));
-            Assert.NotNull(GameObject.Find("SysNotifyText"));
-            Click("UILeftMessageIconDlg/dialog_message/Button_message0");
-            Until(() => Shown("UIMailRoot/dialog_mailbox"));
-            Assert.Equal(new[] { "1", "3" }, new[] { Text("UIMailRoot/dialog_mailbox/Label_systemcount"), Text("UIMailRoot/dialog_mailbox/Label_usercount") });
-        }
-
-        [Fact]
-        public void AGiftArrivesAsMailWithItsNoticeAndPanelIconAndAFullBoxWarns()
-        {
-            using Peer bo = EnterHallWithPeer();
             Assert.Null(Find("UILeftMessageIconDlg/dialog_message"));
-            ItemShoppingSend gift = new ItemShoppingSend { receiver_name = new Octets("Ann Lee") };
+
+            ItemShoppingSend gift = new ItemShoppingSend { receiver_name = new Octets("Cy Lee") };
             bo.Send(gift);
             bo.Send(gift);
-            Until(() => server.State.FindRole("Ann Lee").UserMails.Count == 2);
+            Until(() => carol.UserMails.Count == 4);
             Frames(5);
             Until(() => Shown("UILeftMessageIconDlg/dialog_message/Button_message0"));
             Assert.Equal("You have new mail.", GameObject.Find("SysNotifyText").GetComponent<UILabel>().text);
             Assert.False(Shown("UILeftMessageIconDlg/dialog_message/Button_message1"));
 
             Click("UILeftMessageIconDlg/dialog_message/Button_message0");
-            Until(() => Shown("UIMailRoot/dialog_mailbox") && Text("UIMailRoot/dialog_mailbox/Label_usercount") == "2");
-            Assert.Equal("0", Text("UIMailRoot/dialog_mailbox/Label_systemcount"));
+            Until(() => Shown("UIMailRoot/dialog_mailbox"));
+            Assert.Equal(new[] { "1", "4" }, new[] { Text("UIMailRoot/dialog_mailbox/Label_systemcount"), Text("UIMailRoot/dialog_mailbox/Label_usercount") });
             Assert.False(Shown("UILeftMessageIconDlg/dialog_message/Button_message0"));
 
-            for (int i = 2; i < 50; i++) bo.Send(gift);
+            for (int i = 4; i < 50; i++) bo.Send(gift);
             Until(() => Text("UIMailRoot/dialog_mailbox/Label_usercount") == "50");
             Until(() => MessageShown("Your mailbox is full. Open it and make room?"));
             Assert.Equal("50", Text("UIMailRoot/dialog_mailbox/Label_usercount"));

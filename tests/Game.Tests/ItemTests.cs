@@ -147,6 +147,12 @@ namespace Tests
             Assert.True(Shown("UIItemRenewDlg/dialog_renew/Label_notEnough"));
             Click("UIItemRenewDlg/dialog_renew/Button_confirm");
             Until(() => MessageShown("Not enough money."));
+            Click("UIMessageBoxRoot/dialog_messagebox/Button_confirm");
+            Assert.Equal("5/0/0", Money());
+            // The back key closes the renewal opened over the bag first.
+            Back();
+            Assert.False(Shown("UIItemRenewDlg/dialog_renew/Label_price"));
+            Assert.True(Shown(Bag + "/Button_batchSell"));
         }
 
         [Fact]

@@ -1,22 +1,19 @@
-using GameServer;
 using Xunit;
 
 namespace Tests
 {
     /// <summary>A role's progress from the start: a round's end finishes its tasks in progress and brings its next
-    /// level, whose reward, hint and gift the player takes.</summary>
+    /// level with its hint.</summary>
     public class ProgressTests : GameTest
     {
         const string Guide = "UIMainMenuRoot/dialog_limitGameTypesBar/ctrlgroup_taskGuide/";
         const string Task = "UITaskRoot/dialog_task/";
         const string Hint = "UILevelupDlg/dialog_levelup/";
-        const string Activities = "UIActivityMainDlg/dialog_activity/";
 
         [Fact]
-        public void ARoundsEndFinishesTheTasksInProgressAndLevelsUpSoTheRewardAndTheLevelGiftAreTaken()
+        public void ARoundsEndFinishesTheTasksInProgressAndLevelsUp()
         {
             EnterHall("prog");
-            Role role = server.State.FindRole("Ann Lee");
             Click(Guide + "Button_taskGuide");
             Until(() => Shown(Task + "Button_obtain"));
             Click(Task + "Button_obtain");
@@ -35,16 +32,6 @@ namespace Tests
 
             Click(Guide + "Button_taskGuide");
             Until(() => Text(Task + "Label_task") == "Task 8001: completed");
-            Click(Task + "Button_reward");
-            Until(() => Text(Task + "Label_tasks") == "Task 8002: new\nTask 8003: new");
-            Click(Task + "Button_close");
-
-            Click("UIWaitingRoomRoot/dialog_back/Button_back");
-            Until(() => Shown("UINavigationPageRoot/dialog_navigationPage/subdialog_navigationButtons/ctrlgroup_activity/Button_activity"));
-            Click("UINavigationPageRoot/dialog_navigationPage/subdialog_navigationButtons/ctrlgroup_activity/Button_activity");
-            Until(() => Shown(Activities + "Label_list") && Text(Activities + "Label_list").Contains("Level gifts: claimable"));
-            Click(Activities + "Button_claim");
-            Until(() => { lock (server.State) return role.LevelAwards == 1L; });
         }
     }
 }

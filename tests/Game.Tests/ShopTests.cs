@@ -195,7 +195,7 @@ namespace Tests
         }
 
         [Fact]
-        public void APieceBoughtLastsTheWeekItsPriceBuysAndTheBagRenewsItUnlessTheMoneyIsShort()
+        public void APieceBoughtLastsTheWeekItsPriceBuysAndTheBagRenewsIt()
         {
             const string Bag = "UIDlgItemBag/dialog_itembag/", Renew = "UIItemRenewDlg/dialog_renew/";
             OpenShop();
@@ -218,20 +218,6 @@ namespace Tests
             Click(Renew + "Button_confirm");
             UntilServed(() => Money().SequenceEqual(new[] { 30, 0, 1000 }));
             Assert.Equal(14 * 86400, piece.ExpireDate - piece.CreateDate);
-
-            Click(Bag + "List_item/item_itemInfo(Clone)/slot0");
-            Until(() => Shown(Bag + "Button_renew"));
-            Click(Bag + "Button_renew");
-            Until(() => Shown(Renew + "Label_price"));
-            Click(Renew + "Button_credit");
-            Assert.True(Shown(Renew + "Label_notEnough"));
-            Click(Renew + "Button_confirm");
-            Answer("Not enough money.");
-            Assert.Equal(new[] { 30, 0, 1000 }, Money());
-            // The back key closes the renewal opened over the bag first.
-            Back();
-            Assert.False(Shown(Renew + "Label_price"));
-            Assert.True(Shown(Bag + "Button_batchSell"));
         }
 
         [Fact]
