@@ -541,6 +541,11 @@ namespace App.Avatars
 			while (null == animation)
 			{
 				yield return null;
+				animation = this.CurrentAnimation;
+				if (null != animation)
+				{
+					this.LoadClip(clipName);
+				}
 			}
 			// Waits until the clip has been added, or until the Animation component has been
 			// destroyed.
