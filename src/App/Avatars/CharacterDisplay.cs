@@ -996,7 +996,11 @@ namespace App.Avatars
             {
                 Object.DestroyImmediate(scriptRunner);
             }
-            scriptRunner = new GameObject("demoPlayer_scriptRunner", typeof(MonoBehaviour));
+            scriptRunner = new GameObject("demoPlayer_scriptRunner", typeof(RoutineHost));
+        }
+
+        private class RoutineHost : MonoBehaviour
+        {
         }
     }
 }
