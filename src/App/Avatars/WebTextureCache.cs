@@ -133,6 +133,14 @@ namespace App.Avatars
                 // Deferred destroy, unlike TextureCache, so the texture lasts until the end of the
                 // frame.
                 UnityEngine.Object.Destroy(this.Texture);
+                if(this.Item != null)
+                {
+                    if(this.Item.assetBundle != null)
+                    {
+                        this.Item.assetBundle.Unload(false);
+                    }
+                    this.Item.Dispose();
+                }
                 this.RefCount = 0;
                 this.Texture = null;
                 this.Item = null;
