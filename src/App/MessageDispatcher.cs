@@ -161,6 +161,12 @@ namespace App
                 __paramList = new List<Subscriber>();
                 setHandlerSet.Add(type, __paramList);
             }
+            else
+            {
+                // Insert into a copy so that a dispatch already iterating the old list keeps its positions.
+                __paramList = new List<Subscriber>(__paramList);
+                setHandlerSet[type] = __paramList;
+            }
 
             int index = 0;
 
