@@ -144,14 +144,14 @@ namespace Chat
 				int waitframe = 30;
 				// Waits up to 30 frames for the clip to appear, and stops early if the queue was
 				// replaced meanwhile.
-				while (anim == pendingAnims[0]
+				while (pendingAnims.Count > 0 && anim == pendingAnims[0]
 				&& m_Player.Character.CurrentAnimation[anim] == null && waitframe-- > 0)
 				{
 					yield return null;
 				}
 				// If the queue changed while waiting, the new head is handled on the next pass
 				// instead of being removed.
-				if (anim == pendingAnims[0])
+				if (pendingAnims.Count > 0 && anim == pendingAnims[0])
 				{
 					pendingAnims.RemoveAt(0);
 					if (m_Player.Character.CurrentAnimation[anim] != null)
