@@ -26,6 +26,8 @@ namespace Chat
                 {
                     base.ReleaseResources(true);
                 }
+                AsyncLoader.Cancel(loader);
+                loader = null;
                 if (itemDisplay != null)
                 {
                     itemDisplay.DestroyObject();
