@@ -150,7 +150,10 @@ namespace Chat
                 }
 
                 Debug.Log("Send batch lottery number:" + m_pendingCount);        
-                m_dialog.StartCoroutine(SendItemUse(puzzleList, 0, m_pendingCount));
+                if (m_pendingCount > 0)
+                {
+                    m_dialog.StartCoroutine(SendItemUse(puzzleList, 0, m_pendingCount));
+                }
             }
             else
             {
