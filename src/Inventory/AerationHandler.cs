@@ -116,7 +116,11 @@ namespace Inventory {
 		}
 
 		private void SendAerationBegin() {
-			HitTracker recorder = StarDanceProcessor.GetInstance().GetRecorder();
+			StarDanceProcessor processor = StarDanceProcessor.GetInstance();
+			if (null == processor) {
+				return;
+			}
+			HitTracker recorder = processor.GetRecorder();
 			PlayerAeratinBegin playerAeratinBegin =
 				new PlayerAeratinBegin();
 			playerAeratinBegin.index = recorder.GetHitCount();
