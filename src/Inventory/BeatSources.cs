@@ -79,7 +79,7 @@ namespace Inventory
                 }
                 else
                 {
-                    i.OnBeat(lastBeat);
+                    i.OnBeat(j);
                 }
                 lastBeat = j;
             }
