@@ -76,7 +76,7 @@ namespace Inventory
         {
             _isHolding = false;
             float positive = float.MaxValue;
-            _Judge(positive, Grade.Great, true);
+            _Judge(positive, Grade.Miss, true);
             _JudgeRemaining();
             _Disable();
         }

@@ -51,7 +51,7 @@ namespace Inventory
             float positive = float.MaxValue;
 
             // float.MaxValue stands for no hit at all in the relative timing.
-            ReportJudge(index, positive, Grade.Great, true);
+            ReportJudge(index, positive, Grade.Miss, true);
         }
 
         protected override void OnRelease()
