@@ -257,9 +257,9 @@ namespace Inventory
 
 		private void SetAccumulatedValue(int value, bool silent)
 		{
-			// Multiplying before dividing lets partial steps count: awardsPerStep 3, valueStep 100
-			// and value 250 give 750/100 = 7.
-			this.earnedCount = this.awardsPerStep * value / this.valueStep;
+			// Dividing before multiplying counts only full steps: awardsPerStep 3, valueStep 100
+			// and value 250 give 3 * (250/100) = 6.
+			this.earnedCount = this.awardsPerStep * (value / this.valueStep);
 			this.accumulatedValue = value;
 			// When not silent and UpdateAward saw no change, listeners are still told, but
 			// RaiseStatusChanged is not called.

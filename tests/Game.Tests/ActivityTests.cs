@@ -141,19 +141,19 @@ namespace Tests
             Assert.Equal(ItemData.AwardStatus.a, activity.GetStatus());
             Assert.False(manager.HasClaimable(false));
 
-            // 250 charged, 2 claimed: 3 * 250 / 100 = 7 earned, 5 left, 50 to the next step.
+            // 250 charged, 2 claimed: 3 * (250 / 100) = 6 earned, 4 left, 50 to the next step.
             MessageDispatcher.SendCommand(new ChargeObtainThreeInfoNotify { total_charge = 250, obtain_reward_nums = 2 });
-            Assert.Equal(5, activity.IsVisible());
+            Assert.Equal(4, activity.IsVisible());
             Assert.Equal(50, activity.IsInTimeRange());
             Assert.Equal(ItemData.AwardStatus.c, activity.GetStatus());
-            Assert.Equal(5, activity.GetAwards()[0].bwx);
+            Assert.Equal(4, activity.GetAwards()[0].bwx);
             Assert.True(manager.HasClaimable(false));
 
             // A refused claim changes nothing; a reply for another instance reaches only the listeners.
             rewards.Clear();
             MessageDispatcher.SendCommand(new ActivityObtainReward_Re { retcode = 5, id = 77, index = 0 });
             MessageDispatcher.SendCommand(new ActivityObtainReward_Re { retcode = 0, id = 78, index = 0 });
-            Assert.Equal(5, activity.IsVisible());
+            Assert.Equal(4, activity.IsVisible());
             Assert.Equal(ItemData.AwardStatus.c, activity.GetStatus());
             Assert.Equal(new[] { 77, 78 }, rewards);
 
