@@ -43,11 +43,11 @@ class MBMarkStarHitLong : MonoBehaviour
   /// </summary>
   private IEnumerator _FadeOutAudioRoutine()
   {
-    while (_leftTime < _fadeTime)
+    while (_leftTime > 0f)
     {
       _audio.volume -= _inverseFadeTime * Time.deltaTime;
-      // _leftTime is decremented, so if it starts below _fadeTime the loop never ends by itself.
-      // It stops only when the coroutine is stopped, for example by disabling the object.
+      // _leftTime is decremented each frame, so the loop ends when the remaining time runs out.
+      // It also stops when the coroutine is stopped, for example by disabling the object.
       _leftTime -= Time.deltaTime;
       yield return null;
     }
