@@ -33,7 +33,7 @@ public class MBPlayerXZFollowerList : MonoBehaviour
         while (i <= k)
         {
             var info = _followers[i];
-            if (info != null)
+            if (info != null && info.Target != null)
             {
                 // Followers take the bip bone's XZ but the root's Y plus their height offset.
                 info.Target.position = new Vector3(bipPosition.x, pPosition.y + info.HeightOffset, bipPosition.z);
