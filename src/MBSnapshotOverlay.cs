@@ -43,7 +43,7 @@ public class MBSnapshotOverlay : MonoBehaviour
 		actionTime = 1f;
 		iTween.RotateBy(gameObject, iTween.Hash("z", -rotate, "time", actionTime));
 		iTween.MoveTo(gameObject, iTween.Hash("x", 1f, "y", -0.5f, "time", actionTime));
-		iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0, "onupdate", "_fadeOut", "time", actionTime));
+		iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "onupdate", "_fadeOut", "time", actionTime));
 		Destroy(gameObject, actionTime);
 	}
 
