@@ -119,7 +119,7 @@ public class UIWaitingRoomJoyStick : MBDlgBase
                 // the generic handler, the joystick itself, or a collider the joystick covers.
                 if (_lastFingerId == -1 || _lastFingerId != touch.fingerId)
                 {
-                    if (UICamera.GetTouch(touch.fingerId) == null || UICamera.GetTouch(touch.fingerId).current == UICamera.genericEventHandler
+                    if (UICamera.GetTouch(touch.fingerId) == null || UICamera.GetTouch(touch.fingerId).current == null || UICamera.GetTouch(touch.fingerId).current == UICamera.genericEventHandler
                     || UICamera.GetTouch(touch.fingerId).current == _joyStickButton || Cover(UICamera.GetTouch(touch.fingerId).current.collider as BoxCollider))
                     {
                         _lastFingerId = touch.fingerId;
