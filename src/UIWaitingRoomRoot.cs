@@ -464,7 +464,7 @@ public class UIWaitingRoomRoot : MBRootBase
     public void SetRoomID(int ID)
     {
         // Skipped when no digit sprites were found in the title dialog.
-        if (_gosRoomID[0] != null)
+        if (_gosRoomID.Length > 0 && _gosRoomID[0] != null)
         {
             SpriteHelper.SpriteSetNumber(ID, _gosRoomID, "common_sprite_numA",
                 SpriteHelper.AtlasKind.Right, true);
