@@ -25,9 +25,9 @@ public class tp_ObjLookAtCamera_Axis : MonoBehaviour
             enabled = false;
 
         forwardAxis.Normalize();
-        // This rotation maps the local forward onto forwardAxis, so after LookAt the chosen axis
+        // This rotation maps forwardAxis onto the local forward, so after LookAt the chosen axis
         // points at the camera.
-        _forwardDif = Quaternion.FromToRotation(Vector3.forward, forwardAxis);
+        _forwardDif = Quaternion.FromToRotation(forwardAxis, Vector3.forward);
     }
 
     void LateUpdate()
