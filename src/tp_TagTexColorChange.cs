@@ -51,6 +51,9 @@ public class tp_TagTexColorChange : MonoBehaviour
 			
 		try 
 		{
+			changingColors.Clear ();
+			orighinalColors.Clear ();
+			targetColors.Clear ();
 			tagObjects = GameObject.FindGameObjectsWithTag (objectTag);
 			
 			foreach (GameObject obj in tagObjects) {
@@ -76,6 +79,7 @@ public class tp_TagTexColorChange : MonoBehaviour
 			
 		} catch {
 			print ("darkenTag is not defined!");		
+			tagObjects = new GameObject[0];
 			startChange = false;
 		}
 
