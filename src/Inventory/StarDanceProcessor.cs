@@ -838,9 +838,9 @@ namespace Inventory
                     pair.SetLinkedMark(mark);
                 }
             }
-            // MarkStore receives every note from all six tracks, sorted with the LL comparer, so
+            // MarkStore receives every note from all six tracks, sorted with the ChartMarkComparer, so
             // that GetFloor and GetCeil in BuildSections search one ordered list.
-            LL comparer = new LL(); 
+            ChartMarkComparer comparer = new ChartMarkComparer(); 
 
             List<ChartMark> allMarks = new List<ChartMark>();
             allMarks.AddRange(this.trackOne.GetChildren());

@@ -44,7 +44,7 @@ namespace App.Avatars
         {
             if (GameWorld.GetWorldHost().GetWorldType() == Metadata.WorldType.WaitRoom)
             {
-                LocalPlayer.GetInstance().a(false, S.RoomStep.c);
+                LocalPlayer.GetInstance().a(false, PlayerVisibility.RoomStep.c);
             }
         }
 
@@ -68,7 +68,7 @@ namespace App.Avatars
                 fixedCamera.position = savedCameraPosition;
                 fixedCamera.rotation = savedCameraRotation;
 
-                LocalPlayer.GetInstance().a(true, S.RoomStep.c);
+                LocalPlayer.GetInstance().a(true, PlayerVisibility.RoomStep.c);
 
                 if (readyCheck == null)
                 {
@@ -80,7 +80,7 @@ namespace App.Avatars
                 Sequencer.Start(null, null, readyCheck, (_data) =>
                 {
                     // 初始化主角位置和方向，并传送
-                    if (((Player)LocalPlayer.GetInstance()).a(S.RoomStep.a) && GameWorld.GetWorldHost().GetWorldType() == WorldType.WaitRoom)
+                    if (((Player)LocalPlayer.GetInstance()).a(PlayerVisibility.RoomStep.a) && GameWorld.GetWorldHost().GetWorldType() == WorldType.WaitRoom)
                     {
                         ((Player)LocalPlayer.GetInstance()).a(pos, rot, GameWorld.GetWorldHost().GetWorldType());
                     }

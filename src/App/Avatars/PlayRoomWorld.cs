@@ -91,17 +91,17 @@ namespace App.Avatars
 				// Standard rooms take their scene from the current session rather than from the
 				// room id.
 				world.a(scene.id);
-				global::App.NNNN.auv.c((string) null);
+				global::App.BackgroundMusic.Instance.SwitchTo((string) null);
 				break;
 			}
 			case PlayRoomWorld.PlayRoomKind.Loading:
 			{
 				world.a(0);
-				// The flag keeps LL.a() to one call per run; RoleCreateRoom2.Enter checks the same
+				// The flag keeps ChartMarkComparer.LoadDefaultEquips() to one call per run; RoleCreateRoom2.Enter checks the same
 				// flag.
 				if (!Game.isItemsRequiredLoaded)
 				{
-					LL.a();
+					ChartMarkComparer.LoadDefaultEquips();
 					Game.isItemsRequiredLoaded = true;
 				}
 				// The delegate is cached in a static so repeated entries reuse one instance that
@@ -324,14 +324,14 @@ namespace App.Avatars
                 }
                 PlayRoomWorld.SceneSlot current = (PlayRoomWorld.SceneSlot)j;
                 bool active = current == slot;
-                global::Inventory.O.b(go, active);
+                global::Inventory.SceneParts.SetActive(go, active);
             }
         }
         public void ShowEndingScene()
         {
             if (null != endingScene)
             {
-                global::Inventory.O.b(endingScene, true);
+                global::Inventory.SceneParts.SetActive(endingScene, true);
             }
         }
         

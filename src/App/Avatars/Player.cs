@@ -85,7 +85,7 @@ namespace App.Avatars
 		/// <summary>
 		/// The room steps by which the player is hidden.
 		/// </summary>
-		private HashSet<S.RoomStep> hiddenBy = new HashSet<S.RoomStep>();
+		private HashSet<PlayerVisibility.RoomStep> hiddenBy = new HashSet<PlayerVisibility.RoomStep>();
 
 		protected Player(string pKey, Metadata.Gender pGender, Response pKind)
 		{
@@ -476,7 +476,7 @@ namespace App.Avatars
 		/// <summary>
 		/// Hides the player for a room step, or shows it again once no step hides it.
 		/// </summary>
-		public void a(bool pShow, S.RoomStep pStep)
+		public void a(bool pShow, PlayerVisibility.RoomStep pStep)
 		{
 			if (pShow)
 			{
@@ -498,7 +498,7 @@ namespace App.Avatars
 		/// <summary>
 		/// True when the room step does not hide the player.
 		/// </summary>
-		public bool a(S.RoomStep pStep)
+		public bool a(PlayerVisibility.RoomStep pStep)
 		{
 			return !this.hiddenBy.Contains(pStep);
 		}

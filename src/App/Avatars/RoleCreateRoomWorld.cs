@@ -73,7 +73,7 @@ namespace App.Avatars
 			{
 				if(!Game.isItemsRequiredLoaded)
 				{
-					LL.a();
+					ChartMarkComparer.LoadDefaultEquips();
 					Game.isItemsRequiredLoaded = true;
 				}
 			}
@@ -83,7 +83,7 @@ namespace App.Avatars
 				
 				if (!Game.isItemsRequiredLoaded)
 				{
-					LL.a();
+					ChartMarkComparer.LoadDefaultEquips();
 					Game.isItemsRequiredLoaded = true;
 				}
 				
@@ -105,13 +105,13 @@ namespace App.Avatars
 			if (global::Data.Session.GetInstance().l() > 0L)
 			{
 				// 请求好友信息
-                global::Data.nnn.r();
+                global::Data.SocialListRequests.RequestFriends();
 				// 请求邮件信息
-                global::Data.nnn.p();
+                global::Data.SocialListRequests.RequestMails();
 				// 请求黑名单
-                global::Data.nnn.q(); 
+                global::Data.SocialListRequests.RequestBlacklist(); 
 				// 请求申请者信息
-				global::Chat.G.p().n();
+				global::Chat.LocalMailboxes.GetInstance().RequestFriendApplications();
 				// The role's tasks, which the main menu's task guide shows.
 				TaskRegistry.GetInstance().Request();
 				
@@ -122,7 +122,7 @@ namespace App.Avatars
 			}
 
 			Game.StartCoroutine(RoleCreateRoom2.EnterRoutine(isFirstRoleCreate));
-			global::Chat.ii.czm.b();
+			global::Chat.ii.OwnPhoto.Request();
 			return result;
 		}
 		
@@ -134,9 +134,9 @@ namespace App.Avatars
 			if (GameWorld.GetWorldHost().GetWorldType() == WorldType.RoleCreateRoom)
 			{
 				RoomJoiner.a(Game.Instance.roleCreateRoom, 0, new RoomJoiner.jjj(() => LoadWorldData(firstTime)));
-				if (!global::Data.iiii.h().g())
+				if (!global::Data.InventorySync.GetInstance().WasRequested())
 				{
-					global::Data.iiii.h().a();
+					global::Data.InventorySync.GetInstance().Request();
 				}
 			}
 		}
@@ -172,7 +172,7 @@ namespace App.Avatars
 			}
 			if(!DownloadPaths.hrp)
 			{
-				yield return Game.StartCoroutine(global::Chat.n.a());
+				yield return Game.StartCoroutine(global::Chat.HallEffects.LoadEffects());
 			}
 			List<UIControllerBase> controllers = RoleCreateRoom2.GetWorldControllers();
 			Game.CurProgress = 0.2f;
@@ -204,11 +204,11 @@ namespace App.Avatars
 				// Friend and mail notices are pushed only on the first entry of the session.
 				if (firstTime)
 				{
-					if(global::Data.nnn.B() > 0)
+					if(global::Data.SocialListRequests.CountFriendsOnline() > 0)
 					{
 						LeftMessageIconController.PushMessage(new LeftMessage.FriendMessage());
 					}
-					if(ExtendedEnumerable.Any<Mail>(global::Chat.G.p().g().Values, ms => !global::Chat.G.a(ms)) || ExtendedEnumerable.Any<Mail>(global::Chat.G.p().h().Values, mu => !global::Chat.G.a(mu)))
+					if(ExtendedEnumerable.Any<Mail>(global::Chat.LocalMailboxes.GetInstance().GetSystemBox().Values, ms => !global::Chat.LocalMailboxes.IsRead(ms)) || ExtendedEnumerable.Any<Mail>(global::Chat.LocalMailboxes.GetInstance().GetUserBox().Values, mu => !global::Chat.LocalMailboxes.IsRead(mu)))
 					{
 						LeftMessageIconController.PushMessage(new LeftMessage.MailMessage());
 					}

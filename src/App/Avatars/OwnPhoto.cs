@@ -3,13 +3,13 @@ namespace Chat.ii
     /// <summary>
     /// The local player's own photo.
     /// </summary>
-    public static class czm
+    public static class OwnPhoto
     {
         /// <summary>
         /// Asks for the selected role's photo: the photo listeners (rank, personal info) get it
         /// once loaded.
         /// </summary>
-        public static void b()
+        public static void Request()
         {
             MessageBus.a(Game.Instance.CurServerId, Data.Session.GetInstance().l(), false);
         }

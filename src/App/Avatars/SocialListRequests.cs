@@ -8,12 +8,12 @@ namespace Data
     /// The requests for the selected role's social lists (friends, mails, blacklist), sent on
     /// entering the hall's world, and the count of its friends online that the world announces.
     /// </summary>
-    public class nnn
+    public class SocialListRequests
     {
         /// <summary>
         /// Asks for the role's friends, with the social view's controller told of them and of new fans.
         /// </summary>
-        public static void r()
+        public static void RequestFriends()
         {
             UIControllerProvider.GetSocialController();
             FriendManager.Listen();
@@ -23,7 +23,7 @@ namespace Data
         /// <summary>
         /// Asks for the role's mails, with the mail window's controller told of them and of new mail.
         /// </summary>
-        public static void p()
+        public static void RequestMails()
         {
             UIControllerProvider.GetMailController();
             GameProxy.Current.AskForMails(Session.GetInstance().l());
@@ -32,7 +32,7 @@ namespace Data
         /// <summary>
         /// Asks for the role's blacklist.
         /// </summary>
-        public static void q()
+        public static void RequestBlacklist()
         {
             FriendManager.Listen();
             CommandSender.Send(new BlackListGet { roleid = Session.GetInstance().l() });
@@ -41,7 +41,7 @@ namespace Data
         /// <summary>
         /// The number of the role's friends online now.
         /// </summary>
-        public static int B()
+        public static int CountFriendsOnline()
         {
             return FriendManager.CountOnline();
         }

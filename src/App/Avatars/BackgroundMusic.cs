@@ -7,9 +7,9 @@ namespace App
     /// The background music of the worlds: one audio source kept across levels, playing the clip named
     /// last. The play room turns it off, since the dance brings its own music.
     /// </summary>
-    public class NNNN
+    public class BackgroundMusic
     {
-        public static readonly NNNN auv = new NNNN();
+        public static readonly BackgroundMusic Instance = new BackgroundMusic();
 
         private AudioSource source;
 
@@ -19,7 +19,7 @@ namespace App
         /// Switches the music to the clip of that name, downloaded from music/; null stops it. Naming
         /// the clip already chosen changes nothing.
         /// </summary>
-        public void c(string clipName)
+        public void SwitchTo(string clipName)
         {
             if (clipName == this.current)
             {

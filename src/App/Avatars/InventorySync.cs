@@ -10,19 +10,19 @@ using Metadata;
 namespace Data
 {
     /// <summary>
-    /// Fetches the player's inventory from the server once a run: g() tells whether it has
-    /// come, a() asks for it. From then on the server's item and money notices keep
+    /// Fetches the player's inventory from the server once a run: WasRequested() tells whether it has
+    /// come, Request() asks for it. From then on the server's item and money notices keep
     /// InventoryManager and the local player's money in step with the server.
     /// </summary>
-    public class iiii
+    public class InventorySync
     {
-        private static iiii instance = new iiii();
+        private static InventorySync instance = new InventorySync();
 
         private bool requested;
 
         private bool received;
 
-        public static iiii h()
+        public static InventorySync GetInstance()
         {
             return instance;
         }
@@ -30,12 +30,12 @@ namespace Data
         /// <summary>
         /// True once the inventory was asked for or has come.
         /// </summary>
-        public bool g()
+        public bool WasRequested()
         {
             return requested || received;
         }
 
-        public void a()
+        public void Request()
         {
             requested = true;
             MessageDispatcher.AddCommandHandler("iiii", InventoryGet_Re.COMMAND_TYPE, MessageDispatcher.BaseLimit, OnInventory);

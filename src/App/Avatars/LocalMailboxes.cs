@@ -9,7 +9,7 @@ namespace Chat
     /// The local player's mailboxes as the hall's world reads them (the mails themselves are kept by
     /// GameProxy), and the request for the players who asked to be friends.
     /// </summary>
-    public class G
+    public class LocalMailboxes
     {
         /// <summary>
         /// A view of one of GameProxy's mailboxes.
@@ -24,13 +24,13 @@ namespace Chat
             }
         }
 
-        private static readonly G instance = new G();
+        private static readonly LocalMailboxes instance = new LocalMailboxes();
 
         private readonly MailBox systemBox = new MailBox(GameProxy.Current.systemMails);
 
         private readonly MailBox userBox = new MailBox(GameProxy.Current.userMails);
 
-        public static G p()
+        public static LocalMailboxes GetInstance()
         {
             return instance;
         }
@@ -38,7 +38,7 @@ namespace Chat
         /// <summary>
         /// Asks for the players who asked to be the selected role's friends, with their info.
         /// </summary>
-        public void n()
+        public void RequestFriendApplications()
         {
             FriendManager.Listen();
             CommandSender.Send(new FriendApplyListGet { roleid = Data.Session.GetInstance().l() });
@@ -47,7 +47,7 @@ namespace Chat
         /// <summary>
         /// The system mails.
         /// </summary>
-        public MailBox g()
+        public MailBox GetSystemBox()
         {
             return systemBox;
         }
@@ -55,7 +55,7 @@ namespace Chat
         /// <summary>
         /// The players' mails.
         /// </summary>
-        public MailBox h()
+        public MailBox GetUserBox()
         {
             return userBox;
         }
@@ -63,7 +63,7 @@ namespace Chat
         /// <summary>
         /// Whether the mail has been read.
         /// </summary>
-        public static bool a(Mail mail)
+        public static bool IsRead(Mail mail)
         {
             return mail.isread != 0;
         }

@@ -4,12 +4,12 @@ using App.Avatars;
 /// Loads the items every character needs before the first one is dressed; as a comparer, orders
 /// chart marks by position, then by length.
 /// </summary>
-public class LL : System.Collections.Generic.IComparer<Inventory.ChartMark>
+public class ChartMarkComparer : System.Collections.Generic.IComparer<Inventory.ChartMark>
 {
     /// <summary>
     /// Starts fetching the default equipment of every role pattern; the worlds call it once a run.
     /// </summary>
-    public static void a()
+    public static void LoadDefaultEquips()
     {
         Game.StartCoroutine(EquipDefaults.SaveDefaultEquips());
     }

@@ -4,7 +4,7 @@ namespace App.Avatars
 	/// Holds RoomStep, the step of the room by which the local player is hidden, shown or placed
 	/// (AvatarPreview hides it while a preview shows, and places it back once the step is a).
 	/// </summary>
-	public class S
+	public class PlayerVisibility
 	{
 		public enum RoomStep
 		{

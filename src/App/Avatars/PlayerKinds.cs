@@ -810,13 +810,13 @@ namespace App.Avatars {
         }
 
         private void ShowClickMarker(bool pIsShow) {
-            if (global::Chat.n.CharacterView.h() != null) {
+            if (global::Chat.HallEffects.ClickMarker.Get() != null) {
                 if (pIsShow) {
-                    global::Chat.n.CharacterView.h().transform.position = this.gtx;
-                    global::Chat.n.CharacterView.h().SetActive(false);
-                    global::Chat.n.CharacterView.h().SetActive(true);
+                    global::Chat.HallEffects.ClickMarker.Get().transform.position = this.gtx;
+                    global::Chat.HallEffects.ClickMarker.Get().SetActive(false);
+                    global::Chat.HallEffects.ClickMarker.Get().SetActive(true);
                 } else {
-                    global::Chat.n.CharacterView.h().SetActive(false);
+                    global::Chat.HallEffects.ClickMarker.Get().SetActive(false);
                 }
             }
         }
