@@ -17,7 +17,7 @@ namespace Inventory
         /// <summary>
         /// The tutorial guiding a local session; null for a session played once.
         /// </summary>
-        private h tutorial;
+        private TutorialGuide tutorial;
 
         public static m p()
         {
@@ -39,14 +39,14 @@ namespace Inventory
         public void a(Loop loop, Metadata.GameMode mode)
         {
             local = loop == Loop.Forever;
-            tutorial = local ? new h() : null;
+            tutorial = local ? new TutorialGuide() : null;
             GameOptions.GetInstance().SetMode(mode);
         }
 
         /// <summary>
         /// The tutorial guiding the session, or null.
         /// </summary>
-        public h o()
+        public TutorialGuide o()
         {
             return tutorial;
         }

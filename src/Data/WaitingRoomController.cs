@@ -327,7 +327,7 @@ namespace Data
         public List<BuffItem> GetSpecEffectList()
         {
             List<BuffItem> list = new List<BuffItem>();
-            foreach (List<LANRAREL.Rpcdata.Buff> buffs in UUUU.b().cqt.Values)
+            foreach (List<LANRAREL.Rpcdata.Buff> buffs in SessionBuffs.GetInstance().BuffsByTempo.Values)
             {
                 foreach (LANRAREL.Rpcdata.Buff buff in buffs)
                 {

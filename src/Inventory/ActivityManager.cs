@@ -556,23 +556,23 @@ namespace Inventory
 			}
 			if (activityTemplate is HappPartyActivityTemplate)
 			{
-				return new uuu();
+				return new HappyPartyActivity();
 			}
 			if (activityTemplate is CompensateActivityTemplate)
 			{
-				return new ooo();
+				return new CompensateActivity();
 			}
 			if (activityTemplate is GiftCardActivityTemplate)
 			{
-				return new ttt();
+				return new GiftCardActivity();
 			}
 			if (activityTemplate is DailySignActivityTemplate)
 			{
-				return new ppp();
+				return new DailySignActivity();
 			}
 			if (activityTemplate is InvitationActivityTemplate)
 			{
-				return new vvv();
+				return new InvitationActivity();
 			}
 			if (activityTemplate is AccumulateValueActivityTemplate)
 			{
@@ -596,7 +596,7 @@ namespace Inventory
 			}
 			if (activityTemplate is DivineTuneActivityTemplate)
 			{
-				return new sss();
+				return new DivineTuneActivity();
 			}
 			if (activityTemplate is ValueAwardCumulativeActivityTemplate)
 			{

@@ -22,9 +22,9 @@ namespace Inventory {
 
 		// 工厂方法，按当前游戏模式生成实例
 		public static AerationHandler CreateForCurrentMode() {
-			// DD is the default, and StarTeam and unlisted modes keep it; Prepare runs on
+			// DefaultAerationHandler is the default, and StarTeam and unlisted modes keep it; Prepare runs on
 			// whichever handler is chosen.
-			AerationHandler afconfig = new DD();
+			AerationHandler afconfig = new DefaultAerationHandler();
 			GameSession session = GameSession.Instance();
 			if (null != session) {
 				switch (session.m()) {

@@ -311,10 +311,10 @@ namespace Inventory
 		protected override void ReadExtra ( System.IO.BinaryReader reader, System.Int32 version )
 		{
 			System.Int32 keyCode = reader . ReadInt32 ( ) ;
-			// The key code becomes the lowercase App.aaaa name, which is then used as the string
+			// The key code becomes the lowercase App.LaneKey name, which is then used as the string
 			// key for Input.GetKeyDown and Input.GetKeyUp.
-			this . SetCurrent ( ( ( App.aaaa ) keyCode ) . ToString ( ) . ToLower ( ) ) ;
-			this . SetBounds ( this . Current ( ) == App.aaaa.a.ToString ( ) . ToLower ( ) ) ;
+			this . SetCurrent ( ( ( App.LaneKey ) keyCode ) . ToString ( ) . ToLower ( ) ) ;
+			this . SetBounds ( this . Current ( ) == App.LaneKey.a.ToString ( ) . ToLower ( ) ) ;
 
 			// Version 3 adds the advance value. Version 4 adds an active flag, where only the
 			// value 1 means active.

@@ -272,10 +272,10 @@ namespace Inventory
 
             private void FinishBubbleLocal(List<short> notes, bool isTimeOut)
             {
-                h controller = m.p().o();
+                TutorialGuide controller = m.p().o();
                 // While the controller reports a() true, the bubble is skipped with no effects,
                 // but the judge center still advances so the window does not stall.
-                bool flag = controller != null && controller.a();
+                bool flag = controller != null && controller.IsShowingCue();
                 if (!flag)
                 {
                     MBStarResource instance = MBStarResource.Instance;

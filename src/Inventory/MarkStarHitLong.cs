@@ -25,7 +25,7 @@ namespace Inventory
             int judgeStartTime = ((ChartMark)base.GetMark()).GetPosition();
 
             base.SetJudgeCount(judgeStartTime + instance.LeftLimit());
-            this.SetJudgeWindow(judgeStartTime + t.f() + instance.RightLimit());
+            this.SetJudgeWindow(judgeStartTime + ChartGrid.TicksPerBeat() + instance.RightLimit());
 
             guideShown = false;
 
@@ -91,11 +91,11 @@ namespace Inventory
                 if (!guideShown && num + defaultRange < ((ChartMark)base.GetMark()).GetEndPosition() && num + defaultRange > base.GetJudgeCount())
                 {
                     guideShown = true;
-                    m.p().o().a(Data.e.ScoreEvent.b, (int)base.GetNoteData().b());
+                    m.p().o().ShowCue(Data.e.ScoreEvent.b, (int)base.GetNoteData().b());
                 }
                 else if (guideShown && num >= ((ChartMark)base.GetMark()).GetEndPosition())
                 {
-                    m.p().o().a(Data.e.ScoreEvent.c, (int)base.GetNoteData().b());
+                    m.p().o().ShowCue(Data.e.ScoreEvent.c, (int)base.GetNoteData().b());
                     guideShown = false;                    
                 }
             }

@@ -44,7 +44,7 @@ namespace Inventory
             if (!this.cueSent && m.p().o() != null && GameClock.GetInstance().DeltaTime + defaultRange > ((ChartMark)base.GetMark()).GetPosition())
             {
                 this.cueSent = true;
-                m.p().o().a(Data.e.ScoreEvent.a, (int)base.GetNoteData().b());
+                m.p().o().ShowCue(Data.e.ScoreEvent.a, (int)base.GetNoteData().b());
             }
 
             if (base.GetMark().IsFocused())

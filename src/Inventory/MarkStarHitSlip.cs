@@ -106,11 +106,11 @@ namespace Inventory
                             lane = NoteData.NoteLane.i;
                             break;
                     }
-                    m.p().o().a(soundCode, (int)lane);
+                    m.p().o().ShowCue(soundCode, (int)lane);
                 }
                 else
                 {
-                    m.p().o().a((Data.e.ScoreEvent)(GameHost() == SlotKind.Second || GameHost() == SlotKind.Fourth ? 4 : 3), GameHost() == SlotKind.Second || (int)GameHost() == 0 ? 4 : 6);
+                    m.p().o().ShowCue((Data.e.ScoreEvent)(GameHost() == SlotKind.Second || GameHost() == SlotKind.Fourth ? 4 : 3), GameHost() == SlotKind.Second || (int)GameHost() == 0 ? 4 : 6);
                 }
 
             }

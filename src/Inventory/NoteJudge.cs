@@ -473,8 +473,8 @@ namespace Inventory
         {
             StarDanceProcessor processor = StarDanceProcessor.GetInstance();
             JudgeType result = processor.JudgeInput(A_0, A_1);
-            h recorder = m.p().o();
-            if (recorder == null || !recorder.a())
+            TutorialGuide recorder = m.p().o();
+            if (recorder == null || !recorder.IsShowingCue())
             {
                 this.SetJudgeType(result);
             }

@@ -233,7 +233,7 @@ namespace Inventory
         /// </summary>
         private abstract class ShowTimeHandler : IDisposable
         {
-            protected r scopeHandle;
+            protected GfxFeatureScope scopeHandle;
 
             private ShowTimeMark owner;
 
@@ -337,7 +337,7 @@ namespace Inventory
                 {
                     // Logs whether the scope is still unset before a new one is opened over it.
                     Logger.Assert(null == base.scopeHandle);
-                    this.scopeHandle = r.a(Sync.Free);
+                    this.scopeHandle = GfxFeatureScope.Open(Sync.Free);
                     UnityEngine.Camera.main.SendMessage("_OnCameraShowTimeStart", this.GetOwner());
                 }
                 GameOptions options = GameOptions.GetInstance();
@@ -495,7 +495,7 @@ namespace Inventory
                 if (flag)
                 {
                     Logger.Assert(null == this.scopeHandle);
-                    this.scopeHandle = r.a(Sync.Free);
+                    this.scopeHandle = GfxFeatureScope.Open(Sync.Free);
                     this.cameraStarted = true;
                     UnityEngine.Camera.main.SendMessage("_OnCameraShowTimeStart", base.GetOwner());
                 }

@@ -134,8 +134,8 @@ namespace Inventory
         {
             this.d(base.u() || base.v().Length == 1);
 
-            UUUU buffOwner = UUUU.b();
-            if (buffOwner != null && buffOwner.a() > 0)
+            SessionBuffs buffOwner = SessionBuffs.GetInstance();
+            if (buffOwner != null && buffOwner.GetBuffCount() > 0)
             {
                 GenerateDynamicNotes();
                 ApplyBuffMultiplier();
@@ -144,7 +144,7 @@ namespace Inventory
 
         private void ApplyBuffMultiplier()
         {
-            System.Collections.Generic.SortedDictionary<Tempo, System.Collections.Generic.List<LANRAREL.Rpcdata.Buff>> buffMap = UUUU.b().cqt;
+            System.Collections.Generic.SortedDictionary<Tempo, System.Collections.Generic.List<LANRAREL.Rpcdata.Buff>> buffMap = SessionBuffs.GetInstance().BuffsByTempo;
             System.Collections.Generic.List<LANRAREL.Rpcdata.Buff> buffs = buffMap.Get(Tempo.Medium);
             if (buffs != null && buffs.Count > 0)
             {
@@ -228,7 +228,7 @@ namespace Inventory
         /// marks and index 1 on the first step, marks[1] is picked and marks[4] moves into slot 1;
         /// the second step draws from 4. The marks list is reordered in place.
         /// </summary>
-        private void AssignNoteGroups(List<Mark> marks, int pickCount, Metadata.DynamicNoteTemplate template, FFFF indexRandom, FFFF groupRandom)
+        private void AssignNoteGroups(List<Mark> marks, int pickCount, Metadata.DynamicNoteTemplate template, SeededRandom indexRandom, SeededRandom groupRandom)
         {
             int count = marks.Count;
             // When pickCount is at least the number of beat marks, every mark gets a group and no
@@ -240,10 +240,10 @@ namespace Inventory
                     int remaining = count - i;
                     // The modulo keeps the index below remaining, so it is always inside the
                     // unpicked part of the list.
-                    int index = (int)(indexRandom.a() % remaining);
+                    int index = (int)(indexRandom.NextUInt() % remaining);
                     Mark picked = marks[index];
                     marks[index] = marks[remaining - 1];
-                    float roll = groupRandom.b();
+                    float roll = groupRandom.NextFloat();
                     AssignNoteGroup(picked, template, roll);
                 }
             }
@@ -251,7 +251,7 @@ namespace Inventory
             {
                 foreach (Mark mark in marks)
                 {
-                    float roll = groupRandom.b();
+                    float roll = groupRandom.NextFloat();
                     AssignNoteGroup(mark, template, roll);
                 }
             }
@@ -273,18 +273,18 @@ namespace Inventory
             // The trigger stream depends only on the curve seed. The group stream's seed also adds
             // the local player's d() value, so group choices can differ between players while the
             // counts per section do not.
-            FFFF triggerRandom = new FFFF(curve.q());
+            SeededRandom triggerRandom = new SeededRandom(curve.q());
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
             // The same triggerRandom is used both for the per-section count roll and for choosing
             // mark indices. Changing the order or number of its draws changes every later result.
-            FFFF groupRandom = new FFFF((uint)(curve.q() + localPlayer.d()));
-            kkkk.a().aqo = template.score_addition;
+            SeededRandom groupRandom = new SeededRandom((uint)(curve.q() + localPlayer.d()));
+            DynamicNoteSettings.GetInstance().ScoreAddition = template.score_addition;
             List<Mark> beatMarks = new List<Mark>();
             for (int i = 0; i < this.sections.Length; i++)
             {
                 NoteSection section = this.sections[i];
                 Metadata.DynamicNoteTemplate.TriggerInfo triggerInfo = template.trigger_info;
-                float roll = triggerRandom.b();
+                float roll = triggerRandom.NextFloat();
                 float[] probabilities = triggerInfo.properbilities;
                 int pickCount = 0;
                 // The count is the index of the probability slot the roll falls in. For example,
@@ -723,7 +723,7 @@ namespace Inventory
             {
                 this.SetupDynamicNotes();
             }
-            if (gggg.c())
+            if (HitTracking.IsEnabled())
             {
                 this.hitTracker = new HitTracker();
             }

@@ -160,7 +160,7 @@ namespace Inventory
 			text = ItemData.a(text, this.Template.name, ItemData.c(this.stageAwards[rewardIndex / 2][rewardIndex % 2].bww));
 			if (!ExtendedString.IsNullOrEmpty(text))
 			{
-				XXXX.c(text);
+				SystemNotices.Post(text);
 			}
 			ActivityManager.GetInstance().RaiseStatusChanged();
 		}

@@ -168,7 +168,7 @@ namespace Inventory
 				awardText = awardText + ((awardText == string.Empty) ? string.Empty : ",") + "[" + Chat.ColorUtil.ToHexString(award.c()) + "][" + ItemData.c(award.bww) + "][-]" + ((award.b() <= 1) ? string.Empty : ("X" + award.b()));
 				text = text.Replace("%awardname%", awardText);
 				Chat.MessageBoxService.Show(text);
-				XXXX.c(text);
+				SystemNotices.Post(text);
 				award.bwx = 1;
 				award.bwv = ItemData.AwardStatus.b;
 			}

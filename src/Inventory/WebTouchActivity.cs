@@ -100,7 +100,7 @@ namespace Inventory
 			if (!ExtendedString.IsNullOrEmpty(text))
 			{
 				text = ItemData.a(text, this.Template.name, ItemData.c(this.award.bww));
-				XXXX.c(text);
+				SystemNotices.Post(text);
 				Chat.MessageBoxService.Show(text);
 			}
 			this.award.bwv = ItemData.AwardStatus.b;

@@ -4,7 +4,7 @@ namespace App
     /// The key of a key lane in a chart, by the key code the chart stores; a member's name in lower case
     /// is the key's input name. a: the lane has no key.
     /// </summary>
-    public enum aaaa
+    public enum LaneKey
     {
         a = 0,
         Tab = 9,

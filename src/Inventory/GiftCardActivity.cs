@@ -7,9 +7,9 @@ namespace Inventory
 	/// The gift card activity. Its template adds nothing to the base, so it has no awards and GetStatus
 	/// returns a.
 	/// </summary>
-	public class ttt : IActivityStatus
+	public class GiftCardActivity : IActivityStatus
 	{
-		public ttt()
+		public GiftCardActivity()
 		{
 		}
 	}

@@ -4,18 +4,18 @@ namespace Inventory
 	/// Scope of a composite effect: opening it applies the effect of that kind (GfxFeature), and
 	/// Dispose takes it off again. Kinds that have no effect give an empty scope.
 	/// </summary>
-	public class r : System.IDisposable
+	public class GfxFeatureScope : System.IDisposable
 	{
 		private GfxFeature feature;
 
-		private r(GfxFeature feature)
+		private GfxFeatureScope(GfxFeature feature)
 		{
 			this.feature = feature;
 		}
 
-		public static r a(Sync kind)
+		public static GfxFeatureScope Open(Sync kind)
 		{
-			return new r(GfxFeature.Create(kind));
+			return new GfxFeatureScope(GfxFeature.Create(kind));
 		}
 
 		public void Dispose()

@@ -7,9 +7,9 @@ namespace Inventory
 	/// The maintenance compensation activity. Its template adds nothing to the base, so it has no awards and GetStatus
 	/// returns a.
 	/// </summary>
-	public class ooo : IActivityStatus
+	public class CompensateActivity : IActivityStatus
 	{
-		public ooo()
+		public CompensateActivity()
 		{
 		}
 	}

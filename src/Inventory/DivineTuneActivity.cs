@@ -7,9 +7,9 @@ namespace Inventory
 	/// The divine tune activity. Its template adds nothing to the base, so it has no awards and GetStatus
 	/// returns a.
 	/// </summary>
-	public class sss : IActivityStatus
+	public class DivineTuneActivity : IActivityStatus
 	{
-		public sss()
+		public DivineTuneActivity()
 		{
 		}
 	}

@@ -4,7 +4,7 @@ using UnityEngine;
 /// The tutorial's guide during a local session: a note about to arrive cues it with its score event
 /// and lane, and it holds the song's judging while it shows that cue.
 /// </summary>
-public class h
+public class TutorialGuide
 {
     /// <summary>
     /// How long a cue is shown, in seconds.
@@ -16,7 +16,7 @@ public class h
     /// <summary>
     /// Whether a cue is being shown.
     /// </summary>
-    public bool a()
+    public bool IsShowingCue()
     {
         return Time.time < holdUntil;
     }
@@ -24,7 +24,7 @@ public class h
     /// <summary>
     /// Shows the cue of a note: the event it makes (tap, hold start or end, slide) on its lane.
     /// </summary>
-    public void a(Data.e.ScoreEvent scoreEvent, int lane)
+    public void ShowCue(Data.e.ScoreEvent scoreEvent, int lane)
     {
         holdUntil = Time.time + HoldSeconds;
     }

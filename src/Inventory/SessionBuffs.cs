@@ -4,13 +4,13 @@ using Inventory;
 /// <summary>
 /// The buffs the local player brings into the song, by the tempo they act at.
 /// </summary>
-public class UUUU
+public class SessionBuffs
 {
-    private static readonly UUUU instance = new UUUU();
+    private static readonly SessionBuffs instance = new SessionBuffs();
 
-    public SortedDictionary<Tempo, List<LANRAREL.Rpcdata.Buff>> cqt = new SortedDictionary<Tempo, List<LANRAREL.Rpcdata.Buff>>();
+    public SortedDictionary<Tempo, List<LANRAREL.Rpcdata.Buff>> BuffsByTempo = new SortedDictionary<Tempo, List<LANRAREL.Rpcdata.Buff>>();
 
-    public static UUUU b()
+    public static SessionBuffs GetInstance()
     {
         return instance;
     }
@@ -18,10 +18,10 @@ public class UUUU
     /// <summary>
     /// How many buffs there are, all tempos together.
     /// </summary>
-    public int a()
+    public int GetBuffCount()
     {
         int count = 0;
-        foreach (List<LANRAREL.Rpcdata.Buff> buffs in cqt.Values)
+        foreach (List<LANRAREL.Rpcdata.Buff> buffs in BuffsByTempo.Values)
         {
             count += buffs.Count;
         }

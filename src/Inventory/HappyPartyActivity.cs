@@ -7,9 +7,9 @@ namespace Inventory
 	/// The happy party activity. Its template adds nothing to the base, so it has no awards and GetStatus
 	/// returns a.
 	/// </summary>
-	public class uuu : IActivityStatus
+	public class HappyPartyActivity : IActivityStatus
 	{
-		public uuu()
+		public HappyPartyActivity()
 		{
 		}
 	}

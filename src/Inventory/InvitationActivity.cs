@@ -7,9 +7,9 @@ namespace Inventory
 	/// The invitation activity. Its template adds nothing to the base, so it has no awards and GetStatus
 	/// returns a.
 	/// </summary>
-	public class vvv : IActivityStatus
+	public class InvitationActivity : IActivityStatus
 	{
-		public vvv()
+		public InvitationActivity()
 		{
 		}
 	}

@@ -3,9 +3,9 @@ namespace Inventory
     /// <summary>
     /// The default aeration handler: every item stays, ranked by its aeration count.
     /// </summary>
-    public class DD : AerationHandler
+    public class DefaultAerationHandler : AerationHandler
     {
-        public DD()
+        public DefaultAerationHandler()
         {
         }
 

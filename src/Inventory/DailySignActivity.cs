@@ -7,9 +7,9 @@ namespace Inventory
 	/// The daily sign-in activity. Its template adds nothing to the base, so it has no awards and GetStatus
 	/// returns a.
 	/// </summary>
-	public class ppp : IActivityStatus
+	public class DailySignActivity : IActivityStatus
 	{
-		public ppp()
+		public DailySignActivity()
 		{
 		}
 	}
