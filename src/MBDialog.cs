@@ -8,11 +8,11 @@ public class MBDialog : MonoBehaviour
 	/// <summary>
 	/// The layers a dialog can be shown in.
 	/// </summary>
-	public enum i
+	public enum ScreenLayer
 	{
 		b,
 		c
 	}
 
-	public i layer;
+	public ScreenLayer layer;
 }

@@ -135,7 +135,7 @@ namespace App
         /// <summary>
         /// The dialogs shown in a layer.
         /// </summary>
-        public List<MBDlgBase> c(MBDialog.i layer)
+        public List<MBDlgBase> c(MBDialog.ScreenLayer layer)
         {
             List<MBDlgBase> shown = new List<MBDlgBase>();
             foreach (MBDialog dialog in UnityEngine.Object.FindObjectsOfType(typeof(MBDialog)))
@@ -154,7 +154,7 @@ namespace App
         /// </summary>
         public bool g()
         {
-            return c(MBDialog.i.b).Count > 0 || c(MBDialog.i.c).Count > 0;
+            return c(MBDialog.ScreenLayer.b).Count > 0 || c(MBDialog.ScreenLayer.c).Count > 0;
         }
 
         /// <summary>

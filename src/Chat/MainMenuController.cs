@@ -258,7 +258,7 @@ namespace Chat
     public void HandleBackButton()
     {
       bool handled = false;
-      var allShowLeft = UIComponentLoader.GetInstance().c(MBDialog.i.c);
+      var allShowLeft = UIComponentLoader.GetInstance().c(MBDialog.ScreenLayer.c);
       foreach (var MBDlg in allShowLeft)
       {
         if (MBDlg.BackButtonHandler())
@@ -270,7 +270,7 @@ namespace Chat
 
       if (!handled)
       {
-        var allShowRight = UIComponentLoader.GetInstance().c(MBDialog.i.b);
+        var allShowRight = UIComponentLoader.GetInstance().c(MBDialog.ScreenLayer.b);
         foreach (var MBDlg in allShowRight)
         {
           if (MBDlg.BackButtonHandler())
@@ -465,7 +465,7 @@ namespace Chat
     private static void OnRank(object context)
     {
       RankController rank = UIControllerProvider.GetRankController();
-      rank.ShowRank(!rank.IsRankVisible(), UU.RankKind.g);
+      rank.ShowRank(!rank.IsRankVisible(), RankTables.RankKind.g);
     }
 
     private static void OnSocial(object context)

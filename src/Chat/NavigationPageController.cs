@@ -182,7 +182,7 @@ namespace Chat
         {
             RankController m = UIControllerProvider.GetRankController();
             // Like the shop, this toggles the rank window and selects table g when it opens.
-            m.ShowRank(!m.IsRankVisible(), UU.RankKind.g);
+            m.ShowRank(!m.IsRankVisible(), RankTables.RankKind.g);
             MainMenuController o = UIControllerProvider.GetMainMenuController();
             o.ClickLeftBack();
         }

@@ -12,15 +12,15 @@ using Data;
 namespace Chat
 {
     /// <summary>
-    /// Controller for the HUD inside a dance room. Most Show methods do nothing while p().d() is
+    /// Controller for the HUD inside a dance room. Most Show methods do nothing while ChartSession.GetInstance().IsLocal() is
     /// true, and many calls assume SetRoot has already supplied a view.
     /// </summary>
     public class PlayRoomController : UIControllerBase
     {
         private UIPlayRoomRoot target;
 
-        private Dictionary<Inventory.ww.xx, Transform> selfPosition = new Dictionary<Inventory.ww.xx, Transform>();
-        private Dictionary<Inventory.ww.xx, Transform> otherPosition = new Dictionary<Inventory.ww.xx, Transform>();
+        private Dictionary<Inventory.DanceRoomPlaces.Stand, Transform> selfPosition = new Dictionary<Inventory.DanceRoomPlaces.Stand, Transform>();
+        private Dictionary<Inventory.DanceRoomPlaces.Stand, Transform> otherPosition = new Dictionary<Inventory.DanceRoomPlaces.Stand, Transform>();
 
         public PlayRoomController(string s) : base(s)
         {
@@ -119,7 +119,7 @@ namespace Chat
 
         public void ShowMusicInfo(bool m)
         {
-            if (!Inventory.m.p().d())
+            if (!Inventory.ChartSession.GetInstance().IsLocal())
             {
                 target.ShowMusicInfo(m);
             }
@@ -135,7 +135,7 @@ namespace Chat
 
         public void ShowStarLogo(bool m)
         {
-            if (!Inventory.m.p().d())
+            if (!Inventory.ChartSession.GetInstance().IsLocal())
             {
                 target.ShowStarLogo(m);
             }
@@ -143,7 +143,7 @@ namespace Chat
 
         public void ShowRoundCountDown(bool m)
         {
-            if (!Inventory.m.p().d())
+            if (!Inventory.ChartSession.GetInstance().IsLocal())
             {
                 target.ShowRoundCountDown(m);
             }
@@ -151,7 +151,7 @@ namespace Chat
 
         public void ShowVoteWinner(bool m)
         {
-            if (!Inventory.m.p().d())
+            if (!Inventory.ChartSession.GetInstance().IsLocal())
             {
                 target.ShowVoteWinner(m);
             }
@@ -159,7 +159,7 @@ namespace Chat
 
         public void ShowScoreWinner(bool m)
         {
-            if (!Inventory.m.p().d())
+            if (!Inventory.ChartSession.GetInstance().IsLocal())
             {
                 target.ShowScoreWinner(m);
             }
@@ -167,7 +167,7 @@ namespace Chat
 
         public void ShowVoteCountDown(bool m)
         {
-            if (!Inventory.m.p().d())
+            if (!Inventory.ChartSession.GetInstance().IsLocal())
             {
                 target.ShowVoteCountDown(m);
             }
@@ -175,7 +175,7 @@ namespace Chat
 
         public void ShowPlayRoomRank(bool m)
         {
-            if (!Inventory.m.p().d())
+            if (!Inventory.ChartSession.GetInstance().IsLocal())
             {
                 target.ShowPlayRoomRank(m);
             }
@@ -183,7 +183,7 @@ namespace Chat
 
         public void ShowChat(bool m)
         {
-            if (!Inventory.m.p().d())
+            if (!Inventory.ChartSession.GetInstance().IsLocal())
             {
                 target.ShowChat(m);
             }
@@ -191,7 +191,7 @@ namespace Chat
 
         public void ShowPlayRoomLR(bool m)
         {
-            if (!Inventory.m.p().d())
+            if (!Inventory.ChartSession.GetInstance().IsLocal())
             {
                 target.ShowPlayRoomLR(m);
             }
@@ -199,7 +199,7 @@ namespace Chat
 
         public void ShowCombo(bool m)
         {
-            if (!Inventory.m.p().d())
+            if (!Inventory.ChartSession.GetInstance().IsLocal())
             {
                 target.ShowCombo(m);
             }
@@ -292,13 +292,13 @@ namespace Chat
         /// Remove followed by Add replaces any earlier transform for the key, so registering again
         /// never throws a duplicate-key error.
         /// </summary>
-        public void RegisterSlot(Inventory.ww.xx key, Transform m)
+        public void RegisterSlot(Inventory.DanceRoomPlaces.Stand key, Transform m)
         {
             selfPosition.Remove(key);
             selfPosition.Add(key, m);
         }
 
-        public void RegisterSeat(Inventory.ww.xx key, Transform m)
+        public void RegisterSeat(Inventory.DanceRoomPlaces.Stand key, Transform m)
         {
             otherPosition.Remove(key);
             otherPosition.Add(key, m);
@@ -327,12 +327,12 @@ namespace Chat
         /// <summary>
         /// This returns the live dictionary rather than a copy, so callers see later registrations.
         /// </summary>
-        public Dictionary<Inventory.ww.xx, Transform> GetSlotTransforms()
+        public Dictionary<Inventory.DanceRoomPlaces.Stand, Transform> GetSlotTransforms()
         {
             return selfPosition;
         }
 
-        public Dictionary<Inventory.ww.xx, Transform> GetSeatTransforms()
+        public Dictionary<Inventory.DanceRoomPlaces.Stand, Transform> GetSeatTransforms()
         {
             return otherPosition;
         }

@@ -23,8 +23,8 @@ namespace Chat
 
         public RankController(string i) : base(i)
         {
-            UU.fcs += DataUpdateChanged;
-            UU.fcq += LRFriendRankUpdateChanged;
+            RankTables.TableUpdated += DataUpdateChanged;
+            RankTables.FriendRankUpdated += LRFriendRankUpdateChanged;
 
             ii.MessageBus.Register(OnGetSelfInfo);
             // No matching removal for the club callback appears in UnregisterEvents.
@@ -49,15 +49,15 @@ namespace Chat
 
         public override void UnregisterEvents()
         {
-            UU.fcs -= DataUpdateChanged;
-            UU.fcq -= LRFriendRankUpdateChanged;
+            RankTables.TableUpdated -= DataUpdateChanged;
+            RankTables.FriendRankUpdated -= LRFriendRankUpdateChanged;
 
             ii.MessageBus.Unregister(OnGetSelfInfo);
 
             base.UnregisterEvents();
         }
 
-        private void DataUpdateChanged(UU.RankKind i)
+        private void DataUpdateChanged(RankTables.RankKind i)
         {
             if (target != null)
             {
@@ -70,7 +70,7 @@ namespace Chat
             }
         }
 
-        private void LRFriendRankUpdateChanged(UU.RankKind i)
+        private void LRFriendRankUpdateChanged(RankTables.RankKind i)
         {
             if (target != null)
             {
@@ -123,10 +123,10 @@ namespace Chat
         /// A RankKind of 0 means keep the current table. When opening while the player is busy, a
         /// popup first asks them to stop, and OpenRank runs once the action has been stopped.
         /// </summary>
-        public void ShowRank(bool toogle, UU.RankKind table = 0)
+        public void ShowRank(bool toogle, RankTables.RankKind table = 0)
         {
             bool open = toogle;
-            UU.RankKind rankType = table;
+            RankTables.RankKind rankType = table;
 
             if (open && LocalPlayer.GetInstance().IsActing())
             {
@@ -167,7 +167,7 @@ namespace Chat
         /// This is the path used after the stop-action popup. It only opens, never closes, and
         /// plays the "OpenRank" effect even if the window was already visible.
         /// </summary>
-        private void OpenRank(UU.RankKind rankType)
+        private void OpenRank(RankTables.RankKind rankType)
         {
             UIComponentLoader.GetInstance().Load(typeof(UIRankRoot),
                        delegate(Component obj)

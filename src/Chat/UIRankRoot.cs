@@ -14,10 +14,10 @@ public class UIRankRoot : MBRootBase
     private UILabel _labelFriendRank;
     private RankController _controller;
 
-    private UU.RankKind _table;
+    private RankTables.RankKind _table;
 
     /// <summary>The table shown; setting it shows the new table.</summary>
-    public UU.RankKind Table
+    public RankTables.RankKind Table
     {
         get { return _table; }
         set
@@ -44,7 +44,7 @@ public class UIRankRoot : MBRootBase
         _texturePhoto = _dialog.GetDlgItem<UITexture>("Texture_photo");
         _labelFriendRank = _dialog.GetDlgItem<UILabel>("Label_friendRank");
         _dialog.GetEventHandler("Button_close").onClick = delegate(GameObject go) { Show(false); };
-        _dialog.GetEventHandler("Button_next").onClick = delegate(GameObject go) { Table = Table == UU.RankKind.g ? UU.RankKind.b : Table + 1; };
+        _dialog.GetEventHandler("Button_next").onClick = delegate(GameObject go) { Table = Table == RankTables.RankKind.g ? RankTables.RankKind.b : Table + 1; };
         _controller = Data.UIControllerProvider.GetRankController();
         _controller.BindRankRoot(this);
     }

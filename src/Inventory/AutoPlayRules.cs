@@ -163,7 +163,7 @@ public abstract class AutoPlayRules
     /// </summary>
     public bool u()
     {
-        return Inventory.m.p().d();
+        return Inventory.ChartSession.GetInstance().IsLocal();
     }
 
     /// <summary>

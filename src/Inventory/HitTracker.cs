@@ -180,9 +180,9 @@ namespace Inventory
 
             private void SelectSubmitAction()
             {
-                // When m.p().d() is true, bubbles are finished locally and nothing is sent to the
+                // When ChartSession.GetInstance().IsLocal() is true, bubbles are finished locally and nothing is sent to the
                 // server.
-                bool flag = m.p().d();
+                bool flag = ChartSession.GetInstance().IsLocal();
                 if (flag)
                 {
                     this.submitAction = new Action<List<short>, bool>(this.FinishBubbleLocal);
@@ -272,7 +272,7 @@ namespace Inventory
 
             private void FinishBubbleLocal(List<short> notes, bool isTimeOut)
             {
-                TutorialGuide controller = m.p().o();
+                TutorialGuide controller = ChartSession.GetInstance().GetTutorial();
                 // While the controller reports a() true, the bubble is skipped with no effects,
                 // but the judge center still advances so the window does not stall.
                 bool flag = controller != null && controller.IsShowingCue();
@@ -401,9 +401,9 @@ namespace Inventory
 
             private void SendKeyStar(List<short> notes)
             {
-                // When m.p().d() is true the batch is discarded instead of sent, but still
+                // When ChartSession.GetInstance().IsLocal() is true the batch is discarded instead of sent, but still
                 // cleared.
-                bool flag = !m.p().d();
+                bool flag = !ChartSession.GetInstance().IsLocal();
                 if (flag)
                 {
                     LANRAREL.KeyStar keyStar = new LANRAREL.KeyStar();

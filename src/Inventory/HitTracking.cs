@@ -6,6 +6,6 @@ public static class HitTracking
 {
     public static bool IsEnabled()
     {
-        return !Inventory.m.p().d();
+        return !Inventory.ChartSession.GetInstance().IsLocal();
     }
 }

@@ -16,7 +16,7 @@ namespace Inventory
             _counts[(int)type]++;
             MBVosJudge.Play(type);
             // The hit goes to the server by its cue, as the star rounds' hits do; a local round sends nothing.
-            if (!m.p().d())
+            if (!ChartSession.GetInstance().IsLocal())
             {
                 KeyRhythm keyRhythm = new KeyRhythm();
                 keyRhythm.keygroup.Add((byte)grade);

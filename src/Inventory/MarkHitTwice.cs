@@ -29,7 +29,7 @@ namespace Inventory
 
             this.cueSent = false;
 
-            if (m.p().d())
+            if (ChartSession.GetInstance().IsLocal())
             {
                 updateAction = GuideUpdate;
             }

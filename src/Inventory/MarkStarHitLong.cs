@@ -29,7 +29,7 @@ namespace Inventory
 
             guideShown = false;
 
-            if (m.p().d())
+            if (ChartSession.GetInstance().IsLocal())
             {
                 updateAction = GuideUpdate;
             }
@@ -86,16 +86,16 @@ namespace Inventory
             GameClock instance = GameClock.GetInstance();
             int num = instance.DeltaTime;
 
-            if (m.p().d())
+            if (ChartSession.GetInstance().IsLocal())
             {
                 if (!guideShown && num + defaultRange < ((ChartMark)base.GetMark()).GetEndPosition() && num + defaultRange > base.GetJudgeCount())
                 {
                     guideShown = true;
-                    m.p().o().ShowCue(Data.e.ScoreEvent.b, (int)base.GetNoteData().b());
+                    ChartSession.GetInstance().GetTutorial().ShowCue(Data.TutorialCues.ScoreEvent.b, (int)base.GetNoteData().b());
                 }
                 else if (guideShown && num >= ((ChartMark)base.GetMark()).GetEndPosition())
                 {
-                    m.p().o().ShowCue(Data.e.ScoreEvent.c, (int)base.GetNoteData().b());
+                    ChartSession.GetInstance().GetTutorial().ShowCue(Data.TutorialCues.ScoreEvent.c, (int)base.GetNoteData().b());
                     guideShown = false;                    
                 }
             }
@@ -128,7 +128,7 @@ namespace Inventory
         {
             if (!holding)
             {
-                if (m.p().d())
+                if (ChartSession.GetInstance().IsLocal())
                 {
                     App.Avatars.Logger.Info("Time.timeScale = 1");
                     Time.timeScale = 1f;

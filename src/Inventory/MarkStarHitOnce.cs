@@ -27,7 +27,7 @@ namespace Inventory
 
             this.cueSent = false;
 
-            if (m.p().d())
+            if (ChartSession.GetInstance().IsLocal())
             {
                 updateAction = GuideUpdate;
             }
@@ -41,10 +41,10 @@ namespace Inventory
         {
             this.visual.SetLerpFactor(p);
 
-            if (!this.cueSent && m.p().o() != null && GameClock.GetInstance().DeltaTime + defaultRange > ((ChartMark)base.GetMark()).GetPosition())
+            if (!this.cueSent && ChartSession.GetInstance().GetTutorial() != null && GameClock.GetInstance().DeltaTime + defaultRange > ((ChartMark)base.GetMark()).GetPosition())
             {
                 this.cueSent = true;
-                m.p().o().ShowCue(Data.e.ScoreEvent.a, (int)base.GetNoteData().b());
+                ChartSession.GetInstance().GetTutorial().ShowCue(Data.TutorialCues.ScoreEvent.a, (int)base.GetNoteData().b());
             }
 
             if (base.GetMark().IsFocused())

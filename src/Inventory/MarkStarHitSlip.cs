@@ -29,7 +29,7 @@ namespace Inventory
 
             this.cueSent = false;
 
-            if (m.p().d())
+            if (ChartSession.GetInstance().IsLocal())
             {
                 updateAction = GuideUpdate;
             }
@@ -80,37 +80,37 @@ namespace Inventory
             GameClock instance = GameClock.GetInstance();
             int num = instance.DeltaTime;
 
-            if (!this.cueSent && m.p().o() != null && instance.DeltaTime + cueOffset >= base.GetJudgeCount())
+            if (!this.cueSent && ChartSession.GetInstance().GetTutorial() != null && instance.DeltaTime + cueOffset >= base.GetJudgeCount())
             {
                 this.cueSent = true;
                 if (GameOptions.GetInstance().d())
                 {
-                    Data.e.ScoreEvent soundCode = Data.e.ScoreEvent.g;
+                    Data.TutorialCues.ScoreEvent soundCode = Data.TutorialCues.ScoreEvent.g;
                     NoteData.NoteLane lane = NoteData.NoteLane.b;
                     switch (GameHost())
                     {
                         case SlotKind.Second:
-                            soundCode = Data.e.ScoreEvent.g;
+                            soundCode = Data.TutorialCues.ScoreEvent.g;
                             lane = NoteData.NoteLane.b;
                             break;
                         case SlotKind.First:
-                            soundCode = Data.e.ScoreEvent.f;
+                            soundCode = Data.TutorialCues.ScoreEvent.f;
                             lane = NoteData.NoteLane.g;
                             break;
                         case SlotKind.Fourth:
-                            soundCode = Data.e.ScoreEvent.i;
+                            soundCode = Data.TutorialCues.ScoreEvent.i;
                             lane = NoteData.NoteLane.d;
                             break;
                         case SlotKind.Third:
-                            soundCode = Data.e.ScoreEvent.h;
+                            soundCode = Data.TutorialCues.ScoreEvent.h;
                             lane = NoteData.NoteLane.i;
                             break;
                     }
-                    m.p().o().ShowCue(soundCode, (int)lane);
+                    ChartSession.GetInstance().GetTutorial().ShowCue(soundCode, (int)lane);
                 }
                 else
                 {
-                    m.p().o().ShowCue((Data.e.ScoreEvent)(GameHost() == SlotKind.Second || GameHost() == SlotKind.Fourth ? 4 : 3), GameHost() == SlotKind.Second || (int)GameHost() == 0 ? 4 : 6);
+                    ChartSession.GetInstance().GetTutorial().ShowCue((Data.TutorialCues.ScoreEvent)(GameHost() == SlotKind.Second || GameHost() == SlotKind.Fourth ? 4 : 3), GameHost() == SlotKind.Second || (int)GameHost() == 0 ? 4 : 6);
                 }
 
             }

@@ -156,7 +156,7 @@ namespace Inventory
                     NoteJudge.buttonUp[i] = Input.GetButtonUp(text);
                 }
             }
-            if (m.p().d())
+            if (ChartSession.GetInstance().IsLocal())
             {
                 return;
             }
@@ -473,7 +473,7 @@ namespace Inventory
         {
             StarDanceProcessor processor = StarDanceProcessor.GetInstance();
             JudgeType result = processor.JudgeInput(A_0, A_1);
-            TutorialGuide recorder = m.p().o();
+            TutorialGuide recorder = ChartSession.GetInstance().GetTutorial();
             if (recorder == null || !recorder.IsShowingCue())
             {
                 this.SetJudgeType(result);

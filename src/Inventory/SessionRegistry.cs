@@ -10,6 +10,6 @@ public static class SessionRegistry
     /// </summary>
     public static TutorialGuide n()
     {
-        return m.p().o();
+        return ChartSession.GetInstance().GetTutorial();
     }
 }

@@ -435,7 +435,7 @@ namespace Inventory
             {
                 cameraStarted = false;
                 AutoPlayRules rules = AutoPlayRules.p();
-                bool flag = m.p().d();
+                bool flag = ChartSession.GetInstance().IsLocal();
                 if (flag)
                 {
                     rules.c(true);

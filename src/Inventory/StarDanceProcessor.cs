@@ -323,7 +323,7 @@ namespace Inventory
             if (session != null && lookup != null && lookup.items != null)
             {
                 int gameMode = 10;
-                foreach (Metadata.DynamicNoteLookupConfig.fi item in lookup.items)
+                foreach (Metadata.DynamicNoteLookupConfig.ModeEntry item in lookup.items)
                 {
                     if (item != null && item.game_mode == gameMode)
                     {
@@ -594,11 +594,11 @@ namespace Inventory
         }
         
         /// <summary>
-        /// The pause is skipped entirely while m.p().d() holds.
+        /// The pause is skipped entirely while ChartSession.GetInstance().IsLocal() holds.
         /// </summary>
         public override void OnPause()
         {
-            if (m.p().d())
+            if (ChartSession.GetInstance().IsLocal())
             {
                 return;
             }
@@ -1621,7 +1621,7 @@ namespace Inventory
                 // Compares the stored value of z()[3] with its current value. A match means the
                 // value has not changed since the previous section end, and that case plays the
                 // all-combo effect. On the first firing the stored value is still 0.
-                if (Game.Instance.NetworkState == LANRAREL.NetworkState.Offline || m.p().d())
+                if (Game.Instance.NetworkState == LANRAREL.NetworkState.Offline || ChartSession.GetInstance().IsLocal())
                 {
                     GameData gameData = GameData.A();
                     if (gameData != null && this.lastComboCount == gameData.z()[3] && LocalPlayer.GetInstance() != null && ((Player)LocalPlayer.GetInstance()).c() != null)

@@ -24,7 +24,7 @@ public class TutorialGuide
     /// <summary>
     /// Shows the cue of a note: the event it makes (tap, hold start or end, slide) on its lane.
     /// </summary>
-    public void ShowCue(Data.e.ScoreEvent scoreEvent, int lane)
+    public void ShowCue(Data.TutorialCues.ScoreEvent scoreEvent, int lane)
     {
         holdUntil = Time.time + HoldSeconds;
     }

@@ -5,16 +5,16 @@ namespace Metadata
     [System.Serializable]
     public class DynamicNoteLookupConfig : Config
     {
-        public fi[] items;
+        public ModeEntry[] items;
 
         protected override void _Load(BinaryReader reader)
         {
             base._Load(reader);
-            items = ReadArray<fi>(reader);
+            items = ReadArray<ModeEntry>(reader);
         }
 
         [System.Serializable]
-        public class fi : SerializableMetadata
+        public class ModeEntry : SerializableMetadata
         {
             public int game_mode;
             public int id_dynamic_note_template;

@@ -399,9 +399,9 @@ namespace App.Avatars
     public enum Ranking { Gold, Silver, Bronze, Unranked }
     public interface IEventSource
     {
-        void Subscribe(BBBB listener);
+        void Subscribe(IEventListener listener);
 
-        void Unsubscribe(BBBB listener);
+        void Unsubscribe(IEventListener listener);
 
         int GetCount();
 
@@ -409,41 +409,41 @@ namespace App.Avatars
     }
     internal interface ITriggerable
     {
-        void Trigger(string name, int index, TTTT kind, global::UnityEngine.Vector2 value);
+        void Trigger(string name, int index, TriggerKind kind, global::UnityEngine.Vector2 value);
 
-        void Trigger(string name, int index, TTTT kind, int value);
+        void Trigger(string name, int index, TriggerKind kind, int value);
 
-        void Trigger(string name, int index, TTTT kind, float value);
+        void Trigger(string name, int index, TriggerKind kind, float value);
 
-        void Trigger(string name, int index, TTTT kind, global::UIAtlas atlas, string spriteName);
+        void Trigger(string name, int index, TriggerKind kind, global::UIAtlas atlas, string spriteName);
 
-        void Trigger(string name, int index, TTTT kind, string value);
+        void Trigger(string name, int index, TriggerKind kind, string value);
 
-        void Trigger(string name, int index, TTTT kind, global::UnityEngine.GameObject value);
+        void Trigger(string name, int index, TriggerKind kind, global::UnityEngine.GameObject value);
 
-        void Trigger(string name, int index, TTTT kind, bool value);
+        void Trigger(string name, int index, TriggerKind kind, bool value);
 
-        void Trigger(string name, int index, TTTT kind, object value);
+        void Trigger(string name, int index, TriggerKind kind, object value);
 
-        void Trigger(string name, int index, TTTT kind);
+        void Trigger(string name, int index, TriggerKind kind);
 
-        void Trigger(string name, TTTT kind);
+        void Trigger(string name, TriggerKind kind);
 
-        void Trigger(string name, TTTT kind, global::UnityEngine.Vector2 value);
+        void Trigger(string name, TriggerKind kind, global::UnityEngine.Vector2 value);
 
-        void Trigger(string name, TTTT kind, int value);
+        void Trigger(string name, TriggerKind kind, int value);
 
-        void Trigger(string name, TTTT kind, float value);
+        void Trigger(string name, TriggerKind kind, float value);
 
-        void Trigger(string name, TTTT kind, global::UIAtlas atlas, string spriteName);
+        void Trigger(string name, TriggerKind kind, global::UIAtlas atlas, string spriteName);
 
-        void Trigger(string name, TTTT kind, string value);
+        void Trigger(string name, TriggerKind kind, string value);
 
-        void Trigger(string name, TTTT kind, global::UnityEngine.GameObject value);
+        void Trigger(string name, TriggerKind kind, global::UnityEngine.GameObject value);
 
-        void Trigger(string name, TTTT kind, bool value);
+        void Trigger(string name, TriggerKind kind, bool value);
 
-        void Trigger(string name, TTTT kind, object value);
+        void Trigger(string name, TriggerKind kind, object value);
 
         void SetTriggerEvent(ITriggerable source);
     }
@@ -534,7 +534,7 @@ namespace Data
 }
 namespace App.Transforms
 {
-    public delegate void ItemReceivedHandler(global::Chat.u item);
+    public delegate void ItemReceivedHandler(global::Chat.ReceivedItem item);
     public delegate void CountChangedHandler(int count);
     public enum LoadPhase
     {

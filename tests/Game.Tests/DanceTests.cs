@@ -30,7 +30,7 @@ namespace Tests
             Screen.height = 768;
             GameOptions.GetInstance().SetMode(default(Metadata.GameMode));
             LocalPlayer.SetInstance(null);
-            m.p().a(Loop.Once, default(Metadata.GameMode));
+            ChartSession.GetInstance().Begin(Loop.Once, default(Metadata.GameMode));
             base.Dispose();
         }
 
@@ -99,12 +99,12 @@ namespace Tests
             Frames(1);
             // The lower right zone of a 1024 x 768 screen.
             Touch(900, 150, TouchPhase.Began);
-            m.p().a(Loop.Forever, default(Metadata.GameMode));
+            ChartSession.GetInstance().Begin(Loop.Forever, default(Metadata.GameMode));
             NoteJudge.PollButtons(false, false);
             for (int i = 0; i < Down.Length; i++) Assert.Equal(i == 7 || i == 10, Down[i]);
 
             // Played with the server, the buttons give way to the touches.
-            m.p().a(Loop.Once, default(Metadata.GameMode));
+            ChartSession.GetInstance().Begin(Loop.Once, default(Metadata.GameMode));
             NoteJudge.PollButtons(false, false);
             for (int i = 0; i < Down.Length; i++) Assert.Equal(i == 3, Down[i]);
         }

@@ -114,12 +114,12 @@ namespace App.Avatars
 				if (mode == Metadata.GameMode.StarNormal)
 				{
 					//load default
-					global::Inventory.m.p().a(global::Inventory.Loop.Once, Metadata.GameMode.StarNormal);
+					global::Inventory.ChartSession.GetInstance().Begin(global::Inventory.Loop.Once, Metadata.GameMode.StarNormal);
 				}
 				else
 				{
 					//load difficulty
-					global::Inventory.m.p().a(global::Inventory.Loop.Once, mode);
+					global::Inventory.ChartSession.GetInstance().Begin(global::Inventory.Loop.Once, mode);
 				}
 				break;
 			}
@@ -159,7 +159,7 @@ namespace App.Avatars
 				};
 				
 				//load difficulty
-				global::Inventory.m.p().a(global::Inventory.Loop.Forever, Metadata.GameMode.StarBubble);
+				global::Inventory.ChartSession.GetInstance().Begin(global::Inventory.Loop.Forever, Metadata.GameMode.StarBubble);
 				break;
 			}
 			}
@@ -184,7 +184,7 @@ namespace App.Avatars
 			}
 			session.SetRoom(start.scene, mode, session.i());
 			session.SetDance(Metadata.Template.GetValue(start.scene) as Metadata.Scene, roles, roles.Contains(LocalPlayer.GetInstance().d()) ? Response.Retry : Response.Ok);
-			global::Inventory.m.p().a(global::Inventory.Loop.Once, mode);
+			global::Inventory.ChartSession.GetInstance().Begin(global::Inventory.Loop.Once, mode);
 			countdown = 0;
 			// A member still on the last dance's score list leaves its play room for the new one.
 			if (Current() != null)

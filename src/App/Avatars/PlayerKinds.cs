@@ -570,7 +570,7 @@ namespace App.Avatars {
             // 0.5 and the model at 1.0 this gives (1.5/2)*100 = 75. A bundle that is not loaded
             // yet counts as 0 and starts loading.
             find.percent = ((byte)(((percent / (needLoadUiNames.Count + 1)) * 100f)));
-            int state = global::Data.BBBB.b(((Player)this).d());
+            int state = global::Data.RoomLoadingPercents.GetPercent(((Player)this).d());
             // An unchanged intermediate percent is not resent, while 0 and 100 always go through
             // to the branches below.
             if ((state != 0) && (state != 100) && (find.percent == state)) {
@@ -585,7 +585,7 @@ namespace App.Avatars {
                     this.loadingReportCounter = ((this.loadingReportCounter + 1) % 5);
                 }
             } else {
-                global::Data.BBBB.a(((Player)this).d(), find.percent);
+                global::Data.RoomLoadingPercents.SetPercent(((Player)this).d(), find.percent);
                 CommandSender.Send(find);
             }
         }

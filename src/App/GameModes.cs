@@ -320,7 +320,7 @@ namespace App
 	/// both markers are distinct from any real answer index.
 	/// </summary>
 	class ModeSessionState:
-		uuuu
+		IRoundState
 	{
 		public int QuestionIndex;
 

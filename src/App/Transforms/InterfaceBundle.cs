@@ -95,7 +95,7 @@ namespace App.Transforms
                 if (pending.Item.noerror)
                 {
                     InterfaceBundle item = new InterfaceBundle(pending.Item.assetBundle.mainAsset, pending.Item);
-                    yield return Game.StartCoroutine(YYYY.a(FileNameHelper.f(pending.Path), Game.Instance.language));
+                    yield return Game.StartCoroutine(LevelScripts.Load(FileNameHelper.f(pending.Path), Game.Instance.language));
                     // Add throws if the same path is listed twice in the manifest.
                     bundles.Add(pending.Path, item);
                     item.SetDownloaded(true);
@@ -143,7 +143,7 @@ namespace App.Transforms
             // The world type is sampled before yielding. If it changes while the scene assembles,
             // the new root belongs to a world that is gone, so it is destroyed and unregistered.
             Metadata.WorldType worldType = CurrentWorldType();
-            yield return Game.StartCoroutine(YYYY.b(levelName));
+            yield return Game.StartCoroutine(LevelScripts.WaitForStart(levelName));
             if (CurrentWorldType() != worldType)
             {
                 if (UIRootObjectMananger.ContainsKey(levelName))
@@ -229,7 +229,7 @@ namespace App.Transforms
             // once; IsDownloaded stays false until the callback succeeds.
             bundles[bundlePath] = bundleRef;
             UnityEngine.Debug.Log("DownloadUI:Real Download UI:" + levelName);
-            Coroutine scriptCoroutine = Game.StartCoroutine(YYYY.a(levelName, Game.Instance.language));
+            Coroutine scriptCoroutine = Game.StartCoroutine(LevelScripts.Load(levelName, Game.Instance.language));
             WebItem download = Game.TryDownloadAssetBundle(bundlePath, delegate (WebItem web) {
                 if (web.noerror)
                 {
@@ -342,7 +342,7 @@ namespace App.Transforms
             {
                 return 0f;
             }
-            return ((this.Download().progress * 0.4f) + (YYYY.f(this.LevelName()) * 0.6f));
+            return ((this.Download().progress * 0.4f) + (LevelScripts.GetProgress(this.LevelName()) * 0.6f));
         }
 
         public bool IsReady()
@@ -351,7 +351,7 @@ namespace App.Transforms
             {
                 return false;
             }
-            return ((this.Download().isDone && this.Download().noerror) && YYYY.g(this.LevelName()));
+            return ((this.Download().isDone && this.Download().noerror) && LevelScripts.IsLoaded(this.LevelName()));
         }
 
         public UnityEngine.Object Asset()

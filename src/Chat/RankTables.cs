@@ -2,9 +2,9 @@ using System;
 
 /// <summary>
 /// The ranking tables: which table a ranking answer is for, and the events that tell the rank
-/// screen a table (fcs) or the friends' ranking (fcq) was updated.
+/// screen a table (TableUpdated) or the friends' ranking (FriendRankUpdated) was updated.
 /// </summary>
-public static class UU
+public static class RankTables
 {
     /// <summary>
     /// The ranking tables; a is none (keep the table shown).
@@ -20,7 +20,7 @@ public static class UU
         g
     }
 
-    public static event Action<UU.RankKind> fcs;
+    public static event Action<RankTables.RankKind> TableUpdated;
 
-    public static event Action<UU.RankKind> fcq;
+    public static event Action<RankTables.RankKind> FriendRankUpdated;
 }

@@ -1,9 +1,9 @@
-namespace App.Avatars
+namespace Chat
 {
     /// <summary>
     /// Named by the declarations in Enums.cs, which read none of its members.
     /// </summary>
-    public enum TTTT
+    public class ReceivedItem
     {
     }
 }

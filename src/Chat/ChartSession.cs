@@ -4,9 +4,9 @@ namespace Inventory
     /// The chart session being played. A local one (the tutorial, whose chart loops) is played
     /// without the server: nothing is sent and the room's HUD stays hidden.
     /// </summary>
-    public class m
+    public class ChartSession
     {
-        private static readonly m instance = new m();
+        private static readonly ChartSession instance = new ChartSession();
 
         /// <summary>
         /// Set when the play room loads a looping chart, and cleared when it loads one played once
@@ -19,7 +19,7 @@ namespace Inventory
         /// </summary>
         private TutorialGuide tutorial;
 
-        public static m p()
+        public static ChartSession GetInstance()
         {
             return instance;
         }
@@ -27,7 +27,7 @@ namespace Inventory
         /// <summary>
         /// Whether the session is played locally.
         /// </summary>
-        public bool d()
+        public bool IsLocal()
         {
             return local;
         }
@@ -36,7 +36,7 @@ namespace Inventory
         /// The play room loads a chart: a looping one is the local tutorial, with its guide; the
         /// game's options follow the mode.
         /// </summary>
-        public void a(Loop loop, Metadata.GameMode mode)
+        public void Begin(Loop loop, Metadata.GameMode mode)
         {
             local = loop == Loop.Forever;
             tutorial = local ? new TutorialGuide() : null;
@@ -46,7 +46,7 @@ namespace Inventory
         /// <summary>
         /// The tutorial guiding the session, or null.
         /// </summary>
-        public TutorialGuide o()
+        public TutorialGuide GetTutorial()
         {
             return tutorial;
         }

@@ -3,7 +3,7 @@ namespace App.Avatars
     /// <summary>
     /// Named by the declarations in Enums.cs, which read none of its members.
     /// </summary>
-    public interface BBBB
+    public interface IEventListener
     {
     }
 }

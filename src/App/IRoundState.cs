@@ -3,7 +3,7 @@ namespace App
     /// <summary>
     /// The round states of the dance modes (ModeSessionState). It asks nothing of them.
     /// </summary>
-    public interface uuuu
+    public interface IRoundState
     {
     }
 }

@@ -4,7 +4,7 @@ namespace Data
 	/// Holds the cues that the tutorial's guide is sent ahead of the notes, each with the lane it is
 	/// about.
 	/// </summary>
-	public class e
+	public class TutorialCues
 	{
 		/// <summary>
 		/// a: a tap is coming; b: a long note is to be held; c: the held long note is to be released.

@@ -5,22 +5,22 @@ namespace Data
 	/// <summary>
 	/// The room loading percent last reported for each role.
 	/// </summary>
-	public static class BBBB
+	public static class RoomLoadingPercents
 	{
 		private static Dictionary<long, byte> percents = new Dictionary<long, byte>();
 
-		public static void a(long pRoleId, byte pPercent)
+		public static void SetPercent(long pRoleId, byte pPercent)
 		{
-			BBBB.percents[pRoleId] = pPercent;
+			RoomLoadingPercents.percents[pRoleId] = pPercent;
 		}
 
 		/// <summary>
 		/// The percent reported for pRoleId, 0 when none was.
 		/// </summary>
-		public static int b(long pRoleId)
+		public static int GetPercent(long pRoleId)
 		{
 			byte percent = 0;
-			BBBB.percents.TryGetValue(pRoleId, out percent);
+			RoomLoadingPercents.percents.TryGetValue(pRoleId, out percent);
 			return percent;
 		}
 	}

@@ -1,9 +1,9 @@
-namespace Chat
+namespace App.Avatars
 {
     /// <summary>
     /// Named by the declarations in Enums.cs, which read none of its members.
     /// </summary>
-    public class u
+    public enum TriggerKind
     {
     }
 }
