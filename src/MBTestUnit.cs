@@ -9,8 +9,8 @@ public class MBTestUnit : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        Conductor.bhu.a(BPM);
-        Conductor.bhu.a(new FixedBeatSource());
+        Conductor.Instance.SetTempo(BPM);
+        Conductor.Instance.SetBeatSource(new FixedBeatSource());
     }
 
     private BeatSampler bpmSampler = new BeatSampler();

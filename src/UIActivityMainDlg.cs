@@ -22,7 +22,7 @@ public class UIActivityMainDlg : MBDlgBase
                 List<ItemData> awards = activity.GetAwards();
                 for (int i = 0; activity.IsVisible() && activity.IsInTimeRange() && i < awards.Count; i++)
                 {
-                    if (awards[i].bwv == ItemData.AwardStatus.c)
+                    if (awards[i].status == ItemData.AwardStatus.c)
                     {
                         activity.RequestReward(i);
                     }
@@ -65,9 +65,9 @@ public class UIActivityMainDlg : MBDlgBase
             text.Append(activity.Template.name).Append(activity.IsInTimeRange() ? "" : " (over)").Append(": ").Append(StatusText(activity.GetStatus()));
             foreach (ItemData award in activity.GetAwards())
             {
-                if (award != null && award.bww != null)
+                if (award != null && award.config != null)
                 {
-                    text.Append(", ").Append(award.bww.name).Append(" x").Append(award.bww.count).Append(' ').Append(StatusText(award.bwv));
+                    text.Append(", ").Append(award.config.name).Append(" x").Append(award.config.count).Append(' ').Append(StatusText(award.status));
                 }
             }
             text.Append('\n');

@@ -26,10 +26,10 @@ namespace Chat
         {
             isShow = false;
             // The award is shown only when the session result is neither Ignore nor Ok and career
-            // progress reports o().
+            // progress reports IsAwardPending().
             if (GameSession.Instance().g() != Response.Ignore &&
                 GameSession.Instance().g() != Response.Ok &&
-                Inventory.CareerProgress.c().b().o())
+                Inventory.CareerProgress.GetInstance().GetLastPlayed().IsAwardPending())
             {
                 CareerCompleteAwardController stageAwardController = UIControllerManager.GetUIController<CareerCompleteAwardController>("UICareerCompleteAwardController");
 

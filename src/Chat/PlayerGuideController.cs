@@ -17,13 +17,13 @@ namespace Chat
         public PlayerGuideController(string name) : base(name)
         {
             RefreshEvents.AddListener(new Action(ShowTaskGuide));
-            EventCenter.c().Raised += OnEvent;
+            EventCenter.GetInstance().Raised += OnEvent;
         }
 
         public override void UnregisterEvents()
         {
             RefreshEvents.RemoveListener(new Action(ShowTaskGuide));
-            EventCenter.c().Raised -= OnEvent;
+            EventCenter.GetInstance().Raised -= OnEvent;
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace Chat
 
             ii.MessageBus.Register(OnGetSelfInfo);
             // No matching removal for the club callback appears in UnregisterEvents.
-            ConfigRoot.GetInstance().a(OnChangeClub);
+            ConfigRoot.GetInstance().AddClubChangedListener(OnChangeClub);
         }
 
         private void OnChangeClub(long id)

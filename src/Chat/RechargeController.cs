@@ -37,7 +37,7 @@ namespace Chat
         public void Open()
         {
             // A fresh request is created on every open, so any earlier unsent request is dropped.
-            rechargeInfo = Inventory.ShopUtility.a(0, 0);
+            rechargeInfo = Inventory.ShopUtility.OpenRecharge(0, 0);
             UIComponentLoader.GetInstance().Load(typeof(UIRechargeRoot), OnFinishShow);
         }
 
@@ -118,7 +118,7 @@ namespace Chat
                     rechargeInfo.cha = m_UIRechargeRoot.CurrentDesc.a;
                 }
 
-                Inventory.ShopUtility.a(rechargeInfo, rechargeInfo.cha);
+                Inventory.ShopUtility.PayRecharge(rechargeInfo, rechargeInfo.cha);
                 // The dialog closes right after the request is sent, before any reply.
                 m_UIRechargeRoot.Show(false);
                 return true;

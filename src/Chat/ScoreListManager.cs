@@ -155,13 +155,13 @@ namespace Chat
                 Inventory.ChapterGrader.SetRecord(score.score, score.roleid, ChapterGradeCondition.DataType.Score);
             }
             long self = LocalPlayer.GetInstance().d();
-            int[] counts = App.GameData.A().z();
+            int[] counts = App.GameData.GetLocal().GetJudgeCounts();
             Inventory.ChapterGrader.SetRecord(counts[(int)JudgeType.Perfect], self, ChapterGradeCondition.DataType.PerfectNum);
             Inventory.ChapterGrader.SetRecord(counts[(int)JudgeType.Cool], self, ChapterGradeCondition.DataType.CoolNum);
             Inventory.ChapterGrader.SetRecord(counts[(int)JudgeType.Bad], self, ChapterGradeCondition.DataType.GoodNum);
             Inventory.ChapterGrader.SetRecord(counts[(int)JudgeType.Miss], self, ChapterGradeCondition.DataType.MissNum);
             grade = grader.Grade;
-            Inventory.CareerProgress.c().Played(subChapter, grade);
+            Inventory.CareerProgress.GetInstance().Played(subChapter, grade);
         }
 
         public int GetWaitTime()

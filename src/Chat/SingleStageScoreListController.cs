@@ -26,10 +26,10 @@ namespace Chat
         {
             isShow = false;
 
-            // Unlike the multi-stage list, only a Retry result with career progress o() shows the
+            // Unlike the multi-stage list, only a Retry result with career progress IsAwardPending() shows the
             // award.
             if (GameSession.Instance().g() == Response.Retry && 
-                Inventory.CareerProgress.c().b().o())
+                Inventory.CareerProgress.GetInstance().GetLastPlayed().IsAwardPending())
             {
                 CareerCompleteAwardController stageAwardController = UIControllerManager.GetUIController<CareerCompleteAwardController>("UICareerCompleteAwardController");
 

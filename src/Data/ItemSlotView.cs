@@ -40,20 +40,20 @@ namespace Data{
             }
             if ((UnityEngine.Object)NameLabel != (UnityEngine.Object)null)
             {
-                NameLabel.text = ItemData.c(s.bww);
-                NameLabel.color = s.c();
+                NameLabel.text = ItemData.GetName(s.config);
+                NameLabel.color = s.GetColor();
             }
             if ((UnityEngine.Object)CountGroup != (UnityEngine.Object)null)
             {
                 // The count appears only for more than one item. A single item hides the group.
-                if (s.b() > 1)
+                if (s.GetItemCount() > 1)
                 {
                     ExtendedGameObject.SetActiveDeeply(CountGroup, true);
                     if ((UnityEngine.Object)CountLabel != (UnityEngine.Object)null)
                     {
                         ((UnityEngine.Component)this.CountLabel).gameObject.SetActive(true);
                         UILabel labelNum = this.CountLabel;
-                        int val = s.b();
+                        int val = s.GetItemCount();
                         labelNum.text = val.ToString();
                     }
                 }
@@ -73,7 +73,7 @@ namespace Data{
                     // The previous icon load is released before its loader is replaced.
                     IconLoader.Delete();
                 }
-                RenewRecord pic = new RenewRecord(ItemData.GetImage(s.bww));
+                RenewRecord pic = new RenewRecord(ItemData.GetImage(s.config));
                 IconLoader = pic;
                 // The icon stays invisible until the new texture arrives.
                 _textureIcon.alpha = 0f;
@@ -81,9 +81,9 @@ namespace Data{
                 // an older SetItem cannot overwrite a newer icon.
                 pic.LoadBy(_textureIcon, (RenewRecord.ValidityCheck)(() => (object)pic == (object)IconLoader));
             }
-            if ((UnityEngine.Object)ColorSprite != (UnityEngine.Object)null && Shop.mapFromColor2Sprite.ContainsKey(s.c()))
+            if ((UnityEngine.Object)ColorSprite != (UnityEngine.Object)null && Shop.mapFromColor2Sprite.ContainsKey(s.GetColor()))
             {
-                string str = Shop.mapFromColor2Sprite[s.c()];
+                string str = Shop.mapFromColor2Sprite[s.GetColor()];
                 ColorSprite.spriteName = str;
             }
         }

@@ -124,7 +124,7 @@ namespace Inventory {
 			PlayerAeratinBegin playerAeratinBegin =
 				new PlayerAeratinBegin();
 			playerAeratinBegin.index = recorder.GetHitCount();
-			playerAeratinBegin.level = GameData.A().GetCurrentLane();
+			playerAeratinBegin.level = GameData.GetLocal().GetCurrentLane();
 
 			// The begin message goes out even when no items exist or none change.
 			CommandSender.Send(playerAeratinBegin);

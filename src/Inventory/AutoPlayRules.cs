@@ -54,7 +54,7 @@ public abstract class AutoPlayRules
     /// <summary>
     /// The rules of the round being danced, or null.
     /// </summary>
-    public static AutoPlayRules p()
+    public static AutoPlayRules GetCurrent()
     {
         return current;
     }
@@ -62,7 +62,7 @@ public abstract class AutoPlayRules
     /// <summary>
     /// Whether the notes are hit by auto play.
     /// </summary>
-    public static bool o()
+    public static bool IsAutoPlayOn()
     {
         Inventory.StarDanceProcessor processor = current as Inventory.StarDanceProcessor;
         return processor != null && processor.IsAutoPlay();
@@ -145,7 +145,7 @@ public abstract class AutoPlayRules
     /// <summary>
     /// Adds a listener told of the player the dance follows when the round begins.
     /// </summary>
-    public void a(Action<Player> listener)
+    public void AddTargetListener(Action<Player> listener)
     {
         targetListeners.Add(listener);
     }
@@ -153,7 +153,7 @@ public abstract class AutoPlayRules
     /// <summary>
     /// Whether the local player only watches the round.
     /// </summary>
-    public bool r()
+    public bool IsObserving()
     {
         return observing;
     }
@@ -161,7 +161,7 @@ public abstract class AutoPlayRules
     /// <summary>
     /// Whether the round is played locally, without the server (the tutorial).
     /// </summary>
-    public bool u()
+    public bool IsLocal()
     {
         return Inventory.ChartSession.GetInstance().IsLocal();
     }
@@ -169,12 +169,12 @@ public abstract class AutoPlayRules
     /// <summary>
     /// The players dancing in the room.
     /// </summary>
-    public Player[] v()
+    public Player[] GetPlayers()
     {
         return new List<Player>(PlayerManager.GetInstance()).ToArray();
     }
 
-    protected void d(bool value)
+    protected void SetSolo(bool value)
     {
         solo = value;
     }
@@ -190,7 +190,7 @@ public abstract class AutoPlayRules
     /// <summary>
     /// A show time begins.
     /// </summary>
-    public void l()
+    public void BeginShowTime()
     {
         inShowTime = true;
     }
@@ -198,7 +198,7 @@ public abstract class AutoPlayRules
     /// <summary>
     /// The show time ends and closes the section before it.
     /// </summary>
-    public void j()
+    public void EndShowTime()
     {
         if (inShowTime)
         {
@@ -207,7 +207,7 @@ public abstract class AutoPlayRules
         }
     }
 
-    public void c(bool value)
+    public void AllowShowTimeCamera(bool value)
     {
         showTimeCamera = value;
     }
@@ -215,7 +215,7 @@ public abstract class AutoPlayRules
     /// <summary>
     /// Whether the show-time camera may start.
     /// </summary>
-    public bool s()
+    public bool IsShowTimeCameraAllowed()
     {
         return showTimeCamera;
     }
@@ -223,7 +223,7 @@ public abstract class AutoPlayRules
     /// <summary>
     /// The index of the section last danced: one more than the sections closed by a show time.
     /// </summary>
-    public int t()
+    public int GetSectionIndex()
     {
         return closedSections + 1;
     }

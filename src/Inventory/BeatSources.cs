@@ -36,7 +36,7 @@ namespace Inventory
             {
                 SetLevel(0f);
             }
-            Conductor.bhu.a(GetLevel(), GetSecondLevel());
+            Conductor.Instance.SetLevels(GetLevel(), GetSecondLevel());
         }
 
         private float GetLevel()
@@ -75,7 +75,7 @@ namespace Inventory
             {
                 if (i == null)
                 {
-                    Conductor.bhu.a(j);
+                    Conductor.Instance.SetBeat(j);
                 }
                 else
                 {

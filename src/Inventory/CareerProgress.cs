@@ -28,7 +28,7 @@ namespace Inventory
             /// <summary>
             /// Whether the chapter's completion award is to be shown.
             /// </summary>
-            public bool o()
+            public bool IsAwardPending()
             {
                 return AwardPending;
             }
@@ -40,7 +40,7 @@ namespace Inventory
 
         private ChapterProgress current = new ChapterProgress();
 
-        public static CareerProgress c()
+        public static CareerProgress GetInstance()
         {
             return instance;
         }
@@ -48,7 +48,7 @@ namespace Inventory
         /// <summary>
         /// The chapter played last.
         /// </summary>
-        public ChapterProgress b()
+        public ChapterProgress GetLastPlayed()
         {
             return current;
         }
@@ -56,7 +56,7 @@ namespace Inventory
         /// <summary>
         /// Whether the chapter was cleared, in elite play or in normal play.
         /// </summary>
-        public bool a(int chapterId, bool elite)
+        public bool IsCleared(int chapterId, bool elite)
         {
             ChapterProgress progress;
             return !elite && chapters.TryGetValue(chapterId, out progress) && progress.Cleared;
@@ -67,7 +67,7 @@ namespace Inventory
         /// play. A chapter not yet played has none got, and -1 offered, as its stars are not
         /// known yet.
         /// </summary>
-        public int d(int chapterId, bool got, bool elite)
+        public int GetStars(int chapterId, bool got, bool elite)
         {
             ChapterProgress progress;
             if (elite || !chapters.TryGetValue(chapterId, out progress))
@@ -89,7 +89,7 @@ namespace Inventory
                 current = new ChapterProgress();
                 chapters[chapterId] = current;
             }
-            Metadata.SubChapterTemplate template = t(chapterId);
+            Metadata.SubChapterTemplate template = GetTemplate(chapterId);
             current.MaxStars = template != null && template.grades != null ? template.grades.Length : 0;
             current.AwardPending = grade > 0 && !current.Cleared;
             current.Cleared |= grade > 0;
@@ -99,7 +99,7 @@ namespace Inventory
         /// <summary>
         /// The template of a sub-chapter, or null when there is none with that id.
         /// </summary>
-        public Metadata.SubChapterTemplate t(int chapterId)
+        public Metadata.SubChapterTemplate GetTemplate(int chapterId)
         {
             return Metadata.Template.GetValue(chapterId) as Metadata.SubChapterTemplate;
         }

@@ -17,7 +17,7 @@ namespace Inventory
 		private ChapterGrader(int chapterId)
 		{
 			// The template may be null. CalculateGrade then returns 0.
-			this.chapterTemplate = CareerProgress.c().t(chapterId);
+			this.chapterTemplate = CareerProgress.GetInstance().GetTemplate(chapterId);
 			if (this.chapterTemplate == null || this.chapterTemplate.grades == null)
 			{
 				return;

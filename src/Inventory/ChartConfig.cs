@@ -15,17 +15,17 @@ namespace Inventory
     {
         /// <summary>
         /// A step of the dance timeline: the clip the avatars play from a position on, its beat count
-        /// (bkc), the beats of each 96-tick segment (bkd) that set the clip's speed, and the scroll
-        /// speed (bjz) of the marks from that position on.
+        /// (beatCount), the beats of each 96-tick segment (segmentBeats) that set the clip's speed, and the scroll
+        /// speed (scrollSpeed) of the marks from that position on.
         /// </summary>
         public class ScenarioStep : IPageInfo
         {
             private string clip;
             private int start;
             private int capacity;
-            public float bjz = 1f;
-            public int bkc;
-            public int[] bkd = new int[0];
+            public float scrollSpeed = 1f;
+            public int beatCount;
+            public int[] segmentBeats = new int[0];
 
             public string GetTitle()
             {
@@ -50,12 +50,12 @@ namespace Inventory
                 this.clip = reader.ReadString();
                 this.start = reader.ReadInt32();
                 this.capacity = reader.ReadInt32();
-                this.bjz = reader.ReadSingle();
-                this.bkc = reader.ReadInt32();
-                this.bkd = new int[reader.ReadInt32()];
-                for (int i = 0; i < this.bkd.Length; i++)
+                this.scrollSpeed = reader.ReadSingle();
+                this.beatCount = reader.ReadInt32();
+                this.segmentBeats = new int[reader.ReadInt32()];
+                for (int i = 0; i < this.segmentBeats.Length; i++)
                 {
-                    this.bkd[i] = reader.ReadInt32();
+                    this.segmentBeats[i] = reader.ReadInt32();
                 }
             }
         }
@@ -66,9 +66,9 @@ namespace Inventory
         public class ChartPayload
         {
             private string[] lines = new string[0];
-            public bool bko;
+            public bool isLong;
 
-            public string[] b()
+            public string[] GetLines()
             {
                 return this.lines;
             }
@@ -77,12 +77,12 @@ namespace Inventory
         /// <summary>
         /// The current chart; GetCurrent returns the same object.
         /// </summary>
-        public static ChartConfig bjo = new ChartConfig();
+        public static ChartConfig current = new ChartConfig();
 
         /// <summary>
         /// The position the chart's first bar starts at; bars of 384 ticks are counted from it.
         /// </summary>
-        public static int bji;
+        public static int firstBarPosition;
 
         private Shape _shape = Shape.Circle;
 
@@ -96,7 +96,7 @@ namespace Inventory
 
         public static ChartConfig GetCurrent()
         {
-            return bjo;
+            return current;
         }
 
         public Shape GetShape()
@@ -111,7 +111,7 @@ namespace Inventory
         public void Load(BinaryReader reader)
         {
             int version = reader.ReadInt32();
-            bji = reader.ReadInt32();
+            firstBarPosition = reader.ReadInt32();
             TrackLayers tracks = new TrackLayers();
             tracks.Load(reader, version);
             ScenarioStep[] timeline = new ScenarioStep[reader.ReadInt32()];
@@ -131,7 +131,7 @@ namespace Inventory
             return this.layers;
         }
 
-        public ScenarioStep[] d()
+        public ScenarioStep[] GetSteps()
         {
             return this.steps;
         }
@@ -139,7 +139,7 @@ namespace Inventory
         /// <summary>
         /// True once every group has stepped past its last mark.
         /// </summary>
-        public bool e()
+        public bool IsFinished()
         {
             foreach (ItemGroup group in this)
             {
@@ -151,12 +151,12 @@ namespace Inventory
             return true;
         }
 
-        public int f()
+        public int GetEndPosition()
         {
             return this.endPosition;
         }
 
-        public bool g()
+        public bool HasEnding()
         {
             return this.hasEnding;
         }

@@ -6,7 +6,7 @@ namespace Inventory
     /// </summary>
     public class Conductor
     {
-        public static readonly Conductor bhu = new Conductor();
+        public static readonly Conductor Instance = new Conductor();
 
         private float bpm;
 
@@ -21,7 +21,7 @@ namespace Inventory
         /// <summary>
         /// Sets the tempo, in beats a minute.
         /// </summary>
-        public void a(float beatsPerMinute)
+        public void SetTempo(float beatsPerMinute)
         {
             bpm = beatsPerMinute;
         }
@@ -29,7 +29,7 @@ namespace Inventory
         /// <summary>
         /// Takes a beat source unless the one held has a higher priority.
         /// </summary>
-        public void a(IPriority beatSource)
+        public void SetBeatSource(IPriority beatSource)
         {
             if (source == null || beatSource.GetPriority() >= source.GetPriority())
             {
@@ -40,7 +40,7 @@ namespace Inventory
         /// <summary>
         /// A beat was reached.
         /// </summary>
-        public void a(int beatIndex)
+        public void SetBeat(int beatIndex)
         {
             beat = beatIndex;
         }
@@ -48,7 +48,7 @@ namespace Inventory
         /// <summary>
         /// The music's loudness, 0 to 1, and its second level.
         /// </summary>
-        public void a(float loudness, float second)
+        public void SetLevels(float loudness, float second)
         {
             level = loudness;
             secondLevel = second;

@@ -41,7 +41,7 @@ namespace Inventory
         /// <summary>
         /// Adds a listener for a change of the player's club; it gets the new club's id.
         /// </summary>
-        public void a(Action<long> onClubChanged)
+        public void AddClubChangedListener(Action<long> onClubChanged)
         {
             _clubChanged += onClubChanged;
         }
@@ -50,7 +50,7 @@ namespace Inventory
         /// Lets the club data go, as the other caches are let go on entering a dance: it is fetched
         /// again when next needed.
         /// </summary>
-        public void v()
+        public void ReleaseClubData()
         {
             _clubDirty = true;
         }

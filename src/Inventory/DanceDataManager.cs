@@ -40,7 +40,7 @@ namespace App
         /// <summary>
         /// The local player's play, or null when there is no local player.
         /// </summary>
-        public GameData i()
+        public GameData GetLocal()
         {
             LocalPlayer local = LocalPlayer.GetInstance();
             if (local == null)
@@ -59,7 +59,7 @@ namespace App
         /// <summary>
         /// A show time starts: judging rests.
         /// </summary>
-        public void d()
+        public void BeginShowTime()
         {
             foreach (GameData data in actors.Values)
             {
@@ -70,7 +70,7 @@ namespace App
         /// <summary>
         /// The show time ends: judging goes on.
         /// </summary>
-        public void e()
+        public void EndShowTime()
         {
             foreach (GameData data in actors.Values)
             {

@@ -18,12 +18,12 @@ public class EventCenter
     /// </summary>
     public event Action<EventType> Raised;
 
-    public static EventCenter c()
+    public static EventCenter GetInstance()
     {
         return _instance;
     }
 
-    public void a(EventType type)
+    public void Raise(EventType type)
     {
         Action<EventType> handler = Raised;
         if (handler != null)

@@ -22,19 +22,19 @@ namespace App
         /// <summary>
         /// The local player's play, or null when there is no local player.
         /// </summary>
-        public static GameData A()
+        public static GameData GetLocal()
         {
-            return DanceDataManager.Instance().i();
+            return DanceDataManager.Instance().GetLocal();
         }
 
         public override bool IsPlayable()
         {
-            return AutoPlayRules.p() != null && !IsComplete() && !IsPaused();
+            return AutoPlayRules.GetCurrent() != null && !IsComplete() && !IsPaused();
         }
 
         public override bool IsComplete()
         {
-            return AutoPlayRules.p() != null && AutoPlayRules.p().IsFinished();
+            return AutoPlayRules.GetCurrent() != null && AutoPlayRules.GetCurrent().IsFinished();
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace App
         /// <summary>
         /// Takes the cue of a hit from its timing.
         /// </summary>
-        public void a(NoteJudge.JudgeInfo info)
+        public void TakeCue(NoteJudge.JudgeInfo info)
         {
             SetPrimaryCue(MBVosPanel.GetVosGrade(info.timing));
         }
@@ -69,7 +69,7 @@ namespace App
         /// <summary>
         /// Counts a judgement: a miss breaks the combo, any other raises it.
         /// </summary>
-        public void a(JudgeType type)
+        public void CountJudgement(JudgeType type)
         {
             judgeCounts[(int)type]++;
             if (type == JudgeType.Miss)
@@ -87,11 +87,11 @@ namespace App
         /// <summary>
         /// Judges a hit at a timing offset, counts it and gives its judgement.
         /// </summary>
-        public JudgeType a(float time)
+        public JudgeType Judge(float time)
         {
             SetPrimaryCue(MBVosPanel.GetVosGrade(time));
             JudgeType type = MBVosPanel.GetJudgeType(GetPrimaryCue());
-            a(type);
+            CountJudgement(type);
             return type;
         }
 
@@ -99,16 +99,16 @@ namespace App
         /// Counts a key-lane judgement at a timing offset; a missed note is a miss whatever the
         /// timing.
         /// </summary>
-        public void a(float time, Inventory.JudgeState.Grade grade)
+        public void JudgeKeyLane(float time, Inventory.JudgeState.Grade grade)
         {
             SetPrimaryCue(MBVosPanel.GetVosGrade(time));
-            a(grade == Inventory.JudgeState.Grade.Miss ? JudgeType.Miss : MBVosPanel.GetJudgeType(GetPrimaryCue()));
+            CountJudgement(grade == Inventory.JudgeState.Grade.Miss ? JudgeType.Miss : MBVosPanel.GetJudgeType(GetPrimaryCue()));
         }
 
         /// <summary>
         /// The count of each judgement, indexed by JudgeType.
         /// </summary>
-        public int[] z()
+        public int[] GetJudgeCounts()
         {
             return judgeCounts;
         }
@@ -116,7 +116,7 @@ namespace App
         /// <summary>
         /// The aeration level reached, -1 when none.
         /// </summary>
-        public int v()
+        public int GetAerationLevel()
         {
             return GetCurrentLane();
         }
@@ -124,7 +124,7 @@ namespace App
         /// <summary>
         /// The judge windows of the round, from the star rules' config.
         /// </summary>
-        public Metadata.JudgeSection[] s()
+        public Metadata.JudgeSection[] GetJudgeSections()
         {
             return Metadata.Config.Item<Metadata.StarDanceProcessorConfig>().JudgeSections;
         }
@@ -132,7 +132,7 @@ namespace App
         /// <summary>
         /// Shows the combo and the score reached on the room's HUD.
         /// </summary>
-        public void f()
+        public void RefreshHud()
         {
             Chat.PlayRoomController playRoom = UIControllerProvider.GetPlayRoomController();
             playRoom.UpdateComboNum(GetStageIndex());

@@ -191,14 +191,14 @@ namespace Inventory
 			JudgeSystem judge = JudgeSystem . Instance ;
 			judge . NotifyLevelChanged ( level ) ;
 			judge . JudgeAt ( time ) ;
-			App.GameData data = App.DanceDataManager . Instance ( ) . i ( ) ;
+			App.GameData data = App.DanceDataManager . Instance ( ) . GetLocal ( ) ;
 
 			// When the data object is missing, the grade is not recorded, but the level and time
 			// are still reported.
 			if ( data != null )
 			{
-				data . a ( time , grade ) ;
-				data . f ( ) ;
+				data . JudgeKeyLane ( time , grade ) ;
+				data . RefreshHud ( ) ;
 				MBVosCombo . UpdateComboNum ( data . GetStageIndex ( ) ) ;
 			}
 

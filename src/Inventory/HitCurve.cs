@@ -73,12 +73,12 @@ namespace App
         /// <summary>
         /// The seed shared by every player of the chart: it is made from the chart alone.
         /// </summary>
-        public uint q()
+        public uint GetSeed()
         {
             ChartConfig chart = ChartConfig.GetCurrent();
-            uint seed = (uint)ChartConfig.bji;
-            seed = seed * 31u + (uint)chart.f();
-            seed = seed * 31u + (uint)chart.d().Length;
+            uint seed = (uint)ChartConfig.firstBarPosition;
+            seed = seed * 31u + (uint)chart.GetEndPosition();
+            seed = seed * 31u + (uint)chart.GetSteps().Length;
             return seed;
         }
 
@@ -87,7 +87,7 @@ namespace App
         /// plays and High after its end. Reaching the end, when stopping there is asked for, calls the
         /// end listeners once.
         /// </summary>
-        public Quality k()
+        public Quality GetState()
         {
             this.FollowChart();
             if (this.stopped)
@@ -112,7 +112,7 @@ namespace App
         /// <summary>
         /// Sets the position the song ends at.
         /// </summary>
-        public void d(int position)
+        public void SetEndPosition(int position)
         {
             this.FollowChart();
             this.endPosition = position;
@@ -121,7 +121,7 @@ namespace App
         /// <summary>
         /// Whether the song stops at its end position.
         /// </summary>
-        public void c(bool value)
+        public void SetStopAtEnd(bool value)
         {
             this.FollowChart();
             this.stopAtEnd = value;
@@ -130,7 +130,7 @@ namespace App
         /// <summary>
         /// Adds a listener called once when the song reaches its end.
         /// </summary>
-        public void a(Action<HitCurve> callback)
+        public void AddEndListener(Action<HitCurve> callback)
         {
             this.FollowChart();
             this.onEnd += callback;

@@ -35,7 +35,7 @@ namespace Inventory
 
         public void RecordHit(int position, Mark mark)
         {
-            GameData gameData = GameData.A();
+            GameData gameData = GameData.GetLocal();
             // A missing mark or game data drops the hit silently; the hit count is not raised.
             bool flag = mark == null || gameData == null;
             if (!flag)
@@ -51,8 +51,8 @@ namespace Inventory
                     // Bit 11 marks a hit made by auto play.
                     num |= 2048;
                 }
-                // Bit 10 is set only when v() is non-negative and the mark has aeration count.
-                bool flag3 = gameData.v() >= 0 && mark.GetAerationCount() > 0;
+                // Bit 10 is set only when GetAerationLevel() is non-negative and the mark has aeration count.
+                bool flag3 = gameData.GetAerationLevel() >= 0 && mark.GetAerationCount() > 0;
                 if (flag3)
                 {
                     num |= 1024;
@@ -92,12 +92,12 @@ namespace Inventory
         }
 
         /// <summary>
-        /// Segments are 384 ticks long, counted from ChartConfig.bji. Example: with bji 0, position
+        /// Segments are 384 ticks long, counted from ChartConfig.firstBarPosition. Example: with firstBarPosition 0, position
         /// 800 is segment 2.
         /// </summary>
         public static int GetSegmentIndex(int position)
         {
-            return (position - ChartConfig.bji) / 384;
+            return (position - ChartConfig.firstBarPosition) / 384;
         }
 
         /// <summary>
@@ -107,7 +107,7 @@ namespace Inventory
         public double GetAccuracy()
         {
             double num = 0.0;
-            bool flag = GameData.A() == null;
+            bool flag = GameData.GetLocal() == null;
             double result;
             if (flag)
             {
@@ -115,12 +115,12 @@ namespace Inventory
             }
             else
             {
-                int[] array = GameData.A().z();
+                int[] array = GameData.GetLocal().GetJudgeCounts();
                 int num2 = 0;
                 for (int i = 0; i != 4; i++)
                 {
                     num2 += array[i];
-                    num += array[i] * (int)JudgeWeight.a((JudgeType)i);
+                    num += array[i] * (int)JudgeWeight.GetWeight((JudgeType)i);
                 }
                 bool flag2 = num2 > 0;
                 if (flag2)
@@ -236,7 +236,7 @@ namespace Inventory
             private void FinishBubble(List<short> notes, bool isTimeOut)
             {
                 MBStarResource instance = MBStarResource.Instance;
-                GameData gameData = GameData.A();
+                GameData gameData = GameData.GetLocal();
                 JudgeType judgeType = JudgeType.Miss;
                 bool flag = !isTimeOut;
                 if (flag)
@@ -258,14 +258,14 @@ namespace Inventory
                 instance.PlayHitClipBubble(hitType);
                 this.AdvanceJudgeCenter();
                 this.bubbleCount++;
-                gameData.f();
+                gameData.RefreshHud();
             }
 
             private void SendBubbleResult(List<short> notes, JudgeType finalJudge)
             {
                 LANRAREL.BubbleKeyNormal bubbleKeyNormal = new LANRAREL.BubbleKeyNormal();
                 bubbleKeyNormal.notes.AddRange(notes);
-                bubbleKeyNormal.finalperf = (byte)JudgeWeight.a(finalJudge);
+                bubbleKeyNormal.finalperf = (byte)JudgeWeight.GetWeight(finalJudge);
                 CommandSender.Send(bubbleKeyNormal);
                 notes.Clear();
             }
@@ -279,7 +279,7 @@ namespace Inventory
                 if (!flag)
                 {
                     MBStarResource instance = MBStarResource.Instance;
-                    GameData gameData = GameData.A();
+                    GameData gameData = GameData.GetLocal();
                     JudgeType judgeType = JudgeType.Miss;
                     bool flag2 = !isTimeOut;
                     if (flag2)
@@ -296,7 +296,7 @@ namespace Inventory
                     MBStarResource.HitClipBubbleType hitType = (MBStarResource.HitClipBubbleType)judgeType;
                     instance.PlayHitClipBubble(hitType);
                     notes.Clear();
-                    gameData.f();
+                    gameData.RefreshHud();
                 }
                 this.AdvanceJudgeCenter();
                 this.bubbleCount++;
@@ -305,12 +305,12 @@ namespace Inventory
             private JudgeType Judge()
             {
                 float event_time = HitCurve.GetInstance().GetRelativePos(this.judgeCenter);
-                return GameData.A().a(event_time);
+                return GameData.GetLocal().Judge(event_time);
             }
 
             private bool IsAutoHit(int judge_position)
             {
-                return AutoPlayRules.o() && !(judge_position < this.judgeCenters.Current);
+                return AutoPlayRules.IsAutoPlayOn() && !(judge_position < this.judgeCenters.Current);
             }
 
             /// <summary>

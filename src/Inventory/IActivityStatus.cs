@@ -173,12 +173,12 @@ namespace Inventory
 			ItemData.AwardStatus status = ItemData.AwardStatus.b;
 			foreach (ItemData award in list)
 			{
-				if (award.bwv == ItemData.AwardStatus.c)
+				if (award.status == ItemData.AwardStatus.c)
 				{
 					status = ItemData.AwardStatus.c;
 					break;
 				}
-				if (award.bwv == ItemData.AwardStatus.a && status == ItemData.AwardStatus.b)
+				if (award.status == ItemData.AwardStatus.a && status == ItemData.AwardStatus.b)
 				{
 					status = ItemData.AwardStatus.a;
 				}

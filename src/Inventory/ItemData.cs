@@ -16,24 +16,24 @@ public class ItemData
         c
     }
 
-    public ActivityAwardConfig bww;
+    public ActivityAwardConfig config;
 
-    public ItemData.AwardStatus bwv;
+    public ItemData.AwardStatus status;
 
-    public int bwx = 1;
+    public int shownCount = 1;
 
-    public static ItemData a(ActivityAwardConfig config)
+    public static ItemData Create(ActivityAwardConfig config)
     {
         return new ItemData
         {
-            bww = config
+            config = config
         };
     }
 
     /// <summary>
     /// Puts the activity's and the award's names into a reward hint.
     /// </summary>
-    public static string a(string hint, string activityName, string awardName)
+    public static string FormatHint(string hint, string activityName, string awardName)
     {
         if (hint == null)
         {
@@ -42,7 +42,7 @@ public class ItemData
         return hint.Replace("%activityname%", activityName).Replace("%awardname%", awardName);
     }
 
-    public static string c(ActivityAwardConfig config)
+    public static string GetName(ActivityAwardConfig config)
     {
         return config.name;
     }
@@ -50,15 +50,15 @@ public class ItemData
     /// <summary>
     /// The award's colour, from its config's 0xRRGGBB value.
     /// </summary>
-    public Color c()
+    public Color GetColor()
     {
-        int rgb = this.bww.color;
+        int rgb = this.config.color;
         return new Color(((rgb >> 16) & 0xFF) / 255f, ((rgb >> 8) & 0xFF) / 255f, (rgb & 0xFF) / 255f, 1f);
     }
 
-    public int b()
+    public int GetItemCount()
     {
-        return this.bww.count;
+        return this.config.count;
     }
 
     /// <summary>

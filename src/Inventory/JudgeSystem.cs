@@ -18,7 +18,7 @@ namespace Inventory
 
         public static JudgeSystem Instance
         {
-            get { return AutoPlayRules.p() as JudgeSystem; }
+            get { return AutoPlayRules.GetCurrent() as JudgeSystem; }
         }
 
         public int LeftMissPosition { private set; get; }

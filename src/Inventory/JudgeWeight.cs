@@ -7,7 +7,7 @@ using System.IO;
 /// </summary>
 public static class JudgeWeight
 {
-    public static int a(JudgeType type)
+    public static int GetWeight(JudgeType type)
     {
         switch (type)
         {
@@ -25,7 +25,7 @@ public static class JudgeWeight
     /// <summary>
     /// Reads the weight field that leads a chart group's data.
     /// </summary>
-    public static int a(BinaryReader reader)
+    public static int ReadWeight(BinaryReader reader)
     {
         return reader.ReadInt32();
     }

@@ -147,8 +147,8 @@ namespace Inventory
         {
             Logger.Assert(null == this.GameSettings());
             this.SetNoteData(new NoteData());
-            this.GameSettings().a(A_0);
-            base.SetLength(this.GameSettings().c());
+            this.GameSettings().Read(A_0);
+            base.SetLength(this.GameSettings().GetLength());
         }
 
         public void SetupJudge(NoteData A_0, NoteData A_1)

@@ -72,7 +72,7 @@ namespace Inventory
                             StartHold();
                         }
                     }
-                    else if (NoteJudge.buttonUp[visual.direction] || (AutoPlayRules.o() && num >= ((ChartMark)base.GetMark()).GetEndPosition()))
+                    else if (NoteJudge.buttonUp[visual.direction] || (AutoPlayRules.IsAutoPlayOn() && num >= ((ChartMark)base.GetMark()).GetEndPosition()))
                     {
                         EndHold();
                     }
@@ -91,11 +91,11 @@ namespace Inventory
                 if (!guideShown && num + defaultRange < ((ChartMark)base.GetMark()).GetEndPosition() && num + defaultRange > base.GetJudgeCount())
                 {
                     guideShown = true;
-                    ChartSession.GetInstance().GetTutorial().ShowCue(Data.TutorialCues.ScoreEvent.b, (int)base.GetNoteData().b());
+                    ChartSession.GetInstance().GetTutorial().ShowCue(Data.TutorialCues.ScoreEvent.b, (int)base.GetNoteData().GetLane());
                 }
                 else if (guideShown && num >= ((ChartMark)base.GetMark()).GetEndPosition())
                 {
-                    ChartSession.GetInstance().GetTutorial().ShowCue(Data.TutorialCues.ScoreEvent.c, (int)base.GetNoteData().b());
+                    ChartSession.GetInstance().GetTutorial().ShowCue(Data.TutorialCues.ScoreEvent.c, (int)base.GetNoteData().GetLane());
                     guideShown = false;                    
                 }
             }
@@ -115,7 +115,7 @@ namespace Inventory
                             StartHold();
                         }
                     }
-                    else if (NoteJudge.buttonUp[visual.direction] || (AutoPlayRules.o() && num >= ((ChartMark)base.GetMark()).GetEndPosition()))
+                    else if (NoteJudge.buttonUp[visual.direction] || (AutoPlayRules.IsAutoPlayOn() && num >= ((ChartMark)base.GetMark()).GetEndPosition()))
                     {
                         EndHold();
                     }
@@ -272,7 +272,7 @@ namespace Inventory
 
             bool isUse = false;
 
-            switch (base.GetNoteData().b())
+            switch (base.GetNoteData().GetLane())
             {
                 case NoteData.NoteLane.g:
                     fromPos = new Vector3(leftStartX, laneX_cr + rowHeight, 0f);

@@ -44,7 +44,7 @@ namespace Inventory
             if (!this.cueSent && ChartSession.GetInstance().GetTutorial() != null && GameClock.GetInstance().DeltaTime + defaultRange > ((ChartMark)base.GetMark()).GetPosition())
             {
                 this.cueSent = true;
-                ChartSession.GetInstance().GetTutorial().ShowCue(Data.TutorialCues.ScoreEvent.a, (int)base.GetNoteData().b());
+                ChartSession.GetInstance().GetTutorial().ShowCue(Data.TutorialCues.ScoreEvent.a, (int)base.GetNoteData().GetLane());
             }
 
             if (base.GetMark().IsFocused())
@@ -193,7 +193,7 @@ namespace Inventory
 
             bool isUse = false;
 
-            switch (base.GetNoteData().b())
+            switch (base.GetNoteData().GetLane())
             {
                 case NoteData.NoteLane.g:
                     position = new Vector3(leftStartX, laneX_cr + rowHeight, 0f);

@@ -71,8 +71,8 @@ namespace Inventory
         /// </summary>
         public void ApplySpeeds()
         {
-            ChartConfig config = ChartConfig.bjo;
-            ChartConfig.ScenarioStep[] array = config.d();
+            ChartConfig config = ChartConfig.current;
+            ChartConfig.ScenarioStep[] array = config.GetSteps();
             float num = 1f;
             int num2 = 0;
             foreach (Mark mark in (IEnumerable<ChartMark>)this)
@@ -92,7 +92,7 @@ namespace Inventory
                 bool flag2 = step != null && (mark as ChartMark).GetPosition() >= step.GetIndex();
                 if (flag2)
                 {
-                    num = step.bjz;
+                    num = step.scrollSpeed;
                     num2++;
                 }
                 mark.SetSpeed(num);

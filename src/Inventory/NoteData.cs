@@ -56,7 +56,7 @@ public class NoteData
 	/// <summary>
 	/// Reads the note: lane, length, then the offset's x, y and z.
 	/// </summary>
-	public void a(BinaryReader reader)
+	public void Read(BinaryReader reader)
 	{
 		this.lane = (NoteLane)reader.ReadInt32();
 		this.length = reader.ReadInt32();
@@ -69,12 +69,12 @@ public class NoteData
 	/// <summary>
 	/// The marker's offset from the anchor.
 	/// </summary>
-	public Vector3 a()
+	public Vector3 GetOffset()
 	{
 		return this.offset;
 	}
 
-	public NoteLane b()
+	public NoteLane GetLane()
 	{
 		return this.lane;
 	}
@@ -82,7 +82,7 @@ public class NoteData
 	/// <summary>
 	/// Length in ticks.
 	/// </summary>
-	public int c()
+	public int GetLength()
 	{
 		return this.length;
 	}

@@ -102,7 +102,7 @@ namespace Inventory
         /// </summary>
         public bool CanJudge()
         {
-            return AutoPlayRules.o() && GameClock.GetInstance().DeltaTime >= ((ChartMark)this.GetMark()).GetPosition();
+            return AutoPlayRules.IsAutoPlayOn() && GameClock.GetInstance().DeltaTime >= ((ChartMark)this.GetMark()).GetPosition();
         }
 
         /// <summary>
@@ -570,22 +570,22 @@ namespace Inventory
                     return;
                 }
                 StarDanceProcessor processor = StarDanceProcessor.GetInstance();
-                Vector3 position = processor.AnchorPosition() + p.a();
+                Vector3 position = processor.AnchorPosition() + p.GetOffset();
                 MBStarResource.StarVariant type = this.ChooseVariant(p, v);
                 MBStarResource instance = MBStarResource.Instance;
-                this.direction = (int)p.b();
+                this.direction = (int)p.GetLane();
                 // In quadrant mode, slide notes swap certain lanes for side directions, depending
                 // on whether the hit counter is still 0.
                 if (GameOptions.GetInstance().d() && v.HasSlideNote())
                 {
                     if (v.GetHitCounter() == 0)
                     {
-                        if (p.b() == NoteData.NoteLane.h)
+                        if (p.GetLane() == NoteData.NoteLane.h)
                         {
                             this.direction = 4;
                         }
                     }
-                    else if (p.b() == NoteData.NoteLane.c)
+                    else if (p.GetLane() == NoteData.NoteLane.c)
                     {
                         this.direction = 6;
                     }

@@ -31,16 +31,16 @@ namespace Inventory {
 		/// supplies a target player.
 		/// </summary>
 		public PlaybackSynchronizer() {
-			AutoPlayRules.p().a(onLoversChosen);
+			AutoPlayRules.GetCurrent().AddTargetListener(onLoversChosen);
 		}
 
 		public void Initialize() {
 			mTimeLogic = GameClock.GetInstance();
 
-			mTimeActions = ChartConfig.GetCurrent().d();
+			mTimeActions = ChartConfig.GetCurrent().GetSteps();
 
-			AutoPlayRules k = AutoPlayRules.p();
-			mPlayers = k.v();
+			AutoPlayRules k = AutoPlayRules.GetCurrent();
+			mPlayers = k.GetPlayers();
 			// One animation slot per player, index-aligned with mPlayers; RefreshPlayers resizes
 			// it whenever the player list changes.
 			mPlayerAnimStates = new AnimationState[mPlayers.Length];
@@ -49,7 +49,7 @@ namespace Inventory {
 		}
 
 		public void RefreshPlayers() {
-			this.mPlayers = AutoPlayRules.p().v();
+			this.mPlayers = AutoPlayRules.GetCurrent().GetPlayers();
 			this.mPlayerAnimStates = ExtendedArray.Resize(this.mPlayerAnimStates, mPlayers.Length);
 		}
 
@@ -67,7 +67,7 @@ namespace Inventory {
 
 		private void Action() {
 			if (mFisherman != null) {
-				IPageInfo fish = mFisherman.a(mTargetPlayer);
+				IPageInfo fish = mFisherman.GetFinaleFor(mTargetPlayer);
 				if (fish != null && IsFishAlived(fish)) {
 					PlayFinale();
 					// Clearing the playing step stops Adjust from overriding the finale
@@ -94,7 +94,7 @@ namespace Inventory {
 
 		// 调整动画的播放速度
 		private void Adjust() {
-			if (mPlayingAction == null || mPlayingAction.bkc == 0 || mTimeLogic == null) {
+			if (mPlayingAction == null || mPlayingAction.beatCount == 0 || mTimeLogic == null) {
 				return;
 			}
 
@@ -103,11 +103,11 @@ namespace Inventory {
 			// mLastTime makes each segment apply once; it is reset to -1 when a new step starts so
 			// segment 0 applies.
 			if (mtActionIndex > mLastTime &&
-			    mtActionIndex < mPlayingAction.bkd.Length) {
+			    mtActionIndex < mPlayingAction.segmentBeats.Length) {
 				// Speed is scaled by clip length so the whole clip spans the segment; for example,
-				// i()=120, bkd=2, bkc=4 give 1.0 times length.
-				float speed = mTimeLogic.i() * mPlayingAction.bkd[mtActionIndex] /
-					mPlayingAction.bkc / 60.0f;
+				// i()=120, segmentBeats=2, beatCount=4 give 1.0 times length.
+				float speed = mTimeLogic.i() * mPlayingAction.segmentBeats[mtActionIndex] /
+					mPlayingAction.beatCount / 60.0f;
 				foreach (AnimationState state in mPlayerAnimStates) {
 					if (null != state) {
 						state.speed = state.length * speed;
@@ -145,7 +145,7 @@ namespace Inventory {
 				yield return null;
 			}
 
-			foreach (ChartConfig.ScenarioStep action in ChartConfig.GetCurrent().d()) {
+			foreach (ChartConfig.ScenarioStep action in ChartConfig.GetCurrent().GetSteps()) {
 
 				string clipName = action.GetTitle();
 
@@ -160,7 +160,7 @@ namespace Inventory {
 			}
 
 			// Set last, so Action only checks for a finale after every clip has been prepared.
-			mFisherman = PlayerSelector.c();
+			mFisherman = PlayerSelector.Create();
 		}
 
 		#endregion
@@ -207,13 +207,13 @@ namespace Inventory {
 			App.Avatars.Logger.Assert(null != mFisherman);
 			for (int i = 0, len = mPlayers.Length; i < len; ++i) {
 				Player player = mPlayers[i];
-				IPageInfo fish = mFisherman.a(player);
+				IPageInfo fish = mFisherman.GetFinaleFor(player);
 				if (fish != null) {
 					mPlayerAnimStates[i] = player.a(fish.GetTitle(),
 													fish.GetCapacity());
 				}
 			}
-			mFisherman.b();
+			mFisherman.MarkDanced();
 		}
 
 		private bool IsFishAlived(IPageInfo action) {
@@ -233,12 +233,12 @@ namespace Inventory {
 			HitCurve f = HitCurve.GetInstance();
 
 			// Only the Ultra quality level configures the curve and the optional ending callback.
-			if (f.k() == Quality.Ultra) {
+			if (f.GetState() == Quality.Ultra) {
 				ChartConfig config = ChartConfig.GetCurrent();
-				f.d(config.f());
-				f.c(true);
-				if (config.g()) {
-					f.a(BombBubble);
+				f.SetEndPosition(config.GetEndPosition());
+				f.SetStopAtEnd(true);
+				if (config.HasEnding()) {
+					f.AddEndListener(BombBubble);
 				}
 			}
 		}

@@ -95,7 +95,7 @@ namespace Inventory
                 if (null == items[pos])
                 {
                     items[pos] = item;
-                    EventCenter.c().a(EventCenter.EventType.c);
+                    EventCenter.GetInstance().Raise(EventCenter.EventType.c);
                     if (null != SlotFilled)
                         SlotFilled(pos);
                 }
@@ -131,7 +131,7 @@ namespace Inventory
                     SlotEmptied(pos);
 
                 items[pos] = null;
-                EventCenter.c().a(EventCenter.EventType.c);
+                EventCenter.GetInstance().Raise(EventCenter.EventType.c);
             }
         }
 
@@ -155,7 +155,7 @@ namespace Inventory
                 items[pos] = null;
                 if (pos >= InventoryManager.BackpackOffset)
                     SetUsedCount(GetUsedCount() - 1);
-                EventCenter.c().a(EventCenter.EventType.c);
+                EventCenter.GetInstance().Raise(EventCenter.EventType.c);
             }
 
             else

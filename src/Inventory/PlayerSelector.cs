@@ -22,9 +22,9 @@ namespace Inventory
         /// The finale of the round being danced; null when the round is not a lovers round or its
         /// chart has fewer than two dance steps.
         /// </summary>
-        public static PlayerSelector c()
+        public static PlayerSelector Create()
         {
-            ChartConfig.ScenarioStep[] steps = ChartConfig.GetCurrent().d();
+            ChartConfig.ScenarioStep[] steps = ChartConfig.GetCurrent().GetSteps();
             if (!GameOptions.GetInstance().f() || steps.Length < 2)
             {
                 return null;
@@ -36,7 +36,7 @@ namespace Inventory
         /// The finale step for pPlayer; null once it has been danced or while his avatar lacks its
         /// clip.
         /// </summary>
-        public IPageInfo a(Player pPlayer)
+        public IPageInfo GetFinaleFor(Player pPlayer)
         {
             if (this.finale == null)
             {
@@ -53,7 +53,7 @@ namespace Inventory
         /// <summary>
         /// Marks the finale as danced.
         /// </summary>
-        public void b()
+        public void MarkDanced()
         {
             this.finale = null;
         }

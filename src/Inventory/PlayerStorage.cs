@@ -27,7 +27,7 @@ namespace Inventory
             _userName = userName;
         }
 
-        public void a(LANRAREL.Rpcdata.PlayerBriefInfo briefInfo)
+        public void SetBriefInfo(LANRAREL.Rpcdata.PlayerBriefInfo briefInfo)
         {
             _briefInfo = briefInfo;
         }
@@ -35,7 +35,7 @@ namespace Inventory
         /// <summary>
         /// The items the role wears.
         /// </summary>
-        public void a(LANRAREL.Common.RpcDataVector<LANRAREL.Rpcdata.GInventory> equipment)
+        public void SetEquipment(LANRAREL.Common.RpcDataVector<LANRAREL.Rpcdata.GInventory> equipment)
         {
             _equipment = equipment;
         }

@@ -176,7 +176,7 @@ namespace Inventory
         {
             // A leading field is consumed here, then any subclass fields, then an Int32 count
             // followed by that many marks.
-            JudgeWeight.a(p);
+            JudgeWeight.ReadWeight(p);
             this.ReadExtra(p, v);
             int ar = p.ReadInt32();
             for (int @as = 0; @as < ar; @as++)

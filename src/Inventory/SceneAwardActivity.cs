@@ -71,11 +71,11 @@ namespace Inventory
 				StageTemplate stageTemplate = Metadata.Template.GetValue(sceneAwardActivityTemplate.stage_id) as StageTemplate;
 				foreach (ChapterTemplate current in stageTemplate.chapters)
 				{
-					if (CareerProgress.c().a(current.id, false) && !this.IsNormalRewardObtained(current.id))
+					if (CareerProgress.GetInstance().IsCleared(current.id, false) && !this.IsNormalRewardObtained(current.id))
 					{
 						return ItemData.AwardStatus.c;
 					}
-					if (CareerProgress.c().d(current.id, true, false) == CareerProgress.c().d(current.id, false, false) && !this.IsEliteRewardObtained(current.id))
+					if (CareerProgress.GetInstance().GetStars(current.id, true, false) == CareerProgress.GetInstance().GetStars(current.id, false, false) && !this.IsEliteRewardObtained(current.id))
 					{
 						return ItemData.AwardStatus.c;
 					}

@@ -8,7 +8,7 @@ namespace Inventory
 		/// <summary>
 		/// A new recharge for that money and price; the billing service opens its order.
 		/// </summary>
-		public static RechargeRequest a(int money, int price)
+		public static RechargeRequest OpenRecharge(int money, int price)
 		{
 			RechargeRequest request = new RechargeRequest(money, price);
 			BillingService.OpenOrder(request);
@@ -18,7 +18,7 @@ namespace Inventory
 		/// <summary>
 		/// Pays an open recharge with the offer of that code.
 		/// </summary>
-		public static void a(RechargeRequest request, string offer)
+		public static void PayRecharge(RechargeRequest request, string offer)
 		{
 			if (request.d() != RechargeRequest.RechargeStatus.b)
 			{

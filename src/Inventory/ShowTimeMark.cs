@@ -116,8 +116,8 @@ namespace Inventory
                                 coroutineHandler.Finish();
                                 this.SetState(ShowTimeMark.ShowTimeState.Ending);
                                 // Forces the show-time camera off when the coroutine never started
-                                // it, the camera wasn't overridden and r() is false.
-                                bool flag3 = !coroutineHandler.IsCameraStarted() && !this.IsCameraOverridden() && !AutoPlayRules.p().r();
+                                // it, the camera wasn't overridden and IsObserving() is false.
+                                bool flag3 = !coroutineHandler.IsCameraStarted() && !this.IsCameraOverridden() && !AutoPlayRules.GetCurrent().IsObserving();
                                 if (flag3)
                                 {
                                     Logger.Info("IsShowTimePlayerMoved = false, showtime camera force stop", new object[0]);
@@ -150,8 +150,8 @@ namespace Inventory
 
         public void ApplyChartData(ChartConfig.ChartPayload payload)
         {
-            this.lines = payload.b();
-            this.SetLong(payload.bko);
+            this.lines = payload.GetLines();
+            this.SetLong(payload.isLong);
         }
 
         public new Lane GetGroup()
@@ -330,9 +330,9 @@ namespace Inventory
 
             public override void Begin()
             {
-                AutoPlayRules rules = AutoPlayRules.p();
-                rules.l();
-                bool flag = !rules.r();
+                AutoPlayRules rules = AutoPlayRules.GetCurrent();
+                rules.BeginShowTime();
+                bool flag = !rules.IsObserving();
                 if (flag)
                 {
                     // Logs whether the scope is still unset before a new one is opened over it.
@@ -344,7 +344,7 @@ namespace Inventory
                 bool flag2 = options.h();
                 if (flag2)
                 {
-                    bool flag4 = !rules.r();
+                    bool flag4 = !rules.IsObserving();
                     if (flag4)
                     {
                         foreach (ShowTimeMark tag in StarDanceProcessor.GetInstance().NoteMarks())
@@ -372,7 +372,7 @@ namespace Inventory
                 bool flag6 = options.i();
                 if (flag6)
                 {
-                    bool flag7 = !rules.r();
+                    bool flag7 = !rules.IsObserving();
                     if (flag7)
                     {
                         StarDanceProcessor processor = StarDanceProcessor.GetInstance();
@@ -397,8 +397,8 @@ namespace Inventory
 
             public override void End()
             {
-                AutoPlayRules rules = AutoPlayRules.p();
-                rules.j();
+                AutoPlayRules rules = AutoPlayRules.GetCurrent();
+                rules.EndShowTime();
                 // Releases the camera scope before returning to the dance scene.
                 base.Dispose();
                 this.SetStage(PlayRoomWorld.SceneSlot.Dance);
@@ -434,11 +434,11 @@ namespace Inventory
             public override void Begin()
             {
                 cameraStarted = false;
-                AutoPlayRules rules = AutoPlayRules.p();
+                AutoPlayRules rules = AutoPlayRules.GetCurrent();
                 bool flag = ChartSession.GetInstance().IsLocal();
                 if (flag)
                 {
-                    rules.c(true);
+                    rules.AllowShowTimeCamera(true);
                     this.StartCamera();
                 }
                 else
@@ -458,7 +458,7 @@ namespace Inventory
                 bool flag2 = options.h();
                 if (flag2)
                 {
-                    bool flag3 = !rules.r();
+                    bool flag3 = !rules.IsObserving();
                     if (flag3)
                     {
                         foreach (ShowTimeMark tag in StarDanceProcessor.GetInstance().NoteMarks())
@@ -488,10 +488,10 @@ namespace Inventory
 
             private void StartCamera()
             {
-                AutoPlayRules rules = AutoPlayRules.p();
-                rules.l();
-                DanceDataManager.Instance().d();
-                bool flag = !rules.r();
+                AutoPlayRules rules = AutoPlayRules.GetCurrent();
+                rules.BeginShowTime();
+                DanceDataManager.Instance().BeginShowTime();
+                bool flag = !rules.IsObserving();
                 if (flag)
                 {
                     Logger.Assert(null == this.scopeHandle);
@@ -504,12 +504,12 @@ namespace Inventory
             private IEnumerator WaitForNoteIndex()
             {
                 StarDanceProcessor processor = StarDanceProcessor.GetInstance();
-                // Polls once per frame until t() matches the current note index.
-                while (((AutoPlayRules)processor).t() != processor.CurrentNoteIndex())
+                // Polls once per frame until GetSectionIndex() matches the current note index.
+                while (((AutoPlayRules)processor).GetSectionIndex() != processor.CurrentNoteIndex())
                 {
                     yield return null;
                 }
-                bool flag = ((AutoPlayRules)processor).s();
+                bool flag = ((AutoPlayRules)processor).IsShowTimeCameraAllowed();
                 if (flag)
                 {
                     this.StartCamera();
@@ -519,8 +519,8 @@ namespace Inventory
 
             public override void End()
             {
-                AutoPlayRules rules = AutoPlayRules.p();
-                rules.j();
+                AutoPlayRules rules = AutoPlayRules.GetCurrent();
+                rules.EndShowTime();
                 base.Dispose();
                 this.SetStage(PlayRoomWorld.SceneSlot.Dance);
                 GameOptions options = GameOptions.GetInstance();
@@ -540,12 +540,12 @@ namespace Inventory
 
             public void Finish()
             {
-                AutoPlayRules rules = AutoPlayRules.p();
-                // Stops dance data only when s() is true.
-                bool flag = rules.s();
+                AutoPlayRules rules = AutoPlayRules.GetCurrent();
+                // Stops dance data only when IsShowTimeCameraAllowed() is true.
+                bool flag = rules.IsShowTimeCameraAllowed();
                 if (flag)
                 {
-                    DanceDataManager.Instance().e();
+                    DanceDataManager.Instance().EndShowTime();
                 }
                 this.SetStage(PlayRoomWorld.SceneSlot.Dance);
             }

@@ -57,7 +57,7 @@ namespace Inventory
 
         private MarkTrigger[] triggers = new MarkTrigger[3];
 
-        private ChartConfig chart = ChartConfig.bjo;
+        private ChartConfig chart = ChartConfig.current;
 
         private MarkTrack trackOne = new MarkTrack();
 
@@ -132,7 +132,7 @@ namespace Inventory
 
         private void SetupDynamicNotes()
         {
-            this.d(base.u() || base.v().Length == 1);
+            this.SetSolo(base.IsLocal() || base.GetPlayers().Length == 1);
 
             SessionBuffs buffOwner = SessionBuffs.GetInstance();
             if (buffOwner != null && buffOwner.GetBuffCount() > 0)
@@ -273,11 +273,11 @@ namespace Inventory
             // The trigger stream depends only on the curve seed. The group stream's seed also adds
             // the local player's d() value, so group choices can differ between players while the
             // counts per section do not.
-            SeededRandom triggerRandom = new SeededRandom(curve.q());
+            SeededRandom triggerRandom = new SeededRandom(curve.GetSeed());
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
             // The same triggerRandom is used both for the per-section count roll and for choosing
             // mark indices. Changing the order or number of its draws changes every later result.
-            SeededRandom groupRandom = new SeededRandom((uint)(curve.q() + localPlayer.d()));
+            SeededRandom groupRandom = new SeededRandom((uint)(curve.GetSeed() + localPlayer.d()));
             DynamicNoteSettings.GetInstance().ScoreAddition = template.score_addition;
             List<Mark> beatMarks = new List<Mark>();
             for (int i = 0; i < this.sections.Length; i++)
@@ -463,7 +463,7 @@ namespace Inventory
             BuildSections();
 
             this.triggers[0] = new ComboStepTrigger();
-            if (!base.r())
+            if (!base.IsObserving())
             {
                 this.triggers[1] = new CountdownTrigger();
                 this.triggers[2] = new ComboAllTrigger();
@@ -780,11 +780,11 @@ namespace Inventory
             {
                 mark.SetKind(NoteJudge.NoteKind.Slide);
                 // Slide notes on lane values other than h or c get no slide judge.
-                if (mark.GameSettings().b() == NoteData.NoteLane.h)
+                if (mark.GameSettings().GetLane() == NoteData.NoteLane.h)
                 {
                     mark.SetupSlideJudge(NoteJudge.SlotKind.First, mark.GameSettings());
                 }
-                else if (mark.GameSettings().b() == NoteData.NoteLane.c)
+                else if (mark.GameSettings().GetLane() == NoteData.NoteLane.c)
                 {
                     mark.SetupSlideJudge(NoteJudge.SlotKind.Second, mark.GameSettings());
                 }
@@ -793,11 +793,11 @@ namespace Inventory
             foreach (Mark mark in this.trackFour)
             {
                 mark.SetKind(NoteJudge.NoteKind.Slide);
-                if (mark.GameSettings().b() == NoteData.NoteLane.h)
+                if (mark.GameSettings().GetLane() == NoteData.NoteLane.h)
                 {
                     mark.SetupSlideJudge(NoteJudge.SlotKind.Third, mark.GameSettings());
                 }
-                else if (mark.GameSettings().b() == NoteData.NoteLane.c)
+                else if (mark.GameSettings().GetLane() == NoteData.NoteLane.c)
                 {
                     mark.SetupSlideJudge(NoteJudge.SlotKind.Fourth, mark.GameSettings());
                 }
@@ -993,9 +993,9 @@ namespace Inventory
             }
             UpdateTriggers();
             
-            // Judging and relayout run only when base.r() is false and the session response is not
+            // Judging and relayout run only when base.IsObserving() is false and the session response is not
             // Ok.
-            if (!base.r() && GameSession.Instance().g() != Response.Ok)
+            if (!base.IsObserving() && GameSession.Instance().g() != Response.Ok)
             {
                 RefreshNextPositions();
                 // The slide tracks relayout first on a side when their next note is no later than
@@ -1147,16 +1147,16 @@ namespace Inventory
         /// </summary>
         private void LoadJudgeSections()
         {
-            GameData gameData = GameData.A();
+            GameData gameData = GameData.GetLocal();
             if(null == gameData)
             {
-                if (!base.r())
+                if (!base.IsObserving())
                 {
                     Logger.Error("danceHost is null");
                 }
                 return;
             }
-            Metadata.JudgeSection[] judgeSections = gameData.s();
+            Metadata.JudgeSection[] judgeSections = gameData.GetJudgeSections();
             if (judgeSections == null || judgeSections.Length == 0)
             {
                 Logger.Error("judgeSections is null or Length== 0");
@@ -1186,13 +1186,13 @@ namespace Inventory
         public JudgeType JudgeInput(int lane, NoteJudge.JudgeInfo info)
         {
             JudgeType result = JudgeType.Miss;
-            GameData gameData = GameData.A();
+            GameData gameData = GameData.GetLocal();
             if(gameData != null)
             {
-                gameData.a(info);
+                gameData.TakeCue(info);
                 result = MBVosPanel.GetJudgeType(gameData.GetPrimaryCue());
-                gameData.a(result);
-                gameData.f();
+                gameData.CountJudgement(result);
+                gameData.RefreshHud();
                 if(this.IsPerfectMode() && result != JudgeType.Miss)
                 {
                     result = JudgeType.Perfect;
@@ -1316,12 +1316,12 @@ namespace Inventory
 
         public static StarDanceProcessor GetInstance()
         {
-            return AutoPlayRules.p() as StarDanceProcessor;
+            return AutoPlayRules.GetCurrent() as StarDanceProcessor;
         }
 
         public override bool IsFinished()
         {
-            return this.chart.e();
+            return this.chart.IsFinished();
         }
 
         public int BaseCombo()
@@ -1618,13 +1618,13 @@ namespace Inventory
 
             protected override void Fire()
             {                
-                // Compares the stored value of z()[3] with its current value. A match means the
+                // Compares the stored value of GetJudgeCounts()[3] with its current value. A match means the
                 // value has not changed since the previous section end, and that case plays the
                 // all-combo effect. On the first firing the stored value is still 0.
                 if (Game.Instance.NetworkState == LANRAREL.NetworkState.Offline || ChartSession.GetInstance().IsLocal())
                 {
-                    GameData gameData = GameData.A();
-                    if (gameData != null && this.lastComboCount == gameData.z()[3] && LocalPlayer.GetInstance() != null && ((Player)LocalPlayer.GetInstance()).c() != null)
+                    GameData gameData = GameData.GetLocal();
+                    if (gameData != null && this.lastComboCount == gameData.GetJudgeCounts()[3] && LocalPlayer.GetInstance() != null && ((Player)LocalPlayer.GetInstance()).c() != null)
                     {
                         UnityEngine.Debug.LogError("AllComboJudge: Confirmed AllCombo");
                         Game.StartCoroutineInWorld(LocalPlayer.GetInstance().a(PlayerGfxType.AllCombo, 5f));
@@ -1635,9 +1635,9 @@ namespace Inventory
                 }
 
                 // Stores the current value so the next section end can compare against it.
-                if (GameData.A() != null)
+                if (GameData.GetLocal() != null)
                 {
-                    lastComboCount = GameData.A().z()[3];
+                    lastComboCount = GameData.GetLocal().GetJudgeCounts()[3];
                 }
             }
         }

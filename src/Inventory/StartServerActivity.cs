@@ -43,11 +43,11 @@ namespace Inventory
 				List<ItemData> list = new List<ItemData>();
 				list.Add(new ItemData
 				{
-					bww = startServerActivityTemplate.stages[i].normalAward
+					config = startServerActivityTemplate.stages[i].normalAward
 				});
 				list.Add(new ItemData
 				{
-					bww = startServerActivityTemplate.stages[i].eliteAward
+					config = startServerActivityTemplate.stages[i].eliteAward
 				});
 				this.stageAwards.Add(list);
 			}
@@ -130,16 +130,16 @@ namespace Inventory
 					{
 						if (num3 != 0)
 						{
-							this.stageAwards[i][j].bwv = ItemData.AwardStatus.b;
+							this.stageAwards[i][j].status = ItemData.AwardStatus.b;
 						}
 						else
 						{
-							this.stageAwards[i][j].bwv = ItemData.AwardStatus.c;
+							this.stageAwards[i][j].status = ItemData.AwardStatus.c;
 						}
 					}
 					else
 					{
-						this.stageAwards[i][j].bwv = ItemData.AwardStatus.a;
+						this.stageAwards[i][j].status = ItemData.AwardStatus.a;
 					}
 				}
 			}
@@ -151,13 +151,13 @@ namespace Inventory
 		/// </summary>
 		protected override void OnRewardObtained(int rewardIndex)
 		{
-			this.stageAwards[rewardIndex / 2][rewardIndex % 2].bwv = ItemData.AwardStatus.b;
+			this.stageAwards[rewardIndex / 2][rewardIndex % 2].status = ItemData.AwardStatus.b;
 			if (this.StatusChanged != null)
 			{
 				this.StatusChanged();
 			}
 			string text = this.Template.reward_hint;
-			text = ItemData.a(text, this.Template.name, ItemData.c(this.stageAwards[rewardIndex / 2][rewardIndex % 2].bww));
+			text = ItemData.FormatHint(text, this.Template.name, ItemData.GetName(this.stageAwards[rewardIndex / 2][rewardIndex % 2].config));
 			if (!ExtendedString.IsNullOrEmpty(text))
 			{
 				SystemNotices.Post(text);

@@ -30,7 +30,7 @@ namespace Inventory
         {
             // The leading layout matches the base Read. The difference is the linking of sections
             // as each one loads.
-            JudgeWeight.a(p);
+            JudgeWeight.ReadWeight(p);
             this.ReadExtra(p, v);
             int ar = p.ReadInt32();
             for (int @as = 0; @as < ar; @as++)

@@ -59,7 +59,7 @@ namespace Inventory
 			{
 				awards.Add(new ItemData
 				{
-					bwv = this.IsLevelRewardObtained(i) ? ItemData.AwardStatus.b
+					status = this.IsLevelRewardObtained(i) ? ItemData.AwardStatus.b
 						: LocalPlayer.GetInstance().GetLevel() >= upgradeAwardActivityTemplate.levels[i] ? ItemData.AwardStatus.c : ItemData.AwardStatus.a
 				});
 			}

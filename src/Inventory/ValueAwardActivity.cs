@@ -59,7 +59,7 @@ namespace Inventory
 				break;
 			}
 			this.periodIndex = this.GetPeriodIndex();
-			this.awards.Add(ItemData.a(this.valueTemplate.conf));
+			this.awards.Add(ItemData.Create(this.valueTemplate.conf));
 		}
 
 		public override List<ItemData> GetAwards()
@@ -165,12 +165,12 @@ namespace Inventory
 			{
 				ItemData award = this.awards[0];
 				string awardText = string.Empty;
-				awardText = awardText + ((awardText == string.Empty) ? string.Empty : ",") + "[" + Chat.ColorUtil.ToHexString(award.c()) + "][" + ItemData.c(award.bww) + "][-]" + ((award.b() <= 1) ? string.Empty : ("X" + award.b()));
+				awardText = awardText + ((awardText == string.Empty) ? string.Empty : ",") + "[" + Chat.ColorUtil.ToHexString(award.GetColor()) + "][" + ItemData.GetName(award.config) + "][-]" + ((award.GetItemCount() <= 1) ? string.Empty : ("X" + award.GetItemCount()));
 				text = text.Replace("%awardname%", awardText);
 				Chat.MessageBoxService.Show(text);
 				SystemNotices.Post(text);
-				award.bwx = 1;
-				award.bwv = ItemData.AwardStatus.b;
+				award.shownCount = 1;
+				award.status = ItemData.AwardStatus.b;
 			}
 			this.obtainedCount = this.earnedCount;
 			if (this.StatusChanged != null)
@@ -217,13 +217,13 @@ namespace Inventory
 		{
 			if (this.awards.Count > 0)
 			{
-				int previousCount = this.awards[0].bwx;
-				ItemData.AwardStatus previousStatus = this.awards[0].bwv;
-				this.awards[0].bwx = Mathf.Max(1, this.IsVisible());
-				this.awards[0].bwv = ((this.IsVisible() <= 0) ? ((this.earnedCount <= 0) ? ItemData.AwardStatus.a : ItemData.AwardStatus.b) : ItemData.AwardStatus.c);
+				int previousCount = this.awards[0].shownCount;
+				ItemData.AwardStatus previousStatus = this.awards[0].status;
+				this.awards[0].shownCount = Mathf.Max(1, this.IsVisible());
+				this.awards[0].status = ((this.IsVisible() <= 0) ? ((this.earnedCount <= 0) ? ItemData.AwardStatus.a : ItemData.AwardStatus.b) : ItemData.AwardStatus.c);
 				if (!silent)
 				{
-					if (previousCount != this.awards[0].bwx || previousStatus != this.awards[0].bwv)
+					if (previousCount != this.awards[0].shownCount || previousStatus != this.awards[0].status)
 					{
 						if (this.StatusChanged != null)
 						{

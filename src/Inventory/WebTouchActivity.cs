@@ -38,7 +38,7 @@ namespace Inventory
 			ActivityAwardConfig awardConfig = webTouchTrialActivityTemplate.award;
 			this.award = new ItemData
 			{
-				bww = awardConfig
+				config = awardConfig
 			};
 			base.SetEnabled(false);
 		}
@@ -75,7 +75,7 @@ namespace Inventory
 		{
 			if (notify.roleid == ((Player)LocalPlayer.GetInstance()).d())
 			{
-				this.award.bwv = ItemData.AwardStatus.c;
+				this.award.status = ItemData.AwardStatus.c;
 				base.SetEnabled(true);
 				if (this.StatusChanged != null)
 				{
@@ -99,11 +99,11 @@ namespace Inventory
 			string text = this.Template.reward_hint;
 			if (!ExtendedString.IsNullOrEmpty(text))
 			{
-				text = ItemData.a(text, this.Template.name, ItemData.c(this.award.bww));
+				text = ItemData.FormatHint(text, this.Template.name, ItemData.GetName(this.award.config));
 				SystemNotices.Post(text);
 				Chat.MessageBoxService.Show(text);
 			}
-			this.award.bwv = ItemData.AwardStatus.b;
+			this.award.status = ItemData.AwardStatus.b;
 			if (this.StatusChanged != null)
 			{
 				this.StatusChanged();

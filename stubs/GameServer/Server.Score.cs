@@ -25,15 +25,15 @@ namespace GameServer
             switch (hit & 15)
             {
                 case 10:
-                    return JudgeWeight.a(JudgeType.Perfect);
+                    return JudgeWeight.GetWeight(JudgeType.Perfect);
                 case 4:
                 case 6:
                 case 8:
-                    return JudgeWeight.a(JudgeType.Cool);
+                    return JudgeWeight.GetWeight(JudgeType.Cool);
                 case 2:
-                    return JudgeWeight.a(JudgeType.Bad);
+                    return JudgeWeight.GetWeight(JudgeType.Bad);
                 default:
-                    return JudgeWeight.a(JudgeType.Miss);
+                    return JudgeWeight.GetWeight(JudgeType.Miss);
             }
         }
 

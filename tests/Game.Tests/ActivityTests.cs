@@ -146,7 +146,7 @@ namespace Tests
             Assert.Equal(4, activity.IsVisible());
             Assert.Equal(50, activity.IsInTimeRange());
             Assert.Equal(ItemData.AwardStatus.c, activity.GetStatus());
-            Assert.Equal(4, activity.GetAwards()[0].bwx);
+            Assert.Equal(4, activity.GetAwards()[0].shownCount);
             Assert.True(manager.HasClaimable(false));
 
             // A refused claim changes nothing; a reply for another instance reaches only the listeners.
@@ -161,7 +161,7 @@ namespace Tests
             MessageDispatcher.SendCommand(new ActivityObtainReward_Re { retcode = 0, id = 77, index = 0 });
             Assert.Equal(0, activity.IsVisible());
             Assert.Equal(ItemData.AwardStatus.b, activity.GetStatus());
-            Assert.Equal(1, activity.GetAwards()[0].bwx);
+            Assert.Equal(1, activity.GetAwards()[0].shownCount);
             Assert.False(manager.HasClaimable(false));
             Assert.Contains(9201, rewards);
 
@@ -190,19 +190,19 @@ namespace Tests
             StartServerActivity activity = (StartServerActivity)manager.FindByInstanceId(55);
             Assert.Same(activity, manager.GetActivityById(9401));
             Assert.Equal(1, activity.IsInTimeRange());
-            Assert.Equal(new[] { ItemData.AwardStatus.b, ItemData.AwardStatus.c }, activity.GetStageAwards(0).ConvertAll(a => a.bwv));
-            Assert.Equal(new[] { ItemData.AwardStatus.c, ItemData.AwardStatus.a }, activity.GetStageAwards(1).ConvertAll(a => a.bwv));
+            Assert.Equal(new[] { ItemData.AwardStatus.b, ItemData.AwardStatus.c }, activity.GetStageAwards(0).ConvertAll(a => a.status));
+            Assert.Equal(new[] { ItemData.AwardStatus.c, ItemData.AwardStatus.a }, activity.GetStageAwards(1).ConvertAll(a => a.status));
             Assert.Equal(ItemData.AwardStatus.c, activity.GetStatus());
             // The server gave it no time range yet, so nothing counts as claimable.
             Assert.False(manager.HasClaimable(true));
 
             // A refused claim keeps the award; a granted one (stage 1 normal is index 2) marks it claimed.
             MessageDispatcher.SendCommand(new OpenServerObtainReward_Re { retcode = 4, id = 2 });
-            Assert.Equal(ItemData.AwardStatus.c, activity.GetStageAwards(1)[0].bwv);
+            Assert.Equal(ItemData.AwardStatus.c, activity.GetStageAwards(1)[0].status);
             MessageDispatcher.SendCommand(new OpenServerObtainReward_Re { retcode = 0, id = 2 });
-            Assert.Equal(new[] { ItemData.AwardStatus.b, ItemData.AwardStatus.a }, activity.GetStageAwards(1).ConvertAll(a => a.bwv));
+            Assert.Equal(new[] { ItemData.AwardStatus.b, ItemData.AwardStatus.a }, activity.GetStageAwards(1).ConvertAll(a => a.status));
             Assert.Equal(ItemData.AwardStatus.a, activity.GetStatus());
-            Assert.Equal(ItemData.AwardStatus.c, activity.GetStageAwards(0)[1].bwv);
+            Assert.Equal(ItemData.AwardStatus.c, activity.GetStageAwards(0)[1].status);
         }
 
         [Fact]

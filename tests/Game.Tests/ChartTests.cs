@@ -13,11 +13,11 @@ namespace Tests
     /// </summary>
     public class ChartTests : SceneTest
     {
-        readonly ChartConfig saved = ChartConfig.bjo;
+        readonly ChartConfig saved = ChartConfig.current;
 
         public override void Dispose()
         {
-            ChartConfig.bjo = saved;
+            ChartConfig.current = saved;
             GameClock.GetInstance().Stop();
             base.Dispose();
         }
@@ -103,10 +103,10 @@ namespace Tests
             foreach (int version in new[] { 6, 7, 9 })
             {
                 ChartConfig chart = Chart(version, sections, new[] { 96f, 2f });
-                Assert.Equal(9600, chart.f());
-                Assert.True(chart.g());
-                Assert.Equal(96, chart.d()[0].GetIndex());
-                Assert.Equal(2f, chart.d()[0].bjz);
+                Assert.Equal(9600, chart.GetEndPosition());
+                Assert.True(chart.HasEnding());
+                Assert.Equal(96, chart.GetSteps()[0].GetIndex());
+                Assert.Equal(2f, chart.GetSteps()[0].scrollSpeed);
 
                 TrackGroup group = Sections(chart);
                 Assert.Equal(5, group.GetChildren().Count);
@@ -184,7 +184,7 @@ namespace Tests
         [Fact]
         public void StarMarksTakeTheScrollSpeedOfTheLastStepReached()
         {
-            ChartConfig.bjo = Chart(9, new Section[0], new[] { 100f, 2f }, new[] { 300f, 3f }, new[] { 310f, 4f });
+            ChartConfig.current = Chart(9, new Section[0], new[] { 100f, 2f }, new[] { 300f, 3f }, new[] { 310f, 4f });
             MarkTrack track = new MarkTrack();
             foreach (int position in new[] { 400, 50, 300, 100, 200, 500 }) Assert.IsType<Mark>(track.GetOrAdd(position));
             // GetOrAdd keeps the marks in position order and finds an existing one.
@@ -212,7 +212,7 @@ namespace Tests
         [Fact]
         public void KeyPanelBringsMeasureLinesIntoViewAtItsEasedSpeed()
         {
-            ChartConfig.bjo = Chart(9, new Section[0]);
+            ChartConfig.current = Chart(9, new Section[0]);
             GameClock clock = GameClock.GetInstance();
             clock.Play(120f, 0);
             GameObject panel = new GameObject("Panel");

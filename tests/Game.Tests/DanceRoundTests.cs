@@ -34,9 +34,9 @@ namespace Tests
                 Until(() => Text("UIWaitingRoomRoot/dialog_title/Label_playingModel") == ModeVisualCatalog.GetInstance().GetName(mode));
                 Assert.False(Shown(Chooser + "Button_close"));
             }
-            AutoPlayRules before = AutoPlayRules.p();
+            AutoPlayRules before = AutoPlayRules.GetCurrent();
             Click(StartButton);
-            Until(() => AutoPlayRules.p() != null && AutoPlayRules.p() != before);
+            Until(() => AutoPlayRules.GetCurrent() != null && AutoPlayRules.GetCurrent() != before);
         }
 
         /// <summary>The hits the server received, in the order sent.</summary>
@@ -69,14 +69,14 @@ namespace Tests
             Assert.True(Judged("Cool"));
             Assert.Equal("2", Text("UIdanceRoom/dialog_playroom/Combo/Label_num"));
             Until(() => Judged("Miss"));
-            int[] counts = GameData.A().z();
+            int[] counts = GameData.GetLocal().GetJudgeCounts();
             Assert.Equal(new[] { 1, 1, 0, 1 }, counts);
             // The long note of the second round (the top left zone at 1353): its hold plays the scene's clip.
             Touch(1353, 100f, 560f);
             Assert.True(GameObject.Find("HitLongClip(Clone)").GetComponent<AudioSource>().enabled);
 
-            Until(() => AutoPlayRules.p() == null, 200);
-            Assert.Equal(new[] { 1, 2, 0, 3 }, GameData.A().z());
+            Until(() => AutoPlayRules.GetCurrent() == null, 200);
+            Assert.Equal(new[] { 1, 2, 0, 3 }, GameData.GetLocal().GetJudgeCounts());
             // Two rounds, the show time between them.
             Assert.Equal("2", Text("UIdanceRoom/dialog_playroom/RoundCountDown/Label_round"));
             // Every judged note is sent, the last batch at the end.
@@ -107,15 +107,15 @@ namespace Tests
             Assert.True(Active("Perfect"));
             Hold(KeyCode.F, 380, 570);
             // The long note is judged at its head and every 24 ticks held: nine, a combo of ten, on the HUD too.
-            Assert.Equal(new[] { 10, 0, 0, 0 }, GameData.A().z());
+            Assert.Equal(new[] { 10, 0, 0, 0 }, GameData.GetLocal().GetJudgeCounts());
             Assert.True(Active("Digit1") && Active("Digit0"));
             Assert.Equal("10", Text("UIdanceRoom/dialog_playroom/Combo/Label_num"));
             Hold(KeyCode.D, 780, 800);
             Assert.True(Active("Cool"));
-            Until(() => AutoPlayRules.p() == null, 200);
+            Until(() => AutoPlayRules.GetCurrent() == null, 200);
             // The note of lane j was missed: it breaks the combo.
-            Assert.Equal(new[] { 10, 1, 0, 1 }, GameData.A().z());
-            Assert.Equal(0, GameData.A().GetStageIndex());
+            Assert.Equal(new[] { 10, 1, 0, 1 }, GameData.GetLocal().GetJudgeCounts());
+            Assert.Equal(0, GameData.GetLocal().GetStageIndex());
             // Each judgement went to the server by its cue (KeyRhythm): the list scores ten perfects and a cool.
             Until(() => Shown("UIScoreListRoot/dialog_scorelist"), 300);
             Assert.Equal("1. Ann Lee 108", Text("UIScoreListRoot/dialog_scorelist/Label_player1"));
@@ -156,7 +156,7 @@ namespace Tests
 
             // The second round begins and judges as the first did, and ends in its list.
             Click(StartButton);
-            Until(() => AutoPlayRules.p() != null);
+            Until(() => AutoPlayRules.GetCurrent() != null);
             Hold(KeyCode.D, 180, 200);
             Assert.True(Active("Perfect"));
             Until(() => Shown(List), 300);

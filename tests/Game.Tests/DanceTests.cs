@@ -113,15 +113,15 @@ namespace Tests
         public void HitsArePackedAndTheAccuracyIsTheMeanWeightOfTheJudgements()
         {
             new LocalPlayer("dancer", Metadata.Gender.Female);
-            GameData data = GameData.A();
+            GameData data = GameData.GetLocal();
             HitTracker tracker = new HitTracker();
             Assert.Equal(0.0, tracker.GetAccuracy());
 
             // -0.05 s is a perfect, -0.28 s a bad, half a second late a miss.
-            Assert.Equal(JudgeType.Perfect, data.a(-0.05f));
-            Assert.Equal(JudgeType.Bad, data.a(-0.28f));
-            Assert.Equal(JudgeType.Miss, data.a(0.5f));
-            Assert.Equal(new[] { 1, 0, 1, 1 }, data.z());
+            Assert.Equal(JudgeType.Perfect, data.Judge(-0.05f));
+            Assert.Equal(JudgeType.Bad, data.Judge(-0.28f));
+            Assert.Equal(JudgeType.Miss, data.Judge(0.5f));
+            Assert.Equal(new[] { 1, 0, 1, 1 }, data.GetJudgeCounts());
             Assert.Equal(2, data.GetHitCount());
             Assert.Equal(1, data.GetMissCount());
             Assert.Equal(0, data.GetStageIndex());
@@ -134,7 +134,7 @@ namespace Tests
             flick.SetAuto(true);
             flick.SetLength(1);
             data.SetCurrentLane(0);
-            Assert.Equal(JudgeType.Perfect, data.a(-0.01f));
+            Assert.Equal(JudgeType.Perfect, data.Judge(-0.01f));
             tracker.RecordHit(0, flick);
             tracker.RecordHit(0, null);
             Mark tap = new Mark();
@@ -150,7 +150,7 @@ namespace Tests
             Assert.Equal("counts=(HitOnce:1, HitTwice:0, HitLong:1)", tracker.ToString());
 
             // A bar of 384 ticks from the chart's start.
-            Assert.Equal(2, HitTracker.GetSegmentIndex(ChartConfig.bji + 800));
+            Assert.Equal(2, HitTracker.GetSegmentIndex(ChartConfig.firstBarPosition + 800));
         }
     }
 }

@@ -31,7 +31,7 @@ namespace Tests
                 Until(() => { lock (server.State) return server.State.Rooms[0].Members.Count == 2 && server.State.Rooms[0].Members[1].Ready == 1; });
                 Until(() => RoleRoster.Instance().GetPlayers().Count() == 2);
                 Click(StartButton);
-                Until(() => AutoPlayRules.p() != null);
+                Until(() => AutoPlayRules.GetCurrent() != null);
                 Assert.NotNull(bob.Last<DanceStart>());
                 // Ann touches the chart's first note (the top left zone at 201) a little early.
                 Until(() => GameObject.Find("Star_a(Clone)") != null && GameClock.GetInstance().DeltaTime + 19.2f >= 180, 200);
@@ -46,7 +46,7 @@ namespace Tests
                 Until(() => Shown(List), 300);
                 Assert.Equal("1. Bob 18", Text(List + "/Label_player1"));
                 // Ann's score is what her judgements weigh.
-                int[] counts = GameData.A().z();
+                int[] counts = GameData.GetLocal().GetJudgeCounts();
                 Assert.Equal("2. Ann Lee " + (10 * counts[0] + 8 * counts[1] + 5 * counts[2]), Text(List + "/Label_player2"));
                 Assert.Equal("", Text(List + "/Label_player3"));
                 Assert.Equal(2, bob.Last<MusicEnd>().scores.Count);
@@ -75,7 +75,7 @@ namespace Tests
                 Click("UIWaitingRoomRoot/dialog_start/ctrlgroup_startGuest/Button_ready");
                 Until(() => { lock (server.State) return server.State.Rooms[0].Members[1].Ready == 1; });
                 bob.Send(new RoomOperate { oper = 4, argument3 = new Octets("") });
-                Until(() => AutoPlayRules.p() != null);
+                Until(() => AutoPlayRules.GetCurrent() != null);
                 bob.Send(new MusicEnd());
                 Until(() => Shown(List), 300);
 
@@ -84,7 +84,7 @@ namespace Tests
                 bob.Send(new RoomOperate { oper = 6, argument1 = (int)GameMode.VOSNormal4Key, argument3 = new Octets("") });
                 bob.Send(new RoomOperate { oper = 5, argument1 = 2, argument3 = new Octets("") });
                 bob.Send(new RoomOperate { oper = 4, argument3 = new Octets("") });
-                Until(() => AutoPlayRules.p() is JudgeSystem);
+                Until(() => AutoPlayRules.GetCurrent() is JudgeSystem);
                 Assert.False(Shown(List));
                 bob.Send(new MusicEnd());
                 Until(() => Shown(List), 300);
@@ -120,7 +120,7 @@ namespace Tests
             Assert.Null(GameLoop.t());
             Click(Award + "/Button_close");
             Until(() => GameLoop.t() != null && Shown(StartButton));
-            Assert.True(CareerProgress.c().a(4701, false));
+            Assert.True(CareerProgress.GetInstance().IsCleared(4701, false));
             // The stage again in the same run: it ends in its list, and a second clear has no award.
             Click(StartButton);
             Until(() => Shown(Career), 300);
@@ -146,7 +146,7 @@ namespace Tests
                 Until(() => Shown("UIChapterRoot/dialog_chapter/Button_stage1"));
                 Click("UIChapterRoot/dialog_chapter/Button_stage1");
                 Assert.Equal(2, bob.Last<DanceStart>().players.Count);
-                Until(() => AutoPlayRules.p() != null);
+                Until(() => AutoPlayRules.GetCurrent() != null);
                 Assert.Equal(Zone.West, GameSession.Instance().i());
                 KeyStar hit = new KeyStar();
                 hit.keygroup.Add(10);
@@ -167,18 +167,18 @@ namespace Tests
         public void AChaptersFirstClearMakesItsAwardPendingAndItsStarsAreTheBestGrade()
         {
             StartGame();
-            CareerProgress career = CareerProgress.c();
-            Assert.Equal(-1, career.d(4701, false, false));
+            CareerProgress career = CareerProgress.GetInstance();
+            Assert.Equal(-1, career.GetStars(4701, false, false));
             career.Played(4701, 0);
-            Assert.False(career.a(4701, false));
-            Assert.False(career.b().o());
+            Assert.False(career.IsCleared(4701, false));
+            Assert.False(career.GetLastPlayed().IsAwardPending());
             career.Played(4701, 2);
-            Assert.True(career.a(4701, false));
-            Assert.True(career.b().o());
+            Assert.True(career.IsCleared(4701, false));
+            Assert.True(career.GetLastPlayed().IsAwardPending());
             career.Played(4701, 1);
-            Assert.False(career.b().o());
-            Assert.Equal(2, career.d(4701, true, false));
-            Assert.Equal(3, career.d(4701, false, false));
+            Assert.False(career.GetLastPlayed().IsAwardPending());
+            Assert.Equal(2, career.GetStars(4701, true, false));
+            Assert.Equal(3, career.GetStars(4701, false, false));
         }
 
         [Fact]

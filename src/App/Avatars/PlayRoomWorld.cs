@@ -77,7 +77,7 @@ namespace App.Avatars
 			Logger.Info("PlayRoom:Start, id={0}, type={1}", new object[] { roomId.ToString(), kind.ToString() });
 			world.SetRoomType(kind);
 			TextureCache.ReleaseAll();
-			global::Inventory.ConfigRoot.GetInstance().v();
+			global::Inventory.ConfigRoot.GetInstance().ReleaseClubData();
 			
 			// Set on every entry to the play room regardless of kind.
 			Application.targetFrameRate = 40;
@@ -164,7 +164,7 @@ namespace App.Avatars
 			}
 			}
 			
-			EventCenter.c().a(EventCenter.EventType.b);
+			EventCenter.GetInstance().Raise(EventCenter.EventType.b);
 			return world;
 		}
 		/// <summary>
@@ -232,8 +232,8 @@ namespace App.Avatars
 			clock.Play(clock.i(), 0);
 			AutoPlayRules.Begin(rules, GameSession.Instance().g() == Response.Ok && roomType == PlayRoomKind.Standard);
 			HitCurve curve = HitCurve.GetInstance();
-			curve.d(chart.f());
-			curve.c(true);
+			curve.SetEndPosition(chart.GetEndPosition());
+			curve.SetStopAtEnd(true);
 			rules.Tick(-countdown * 1000L);
 		}
 
@@ -243,12 +243,12 @@ namespace App.Avatars
 		/// </summary>
 		public void UpdateRound()
 		{
-			AutoPlayRules rules = AutoPlayRules.p();
+			AutoPlayRules rules = AutoPlayRules.GetCurrent();
 			if (rules == null)
 			{
 				return;
 			}
-			Quality state = HitCurve.GetInstance().k();
+			Quality state = HitCurve.GetInstance().GetState();
 			rules.Update(state);
 			if (state == Quality.High)
 			{

@@ -529,8 +529,8 @@ namespace App.Avatars {
         }
 
         public void ApplyBriefInfo(LANRAREL.Rpcdata.PlayerBriefInfo roleInfo) {
-            global::Inventory.PlayerStorage.GetInstance().a(roleInfo);
-            global::Inventory.PlayerStorage.GetInstance().a(roleInfo.equipment);
+            global::Inventory.PlayerStorage.GetInstance().SetBriefInfo(roleInfo);
+            global::Inventory.PlayerStorage.GetInstance().SetEquipment(roleInfo.equipment);
             this.SetPlayerName(roleInfo.name.ToString());
             ((Player)this).a(global::Data.Session.GetInstance().l());
             Character equipment = new Character(this.gtd);

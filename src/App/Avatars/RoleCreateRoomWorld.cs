@@ -225,7 +225,7 @@ namespace App.Avatars
 			}
 			global::Data.UIControllerProvider.GetLoginController().SetVisible(false);
 			MBLoadingUIRoot.Instance.Close();
-			EventCenter.c().a(EventCenter.EventType.b);
+			EventCenter.GetInstance().Raise(EventCenter.EventType.b);
 		}
 		
 		/// <summary>
