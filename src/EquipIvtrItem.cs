@@ -61,11 +61,11 @@ class EquipIvtrItem : IvtrItem {
 	
 	private IEnumerator _CoEquipChangeInRoleCreateRoom(List<int> elements){
 		var controller = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController");
-		if(controller == null || controller.s() == null){
+		if(controller == null || controller.GetCharacter() == null){
 			yield break;
 		}
 		
-		CharacterDisplay player = controller.s();
+		CharacterDisplay player = controller.GetCharacter();
 		Character character = player.Character;
 		
 		List<ItemDisplay> removeItems = new List<ItemDisplay>();

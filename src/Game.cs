@@ -100,7 +100,7 @@ public class Game : MonoBehaviour
 	{
 		LANRAREL.CommandList.RegisterCommands();
 		bool updated = false;
-		if (DownloadPaths.p() != "file://" + DownloadPaths.c())
+		if (DownloadPaths.GetUpdateUrl() != "file://" + DownloadPaths.GetDataFolder())
 		{
 			BundleDownloader patcher = BundleDownloader.GetInstance();
 			yield return StartCoroutine(patcher.DownloadManifest());
@@ -194,7 +194,7 @@ public class Game : MonoBehaviour
 		}
 		_serverTimeOffset = answer.servertime - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		Data.Session.GetInstance().SetRoleId(answer.roleid);
-		Data.Session.GetInstance().b(answer.roleid == 0);
+		Data.Session.GetInstance().SetFirstRoleCreate(answer.roleid == 0);
 		if (answer.roleid != 0)
 		{
 			new App.Avatars.LocalPlayer(answer.roleinfo.name.ToString(), (Metadata.Gender)answer.gender).ApplyBriefInfo(answer.roleinfo);
@@ -295,7 +295,7 @@ public class Game : MonoBehaviour
 	/// </summary>
 	public static string MakeUrl(string fname, bool isFnameMD5)
 	{
-		return "file://" + DownloadPaths.c() + "/" + _FileName(fname, isFnameMD5);
+		return "file://" + DownloadPaths.GetDataFolder() + "/" + _FileName(fname, isFnameMD5);
 	}
 
 	/// <summary>
@@ -303,7 +303,7 @@ public class Game : MonoBehaviour
 	/// </summary>
 	public static string MakeBackupUrl(string fname, bool isFnameMD5)
 	{
-		return DownloadPaths.p() + "/" + _FileName(fname, isFnameMD5);
+		return DownloadPaths.GetUpdateUrl() + "/" + _FileName(fname, isFnameMD5);
 	}
 
 	private static string _FileName(string fname, bool isFnameMD5)

@@ -10,7 +10,7 @@ internal class MBPlayerWaiting : MonoBehaviour
         // is shown.
         enabled = false;
 
-        yield return StartCoroutine(RoomJoiner.Join(Game.Instance.waitRoom, GameLoop.t().GetWorldId()));
+        yield return StartCoroutine(RoomJoiner.Join(Game.Instance.waitRoom, GameLoop.Current().GetWorldId()));
 
         player = PlayerManager.GetInstance().GetLocalPlayer();
 
@@ -38,7 +38,7 @@ internal class MBPlayerWaiting : MonoBehaviour
         // The camera is positioned from the same checked position that the player is shown at.
         MBCameraWaiting.Instance.SetWithTargetPosition(pos);
 
-        var room = GameLoop.t();
+        var room = GameLoop.Current();
         room.SetSpawnLocation(SpawnLocation.GetCurrent());
 
         // The player faces 180 degrees, and the direction sent to the server matches.

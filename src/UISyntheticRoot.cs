@@ -136,7 +136,7 @@ public class UISyntheticRoot : MBRootBase
     {
         if (result.retcode != 0)
         {
-            _labelResult.text = ConfigProvider.c().a(result.retcode);
+            _labelResult.text = ConfigProvider.GetInstance().GetErrorText(result.retcode);
             return;
         }
         IvtrItemTemplate item = Template.GetValue(result.obtain_itemid) as IvtrItemTemplate;

@@ -496,9 +496,9 @@ public class UIWaitingRoomRoot : MBRootBase
     /// </summary>
     void Update()
     {
-        if (GameLoop.t() != null)
+        if (GameLoop.Current() != null)
         {
-            GameLoop.t().Update();
+            GameLoop.Current().Update();
         }
 
         _UpdateMusicNameLabel();

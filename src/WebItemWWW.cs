@@ -16,7 +16,7 @@ public class WebItemWWW : WebItem
 		Logger.Assert(! item.EndsWith(".unity3d"), "Invalid download type, filename= {0}", item);
 		UnityEngine.WWW www;
 		string url = Game.MakeUrl(item, this.isFnameMD5);
-		if ((UnityEngine.Application.isEditor == false) && (DownloadPaths.hrl > DownloadPaths.h() || !System.IO.File.Exists(url.Replace("file://", string.Empty))))
+		if ((UnityEngine.Application.isEditor == false) && (DownloadPaths.RequiredVersion > DownloadPaths.GetLocalVersion() || !System.IO.File.Exists(url.Replace("file://", string.Empty))))
 		{
 			www = new UnityEngine.WWW(Game.MakeBackupUrl(item, this.isFnameMD5));
 		}

@@ -92,7 +92,7 @@ namespace App
 			if (modelObject != null)
 			{
 				modelObject.GetComponent<tp_BoneLinker>().TargetPlayer = null;
-				global::Inventory.PrefabPool.a(modelObject);
+				global::Inventory.PrefabPool.Release(modelObject);
 				modelObject = null;
 			}
 		}
@@ -123,7 +123,7 @@ namespace App
 		/// </summary>
 		protected virtual void LinkModelToPlayer()
 		{
-			if (global::App.Avatars.GameSession.Instance().g() != global::App.Avatars.Response.Ok && global::App.Avatars.GameSession.Instance().g() != global::App.Avatars.Response.Ignore)
+			if (global::App.Avatars.GameSession.Instance().GetResult() != global::App.Avatars.Response.Ok && global::App.Avatars.GameSession.Instance().GetResult() != global::App.Avatars.Response.Ignore)
 			{
 				Player full = global::App.Avatars.PlayerManager.GetInstance().b(GetSessionId());
 				if (full != null)
@@ -134,7 +134,7 @@ namespace App
 					{
 						// The pooled prefab is chosen by casting the record's Status to a Layer
 						// value.
-						modelObject = global::Inventory.PrefabPool.a((Layer)((int)recordFromGame.Status));
+						modelObject = global::Inventory.PrefabPool.Get((Layer)((int)recordFromGame.Status));
 						if (null != modelObject)
 						{
 							modelObject.GetComponent<tp_BoneLinker>().TargetPlayer = netPlayer;

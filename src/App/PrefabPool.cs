@@ -24,7 +24,7 @@ namespace Inventory
 		/// A model of that kind, active and out of the pool; null when the scene has no template
 		/// for it.
 		/// </summary>
-		public static GameObject a(Layer kind)
+		public static GameObject Get(Layer kind)
 		{
 			GameObject model = null;
 			Stack<GameObject> free;
@@ -56,7 +56,7 @@ namespace Inventory
 		/// <summary>
 		/// Gives a model back to the pool. An object the pool did not make is destroyed.
 		/// </summary>
-		public static void a(GameObject model)
+		public static void Release(GameObject model)
 		{
 			Layer kind;
 			if (!_kinds.TryGetValue(model, out kind))

@@ -75,7 +75,7 @@ namespace App
         /// <summary>
         /// Takes the interface levels the manifest lists, with their download priorities.
         /// </summary>
-        public void a(List<string> paths, List<int> priorities)
+        public void SetManifest(List<string> paths, List<int> priorities)
         {
             _priorities.Clear();
             for (int index = 0; index < paths.Count && index < priorities.Count; index++)
@@ -135,7 +135,7 @@ namespace App
         /// <summary>
         /// The dialogs shown in a layer.
         /// </summary>
-        public List<MBDlgBase> c(MBDialog.ScreenLayer layer)
+        public List<MBDlgBase> GetShownDialogs(MBDialog.ScreenLayer layer)
         {
             List<MBDlgBase> shown = new List<MBDlgBase>();
             foreach (MBDialog dialog in UnityEngine.Object.FindObjectsOfType(typeof(MBDialog)))
@@ -152,16 +152,16 @@ namespace App
         /// <summary>
         /// Whether a dialog of either layer is shown over the screen.
         /// </summary>
-        public bool g()
+        public bool IsDialogShown()
         {
-            return c(MBDialog.ScreenLayer.b).Count > 0 || c(MBDialog.ScreenLayer.c).Count > 0;
+            return GetShownDialogs(MBDialog.ScreenLayer.b).Count > 0 || GetShownDialogs(MBDialog.ScreenLayer.c).Count > 0;
         }
 
         /// <summary>
         /// Watches the panels of an action menu under its key; the callback hears when one of them
         /// opens or all of them close. A key given again replaces its menu.
         /// </summary>
-        public void b(string key, List<ActionItem> items, ActionMenuCallback callback)
+        public void AddActionMenu(string key, List<ActionItem> items, ActionMenuCallback callback)
         {
             ActionMenu menu = new ActionMenu();
             menu.Items = items;
@@ -178,7 +178,7 @@ namespace App
         /// <summary>
         /// Stops watching the action menu under the key.
         /// </summary>
-        public void b(string key)
+        public void RemoveActionMenu(string key)
         {
             _actionMenus.Remove(key);
         }

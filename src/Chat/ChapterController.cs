@@ -48,7 +48,7 @@ namespace Chat
         /// <summary>
         /// Whether the chapter list is open.
         /// </summary>
-        public bool d()
+        public bool IsChapterListShown()
         {
             return chapterListShown;
         }
@@ -56,7 +56,7 @@ namespace Chat
         /// <summary>
         /// Whether a chapter is open.
         /// </summary>
-        public bool c()
+        public bool IsChapterShown()
         {
             return chapterShown;
         }
@@ -72,7 +72,7 @@ namespace Chat
         /// <summary>
         /// Closes the screen.
         /// </summary>
-        public void f()
+        public void Close()
         {
             chapterListShown = false;
             chapterShown = false;
@@ -86,7 +86,7 @@ namespace Chat
         /// <summary>
         /// Opens the screen on a chapter, or on the chapter list when the chapter is -1.
         /// </summary>
-        public void a(int chapter, int subChapter, int stage)
+        public void Open(int chapter, int subChapter, int stage)
         {
             chapterId = chapter;
             subChapterId = subChapter;
@@ -105,8 +105,8 @@ namespace Chat
         {
             subChapterId = stage;
             stageId = stage;
-            f();
-            if (GameLoop.t() == null)
+            Close();
+            if (GameLoop.Current() == null)
             {
                 RequestSender.SendRoomCreateAuto(string.Empty, string.Empty, 0, WaitHallController.Hall, stage, App.Avatars.Zone.South);
                 return;

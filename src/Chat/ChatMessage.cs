@@ -180,13 +180,13 @@ namespace Chat
                                     Content = Config.Item<MarryConfig>().wedBlessNotify;
                                     Content = string.Format(Content, female_name, male_name, msg.message.fromname.getString(), sucess_count.ToString());
 
-                                    if (GameLoop.t() != null && GameLoop.t().x() != null)
+                                    if (GameLoop.Current() != null && GameLoop.Current().GetRoomState() != null)
                                     {
-                                        GameLoop.t().x().total_bless_value++;
+                                        GameLoop.Current().GetRoomState().total_bless_value++;
                                         var waitingCtrl = UIControllerManager.GetUIController<WaitingRoomController>("UIWaitingRoomController");
                                         if (waitingCtrl != null)
                                         {
-                                            waitingCtrl.RefreshCurTtlBless(GameLoop.t().x().total_bless_value);
+                                            waitingCtrl.RefreshCurTtlBless(GameLoop.Current().GetRoomState().total_bless_value);
                                         }
                                     }
 

@@ -9,7 +9,7 @@ namespace Chat
     {
         private static ConfigProvider _instance = new ConfigProvider();
 
-        public static ConfigProvider c()
+        public static ConfigProvider GetInstance()
         {
             return _instance;
         }
@@ -17,7 +17,7 @@ namespace Chat
         /// <summary>
         /// The shared strings.
         /// </summary>
-        public CommonString d()
+        public CommonString GetCommonString()
         {
             return Config.Item<CommonString>();
         }
@@ -25,7 +25,7 @@ namespace Chat
         /// <summary>
         /// The system message of an error code; the code itself when none is known.
         /// </summary>
-        public string a(int errorCode)
+        public string GetErrorText(int errorCode)
         {
             SystemMsgConfig.SystemMsgItem item = Config.GetSystemMsg(errorCode);
             return item != null ? item.content : errorCode.ToString();

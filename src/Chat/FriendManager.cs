@@ -11,7 +11,7 @@ namespace Chat
     /// <summary>
     /// The local player's friends, fans and blacklist, from the server's list answers, and the players'
     /// details asked for. Every change is told through the events; details go to the detail listeners
-    /// (a/b) and line friends' details to the friend-line listeners.
+    /// (AddDetailListener/RemoveDetailListener) and line friends' details to the friend-line listeners.
     /// </summary>
     public static class FriendManager
     {
@@ -199,12 +199,12 @@ namespace Chat
             lineListeners.Remove(listener);
         }
 
-        public static void a(Action<FriendDetail> listener)
+        public static void AddDetailListener(Action<FriendDetail> listener)
         {
             detailListeners.Add(listener);
         }
 
-        public static void b(Action<FriendDetail> listener)
+        public static void RemoveDetailListener(Action<FriendDetail> listener)
         {
             detailListeners.Remove(listener);
         }
@@ -213,7 +213,7 @@ namespace Chat
         /// Asks the server for a player's details: the detail listeners get them once the answer
         /// comes.
         /// </summary>
-        public static void c(long roleId)
+        public static void RequestDetail(long roleId)
         {
             Listen();
             CommandSender.Send(new GetPlayerShowInfo { roleid = roleId });
@@ -222,7 +222,7 @@ namespace Chat
         /// <summary>
         /// Whether the player has line friends (friends from the platform's own list).
         /// </summary>
-        public static bool h()
+        public static bool HasLineFriends()
         {
             return lineFriends.Count > 0;
         }

@@ -19,7 +19,7 @@ public class GameLoop : GameWorld
     /// <summary>
     /// The waiting room the player is in, or null outside one.
     /// </summary>
-    public static GameLoop t()
+    public static GameLoop Current()
     {
         return GameWorld.GetWorldHost() as GameLoop;
     }
@@ -31,7 +31,7 @@ public class GameLoop : GameWorld
     public static GameLoop Enter(int roomId)
     {
         GameLoop world = new GameLoop();
-        GameSession.Instance().d();
+        GameSession.Instance().Reset();
         GameSession.Instance().SetCurrRoomID(roomId);
         RoleRoster.Instance().Clear();
         PlayerManager.GetInstance().Clear();
@@ -54,12 +54,12 @@ public class GameLoop : GameWorld
     /// <summary>
     /// Leaves the waiting room for the hall's world.
     /// </summary>
-    public static void m()
+    public static void Leave()
     {
         RoleCreateRoom2.Enter();
     }
 
-    public RoomState x()
+    public RoomState GetRoomState()
     {
         return _room;
     }
@@ -76,7 +76,7 @@ public class GameLoop : GameWorld
     /// </summary>
     public int GetWorldId()
     {
-        return GameSession.Instance().u();
+        return GameSession.Instance().GetSceneId();
     }
 
     /// <summary>

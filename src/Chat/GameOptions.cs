@@ -26,7 +26,7 @@ public class GameOptions
     /// <summary>
     /// Team mode: the team panels show.
     /// </summary>
-    public bool c()
+    public bool GetIsTeamMode()
     {
         return _mode == GameMode.StarTeam || _mode == GameMode.StarBubbleTeam;
     }
@@ -34,7 +34,7 @@ public class GameOptions
     /// <summary>
     /// Touch mode: the notes come in four pieces, one for each quarter of the screen.
     /// </summary>
-    public bool d()
+    public bool GetIsTouchMode()
     {
         return _mode == GameMode.StarTouch || _mode == GameMode.StarTouchLovers || _mode == GameMode.StarTouchQuestion;
     }
@@ -42,7 +42,7 @@ public class GameOptions
     /// <summary>
     /// Lovers mode: players dance as couples.
     /// </summary>
-    public bool f()
+    public bool GetIsLoversMode()
     {
         return _mode == GameMode.StarLovers || _mode == GameMode.StarBubbleLovers || _mode == GameMode.StarTouchLovers
             || _mode == GameMode.StarNormalRandomLover;
@@ -51,7 +51,7 @@ public class GameOptions
     /// <summary>
     /// Random mode: the notes are drawn at random.
     /// </summary>
-    public bool e()
+    public bool GetIsRandomMode()
     {
         return _mode == GameMode.StarNormalRandom || _mode == GameMode.StarNormalRandomLover
             || _mode == GameMode.StarNormalRandomQuestion;
@@ -60,7 +60,7 @@ public class GameOptions
     /// <summary>
     /// Bubble mode: each show time is a bubble to burst.
     /// </summary>
-    public bool h()
+    public bool GetIsBubbleMode()
     {
         return _mode == GameMode.StarBubble || _mode == GameMode.StarBubbleLovers || _mode == GameMode.StarBubbleTeam;
     }
@@ -68,7 +68,7 @@ public class GameOptions
     /// <summary>
     /// Question mode: a question is answered at each show time.
     /// </summary>
-    public bool i()
+    public bool GetIsQuestionMode()
     {
         return _mode == GameMode.StarQuestion || _mode == GameMode.StarTouchQuestion
             || _mode == GameMode.StarNormalRandomQuestion;

@@ -77,7 +77,7 @@ namespace Chat
       FocusHelper.onFocusTypeChanged += OnFocusTypeChanged;
       showActions = true;
       NonDanceActionManager.Instance().onCleared += RefreshActionList;
-      actionItems.Add(new UIComponentLoader.ActionItem(UIComponentLoader.GetInstance().g));
+      actionItems.Add(new UIComponentLoader.ActionItem(UIComponentLoader.GetInstance().IsDialogShown));
       Inventory.RefreshEvents.AddListener(new Action<int>(OnTaskChanged));
       Inventory.RefreshEvents.AddListener(new Action(RefreshTaskGuideButtons));
     }
@@ -204,11 +204,11 @@ namespace Chat
 
         if (visible)
         {
-          UIComponentLoader.GetInstance().b("MainMenu.ActionMenu", actionItems, OnActionMenuToggled);
+          UIComponentLoader.GetInstance().AddActionMenu("MainMenu.ActionMenu", actionItems, OnActionMenuToggled);
         }
         else
         {
-          UIComponentLoader.GetInstance().b("MainMenu.ActionMenu");
+          UIComponentLoader.GetInstance().RemoveActionMenu("MainMenu.ActionMenu");
         }
 
         ApplyActionState();
@@ -258,7 +258,7 @@ namespace Chat
     public void HandleBackButton()
     {
       bool handled = false;
-      var allShowLeft = UIComponentLoader.GetInstance().c(MBDialog.ScreenLayer.c);
+      var allShowLeft = UIComponentLoader.GetInstance().GetShownDialogs(MBDialog.ScreenLayer.c);
       foreach (var MBDlg in allShowLeft)
       {
         if (MBDlg.BackButtonHandler())
@@ -270,7 +270,7 @@ namespace Chat
 
       if (!handled)
       {
-        var allShowRight = UIComponentLoader.GetInstance().c(MBDialog.ScreenLayer.b);
+        var allShowRight = UIComponentLoader.GetInstance().GetShownDialogs(MBDialog.ScreenLayer.b);
         foreach (var MBDlg in allShowRight)
         {
           if (MBDlg.BackButtonHandler())
@@ -356,22 +356,22 @@ namespace Chat
 
     private void RequestQuitOnline()
     {
-      if (GameLoop.t() != null)
+      if (GameLoop.Current() != null)
       {
-        string text = ConfigProvider.c().d().switch_to_waithall;
+        string text = ConfigProvider.GetInstance().GetCommonString().switch_to_waithall;
         ConfirmSwitch(text, () =>
                  {
-                   GameLoop.m();
+                   GameLoop.Leave();
                    WaitHallController wd = UIControllerProvider.GetWaitHallController();
-                   wd.c(true);
+                   wd.Show(true);
                  });
       }
       else if (RoleCreateRoom2.Current() != null)
       {
-        string text = ConfigProvider.c().d().switch_to_login;
+        string text = ConfigProvider.GetInstance().GetCommonString().switch_to_login;
         ConfirmSwitch(text, () =>
                  {
-                   SessionManager.k().a();
+                   SessionManager.GetInstance().Close();
                    LoginWorld2.Enter(true);
                    menuItems = null;
                  });
@@ -380,19 +380,19 @@ namespace Chat
 
     private void RequestQuitOffline()
     {
-      if (GameLoop.t() != null)
+      if (GameLoop.Current() != null)
       {
-        string text = ConfigProvider.c().d().switch_to_waithall;
+        string text = ConfigProvider.GetInstance().GetCommonString().switch_to_waithall;
         ConfirmSwitch(text, () =>
                  {
-                   GameLoop.m();
+                   GameLoop.Leave();
                    WaitHallController wd = UIControllerProvider.GetWaitHallController();
-                   wd.c(true);
+                   wd.Show(true);
                  });
       }
       else if (RoleCreateRoom2.Current() != null)
       {
-        string text = ConfigProvider.c().d().quit_game;
+        string text = ConfigProvider.GetInstance().GetCommonString().quit_game;
         ConfirmSwitch(text, () =>
                  {
                    Application.Quit();
@@ -492,7 +492,7 @@ namespace Chat
     private static void OnTask(object context)
     {
       TaskController task = UIControllerProvider.GetTaskController();
-      task.a(!task.d(), 0);
+      task.Show(!task.IsShown(), 0);
     }
 
     private static void OnPersonalInfo(object context)
@@ -536,7 +536,7 @@ namespace Chat
     private static void OnOption(object context)
     {
       SystemSettingController setting = UIControllerProvider.GetSystemSettingController();
-      setting.dzp(!setting.j());
+      setting.Show(!setting.IsShown());
     }
 
     private static void OnMail(object context)
@@ -616,13 +616,13 @@ namespace Chat
     private static void OnCareer(object context)
     {
       ChapterController chapter = UIControllerProvider.GetChapterController();
-      if (chapter.d() || chapter.c())
+      if (chapter.IsChapterListShown() || chapter.IsChapterShown())
       {
-        chapter.f();
+        chapter.Close();
       }
       else
       {
-        chapter.a(-1, -1, -1);
+        chapter.Open(-1, -1, -1);
       }
     }
 
@@ -665,7 +665,7 @@ namespace Chat
         {
           if (m.items[i].type == MainMenu.ItemType.LineFriend)
           {
-            if (ApiManager.PlatformApi.b() == 0 && false == FriendManager.h())
+            if (ApiManager.PlatformApi.b() == 0 && false == FriendManager.HasLineFriends())
             {
               continue;
             }
@@ -761,27 +761,27 @@ namespace Chat
 
     private static bool IsAirEntry(TaskEntry entry)
     {
-      return entry.b() == Element.Air;
+      return entry.GetState() == Element.Air;
     }
 
     private static bool IsWaterEntry(TaskEntry entry)
     {
-      return entry.b() == Element.Water;
+      return entry.GetState() == Element.Water;
     }
 
     private static bool IsEarthEntry(TaskEntry entry)
     {
-      return entry.b() == Element.Earth;
+      return entry.GetState() == Element.Earth;
     }
 
     private static bool IsAirPair(KeyValuePair<int, TaskEntry> pair)
     {
-      return pair.Value.b() == Element.Air;
+      return pair.Value.GetState() == Element.Air;
     }
 
     private static bool IsWaterPair(KeyValuePair<int, TaskEntry> pair)
     {
-      return pair.Value.b() == Element.Water;
+      return pair.Value.GetState() == Element.Water;
     }
 
     private void OnLeftExpandClick(GameObject sender)
@@ -810,16 +810,16 @@ namespace Chat
       TaskController taskController = UIControllerProvider.GetTaskController();
       if (ExtendedEnumerable.Any(TaskRegistry.GetInstance().GetTasks().Values, IsAirEntry))
       {
-        taskController.a(true, ExtendedEnumerable.FirstOrDefault(TaskRegistry.GetInstance().GetTasks(), IsAirPair, default(KeyValuePair<int, TaskEntry>)).Key);
+        taskController.Show(true, ExtendedEnumerable.FirstOrDefault(TaskRegistry.GetInstance().GetTasks(), IsAirPair, default(KeyValuePair<int, TaskEntry>)).Key);
       }
       else if (ExtendedEnumerable.Any(TaskRegistry.GetInstance().GetTasks().Values, IsWaterEntry))
       {
-        taskController.a(true,
+        taskController.Show(true,
               ExtendedEnumerable.FirstOrDefault(TaskRegistry.GetInstance().GetTasks(), IsWaterPair, default(KeyValuePair<int, TaskEntry>)).Key);
       }
       else
       {
-        taskController.a(true, 0);
+        taskController.Show(true, 0);
       }
     }
 

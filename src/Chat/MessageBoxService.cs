@@ -60,7 +60,7 @@ namespace Chat
         /// </summary>
         public static Popup a(int errorCode)
         {
-            return Show(ConfigProvider.c().a(errorCode));
+            return Show(ConfigProvider.GetInstance().GetErrorText(errorCode));
         }
 
         public void SetRoot(UIMessageBoxRoot root)

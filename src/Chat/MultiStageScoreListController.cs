@@ -27,8 +27,8 @@ namespace Chat
             isShow = false;
             // The award is shown only when the session result is neither Ignore nor Ok and career
             // progress reports IsAwardPending().
-            if (GameSession.Instance().g() != Response.Ignore &&
-                GameSession.Instance().g() != Response.Ok &&
+            if (GameSession.Instance().GetResult() != Response.Ignore &&
+                GameSession.Instance().GetResult() != Response.Ok &&
                 Inventory.CareerProgress.GetInstance().GetLastPlayed().IsAwardPending())
             {
                 CareerCompleteAwardController stageAwardController = UIControllerManager.GetUIController<CareerCompleteAwardController>("UICareerCompleteAwardController");

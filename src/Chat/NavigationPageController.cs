@@ -24,7 +24,7 @@ namespace Chat
         {
             // The page starts with one action item; ShowDialog passes this list when it builds the
             // "NavigationPage" action menu.
-            PageItems.Add(new UIComponentLoader.ActionItem(UIComponentLoader.GetInstance().g));
+            PageItems.Add(new UIComponentLoader.ActionItem(UIComponentLoader.GetInstance().IsDialogShown));
 
             // The liveness controller is made with the page, so that it hears the liveness events
             // from the start.
@@ -49,7 +49,7 @@ namespace Chat
                 {
                     // The action menu is requested before the dialog is shown; OnActionMenuShown
                     // then hides or shows the dialog as the menu opens and closes.
-                    UIComponentLoader.GetInstance().b("NavigationPage", PageItems, new UIComponentLoader.ActionMenuCallback(OnActionMenuShown));
+                    UIComponentLoader.GetInstance().AddActionMenu("NavigationPage", PageItems, new UIComponentLoader.ActionMenuCallback(OnActionMenuShown));
 
                     // While the local player is navigating the UI, the recharge label shows the
                     // not-first-recharge hint.
@@ -140,13 +140,13 @@ namespace Chat
         public void OpenChapterController()
         {
             ChapterController m = UIControllerProvider.GetChapterController();
-            if (m.d() || m.c())
+            if (m.IsChapterListShown() || m.IsChapterShown())
             {
-                m.f();
+                m.Close();
             }
             else
             {
-                m.a(-1, -1, -1);
+                m.Open(-1, -1, -1);
             }
 
             MainMenuController o = UIControllerProvider.GetMainMenuController();
@@ -155,14 +155,14 @@ namespace Chat
 
         public void OpenWaitHall()
         {
-            UIControllerProvider.GetWaitHallController().l();
+            UIControllerProvider.GetWaitHallController().Open();
             MainMenuController m = UIControllerProvider.GetMainMenuController();
             m.ClickLeftBack();
         }
 
         public void OpenWaitHallLocked()
         {
-            UIControllerProvider.GetWaitHallController().b(true);
+            UIControllerProvider.GetWaitHallController().OpenLocked(true);
             MainMenuController m = UIControllerProvider.GetMainMenuController();
             m.ClickLeftBack();
         }

@@ -27,7 +27,7 @@ namespace Chat
         public PersonalInfoController(string l) : base(l)
         {
             ii.MessageBus.Register(OnGetPhoto);
-            FriendManager.a(OnWorldChanged);
+            FriendManager.AddDetailListener(OnWorldChanged);
             GameHost.GetInstance().cyc += OnGetLoverName;
             GameHost.GetInstance().TeamLoverChanged += OnLoverChanged;
             GameHost.GetInstance().LoverChanged += OnLoverChanged;
@@ -314,13 +314,13 @@ namespace Chat
         public void SetPendingPlayer(long m)
         {
             FriendId = m;
-            FriendManager.c(m);
+            FriendManager.RequestDetail(m);
         }
 
         public override void UnregisterEvents()
         {
             ii.MessageBus.Unregister(OnGetPhoto);
-            FriendManager.b(OnWorldChanged);
+            FriendManager.RemoveDetailListener(OnWorldChanged);
             GameHost.GetInstance().cyc -= OnGetLoverName;
             GameHost.GetInstance().TeamLoverChanged -= OnLoverChanged;
             GameHost.GetInstance().LoverChanged -= OnLoverChanged;

@@ -106,11 +106,11 @@ namespace Chat
         {
             if (target != null)
             {
-                if (GameOptions.GetInstance().d())
+                if (GameOptions.GetInstance().GetIsTouchMode())
                 {
                     target.ShowFourPiecesModeNote(m);
                 }
-                else if (GameOptions.GetInstance().c())
+                else if (GameOptions.GetInstance().GetIsTeamMode())
                 {
                     target.ShowDlgNote(m);
                 }
@@ -127,7 +127,7 @@ namespace Chat
 
         public void ShowChapterInfo(bool m)
         {
-            if (GameSession.Instance().e())
+            if (GameSession.Instance().IsStage())
             {
                 target.ShowChapterInfo(m);
             }

@@ -52,7 +52,7 @@ namespace Chat
 		/// </summary>
 		public void CreateRole()
 		{
-			RoleCreateConfig.RoleCreatePattern pattern = Inventory.RoleCreateState.m().patterns[_RoleCreate.b()];
+			RoleCreateConfig.RoleCreatePattern pattern = Inventory.RoleCreateState.GetConfig().patterns[_RoleCreate.GetPattern()];
 			LANRAREL.CreateRole request = new LANRAREL.CreateRole { rolename = new LANRAREL.Common.Octets(_RoleCreate.GetName()), gender = (sbyte)pattern.gender };
 			foreach (int id in new int[] { pattern.head, pattern.face, pattern.upper, pattern.lower, pattern.foot })
 			{
@@ -75,7 +75,7 @@ namespace Chat
 
 		public void ResetSelection()
 		{
-			if (_RoleCreate.h())
+			if (_RoleCreate.HasPattern())
 			{
 				m_RoleCreateRoom.ShowAll(false);
 				pendingAnims.Clear();
@@ -101,7 +101,7 @@ namespace Chat
 		{
 			m_Player = null;
 			// Replaces the displayed model with the pattern chosen in the role state.
-			m_Player = CharacterDisplay.CreateCharacter(_RoleCreate.b());
+			m_Player = CharacterDisplay.CreateCharacter(_RoleCreate.GetPattern());
 			Metadata.RoleCreateConfig conf = Config.Item<RoleCreateConfig>();
 			if (m_Player.Character.Gender == 0)
 			{
@@ -118,7 +118,7 @@ namespace Chat
 			}
 			m_Player.Show(Metadata.WorldType.RoleCreateRoom);
 			ShowRoleModel();
-			PlayAnim(_RoleCreate.g());
+			PlayAnim(_RoleCreate.GetAnimations());
 		}
 
 		void PlayAnim(string[] name)
@@ -184,7 +184,7 @@ namespace Chat
 
 		public void ShowRoleModel()
 		{
-			Data.WaitHallController.a(CurrentPlayer());
+			Data.WaitHallController.SetCharacter(CurrentPlayer());
 		}
 
 		public void SetRoleCreateRoot(UIRoleCreateRoomRoot uiroleroot)
@@ -211,7 +211,7 @@ namespace Chat
 		public void RequestRandomName()
 		{
 			// Female is sent as 1, every other gender as 0.
-			CommandSender.Send(new LANRAREL.RandomRoleName { gender = (sbyte)(_RoleCreate.c() == Metadata.Gender.Female ? 1 : 0) });
+			CommandSender.Send(new LANRAREL.RandomRoleName { gender = (sbyte)(_RoleCreate.GetGender() == Metadata.Gender.Female ? 1 : 0) });
 		}
 
 		public void SelectRole(int Index)
@@ -244,22 +244,22 @@ namespace Chat
 
 		public void SetFirstName(string name)
 		{
-			_RoleCreate.a(name);
+			_RoleCreate.SetFirstName(name);
 		}
 
 		public void SetLastName(string name)
 		{
-			_RoleCreate.b(name);
+			_RoleCreate.SetLastName(name);
 		}
 
 		void RoleSelect(int Index)
 		{
-			_RoleCreate.a(Index);
+			_RoleCreate.SetPattern(Index);
 
 			if (CurrentPlayer() != null)
 			{
 				// The model is reloaded only after a first model exists.
-				OnModelLoaded(Inventory.RoleCreateState.m().patterns[Index].gender, CurrentPlayer());
+				OnModelLoaded(Inventory.RoleCreateState.GetConfig().patterns[Index].gender, CurrentPlayer());
 			}
 		}
 
@@ -284,7 +284,7 @@ namespace Chat
 		{
 			m_RoleCreateRoom.ShowSelect();
 			// The hall display is cleared while the selection screen shows.
-			Data.WaitHallController.a((CharacterDisplay)null);
+			Data.WaitHallController.SetCharacter((CharacterDisplay)null);
 		}
 	}
 }

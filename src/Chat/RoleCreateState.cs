@@ -18,7 +18,7 @@ namespace Inventory
         /// <summary>
         /// The role patterns offered.
         /// </summary>
-        public static RoleCreateConfig m()
+        public static RoleCreateConfig GetConfig()
         {
             return Config.Item<RoleCreateConfig>();
         }
@@ -26,7 +26,7 @@ namespace Inventory
         /// <summary>
         /// Whether a pattern has been chosen.
         /// </summary>
-        public bool h()
+        public bool HasPattern()
         {
             return _pattern >= 0;
         }
@@ -34,12 +34,12 @@ namespace Inventory
         /// <summary>
         /// The chosen pattern's index.
         /// </summary>
-        public int b()
+        public int GetPattern()
         {
             return _pattern;
         }
 
-        public void a(int pattern)
+        public void SetPattern(int pattern)
         {
             _pattern = pattern;
         }
@@ -47,18 +47,18 @@ namespace Inventory
         /// <summary>
         /// The chosen pattern's gender.
         /// </summary>
-        public Gender c()
+        public Gender GetGender()
         {
-            return m().patterns[_pattern].gender;
+            return GetConfig().patterns[_pattern].gender;
         }
 
         /// <summary>
         /// The animations the chosen role shows off with: every animation of its gender, in
         /// template order.
         /// </summary>
-        public string[] g()
+        public string[] GetAnimations()
         {
-            Gender gender = c();
+            Gender gender = GetGender();
             List<string> names = new List<string>();
             foreach (AnimationTemplate animation in Template.Items<AnimationTemplate>())
             {
@@ -70,12 +70,12 @@ namespace Inventory
             return names.ToArray();
         }
 
-        public void a(string firstName)
+        public void SetFirstName(string firstName)
         {
             _firstName = firstName;
         }
 
-        public void b(string lastName)
+        public void SetLastName(string lastName)
         {
             _lastName = lastName;
         }

@@ -56,15 +56,15 @@ namespace Chat
         {
             // South zone uses the single-stage list, West the multi-stage list, then lovers mode,
             // then the normal list.
-            if (GameSession.Instance().i() == Zone.South)
+            if (GameSession.Instance().GetZone() == Zone.South)
             {
                 UISingleStageScoreListController.SetSingleVisible(isShow);
             }
-            else if (GameSession.Instance().i() == Zone.West)
+            else if (GameSession.Instance().GetZone() == Zone.West)
             {
                 UIMultiStageScoreListController.SetVisible(isShow);
             }
-            else if (GameOptions.GetInstance().f())
+            else if (GameOptions.GetInstance().GetIsLoversMode())
             {
                 UILoversScoreListController.SetLoversVisible(isShow);
             }
@@ -86,7 +86,7 @@ namespace Chat
                 manager.scores.Add(new Data.PlayerDanceScoreItem(score));
             }
             manager.grade = -1;
-            if (GameSession.Instance().e())
+            if (GameSession.Instance().IsStage())
             {
                 manager.Grade(((LANRAREL.MusicEnd)command).scores);
             }
@@ -167,23 +167,23 @@ namespace Chat
         public int GetWaitTime()
         {
             // Base wait plus a per-entry factor, e.g. 5 + 4 entries × 2 = 13, truncated to int.
-            return (int)(waitConfig.ScoreList + (GameSession.Instance().E().Count * waitConfig.ScoreWaitFactor));
+            return (int)(waitConfig.ScoreList + (GameSession.Instance().GetRoles().Count * waitConfig.ScoreWaitFactor));
         }
 
         public bool CanClose()
         {
             GameSession fd = GameSession.Instance();
             // Always closable when the session check fails or the result is Ok.
-            if (!fd.e() || fd.g() == Response.Ok)
+            if (!fd.IsStage() || fd.GetResult() == Response.Ok)
             {
                 return true;
             }
 
-            if (GameSession.Instance().i() == Zone.South)
+            if (GameSession.Instance().GetZone() == Zone.South)
             {
                 return UISingleStageScoreListController.CanSingleClose();
             }
-            else if (GameSession.Instance().i() == Zone.West)
+            else if (GameSession.Instance().GetZone() == Zone.West)
             {
                 return UIMultiStageScoreListController.CanShowAward();
             }

@@ -7,7 +7,7 @@ public class SessionManager
 {
     private static SessionManager instance = new SessionManager();
 
-    public static SessionManager k()
+    public static SessionManager GetInstance()
     {
         return instance;
     }
@@ -15,7 +15,7 @@ public class SessionManager
     /// <summary>
     /// Ends the session: the connection is closed, so the login world connects anew.
     /// </summary>
-    public void a()
+    public void Close()
     {
         ActiveIO.Close();
     }

@@ -28,7 +28,7 @@ namespace Chat
 
             // Unlike the multi-stage list, only a Retry result with career progress IsAwardPending() shows the
             // award.
-            if (GameSession.Instance().g() == Response.Retry && 
+            if (GameSession.Instance().GetResult() == Response.Retry && 
                 Inventory.CareerProgress.GetInstance().GetLastPlayed().IsAwardPending())
             {
                 CareerCompleteAwardController stageAwardController = UIControllerManager.GetUIController<CareerCompleteAwardController>("UICareerCompleteAwardController");

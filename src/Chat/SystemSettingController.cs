@@ -19,7 +19,7 @@ namespace Chat
         /// <summary>
         /// Shows or hides the settings.
         /// </summary>
-        public void dzp(bool show)
+        public void Show(bool show)
         {
             if (show)
             {
@@ -34,7 +34,7 @@ namespace Chat
         /// <summary>
         /// Whether the settings are shown.
         /// </summary>
-        public bool j()
+        public bool IsShown()
         {
             return root != null && root.Visible;
         }

@@ -31,7 +31,7 @@ namespace Chat
         /// <summary>
         /// Shows or hides the task screen, on the task of that id (0 for the first).
         /// </summary>
-        public void a(bool show, int task)
+        public void Show(bool show, int task)
         {
             if (show)
             {
@@ -47,7 +47,7 @@ namespace Chat
         /// <summary>
         /// Whether the task screen is shown.
         /// </summary>
-        public bool d()
+        public bool IsShown()
         {
             return root != null && root.Visible;
         }

@@ -16,12 +16,12 @@ public class TaskEntry
         this.state = state;
     }
 
-    public int a()
+    public int GetId()
     {
         return id;
     }
 
-    public Element b()
+    public Element GetState()
     {
         return state;
     }

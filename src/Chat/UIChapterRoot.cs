@@ -33,8 +33,8 @@ public class UIChapterRoot : MBRootBase
             _dialog.GetEventHandler("Button_stage" + i).onClick = delegate(GameObject go) { _controller.SelectStage(id); };
             i++;
         }
-        _dialog.GetEventHandler("Button_close").onClick = delegate(GameObject go) { _controller.f(); };
-        _dialog.EventBackButton = delegate(MBDlgBase dlg, object param) { _controller.f(); return true; };
+        _dialog.GetEventHandler("Button_close").onClick = delegate(GameObject go) { _controller.Close(); };
+        _dialog.EventBackButton = delegate(MBDlgBase dlg, object param) { _controller.Close(); return true; };
         _controller.SetRoot(this);
     }
 

@@ -63,8 +63,8 @@ public class UITaskRoot : MBRootBase
         TaskRegistry.GetInstance().GetTasks().TryGetValue(_controller.GetTaskId(), out task);
         _labelTasks.text = TaskRegistry.GetInstance().Describe();
         _labelTask.text = task == null ? string.Empty : task.Describe();
-        NGUITools.SetActive(_buttonObtain, task != null && task.b() == Element.Water);
-        NGUITools.SetActive(_buttonDelete, task != null && task.b() == Element.Earth);
-        NGUITools.SetActive(_buttonReward, task != null && task.b() == Element.Air);
+        NGUITools.SetActive(_buttonObtain, task != null && task.GetState() == Element.Water);
+        NGUITools.SetActive(_buttonDelete, task != null && task.GetState() == Element.Earth);
+        NGUITools.SetActive(_buttonReward, task != null && task.GetState() == Element.Air);
     }
 }

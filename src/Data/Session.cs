@@ -32,7 +32,7 @@ namespace Data
 		/// <summary>
 		/// The selected role's id, 0 before one is selected.
 		/// </summary>
-		public long l()
+		public long GetRoleId()
 		{
 			return this.roleId;
 		}
@@ -48,12 +48,12 @@ namespace Data
 		/// <summary>
 		/// True while the account creates its first role.
 		/// </summary>
-		public bool o()
+		public bool IsFirstRoleCreate()
 		{
 			return this.firstRoleCreate;
 		}
 
-		public void b(bool pFirstRoleCreate)
+		public void SetFirstRoleCreate(bool pFirstRoleCreate)
 		{
 			this.firstRoleCreate = pFirstRoleCreate;
 		}

@@ -75,7 +75,7 @@ namespace Data
                 MessageBoxService.a(retcode);
                 return true;
             }
-            c(false);
+            Show(false);
             GameLoop.Enter(roomId);
             return true;
         }
@@ -89,7 +89,7 @@ namespace Data
         /// <summary>
         /// Puts that character in the hall in place of the one there; null leaves the hall empty.
         /// </summary>
-        public static void a(CharacterDisplay character)
+        public static void SetCharacter(CharacterDisplay character)
         {
             if (display != null && display != character)
             {
@@ -105,7 +105,7 @@ namespace Data
         /// <summary>
         /// The character standing in the hall.
         /// </summary>
-        public CharacterDisplay s()
+        public CharacterDisplay GetCharacter()
         {
             return display;
         }
@@ -113,7 +113,7 @@ namespace Data
         /// <summary>
         /// Shows the hall's character again.
         /// </summary>
-        public void q()
+        public void ShowCharacter()
         {
             if (display != null)
             {
@@ -124,7 +124,7 @@ namespace Data
         /// <summary>
         /// Shows or hides the hall's screen; a locked hall stays shown.
         /// </summary>
-        public void c(bool show)
+        public void Show(bool show)
         {
             if (!show && locked)
             {
@@ -140,18 +140,18 @@ namespace Data
         /// <summary>
         /// Opens the hall, unlocked.
         /// </summary>
-        public void l()
+        public void Open()
         {
             locked = false;
-            c(true);
+            Show(true);
         }
 
         /// <summary>
         /// Opens the hall; a locked one is not hidden until it is opened unlocked.
         /// </summary>
-        public void b(bool lockHall)
+        public void OpenLocked(bool lockHall)
         {
-            c(true);
+            Show(true);
             locked = lockHall;
         }
 
@@ -159,10 +159,10 @@ namespace Data
         /// Shows the hall with the role's own character, dressed in its worn items, and asks for its
         /// rooms, as the world enters it with a role.
         /// </summary>
-        public void d()
+        public void ShowWithRole()
         {
-            c(true);
-            a(AvatarPreview.GetDemo(LocalPlayer.GetInstance().uu()));
+            Show(true);
+            SetCharacter(AvatarPreview.GetDemo(LocalPlayer.GetInstance().uu()));
             AvatarPreview.LoadDefaultDemo();
             QueryRooms();
         }

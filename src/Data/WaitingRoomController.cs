@@ -76,7 +76,7 @@ namespace Data
         {
             yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(LevelName, false));
             yield return Game.StartCoroutine(InterfaceBundle.LoadLevel(LevelName));
-            yield return Game.StartCoroutine(RoomJoiner.Join(Game.Instance.waitRoom, GameLoop.t().GetWorldId()));
+            yield return Game.StartCoroutine(RoomJoiner.Join(Game.Instance.waitRoom, GameLoop.Current().GetWorldId()));
             if (_scene != null)
             {
                 _scene.SetActive(true);
@@ -99,7 +99,7 @@ namespace Data
                 _noticeAway = room;
                 return true;
             }
-            if (GameLoop.t() == null || room.roomid != session.GetCurrRoomID())
+            if (GameLoop.Current() == null || room.roomid != session.GetCurrRoomID())
             {
                 return true;
             }
@@ -148,8 +148,8 @@ namespace Data
                     PlayerManager.GetInstance().RemovePlayer(record.RoleId);
                 }
             }
-            session.E().Clear();
-            session.E().AddRange(members);
+            session.GetRoles().Clear();
+            session.GetRoles().AddRange(members);
             Game.StartCoroutine(Load());
             if (_root != null)
             {
@@ -211,7 +211,7 @@ namespace Data
         /// </summary>
         private bool OnRoomLeave(LANRAREL.Command command)
         {
-            if (((LANRAREL.RoomLeave_Re)command).retcode != 0 || GameLoop.t() == null)
+            if (((LANRAREL.RoomLeave_Re)command).retcode != 0 || GameLoop.Current() == null)
             {
                 return true;
             }
@@ -229,7 +229,7 @@ namespace Data
                 _scene.SetActive(false);
             }
             Release();
-            GameLoop.m();
+            GameLoop.Leave();
             return true;
         }
 
@@ -357,7 +357,7 @@ namespace Data
         /// </summary>
         public string GetPlayingModeString()
         {
-            return ModeVisualCatalog.GetInstance().GetName(GameSession.Instance().m());
+            return ModeVisualCatalog.GetInstance().GetName(GameSession.Instance().GetMode());
         }
 
         /// <summary>
@@ -465,7 +465,7 @@ namespace Data
         public void OnClickSelectLevel()
         {
             ChapterController chapter = UIControllerProvider.GetChapterController();
-            chapter.a(-1, -1, -1);
+            chapter.Open(-1, -1, -1);
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace Inventory {
 			AerationHandler afconfig = new DefaultAerationHandler();
 			GameSession session = GameSession.Instance();
 			if (null != session) {
-				switch (session.m()) {
+				switch (session.GetMode()) {
 				case Metadata.GameMode.StarLovers:
 				case Metadata.GameMode.StarTouchLovers:
 				case Metadata.GameMode.StarQuestion:

@@ -7,7 +7,7 @@ namespace Inventory
 {
     /// <summary>
     /// Collects packed hit codes and hands them to one submit strategy chosen at construction:
-    /// bubble mode when GameOptions.h() is true, else key-star batches.
+    /// bubble mode when GameOptions.GetIsBubbleMode() is true, else key-star batches.
     /// </summary>
     internal class HitTracker
     {
@@ -20,7 +20,7 @@ namespace Inventory
         public HitTracker()
         {
             GameOptions options = GameOptions.GetInstance();
-            bool flag = options.h();
+            bool flag = options.GetIsBubbleMode();
             HitStrategy hitStrategy;
             if (flag)
             {

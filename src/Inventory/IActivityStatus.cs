@@ -106,7 +106,7 @@ namespace Inventory
 		{
 			if (errorCode != 0)
 			{
-				SystemNotices.Post(Chat.ConfigProvider.c().a(errorCode));
+				SystemNotices.Post(Chat.ConfigProvider.GetInstance().GetErrorText(errorCode));
 				Chat.MessageBoxService.a(errorCode);
 			}
 			else

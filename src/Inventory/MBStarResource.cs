@@ -139,7 +139,7 @@ public class MBStarResource : MonoBehaviour
     public void CreateHitGfx(Mark mark, NoteJudge.NoteVisual visual)
     {
         Vector3 position = visual.GetRootObject().transform.position;
-        if (GameOptions.GetInstance().h())
+        if (GameOptions.GetInstance().GetIsBubbleMode())
         {
             GameObject bubble = _Spawn("Bubble", position);
             if (bubble != null)

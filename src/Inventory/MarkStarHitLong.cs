@@ -147,7 +147,7 @@ namespace Inventory
                 MBStarResource instance2 = MBStarResource.Instance;
                 instance2.PlayHitLongClip(base.GetMark());
 
-                if (GameOptions.GetInstance().d())
+                if (GameOptions.GetInstance().GetIsTouchMode())
                 {
                     MBAutoTranslateLongTouchNote component = visual.GetRootObject().GetComponent<MBAutoTranslateLongTouchNote>();
                     if (component != null)
@@ -240,7 +240,7 @@ namespace Inventory
                 return;
             }
 
-            if (GameOptions.GetInstance().d())
+            if (GameOptions.GetInstance().GetIsTouchMode())
             {
                 MoveAlongTouchLane();
             }

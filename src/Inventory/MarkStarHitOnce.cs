@@ -157,7 +157,7 @@ namespace Inventory
                 return;
             }
 
-            if (GameOptions.GetInstance().d())
+            if (GameOptions.GetInstance().GetIsTouchMode())
             {
                 MoveAlongTouchLane();
             }

@@ -83,7 +83,7 @@ namespace Inventory
             if (!this.cueSent && ChartSession.GetInstance().GetTutorial() != null && instance.DeltaTime + cueOffset >= base.GetJudgeCount())
             {
                 this.cueSent = true;
-                if (GameOptions.GetInstance().d())
+                if (GameOptions.GetInstance().GetIsTouchMode())
                 {
                     Data.TutorialCues.ScoreEvent soundCode = Data.TutorialCues.ScoreEvent.g;
                     NoteData.NoteLane lane = NoteData.NoteLane.b;
@@ -150,7 +150,7 @@ namespace Inventory
 
             MBStarResource instance2 = MBStarResource.Instance;
 
-            if (GameOptions.GetInstance().d())
+            if (GameOptions.GetInstance().GetIsTouchMode())
             {
                 instance2.CreateHitGfx(base.GetMark(), this.visual);
             }
@@ -198,7 +198,7 @@ namespace Inventory
                 return;
             }
 
-            if (GameOptions.GetInstance().d())
+            if (GameOptions.GetInstance().GetIsTouchMode())
             {
                 MoveAlongTouchLane();
             }

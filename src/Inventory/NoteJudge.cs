@@ -178,7 +178,7 @@ namespace Inventory
                 NoteJudge.swipeFlags[j] = false;
             }
             // One mode uses screen quadrants, the other six rectangular zones.
-            if (GameOptions.GetInstance().d())
+            if (GameOptions.GetInstance().GetIsTouchMode())
             {
                 NoteJudge.PollTouches(A_0, A_1);
                 return;
@@ -576,7 +576,7 @@ namespace Inventory
                 this.direction = (int)p.GetLane();
                 // In quadrant mode, slide notes swap certain lanes for side directions, depending
                 // on whether the hit counter is still 0.
-                if (GameOptions.GetInstance().d() && v.HasSlideNote())
+                if (GameOptions.GetInstance().GetIsTouchMode() && v.HasSlideNote())
                 {
                     if (v.GetHitCounter() == 0)
                     {
@@ -593,7 +593,7 @@ namespace Inventory
                 this.SetRootObject(instance.CreateShowObject(type, this.direction, position));
                 if (this.GetRootObject() != null)
                 {
-                    if (GameOptions.GetInstance().d())
+                    if (GameOptions.GetInstance().GetIsTouchMode())
                     {
                         // Children are parented with a zeroed local transform so they follow the
                         // marker exactly.
@@ -646,15 +646,15 @@ namespace Inventory
             public MBStarResource.StarVariant ChooseVariant(NoteData p, Mark v)
             {
                 MBStarResource.StarVariant result = MBStarResource.StarVariant.a;
-                if (GameOptions.GetInstance().d() && v.IsReleased())
+                if (GameOptions.GetInstance().GetIsTouchMode() && v.IsReleased())
                 {
                     result = MBStarResource.StarVariant.h;
                 }
-                if (GameOptions.GetInstance().d() && !v.IsReleased())
+                if (GameOptions.GetInstance().GetIsTouchMode() && !v.IsReleased())
                 {
                     result = MBStarResource.StarVariant.g;
                 }
-                if (!GameOptions.GetInstance().d())
+                if (!GameOptions.GetInstance().GetIsTouchMode())
                 {
                     if (0 == this.noteGroup)
                     {

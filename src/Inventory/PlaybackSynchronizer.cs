@@ -138,7 +138,7 @@ namespace Inventory {
 			}
 			// 等待所有玩家的模型就绪
 			while (ExtendedEnumerable.Any<Player>(PlayerManager.GetInstance(), player =>
-						   (player.d() == LocalPlayer.GetInstance().d() ? GameSession.Instance().g() :
+						   (player.d() == LocalPlayer.GetInstance().d() ? GameSession.Instance().GetResult() :
 							 player.bbb()) != Response.Ok &&
 						   player.c() == null)) {
 
@@ -150,7 +150,7 @@ namespace Inventory {
 				string clipName = action.GetTitle();
 
 				foreach (Player player in ExtendedEnumerable.Filter<Player>(PlayerManager.GetInstance(), p =>
-						   (p.d() == LocalPlayer.GetInstance().d() ? GameSession.Instance().g() :
+						   (p.d() == LocalPlayer.GetInstance().d() ? GameSession.Instance().GetResult() :
 							 p.bbb()) != Response.Ok)) {
 					player.h(clipName);
 				}

@@ -25,7 +25,7 @@ namespace Inventory
         public static PlayerSelector Create()
         {
             ChartConfig.ScenarioStep[] steps = ChartConfig.GetCurrent().GetSteps();
-            if (!GameOptions.GetInstance().f() || steps.Length < 2)
+            if (!GameOptions.GetInstance().GetIsLoversMode() || steps.Length < 2)
             {
                 return null;
             }

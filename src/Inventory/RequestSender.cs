@@ -772,8 +772,8 @@ namespace Inventory
 				{
 					if (string.IsNullOrEmpty(password))
 					{
-						// The scan looks for a registry task whose b() is Element.Earth and whose
-						// a() appears in tasks_accepted. On the first match the password is set.
+						// The scan looks for a registry task whose GetState() is Element.Earth and whose
+						// GetId() appears in tasks_accepted. On the first match the password is set.
 						foreach (KeyValuePair<int, TaskEntry> keyValuePair in TaskRegistry.GetInstance().GetTasks())
 						{
 							// The inner break below only leaves the tasks_accepted loop. This
@@ -782,12 +782,12 @@ namespace Inventory
 							{
 								break;
 							}
-							if (keyValuePair.Value.b() == Element.Earth)
+							if (keyValuePair.Value.GetState() == Element.Earth)
 							{
 								int[] tasks_accepted = autoPasswordRoomCondition.tasks_accepted;
 								for (int l = 0; l < tasks_accepted.Length; l++)
 								{
-									if (keyValuePair.Value.a() == tasks_accepted[l])
+									if (keyValuePair.Value.GetId() == tasks_accepted[l])
 									{
 										// Environment.TickCount can be negative once it wraps, so
 										// the generated password may start with a minus sign.

@@ -341,7 +341,7 @@ namespace Inventory
                     UnityEngine.Camera.main.SendMessage("_OnCameraShowTimeStart", this.GetOwner());
                 }
                 GameOptions options = GameOptions.GetInstance();
-                bool flag2 = options.h();
+                bool flag2 = options.GetIsBubbleMode();
                 if (flag2)
                 {
                     bool flag4 = !rules.IsObserving();
@@ -359,7 +359,7 @@ namespace Inventory
                 }
                 else
                 {
-                    bool flag5 = options.c();
+                    bool flag5 = options.GetIsTeamMode();
                     if (flag5)
                     {
                         PlayRoomController controller = UIControllerProvider.GetPlayRoomController();
@@ -369,7 +369,7 @@ namespace Inventory
                         controller.ShowPlayRoomRank(true);
                     }
                 }
-                bool flag6 = options.i();
+                bool flag6 = options.GetIsQuestionMode();
                 if (flag6)
                 {
                     bool flag7 = !rules.IsObserving();
@@ -403,11 +403,11 @@ namespace Inventory
                 base.Dispose();
                 this.SetStage(PlayRoomWorld.SceneSlot.Dance);
                 GameOptions options = GameOptions.GetInstance();
-                bool flag = options.c();
+                bool flag = options.GetIsTeamMode();
                 if (flag)
                 {
                     // Restores the room interface only when the session status is not Ok.
-                    bool flag2 = GameSession.Instance().g() != Response.Ok;
+                    bool flag2 = GameSession.Instance().GetResult() != Response.Ok;
                     if (flag2)
                     {
                         PlayRoomController controller = UIControllerProvider.GetPlayRoomController();
@@ -455,7 +455,7 @@ namespace Inventory
                 }
 
                 GameOptions options = GameOptions.GetInstance();
-                bool flag2 = options.h();
+                bool flag2 = options.GetIsBubbleMode();
                 if (flag2)
                 {
                     bool flag3 = !rules.IsObserving();
@@ -473,7 +473,7 @@ namespace Inventory
                 }
                 else
                 {
-                    bool flag4 = options.c();
+                    bool flag4 = options.GetIsTeamMode();
                     if (flag4)
                     {
                         PlayRoomController controller = UIControllerProvider.GetPlayRoomController();
@@ -524,10 +524,10 @@ namespace Inventory
                 base.Dispose();
                 this.SetStage(PlayRoomWorld.SceneSlot.Dance);
                 GameOptions options = GameOptions.GetInstance();
-                bool flag = options.c();
+                bool flag = options.GetIsTeamMode();
                 if (flag)
                 {
-                    bool flag2 = GameSession.Instance().g() != Response.Ok;
+                    bool flag2 = GameSession.Instance().GetResult() != Response.Ok;
                     if (flag2)
                     {
                         PlayRoomController controller = UIControllerProvider.GetPlayRoomController();

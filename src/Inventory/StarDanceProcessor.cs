@@ -359,7 +359,7 @@ namespace Inventory
         private void InitPairedPlayer()
         {
             GameOptions options = GameOptions.GetInstance();
-            if (!options.f())
+            if (!options.GetIsLoversMode())
             {
                 return;
             }
@@ -369,11 +369,11 @@ namespace Inventory
 
         /// <summary>
         /// Returns the first roster entry other than the local player whose status matches the
-        /// session's h() value, or null when there is none.
+        /// session's GetTeam() value, or null when there is none.
         /// </summary>
         private Player FindPairedPlayer()
         {
-            int status = (int)GameSession.Instance().h();
+            int status = (int)GameSession.Instance().GetTeam();
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
             foreach (PlayerRecord record in RoleRoster.Instance())
             {
@@ -621,12 +621,12 @@ namespace Inventory
         public override void OnStart()
         {
             GameOptions options = GameOptions.GetInstance();
-            if(options.e())
+            if(options.GetIsRandomMode())
             {
                 PlayRoomController playRoom = UIControllerProvider.GetPlayRoomController();
                 playRoom.ShowStarLogo(true);
             }
-            else if(options.f())
+            else if(options.GetIsLoversMode())
             {
                 PlayRoomController playRoom = UIControllerProvider.GetPlayRoomController();
                 playRoom.ShowStarLogo(true);
@@ -639,7 +639,7 @@ namespace Inventory
             {
                 this.hitTracker.End();
             }
-            if (GameSession.Instance().e())
+            if (GameSession.Instance().IsStage())
             {
                 PlayRoomController playRoom = UIControllerProvider.GetPlayRoomController();
                 playRoom.ShowChapterInfo(true);
@@ -662,7 +662,7 @@ namespace Inventory
             this.SetMarkStore(new MarkTrack());
             LoadConfig();
 
-            if (GameOptions.GetInstance().d())
+            if (GameOptions.GetInstance().GetIsTouchMode())
             {
                 ComputeEasyScale();
             }
@@ -718,8 +718,8 @@ namespace Inventory
 
             this.JudgeHolder().OnEnd();
 
-            // Dynamic notes are skipped on the same d() branch that selects the easy scale.
-            if (!GameOptions.GetInstance().d())
+            // Dynamic notes are skipped on the same GetIsTouchMode() branch that selects the easy scale.
+            if (!GameOptions.GetInstance().GetIsTouchMode())
             {
                 this.SetupDynamicNotes();
             }
@@ -995,7 +995,7 @@ namespace Inventory
             
             // Judging and relayout run only when base.IsObserving() is false and the session response is not
             // Ok.
-            if (!base.IsObserving() && GameSession.Instance().g() != Response.Ok)
+            if (!base.IsObserving() && GameSession.Instance().GetResult() != Response.Ok)
             {
                 RefreshNextPositions();
                 // The slide tracks relayout first on a side when their next note is no later than

@@ -140,7 +140,7 @@ namespace Tests
             StartDance("eve");
             Until(() => Shown(List), 300);
             Click(List + "/Button_close");
-            Until(() => GameLoop.t() != null);
+            Until(() => GameLoop.Current() != null);
             Frames(1);
             Assert.Null(GameObject.Find("PlayRoom"));
             Assert.Null(GameObject.Find("StarResource"));

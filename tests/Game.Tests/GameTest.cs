@@ -29,7 +29,7 @@ namespace Tests
             // What one run of the game keeps once loaded (the hall's scene and data, the demo characters, the bag, the career,
             // the activities, whose manager registers its handlers once, the tasks the last role held until the server tells
             // the new role's) is loaded anew by each test's game.
-            DownloadPaths.hro = false;
+            DownloadPaths.waitHallDataLoaded = false;
             typeof(App.Avatars.RoomJoiner).GetField("joiners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
                 .SetValue(null, new System.Collections.Generic.Dictionary<string, App.Avatars.RoomJoiner>());
             App.Avatars.AvatarPreview.ReleaseDemos();

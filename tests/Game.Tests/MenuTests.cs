@@ -70,7 +70,7 @@ namespace Tests
                 foreach (string name in new[] { "UIPersonalInfoController", "UIItemBagController", "UIShopController", "UIChapterController",
                     "UISocialController", "UIMailController", "UIRankController", "UIActivityMainController", "UIClubMainController" })
                     Assert.NotNull(UIControllerManager.GetUIController(name));
-                Assert.True(UIControllerProvider.GetChapterController().d());
+                Assert.True(UIControllerProvider.GetChapterController().IsChapterListShown());
             });
         }
 
@@ -81,7 +81,7 @@ namespace Tests
             Assert.True(Shown(Nav + "ctrlgroup_shop/Sprite (chinese_login_sprite_b13)"));
             Assert.True(Find(Nav + "ctrlgroup_shop/Button_shop").GetComponent<UIButton>().enabled);
             Click(Nav + "ctrlgroup_level/Button_level");
-            Assert.True(UIControllerProvider.GetChapterController().d());
+            Assert.True(UIControllerProvider.GetChapterController().IsChapterListShown());
             Click(Nav + "ctrlgroup_activity/Button_activity");
             Until(() => UIControllerProvider.GetActivityMainController().IsShown());
             Click(Nav + "ctrlgroup_shop/Button_shop");

@@ -73,7 +73,7 @@ namespace Tests
             Assert.Equal(role.Id, server.State.FindAccount("ben").RoleId);
             Assert.Equal(new[] { 3101, 3102, 3103, 3104, 3105 }, role.Equipment.ToArray());
             Assert.Equal("Mei Moon", LocalPlayer.GetInstance().GetPlayerName());
-            Assert.Equal(role.Id, Session.GetInstance().l());
+            Assert.Equal(role.Id, Session.GetInstance().GetRoleId());
         }
 
         [Fact]
@@ -94,7 +94,7 @@ namespace Tests
             Assert.Equal(3103, me.NN().GetSlot(3).ID);
 
             // The hall's character is the role's own, dressed in its worn items, as after a creation.
-            CharacterDisplay hall = UIControllerProvider.GetWaitHallController().s();
+            CharacterDisplay hall = UIControllerProvider.GetWaitHallController().GetCharacter();
             Assert.Same(AvatarPreview.GetDemo(Metadata.Gender.Female), hall);
             Until(() => hall.CharacterModel != null);
             Assert.Equal(3103, hall.Character.GetSlot(3).ID);

@@ -114,12 +114,12 @@ namespace Tests
         [Fact]
         public void TheScoreListWaitsItsBaseAndATurnForEachDancer()
         {
-            GameSession.Instance().d();
-            GameSession.Instance().E().AddRange(new long[] { 11, 12, 13 });
+            GameSession.Instance().Reset();
+            GameSession.Instance().GetRoles().AddRange(new long[] { 11, 12, 13 });
             ScoreListManager scores = UIControllerProvider.GetScoreListController();
             // The shipped DialogWaitConfig: five seconds, and two more for each dancer.
             Assert.Equal(11, scores.GetWaitTime());
-            GameSession.Instance().d();
+            GameSession.Instance().Reset();
             Assert.Equal(5, scores.GetWaitTime());
         }
     }

@@ -51,7 +51,7 @@ namespace Tests
                 Assert.Equal("", Text(List + "/Label_player3"));
                 Assert.Equal(2, bob.Last<MusicEnd>().scores.Count);
                 Click(List + "/Button_close");
-                Until(() => GameLoop.t() != null);
+                Until(() => GameLoop.Current() != null);
                 Assert.False(Shown(List));
                 Assert.False(Shown("UIdanceRoom/dialog_playroom"));
                 Assert.True(Shown(StartButton));
@@ -89,7 +89,7 @@ namespace Tests
                 bob.Send(new MusicEnd());
                 Until(() => Shown(List), 300);
                 Click(List + "/Button_close");
-                Until(() => GameLoop.t() != null);
+                Until(() => GameLoop.Current() != null);
                 Until(() => Text(Song) == "Music 2");
                 Assert.Equal("VOS", Text("UIWaitingRoomRoot/dialog_title/Label_playingModel"));
                 Assert.Null(GameObject.Find("PlayRoom"));
@@ -108,7 +108,7 @@ namespace Tests
             Click(Chapters + "Button_stage1");
             Until(() => Shown(StartButton) && Data.UIControllerProvider.GetWaitingRoomController().isReady);
             Assert.False(Shown(Chapters + "Button_stage1"));
-            Assert.Equal(Zone.South, GameSession.Instance().i());
+            Assert.Equal(Zone.South, GameSession.Instance().GetZone());
             Click(StartButton);
             // Untouched, the stage's score is 0: the sub-chapter's first grade.
             Until(() => Shown(Career), 300);
@@ -117,15 +117,15 @@ namespace Tests
             Click(Career + "/Button_close");
             Until(() => Shown(Award));
             Frames(20);
-            Assert.Null(GameLoop.t());
+            Assert.Null(GameLoop.Current());
             Click(Award + "/Button_close");
-            Until(() => GameLoop.t() != null && Shown(StartButton));
+            Until(() => GameLoop.Current() != null && Shown(StartButton));
             Assert.True(CareerProgress.GetInstance().IsCleared(4701, false));
             // The stage again in the same run: it ends in its list, and a second clear has no award.
             Click(StartButton);
             Until(() => Shown(Career), 300);
             Click(Career + "/Button_close");
-            Until(() => GameLoop.t() != null && Shown(StartButton));
+            Until(() => GameLoop.Current() != null && Shown(StartButton));
             Assert.False(Shown(Award));
         }
 
@@ -147,7 +147,7 @@ namespace Tests
                 Click("UIChapterRoot/dialog_chapter/Button_stage1");
                 Assert.Equal(2, bob.Last<DanceStart>().players.Count);
                 Until(() => AutoPlayRules.GetCurrent() != null);
-                Assert.Equal(Zone.West, GameSession.Instance().i());
+                Assert.Equal(Zone.West, GameSession.Instance().GetZone());
                 KeyStar hit = new KeyStar();
                 hit.keygroup.Add(10);
                 bob.Send(hit);
@@ -157,7 +157,7 @@ namespace Tests
                 Click(Career + "/Button_close");
                 Until(() => Shown(Award));
                 Click(Award + "/Button_close");
-                Until(() => GameLoop.t() != null && Shown("UIWaitingRoomRoot/dialog_title/Button_switch"));
+                Until(() => GameLoop.Current() != null && Shown("UIWaitingRoomRoot/dialog_title/Button_switch"));
                 Click("UIWaitingRoomRoot/dialog_title/Button_switch");
                 Until(() => Shown(StartButton));
             }

@@ -100,7 +100,7 @@ namespace Tests
         {
             bool shopOpen = false, bagOpen = false;
             System.Collections.Generic.List<bool> heard = new System.Collections.Generic.List<bool>();
-            UIComponentLoader.GetInstance().b("main", new System.Collections.Generic.List<UIComponentLoader.ActionItem> {
+            UIComponentLoader.GetInstance().AddActionMenu("main", new System.Collections.Generic.List<UIComponentLoader.ActionItem> {
                 new UIComponentLoader.ActionItem(() => shopOpen), new UIComponentLoader.ActionItem(() => bagOpen) }, opened => heard.Add(opened));
             Frames(2);
             shopOpen = true;
@@ -112,7 +112,7 @@ namespace Tests
             Frames(2);
             Assert.Equal(new[] { true, false }, heard);
 
-            UIComponentLoader.GetInstance().b("main");
+            UIComponentLoader.GetInstance().RemoveActionMenu("main");
             shopOpen = true;
             Frames(2);
             Assert.Equal(2, heard.Count);

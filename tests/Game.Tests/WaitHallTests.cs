@@ -206,7 +206,7 @@ namespace Tests
             Click(Room + "dialog_chooseTeam/Button_team2");
             Assert.NotNull(bob.Last<RoomOperate_Re>(o => o.roleid == Me && o.oper == 14 && o.argument1 == 2));
             Assert.NotNull(bob.Last<RoomOperate_Re>(o => o.roleid == Me && o.oper == 2));
-            Until(() => GameSession.Instance().h() == Layer.Overlay && RoleRoster.Instance().b(Me).Team == 2);
+            Until(() => GameSession.Instance().GetTeam() == Layer.Overlay && RoleRoster.Instance().b(Me).Team == 2);
 
             Click(Room + "dialog_back/Button_back");
             Until(() => Shown("UIWaitHallRoot/dialog_hall") && !Shown(Room + "dialog_start"));

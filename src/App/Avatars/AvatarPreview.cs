@@ -95,7 +95,7 @@ namespace App.Avatars
                 femaleDemo.SetRenderersEnabled(false);
 
                 WaitHallController controller = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController");
-                controller.q();
+                controller.ShowCharacter();
             }
         }
 
@@ -126,8 +126,8 @@ namespace App.Avatars
             // is.
             if (GameWorld.GetWorldHost().GetWorldType() == Metadata.WorldType.RoleCreateRoom)
             {
-                pos = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController").s().RootPosition;
-                rot = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController").s().RootRotation;
+                pos = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController").GetCharacter().RootPosition;
+                rot = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController").GetCharacter().RootRotation;
                 camPos = fixedCamera.position;
                 camRot = fixedCamera.rotation;
             }
@@ -250,8 +250,8 @@ namespace App.Avatars
 
             if (GameWorld.GetWorldHost().GetWorldType() == Metadata.WorldType.RoleCreateRoom)
             {
-                pos = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController").s().RootPosition;
-                rot = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController").s().RootRotation;
+                pos = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController").GetCharacter().RootPosition;
+                rot = UIControllerManager.GetUIController<WaitHallController>("UIWaitHallController").GetCharacter().RootRotation;
                 camPos = fixedCamera.position;
                 camRot = fixedCamera.rotation;
             }

@@ -43,7 +43,7 @@ namespace App.Avatars
 		/// <summary>
 		/// Forgets the last session.
 		/// </summary>
-		public void d()
+		public void Reset()
 		{
 			this.sceneId = 0;
 			this.isStage = false;
@@ -60,7 +60,7 @@ namespace App.Avatars
 		/// <summary>
 		/// True for a stage session.
 		/// </summary>
-		public bool e()
+		public bool IsStage()
 		{
 			return this.isStage;
 		}
@@ -68,7 +68,7 @@ namespace App.Avatars
 		/// <summary>
 		/// The session's result.
 		/// </summary>
-		public Response g()
+		public Response GetResult()
 		{
 			return this.result;
 		}
@@ -76,7 +76,7 @@ namespace App.Avatars
 		/// <summary>
 		/// The stage zone of the session.
 		/// </summary>
-		public Zone i()
+		public Zone GetZone()
 		{
 			return this.zone;
 		}
@@ -84,7 +84,7 @@ namespace App.Avatars
 		/// <summary>
 		/// The roles taking part.
 		/// </summary>
-		public List<long> E()
+		public List<long> GetRoles()
 		{
 			return this.roles;
 		}
@@ -92,7 +92,7 @@ namespace App.Avatars
 		/// <summary>
 		/// The scene id of the session's room.
 		/// </summary>
-		public int u()
+		public int GetSceneId()
 		{
 			return this.sceneId;
 		}
@@ -167,7 +167,7 @@ namespace App.Avatars
 		/// <summary>
 		/// The game mode of the session.
 		/// </summary>
-		public GameMode m()
+		public GameMode GetMode()
 		{
 			return this.mode;
 		}
@@ -175,7 +175,7 @@ namespace App.Avatars
 		/// <summary>
 		/// The scene of the session's room.
 		/// </summary>
-		public Scene f()
+		public Scene GetScene()
 		{
 			return this.scene;
 		}
@@ -183,7 +183,7 @@ namespace App.Avatars
 		/// <summary>
 		/// The user's team in the session.
 		/// </summary>
-		public Layer h()
+		public Layer GetTeam()
 		{
 			return this.team;
 		}

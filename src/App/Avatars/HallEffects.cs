@@ -12,7 +12,7 @@ namespace Chat
     {
         /// <summary>
         /// Downloads the click marker and builds it, hidden and kept across levels; the flag
-        /// DownloadPaths.hrp tells that this is done.
+        /// DownloadPaths.hallEffectsLoaded tells that this is done.
         /// </summary>
         public static IEnumerator LoadEffects()
         {
@@ -25,7 +25,7 @@ namespace Chat
                 Object.DontDestroyOnLoad(ClickMarker.marker);
                 web.assetBundle.Unload(false);
             }
-            DownloadPaths.hrp = true;
+            DownloadPaths.hallEffectsLoaded = true;
         }
 
         public static class ClickMarker

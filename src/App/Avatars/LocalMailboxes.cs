@@ -41,7 +41,7 @@ namespace Chat
         public void RequestFriendApplications()
         {
             FriendManager.Listen();
-            CommandSender.Send(new FriendApplyListGet { roleid = Data.Session.GetInstance().l() });
+            CommandSender.Send(new FriendApplyListGet { roleid = Data.Session.GetInstance().GetRoleId() });
         }
 
         /// <summary>

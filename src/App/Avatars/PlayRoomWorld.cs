@@ -63,7 +63,7 @@ namespace App.Avatars
 
         public static PlayRoomWorld Enter(int roomId, PlayRoomWorld.PlayRoomKind kind)
         {
-            return Enter(roomId, kind, GameSession.Instance().m());
+            return Enter(roomId, kind, GameSession.Instance().GetMode());
         }
 
 		/// <summary>
@@ -87,7 +87,7 @@ namespace App.Avatars
 			case PlayRoomWorld.PlayRoomKind.Standard:
 			{
 				GameSession session = GameSession.Instance();
-				Metadata.Scene scene = session.f();
+				Metadata.Scene scene = session.GetScene();
 				// Standard rooms take their scene from the current session rather than from the
 				// room id.
 				world.a(scene.id);
@@ -182,7 +182,7 @@ namespace App.Avatars
 			{
 				roles.Add(player.roleid);
 			}
-			session.SetRoom(start.scene, mode, session.i());
+			session.SetRoom(start.scene, mode, session.GetZone());
 			session.SetDance(Metadata.Template.GetValue(start.scene) as Metadata.Scene, roles, roles.Contains(LocalPlayer.GetInstance().d()) ? Response.Retry : Response.Ok);
 			global::Inventory.ChartSession.GetInstance().Begin(global::Inventory.Loop.Once, mode);
 			countdown = 0;
@@ -216,7 +216,7 @@ namespace App.Avatars
 			yield return chartDownload.WaitForDownload();
 			// The new rules end the last round's (its chart and its clock) before the new chart is read.
 			AutoPlayRules rules;
-			if (GameSession.Instance().m() == Metadata.GameMode.VOSNormal4Key && roomType == PlayRoomKind.Standard)
+			if (GameSession.Instance().GetMode() == Metadata.GameMode.VOSNormal4Key && roomType == PlayRoomKind.Standard)
 			{
 				rules = new global::Inventory.JudgeSystem();
 			}
@@ -230,7 +230,7 @@ namespace App.Avatars
 			// The chart holds no tempo: the clock keeps its own.
 			GameClock clock = GameClock.GetInstance();
 			clock.Play(clock.i(), 0);
-			AutoPlayRules.Begin(rules, GameSession.Instance().g() == Response.Ok && roomType == PlayRoomKind.Standard);
+			AutoPlayRules.Begin(rules, GameSession.Instance().GetResult() == Response.Ok && roomType == PlayRoomKind.Standard);
 			HitCurve curve = HitCurve.GetInstance();
 			curve.SetEndPosition(chart.GetEndPosition());
 			curve.SetStopAtEnd(true);
@@ -253,7 +253,7 @@ namespace App.Avatars
 			if (state == Quality.High)
 			{
 				rules.End();
-				if (roomType == PlayRoomKind.Standard && GameSession.Instance().g() != Response.Ok)
+				if (roomType == PlayRoomKind.Standard && GameSession.Instance().GetResult() != Response.Ok)
 				{
 					CommandSender.Send(new LANRAREL.MusicEnd());
 				}
@@ -373,7 +373,7 @@ namespace App.Avatars
 		private void a(int sceneId)
 		{
 			this.sceneId = sceneId;
-			RoomJoiner.a(Game.Instance.playRoom, sceneId);
+			RoomJoiner.StartJoin(Game.Instance.playRoom, sceneId);
 		}
 
 		/// <summary>

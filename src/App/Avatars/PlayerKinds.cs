@@ -516,7 +516,7 @@ namespace App.Avatars {
 
         public void ApplyRoleInfo(LANRAREL.Rpcdata.GRoleInfo roleInfo) {
             this.SetPlayerName(roleInfo.name.ToString());
-            ((Player)this).a(global::Data.Session.GetInstance().l());
+            ((Player)this).a(global::Data.Session.GetInstance().GetRoleId());
             Character equipment = new Character(this.gtd);
             // Items returned by equipment.a are detached from the new character and must be both
             // destroyed and disposed. Otherwise their objects and resources stay alive.
@@ -532,7 +532,7 @@ namespace App.Avatars {
             global::Inventory.PlayerStorage.GetInstance().SetBriefInfo(roleInfo);
             global::Inventory.PlayerStorage.GetInstance().SetEquipment(roleInfo.equipment);
             this.SetPlayerName(roleInfo.name.ToString());
-            ((Player)this).a(global::Data.Session.GetInstance().l());
+            ((Player)this).a(global::Data.Session.GetInstance().GetRoleId());
             Character equipment = new Character(this.gtd);
             List<ItemDisplay> needDetach = equipment.LoadInventory(roleInfo.equipment);
             this.gtq = equipment;
@@ -560,11 +560,11 @@ namespace App.Avatars {
                     percent += prefab.Progress();
                 }
             }
-            RoomJoiner modelPrefab = RoomJoiner.e(Game.Instance.playRoom, GameSession.Instance().u());
+            RoomJoiner modelPrefab = RoomJoiner.Find(Game.Instance.playRoom, GameSession.Instance().GetSceneId());
             if (modelPrefab != null) {
-                percent += modelPrefab.f();
+                percent += modelPrefab.GetProgress();
             } else {
-                RoomJoiner.a(Game.Instance.playRoom, GameSession.Instance().u());
+                RoomJoiner.StartJoin(Game.Instance.playRoom, GameSession.Instance().GetSceneId());
             }
             // The percent is the average over the UI bundles plus the room model. With one UI at
             // 0.5 and the model at 1.0 this gives (1.5/2)*100 = 75. A bundle that is not loaded

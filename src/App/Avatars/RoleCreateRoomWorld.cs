@@ -32,11 +32,11 @@ namespace App.Avatars
 			global::Data.UIControllerProvider.GetNavigationPageController().ShowDialog(!showRoleCreate);
 			if (showRoleCreate)
 			{
-				waitHall.c(false);
+				waitHall.Show(false);
 			}
 			else
 			{
-				waitHall.d();
+				waitHall.ShowWithRole();
 			}
 		}
 		
@@ -69,7 +69,7 @@ namespace App.Avatars
 			MBLoadingProgress.progressDelegate = progressCallback;
 		
 			//Download items if you creat role again.
-			if (global::Data.Session.GetInstance().o())
+			if (global::Data.Session.GetInstance().IsFirstRoleCreate())
 			{
 				if(!Game.isItemsRequiredLoaded)
 				{
@@ -91,10 +91,10 @@ namespace App.Avatars
 			}
 			// Read before the flag is cleared on the next line, so the routine still sees whether
 			// this is the first entry.
-			bool isFirstRoleCreate = global::Data.Session.GetInstance().o();
-			global::Data.Session.GetInstance().b(false);
+			bool isFirstRoleCreate = global::Data.Session.GetInstance().IsFirstRoleCreate();
+			global::Data.Session.GetInstance().SetFirstRoleCreate(false);
 
-			GameSession.Instance().d();
+			GameSession.Instance().Reset();
 			// Both rosters are emptied on entry so no players are kept from the previous world.
 			RoleRoster.Instance().Clear();
 			PlayerRoster.Instance().Clear();
@@ -102,7 +102,7 @@ namespace App.Avatars
 			
 			// The friend, mail, blacklist and message requests are sent only when the session has
 			// a role id above zero.
-			if (global::Data.Session.GetInstance().l() > 0L)
+			if (global::Data.Session.GetInstance().GetRoleId() > 0L)
 			{
 				// 请求好友信息
                 global::Data.SocialListRequests.RequestFriends();
@@ -133,7 +133,7 @@ namespace App.Avatars
 			// Skips joining if the world changed while waiting for the download.
 			if (GameWorld.GetWorldHost().GetWorldType() == WorldType.RoleCreateRoom)
 			{
-				RoomJoiner.a(Game.Instance.roleCreateRoom, 0, new RoomJoiner.jjj(() => LoadWorldData(firstTime)));
+				RoomJoiner.StartJoin(Game.Instance.roleCreateRoom, 0, new RoomJoiner.jjj(() => LoadWorldData(firstTime)));
 				if (!global::Data.InventorySync.GetInstance().WasRequested())
 				{
 					global::Data.InventorySync.GetInstance().Request();
@@ -162,15 +162,15 @@ namespace App.Avatars
 		
 		private static IEnumerator WorldDataRoutine(bool firstTime)
 		{
-			if ((int)global::Inventory.VolumeSettings.GetMode() == 0 && !DownloadPaths.hro)
+			if ((int)global::Inventory.VolumeSettings.GetMode() == 0 && !DownloadPaths.waitHallDataLoaded)
 			{
 				//japanese scene takes longer time to load,so download it before waiting hall.(NOTICE:scene is depandent by this waiting prefab)
 				yield return Game.StartCoroutine(InterfaceBundle.LoadLevel("UIPrefabs_WaitHallData", false));
 				yield return Game.StartCoroutine(InterfaceBundle.LoadLevel("UIPrefabs_WaitHallData"));
 				MBCollector.Instace.StartOnce();
-				DownloadPaths.hro = true;
+				DownloadPaths.waitHallDataLoaded = true;
 			}
-			if(!DownloadPaths.hrp)
+			if(!DownloadPaths.hallEffectsLoaded)
 			{
 				yield return Game.StartCoroutine(global::Chat.HallEffects.LoadEffects());
 			}
@@ -198,7 +198,7 @@ namespace App.Avatars
 				Game.CurProgress = 0.2f + 0.7f * ((float)index + 1f) / ((float)controllers.Count + 1f);
 			}
 			Game.CurProgress = 1f;
-			if (global::Data.Session.GetInstance().l() > 0L)
+			if (global::Data.Session.GetInstance().GetRoleId() > 0L)
 			{
 				RoleCreateRoom2.ShowRoleCreateOrHall(false);
 				// Friend and mail notices are pushed only on the first entry of the session.

@@ -41,24 +41,24 @@ namespace App.Avatars
 		/// <summary>
 		/// The join of the room, or null when it was never started.
 		/// </summary>
-		public static RoomJoiner e(string pRoom, int pSceneId)
+		public static RoomJoiner Find(string pRoom, int pSceneId)
 		{
 			RoomJoiner joiner = null;
 			RoomJoiner.joiners.TryGetValue(RoomJoiner.LevelName(pRoom, pSceneId), out joiner);
 			return joiner;
 		}
 
-		public static void a(string pRoom, int pSceneId)
+		public static void StartJoin(string pRoom, int pSceneId)
 		{
-			RoomJoiner.a(pRoom, pSceneId, null);
+			RoomJoiner.StartJoin(pRoom, pSceneId, null);
 		}
 
 		/// <summary>
 		/// Joins the room; pOnJoined runs once its scene is built.
 		/// </summary>
-		public static void a(string pRoom, int pSceneId, jjj pOnJoined)
+		public static void StartJoin(string pRoom, int pSceneId, jjj pOnJoined)
 		{
-			RoomJoiner joiner = RoomJoiner.e(pRoom, pSceneId);
+			RoomJoiner joiner = RoomJoiner.Find(pRoom, pSceneId);
 			if (joiner == null)
 			{
 				joiner = new RoomJoiner(RoomJoiner.LevelName(pRoom, pSceneId));
@@ -124,7 +124,7 @@ namespace App.Avatars
 		/// </summary>
 		public static void Leave(string pRoom, int pSceneId)
 		{
-			RoomJoiner joiner = RoomJoiner.e(pRoom, pSceneId);
+			RoomJoiner joiner = RoomJoiner.Find(pRoom, pSceneId);
 			foreach (GameObject root in joiner.objects)
 			{
 				Object.Destroy(root);
@@ -135,7 +135,7 @@ namespace App.Avatars
 		/// <summary>
 		/// Progress from 0 to 1; 1 once the scene is built.
 		/// </summary>
-		public float f()
+		public float GetProgress()
 		{
 			if (this.built)
 			{
@@ -149,8 +149,8 @@ namespace App.Avatars
 		/// </summary>
 		public static IEnumerator Join(string pRoom, int pSceneId)
 		{
-			RoomJoiner.a(pRoom, pSceneId);
-			RoomJoiner joiner = RoomJoiner.e(pRoom, pSceneId);
+			RoomJoiner.StartJoin(pRoom, pSceneId);
+			RoomJoiner joiner = RoomJoiner.Find(pRoom, pSceneId);
 			while (!joiner.built)
 			{
 				yield return null;

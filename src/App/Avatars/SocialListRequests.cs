@@ -17,7 +17,7 @@ namespace Data
         {
             UIControllerProvider.GetSocialController();
             FriendManager.Listen();
-            CommandSender.Send(new FriendListGet { roleid = Session.GetInstance().l() });
+            CommandSender.Send(new FriendListGet { roleid = Session.GetInstance().GetRoleId() });
         }
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace Data
         public static void RequestMails()
         {
             UIControllerProvider.GetMailController();
-            GameProxy.Current.AskForMails(Session.GetInstance().l());
+            GameProxy.Current.AskForMails(Session.GetInstance().GetRoleId());
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace Data
         public static void RequestBlacklist()
         {
             FriendManager.Listen();
-            CommandSender.Send(new BlackListGet { roleid = Session.GetInstance().l() });
+            CommandSender.Send(new BlackListGet { roleid = Session.GetInstance().GetRoleId() });
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace App.Avatars
                     TaskEntry t;
                     if (TaskRegistry.GetInstance().GetTasks().TryGetValue(i, out t))
                     {
-                        if (t.b() == Element.Water)
+                        if (t.GetState() == Element.Water)
                         {
                             return base.IsGuideNeeded();
                         }

@@ -23,7 +23,7 @@ namespace App.Transforms
 			
 			yield return null;
 
-			var url = DownloadPaths.q();
+			var url = DownloadPaths.GetMd5TableUrl();
 			UnityEngine.WWW www = new UnityEngine.WWW(url);
 			while (! www.isDone)
 			{
@@ -191,7 +191,7 @@ namespace App.Transforms
 		
 		private void LoadCurrentTable()
 		{
-			string fileName = DownloadPaths.e();
+			string fileName = DownloadPaths.GetLocalMd5TablePath();
 			string directoryName = Path.GetDirectoryName(fileName);
 			
 			CreateDirectory(directoryName);
@@ -226,14 +226,14 @@ namespace App.Transforms
 					}
 				}
 				
-				if(! IsUnderFolder(DownloadPaths.c(), fileName))
+				if(! IsUnderFolder(DownloadPaths.GetDataFolder(), fileName))
 				{
 					UnityEngine.Debug.LogError("Invalid item=" + fileName);
 					continue;
 				}
 				
-				string remotePath = DownloadPaths.p() + "/" + fileName;
-				string localPath = DownloadPaths.c() + "/" + fileName;
+				string remotePath = DownloadPaths.GetUpdateUrl() + "/" + fileName;
+				string localPath = DownloadPaths.GetDataFolder() + "/" + fileName;
 					
 				DownloadTask2 item = new DownloadTask2();
 				item.SourceUrl = remotePath;
@@ -248,7 +248,7 @@ namespace App.Transforms
 		
 		private void SaveCurrentTable()
 		{
-			string fileName = DownloadPaths.e();
+			string fileName = DownloadPaths.GetLocalMd5TablePath();
 			try{
 				using(StreamWriter sw = new StreamWriter( new FileStream(fileName, FileMode.Create)))
 				{
@@ -272,13 +272,13 @@ namespace App.Transforms
 			
 			foreach(var fileName in this._currentServerTable.Keys)
 			{
-				if(! IsUnderFolder(DownloadPaths.c(), fileName))
+				if(! IsUnderFolder(DownloadPaths.GetDataFolder(), fileName))
 				{
 					UnityEngine.Debug.LogError("Invalid item=" + fileName);
 					continue;
 				}
 				
-				string localPath = DownloadPaths.c() + "/" + fileName;
+				string localPath = DownloadPaths.GetDataFolder() + "/" + fileName;
 				//判断文件的md5值,不相等就将文件的远程路径和本地路径保存到downloadlist
 				UnityEngine.Debug.Log(localPath);
 				
@@ -298,7 +298,7 @@ namespace App.Transforms
 				}
 				else{
 					UnityEngine.Debug.Log("the file " + fileName + " is mismatch!!!!!!!!!!!!!!!" );
-					string remotePath = DownloadPaths.p() + "/" + fileName;
+					string remotePath = DownloadPaths.GetUpdateUrl() + "/" + fileName;
 					
 					DownloadTask2 item = new DownloadTask2();
 					item.SourceUrl = remotePath;

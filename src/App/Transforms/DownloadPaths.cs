@@ -21,7 +21,7 @@ namespace App.Transforms
 		/// The resource version the update folder requires; local files older than it are fetched
 		/// from the update folder.
 		/// </summary>
-		public static int hrl;
+		public static int RequiredVersion;
 
 		public static bool danceDataLoaded;
 
@@ -30,7 +30,7 @@ namespace App.Transforms
 		/// <summary>
 		/// The resource version of the local files.
 		/// </summary>
-		public static int h()
+		public static int GetLocalVersion()
 		{
 			return _localVersion;
 		}
@@ -38,7 +38,7 @@ namespace App.Transforms
 		/// <summary>
 		/// The local data folder.
 		/// </summary>
-		public static string c()
+		public static string GetDataFolder()
 		{
 			return Path.GetFullPath(Application.dataPath).Replace('\\', '/').TrimEnd('/');
 		}
@@ -46,35 +46,35 @@ namespace App.Transforms
 		/// <summary>
 		/// The update folder's URL.
 		/// </summary>
-		public static string p()
+		public static string GetUpdateUrl()
 		{
-			return string.IsNullOrEmpty(UpdateUrl) ? "file://" + c() : UpdateUrl.TrimEnd('/');
+			return string.IsNullOrEmpty(UpdateUrl) ? "file://" + GetDataFolder() : UpdateUrl.TrimEnd('/');
 		}
 
 		/// <summary>
 		/// The URL of the update folder's md5 table.
 		/// </summary>
-		public static string q()
+		public static string GetMd5TableUrl()
 		{
-			return p() + "/" + Md5TableName;
+			return GetUpdateUrl() + "/" + Md5TableName;
 		}
 
 		/// <summary>
 		/// The path of the local md5 table.
 		/// </summary>
-		public static string e()
+		public static string GetLocalMd5TablePath()
 		{
-			return c() + "/" + Md5TableName;
+			return GetDataFolder() + "/" + Md5TableName;
 		}
 
 		/// <summary>
 		/// Set once the wait hall's data level has been loaded and kept.
 		/// </summary>
-		public static bool hro;
+		public static bool waitHallDataLoaded;
 
 		/// <summary>
 		/// Set once the data the hall's world fetches before its controllers load is in.
 		/// </summary>
-		public static bool hrp;
+		public static bool hallEffectsLoaded;
 	}
 }

@@ -78,7 +78,7 @@ namespace App.Transforms
                     }
                     index++;
                 }
-                UIComponentLoader.GetInstance().a(UiManifestParser.Paths, UiManifestParser.Priorities);
+                UIComponentLoader.GetInstance().SetManifest(UiManifestParser.Paths, UiManifestParser.Priorities);
                 ready = true;
                 web.Dispose();
             });
@@ -135,7 +135,7 @@ namespace App.Transforms
             if (!bundle.IsDownloaded())
             {
                 Initialize();
-                global::Chat.MessageBoxService.Show(global::Chat.ConfigProvider.c().d().weak_network, global::Chat.Popup.PopupStyle.Normal, true);
+                global::Chat.MessageBoxService.Show(global::Chat.ConfigProvider.GetInstance().GetCommonString().weak_network, global::Chat.Popup.PopupStyle.Normal, true);
                 yield break;
             }
             UnityEngine.Debug.Log(" UIObject: Loading:" + levelName + "........");

@@ -27,9 +27,9 @@ namespace App.Transforms
 			if (_serverTable == null)
 			{
 				_serverTable = new Dictionary<string, string>();
-				if (File.Exists(DownloadPaths.e()))
+				if (File.Exists(DownloadPaths.GetLocalMd5TablePath()))
 				{
-					foreach (string line in File.ReadAllLines(DownloadPaths.e()))
+					foreach (string line in File.ReadAllLines(DownloadPaths.GetLocalMd5TablePath()))
 					{
 						string[] pair = line.Split(',');
 						if (pair.Length == 2)
