@@ -41,13 +41,13 @@ class EquipIvtrItem : IvtrItem {
 			
 			// In the role-create room both this loop and the coroutine gather displays; the
 			// coroutine collects its own list after waiting, so the two lists may overlap.
-			Character character = LocalPlayer.GetInstance().NN();
+			Character character = LocalPlayer.GetInstance().GetCharacter();
 			foreach(var element in elements){
 				removeItems.AddRange(character.PutItemById(element));
 			}
 		}
 		else{
-			Character character = LocalPlayer.GetInstance().NN();
+			Character character = LocalPlayer.GetInstance().GetCharacter();
 			foreach(var element in elements){
 				removeItems.AddRange(character.PutItemById(element));
 			}
@@ -101,7 +101,7 @@ class EquipIvtrItem : IvtrItem {
 	}
 	
 	private IEnumerator _CoEquipChangeInWaitRoom(List<int> elements){
-		var character = LocalPlayer.GetInstance().NN();
+		var character = LocalPlayer.GetInstance().GetCharacter();
 		List<ItemDisplay> removeItems = new List<ItemDisplay>();
 		foreach(var loopIndex in elements){
 			removeItems.AddRange(character.PutItemById(loopIndex));
@@ -114,10 +114,10 @@ class EquipIvtrItem : IvtrItem {
 		}
 		
 		Player scene = LocalPlayer.GetInstance();
-		string uiName = scene.g();
-		float waitTime = scene.Ln().a();
-		List<string> animationNames = scene.jj();
-		IEnumerator<AnimationState> animationEnumerator = scene.ir().GetEnumerator();
+		string uiName = scene.GetPlayingClip();
+		float waitTime = scene.GetClipClock().Elapsed();
+		List<string> animationNames = scene.GetClipNames();
+		IEnumerator<AnimationState> animationEnumerator = scene.GetClipStates().GetEnumerator();
 		Vector3 savedPosition;
 		Quaternion savedRotation;
 		// Disables every current animation state before the scene is rebuilt, so no old clip keeps
@@ -127,8 +127,8 @@ class EquipIvtrItem : IvtrItem {
 		}
 		
 		character.DestroyModel();
-		scene.ip();
-		scene.q("");
+		scene.ForgetModel();
+		scene.SetLoopClip("");
 		while(!character.AreItemsReady){
 			yield return null;
 		}
@@ -136,7 +136,7 @@ class EquipIvtrItem : IvtrItem {
 		savedPosition = scene.GetOriginalPosition();
 		savedRotation = scene.GetOriginalRotation();
 		
-		LocalPlayer.GetInstance().a();
+		LocalPlayer.GetInstance().RebuildInWaitRoom();
 		// Only the first animation name that passes the check is replayed; the displays are
 		// destroyed right there and the coroutine ends after one wait.
 		foreach(var currentAnimationName in animationNames){
@@ -150,16 +150,16 @@ class EquipIvtrItem : IvtrItem {
 			}
 			
 			if(uiName == currentAnimationName){
-				scene.a(uiName,false);
+				scene.PlayClip(uiName,false);
 			}
 			else{
-				scene.a(currentAnimationName,false);
-				scene.h(uiName);
+				scene.PlayClip(currentAnimationName,false);
+				scene.LoadClip(uiName);
 			}
 			
 			// Waits until the scene's timer gets back to the value captured before the rebuild, so
 			// playback resumes at the same point.
-			while(!(scene.Ln().a() >= waitTime)){
+			while(!(scene.GetClipClock().Elapsed() >= waitTime)){
 				yield return null;
 			}
 			

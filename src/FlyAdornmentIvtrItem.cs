@@ -48,7 +48,7 @@ class FlyAdornmentIvtrItem : IvtrItem
         {
             Game.StartCoroutine(this._CoEquipChangeInRoleCreateRoom(elements));
 
-            Character character = LocalPlayer.GetInstance().NN();
+            Character character = LocalPlayer.GetInstance().GetCharacter();
             foreach (var element in elements)
             {
                 removeItems.AddRange(character.PutItemById(element));
@@ -56,7 +56,7 @@ class FlyAdornmentIvtrItem : IvtrItem
         }
         else
         {
-            Character character = LocalPlayer.GetInstance().NN();
+            Character character = LocalPlayer.GetInstance().GetCharacter();
             foreach (var element in elements)
             {
                 removeItems.AddRange(character.PutItemById(element));
@@ -78,7 +78,7 @@ class FlyAdornmentIvtrItem : IvtrItem
 
     private IEnumerator _CoEquipChangeInWaitRoom(List<int> elements)
     {
-        var character = LocalPlayer.GetInstance().NN();
+        var character = LocalPlayer.GetInstance().GetCharacter();
         List<ItemDisplay> removeItems = new List<ItemDisplay>();
         foreach (var loopIndex in elements)
         {
@@ -89,7 +89,7 @@ class FlyAdornmentIvtrItem : IvtrItem
         if (!Active)
         {
             removeItems.Add(character.RemoveSlot(Pos));
-            removeItems.Add(LocalPlayer.GetInstance().NN().RemoveSlot(Pos));
+            removeItems.Add(LocalPlayer.GetInstance().GetCharacter().RemoveSlot(Pos));
         }
 
         // Checked after collecting the displays; if the world has already changed, nothing is
@@ -100,10 +100,10 @@ class FlyAdornmentIvtrItem : IvtrItem
         }
 
         Player scene = LocalPlayer.GetInstance();
-        string uiName = scene.g();
-        float waitTime = scene.Ln().a();
-        List<string> animationNames = scene.jj();
-        IEnumerator<AnimationState> animationEnumerator = scene.ir().GetEnumerator();
+        string uiName = scene.GetPlayingClip();
+        float waitTime = scene.GetClipClock().Elapsed();
+        List<string> animationNames = scene.GetClipNames();
+        IEnumerator<AnimationState> animationEnumerator = scene.GetClipStates().GetEnumerator();
         // Every animation state is disabled before the rebuild so old clips stop playing.
         while (animationEnumerator.MoveNext())
         {
@@ -111,9 +111,9 @@ class FlyAdornmentIvtrItem : IvtrItem
         }
 
         character.DestroyModel();
-        scene.ip();
+        scene.ForgetModel();
 
-        scene.q("");
+        scene.SetLoopClip("");
         while (!character.AreItemsReady)
         {
             yield return null;
@@ -123,7 +123,7 @@ class FlyAdornmentIvtrItem : IvtrItem
         var savedPosition = scene.GetOriginalPosition();
         var savedRotation = scene.GetOriginalRotation();
 
-        LocalPlayer.GetInstance().a();
+        LocalPlayer.GetInstance().RebuildInWaitRoom();
         // Only the first name that passes the check is replayed; the displays are destroyed at
         // that moment and the coroutine ends after one timer wait.
         foreach (var currentAnimationName in animationNames)
@@ -141,16 +141,16 @@ class FlyAdornmentIvtrItem : IvtrItem
 
             if (uiName == currentAnimationName)
             {
-                scene.a(uiName, false);
+                scene.PlayClip(uiName, false);
             }
             else
             {
-                scene.a(currentAnimationName, false);
-                scene.h(uiName);
+                scene.PlayClip(currentAnimationName, false);
+                scene.LoadClip(uiName);
             }
 
             // Holds until the scene timer gets back to its value from before the rebuild.
-            while (!(scene.Ln().a() >= waitTime))
+            while (!(scene.GetClipClock().Elapsed() >= waitTime))
             {
                 yield return null;
             }
@@ -188,8 +188,8 @@ class FlyAdornmentIvtrItem : IvtrItem
             // its own display at Pos.
             if (character.RemoveSlot(Pos) != null)
                 removeItems.Add(character.RemoveSlot(Pos));
-            if (LocalPlayer.GetInstance().NN().RemoveSlot(Pos) != null)
-                removeItems.Add(LocalPlayer.GetInstance().NN().RemoveSlot(Pos));
+            if (LocalPlayer.GetInstance().GetCharacter().RemoveSlot(Pos) != null)
+                removeItems.Add(LocalPlayer.GetInstance().GetCharacter().RemoveSlot(Pos));
         }
 
         // If the world changed while waiting, the refresh is abandoned and nothing is destroyed.

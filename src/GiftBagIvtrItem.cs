@@ -65,9 +65,9 @@ class GiftBagIvtrItem : IvtrItem
     {
         if (_template.element_type == ItemType.IT_GIFT_BAG_ORDINARY && _template.auto_use != 0)
         {
-            if (_template.gender == Gender.Both || _template.gender == LocalPlayer.GetInstance().uu())
+            if (_template.gender == Gender.Both || _template.gender == LocalPlayer.GetInstance().GetGender())
             {
-                if (_template.open_level <= LocalPlayer.GetInstance().HH())
+                if (_template.open_level <= LocalPlayer.GetInstance().GetPlayerLevel())
                     return true;
             }
         }

@@ -25,7 +25,7 @@ internal class MBElsePlayerWaiting : MonoBehaviour
             {
                 if (!player.GetIsJumping())
                 {
-                    if (player.NN() != null)
+                    if (player.GetCharacter() != null)
                     {
                         Game.StartCoroutine(CoShowElsePlayer(player));
                         // The jumping flag is reused to mark that a show coroutine was started, so
@@ -47,13 +47,13 @@ internal class MBElsePlayerWaiting : MonoBehaviour
     /// </summary>
     private IEnumerator CoShowElsePlayer(ElsePlayer player)
     {
-        var control = player.NN();
+        var control = player.GetCharacter();
         while (!control.AreItemsReady)
         {
             yield return null;
         }
 
-        player.a(player.ddd(), player.GetCurrentRotation(), Metadata.WorldType.WaitRoom);
+        player.BuildAvatar(player.GetDestination(), player.GetCurrentRotation(), Metadata.WorldType.WaitRoom);
         player.SpawnComponents(Game.Instance.waitRoom);
         player.Activate();
         player.SetIsStopped(true);

@@ -29,12 +29,12 @@ class MBMarkStarHitLong : MonoBehaviour
   private void OnEnable()
   {
     // Registers with the local player while enabled. OnDisable unregisters and mutes the audio.
-    LocalPlayer.GetInstance().a(gameObject, 9.5f);
+    LocalPlayer.GetInstance().Carry(gameObject, 9.5f);
   }
 
   private void OnDisable()
   {
-    LocalPlayer.GetInstance().j(gameObject);
+    LocalPlayer.GetInstance().StopCarrying(gameObject);
     audio.enabled = false;
   }
 

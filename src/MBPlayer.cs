@@ -13,7 +13,7 @@ internal class MBPlayer : MonoBehaviour
     /// </summary>
     private void OnCollisionEnter(Collision collision)
     {
-        if (_hostPlayer == null || null == _hostPlayer.c())
+        if (_hostPlayer == null || null == _hostPlayer.GetAvatar())
         {
             return;
         }
@@ -24,7 +24,7 @@ internal class MBPlayer : MonoBehaviour
 
     private void OnCollisionStay(Collision collisionInfo)
     {
-        if (_hostPlayer == null || null == _hostPlayer.c())
+        if (_hostPlayer == null || null == _hostPlayer.GetAvatar())
         {
             return;
         }
@@ -43,7 +43,7 @@ internal class MBPlayer : MonoBehaviour
         {
             // Setting the position to its current value forces a reset after more than 500 stuck
             // frames.
-            _hostPlayer.h(_hostPlayer.GetOriginalPosition());
+            _hostPlayer.SetPosition(_hostPlayer.GetOriginalPosition());
             _count = 0;
         }
 

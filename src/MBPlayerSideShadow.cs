@@ -27,13 +27,13 @@ internal class MBPlayerSideShadow : MonoBehaviour
         float stayTime = musicInst.BeatsToSeconds(96);
         yield return new WaitForSeconds(stayTime);
 
-        if (_player != null && null != _player.b())
+        if (_player != null && null != _player.GetTransform())
         {
             float combineTime = musicInst.BeatsToSeconds(32);
             // The reciprocal is computed once, so lerp progress is time times this value and
             // reaches 1 at combineTime.
             float inversedCombineTime = 1.0f / combineTime;
-            var playerTransform = _player.b();
+            var playerTransform = _player.GetTransform();
             float time = 0f;
             while (time <= combineTime)
             {
@@ -74,9 +74,9 @@ internal class MBPlayerSideShadow : MonoBehaviour
         {
             _maxDeltaX = -_maxDeltaX;
         }
-        if (_player != null && null != _player.b())
+        if (_player != null && null != _player.GetTransform())
         {
-            var playerPosition = _player.b().position;
+            var playerPosition = _player.GetTransform().position;
             transform.position = new Vector3(playerPosition.x + _maxDeltaX, playerPosition.y, playerPosition.z);
         }
     }

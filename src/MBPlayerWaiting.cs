@@ -15,7 +15,7 @@ internal class MBPlayerWaiting : MonoBehaviour
         player = PlayerManager.GetInstance().GetLocalPlayer();
 
         // Each wait step below holds the setup until its dependency is available.
-        while (!player.NN().AreItemsReady)
+        while (!player.GetCharacter().AreItemsReady)
         {
             yield return null;
         }
@@ -25,15 +25,15 @@ internal class MBPlayerWaiting : MonoBehaviour
             yield return null;
         }
 
-        var pos = player.ddd();
+        var pos = player.GetDestination();
         // Polls until the server-given position passes the bounds check.
         while (BoundsChecker.IsInvalid(pos))
         {
             yield return null;
-            pos = player.ddd();
+            pos = player.GetDestination();
         }
 
-        Logger.Info("MBPlayerWaiting pos: {0}", player.ddd());
+        Logger.Info("MBPlayerWaiting pos: {0}", player.GetDestination());
 
         // The camera is positioned from the same checked position that the player is shown at.
         MBCameraWaiting.Instance.SetWithTargetPosition(pos);
@@ -43,13 +43,13 @@ internal class MBPlayerWaiting : MonoBehaviour
 
         // The player faces 180 degrees, and the direction sent to the server matches.
         var rot = Quaternion.Euler(0, 180, 0);
-        player.a(pos, rot, Metadata.WorldType.WaitRoom);
+        player.BuildAvatar(pos, rot, Metadata.WorldType.WaitRoom);
         // Adds the collision unstick behaviour to the local player only.
-        player.c().AddComponent<MBPlayer>();
+        player.GetAvatar().AddComponent<MBPlayer>();
         player.Activate();
 
-        player.n().useConeFriction = false;
-        player.n().useGravity = true;
+        player.GetRigidbody().useConeFriction = false;
+        player.GetRigidbody().useGravity = true;
 
         player.GetAnimation().Clear();
 
@@ -72,10 +72,10 @@ internal class MBPlayerWaiting : MonoBehaviour
         stopMove.info.y = pos.y;
         stopMove.info.z = pos.z;
         stopMove.info.move_mode = player.GetMoveMode();
-        stopMove.info.roleid = player.d();
+        stopMove.info.roleid = player.GetRoleId();
         // Speed 0 together with the stop message tells the server the player is standing at pos.
         stopMove.info.speed = 0;
-        stopMove.info.dir = PlayerMovement.a(180.0f);
+        stopMove.info.dir = PlayerMovement.EncodeAngle(180.0f);
 
         CommandSender.Send(stopMove);
 

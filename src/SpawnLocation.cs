@@ -22,6 +22,6 @@ public class SpawnLocation
     /// </summary>
     public static SpawnLocation GetCurrent()
     {
-        return new SpawnLocation(LocalPlayer.GetInstance().ddd(), Quaternion.Euler(0, 180, 0));
+        return new SpawnLocation(LocalPlayer.GetInstance().GetDestination(), Quaternion.Euler(0, 180, 0));
     }
 }

@@ -31,7 +31,7 @@ public class tp_BoneLinker : MonoBehaviour
 		if (_targetPlayer == null)
 			return;
 
-		GameObject model = _targetPlayer.c();
+		GameObject model = _targetPlayer.GetAvatar();
 		if (model == null)
 			return;
 

@@ -500,7 +500,7 @@ namespace Chat
       PersonalInfoController info = UIControllerProvider.GetPersonalInfoController();
       if (!info.SelfInfoVisible())
       {
-        info.SetPendingPlayer(LocalPlayer.GetInstance().d());
+        info.SetPendingPlayer(LocalPlayer.GetInstance().GetRoleId());
       }
       else
       {
@@ -515,12 +515,12 @@ namespace Chat
         PersonalInfoString s = Config.Item<PersonalInfoString>();
         MessageBoxService.Show(s.textNoLoverHint);
       }
-      else if (LocalPlayer.GetInstance().t() == 0)
+      else if (LocalPlayer.GetInstance().GetMarriageState() == 0)
       {
         CoupleController couple = UIControllerProvider.GetCoupleController();
         if (couple != null)
         {
-          couple.c(LocalPlayer.GetInstance().d(), false);
+          couple.c(LocalPlayer.GetInstance().GetRoleId(), false);
         }
       }
       else

@@ -87,7 +87,7 @@ namespace Chat
 
                 // The head image is updated locally first; this call for the local player then
                 // starts the server step whose result comes back through OnModifyNameResult.
-                GameHost.GetInstance().h(LocalPlayer.GetInstance().d());
+                GameHost.GetInstance().h(LocalPlayer.GetInstance().GetRoleId());
             }
         }
 
@@ -125,8 +125,8 @@ namespace Chat
             {
                 // After a successful upload, the local player's photo is requested again from the
                 // current server, with different flags on each call.
-                ii.MessageBus.a(Game.Instance.CurServerId, LocalPlayer.GetInstance().d(), false);
-                ii.MessageBus.a(Game.Instance.CurServerId, LocalPlayer.GetInstance().d(), true, true);
+                ii.MessageBus.a(Game.Instance.CurServerId, LocalPlayer.GetInstance().GetRoleId(), false);
+                ii.MessageBus.a(Game.Instance.CurServerId, LocalPlayer.GetInstance().GetRoleId(), true, true);
             }
         }
 

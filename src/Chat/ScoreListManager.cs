@@ -154,7 +154,7 @@ namespace Chat
             {
                 Inventory.ChapterGrader.SetRecord(score.score, score.roleid, ChapterGradeCondition.DataType.Score);
             }
-            long self = LocalPlayer.GetInstance().d();
+            long self = LocalPlayer.GetInstance().GetRoleId();
             int[] counts = App.GameData.GetLocal().GetJudgeCounts();
             Inventory.ChapterGrader.SetRecord(counts[(int)JudgeType.Perfect], self, ChapterGradeCondition.DataType.PerfectNum);
             Inventory.ChapterGrader.SetRecord(counts[(int)JudgeType.Cool], self, ChapterGradeCondition.DataType.CoolNum);

@@ -233,7 +233,7 @@ namespace Chat
         {
             if (bShow)
             {
-                OpenTab(LocalPlayer.GetInstance().uu(), tabid);
+                OpenTab(LocalPlayer.GetInstance().GetGender(), tabid);
             }
             else
             {
@@ -994,7 +994,7 @@ namespace Chat
             foreach (IRefreshable item in cartList)
             {
                 CartItem shoplistItemLogic = (item.GetData() as CartItem);
-                if (shoplistItemLogic != null && shoplistItemLogic.shopItem.Gender != Gender.Both && shoplistItemLogic.shopItem.Gender != LocalPlayer.GetInstance().uu())
+                if (shoplistItemLogic != null && shoplistItemLogic.shopItem.Gender != Gender.Both && shoplistItemLogic.shopItem.Gender != LocalPlayer.GetInstance().GetGender())
                 {
                     flag = true;
                     break;

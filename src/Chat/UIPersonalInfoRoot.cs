@@ -71,7 +71,7 @@ public class UIPersonalInfoRoot : MBRootBase
     public void Show(FriendDetail detail)
     {
         _shown = detail;
-        bool other = detail.flv != App.Avatars.LocalPlayer.GetInstance().d();
+        bool other = detail.flv != App.Avatars.LocalPlayer.GetInstance().GetRoleId();
         (other ? _otherName : _selfName).text = detail.Name;
         _dialogSelf.Show(!other);
         _dialogOther.Show(other);

@@ -162,7 +162,7 @@ namespace Data
         public void ShowWithRole()
         {
             Show(true);
-            SetCharacter(AvatarPreview.GetDemo(LocalPlayer.GetInstance().uu()));
+            SetCharacter(AvatarPreview.GetDemo(LocalPlayer.GetInstance().GetGender()));
             AvatarPreview.LoadDefaultDemo();
             QueryRooms();
         }

@@ -122,21 +122,21 @@ namespace Data
                     ((PlayerList)RoleRoster.Instance()).AddPlayer(record);
                 }
                 Vector3 position = new Vector3(member.x, member.y, member.z);
-                if (member.roleid == LocalPlayer.GetInstance().d())
+                if (member.roleid == LocalPlayer.GetInstance().GetRoleId())
                 {
                     session.SetTeam((Layer)member.team);
-                    if (BoundsChecker.IsInvalid(LocalPlayer.GetInstance().ddd()))
+                    if (BoundsChecker.IsInvalid(LocalPlayer.GetInstance().GetDestination()))
                     {
-                        LocalPlayer.GetInstance().c(position);
+                        LocalPlayer.GetInstance().SetDestination(position);
                     }
                 }
                 else if (PlayerManager.GetInstance().b(member.roleid) == null)
                 {
                     ElsePlayer player = new ElsePlayer(member.roleid.ToString(), (Metadata.Gender)member.gender);
-                    player.a(member.roleid);
-                    player.c(position);
-                    player.NN().LoadInventory(member.equipment);
-                    player.NN().StartDownloads();
+                    player.SetRoleId(member.roleid);
+                    player.SetDestination(position);
+                    player.GetCharacter().LoadInventory(member.equipment);
+                    player.GetCharacter().StartDownloads();
                     PlayerManager.GetInstance().AddPlayer(player);
                 }
             }
@@ -189,7 +189,7 @@ namespace Data
             if (operate.oper == 14)
             {
                 record.Team = (sbyte)operate.argument1;
-                if (operate.roleid == LocalPlayer.GetInstance().d())
+                if (operate.roleid == LocalPlayer.GetInstance().GetRoleId())
                 {
                     GameSession.Instance().SetTeam((Layer)operate.argument1);
                 }
@@ -267,7 +267,7 @@ namespace Data
         }
 
         /// <summary>
-        /// The facing comes in hundredths of a degree (PlayerMovement.a).
+        /// The facing comes in hundredths of a degree (PlayerMovement.EncodeAngle).
         /// </summary>
         private static void MoveElsePlayer(long roleId, byte moveMode, Vector3 destination, int facing)
         {
@@ -277,7 +277,7 @@ namespace Data
                 return;
             }
             player.SetMoveMode(moveMode);
-            player.c(destination);
+            player.SetDestination(destination);
             player.SetTargetRotation(Quaternion.Euler(0f, facing / 100f, 0f));
             player.SetLastClickTime(Time.time);
         }
@@ -396,7 +396,7 @@ namespace Data
         /// </summary>
         public bool IsRoomOwner()
         {
-            PlayerRecord record = RoleRoster.Instance().FindPlayer(LocalPlayer.GetInstance().d());
+            PlayerRecord record = RoleRoster.Instance().FindPlayer(LocalPlayer.GetInstance().GetRoleId());
             return record != null && record.Role == 3;
         }
 
@@ -405,7 +405,7 @@ namespace Data
         /// </summary>
         public bool IsReady()
         {
-            PlayerRecord record = RoleRoster.Instance().FindPlayer(LocalPlayer.GetInstance().d());
+            PlayerRecord record = RoleRoster.Instance().FindPlayer(LocalPlayer.GetInstance().GetRoleId());
             return record != null && record.Ready == 1;
         }
 

@@ -198,9 +198,9 @@ namespace Inventory
 				case ChapterGradeCondition.DataFilter.Single:
 					// Single reads only the local player's entry. If the local player has no
 					// record, it returns 0.
-					if (this.valuesByRole.ContainsKey(((Player)LocalPlayer.GetInstance()).d()))
+					if (this.valuesByRole.ContainsKey(((Player)LocalPlayer.GetInstance()).GetRoleId()))
 					{
-						return this.valuesByRole[((Player)LocalPlayer.GetInstance()).d()];
+						return this.valuesByRole[((Player)LocalPlayer.GetInstance()).GetRoleId()];
 					}
 					return 0.0;
 				case ChapterGradeCondition.DataFilter.Lowest:

@@ -48,10 +48,10 @@ namespace App
                 return null;
             }
             GameData data;
-            if (!actors.TryGetValue(local.d(), out data))
+            if (!actors.TryGetValue(local.GetRoleId(), out data))
             {
-                data = new GameData(local.d(), local.uu());
-                actors.Add(local.d(), data);
+                data = new GameData(local.GetRoleId(), local.GetGender());
+                actors.Add(local.GetRoleId(), data);
             }
             return data;
         }

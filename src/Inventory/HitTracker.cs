@@ -205,7 +205,7 @@ namespace Inventory
                 {
                     LocalPlayer localPlayer = LocalPlayer.GetInstance();
                     int num = position + 128;
-                    ((Player)localPlayer).b(num);
+                    ((Player)localPlayer).SendSideShadows(num);
                     this.shadowPositions.MoveNext();
                 }
                 // A timeout is checked before input, so a press at or past windowEnd counts as a

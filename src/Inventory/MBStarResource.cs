@@ -224,7 +224,7 @@ public class MBStarResource : MonoBehaviour
     /// </summary>
     internal void FireAllBubbles(LocalPlayer player)
     {
-        StartCoroutine(_Fly(new List<GameObject>(_bubbles), null, player.b()));
+        StartCoroutine(_Fly(new List<GameObject>(_bubbles), null, player.GetTransform()));
         _bubbles.Clear();
     }
 

@@ -138,9 +138,9 @@ namespace Inventory {
 			}
 			// 等待所有玩家的模型就绪
 			while (ExtendedEnumerable.Any<Player>(PlayerManager.GetInstance(), player =>
-						   (player.d() == LocalPlayer.GetInstance().d() ? GameSession.Instance().GetResult() :
-							 player.bbb()) != Response.Ok &&
-						   player.c() == null)) {
+						   (player.GetRoleId() == LocalPlayer.GetInstance().GetRoleId() ? GameSession.Instance().GetResult() :
+							 player.GetKind()) != Response.Ok &&
+						   player.GetAvatar() == null)) {
 
 				yield return null;
 			}
@@ -150,9 +150,9 @@ namespace Inventory {
 				string clipName = action.GetTitle();
 
 				foreach (Player player in ExtendedEnumerable.Filter<Player>(PlayerManager.GetInstance(), p =>
-						   (p.d() == LocalPlayer.GetInstance().d() ? GameSession.Instance().GetResult() :
-							 p.bbb()) != Response.Ok)) {
-					player.h(clipName);
+						   (p.GetRoleId() == LocalPlayer.GetInstance().GetRoleId() ? GameSession.Instance().GetResult() :
+							 p.GetKind()) != Response.Ok)) {
+					player.LoadClip(clipName);
 				}
 
 				// Spreads clip preparation over frames, one timeline step per frame.
@@ -189,7 +189,7 @@ namespace Inventory {
 				Player player = mPlayers[i];
 				// Slots line up with mPlayers by index, so a player list changed without
 				// RefreshPlayers would go out of step.
-				mPlayerAnimStates[i] = player.a(mtAction.GetTitle(), mtAction.GetCapacity());
+				mPlayerAnimStates[i] = player.PlayClipOnce(mtAction.GetTitle(), mtAction.GetCapacity());
 			}
 
 			mPlayingAction = mtAction;
@@ -209,7 +209,7 @@ namespace Inventory {
 				Player player = mPlayers[i];
 				IPageInfo fish = mFisherman.GetFinaleFor(player);
 				if (fish != null) {
-					mPlayerAnimStates[i] = player.a(fish.GetTitle(),
+					mPlayerAnimStates[i] = player.PlayClipOnce(fish.GetTitle(),
 													fish.GetCapacity());
 				}
 			}
@@ -220,8 +220,8 @@ namespace Inventory {
 			int diff = action.GetIndex() - mTimeLogic.DeltaTime;
 
 			// A step is due once its index is reached, or up to 4 units early when the target's
-			// DD() is false.
-			var res = diff <= 0 || (!mTargetPlayer.DD() &&
+			// IsRemote() is false.
+			var res = diff <= 0 || (!mTargetPlayer.IsRemote() &&
 				diff < 5);
 
 			return res;

@@ -42,7 +42,7 @@ namespace Inventory
             {
                 return null;
             }
-            Animation animation = pPlayer.NN().CurrentAnimation;
+            Animation animation = pPlayer.GetCharacter().CurrentAnimation;
             if (animation == null || animation[this.finale.GetTitle()] == null)
             {
                 return null;

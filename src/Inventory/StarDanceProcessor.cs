@@ -271,13 +271,13 @@ namespace Inventory
             }
             HitCurve curve = HitCurve.GetInstance();
             // The trigger stream depends only on the curve seed. The group stream's seed also adds
-            // the local player's d() value, so group choices can differ between players while the
+            // the local player's GetRoleId() value, so group choices can differ between players while the
             // counts per section do not.
             SeededRandom triggerRandom = new SeededRandom(curve.GetSeed());
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
             // The same triggerRandom is used both for the per-section count roll and for choosing
             // mark indices. Changing the order or number of its draws changes every later result.
-            SeededRandom groupRandom = new SeededRandom((uint)(curve.GetSeed() + localPlayer.d()));
+            SeededRandom groupRandom = new SeededRandom((uint)(curve.GetSeed() + localPlayer.GetRoleId()));
             DynamicNoteSettings.GetInstance().ScoreAddition = template.score_addition;
             List<Mark> beatMarks = new List<Mark>();
             for (int i = 0; i < this.sections.Length; i++)
@@ -377,7 +377,7 @@ namespace Inventory
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
             foreach (PlayerRecord record in RoleRoster.Instance())
             {
-                if (record.RoleId != localPlayer.d() && record.Status == status)
+                if (record.RoleId != localPlayer.GetRoleId() && record.Status == status)
                 {
                     Player player = PlayerManager.GetInstance().b(record.RoleId);
                     return player;
@@ -393,16 +393,16 @@ namespace Inventory
         private Vector3 GetHeartCenter()
         {
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
-            Transform transform = localPlayer.b();
+            Transform transform = localPlayer.GetTransform();
             if(null == transform)
             {
                 return Vector3.zero;
             }
 
             Vector3 center = transform.position;
-            if(null != this.pairedPlayer && null != this.pairedPlayer.b())
+            if(null != this.pairedPlayer && null != this.pairedPlayer.GetTransform())
             {
-                center = (center + this.pairedPlayer.b().position) * 0.5f;
+                center = (center + this.pairedPlayer.GetTransform().position) * 0.5f;
             }
             return center;
         }
@@ -414,7 +414,7 @@ namespace Inventory
         public void SpawnHearts(int count)
         {
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
-            Transform transform = localPlayer.b();
+            Transform transform = localPlayer.GetTransform();
             if(null == transform || count <= 0)
             {
                 return;
@@ -435,12 +435,12 @@ namespace Inventory
         public void FireHearts()
         {
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
-            Transform source = localPlayer.b();
+            Transform source = localPlayer.GetTransform();
             // The target stays null when there is no paired player.
             Transform target = null;
             if(null != this.pairedPlayer)
             {
-                target = this.pairedPlayer.b();
+                target = this.pairedPlayer.GetTransform();
             }
             MBStarResource resource = MBStarResource.Instance;
             resource.FireAllHearts(source, target);
@@ -729,9 +729,9 @@ namespace Inventory
             }
 
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
-            if(null != ((PlayerMovement)localPlayer).b())
+            if(null != ((PlayerMovement)localPlayer).GetTransform())
             {
-                this.SetAnchorPosition(((PlayerMovement)localPlayer).b().position);
+                this.SetAnchorPosition(((PlayerMovement)localPlayer).GetTransform().position);
             }
 
             PlayRoomController playRoom = UIControllerProvider.GetPlayRoomController();
@@ -1624,10 +1624,10 @@ namespace Inventory
                 if (Game.Instance.NetworkState == LANRAREL.NetworkState.Offline || ChartSession.GetInstance().IsLocal())
                 {
                     GameData gameData = GameData.GetLocal();
-                    if (gameData != null && this.lastComboCount == gameData.GetJudgeCounts()[3] && LocalPlayer.GetInstance() != null && ((Player)LocalPlayer.GetInstance()).c() != null)
+                    if (gameData != null && this.lastComboCount == gameData.GetJudgeCounts()[3] && LocalPlayer.GetInstance() != null && ((Player)LocalPlayer.GetInstance()).GetAvatar() != null)
                     {
                         UnityEngine.Debug.LogError("AllComboJudge: Confirmed AllCombo");
-                        Game.StartCoroutineInWorld(LocalPlayer.GetInstance().a(PlayerGfxType.AllCombo, 5f));
+                        Game.StartCoroutineInWorld(LocalPlayer.GetInstance().AddGfxFor(PlayerGfxType.AllCombo, 5f));
                         // The early return keeps lastComboCount unchanged when the effect is
                         // played.
                         return;

@@ -73,7 +73,7 @@ namespace Inventory
 		/// </summary>
 		private void OnWebTouchRewardNotify(WebTouchRewardNotify notify)
 		{
-			if (notify.roleid == ((Player)LocalPlayer.GetInstance()).d())
+			if (notify.roleid == ((Player)LocalPlayer.GetInstance()).GetRoleId())
 			{
 				this.award.status = ItemData.AwardStatus.c;
 				base.SetEnabled(true);

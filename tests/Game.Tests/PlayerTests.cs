@@ -204,7 +204,7 @@ namespace Tests
             Assert.Equal(new[] { 101, 201, 202, 204 }, Offered(actions));
 
             // Wearing the piece lifts the restriction.
-            me.NN().PutItemById(3001);
+            me.GetCharacter().PutItemById(3001);
             Assert.Equal(new[] { 101, 103, 201, 202, 205 }, Offered(actions));
             Frames(10);
         }
@@ -214,7 +214,7 @@ namespace Tests
         {
             LoadActions();
             LocalPlayer me = new LocalPlayer("me", Gender.Female);
-            me.a(5L);
+            me.SetRoleId(5L);
             NonDanceActionManager actions = Actions();
             NonDanceActionSingleTemplate wave = (NonDanceActionSingleTemplate)Template.GetValue(101);
 
@@ -227,16 +227,16 @@ namespace Tests
 
             // An instant action holds the player and refuses another until its phases have run.
             Assert.True(actions.TryApplyAction(101, 0, 5L, 0L, false));
-            Assert.Equal(101, me.W().A());
+            Assert.Equal(101, me.GetAction().GetActionId());
             Assert.False(actions.TryStartAction(wave, out string message));
             Assert.Equal("other action", message);
 
             // Another player's action runs its phases on his ticks, then leaves him free.
             ElsePlayer other = new ElsePlayer("other", Gender.Male);
-            other.a(101, 0, null, false);
-            Assert.True(other.M());
+            other.StartAction(101, 0, null, false);
+            Assert.True(other.IsActingOrPending());
             for (int i = 1; i <= 4 && other.IsActing(); i++) other.Tick(i);
-            Assert.False(other.M());
+            Assert.False(other.IsActingOrPending());
             Frames(10);
         }
     }

@@ -90,8 +90,8 @@ namespace Tests
             Assert.False(Shown("MBRootLogin/dialog_login"));
             LocalPlayer me = LocalPlayer.GetInstance();
             Assert.Equal("Yui Sky", me.GetPlayerName());
-            Assert.Equal(Metadata.Gender.Female, me.uu());
-            Assert.Equal(3103, me.NN().GetSlot(3).ID);
+            Assert.Equal(Metadata.Gender.Female, me.GetGender());
+            Assert.Equal(3103, me.GetCharacter().GetSlot(3).ID);
 
             // The hall's character is the role's own, dressed in its worn items, as after a creation.
             CharacterDisplay hall = UIControllerProvider.GetWaitHallController().GetCharacter();

@@ -30,7 +30,7 @@ namespace Tests
         [Fact]
         public void ChatLinesNameTheWhisperToThePlayerAndDecodeTheCoupleHorn()
         {
-            new LocalPlayer("me", Gender.Female).a(42L);
+            new LocalPlayer("me", Gender.Female).SetRoleId(42L);
             ChatRoomController chat = new ChatRoomController("UIChatController");
             UIControllerManager.AddUIController(chat);
             global::Game.StartCoroutine(chat.Load());

@@ -129,7 +129,7 @@ namespace Tests
 
         private static long Me
         {
-            get { return LocalPlayer.GetInstance().d(); }
+            get { return LocalPlayer.GetInstance().GetRoleId(); }
         }
 
         public override void Dispose()
@@ -238,12 +238,12 @@ namespace Tests
             BobsRoom("");
             EnterHall("ann");
             Click(Hall + "Button_random");
-            Until(() => LocalPlayer.GetInstance().c() != null && LocalPlayer.GetInstance().c().activeInHierarchy);
+            Until(() => LocalPlayer.GetInstance().GetAvatar() != null && LocalPlayer.GetInstance().GetAvatar().activeInHierarchy);
             Assert.NotNull(bob.Last<PlayerStopMoveNotify>(n => n.info.roleid == Me));
             ElsePlayer other = (ElsePlayer)PlayerManager.GetInstance().b(900);
-            Until(() => other.c() != null && other.c().activeInHierarchy);
+            Until(() => other.GetAvatar() != null && other.GetAvatar().activeInHierarchy);
 
-            GameObject me = LocalPlayer.GetInstance().c();
+            GameObject me = LocalPlayer.GetInstance().GetAvatar();
             Vector3 start = me.transform.position;
             GameObject stick = Find(Room + "dialog_joystick/subdialog_joyStick/Button_joyStick");
             Vector3 centre = NGUITools.FindCameraForLayer(stick.layer).WorldToScreenPoint(stick.transform.position);
@@ -262,25 +262,25 @@ namespace Tests
             Frames(10);
             Assert.True(Vector3.Distance(start, me.transform.position) > 0.5f);
 
-            Input.mousePosition = MBCameraWaiting.Instance.camera.WorldToScreenPoint(other.c().transform.position);
+            Input.mousePosition = MBCameraWaiting.Instance.camera.WorldToScreenPoint(other.GetAvatar().transform.position);
             Input.Press(KeyCode.Mouse0);
             Input.Release(KeyCode.Mouse0);
             Frames(2);
             Assert.Same(other, LocalPlayer.GetInstance().GetSelectedPlayer());
             // The selection's art is downloaded and shown on him.
-            Until(() => other.c().transform.Find("PlayerSelected(Clone)") != null);
+            Until(() => other.GetAvatar().transform.Find("PlayerSelected(Clone)") != null);
 
             bob.Send(new PlayerMove { info = new LANRAREL.Rpcdata.PlayerMoveInfo { move_mode = 1, x = 5f, z = 5f } });
-            Until(() => Vector3.Distance(other.c().transform.position, new Vector3(5f, 0f, 5f)) < 0.6f);
+            Until(() => Vector3.Distance(other.GetAvatar().transform.position, new Vector3(5f, 0f, 5f)) < 0.6f);
 
             bob.Send(new RoomAction { actionid = 8201 });
-            Until(() => other.IsActing() && other.W().A() == 8201);
+            Until(() => other.IsActing() && other.GetAction().GetActionId() == 8201);
             Until(() => !other.IsActing());
             bob.Send(new RoomAction { actiontype = 3, actionid = 8203, targetroleid = Me });
-            Until(() => other.IsActing() && other.W().A() == 8203 && other.W().y() == LocalPlayer.GetInstance());
+            Until(() => other.IsActing() && other.GetAction().GetActionId() == 8203 && other.GetAction().GetTarget() == LocalPlayer.GetInstance());
 
             bob.Send(new RoomLeave());
-            Until(() => PlayerManager.GetInstance().b(900) == null && other.c() == null && RoleRoster.Instance().b(900) == null);
+            Until(() => PlayerManager.GetInstance().b(900) == null && other.GetAvatar() == null && RoleRoster.Instance().b(900) == null);
         }
     }
 }

@@ -5,84 +5,84 @@ namespace App.Avatars
 	using UnityEngine;
 
 	/// <summary>
-	/// A non-dance action that a player runs, made from its template by the factories a(...). Its phase
-	/// is gfe: One the start is asked, Three the prepare clip plays, Two the stand is asked, Four the
+	/// A non-dance action that a player runs, made from its template by the factories Create(...). Its phase
+	/// is phase: One the start is asked, Three the prepare clip plays, Two the stand is asked, Four the
 	/// action stands (a persisting or moving action holds there until it is stopped), Zero it rests,
 	/// Seven the end is asked, Five the end clip plays, Six it is over (or its template was not valid).
-	/// The owner calls m() every tick, which takes each asked phase on; the subclasses play the clips.
+	/// The owner calls Tick() every tick, which takes each asked phase on; the subclasses play the clips.
 	/// </summary>
 	public abstract class ActionState
 	{
-		protected ActionStateKind gfb;
+		protected ActionStateKind kind;
 
 		/// <summary>
 		/// The player who runs the action, and the one it is aimed at (null when none).
 		/// </summary>
-		protected Player gfc;
-		protected Player gfd;
+		protected Player owner;
+		protected Player target;
 
-		protected Magnitude gfe;
+		protected Magnitude phase;
 
 		/// <summary>
-		/// gff: the owner is held in place while the action plays (every kind but the moving ones).
-		/// gfg: a stop was asked. gfq: a clip with a timer is playing.
+		/// holdsOwner: the owner is held in place while the action plays (every kind but the moving ones).
+		/// stopAsked: a stop was asked. timerRunning: a clip with a timer is playing.
 		/// </summary>
-		protected bool gff;
-		protected bool gfg;
-		protected bool gfq;
+		protected bool holdsOwner;
+		protected bool stopAsked;
+		protected bool timerRunning;
 
 		/// <summary>
 		/// The clips of the prepare, stand, move and end phases, then their effects.
 		/// </summary>
-		protected string gfh;
-		protected string gfi;
-		protected string gfj;
-		protected string gfk;
-		protected string gfl;
-		protected string gfm;
-		protected string gfn;
-		protected string gfo;
+		protected string prepareClip;
+		protected string standClip;
+		protected string moveClip;
+		protected string endClip;
+		protected string prepareGfx;
+		protected string standGfx;
+		protected string moveGfx;
+		protected string endGfx;
 
 		/// <summary>
 		/// The faces shown with the prepare and the end clips.
 		/// </summary>
-		protected string gfw;
-		protected string gfy;
+		protected string prepareFace;
+		protected string endFace;
 
-		protected float gfp;
+		protected float moveSpeed;
 
-		protected Metadata.BipRoationType gfr;
+		protected Metadata.BipRoationType bipRotation;
 
 		private int actionId;
 
 		protected ActionState(Player owner, Player target)
 		{
-			this.gfc = owner;
-			this.gfd = target;
-			this.gfb = ActionStateKind.a;
-			this.gfe = Magnitude.Zero;
-			this.gfr = Metadata.BipRoationType.None;
+			this.owner = owner;
+			this.target = target;
+			this.kind = ActionStateKind.a;
+			this.phase = Magnitude.Zero;
+			this.bipRotation = Metadata.BipRoationType.None;
 		}
 
-		public static ActionState a(Player owner, ActionStateKind kind, Metadata.NonDanceActionSingleTemplate template, Player target)
+		public static ActionState Create(Player owner, ActionStateKind kind, Metadata.NonDanceActionSingleTemplate template, Player target)
 		{
-			return ActionState.a(new SimpleActionState(owner, template, target), kind);
+			return ActionState.ApplyKind(new SimpleActionState(owner, template, target), kind);
 		}
 
-		public static ActionState a(Player owner, ActionStateKind kind, Metadata.NonDanceActionInteractiveTemplate template, Player target, bool paired)
+		public static ActionState Create(Player owner, ActionStateKind kind, Metadata.NonDanceActionInteractiveTemplate template, Player target, bool paired)
 		{
-			return ActionState.a(new InteractiveActionState(owner, template, target, paired), kind);
+			return ActionState.ApplyKind(new InteractiveActionState(owner, template, target, paired), kind);
 		}
 
 		/// <summary>
 		/// A state whose template was valid takes its kind; a moving action leaves its owner free to walk.
 		/// </summary>
-		private static ActionState a(ActionState state, ActionStateKind kind)
+		private static ActionState ApplyKind(ActionState state, ActionStateKind kind)
 		{
-			if (state.gfe != Magnitude.Six)
+			if (state.phase != Magnitude.Six)
 			{
-				state.gfb = kind;
-				state.gff = !state.q();
+				state.kind = kind;
+				state.holdsOwner = !state.IsMoving();
 			}
 			return state;
 		}
@@ -100,11 +100,11 @@ namespace App.Avatars
 		/// </summary>
 		protected virtual void Finish()
 		{
-			if (this.gfc.W() == this)
+			if (this.owner.GetAction() == this)
 			{
-				this.gfc.StopAction(false, false);
+				this.owner.StopAction(false, false);
 			}
-			if (this.gfc is LocalPlayer)
+			if (this.owner is LocalPlayer)
 			{
 				NonDanceActionManager.SendRoomActionEnd(0);
 			}
@@ -113,47 +113,47 @@ namespace App.Avatars
 		/// <summary>
 		/// Takes the action's template id and asks for the start.
 		/// </summary>
-		protected void a(int id)
+		protected void Begin(int id)
 		{
 			this.actionId = id;
-			this.gfe = Magnitude.One;
+			this.phase = Magnitude.One;
 		}
 
-		public int A()
+		public int GetActionId()
 		{
 			return this.actionId;
 		}
 
-		public Player x()
+		public Player GetOwner()
 		{
-			return this.gfc;
+			return this.owner;
 		}
 
-		public Player y()
+		public Player GetTarget()
 		{
-			return this.gfd;
+			return this.target;
 		}
 
 		/// <summary>
 		/// Whether the action moves its owner along (the moving kinds).
 		/// </summary>
-		public bool q()
+		public bool IsMoving()
 		{
-			return this.gfb == ActionStateKind.d || this.gfb == ActionStateKind.g;
+			return this.kind == ActionStateKind.d || this.kind == ActionStateKind.g;
 		}
 
 		/// <summary>
 		/// How the owner's body turns while it walks in the action.
 		/// </summary>
-		public Metadata.BipRoationType r()
+		public Metadata.BipRoationType GetBipRotation()
 		{
-			return this.gfr;
+			return this.bipRotation;
 		}
 
 		/// <summary>
 		/// The phase a stand leaves the action in.
 		/// </summary>
-		protected Magnitude i()
+		protected Magnitude StandPhase()
 		{
 			return Magnitude.Four;
 		}
@@ -161,9 +161,9 @@ namespace App.Avatars
 		/// <summary>
 		/// The phase after the prepare clip: an instant action ends, the others stand.
 		/// </summary>
-		protected Magnitude j()
+		protected Magnitude PhaseAfterPrepare()
 		{
-			if (this.gfb == ActionStateKind.b || this.gfb == ActionStateKind.e)
+			if (this.kind == ActionStateKind.b || this.kind == ActionStateKind.e)
 			{
 				return Magnitude.Seven;
 			}
@@ -173,7 +173,7 @@ namespace App.Avatars
 		/// <summary>
 		/// The phase a finished action is left in.
 		/// </summary>
-		protected Magnitude k()
+		protected Magnitude FinishedPhase()
 		{
 			return Magnitude.Six;
 		}
@@ -181,23 +181,23 @@ namespace App.Avatars
 		/// <summary>
 		/// Whether the action has a stand or move clip to hold; one without rests until it is stopped.
 		/// </summary>
-		protected bool n()
+		protected bool HasHoldClip()
 		{
-			return !string.IsNullOrEmpty(this.gfi) || !string.IsNullOrEmpty(this.gfj);
+			return !string.IsNullOrEmpty(this.standClip) || !string.IsNullOrEmpty(this.moveClip);
 		}
 
 		/// <summary>
 		/// Takes the action's effects off the owner; a running timer no longer counts.
 		/// </summary>
-		protected void s()
+		protected void RemoveEffects()
 		{
-			this.gfq = false;
-			string[] effects = new string[] { this.gfl, this.gfm, this.gfn, this.gfo };
+			this.timerRunning = false;
+			string[] effects = new string[] { this.prepareGfx, this.standGfx, this.moveGfx, this.endGfx };
 			for (int index = 0; index < effects.Length; index++)
 			{
 				if (!ExtendedString.IsNullOrEmpty(effects[index]))
 				{
-					this.gfc.e(effects[index]);
+					this.owner.HideGfx(effects[index]);
 				}
 			}
 		}
@@ -205,9 +205,9 @@ namespace App.Avatars
 		/// <summary>
 		/// Finishes the action once.
 		/// </summary>
-		protected void t()
+		protected void FinishOnce()
 		{
-			if (this.gfe != this.k())
+			if (this.phase != this.FinishedPhase())
 			{
 				this.Finish();
 			}
@@ -216,7 +216,7 @@ namespace App.Avatars
 		/// <summary>
 		/// Waits the seconds, then hands the state to the callback.
 		/// </summary>
-		protected IEnumerator a(float seconds, Action<ActionState> callback)
+		protected IEnumerator WaitThen(float seconds, Action<ActionState> callback)
 		{
 			yield return new WaitForSeconds(seconds);
 			callback(this);
@@ -225,13 +225,13 @@ namespace App.Avatars
 		/// <summary>
 		/// Called by the owner every tick: starts, stands or ends the action when that phase was asked.
 		/// </summary>
-		public void m()
+		public void Tick()
 		{
-			switch (this.gfe)
+			switch (this.phase)
 			{
 			case Magnitude.One:
 				this.LoadAssets();
-				this.gfe = Magnitude.Three;
+				this.phase = Magnitude.Three;
 				this.PlayPrepare();
 				break;
 			case Magnitude.Two:
@@ -239,13 +239,13 @@ namespace App.Avatars
 				break;
 			case Magnitude.Zero:
 			case Magnitude.Four:
-				if (this.gfg)
+				if (this.stopAsked)
 				{
-					this.gfe = Magnitude.Seven;
+					this.phase = Magnitude.Seven;
 				}
 				break;
 			case Magnitude.Seven:
-				this.gfe = Magnitude.Five;
+				this.phase = Magnitude.Five;
 				this.PlayEnd();
 				break;
 			}

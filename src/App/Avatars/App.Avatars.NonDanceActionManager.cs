@@ -219,7 +219,7 @@ namespace App.Avatars
 			if (this.interactiveTemplates.TryGetValue(command, out array))
 			{
 				int num;
-				if (LocalPlayer.GetInstance().uu() == Metadata.Gender.Male)
+				if (LocalPlayer.GetInstance().GetGender() == Metadata.Gender.Male)
 				{
 					num = 0;
 				}
@@ -229,7 +229,7 @@ namespace App.Avatars
 				}
 				if (LocalPlayer.GetInstance().GetSelectedPlayer() != null)
 				{
-					if (LocalPlayer.GetInstance().GetSelectedPlayer().uu() == Metadata.Gender.Female)
+					if (LocalPlayer.GetInstance().GetSelectedPlayer().GetGender() == Metadata.Gender.Female)
 					{
 						num += 2;
 					}
@@ -277,7 +277,7 @@ namespace App.Avatars
 				roomAction.actionnum = 1;
 				if (LocalPlayer.GetInstance().GetSelectedPlayer() != null)
 				{
-					roomAction.targetroleid = LocalPlayer.GetInstance().GetSelectedPlayer().d();
+					roomAction.targetroleid = LocalPlayer.GetInstance().GetSelectedPlayer().GetRoleId();
 				}
 				CommandSender.Send(roomAction);
 			}
@@ -319,7 +319,7 @@ namespace App.Avatars
 			obj.actionid = template.id;
 			// CheckInteractiveAction has already rejected a missing selection, so
 			// GetSelectedPlayer is non-null here.
-			obj.targetroleid = LocalPlayer.GetInstance().GetSelectedPlayer().d();
+			obj.targetroleid = LocalPlayer.GetInstance().GetSelectedPlayer().GetRoleId();
 			obj.actionnum = 1;
 			CommandSender.Send(obj);
 			Logger.Info("RoomAction Send!!! actiontype: {0}, actionid: {1}, targetroleid: {2}", new object[]
@@ -333,11 +333,11 @@ namespace App.Avatars
 		private bool CheckSingleAction(Metadata.NonDanceActionSingleTemplate template, out string message)
 		{
 			LocalPlayer q = LocalPlayer.GetInstance();
-			// A blocking state is reported as a download in progress when N() is true, and as
+			// A blocking state is reported as a download in progress when IsPending() is true, and as
 			// another running action otherwise.
-			if (q.M())
+			if (q.IsActingOrPending())
 			{
-				if (q.N())
+				if (q.IsPending())
 				{
 					message = this.messageConfig.error_downloading;
 				}
@@ -347,7 +347,7 @@ namespace App.Avatars
 				}
 				return false;
 			}
-			if (template.initiator_gender != Metadata.Gender.Both && template.initiator_gender != LocalPlayer.GetInstance().uu())
+			if (template.initiator_gender != Metadata.Gender.Both && template.initiator_gender != LocalPlayer.GetInstance().GetGender())
 			{
 				message = this.messageConfig.error_wrong_gender;
 				return false;
@@ -359,7 +359,7 @@ namespace App.Avatars
 		private bool CheckInteractiveAction(Metadata.NonDanceActionInteractiveTemplate template, out string message)
 		{
 			LocalPlayer q = LocalPlayer.GetInstance();
-			if (q.M())
+			if (q.IsActingOrPending())
 			{
 				message = this.messageConfig.error_stop_other_action;
 				return false;
@@ -369,7 +369,7 @@ namespace App.Avatars
 				message = this.messageConfig.error_no_selected_player;
 				return false;
 			}
-			if (LocalPlayer.GetInstance().GetSelectedPlayer().K())
+			if (LocalPlayer.GetInstance().GetSelectedPlayer().IsInMarket())
 			{
 				message = this.messageConfig.error_in_mall;
 				return false;
@@ -415,42 +415,42 @@ namespace App.Avatars
 		/// </summary>
 		public void ApplySingleAnimations(Metadata.NonDanceActionSingleTemplate template, Player player)
 		{
-			if (player.uu() == Metadata.Gender.Male)
+			if (player.GetGender() == Metadata.Gender.Male)
 			{
 				if (!ExtendedString.IsNullOrEmpty(template.prepare_action_boy))
 				{
-					player.h(template.prepare_action_boy);
+					player.LoadClip(template.prepare_action_boy);
 				}
 				if (!ExtendedString.IsNullOrEmpty(template.stand_action_boy))
 				{
-					player.h(template.stand_action_boy);
+					player.LoadClip(template.stand_action_boy);
 				}
 				if (!ExtendedString.IsNullOrEmpty(template.move_action_boy))
 				{
-					player.h(template.move_action_boy);
+					player.LoadClip(template.move_action_boy);
 				}
 				if (!ExtendedString.IsNullOrEmpty(template.end_action_boy))
 				{
-					player.h(template.end_action_boy);
+					player.LoadClip(template.end_action_boy);
 				}
 			}
 			else
 			{
 				if (!ExtendedString.IsNullOrEmpty(template.prepare_action_girl))
 				{
-					player.h(template.prepare_action_girl);
+					player.LoadClip(template.prepare_action_girl);
 				}
 				if (!ExtendedString.IsNullOrEmpty(template.stand_action_girl))
 				{
-					player.h(template.stand_action_girl);
+					player.LoadClip(template.stand_action_girl);
 				}
 				if (!ExtendedString.IsNullOrEmpty(template.move_action_girl))
 				{
-					player.h(template.move_action_girl);
+					player.LoadClip(template.move_action_girl);
 				}
 				if (!ExtendedString.IsNullOrEmpty(template.end_action_girl))
 				{
-					player.h(template.end_action_girl);
+					player.LoadClip(template.end_action_girl);
 				}
 			}
 		}
@@ -459,35 +459,35 @@ namespace App.Avatars
 		{
 			if (!ExtendedString.IsNullOrEmpty(template.prepare_action_initiator))
 			{
-				initiator.h(template.prepare_action_initiator);
+				initiator.LoadClip(template.prepare_action_initiator);
 			}
 			if (!ExtendedString.IsNullOrEmpty(template.stand_action_initiator))
 			{
-				initiator.h(template.stand_action_initiator);
+				initiator.LoadClip(template.stand_action_initiator);
 			}
 			if (!ExtendedString.IsNullOrEmpty(template.move_action_initiator))
 			{
-				initiator.h(template.move_action_initiator);
+				initiator.LoadClip(template.move_action_initiator);
 			}
 			if (!ExtendedString.IsNullOrEmpty(template.end_action_initiator))
 			{
-				initiator.h(template.end_action_initiator);
+				initiator.LoadClip(template.end_action_initiator);
 			}
 			if (!ExtendedString.IsNullOrEmpty(template.prepare_action_acceptor))
 			{
-				acceptor.h(template.prepare_action_acceptor);
+				acceptor.LoadClip(template.prepare_action_acceptor);
 			}
 			if (!ExtendedString.IsNullOrEmpty(template.stand_action_acceptor))
 			{
-				acceptor.h(template.stand_action_acceptor);
+				acceptor.LoadClip(template.stand_action_acceptor);
 			}
 			if (!ExtendedString.IsNullOrEmpty(template.move_action_acceptor))
 			{
-				acceptor.h(template.move_action_acceptor);
+				acceptor.LoadClip(template.move_action_acceptor);
 			}
 			if (!ExtendedString.IsNullOrEmpty(template.end_action_acceptor))
 			{
-				acceptor.h(template.end_action_acceptor);
+				acceptor.LoadClip(template.end_action_acceptor);
 			}
 		}
 
@@ -508,11 +508,11 @@ namespace App.Avatars
 			switch (nonDanceActionSingleTemplate.action_type)
 			{
 			case Metadata.ActionType.Instant:
-				return ActionState.a(owner, ActionStateKind.b, nonDanceActionSingleTemplate, target);
+				return ActionState.Create(owner, ActionStateKind.b, nonDanceActionSingleTemplate, target);
 			case Metadata.ActionType.Persist:
-				return ActionState.a(owner, ActionStateKind.c, nonDanceActionSingleTemplate, target);
+				return ActionState.Create(owner, ActionStateKind.c, nonDanceActionSingleTemplate, target);
 			case Metadata.ActionType.Move:
-				return ActionState.a(owner, ActionStateKind.d, nonDanceActionSingleTemplate, target);
+				return ActionState.Create(owner, ActionStateKind.d, nonDanceActionSingleTemplate, target);
 			}
 			return null;
 		}
@@ -532,11 +532,11 @@ namespace App.Avatars
 			switch (nonDanceActionInteractiveTemplate.action_type)
 			{
 			case Metadata.ActionType.Instant:
-				return ActionState.a(owner, ActionStateKind.e, nonDanceActionInteractiveTemplate, target, paired);
+				return ActionState.Create(owner, ActionStateKind.e, nonDanceActionInteractiveTemplate, target, paired);
 			case Metadata.ActionType.Persist:
-				return ActionState.a(owner, ActionStateKind.f, nonDanceActionInteractiveTemplate, target, paired);
+				return ActionState.Create(owner, ActionStateKind.f, nonDanceActionInteractiveTemplate, target, paired);
 			case Metadata.ActionType.Move:
-				return ActionState.a(owner, ActionStateKind.g, nonDanceActionInteractiveTemplate, target, paired);
+				return ActionState.Create(owner, ActionStateKind.g, nonDanceActionInteractiveTemplate, target, paired);
 			}
 			return null;
 		}
@@ -572,7 +572,7 @@ namespace App.Avatars
 				for (int i = 0; i < equip_id.Length; i++)
 				{
 					int id = equip_id[i];
-					if (q.NN().GetItemById(id) == null)
+					if (q.GetCharacter().GetItemById(id) == null)
 					{
 						return -1;
 					}
@@ -627,7 +627,7 @@ namespace App.Avatars
 				this.restrictCache = new Dictionary<Metadata.Template, int>();
 			}
 			this.restrictCache.Clear();
-			Metadata.Gender gender = LocalPlayer.GetInstance().uu();
+			Metadata.Gender gender = LocalPlayer.GetInstance().GetGender();
 			foreach (Metadata.NonDanceActionSingleTemplate current in this.singleTemplates.Values)
 			{
 				if (current.initiator_gender == Metadata.Gender.Both || current.initiator_gender == gender)
@@ -701,7 +701,7 @@ namespace App.Avatars
 				// For that case the local player tells the server the action has ended, since no
 				// local state is created.
 				bool flag = roomActionType == 1 || roomActionType == 1;
-				if (flag && (player.K() || (target != null && target.K())))
+				if (flag && (player.IsInMarket() || (target != null && target.IsInMarket())))
 				{
 					if (player is LocalPlayer)
 					{
@@ -711,7 +711,7 @@ namespace App.Avatars
 				}
 				else
 				{
-					player.a(actionId, roomActionType, target, isPending);
+					player.StartAction(actionId, roomActionType, target, isPending);
 				}
 				return true;
 			}
@@ -719,7 +719,7 @@ namespace App.Avatars
 		}
 
 		/// <summary>
-		/// Replays queued actions only when both players and their NN() data exist. Entries that
+		/// Replays queued actions only when both players and their GetCharacter() data exist. Entries that
 		/// can't be applied are dropped, because the whole queue is cleared afterwards.
 		/// </summary>
 		public void FlushPendingActions()
@@ -736,12 +736,12 @@ namespace App.Avatars
 					Player player = PlayerManager.GetInstance().b(key);
 					if (player != null)
 					{
-						if (player.NN() != null)
+						if (player.GetCharacter() != null)
 						{
 							Player target = PlayerManager.GetInstance().b(targetId);
 							if (target != null)
 							{
-								if (target.NN() != null)
+								if (target.GetCharacter() != null)
 								{
 									this.TryApplyAction(actionId, (sbyte)roomActionType, key, targetId, true);
 								}
@@ -793,15 +793,15 @@ namespace App.Avatars
 					Player current = enumerator.Current;
 					if (current != null)
 					{
-						ActionState state = current.W();
+						ActionState state = current.GetAction();
 						if (state != null)
 						{
-							Metadata.NonDanceActionInteractiveTemplate nonDanceActionInteractiveTemplate = Metadata.Template.GetValue(state.A()) as Metadata.NonDanceActionInteractiveTemplate;
+							Metadata.NonDanceActionInteractiveTemplate nonDanceActionInteractiveTemplate = Metadata.Template.GetValue(state.GetActionId()) as Metadata.NonDanceActionInteractiveTemplate;
 							if (nonDanceActionInteractiveTemplate != null)
 							{
-								long num = state.x().d();
-								long num2 = state.y().d();
-								this.AddPendingAction(num, num2, state.A(), nonDanceActionInteractiveTemplate.room_action_type);
+								long num = state.GetOwner().GetRoleId();
+								long num2 = state.GetTarget().GetRoleId();
+								this.AddPendingAction(num, num2, state.GetActionId(), nonDanceActionInteractiveTemplate.room_action_type);
 							}
 						}
 					}
@@ -843,11 +843,11 @@ namespace App.Avatars
 		/// </summary>
 		public Metadata.NonDanceActionInteractiveTemplate FindInteractiveForEquip()
 		{
-			if (LocalPlayer.GetInstance().NN() == null)
+			if (LocalPlayer.GetInstance().GetCharacter() == null)
 			{
 				return null;
 			}
-			ItemDisplay itemDisplay = LocalPlayer.GetInstance().NN().GetSlot(56);
+			ItemDisplay itemDisplay = LocalPlayer.GetInstance().GetCharacter().GetSlot(56);
 			if (itemDisplay == null)
 			{
 				return null;

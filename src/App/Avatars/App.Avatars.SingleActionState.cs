@@ -15,67 +15,67 @@ namespace App.Avatars
 			this.template = (actionTemplate as Metadata.NonDanceActionSingleTemplate);
 			if (this.template == null)
 			{
-				this.gfe = Magnitude.Six;
-				this.gfb = ActionStateKind.a;
+				this.phase = Magnitude.Six;
+				this.kind = ActionStateKind.a;
 				return;
 			}
-			if (this.gfc.vv())
+			if (this.owner.IsMale())
 			{
-				this.gfh = this.template.prepare_action_boy;
-				this.gfi = this.template.stand_action_boy;
-				this.gfj = this.template.move_action_boy;
-				this.gfk = this.template.end_action_boy;
-				this.gfl = this.template.prepare_gfx_boy;
-				this.gfm = this.template.stand_gfx_boy;
-				this.gfn = this.template.move_gfx_boy;
-				this.gfo = this.template.end_gfx_boy;
+				this.prepareClip = this.template.prepare_action_boy;
+				this.standClip = this.template.stand_action_boy;
+				this.moveClip = this.template.move_action_boy;
+				this.endClip = this.template.end_action_boy;
+				this.prepareGfx = this.template.prepare_gfx_boy;
+				this.standGfx = this.template.stand_gfx_boy;
+				this.moveGfx = this.template.move_gfx_boy;
+				this.endGfx = this.template.end_gfx_boy;
 			}
 			else
 			{
-				this.gfh = this.template.prepare_action_girl;
-				this.gfi = this.template.stand_action_girl;
-				this.gfj = this.template.move_action_girl;
-				this.gfk = this.template.end_action_girl;
-				this.gfl = this.template.prepare_gfx_girl;
-				this.gfm = this.template.stand_gfx_girl;
-				this.gfn = this.template.move_gfx_girl;
-				this.gfo = this.template.end_gfx_girl;
+				this.prepareClip = this.template.prepare_action_girl;
+				this.standClip = this.template.stand_action_girl;
+				this.moveClip = this.template.move_action_girl;
+				this.endClip = this.template.end_action_girl;
+				this.prepareGfx = this.template.prepare_gfx_girl;
+				this.standGfx = this.template.stand_gfx_girl;
+				this.moveGfx = this.template.move_gfx_girl;
+				this.endGfx = this.template.end_gfx_girl;
 			}
-			this.gfw = this.template.prepare_face_expression;
-			this.gfy = this.template.end_face_expression;
-			this.gfp = this.template.move_speed;
-			this.gfe = Magnitude.Zero;
-			base.a(this.template.id);
+			this.prepareFace = this.template.prepare_face_expression;
+			this.endFace = this.template.end_face_expression;
+			this.moveSpeed = this.template.move_speed;
+			this.phase = Magnitude.Zero;
+			base.Begin(this.template.id);
 		}
 
 		protected override void PlayPrepare()
 		{
-			if (string.IsNullOrEmpty(this.gfh))
+			if (string.IsNullOrEmpty(this.prepareClip))
 			{
-				this.gfe = this.j();
+				this.phase = this.PhaseAfterPrepare();
 				return;
 			}
 			// Checking the AnimationState for null covers clips that failed to load. In that case
 			// the phase is skipped, the same as an empty clip name.
-			AnimationState animationState = this.gfc.a(this.gfh, 1f);
-			this.gfc.b(this.gfw);
+			AnimationState animationState = this.owner.PlayClipOnce(this.prepareClip, 1f);
+			this.owner.PlayFace(this.prepareFace);
 			if (animationState == null)
 			{
-				this.gfe = this.j();
+				this.phase = this.PhaseAfterPrepare();
 				return;
 			}
-			if (!ExtendedString.IsNullOrEmpty(this.gfl))
+			if (!ExtendedString.IsNullOrEmpty(this.prepareGfx))
 			{
-				this.gfc.d(this.gfl);
+				this.owner.ShowGfx(this.prepareGfx);
 			}
-			this.gfq = true;
+			this.timerRunning = true;
 			// Moves on only if the state is still in prepare (Three) when the clip finishes, so an
 			// interrupted action isn't advanced by an old timer.
-			Game.StartCoroutineInWorld(this.a(animationState.length, delegate(ActionState obj)
+			Game.StartCoroutineInWorld(this.WaitThen(animationState.length, delegate(ActionState obj)
 			{
-				if (this.gfe == Magnitude.Three)
+				if (this.phase == Magnitude.Three)
 				{
-					this.gfe = this.j();
+					this.phase = this.PhaseAfterPrepare();
 				}
 			}));
 		}
@@ -86,72 +86,72 @@ namespace App.Avatars
 		/// </summary>
 		protected override void PlayEnd()
 		{
-			if (!ExtendedString.IsNullOrEmpty(this.gfm))
+			if (!ExtendedString.IsNullOrEmpty(this.standGfx))
 			{
-				this.gfc.e(this.gfm);
+				this.owner.HideGfx(this.standGfx);
 			}
-			if (!ExtendedString.IsNullOrEmpty(this.gfn))
+			if (!ExtendedString.IsNullOrEmpty(this.moveGfx))
 			{
-				this.gfc.e(this.gfn);
+				this.owner.HideGfx(this.moveGfx);
 			}
-			if (string.IsNullOrEmpty(this.gfk))
+			if (string.IsNullOrEmpty(this.endClip))
 			{
-				this.t();
+				this.FinishOnce();
 				return;
 			}
-			if (this.gff)
+			if (this.holdsOwner)
 			{
-				this.gfc.d(true);
+				this.owner.SetHeld(true);
 			}
-			AnimationState animationState = this.gfc.a(this.gfk, 1f);
-			this.gfc.b(this.gfy);
+			AnimationState animationState = this.owner.PlayClipOnce(this.endClip, 1f);
+			this.owner.PlayFace(this.endFace);
 			if (animationState == null)
 			{
-				this.t();
+				this.FinishOnce();
 				return;
 			}
-			if (!ExtendedString.IsNullOrEmpty(this.gfo))
+			if (!ExtendedString.IsNullOrEmpty(this.endGfx))
 			{
-				this.gfc.d(this.gfo);
+				this.owner.ShowGfx(this.endGfx);
 			}
-			this.gfq = true;
+			this.timerRunning = true;
 			// Finishes only if the state is still in the end phase (Five) when the timer fires.
-			Game.StartCoroutineInWorld(this.a(animationState.length, delegate(ActionState obj)
+			Game.StartCoroutineInWorld(this.WaitThen(animationState.length, delegate(ActionState obj)
 			{
-				if (this.gfe == Magnitude.Five)
+				if (this.phase == Magnitude.Five)
 				{
-					this.t();
+					this.FinishOnce();
 				}
 			}));
 		}
 
 		protected override void Finish()
 		{
-			// Finish dereferences gfc unconditionally, so the owner must be set.
-			Logger.Assert(this.gfc != null);
-			this.s();
-			this.gfc.d(false);
-			this.gfe = this.k();
-			this.gfb = ActionStateKind.a;
-			this.gfc.O();
-			this.gfc.TT();
+			// Finish dereferences owner unconditionally, so the owner must be set.
+			Logger.Assert(this.owner != null);
+			this.RemoveEffects();
+			this.owner.SetHeld(false);
+			this.phase = this.FinishedPhase();
+			this.kind = ActionStateKind.a;
+			this.owner.StopFace();
+			this.owner.PlayIdle();
 			base.Finish();
 		}
 
 		protected override void Stand()
 		{
-			if (!this.n())
+			if (!this.HasHoldClip())
 			{
-				this.gfe = Magnitude.Zero;
+				this.phase = Magnitude.Zero;
 				return;
 			}
-			this.gfg = false;
-			if (this.gff)
+			this.stopAsked = false;
+			if (this.holdsOwner)
 			{
-				this.gfc.d(true);
+				this.owner.SetHeld(true);
 			}
-			this.gfq = false;
-			this.gfe = this.i();
+			this.timerRunning = false;
+			this.phase = this.StandPhase();
 		}
 
 		/// <summary>
@@ -160,27 +160,27 @@ namespace App.Avatars
 		/// </summary>
 		protected override void LoadAssets()
 		{
-			if (!ExtendedString.IsNullOrEmpty(this.gfh))
+			if (!ExtendedString.IsNullOrEmpty(this.prepareClip))
 			{
-				this.gfc.h(this.gfh);
-				AnimationGfxMapper.GetInstance().ApplyGfx(this.gfc, this.gfh);
-				Player.a(this.gfl, this.template.gfx_path);
+				this.owner.LoadClip(this.prepareClip);
+				AnimationGfxMapper.GetInstance().ApplyGfx(this.owner, this.prepareClip);
+				Player.DownloadGfx(this.prepareGfx, this.template.gfx_path);
 			}
-			if (!ExtendedString.IsNullOrEmpty(this.gfi))
+			if (!ExtendedString.IsNullOrEmpty(this.standClip))
 			{
-				this.gfc.h(this.gfi);
-				Player.a(this.gfm, this.template.gfx_path);
+				this.owner.LoadClip(this.standClip);
+				Player.DownloadGfx(this.standGfx, this.template.gfx_path);
 			}
-			if (!ExtendedString.IsNullOrEmpty(this.gfj))
+			if (!ExtendedString.IsNullOrEmpty(this.moveClip))
 			{
-				this.gfc.h(this.gfj);
-				Player.a(this.gfn, this.template.gfx_path);
+				this.owner.LoadClip(this.moveClip);
+				Player.DownloadGfx(this.moveGfx, this.template.gfx_path);
 			}
-			if (!ExtendedString.IsNullOrEmpty(this.gfk))
+			if (!ExtendedString.IsNullOrEmpty(this.endClip))
 			{
-				this.gfc.h(this.gfk);
-				AnimationGfxMapper.GetInstance().ApplyGfx(this.gfc, this.gfk);
-				Player.a(this.gfo, this.template.gfx_path);
+				this.owner.LoadClip(this.endClip);
+				AnimationGfxMapper.GetInstance().ApplyGfx(this.owner, this.endClip);
+				Player.DownloadGfx(this.endGfx, this.template.gfx_path);
 			}
 		}
 	}

@@ -32,7 +32,7 @@ namespace App.Avatars
         static Sequencer.SequenceStep readyCheck = null;
         static bool IsCharacterReady(object i)
         {
-            return LocalPlayer.GetInstance().NN().AreItemsReady;
+            return LocalPlayer.GetInstance().GetCharacter().AreItemsReady;
         }
 
         static Metadata.Gender currentGender = Metadata.Gender.Both;
@@ -44,7 +44,7 @@ namespace App.Avatars
         {
             if (GameWorld.GetWorldHost().GetWorldType() == Metadata.WorldType.WaitRoom)
             {
-                LocalPlayer.GetInstance().a(false, PlayerVisibility.RoomStep.c);
+                LocalPlayer.GetInstance().SetShownFor(false, PlayerVisibility.RoomStep.c);
             }
         }
 
@@ -68,7 +68,7 @@ namespace App.Avatars
                 fixedCamera.position = savedCameraPosition;
                 fixedCamera.rotation = savedCameraRotation;
 
-                LocalPlayer.GetInstance().a(true, PlayerVisibility.RoomStep.c);
+                LocalPlayer.GetInstance().SetShownFor(true, PlayerVisibility.RoomStep.c);
 
                 if (readyCheck == null)
                 {
@@ -80,9 +80,9 @@ namespace App.Avatars
                 Sequencer.Start(null, null, readyCheck, (_data) =>
                 {
                     // 初始化主角位置和方向，并传送
-                    if (((Player)LocalPlayer.GetInstance()).a(PlayerVisibility.RoomStep.a) && GameWorld.GetWorldHost().GetWorldType() == WorldType.WaitRoom)
+                    if (((Player)LocalPlayer.GetInstance()).IsShownFor(PlayerVisibility.RoomStep.a) && GameWorld.GetWorldHost().GetWorldType() == WorldType.WaitRoom)
                     {
-                        ((Player)LocalPlayer.GetInstance()).a(pos, rot, GameWorld.GetWorldHost().GetWorldType());
+                        ((Player)LocalPlayer.GetInstance()).BuildAvatar(pos, rot, GameWorld.GetWorldHost().GetWorldType());
                     }
                     // Returning true ends the step whether or not the teleport happened, including
                     // when the world changed while waiting.
@@ -173,9 +173,9 @@ namespace App.Avatars
                 Character character = demo.Character;
                 elements = character.LoadInventory(j);
             }
-            else if (LocalPlayer.GetInstance().uu() == gender)
+            else if (LocalPlayer.GetInstance().GetGender() == gender)
             {
-                elements = demo.CloneEquipment(LocalPlayer.GetInstance().NN());
+                elements = demo.CloneEquipment(LocalPlayer.GetInstance().GetCharacter());
             }
             else
             {
@@ -279,11 +279,11 @@ namespace App.Avatars
                 camRot = UnityEngine.Quaternion.Euler(5.202879f, rot.eulerAngles.y + 180 + delta, 0);
             }
 
-            CharacterDisplay demo = AvatarPreview.GetDemo(LocalPlayer.GetInstance().uu());
-            List<ItemDisplay> elements = demo.CloneEquipment(LocalPlayer.GetInstance().NN());
+            CharacterDisplay demo = AvatarPreview.GetDemo(LocalPlayer.GetInstance().GetGender());
+            List<ItemDisplay> elements = demo.CloneEquipment(LocalPlayer.GetInstance().GetCharacter());
             Sequencer.Start(null, null, (context) =>
                 {
-                    return demo.Character.AreItemsReady && LocalPlayer.GetInstance().NN().AreItemsReady;
+                    return demo.Character.AreItemsReady && LocalPlayer.GetInstance().GetCharacter().AreItemsReady;
                 }, (context) =>
                 {
                     // Clones are released before the validity check, so a cancelled show does not

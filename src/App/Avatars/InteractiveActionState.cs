@@ -16,11 +16,11 @@ namespace App.Avatars
 		{
 			this.template = actionTemplate;
 			this.paired = paired;
-			this.gfh = this.template.prepare_action_initiator;
-			this.gfi = this.template.stand_action_initiator;
-			this.gfj = this.template.move_action_initiator;
-			this.gfk = this.template.end_action_initiator;
-			base.a(this.template.id);
+			this.prepareClip = this.template.prepare_action_initiator;
+			this.standClip = this.template.stand_action_initiator;
+			this.moveClip = this.template.move_action_initiator;
+			this.endClip = this.template.end_action_initiator;
+			base.Begin(this.template.id);
 		}
 
 		/// <summary>
@@ -31,70 +31,70 @@ namespace App.Avatars
 		{
 			if (this.paired && !string.IsNullOrEmpty(acceptorClip))
 			{
-				this.gfd.a(acceptorClip, 1f);
+				this.target.PlayClipOnce(acceptorClip, 1f);
 			}
 			if (string.IsNullOrEmpty(initiatorClip))
 			{
 				return null;
 			}
-			return this.gfc.a(initiatorClip, 1f);
+			return this.owner.PlayClipOnce(initiatorClip, 1f);
 		}
 
 		protected override void PlayPrepare()
 		{
-			AnimationState animationState = this.Play(this.gfh, this.template.prepare_action_acceptor);
+			AnimationState animationState = this.Play(this.prepareClip, this.template.prepare_action_acceptor);
 			if (animationState == null)
 			{
-				this.gfe = this.j();
+				this.phase = this.PhaseAfterPrepare();
 				return;
 			}
-			this.gfq = true;
-			Game.StartCoroutineInWorld(this.a(animationState.length, delegate(ActionState obj)
+			this.timerRunning = true;
+			Game.StartCoroutineInWorld(this.WaitThen(animationState.length, delegate(ActionState obj)
 			{
-				if (this.gfe == Magnitude.Three)
+				if (this.phase == Magnitude.Three)
 				{
-					this.gfe = this.j();
+					this.phase = this.PhaseAfterPrepare();
 				}
 			}));
 		}
 
 		protected override void PlayEnd()
 		{
-			if (this.gff)
+			if (this.holdsOwner)
 			{
-				this.gfc.d(true);
+				this.owner.SetHeld(true);
 			}
-			AnimationState animationState = this.Play(this.gfk, this.template.end_action_acceptor);
+			AnimationState animationState = this.Play(this.endClip, this.template.end_action_acceptor);
 			if (animationState == null)
 			{
-				this.t();
+				this.FinishOnce();
 				return;
 			}
-			this.gfq = true;
-			Game.StartCoroutineInWorld(this.a(animationState.length, delegate(ActionState obj)
+			this.timerRunning = true;
+			Game.StartCoroutineInWorld(this.WaitThen(animationState.length, delegate(ActionState obj)
 			{
-				if (this.gfe == Magnitude.Five)
+				if (this.phase == Magnitude.Five)
 				{
-					this.t();
+					this.FinishOnce();
 				}
 			}));
 		}
 
 		protected override void Stand()
 		{
-			if (!this.n())
+			if (!this.HasHoldClip())
 			{
-				this.gfe = Magnitude.Zero;
+				this.phase = Magnitude.Zero;
 				return;
 			}
-			this.gfg = false;
-			if (this.gff)
+			this.stopAsked = false;
+			if (this.holdsOwner)
 			{
-				this.gfc.d(true);
+				this.owner.SetHeld(true);
 			}
-			this.Play(this.q() ? this.gfj : this.gfi, this.q() ? this.template.move_action_acceptor : this.template.stand_action_acceptor);
-			this.gfq = false;
-			this.gfe = this.i();
+			this.Play(this.IsMoving() ? this.moveClip : this.standClip, this.IsMoving() ? this.template.move_action_acceptor : this.template.stand_action_acceptor);
+			this.timerRunning = false;
+			this.phase = this.StandPhase();
 		}
 
 		/// <summary>
@@ -102,14 +102,14 @@ namespace App.Avatars
 		/// </summary>
 		protected override void Finish()
 		{
-			this.s();
-			this.gfc.d(false);
-			this.gfe = this.k();
-			this.gfb = ActionStateKind.a;
-			this.gfc.TT();
+			this.RemoveEffects();
+			this.owner.SetHeld(false);
+			this.phase = this.FinishedPhase();
+			this.kind = ActionStateKind.a;
+			this.owner.PlayIdle();
 			if (this.paired)
 			{
-				this.gfd.TT();
+				this.target.PlayIdle();
 			}
 			base.Finish();
 		}

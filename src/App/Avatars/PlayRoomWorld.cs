@@ -183,7 +183,7 @@ namespace App.Avatars
 				roles.Add(player.roleid);
 			}
 			session.SetRoom(start.scene, mode, session.GetZone());
-			session.SetDance(Metadata.Template.GetValue(start.scene) as Metadata.Scene, roles, roles.Contains(LocalPlayer.GetInstance().d()) ? Response.Retry : Response.Ok);
+			session.SetDance(Metadata.Template.GetValue(start.scene) as Metadata.Scene, roles, roles.Contains(LocalPlayer.GetInstance().GetRoleId()) ? Response.Retry : Response.Ok);
 			global::Inventory.ChartSession.GetInstance().Begin(global::Inventory.Loop.Once, mode);
 			countdown = 0;
 			// A member still on the last dance's score list leaves its play room for the new one.

@@ -22,31 +22,31 @@ namespace App.Avatars
 		/// Move state: the low nibble is the movement (1 destination, 2 direction, 3 stop, 4 snap),
 		/// the high nibble holds flags such as the jump bit 16.
 		/// </summary>
-		protected byte gtv;
+		protected byte moveMode;
 
 		/// <summary>
 		/// The running non-dance action, or null.
 		/// </summary>
-		protected ActionState grw;
+		protected ActionState action;
 
 		/// <summary>
 		/// Set while an action waits for its resources to download.
 		/// </summary>
-		protected bool grt;
+		protected bool isPending;
 
-		protected Character gtq;
+		protected Character character;
 
-		protected Metadata.Gender gtd;
+		protected Metadata.Gender gender;
 
 		/// <summary>
 		/// Set while a jump is in progress.
 		/// </summary>
-		protected bool gtu;
+		protected bool jumpInProgress;
 
 		/// <summary>
 		/// The destination; GameConstants.hme while there is none.
 		/// </summary>
-		protected Vector3 gtx = GameConstants.hme;
+		protected Vector3 destination = GameConstants.hme;
 
 		private string key;
 
@@ -90,14 +90,14 @@ namespace App.Avatars
 		protected Player(string pKey, Metadata.Gender pGender, Response pKind)
 		{
 			this.key = pKey;
-			this.gtd = pGender;
+			this.gender = pGender;
 			this.kind = pKind;
-			this.gtq = new Character(pGender);
+			this.character = new Character(pGender);
 		}
 
-		public override GameObject c()
+		public override GameObject GetAvatar()
 		{
-			return (this.gtq == null) ? null : this.gtq.Model;
+			return (this.character == null) ? null : this.character.Model;
 		}
 
 		/// <summary>
@@ -126,10 +126,10 @@ namespace App.Avatars
 		public virtual void ResetState()
 		{
 			this.StopAction(false, false);
-			this.grt = false;
-			this.gtu = false;
-			this.gtv = 0;
-			this.gtx = GameConstants.hme;
+			this.isPending = false;
+			this.jumpInProgress = false;
+			this.moveMode = 0;
+			this.destination = GameConstants.hme;
 			this.reportedPosition = GameConstants.hme;
 		}
 
@@ -143,12 +143,12 @@ namespace App.Avatars
 			this.walkingSpeed = value1;
 		}
 
-		public long d()
+		public long GetRoleId()
 		{
 			return this.roleId;
 		}
 
-		public void a(long pRoleId)
+		public void SetRoleId(long pRoleId)
 		{
 			this.roleId = pRoleId;
 		}
@@ -156,51 +156,51 @@ namespace App.Avatars
 		/// <summary>
 		/// True for a boy.
 		/// </summary>
-		public bool vv()
+		public bool IsMale()
 		{
-			return this.gtd == Metadata.Gender.Male;
+			return this.gender == Metadata.Gender.Male;
 		}
 
-		public Metadata.Gender uu()
+		public Metadata.Gender GetGender()
 		{
-			return this.gtd;
+			return this.gender;
 		}
 
-		public Character NN()
+		public Character GetCharacter()
 		{
-			return this.gtq;
+			return this.character;
 		}
 
-		public ActionState W()
+		public ActionState GetAction()
 		{
-			return this.grw;
+			return this.action;
 		}
 
 		/// <summary>
 		/// The destination, GameConstants.hme when there is none.
 		/// </summary>
-		public Vector3 ddd()
+		public Vector3 GetDestination()
 		{
-			return this.gtx;
+			return this.destination;
 		}
 
 		/// <summary>
 		/// Sets the destination.
 		/// </summary>
-		public void c(Vector3 pDestination)
+		public void SetDestination(Vector3 pDestination)
 		{
-			this.gtx = pDestination;
+			this.destination = pDestination;
 		}
 
 		/// <summary>
 		/// The position last reported (sent or received) for this player.
 		/// </summary>
-		public Vector3 fff()
+		public Vector3 GetReportedPosition()
 		{
 			return this.reportedPosition;
 		}
 
-		public void e(Vector3 pPosition)
+		public void SetReportedPosition(Vector3 pPosition)
 		{
 			this.reportedPosition = pPosition;
 		}
@@ -213,41 +213,41 @@ namespace App.Avatars
 		/// <summary>
 		/// True while the player is in the market.
 		/// </summary>
-		public bool K()
+		public bool IsInMarket()
 		{
 			return this.marketState != GameConstants.NotInMarket;
 		}
 
 		public bool IsActing()
 		{
-			return this.grw != null;
+			return this.action != null;
 		}
 
 		/// <summary>
 		/// True while an action runs or waits for its download.
 		/// </summary>
-		public bool M()
+		public bool IsActingOrPending()
 		{
-			return this.IsActing() || this.grt;
+			return this.IsActing() || this.isPending;
 		}
 
 		/// <summary>
 		/// True while an action waits for its download.
 		/// </summary>
-		public bool N()
+		public bool IsPending()
 		{
-			return this.grt;
+			return this.isPending;
 		}
 
 		/// <summary>
 		/// Starts action pActionId of the room action type against pTarget (null for a single
 		/// action), ending the one that runs.
 		/// </summary>
-		public void a(int pActionId, sbyte pRoomActionType, Player pTarget, bool pIsPending)
+		public void StartAction(int pActionId, sbyte pRoomActionType, Player pTarget, bool pIsPending)
 		{
 			this.StopAction(false, false);
-			this.grt = pIsPending;
-			this.grw = NonDanceActionManager.Instance().CreateAction(pActionId, pRoomActionType, this, pTarget);
+			this.isPending = pIsPending;
+			this.action = NonDanceActionManager.Instance().CreateAction(pActionId, pRoomActionType, this, pTarget);
 		}
 
 		/// <summary>
@@ -256,26 +256,26 @@ namespace App.Avatars
 		/// </summary>
 		public void StopAction(bool pNotify, bool pIdle)
 		{
-			if (this.grw == null)
+			if (this.action == null)
 			{
 				return;
 			}
-			this.grw = null;
-			this.grt = false;
+			this.action = null;
+			this.isPending = false;
 			if (pNotify && this is LocalPlayer)
 			{
 				NonDanceActionManager.SendRoomActionEnd(0);
 			}
 			if (pIdle)
 			{
-				this.TT();
+				this.PlayIdle();
 			}
 		}
 
 		/// <summary>
 		/// Loops the idle clip.
 		/// </summary>
-		public void TT()
+		public void PlayIdle()
 		{
 			this.PlayLoop("stand");
 		}
@@ -283,7 +283,7 @@ namespace App.Avatars
 		/// <summary>
 		/// Loops the walk clip.
 		/// </summary>
-		public void UU()
+		public void PlayWalk()
 		{
 			this.PlayLoop("walk");
 		}
@@ -293,24 +293,24 @@ namespace App.Avatars
 		/// </summary>
 		private void PlayLoop(string pClip)
 		{
-			if (this.gtq == null || this.gtq.CurrentAnimation == null)
+			if (this.character == null || this.character.CurrentAnimation == null)
 			{
 				return;
 			}
-			AnimationState state = this.gtq.CurrentAnimation[pClip];
+			AnimationState state = this.character.CurrentAnimation[pClip];
 			if (pClip == this.loopClip && (state == null || state.enabled))
 			{
 				return;
 			}
 			this.loopClip = pClip;
 			this.clipClock.Restart();
-			this.gtq.PlayClip(pClip, true, WrapMode.Loop);
+			this.character.PlayClip(pClip, true, WrapMode.Loop);
 		}
 
 		/// <summary>
 		/// The movement part, whose animation wrap mode the walking code reads and sets.
 		/// </summary>
-		public PlayerMovement CC()
+		public PlayerMovement GetMovement()
 		{
 			return this;
 		}
@@ -318,20 +318,20 @@ namespace App.Avatars
 		/// <summary>
 		/// Loads an action clip onto the avatar.
 		/// </summary>
-		public void h(string pClip)
+		public void LoadClip(string pClip)
 		{
-			if (!string.IsNullOrEmpty(pClip) && this.gtq != null)
+			if (!string.IsNullOrEmpty(pClip) && this.character != null)
 			{
-				this.gtq.LoadClip(pClip);
+				this.character.LoadClip(pClip);
 			}
 		}
 
 		/// <summary>
 		/// Plays an action clip once at the speed; null when the clip is not loaded.
 		/// </summary>
-		public AnimationState a(string pClip, float pSpeed)
+		public AnimationState PlayClipOnce(string pClip, float pSpeed)
 		{
-			Animation animation = (this.gtq == null) ? null : this.gtq.CurrentAnimation;
+			Animation animation = (this.character == null) ? null : this.character.CurrentAnimation;
 			if (string.IsNullOrEmpty(pClip) || null == animation || null == animation[pClip])
 			{
 				return null;
@@ -340,26 +340,26 @@ namespace App.Avatars
 			this.clipClock.Restart();
 			AnimationState state = animation[pClip];
 			state.speed = pSpeed;
-			this.gtq.PlayClip(pClip, false, WrapMode.Once);
+			this.character.PlayClip(pClip, false, WrapMode.Once);
 			return state;
 		}
 
 		/// <summary>
 		/// Plays pClip on the avatar, looping or once, loading it first when it is not there yet.
 		/// </summary>
-		public void a(string pClip, bool pLoop)
+		public void PlayClip(string pClip, bool pLoop)
 		{
 			this.loopClip = pLoop ? pClip : null;
 			this.clipClock.Restart();
-			this.gtq.PlayClip(pClip, pLoop, pLoop ? WrapMode.Loop : WrapMode.Once);
+			this.character.PlayClip(pClip, pLoop, pLoop ? WrapMode.Loop : WrapMode.Once);
 		}
 
 		/// <summary>
 		/// The clip the avatar plays now, null when none plays.
 		/// </summary>
-		public string g()
+		public string GetPlayingClip()
 		{
-			foreach (AnimationState state in this.ir())
+			foreach (AnimationState state in this.GetClipStates())
 			{
 				if (state.enabled)
 				{
@@ -372,7 +372,7 @@ namespace App.Avatars
 		/// <summary>
 		/// The clock of the clip the avatar plays now: it restarts whenever the player starts a clip.
 		/// </summary>
-		public ClipClock Ln()
+		public ClipClock GetClipClock()
 		{
 			return this.clipClock;
 		}
@@ -391,7 +391,7 @@ namespace App.Avatars
 				this.startTime = Time.time;
 			}
 
-			public float a()
+			public float Elapsed()
 			{
 				return Time.time - this.startTime;
 			}
@@ -400,10 +400,10 @@ namespace App.Avatars
 		/// <summary>
 		/// The names of the clips on the avatar, in the order they were added.
 		/// </summary>
-		public List<string> jj()
+		public List<string> GetClipNames()
 		{
 			List<string> names = new List<string>();
-			foreach (AnimationState state in this.ir())
+			foreach (AnimationState state in this.GetClipStates())
 			{
 				names.Add(state.name);
 			}
@@ -413,9 +413,9 @@ namespace App.Avatars
 		/// <summary>
 		/// The states of the clips on the avatar; none while it has no model.
 		/// </summary>
-		public IEnumerable<AnimationState> ir()
+		public IEnumerable<AnimationState> GetClipStates()
 		{
-			Animation animation = this.gtq.CurrentAnimation;
+			Animation animation = this.character.CurrentAnimation;
 			if (animation == null)
 			{
 				yield break;
@@ -430,7 +430,7 @@ namespace App.Avatars
 		/// Forgets what belonged to the avatar model that was taken down: its clip set, its face
 		/// clip and the effects and objects put on it, which went with it.
 		/// </summary>
-		public void ip()
+		public void ForgetModel()
 		{
 			this.clipSet = null;
 			this.faceClip = null;
@@ -442,7 +442,7 @@ namespace App.Avatars
 		/// Sets the clip taken as looping already; an empty name makes the next idle or walk request
 		/// play its clip again, as on a new model.
 		/// </summary>
-		public void q(string pClip)
+		public void SetLoopClip(string pClip)
 		{
 			this.loopClip = pClip;
 		}
@@ -450,22 +450,22 @@ namespace App.Avatars
 		/// <summary>
 		/// True for a player whose moves come from the network, false for the local player.
 		/// </summary>
-		public bool DD()
+		public bool IsRemote()
 		{
 			return this.kind != Response.Retry;
 		}
 
-		public void d(bool pHeld)
+		public void SetHeld(bool pHeld)
 		{
 			this.held = pHeld;
 		}
 
 		/// <summary>
-		/// Ends the face clip that b started.
+		/// Ends the face clip that PlayFace started.
 		/// </summary>
-		public void O()
+		public void StopFace()
 		{
-			Animation animation = (this.gtq == null) ? null : this.gtq.CurrentAnimation;
+			Animation animation = (this.character == null) ? null : this.character.CurrentAnimation;
 			if (null != this.faceClip && null != animation && null != animation[this.faceClip])
 			{
 				animation[this.faceClip].enabled = false;
@@ -476,7 +476,7 @@ namespace App.Avatars
 		/// <summary>
 		/// Hides the player for a room step, or shows it again once no step hides it.
 		/// </summary>
-		public void a(bool pShow, PlayerVisibility.RoomStep pStep)
+		public void SetShownFor(bool pShow, PlayerVisibility.RoomStep pStep)
 		{
 			if (pShow)
 			{
@@ -486,9 +486,9 @@ namespace App.Avatars
 			{
 				this.hiddenBy.Add(pStep);
 			}
-			if (null != this.gtq && null != this.gtq.Model)
+			if (null != this.character && null != this.character.Model)
 			{
-				foreach (Renderer renderer in this.gtq.Model.GetComponentsInChildren<Renderer>())
+				foreach (Renderer renderer in this.character.Model.GetComponentsInChildren<Renderer>())
 				{
 					renderer.enabled = this.hiddenBy.Count == 0;
 				}
@@ -498,7 +498,7 @@ namespace App.Avatars
 		/// <summary>
 		/// True when the room step does not hide the player.
 		/// </summary>
-		public bool a(PlayerVisibility.RoomStep pStep)
+		public bool IsShownFor(PlayerVisibility.RoomStep pStep)
 		{
 			return !this.hiddenBy.Contains(pStep);
 		}
@@ -506,20 +506,20 @@ namespace App.Avatars
 		/// <summary>
 		/// Plays a face clip once, over the body clip that runs.
 		/// </summary>
-		public void b(string pFace)
+		public void PlayFace(string pFace)
 		{
-			if (string.IsNullOrEmpty(pFace) || this.gtq == null)
+			if (string.IsNullOrEmpty(pFace) || this.character == null)
 			{
 				return;
 			}
-			this.gtq.LoadClip(pFace);
+			this.character.LoadClip(pFace);
 			this.faceClip = pFace;
 			Game.StartCoroutine(this.PlayFaceWhenLoaded(pFace));
 		}
 
 		private IEnumerator PlayFaceWhenLoaded(string pFace)
 		{
-			Animation animation = this.gtq.CurrentAnimation;
+			Animation animation = this.character.CurrentAnimation;
 			while (null != animation && null == animation[pFace])
 			{
 				yield return null;
@@ -535,7 +535,7 @@ namespace App.Avatars
 		/// <summary>
 		/// Starts downloading effect pGfxName from pGfxPath, once.
 		/// </summary>
-		public static void a(string pGfxName, string pGfxPath)
+		public static void DownloadGfx(string pGfxName, string pGfxPath)
 		{
 			if (string.IsNullOrEmpty(pGfxName) || Player.gfxDownloads.ContainsKey(pGfxName))
 			{
@@ -547,7 +547,7 @@ namespace App.Avatars
 		/// <summary>
 		/// True when effect pGfxName is downloaded and can be shown.
 		/// </summary>
-		public static bool c(string pGfxName)
+		public static bool IsGfxReady(string pGfxName)
 		{
 			WebItem web;
 			return Player.gfxDownloads.TryGetValue(pGfxName, out web) && web != null && web.isDone && web.noerror;
@@ -556,10 +556,10 @@ namespace App.Avatars
 		/// <summary>
 		/// Shows effect pGfxName on the avatar, if it is downloaded and not shown yet.
 		/// </summary>
-		public void d(string pGfxName)
+		public void ShowGfx(string pGfxName)
 		{
-			GameObject avatar = this.c();
-			if (avatar == null || !Player.c(pGfxName) || this.shownGfx.ContainsKey(pGfxName))
+			GameObject avatar = this.GetAvatar();
+			if (avatar == null || !Player.IsGfxReady(pGfxName) || this.shownGfx.ContainsKey(pGfxName))
 			{
 				return;
 			}
@@ -575,7 +575,7 @@ namespace App.Avatars
 		/// <summary>
 		/// Removes effect pGfxName from the avatar.
 		/// </summary>
-		public void e(string pGfxName)
+		public void HideGfx(string pGfxName)
 		{
 			GameObject gfx;
 			if (this.shownGfx.TryGetValue(pGfxName, out gfx))
@@ -591,10 +591,10 @@ namespace App.Avatars
 		/// <summary>
 		/// Shows the effect of pType, downloading it first when needed.
 		/// </summary>
-		public void a(PlayerGfxType pType)
+		public void AddGfx(PlayerGfxType pType)
 		{
 			string name = pType.ToString();
-			Player.a(name, "gfx/" + name.ToLower() + ".unity3d");
+			Player.DownloadGfx(name, "gfx/" + name.ToLower() + ".unity3d");
 			if (this.gfxTypes.Add(pType))
 			{
 				Game.StartCoroutine(this.ShowGfxWhenLoaded(pType));
@@ -611,34 +611,34 @@ namespace App.Avatars
 			// Removed while it downloaded: nothing is shown.
 			if (this.gfxTypes.Contains(pType))
 			{
-				this.d(pType.ToString());
+				this.ShowGfx(pType.ToString());
 			}
 		}
 
 		/// <summary>
 		/// Removes the effect of pType.
 		/// </summary>
-		public void b(PlayerGfxType pType)
+		public void RemoveGfx(PlayerGfxType pType)
 		{
 			this.gfxTypes.Remove(pType);
-			this.e(pType.ToString());
+			this.HideGfx(pType.ToString());
 		}
 
 		/// <summary>
 		/// Shows the effect of pType for pSeconds, then removes it.
 		/// </summary>
-		public IEnumerator a(PlayerGfxType pType, float pSeconds)
+		public IEnumerator AddGfxFor(PlayerGfxType pType, float pSeconds)
 		{
-			this.a(pType);
+			this.AddGfx(pType);
 			yield return new WaitForSeconds(pSeconds);
-			this.b(pType);
+			this.RemoveGfx(pType);
 		}
 
 		/// <summary>
 		/// Sends the player's side shadows out at chart position pPosition: a copy of the model on each
 		/// side, which slides back into the player (MBPlayerSideShadow).
 		/// </summary>
-		public void b(int pPosition)
+		public void SendSideShadows(int pPosition)
 		{
 			Game.StartCoroutineInWorld(this.SideShadowsAt(pPosition));
 		}
@@ -649,7 +649,7 @@ namespace App.Avatars
 			{
 				yield return null;
 			}
-			GameObject model = this.c();
+			GameObject model = this.GetAvatar();
 			if (null == model)
 			{
 				yield break;
@@ -666,15 +666,15 @@ namespace App.Avatars
 		/// <summary>
 		/// Builds the avatar for pWorldType and puts it at pPosition facing pRotation.
 		/// </summary>
-		public void a(Vector3 pPosition, Quaternion pRotation, Metadata.WorldType pWorldType)
+		public void BuildAvatar(Vector3 pPosition, Quaternion pRotation, Metadata.WorldType pWorldType)
 		{
-			if (this.gtq.Model == null)
+			if (this.character.Model == null)
 			{
-				this.gtq.BuildModel(pWorldType);
+				this.character.BuildModel(pWorldType);
 			}
-			this.h(pPosition);
-			this.a(pRotation);
-			this.gtx = pPosition;
+			this.SetPosition(pPosition);
+			this.SetRotation(pRotation);
+			this.destination = pPosition;
 			this.reportedPosition = pPosition;
 		}
 
@@ -683,12 +683,12 @@ namespace App.Avatars
 		/// </summary>
 		public byte GetMoveMode()
 		{
-			return this.gtv;
+			return this.moveMode;
 		}
 
 		public void SetMoveMode(byte pMoveMode)
 		{
-			this.gtv = pMoveMode;
+			this.moveMode = pMoveMode;
 		}
 
 		/// <summary>
@@ -704,13 +704,13 @@ namespace App.Avatars
 		/// </summary>
 		public ClipSet GetAnimation()
 		{
-			if (this.gtq == null || this.gtq.CurrentAnimation == null)
+			if (this.character == null || this.character.CurrentAnimation == null)
 			{
 				return null;
 			}
 			if (this.clipSet == null)
 			{
-				this.clipSet = new ClipSet(this.gtq);
+				this.clipSet = new ClipSet(this.character);
 			}
 			return this.clipSet;
 		}
@@ -768,13 +768,13 @@ namespace App.Avatars
 		/// </summary>
 		public void Activate()
 		{
-			GameObject avatar = this.c();
+			GameObject avatar = this.GetAvatar();
 			if (avatar == null)
 			{
 				return;
 			}
 			avatar.SetActive(true);
-			this.TT();
+			this.PlayIdle();
 		}
 
 		/// <summary>
@@ -783,9 +783,9 @@ namespace App.Avatars
 		public Transform GetBipSpine()
 		{
 			Transform bone = null;
-			if (this.gtq != null && this.gtq.BonesByName != null)
+			if (this.character != null && this.character.BonesByName != null)
 			{
-				this.gtq.BonesByName.TryGetValue("bip_Spine", out bone);
+				this.character.BonesByName.TryGetValue("bip_Spine", out bone);
 			}
 			return bone;
 		}
@@ -793,22 +793,22 @@ namespace App.Avatars
 		/// <summary>
 		/// The kind of player given at creation: Retry for the local player, Cancel for the others.
 		/// </summary>
-		public Response bbb()
+		public Response GetKind()
 		{
 			return this.kind;
 		}
 
 		/// <summary>
-		/// The objects carried on the avatar by a and j.
+		/// The objects carried on the avatar by Carry and StopCarrying.
 		/// </summary>
 		private List<GameObject> carried = new List<GameObject>();
 
 		/// <summary>
 		/// Carries the object on the avatar, pHeight above its feet, so that it follows the player.
 		/// </summary>
-		public void a(GameObject pObject, float pHeight)
+		public void Carry(GameObject pObject, float pHeight)
 		{
-			Transform avatar = this.b();
+			Transform avatar = this.GetTransform();
 			if (avatar == null)
 			{
 				return;
@@ -824,9 +824,9 @@ namespace App.Avatars
 		/// <summary>
 		/// Stops carrying the object: it stays where it is, no longer following the player.
 		/// </summary>
-		public void j(GameObject pObject)
+		public void StopCarrying(GameObject pObject)
 		{
-			if (this.carried.Remove(pObject) && pObject != null && pObject.transform.parent == this.b())
+			if (this.carried.Remove(pObject) && pObject != null && pObject.transform.parent == this.GetTransform())
 			{
 				pObject.transform.parent = null;
 			}

@@ -31,10 +31,10 @@ namespace App.Avatars {
             // Only body animations with a mapped face animation play anything. Gender 0 takes the
             // male effect name.
             if (this.bodyTemplates.TryGetValue(bodyAnim, out template) && !string.IsNullOrEmpty(template.face_anim_name)) {
-                player.b(template.face_anim_name);
-                string gfxName = ((int)player.uu() == 0) ? template.gfx_name_male : template.gfx_name_female;
+                player.PlayFace(template.face_anim_name);
+                string gfxName = ((int)player.GetGender() == 0) ? template.gfx_name_male : template.gfx_name_female;
                 if (!string.IsNullOrEmpty(gfxName)) {
-                    player.d(gfxName);
+                    player.ShowGfx(gfxName);
                     // The coroutine stays alive for gfx_time so callers can wait for the effect to
                     // finish.
                     yield return new WaitForSeconds(template.gfx_time);
@@ -48,8 +48,8 @@ namespace App.Avatars {
                 // Unmapped animations need no effect, so they can always play.
                 return true;
             } else {
-                string gfxName = ((int)player.uu() == 0) ? template.gfx_name_male : template.gfx_name_female;
-                return ExtendedString.IsNullOrEmpty(gfxName) || Player.c(gfxName);
+                string gfxName = ((int)player.GetGender() == 0) ? template.gfx_name_male : template.gfx_name_female;
+                return ExtendedString.IsNullOrEmpty(gfxName) || Player.IsGfxReady(gfxName);
             }
         }
 
@@ -58,8 +58,8 @@ namespace App.Avatars {
             if (template == null) {
                 return;
             } else {
-                string gfxName = ((int)player.uu() == 0) ? template.gfx_name_male : template.gfx_name_female;
-                Player.a(gfxName, template.gfx_path);
+                string gfxName = ((int)player.GetGender() == 0) ? template.gfx_name_male : template.gfx_name_female;
+                Player.DownloadGfx(gfxName, template.gfx_path);
             }
         }
 
@@ -118,13 +118,13 @@ namespace App.Avatars {
 
         protected override void UpdateMotion(float pDeltaTime) {
             if (!this.IsActing()) {
-                ((PlayerMovement)this).a(this.GetFacingRotation());
-                // The low nibble of gtv is the movement state (1 destination, 2 direction, 3 stop,
+                ((PlayerMovement)this).SetRotation(this.GetFacingRotation());
+                // The low nibble of moveMode is the movement state (1 destination, 2 direction, 3 stop,
                 // 4 snap); the high nibble holds flags such as the jump bit 16. Mask with 15
                 // before comparing, or a set jump flag turns state 1 into 17 and it falls through
                 // to the default idle branch.
-                byte state = (byte)(this.gtv & 15);
-                // The jump flag is refreshed from gtv before the state switch, so UpdateJump in
+                byte state = (byte)(this.moveMode & 15);
+                // The jump flag is refreshed from moveMode before the state switch, so UpdateJump in
                 // the moving branches sees this frame's value.
                 this.UpdateJumpFlag();
                 // Direction and distance are recomputed before the switch, because
@@ -133,7 +133,7 @@ namespace App.Avatars {
                 this.UpdateDirection(state);
                 switch (state) {
                     default:
-                        this.TT();
+                        this.PlayIdle();
                         break;
                     case 1:
                         this.MoveTowardsDestination();
@@ -151,27 +151,27 @@ namespace App.Avatars {
                         this.SnapToDestination();
                         break;
                 }
-                this.e(((PlayerMovement)this).GetOriginalPosition());
+                this.SetReportedPosition(((PlayerMovement)this).GetOriginalPosition());
             } else {
-                if (this.grw != null && this.grw.q()) {
+                if (this.action != null && this.action.IsMoving()) {
                     this.MoveToStopPosition();
                 }
-                base.c(((PlayerMovement)this).GetOriginalPosition());
+                base.SetDestination(((PlayerMovement)this).GetOriginalPosition());
                 this.SetFacingRotation(((PlayerMovement)this).GetOriginalRotation());
                 this.SetTargetRotation(this.GetFacingRotation());
                 // Clearing the low nibble and then OR-ing 3 forces the stop state while keeping
                 // the high flag bits. A plain assignment of 3 would also drop the jump flag.
-                this.gtv = (byte)(this.gtv & 240);
-                this.gtv = (byte)(this.gtv | 3);
+                this.moveMode = (byte)(this.moveMode & 240);
+                this.moveMode = (byte)(this.moveMode | 3);
             }
-            if (this.grw != null) {
-                this.grw.m();
+            if (this.action != null) {
+                this.action.Tick();
             }
         }
 
         public void SpawnComponents(string gameType) {
-            // Nothing is attached when PlayerMovement.b() is null.
-            if (null == ((PlayerMovement)this).b()) {
+            // Nothing is attached when PlayerMovement.GetTransform() is null.
+            if (null == ((PlayerMovement)this).GetTransform()) {
                 return;
             }
             // Old behaviours are removed first so switching rooms does not stack components from
@@ -182,52 +182,52 @@ namespace App.Avatars {
             string[] components = ElsePlayer.roomComponents[roomIndices[gameType]];
             for (int i = 0; i < components.Length; i = i + 1) {
                 string name = components[i];
-                ((Player)this).c().AddComponent(name);
+                ((Player)this).GetAvatar().AddComponent(name);
             }
-            ((Player)this).c().SendMessage("SetPlayer", this, SendMessageOptions.DontRequireReceiver);
+            ((Player)this).GetAvatar().SendMessage("SetPlayer", this, SendMessageOptions.DontRequireReceiver);
         }
 
         public void RemoveComponents() {
             // A player without an avatar has nothing attached, as in SpawnComponents.
-            if (null == ((PlayerMovement)this).b()) {
+            if (null == ((PlayerMovement)this).GetTransform()) {
                 return;
             }
             // Every MonoBehaviour on the avatar object is destroyed, not only the ones
             // SpawnComponents added.
-            MonoBehaviour[] cmps = ((Player)this).c().GetComponents<MonoBehaviour>();
+            MonoBehaviour[] cmps = ((Player)this).GetAvatar().GetComponents<MonoBehaviour>();
             foreach (MonoBehaviour cmp in cmps) {
                 UnityEngine.Object.Destroy(cmp);
             }
         }
 
         private void MoveTowardsDestination() {
-            if (this.CC().e() != UnityEngine.WrapMode.Loop) {
-                this.CC().a(UnityEngine.WrapMode.Loop);
+            if (this.GetMovement().GetWrapMode() != UnityEngine.WrapMode.Loop) {
+                this.GetMovement().SetWrapMode(UnityEngine.WrapMode.Loop);
             }
             // A distance rejected by BoundsChecker.a goes straight to idle, so no movement step is
             // built from it.
             if (BoundsChecker.a(this.moveDistance)) {
-                this.TT();
+                this.PlayIdle();
                 return;
             }
             // Within half a unit the player counts as arrived and idles instead of stepping. This
             // stops jitter around the destination.
             if (this.moveDistance < 0.5f) {
-                this.TT();
+                this.PlayIdle();
                 return;
             }
-            this.UU();
+            this.PlayWalk();
             float deltaDist = Time.smoothDeltaTime * this.GetWalkingSpeed();
             // Above 10000 units, or when more than 0.35 s have passed since the last click, the
             // avatar is placed straight on the destination instead of walking there. For example,
             // a click 0.5 s ago snaps, while a click 0.2 s ago walks one frame step of
             // smoothDeltaTime * speed.
             if (this.moveDistance > 10000f) {
-                ((PlayerMovement)this).h(this.ddd());
+                ((PlayerMovement)this).SetPosition(this.GetDestination());
             } else if ((Time.time - this.GetLastClickTime()) > 0.35f) {
-                ((PlayerMovement)this).h(this.ddd());
+                ((PlayerMovement)this).SetPosition(this.GetDestination());
             } else {
-                ((PlayerMovement)this).a((this.moveDirection * deltaDist), true);
+                ((PlayerMovement)this).MoveBy((this.moveDirection * deltaDist), true);
             }
         }
 
@@ -236,11 +236,11 @@ namespace App.Avatars {
                 return;
             }
             float deltaDist = Time.smoothDeltaTime * this.GetWalkingSpeed();
-            ((PlayerMovement)this).a((this.moveDirection * deltaDist), true);
+            ((PlayerMovement)this).MoveBy((this.moveDirection * deltaDist), true);
         }
 
         private void UpdateJump() {
-            if (!this.gtu) {
+            if (!this.jumpInProgress) {
                 return;
             }
         }
@@ -253,33 +253,33 @@ namespace App.Avatars {
             }
             // GameConstants.hme marks "no destination"; using it would aim the avatar at that
             // value.
-            if (this.ddd() == GameConstants.hme) {
+            if (this.GetDestination() == GameConstants.hme) {
                 return;
             }
-            this.moveDirection = this.ddd() - ((PlayerMovement)this).GetOriginalPosition();
+            this.moveDirection = this.GetDestination() - ((PlayerMovement)this).GetOriginalPosition();
             this.moveDistance = this.moveDirection.magnitude;
             this.moveDirection.Normalize();
         }
 
         private void MoveToStopPosition() {
-            if (this.CC().e() != UnityEngine.WrapMode.Loop) {
-                this.CC().a(UnityEngine.WrapMode.Loop);
+            if (this.GetMovement().GetWrapMode() != UnityEngine.WrapMode.Loop) {
+                this.GetMovement().SetWrapMode(UnityEngine.WrapMode.Loop);
             }
-            this.TT();
+            this.PlayIdle();
             this.SetFacingRotation(this.GetTargetRotation());
             // Facing is copied from the target rotation before the destination check, so a stopped
             // player still turns to the network rotation when no destination is set.
-            if (this.ddd() == GameConstants.hme) {
+            if (this.GetDestination() == GameConstants.hme) {
                 return;
             }
-            Vector3 distV = this.ddd() - ((PlayerMovement)this).GetOriginalPosition();
+            Vector3 distV = this.GetDestination() - ((PlayerMovement)this).GetOriginalPosition();
             float dist = distV.magnitude;
             // Closer than 0.5 units, the current position is taken as final and no step is made.
             if (dist < 0.5f) {
-                base.c(((PlayerMovement)this).GetOriginalPosition());
+                base.SetDestination(((PlayerMovement)this).GetOriginalPosition());
                 return;
             }
-            this.UU();
+            this.PlayWalk();
             float deltaDist = Time.smoothDeltaTime * this.GetWalkingSpeed();
             // The step is capped at this frame's walking distance so the avatar never overshoots.
             // With speed 4 and a smoothDeltaTime of 0.02 the cap is 0.08, so a remaining 0.06 is
@@ -287,17 +287,17 @@ namespace App.Avatars {
             if (dist > deltaDist) {
                 dist = deltaDist;
             }
-            ((PlayerMovement)this).a(distV.normalized * dist, true);
+            ((PlayerMovement)this).MoveBy(distV.normalized * dist, true);
         }
 
         private void SnapToDestination() {
-            this.TT();
-            ((PlayerMovement)this).h(this.ddd());
+            this.PlayIdle();
+            ((PlayerMovement)this).SetPosition(this.GetDestination());
         }
 
         private void UpdateJumpFlag() {
-            // Bit 16 of gtv is the jump flag; the local player sets it in TryJump.
-            this.gtu = !((0 == (this.gtv & 16)));
+            // Bit 16 of moveMode is the jump flag; the local player sets it in TryJump.
+            this.jumpInProgress = !((0 == (this.moveMode & 16)));
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -469,14 +469,14 @@ namespace App.Avatars {
         protected override void UpdateLocal(float pDeltaTime) {
             // Local input is skipped until the character model exists and while the loading UI is
             // open.
-            if (null == this.gtq.Model || MBLoadingUIRoot.Instance.Opened) {
+            if (null == this.character.Model || MBLoadingUIRoot.Instance.Opened) {
                 return;
             }
             if (!this.IsActing()) {
                 if (null == this.GetMotor()) {
                     // The motor is created lazily on first update and takes the current walking
                     // speed. Later speed changes reach it through SetWalkingSpeed.
-                    this.SetMotor(((Player)this).c().AddComponent<FreeMovementMotor>());
+                    this.SetMotor(((Player)this).GetAvatar().AddComponent<FreeMovementMotor>());
                     this.GetMotor().WalkingSpeed = this.GetWalkingSpeed();
                 }
                 // Movement is reset to zero and the state to stop each frame before input is read,
@@ -487,7 +487,7 @@ namespace App.Avatars {
                 this.UpdateInputMove();
             } else {
                 this.DetectClick();
-                if (this.grw != null && this.grw.q()) {
+                if (this.action != null && this.action.IsMoving()) {
                     if (!this.IsMovingByInput()) {
                         this.StopMoving();
                     } else {
@@ -495,9 +495,9 @@ namespace App.Avatars {
                     }
                 }
                 this.SetTouchMove(false);
-                base.c(((PlayerMovement)this).GetOriginalPosition());
+                base.SetDestination(((PlayerMovement)this).GetOriginalPosition());
                 if (null != this.GetMotor()) {
-                    this.GetMotor().FaceDirection = ((PlayerMovement)this).b().forward;
+                    this.GetMotor().FaceDirection = ((PlayerMovement)this).GetTransform().forward;
                     this.GetMotor().MovementDirection = Vector3.zero;
                 }
             }
@@ -509,19 +509,19 @@ namespace App.Avatars {
             }
             this.lastSyncCheckTime = pDeltaTime;
             this.SyncMovement();
-            if (this.grw != null) {
-                this.grw.m();
+            if (this.action != null) {
+                this.action.Tick();
             }
         }
 
         public void ApplyRoleInfo(LANRAREL.Rpcdata.GRoleInfo roleInfo) {
             this.SetPlayerName(roleInfo.name.ToString());
-            ((Player)this).a(global::Data.Session.GetInstance().GetRoleId());
-            Character equipment = new Character(this.gtd);
+            ((Player)this).SetRoleId(global::Data.Session.GetInstance().GetRoleId());
+            Character equipment = new Character(this.gender);
             // Items returned by equipment.a are detached from the new character and must be both
             // destroyed and disposed. Otherwise their objects and resources stay alive.
             List<ItemDisplay> needDetach = equipment.LoadInventory(roleInfo.equipment);
-            this.gtq = equipment;
+            this.character = equipment;
             foreach (ItemDisplay disp in needDetach) {
                 disp.DestroyObject();
                 disp.Dispose();
@@ -532,10 +532,10 @@ namespace App.Avatars {
             global::Inventory.PlayerStorage.GetInstance().SetBriefInfo(roleInfo);
             global::Inventory.PlayerStorage.GetInstance().SetEquipment(roleInfo.equipment);
             this.SetPlayerName(roleInfo.name.ToString());
-            ((Player)this).a(global::Data.Session.GetInstance().GetRoleId());
-            Character equipment = new Character(this.gtd);
+            ((Player)this).SetRoleId(global::Data.Session.GetInstance().GetRoleId());
+            Character equipment = new Character(this.gender);
             List<ItemDisplay> needDetach = equipment.LoadInventory(roleInfo.equipment);
-            this.gtq = equipment;
+            this.character = equipment;
             foreach (ItemDisplay disp in needDetach) {
                 disp.DestroyObject();
                 disp.Dispose();
@@ -570,7 +570,7 @@ namespace App.Avatars {
             // 0.5 and the model at 1.0 this gives (1.5/2)*100 = 75. A bundle that is not loaded
             // yet counts as 0 and starts loading.
             find.percent = ((byte)(((percent / (needLoadUiNames.Count + 1)) * 100f)));
-            int state = global::Data.RoomLoadingPercents.GetPercent(((Player)this).d());
+            int state = global::Data.RoomLoadingPercents.GetPercent(((Player)this).GetRoleId());
             // An unchanged intermediate percent is not resent, while 0 and 100 always go through
             // to the branches below.
             if ((state != 0) && (state != 100) && (find.percent == state)) {
@@ -585,31 +585,31 @@ namespace App.Avatars {
                     this.loadingReportCounter = ((this.loadingReportCounter + 1) % 5);
                 }
             } else {
-                global::Data.RoomLoadingPercents.SetPercent(((Player)this).d(), find.percent);
+                global::Data.RoomLoadingPercents.SetPercent(((Player)this).GetRoleId(), find.percent);
                 CommandSender.Send(find);
             }
         }
 
         private void SyncMovement() {
             // While moving toward a destination, the position is sent every sync tick. The facing
-            // angle is carried in use_time, using the same PlayerMovement.a encoding that stop
+            // angle is carried in use_time, using the same PlayerMovement.EncodeAngle encoding that stop
             // messages put in dir.
-            if (1 == (this.gtv & 15)) {
+            if (1 == (this.moveMode & 15)) {
                 LANRAREL.PlayerMove moveMsg = new LANRAREL.PlayerMove();
                 moveMsg.dest = 1;
                 moveMsg.stamp = this.NextMoveStamp();
-                moveMsg.info.move_mode = this.gtv;
-                moveMsg.info.roleid = ((Player)this).d();
+                moveMsg.info.move_mode = this.moveMode;
+                moveMsg.info.roleid = ((Player)this).GetRoleId();
                 moveMsg.info.speed = 0;
-                moveMsg.info.use_time = PlayerMovement.a(((Player)this).c().transform.eulerAngles.y);
+                moveMsg.info.use_time = PlayerMovement.EncodeAngle(((Player)this).GetAvatar().transform.eulerAngles.y);
                 moveMsg.info.x = ((PlayerMovement)this).GetOriginalPosition().x;
                 moveMsg.info.y = ((PlayerMovement)this).GetOriginalPosition().y;
                 moveMsg.info.z = ((PlayerMovement)this).GetOriginalPosition().z;
                 CommandSender.Send(moveMsg);
-            } else if (3 == (this.gtv & 15)) {
-                Vector3 dist = ((PlayerMovement)this).GetOriginalPosition() - this.fff();
+            } else if (3 == (this.moveMode & 15)) {
+                Vector3 dist = ((PlayerMovement)this).GetOriginalPosition() - this.GetReportedPosition();
                 // A stop is sent only when the player has moved more than about 0.03 units
-                // (squared distance 0.001) since the last stop report; base.e then records the new
+                // (squared distance 0.001) since the last stop report; base.SetReportedPosition then records the new
                 // reference point.
                 if (dist.sqrMagnitude < 0.001f) {
                     return;
@@ -620,29 +620,29 @@ namespace App.Avatars {
                 stopMoveMsg.info.x = ((PlayerMovement)this).GetOriginalPosition().x;
                 stopMoveMsg.info.y = ((PlayerMovement)this).GetOriginalPosition().y;
                 stopMoveMsg.info.z = ((PlayerMovement)this).GetOriginalPosition().z;
-                stopMoveMsg.info.move_mode = this.gtv;
-                stopMoveMsg.info.roleid = ((Player)this).d();
+                stopMoveMsg.info.move_mode = this.moveMode;
+                stopMoveMsg.info.roleid = ((Player)this).GetRoleId();
                 stopMoveMsg.info.speed = 0;
-                stopMoveMsg.info.dir = PlayerMovement.a(((Player)this).c().transform.eulerAngles.y);
+                stopMoveMsg.info.dir = PlayerMovement.EncodeAngle(((Player)this).GetAvatar().transform.eulerAngles.y);
                 CommandSender.Send(stopMoveMsg);
-                base.e(((PlayerMovement)this).GetOriginalPosition());
+                base.SetReportedPosition(((PlayerMovement)this).GetOriginalPosition());
             }
         }
 
         public void TryJump() {
             // A jump is allowed only when none is in progress and a rigidbody exists. Setting both
-            // gtu and bit 16 of gtv makes the jump show up in sent move_mode values.
-            if (this.gtu != true && null != ((PlayerMovement)this).n() && Input.GetKeyDown(KeyCode.Space)) {
-                ((PlayerMovement)this).n().AddForce((Vector3.up * this.jumpForce), UnityEngine.ForceMode.Impulse);
-                this.gtu = true;
-                this.gtv = (byte)(this.gtv | 16);
+            // jumpInProgress and bit 16 of moveMode makes the jump show up in sent move_mode values.
+            if (this.jumpInProgress != true && null != ((PlayerMovement)this).GetRigidbody() && Input.GetKeyDown(KeyCode.Space)) {
+                ((PlayerMovement)this).GetRigidbody().AddForce((Vector3.up * this.jumpForce), UnityEngine.ForceMode.Impulse);
+                this.jumpInProgress = true;
+                this.moveMode = (byte)(this.moveMode | 16);
             }
         }
 
         private void StopMoving() {
-            this.TT();
-            this.gtv = (byte)(this.gtv & 240);
-            this.gtv = (byte)(this.gtv | 3);
+            this.PlayIdle();
+            this.moveMode = (byte)(this.moveMode & 240);
+            this.moveMode = (byte)(this.moveMode | 3);
         }
 
         private void UpdateInputMove() {
@@ -652,29 +652,29 @@ namespace App.Avatars {
             // With the joystick released the state is set to stop; any pending touch move is then
             // handled after this branch.
             if (UIWaitingRoomJoyStick.Instance.IsJoystickDown() != true) {
-                this.gtv = (byte)(this.gtv & 240);
-                this.gtv = (byte)(this.gtv | 3);
+                this.moveMode = (byte)(this.moveMode & 240);
+                this.moveMode = (byte)(this.moveMode | 3);
             } else {
                 float angle = 0f;
-                if (InputState.a()) {
-                    if (InputState.c()) {
+                if (InputState.IsForwardHeld()) {
+                    if (InputState.IsLeftHeld()) {
                         angle = -45f;
-                    } else if (InputState.d()) {
+                    } else if (InputState.IsRightHeld()) {
                         angle = 45f;
                     } else {
                         angle = 0f;
                     }
-                } else if (InputState.b()) {
-                    if (InputState.c()) {
+                } else if (InputState.IsBackHeld()) {
+                    if (InputState.IsLeftHeld()) {
                         angle = -135f;
-                    } else if (InputState.d()) {
+                    } else if (InputState.IsRightHeld()) {
                         angle = 135f;
                     } else {
                         angle = 180f;
                     }
-                } else if (InputState.c()) {
+                } else if (InputState.IsLeftHeld()) {
                     angle = -90f;
-                } else if (InputState.d()) {
+                } else if (InputState.IsRightHeld()) {
                     angle = 90f;
                 }
                 // Joystick position overrides the key angle. Atan2(x, y) measures from screen-up
@@ -691,33 +691,33 @@ namespace App.Avatars {
                 Vector3 move = (Quaternion.AngleAxis(angle, Vector3.up) * camDir);
                 this.GetMotor().FaceDirection = move;
                 this.GetMotor().MovementDirection = move;
-                if (this.grw != null) {
+                if (this.action != null) {
                     this.ApplyBipRotation();
                 }
-                this.UU();
+                this.PlayWalk();
                 // Masking with 241 (0xF1) clears bits 1 to 3, which turns stop state 3 into 1 and
                 // 2 into 0 while keeping bit 0 and the high flags.
-                this.gtv = (byte)(this.gtv & 241);
+                this.moveMode = (byte)(this.moveMode & 241);
                 this.SetTouchMove(false);
                 return;
             }
             if (this.HasTouchMove() == true && this.isClickMoving == false) {
                 // The destination's height is replaced with the player's own, so only horizontal
                 // distance decides arrival.
-                Vector3 dest = new Vector3(this.ddd().x, ((PlayerMovement)this).GetOriginalPosition().y, this.ddd().z);
+                Vector3 dest = new Vector3(this.GetDestination().x, ((PlayerMovement)this).GetOriginalPosition().y, this.GetDestination().z);
                 float dist = Vector3.Distance(dest, ((PlayerMovement)this).GetOriginalPosition());
                 if (dist < 0.5f) {
                     this.SetTouchMove(false);
                     // Masking with 243 (0xF3) clears bits 2 and 3 and keeps bits 0 and 1, along
                     // with the high flags.
-                    this.gtv = (byte)(this.gtv & 243);
+                    this.moveMode = (byte)(this.moveMode & 243);
                 } else {
-                    this.UU();
+                    this.PlayWalk();
                     Vector3 dir = (dest - ((PlayerMovement)this).GetOriginalPosition()).normalized;
                     this.GetMotor().FaceDirection = dir;
                     this.GetMotor().MovementDirection = dir;
-                    this.gtv = (byte)(this.gtv & 241);
-                    if (null != this.grw) {
+                    this.moveMode = (byte)(this.moveMode & 241);
+                    if (null != this.action) {
                         this.ApplyBipRotation();
                     }
                     return;
@@ -729,14 +729,14 @@ namespace App.Avatars {
         /// Builds the avatar again in the wait room where the player stands, after its model was
         /// taken down, and puts it in the scene as the wait room first did.
         /// </summary>
-        public void a() {
-            ((Player)this).a(((PlayerMovement)this).GetOriginalPosition(), ((PlayerMovement)this).GetOriginalRotation(), Metadata.WorldType.WaitRoom);
-            ((Player)this).c().AddComponent<MBPlayer>();
+        public void RebuildInWaitRoom() {
+            ((Player)this).BuildAvatar(((PlayerMovement)this).GetOriginalPosition(), ((PlayerMovement)this).GetOriginalRotation(), Metadata.WorldType.WaitRoom);
+            ((Player)this).GetAvatar().AddComponent<MBPlayer>();
             this.Activate();
         }
 
         public bool IsMovingByInput() {
-            return this.TryClickMove() || InputState.f() || InputState.e();
+            return this.TryClickMove() || InputState.IsLeftOrRightHeld() || InputState.IsForwardOrBackHeld();
         }
 
         public int GetMoney(Metadata.MoneyType pMoneyType) {
@@ -765,7 +765,7 @@ namespace App.Avatars {
         }
 
         private void ApplyBipRotation() {
-            switch (this.grw.r()) {
+            switch (this.action.GetBipRotation()) {
                 case Metadata.BipRoationType.None:
                     break;
                 case Metadata.BipRoationType.Reverse:
@@ -783,7 +783,7 @@ namespace App.Avatars {
 
         private bool TryClickMove() {
             // Keyboard movement cancels a pending click move.
-            if (InputState.e() || InputState.f()) {
+            if (InputState.IsForwardOrBackHeld() || InputState.IsLeftOrRightHeld()) {
                 this.SetTouchMove(false);
                 return false;
             }
@@ -804,7 +804,7 @@ namespace App.Avatars {
             Vector3 clickPos = this.clickRay.origin + this.clickRay.direction * distPlane;
             Vector3 playerMoveDir = clickPos - ((PlayerMovement)this).GetOriginalPosition();
             playerMoveDir.y = 0f;
-            this.gtx = clickPos;
+            this.destination = clickPos;
             this.SetTouchMove(true);
             return true;
         }
@@ -812,7 +812,7 @@ namespace App.Avatars {
         private void ShowClickMarker(bool pIsShow) {
             if (global::Chat.HallEffects.ClickMarker.Get() != null) {
                 if (pIsShow) {
-                    global::Chat.HallEffects.ClickMarker.Get().transform.position = this.gtx;
+                    global::Chat.HallEffects.ClickMarker.Get().transform.position = this.destination;
                     global::Chat.HallEffects.ClickMarker.Get().SetActive(false);
                     global::Chat.HallEffects.ClickMarker.Get().SetActive(true);
                 } else {
@@ -848,7 +848,7 @@ namespace App.Avatars {
             // A click that hits another player's collider is not a move. A click on this player,
             // or on nothing in the Player layer, still counts.
             if (Physics.Raycast(this.clickRay, out hit, float.PositiveInfinity, playerLayerMask)) {
-                if (hit.transform.gameObject != ((Player)this).c()) {
+                if (hit.transform.gameObject != ((Player)this).GetAvatar()) {
                     return false;
                 }
             }
@@ -902,7 +902,7 @@ namespace App.Avatars {
         }
 
         public void SetIsPending(bool value1) {
-            this.grt = value1;
+            this.isPending = value1;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -1069,13 +1069,13 @@ namespace App.Avatars {
                 return;
             }
             if (this.selectedPlayer != null) {
-                this.selectedPlayer.b(PlayerGfxType.PlayerSelected);
+                this.selectedPlayer.RemoveGfx(PlayerGfxType.PlayerSelected);
             }
             // A player without an avatar object cannot be selected, and the selection is cleared
             // instead.
-            if (value1 != null && value1.c() != null) {
+            if (value1 != null && value1.GetAvatar() != null) {
                 this.selectedPlayer = value1;
-                this.selectedPlayer.a(PlayerGfxType.PlayerSelected);
+                this.selectedPlayer.AddGfx(PlayerGfxType.PlayerSelected);
             } else {
                 this.selectedPlayer = null;
             }
@@ -1120,14 +1120,14 @@ namespace App.Avatars {
         /// <summary>
         /// The marriage state: 0 while the player is not married.
         /// </summary>
-        public int t() {
+        public int GetMarriageState() {
             return this.marriageState;
         }
 
         /// <summary>
         /// The player's level.
         /// </summary>
-        public int HH() {
+        public int GetPlayerLevel() {
             return this.GetLevel();
         }
     }

@@ -27,7 +27,7 @@ namespace App.Avatars
 		public Player b(long pRoleId)
 		{
 			LocalPlayer local = LocalPlayer.GetInstance();
-			if (local != null && local.d() == pRoleId)
+			if (local != null && local.GetRoleId() == pRoleId)
 			{
 				return local;
 			}
@@ -41,7 +41,7 @@ namespace App.Avatars
 		/// </summary>
 		public void AddPlayer(Player pPlayer)
 		{
-			this.others[pPlayer.d()] = pPlayer;
+			this.others[pPlayer.GetRoleId()] = pPlayer;
 		}
 
 		/// <summary>
@@ -53,7 +53,7 @@ namespace App.Avatars
 			if (this.others.TryGetValue(pRoleId, out player))
 			{
 				this.others.Remove(pRoleId);
-				player.NN().DestroyModel();
+				player.GetCharacter().DestroyModel();
 			}
 		}
 

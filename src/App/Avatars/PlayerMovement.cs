@@ -15,26 +15,26 @@ namespace App.Avatars
 		/// <summary>
 		/// The avatar object that this movement moves, or null while it is not built.
 		/// </summary>
-		public abstract GameObject c();
+		public abstract GameObject GetAvatar();
 
 		/// <summary>
 		/// Encodes a facing angle in degrees for the move messages: hundredths of a degree in
 		/// [0, 36000).
 		/// </summary>
-		public static int a(float degree)
+		public static int EncodeAngle(float degree)
 		{
 			return ((int)Mathf.Floor(Mathf.Repeat(degree, 360f) * 100f)) % 36000;
 		}
 
-		public Transform b()
+		public Transform GetTransform()
 		{
-			GameObject avatar = this.c();
+			GameObject avatar = this.GetAvatar();
 			return (avatar == null) ? null : avatar.transform;
 		}
 
 		public Vector3 GetOriginalPosition()
 		{
-			Transform transform = this.b();
+			Transform transform = this.GetTransform();
 			if (transform != null)
 			{
 				this.position = transform.position;
@@ -44,7 +44,7 @@ namespace App.Avatars
 
 		public Quaternion GetOriginalRotation()
 		{
-			Transform transform = this.b();
+			Transform transform = this.GetTransform();
 			if (transform != null)
 			{
 				this.rotation = transform.rotation;
@@ -55,10 +55,10 @@ namespace App.Avatars
 		/// <summary>
 		/// Places the avatar at pPosition.
 		/// </summary>
-		public void h(Vector3 pPosition)
+		public void SetPosition(Vector3 pPosition)
 		{
 			this.position = pPosition;
-			Transform transform = this.b();
+			Transform transform = this.GetTransform();
 			if (transform != null)
 			{
 				transform.position = pPosition;
@@ -68,10 +68,10 @@ namespace App.Avatars
 		/// <summary>
 		/// Turns the avatar to pRotation.
 		/// </summary>
-		public void a(Quaternion pRotation)
+		public void SetRotation(Quaternion pRotation)
 		{
 			this.rotation = pRotation;
-			Transform transform = this.b();
+			Transform transform = this.GetTransform();
 			if (transform != null)
 			{
 				transform.rotation = pRotation;
@@ -82,31 +82,31 @@ namespace App.Avatars
 		/// Moves the avatar by pDelta, in world space when pWorld is set, otherwise along the
 		/// avatar's own axes.
 		/// </summary>
-		public void a(Vector3 pDelta, bool pWorld)
+		public void MoveBy(Vector3 pDelta, bool pWorld)
 		{
 			Vector3 delta = pWorld ? pDelta : (this.GetOriginalRotation() * pDelta);
-			this.h(this.GetOriginalPosition() + delta);
+			this.SetPosition(this.GetOriginalPosition() + delta);
 		}
 
-		public Rigidbody n()
+		public Rigidbody GetRigidbody()
 		{
-			GameObject avatar = this.c();
+			GameObject avatar = this.GetAvatar();
 			return (avatar == null) ? null : avatar.rigidbody;
 		}
 
 		/// <summary>
 		/// The wrap mode of the avatar's animation; Default while there is none.
 		/// </summary>
-		public WrapMode e()
+		public WrapMode GetWrapMode()
 		{
-			GameObject avatar = this.c();
+			GameObject avatar = this.GetAvatar();
 			Animation animation = (avatar == null) ? null : avatar.animation;
 			return (animation == null) ? default(WrapMode) : animation.wrapMode;
 		}
 
-		public void a(WrapMode pWrapMode)
+		public void SetWrapMode(WrapMode pWrapMode)
 		{
-			GameObject avatar = this.c();
+			GameObject avatar = this.GetAvatar();
 			Animation animation = (avatar == null) ? null : avatar.animation;
 			if (animation != null)
 			{

@@ -79,7 +79,7 @@ namespace App.Avatars
 			}
 			else
 			{
-				LocalPlayer.GetInstance().NN().StartDownloads();
+				LocalPlayer.GetInstance().GetCharacter().StartDownloads();
 				
 				if (!Game.isItemsRequiredLoaded)
 				{
