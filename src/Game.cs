@@ -117,10 +117,10 @@ public class Game : MonoBehaviour
 			yield return StartCoroutine(Data.UIControllerProvider.GetUpdateInfoController().WaitForUpdateInfo());
 		}
 		CurProgress = 1f;
-		App.MessageDispatcher.AddProtocolHandler("Game", LANRAREL.UserLogin_Re.PROTOCOL_TYPE, 1000, _OnLoginAnswer);
-		App.MessageDispatcher.AddCommandHandler("Game", LANRAREL.DanceStart.COMMAND_TYPE, 1000, App.Avatars.PlayRoomWorld.OnDanceStart);
-		App.MessageDispatcher.AddCommandHandler("Game", LANRAREL.DanceSync.COMMAND_TYPE, 1000, App.Avatars.PlayRoomWorld.OnDanceSync);
-		App.MessageDispatcher.AddCommandHandler("Game", LANRAREL.MusicEnd.COMMAND_TYPE, 1000, Chat.ScoreListManager.OnMusicEnd);
+		App.MessageDispatcher.AddProtocolHandler("Game", LANRAREL.UserLogin_Re.PROTOCOL_TYPE, App.MessageDispatcher.SmallLimit, _OnLoginAnswer);
+		App.MessageDispatcher.AddCommandHandler("Game", LANRAREL.DanceStart.COMMAND_TYPE, App.MessageDispatcher.SmallLimit, App.Avatars.PlayRoomWorld.OnDanceStart);
+		App.MessageDispatcher.AddCommandHandler("Game", LANRAREL.DanceSync.COMMAND_TYPE, App.MessageDispatcher.SmallLimit, App.Avatars.PlayRoomWorld.OnDanceSync);
+		App.MessageDispatcher.AddCommandHandler("Game", LANRAREL.MusicEnd.COMMAND_TYPE, App.MessageDispatcher.SmallLimit, Chat.ScoreListManager.OnMusicEnd);
 		App.Avatars.LoginWorld2.Enter(true);
 	}
 

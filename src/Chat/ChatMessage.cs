@@ -349,12 +349,12 @@ namespace Chat
                         format = "[-]{0}[^{3}][@{1} Player_{2}][-]:{7}";
                     }
                 }
-                else if (ReceiverId == ((Player)LocalPlayer.GetInstance()).GetRoleId())
+                else if (ReceiverId == LocalPlayer.GetInstance().GetRoleId())
                 {
                     // without vip rank, With TO to you
                     format = "[-]{0}[^{3}][@{1} Player_{2}][-]" + chatPrefix.to + chatPrefix.you + chatPrefix.speak + "{7}";
                 }
-                else if (SenderId == ((Player)LocalPlayer.GetInstance()).GetRoleId())
+                else if (SenderId == LocalPlayer.GetInstance().GetRoleId())
                 {
                     // You to A
                     format = "[-]{0}" + chatPrefix.you + chatPrefix.to + "[^{6}][@{4} Player_{5}][-]" + chatPrefix.speak + "{7}";

@@ -94,9 +94,9 @@ public class GameLoop : GameWorld
     public void Update()
     {
         LocalPlayer player = LocalPlayer.GetInstance();
-        if (_spawnLocation != null && player != null && ((Player)player).GetAvatar() != null)
+        if (_spawnLocation != null && player != null && player.GetAvatar() != null)
         {
-            ((Player)player).BuildAvatar(_spawnLocation.Position, _spawnLocation.Rotation, GetWorldType());
+            player.BuildAvatar(_spawnLocation.Position, _spawnLocation.Rotation, GetWorldType());
             _spawnLocation = null;
         }
     }

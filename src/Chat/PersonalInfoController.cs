@@ -39,7 +39,7 @@ namespace Chat
             GameHost.GetInstance().cxx += OnModifyNameResult;
             // The take-photo text message is handled with a 6000 argument; the handler accepts
             // only a message with exactly one argument, the file path.
-            MessageDispatcher.AddTextHandler("PersonalInfo", SystemMessageReciever.MSG_TAKEPHOTO, 6000, TakePhoto);
+            MessageDispatcher.AddTextHandler("PersonalInfo", SystemMessageReciever.MSG_TAKEPHOTO, MessageDispatcher.LargeLimit, TakePhoto);
         }
 
         /// <summary>

@@ -25,8 +25,8 @@ namespace Chat
 		{
 			// Receives the random name reply; returning false leaves the protocol to other
 			// handlers.
-			MessageDispatcher.AddProtocolHandler(name, 92, 1000, GetRandomRoleName);
-			MessageDispatcher.AddProtocolHandler(name, LANRAREL.CreateRole_Re.PROTOCOL_TYPE, 1000, OnRoleCreated);
+			MessageDispatcher.AddProtocolHandler(name, 92, MessageDispatcher.SmallLimit, GetRandomRoleName);
+			MessageDispatcher.AddProtocolHandler(name, LANRAREL.CreateRole_Re.PROTOCOL_TYPE, MessageDispatcher.SmallLimit, OnRoleCreated);
 		}
 
 		/// <summary>

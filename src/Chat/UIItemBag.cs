@@ -172,8 +172,8 @@ namespace Chat
         {
             FocusHelper.ForceSetFocusType(FocusHelper.FocusKind.UI);
 
-            Vector3 prevPos = ((PlayerMovement)LocalPlayer.GetInstance()).GetOriginalPosition();
-            Quaternion prevRot = ((PlayerMovement)LocalPlayer.GetInstance()).GetOriginalRotation();
+            Vector3 prevPos = LocalPlayer.GetInstance().GetOriginalPosition();
+            Quaternion prevRot = LocalPlayer.GetInstance().GetOriginalRotation();
 
             // The look-at component is taken off the fixed camera so that it stops tracking the
             // player once the bag is closed.
@@ -511,7 +511,7 @@ namespace Chat
                     {
                         (list[i - 1].GetData() as ItemRow).Slots[2] = (list[i].GetData() as ItemRow).Slots[0];
 
-                        for (int j = 1; j < 3; ++j)
+                        for (int j = 1; j < ItemCol; ++j)
                         {
                             (list[i].GetData() as ItemRow).Slots[j - 1] = (list[i].GetData() as ItemRow).Slots[j];
                         }

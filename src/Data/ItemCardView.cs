@@ -16,32 +16,32 @@ namespace Data {
 
         public void SetItem(global::Reward info)
         {
-            if ((UnityEngine.Object)this.IconTexture != (UnityEngine.Object)null)
+            if (this.IconTexture != null)
             {
                 // The view does not create or release this loader; the Reward owns it.
                 this.IconLoader = info.icon;
                 RenewRecord loader = info.icon;
-                info.icon.LoadBy(this.IconTexture, (RenewRecord.ValidityCheck)(() => (object)loader == (object)this.IconLoader));
+                info.icon.LoadBy(this.IconTexture, () => loader == this.IconLoader);
             }
             if (info.count > 1)
             {
-                if ((UnityEngine.Object)this.CountLabel != (UnityEngine.Object)null)
+                if (this.CountLabel != null)
                 {
-                    NGUITools.SetActive(((UnityEngine.Component)this.CountLabel).gameObject, true);
+                    NGUITools.SetActive(this.CountLabel.gameObject, true);
                     this.CountLabel.text = info.count.ToString();
                 }
-                if ((UnityEngine.Object)CountGroup != (UnityEngine.Object)null)
+                if (CountGroup != null)
                 {
                     NGUITools.SetActive(CountGroup.gameObject, true);
                 }
             }
             else
             {
-                if ((UnityEngine.Object)this.CountLabel != (UnityEngine.Object)null)
+                if (this.CountLabel != null)
                 {
-                    NGUITools.SetActive(((UnityEngine.Component)this.CountLabel).gameObject, false);
+                    NGUITools.SetActive(this.CountLabel.gameObject, false);
                 }
-                if ((UnityEngine.Object)CountGroup != (UnityEngine.Object)null)
+                if (CountGroup != null)
                 {
                     NGUITools.SetActive(CountGroup.gameObject, false);
                 }

@@ -34,24 +34,24 @@ namespace Data{
 
         public void SetItem(ItemData s)
         {
-            if ((UnityEngine.Object)NameLabel != (UnityEngine.Object)null)
+            if (NameLabel != null)
             {
-                NGUITools.SetActive(((UnityEngine.Component)NameLabel).gameObject, true);
+                NGUITools.SetActive(NameLabel.gameObject, true);
             }
-            if ((UnityEngine.Object)NameLabel != (UnityEngine.Object)null)
+            if (NameLabel != null)
             {
                 NameLabel.text = ItemData.GetName(s.config);
                 NameLabel.color = s.GetColor();
             }
-            if ((UnityEngine.Object)CountGroup != (UnityEngine.Object)null)
+            if (CountGroup != null)
             {
                 // The count appears only for more than one item. A single item hides the group.
                 if (s.GetItemCount() > 1)
                 {
                     ExtendedGameObject.SetActiveDeeply(CountGroup, true);
-                    if ((UnityEngine.Object)CountLabel != (UnityEngine.Object)null)
+                    if (CountLabel != null)
                     {
-                        ((UnityEngine.Component)this.CountLabel).gameObject.SetActive(true);
+                        this.CountLabel.gameObject.SetActive(true);
                         UILabel labelNum = this.CountLabel;
                         int val = s.GetItemCount();
                         labelNum.text = val.ToString();
@@ -60,13 +60,13 @@ namespace Data{
                 else
                 {
                     ExtendedGameObject.SetActiveDeeply(CountGroup, false);
-                    if ((UnityEngine.Object)CountLabel != (UnityEngine.Object)null)
+                    if (CountLabel != null)
                     {
-                        ((UnityEngine.Component)this.CountLabel).gameObject.SetActive(false);
+                        this.CountLabel.gameObject.SetActive(false);
                     }
                 }
             }
-            if ((UnityEngine.Object)_textureIcon != (UnityEngine.Object)null)
+            if (_textureIcon != null)
             {
                 if (IconLoader != null)
                 {
@@ -79,9 +79,9 @@ namespace Data{
                 _textureIcon.alpha = 0f;
                 // The check only passes while this loader is still current, so a late result from
                 // an older SetItem cannot overwrite a newer icon.
-                pic.LoadBy(_textureIcon, (RenewRecord.ValidityCheck)(() => (object)pic == (object)IconLoader));
+                pic.LoadBy(_textureIcon, () => pic == IconLoader);
             }
-            if ((UnityEngine.Object)ColorSprite != (UnityEngine.Object)null && Shop.mapFromColor2Sprite.ContainsKey(s.GetColor()))
+            if (ColorSprite != null && Shop.mapFromColor2Sprite.ContainsKey(s.GetColor()))
             {
                 string str = Shop.mapFromColor2Sprite[s.GetColor()];
                 ColorSprite.spriteName = str;

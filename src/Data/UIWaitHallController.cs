@@ -40,12 +40,12 @@ namespace Data
         {
             // Registers for protocol 1411 under this controller's name, so construct it only once;
             // the provider getter takes care of that.
-            MessageDispatcher.AddProtocolHandler(name, 1411, 6000, new MessageDispatcher.ProtocolHandler(this.OnRoomBriefInfo));
+            MessageDispatcher.AddProtocolHandler(name, 1411, MessageDispatcher.LargeLimit, new MessageDispatcher.ProtocolHandler(this.OnRoomBriefInfo));
         }
 
         public override System.Collections.IEnumerator LoadView()
         {
-            return ((UIControllerBase)UIControllerProvider.GetWaitHallController()).Load();
+            return UIControllerProvider.GetWaitHallController().Load();
         }
 
         public void HideRoomInfo()

@@ -104,7 +104,7 @@ namespace Inventory
 		{
 			CommandSender.Send(new ActivityGetList
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId()
+				roleid = LocalPlayer.GetInstance().GetRoleId()
 			});
 		}
 

@@ -87,8 +87,7 @@ namespace Inventory
 
 		public static ChapterGrader CreateForChapter(int chapterId)
 		{
-			ChapterGrader chapterGrader = new ChapterGrader(chapterId);
-			return chapterGrader;
+			return new ChapterGrader(chapterId);
 		}
 
 		public int CalculateGrade()
@@ -198,9 +197,9 @@ namespace Inventory
 				case ChapterGradeCondition.DataFilter.Single:
 					// Single reads only the local player's entry. If the local player has no
 					// record, it returns 0.
-					if (this.valuesByRole.ContainsKey(((Player)LocalPlayer.GetInstance()).GetRoleId()))
+					if (this.valuesByRole.ContainsKey(LocalPlayer.GetInstance().GetRoleId()))
 					{
-						return this.valuesByRole[((Player)LocalPlayer.GetInstance()).GetRoleId()];
+						return this.valuesByRole[LocalPlayer.GetInstance().GetRoleId()];
 					}
 					return 0.0;
 				case ChapterGradeCondition.DataFilter.Lowest:

@@ -10,6 +10,6 @@ public static class ChartGrid
     /// </summary>
     public static int TicksPerBeat()
     {
-        return 96;
+        return App.GameClock.TicksPerBeat;
     }
 }

@@ -75,7 +75,7 @@ namespace Inventory
                 this.GetPosition().ToString(),
                 this.GetLength().ToString(),
                 (this.GetPosition() + this.GetLength()).ToString(),
-                (this.GetLength() / 96).ToString()
+                (this.GetLength() / App.GameClock.TicksPerBeat).ToString()
             });
         }
 

@@ -18,8 +18,8 @@ namespace Inventory
 			// matching b.
 			_effects [ 0 ] = PlayerGfxType . HandParticle ;
 			_effects [ 1 ] = PlayerGfxType . HandTrack ;
-			( ( Player ) player ).AddGfx ( _effects [ 0 ] ) ;
-			( ( Player ) player ).AddGfx ( _effects [ 1 ] ) ;
+			player.AddGfx ( _effects [ 0 ] ) ;
+			player.AddGfx ( _effects [ 1 ] ) ;
 		}
 
 		/// <summary>
@@ -28,8 +28,8 @@ namespace Inventory
 		public override void Dispose ( )
 		{
 			LocalPlayer player = LocalPlayer . GetInstance ( ) ;
-			( ( Player ) player ).RemoveGfx ( _effects [ 0 ] ) ;
-			( ( Player ) player ).RemoveGfx ( _effects [ 1 ] ) ;
+			player.RemoveGfx ( _effects [ 0 ] ) ;
+			player.RemoveGfx ( _effects [ 1 ] ) ;
 		}
 
 		PlayerGfxType [ ] _effects = new PlayerGfxType [ 2 ] ;

@@ -204,8 +204,7 @@ namespace Inventory
                 if (flag)
                 {
                     LocalPlayer localPlayer = LocalPlayer.GetInstance();
-                    int num = position + 128;
-                    ((Player)localPlayer).SendSideShadows(num);
+                    localPlayer.SendSideShadows(position + 128);
                     this.shadowPositions.MoveNext();
                 }
                 // A timeout is checked before input, so a press at or past windowEnd counts as a
@@ -213,8 +212,7 @@ namespace Inventory
                 bool flag2 = position >= this.windowEnd;
                 if (flag2)
                 {
-                    bool flag3 = true;
-                    this.submitAction(notes, flag3);
+                    this.submitAction(notes, true);
                 }
                 else
                 {
@@ -226,8 +224,7 @@ namespace Inventory
                         bool flag5 = UnityEngine.Input.GetButtonDown("Space") || this.IsAutoHit(position);
                         if (flag5)
                         {
-                            bool flag6 = false;
-                            this.submitAction(notes, flag6);
+                            this.submitAction(notes, false);
                         }
                     }
                 }
@@ -371,7 +368,7 @@ namespace Inventory
             /// </summary>
             private const int SubmitInterval = 384;
 
-            private int nextSubmitPosition = 384;
+            private int nextSubmitPosition = SubmitInterval;
 
             public KeyStarHitStrategy()
             {
@@ -387,7 +384,7 @@ namespace Inventory
                     this.SendKeyStar(notes);
                     // Advances by one interval only, so after a long stall it sends on each later
                     // call until it catches up.
-                    this.nextSubmitPosition += 384;
+                    this.nextSubmitPosition += SubmitInterval;
                 }
             }
 

@@ -99,7 +99,7 @@ namespace Inventory {
 			}
 
 			// 调整速度
-			int mtActionIndex = (mTimeLogic.DeltaTime - mPlayingAction.GetIndex()) / 96;
+			int mtActionIndex = (mTimeLogic.DeltaTime - mPlayingAction.GetIndex()) / GameClock.TicksPerBeat;
 			// mLastTime makes each segment apply once; it is reset to -1 when a new step starts so
 			// segment 0 applies.
 			if (mtActionIndex > mLastTime &&

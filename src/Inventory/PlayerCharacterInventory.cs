@@ -601,8 +601,7 @@ namespace Inventory
             {
                 return 0;
             }
-            int result = ExtendedIDictionary.Get<int, int>(watch_positions, loc);
-            return result;
+            return ExtendedIDictionary.Get<int, int>(watch_positions, loc);
         }
 
         public static int GetAnimation(int loc, int type)

@@ -179,7 +179,7 @@ namespace Inventory
                 {
                     break;
                 }
-                if (((ChartMark)mark).GetPosition() % 96 == 0)
+                if (((ChartMark)mark).GetPosition() % GameClock.TicksPerBeat == 0)
                 {
                     marks.Add(mark);
                 }
@@ -195,7 +195,7 @@ namespace Inventory
                 {
                     break;
                 }
-                if (((ChartMark)mark).GetPosition() % 96 == 0)
+                if (((ChartMark)mark).GetPosition() % GameClock.TicksPerBeat == 0)
                 {
                     marks.Add(mark);
                 }
@@ -327,8 +327,7 @@ namespace Inventory
                 {
                     if (item != null && item.game_mode == gameMode)
                     {
-                        Metadata.DynamicNoteTemplate template = Metadata.Template.GetValue(item.id_dynamic_note_template) as Metadata.DynamicNoteTemplate;
-                        return template;
+                        return Metadata.Template.GetValue(item.id_dynamic_note_template) as Metadata.DynamicNoteTemplate;
                     }
                 }
             }
@@ -379,8 +378,7 @@ namespace Inventory
             {
                 if (record.RoleId != localPlayer.GetRoleId() && record.Status == status)
                 {
-                    Player player = PlayerManager.GetInstance().b(record.RoleId);
-                    return player;
+                    return PlayerManager.GetInstance().b(record.RoleId);
                 }
             }
             return null;
@@ -729,9 +727,9 @@ namespace Inventory
             }
 
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
-            if(null != ((PlayerMovement)localPlayer).GetTransform())
+            if(null != localPlayer.GetTransform())
             {
-                this.SetAnchorPosition(((PlayerMovement)localPlayer).GetTransform().position);
+                this.SetAnchorPosition(localPlayer.GetTransform().position);
             }
 
             PlayRoomController playRoom = UIControllerProvider.GetPlayRoomController();
@@ -1542,7 +1540,7 @@ namespace Inventory
                     foreach(NoteSection section in processor.GetNoteSections())
                     {
                         // Fires 96 ticks before each section's first note.
-                        yield return ((ChartMark)section.leftMark).GetPosition() - 96;
+                        yield return ((ChartMark)section.leftMark).GetPosition() - GameClock.TicksPerBeat;
                     }
                 }
                 // The final int.MaxValue can never be exceeded, so Check stops firing and the
@@ -1573,7 +1571,7 @@ namespace Inventory
                     foreach (NoteSection section in processor.GetNoteSections())
                     {
                         // Fires 6 * 96 = 576 ticks before each section's first note.
-                        yield return ((ChartMark)section.leftMark).GetPosition() - 6 * 96;
+                        yield return ((ChartMark)section.leftMark).GetPosition() - 6 * GameClock.TicksPerBeat;
                     }
                 }
                 yield return int.MaxValue;
@@ -1610,7 +1608,7 @@ namespace Inventory
                     foreach (NoteSection section in processor.GetNoteSections())
                     {
                         // Fires 96 ticks after each section's last note.
-                        yield return ((ChartMark)section.rightMark).GetPosition() + 96;
+                        yield return ((ChartMark)section.rightMark).GetPosition() + GameClock.TicksPerBeat;
                     }
                 }
                 yield return int.MaxValue;
@@ -1624,7 +1622,7 @@ namespace Inventory
                 if (Game.Instance.NetworkState == LANRAREL.NetworkState.Offline || ChartSession.GetInstance().IsLocal())
                 {
                     GameData gameData = GameData.GetLocal();
-                    if (gameData != null && this.lastComboCount == gameData.GetJudgeCounts()[3] && LocalPlayer.GetInstance() != null && ((Player)LocalPlayer.GetInstance()).GetAvatar() != null)
+                    if (gameData != null && this.lastComboCount == gameData.GetJudgeCounts()[3] && LocalPlayer.GetInstance() != null && LocalPlayer.GetInstance().GetAvatar() != null)
                     {
                         UnityEngine.Debug.LogError("AllComboJudge: Confirmed AllCombo");
                         Game.StartCoroutineInWorld(LocalPlayer.GetInstance().AddGfxFor(PlayerGfxType.AllCombo, 5f));

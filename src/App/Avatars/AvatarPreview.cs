@@ -80,9 +80,9 @@ namespace App.Avatars
                 Sequencer.Start(null, null, readyCheck, (_data) =>
                 {
                     // 初始化主角位置和方向，并传送
-                    if (((Player)LocalPlayer.GetInstance()).IsShownFor(PlayerVisibility.RoomStep.a) && GameWorld.GetWorldHost().GetWorldType() == WorldType.WaitRoom)
+                    if (LocalPlayer.GetInstance().IsShownFor(PlayerVisibility.RoomStep.a) && GameWorld.GetWorldHost().GetWorldType() == WorldType.WaitRoom)
                     {
-                        ((Player)LocalPlayer.GetInstance()).BuildAvatar(pos, rot, GameWorld.GetWorldHost().GetWorldType());
+                        LocalPlayer.GetInstance().BuildAvatar(pos, rot, GameWorld.GetWorldHost().GetWorldType());
                     }
                     // Returning true ends the step whether or not the teleport happened, including
                     // when the world changed while waiting.
@@ -136,7 +136,7 @@ namespace App.Avatars
                 // Saved so EnterWaitRoom can put the camera back when the preview closes.
                 savedCameraPosition = fixedCamera.position;
                 savedCameraRotation = fixedCamera.rotation;
-                pos = ((PlayerMovement)LocalPlayer.GetInstance()).GetOriginalPosition();
+                pos = LocalPlayer.GetInstance().GetOriginalPosition();
                 // Horizontal direction from the player toward the world origin; the demo faces it
                 // and the camera sits along it.
                 UnityEngine.Vector3 offset = UnityEngine.Vector3.zero - pos;
@@ -259,7 +259,7 @@ namespace App.Avatars
             {
                 savedCameraPosition = fixedCamera.position;
                 savedCameraRotation = fixedCamera.rotation;
-                pos = ((PlayerMovement)LocalPlayer.GetInstance()).GetOriginalPosition();
+                pos = LocalPlayer.GetInstance().GetOriginalPosition();
                 UnityEngine.Vector3 offset = UnityEngine.Vector3.zero - pos;
                 offset.y = 0;
 

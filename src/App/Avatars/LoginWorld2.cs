@@ -70,7 +70,7 @@ namespace App.Avatars
             global::Chat.ChatManager.GetInstance().Reset();
 
             if (LocalPlayer.GetInstance() != null)
-                ((Player)LocalPlayer.GetInstance()).SetMarketState(GameConstants.NotInMarket);
+                LocalPlayer.GetInstance().SetMarketState(GameConstants.NotInMarket);
 
             PlayerManager.GetInstance().Clear();
             // Web player builds set the kick flag to 1, all others to 0.
@@ -102,7 +102,7 @@ namespace App.Avatars
             Game.CurProgress = 0.7f;
 
             LoginController loginFlow = UIControllerProvider.GetLoginController();
-            yield return Game.StartCoroutine(((UIControllerBase)loginFlow).Load());
+            yield return Game.StartCoroutine(loginFlow.Load());
 
             Game.CurProgress = 0.8f;
 

@@ -275,7 +275,7 @@ namespace App.Avatars
             {
                 return false;
             }
-            MBPlayRoomObjects mbp = (MBPlayRoomObjects)go.GetComponent<MBPlayRoomObjects>();
+            MBPlayRoomObjects mbp = go.GetComponent<MBPlayRoomObjects>();
             if (null == mbp)
             {
                 Logger.Error("MBPlayRoomObjects is null", new object[0]);
