@@ -188,7 +188,7 @@ public class Game : MonoBehaviour
 		Chat.WaitingTip.GetInstance().Hide();
 		if (answer.retcode != 0)
 		{
-			Chat.MessageBoxService.a(answer.retcode);
+			Chat.MessageBoxService.ShowError(answer.retcode);
 			Chat.LoginController.EnableLoginInterface();
 			return true;
 		}

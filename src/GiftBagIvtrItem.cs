@@ -53,7 +53,7 @@ class GiftBagIvtrItem : IvtrItem
         else
         {
             GiftBagUIController ctrl = UIControllerManager.GetUIController<GiftBagUIController>("UIGiftbagController");
-            ctrl.b(this.PosInInventory);
+            ctrl.Open(this.PosInInventory);
         }
     }
 

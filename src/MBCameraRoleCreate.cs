@@ -13,7 +13,7 @@ class MBCameraRoleCreate : MonoBehaviour
 	void Update () {
 
 		float axisWheel = Input.GetAxis("Mouse ScrollWheel");
-		if (!BoundsChecker.a (axisWheel)) {
+		if (!BoundsChecker.IsZero (axisWheel)) {
 			// Scrolling forward gives a positive axis, so the negative factor narrows the view to
 			// zoom in.
 			_LookNearFar(axisWheel * -900);

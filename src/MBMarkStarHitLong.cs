@@ -67,7 +67,7 @@ class MBMarkStarHitLong : MonoBehaviour
     _leftTime = instance.BeatsToSeconds(num);
     _audio = audio;
     _audio.enabled = true;
-    _audio.volume = VolumeSettings.a();
+    _audio.volume = VolumeSettings.GetVolume();
     StartCoroutine(_FadeOutAudioRoutine());
   }
 }

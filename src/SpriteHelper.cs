@@ -9,7 +9,7 @@ public static class SpriteHelper
     /// Makes a button usable or greys it out: its button colour components, and those of its
     /// children, follow the flag, and a button greyed out takes no click.
     /// </summary>
-    public static void a(GameObject button, bool enabled)
+    public static void SetButtonEnabled(GameObject button, bool enabled)
     {
         foreach (UIButtonColor buttonColor in button.GetComponentsInChildren<UIButtonColor>(true))
         {
@@ -27,7 +27,7 @@ public static class SpriteHelper
     /// </summary>
     public static void Apply(GameObject button)
     {
-        a(button, true);
+        SetButtonEnabled(button, true);
     }
 
     /// <summary>

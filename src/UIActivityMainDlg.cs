@@ -31,7 +31,7 @@ public class UIActivityMainDlg : MBDlgBase
         };
         GetEventHandler("Button_close").onClick = delegate(GameObject go)
         {
-            UIControllerProvider.GetActivityMainController().c();
+            UIControllerProvider.GetActivityMainController().Toggle();
         };
         ActivityManager.GetInstance().AddStatusListener(Refresh);
         ActivityManager.GetInstance().AddRewardListener(OnActivityChanged);

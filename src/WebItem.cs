@@ -14,7 +14,7 @@ public abstract class WebItem : IDisposable, IEquatable<WebItem>
 	public static bool Compare (WebItem lt, WebItem rt)
 	{
 		if (lt == null && rt != null) {
-			if (FileNameHelper.f(rt.filename) == "orig")
+			if (FileNameHelper.GetBaseName(rt.filename) == "orig")
 			{
 				return true;
 			}
@@ -24,7 +24,7 @@ public abstract class WebItem : IDisposable, IEquatable<WebItem>
 			}
 		}
 		if (lt != null && rt == null ) {
-			if (FileNameHelper.f(lt.filename) == "orig")
+			if (FileNameHelper.GetBaseName(lt.filename) == "orig")
 			{
 				return true;
 			}

@@ -12,7 +12,7 @@ public class roomListRot : MonoBehaviour {
 	private int rotating;
 	public float speed = 0.1f;
 
-	private int n;
+	private int steps;
 	// Use this for initialization
 	void Start () {
 		nowTime = Time.time;
@@ -31,17 +31,17 @@ public class roomListRot : MonoBehaviour {
 	internal static roomListRot Instance { get; set; }
 	
 	public void OnClick(GameObject obj) {
-		// Clicks during a turn are ignored, so n stays equal to the number of completed steps.
+		// Clicks during a turn are ignored, so steps stays equal to the number of completed steps.
 		if( rotating != 0)
 			return ;
 		if( obj.name == "button_next"){
 			startAngles = transform.localEulerAngles;
 			nowTime = Time.time;
 			rotating = 1;
-			++n;
+			++steps;
 		}else if( obj.name == "button_previus"){
 			rotating = 2;
-			--n;
+			--steps;
 			startAngles = transform.localEulerAngles;
 			nowTime = Time.time;
 		}
@@ -55,10 +55,10 @@ public class roomListRot : MonoBehaviour {
 		}else{
 			tempV3 = new Vector3(rot.x ,rot.y-( 1 - Mathf.Cos(time*speed))/2*90 ,rot.z  );
 		}
-		// Near the end of the half cycle the angle snaps to n*90, which removes accumulated drift;
+		// Near the end of the half cycle the angle snaps to steps*90, which removes accumulated drift;
 		// with speed 0.1 this takes about 31 seconds.
 		if(( 180 / Mathf.PI ) * time * speed >= 179){
-			tempV3 = new Vector3(rot.x ,n*90 ,rot.z  );
+			tempV3 = new Vector3(rot.x ,steps*90 ,rot.z  );
 			rotating = 0;
 		}
 		return tempV3;

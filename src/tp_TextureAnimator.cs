@@ -60,7 +60,7 @@ public class tp_TextureAnimator : MonoBehaviour {
 	private float t;
 	private float t1;
 	private float localTime;
-	private int foo = 1;
+	private int colorIndex = 1;
 	private bool playContinue = false;
 	private bool playLast = false;
 
@@ -220,8 +220,8 @@ public class tp_TextureAnimator : MonoBehaviour {
 			// t falling below its last value means the cycle wrapped, so the pair of colours being
 			// blended moves on by one.
 			if(t<t1)
-				foo = (foo+=1) % colorChanger.colors.Length;
-			int i = foo;
+				colorIndex = (colorIndex+=1) % colorChanger.colors.Length;
+			int i = colorIndex;
 			int j = (i + 1) % colorChanger.colors.Length;
 			if(shaderColorType == Alignment.Right){
 				mainColor = Color.Lerp(colorChanger.colors[i], colorChanger.colors[j], t);

@@ -125,11 +125,11 @@ namespace App
 		{
 			if (global::App.Avatars.GameSession.Instance().GetResult() != global::App.Avatars.Response.Ok && global::App.Avatars.GameSession.Instance().GetResult() != global::App.Avatars.Response.Ignore)
 			{
-				Player full = global::App.Avatars.PlayerManager.GetInstance().b(GetSessionId());
+				Player full = global::App.Avatars.PlayerManager.GetInstance().GetPlayer(GetSessionId());
 				if (full != null)
 				{
 					Player netPlayer = full;
-					PlayerRecord recordFromGame = RoleRoster.Instance().b(GetSessionId());
+					PlayerRecord recordFromGame = RoleRoster.Instance().GetPlayer(GetSessionId());
 					if (recordFromGame != null)
 					{
 						// The pooled prefab is chosen by casting the record's Status to a Layer
@@ -146,9 +146,9 @@ namespace App
 					}
 					// The character view is linked even when no role record or pooled model was
 					// found.
-					if (global::Chat.CharacterView.l() != null)
+					if (global::Chat.CharacterView.GetModel() != null)
 					{
-						global::Chat.CharacterView.l().GetComponent<tp_BoneLinker>().TargetPlayer = netPlayer;
+						global::Chat.CharacterView.GetModel().GetComponent<tp_BoneLinker>().TargetPlayer = netPlayer;
 					}
 				}
 			}

@@ -118,7 +118,7 @@ namespace App
             selected = value;
         }
 
-        public bool h()
+        public bool IsSelected()
         {
             return selected;
         }
@@ -137,7 +137,7 @@ namespace App
         /// <summary>
         /// Clicks the entry's row as NGUI delivers a click; false when the entry has no row yet.
         /// </summary>
-        public bool a()
+        public bool ClickRow()
         {
             if (listItem == null)
             {

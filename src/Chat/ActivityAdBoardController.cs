@@ -16,7 +16,7 @@ namespace Chat
         /// <summary>
         /// Marks the board to be drawn again from the activity list.
         /// </summary>
-        public void b(bool refresh)
+        public void SetNeedsRefresh(bool refresh)
         {
             needsRefresh = refresh;
         }

@@ -19,7 +19,7 @@ namespace Chat
         /// <summary>
         /// Opens the screen when closed, closes it when open; an opened screen asks for the list again.
         /// </summary>
-        public void c()
+        public void Toggle()
         {
             if (IsShown())
             {

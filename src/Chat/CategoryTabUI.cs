@@ -36,7 +36,7 @@ namespace Chat
             GetSprites(group, out background, out checkmark);
             _background.spriteName = background;
             _checkmark.spriteName = checkmark;
-            NGUITools.SetActive(_checkmark.gameObject, Proxy.h());
+            NGUITools.SetActive(_checkmark.gameObject, Proxy.IsSelected());
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace Chat
         /// The view's model, looked up in the scene once and again after its level is unloaded;
         /// null while no active object has that name.
         /// </summary>
-        public static GameObject l()
+        public static GameObject GetModel()
         {
             if (view == null)
             {

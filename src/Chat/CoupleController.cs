@@ -20,7 +20,7 @@ namespace Chat
         /// <summary>
         /// Opens the couple page of the role; editing lets the page be changed.
         /// </summary>
-        public void c(long role, bool edit)
+        public void Open(long role, bool edit)
         {
             roleId = role;
             editing = edit;

@@ -18,7 +18,7 @@ namespace Chat
         /// <summary>
         /// Starts meeting when none is on, stops it when one is.
         /// </summary>
-        public void c()
+        public void ToggleMeeting()
         {
             meeting = !meeting;
             UIControllerProvider.GetNavigationPageController().UpdateMeetButton(meeting, true);

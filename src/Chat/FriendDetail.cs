@@ -3,11 +3,11 @@ using Metadata;
 namespace Chat
 {
     /// <summary>
-    /// The details of one player, shown on the personal info card; flv is the player's role id.
+    /// The details of one player, shown on the personal info card; RoleId is the player's role id.
     /// </summary>
     public class FriendDetail
     {
-        public long flv;
+        public long RoleId;
         public string Name;
         public Gender Gender;
     }

@@ -177,7 +177,7 @@ namespace Chat
             FriendDetail detail;
             if (!details.TryGetValue(answer.roleid, out detail))
             {
-                detail = new FriendDetail { flv = answer.roleid };
+                detail = new FriendDetail { RoleId = answer.roleid };
                 details[answer.roleid] = detail;
             }
             detail.Name = answer.name.getString();

@@ -16,7 +16,7 @@ namespace Chat
         /// <summary>
         /// Shows or hides the game helper.
         /// </summary>
-        public void a(bool show)
+        public void Show(bool show)
         {
             if (show)
             {

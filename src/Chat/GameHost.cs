@@ -23,19 +23,19 @@ namespace Chat
         /// <summary>The player's own lover changed: the role and whether it was added.</summary>
         public event Action<long, bool> LoverChanged;
         /// <summary>The lover's name is known.</summary>
-        public event Action cyc;
+        public event Action LoverNameReceived;
         /// <summary>The list of former names is known.</summary>
-        public event Action cxr;
+        public event Action FormerNamesReceived;
         /// <summary>A rename is to be paid.</summary>
-        public event Action cxs;
+        public event Action RenameRequested;
         /// <summary>A former name was updated.</summary>
-        public event Action cxt;
+        public event Action FormerNameUpdated;
         /// <summary>The rename succeeded: the new name.</summary>
-        public event Action<string> cxu;
+        public event Action<string> Renamed;
         /// <summary>Whether the player has former names to show.</summary>
-        public event Action<bool> cxv;
+        public event Action<bool> FormerNamesAvailable;
         /// <summary>The game information that an upload of the player's photo carries.</summary>
-        public event Action<string> cxx;
+        public event Action<string> PhotoUploadStarted;
 
         public static GameHost GetInstance()
         {
@@ -61,18 +61,18 @@ namespace Chat
         }
 
         /// <summary>
-        /// A rename asked for: the listeners of cxs check that it can be paid and open the rename.
+        /// A rename asked for: the listeners of RenameRequested check that it can be paid and open the rename.
         /// </summary>
         public void RequestRename()
         {
-            if (cxs != null)
+            if (RenameRequested != null)
             {
-                cxs();
+                RenameRequested();
             }
         }
 
         /// <summary>
-        /// Asks the server to rename the player's role; cxu tells the new name once done.
+        /// Asks the server to rename the player's role; Renamed tells the new name once done.
         /// </summary>
         public void ModifyName(string name)
         {
@@ -81,7 +81,7 @@ namespace Chat
         }
 
         /// <summary>
-        /// Asks for a role's former names; cxv tells whether there are any and cxr that the list is
+        /// Asks for a role's former names; FormerNamesAvailable tells whether there are any and FormerNamesReceived that the list is
         /// known.
         /// </summary>
         public void GetFormerNames(long roleId)
@@ -98,18 +98,18 @@ namespace Chat
             ModifyName_Re answer = (ModifyName_Re)c;
             if (answer.retcode != 0)
             {
-                MessageBoxService.a(answer.retcode);
+                MessageBoxService.ShowError(answer.retcode);
             }
             else
             {
                 LocalPlayer.GetInstance().SetPlayerName(answer.name.getString());
-                if (cxu != null)
+                if (Renamed != null)
                 {
-                    cxu(answer.name.getString());
+                    Renamed(answer.name.getString());
                 }
-                if (cxv != null)
+                if (FormerNamesAvailable != null)
                 {
-                    cxv(true);
+                    FormerNamesAvailable(true);
                 }
             }
             return false;
@@ -123,26 +123,26 @@ namespace Chat
             {
                 formerNames.Add(name.getString());
             }
-            if (cxv != null)
+            if (FormerNamesAvailable != null)
             {
-                cxv(formerNames.Count > 0);
+                FormerNamesAvailable(formerNames.Count > 0);
             }
-            if (cxr != null)
+            if (FormerNamesReceived != null)
             {
-                cxr();
+                FormerNamesReceived();
             }
             return false;
         }
 
         /// <summary>
-        /// Starts the upload of a role's photo: the listeners of cxx get the game information that
+        /// Starts the upload of a role's photo: the listeners of PhotoUploadStarted get the game information that
         /// the upload carries (the server and the role).
         /// </summary>
-        public void h(long roleId)
+        public void StartPhotoUpload(long roleId)
         {
-            if (cxx != null)
+            if (PhotoUploadStarted != null)
             {
-                cxx("server=" + Game.Instance.CurServerId + "&roleid=" + roleId);
+                PhotoUploadStarted("server=" + Game.Instance.CurServerId + "&roleid=" + roleId);
             }
         }
     }

@@ -17,7 +17,7 @@ namespace Chat
         /// Opens the choice of the gift bag at that inventory place: the bag is shown in the gift
         /// bag viewer of the synthetic screen.
         /// </summary>
-        public void b(int pos)
+        public void Open(int pos)
         {
             bagPos = pos;
             IvtrItem bag = Inventory.InventoryManager.GetItemAt(pos);

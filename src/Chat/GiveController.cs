@@ -62,7 +62,7 @@ namespace Chat
             removeItem = null;
 
             giveTitle = Metadata.Config.Item<Metadata.MailString>().giveGiftTitle_Shop;
-            // The mail title is formatted with the local player's ww() value.
+            // The mail title is formatted with the local player's name.
             giveTitle = string.Format(giveTitle, LocalPlayer.GetInstance().GetPlayerName());
 
             UIComponentLoader.GetInstance().Load(typeof(UIGiveDlg), CbOnShowGiveUI);
@@ -88,9 +88,9 @@ namespace Chat
         public void OpenInvite()
         {
             InviteController uiinvi = Data.UIControllerProvider.GetInviteController();
-            uiinvi.a(Stance.Kneeling, false);
+            uiinvi.Open(Stance.Kneeling, false);
             // The chosen friend fills in the receiver name.
-            uiinvi.dkl = CbOnClickFriend;
+            uiinvi.onChosen = CbOnClickFriend;
         }
 
         public void SetReceiverName(string name)
@@ -131,7 +131,7 @@ namespace Chat
             }
             else
             {
-                MessageBoxService.a(retCode);
+                MessageBoxService.ShowError(retCode);
             }
 
             if (mCallDialog != null)

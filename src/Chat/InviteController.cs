@@ -3,8 +3,8 @@ using App.Transforms;
 using Chat;
 
 /// <summary>
-/// Controller of the friend picker: a() opens it for a pose and for one or several friends, and the
-/// picker hands the chosen friends to OnFriendsChosen, which passes them to the dkl callback that
+/// Controller of the friend picker: Open() opens it for a pose and for one or several friends, and the
+/// picker hands the chosen friends to OnFriendsChosen, which passes them to the onChosen callback that
 /// the opener set.
 /// </summary>
 public class InviteController : Data.UIControllerBase
@@ -12,9 +12,9 @@ public class InviteController : Data.UIControllerBase
     public delegate void FriendsChosen(long[] ids, string[] names);
 
     /// <summary>
-    /// Gets the friends chosen; set by the opener after a().
+    /// Gets the friends chosen; set by the opener after Open().
     /// </summary>
-    public FriendsChosen dkl;
+    public FriendsChosen onChosen;
 
     private Stance stance;
 
@@ -38,11 +38,11 @@ public class InviteController : Data.UIControllerBase
     /// <summary>
     /// Opens the picker; a callback left by an earlier opener is dropped.
     /// </summary>
-    public void a(Stance stance, bool multiSelect)
+    public void Open(Stance stance, bool multiSelect)
     {
         this.stance = stance;
         this.multiSelect = multiSelect;
-        dkl = null;
+        onChosen = null;
         Game.StartCoroutine(Load());
     }
 
@@ -56,9 +56,9 @@ public class InviteController : Data.UIControllerBase
             ids = new long[] { ids[0] };
             names = new string[] { names[0] };
         }
-        if (dkl != null)
+        if (onChosen != null)
         {
-            dkl(ids, names);
+            onChosen(ids, names);
         }
     }
 }

@@ -5,7 +5,7 @@ namespace Chat
     /// <summary>
     /// The Share menu item: the game is shared through the platform account.
     /// </summary>
-    private static void n(object context)
+    private static void OnShare(object context)
     {
       ApiManager.PlatformApi.c();
     }

@@ -520,7 +520,7 @@ namespace Chat
         CoupleController couple = UIControllerProvider.GetCoupleController();
         if (couple != null)
         {
-          couple.c(LocalPlayer.GetInstance().GetRoleId(), false);
+          couple.Open(LocalPlayer.GetInstance().GetRoleId(), false);
         }
       }
       else
@@ -554,18 +554,18 @@ namespace Chat
     private static void OnActivity(object context)
     {
       ActivityMainController activity = UIControllerProvider.GetActivityMainController();
-      activity.c();
+      activity.Toggle();
     }
 
     private static void OnGameHelper(object context)
     {
       GameHelperController helper = UIControllerProvider.GetGameHelperController();
-      helper.a(true);
+      helper.Show(true);
     }
 
     public static void ShareGame()
     {
-      n(null);
+      OnShare(null);
     }
 
     private static void OnActionCommand(object context)
@@ -599,7 +599,7 @@ namespace Chat
       FriendCenterController friendCenter = UIControllerProvider.GetFriendCenterController();
       if (friendCenter != null)
       {
-        friendCenter.c();
+        friendCenter.ToggleMeeting();
       }
     }
 
@@ -648,7 +648,7 @@ namespace Chat
       commandHandlers.Add(MainMenu.ItemType.LineFriend, OnLineFriend);
       commandHandlers.Add(MainMenu.ItemType.Task, OnTask);
       commandHandlers.Add(MainMenu.ItemType.VIP, OnVip);
-      commandHandlers.Add(MainMenu.ItemType.Share, n);
+      commandHandlers.Add(MainMenu.ItemType.Share, OnShare);
       commandHandlers.Add(MainMenu.ItemType.Club, OnClub);
       commandHandlers.Add(MainMenu.ItemType.FriendCenter, OnFriendCenter);
       commandHandlers.Add(MainMenu.ItemType.GameHelper, OnGameHelper);

@@ -58,7 +58,7 @@ namespace Chat
         /// <summary>
         /// Shows the text of an error code.
         /// </summary>
-        public static Popup a(int errorCode)
+        public static Popup ShowError(int errorCode)
         {
             return Show(ConfigProvider.GetInstance().GetErrorText(errorCode));
         }

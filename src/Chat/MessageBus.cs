@@ -39,7 +39,7 @@ namespace Chat.ii
         /// <summary>
         /// Asks for a role's photo; the listeners get it once it has loaded, at once when it is kept.
         /// </summary>
-        public static void a(int serverId, long roleId, bool other, bool refresh = false)
+        public static void RequestPhoto(int serverId, long roleId, bool other, bool refresh = false)
         {
             string key = serverId + "_" + roleId;
             Texture2D photo;

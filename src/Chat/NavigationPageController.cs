@@ -17,7 +17,7 @@ namespace Chat
     /// </summary>
     public class NavigationPageController : UIControllerBase
     {
-        private MBDlgBase dri;
+        private MBDlgBase dialog;
         public  List<UIComponentLoader.ActionItem> PageItems = new List<UIComponentLoader.ActionItem>();
 
         public NavigationPageController(string m) : base(m)
@@ -43,7 +43,7 @@ namespace Chat
         /// </summary>
         public void ShowDialog(bool m)
         {
-            if (dri != null)
+            if (dialog != null)
             {
                 if (m)
                 {
@@ -55,7 +55,7 @@ namespace Chat
                     // not-first-recharge hint.
                     UpdateRechargeButton(!LocalPlayer.GetInstance().GetIsUiNavigating());
                 }
-                dri.Show(m);
+                dialog.Show(m);
                 if (Game.Instance.NetworkState == NetworkState.Offline)
                 {
                     SetOfflineMode(true);
@@ -76,14 +76,14 @@ namespace Chat
         private void SetOfflineMode(bool m)
         {
             bool o = !m;
-            Transform s = dri.transform.Find("subdialog_navigationButtons");
-            SpriteHelper.a(s.Find("ctrlgroup_level").Find("Button_level").gameObject, o);
-            SpriteHelper.a(s.Find("ctrlgroup_shop").Find("Button_shop").gameObject, o);
-            SpriteHelper.a(s.Find("ctrlgroup_rank").Find("Button_rank").gameObject, o);
-            SpriteHelper.a(s.Find("ctrlgroup_activity").Find("Button_activity").gameObject, o);
+            Transform s = dialog.transform.Find("subdialog_navigationButtons");
+            SpriteHelper.SetButtonEnabled(s.Find("ctrlgroup_level").Find("Button_level").gameObject, o);
+            SpriteHelper.SetButtonEnabled(s.Find("ctrlgroup_shop").Find("Button_shop").gameObject, o);
+            SpriteHelper.SetButtonEnabled(s.Find("ctrlgroup_rank").Find("Button_rank").gameObject, o);
+            SpriteHelper.SetButtonEnabled(s.Find("ctrlgroup_activity").Find("Button_activity").gameObject, o);
             // The room list stays usable offline, so this button and its sprites are forced on no
             // matter what m is.
-            SpriteHelper.a(s.Find("ctrlgroup_new").Find("Button_roomList").gameObject, true);
+            SpriteHelper.SetButtonEnabled(s.Find("ctrlgroup_new").Find("Button_roomList").gameObject, true);
             NGUITools.SetActive(s.Find("ctrlgroup_activity").Find("Sprite (chinese_login_sprite_b12)").gameObject,
                                  o);
             NGUITools.SetActive(
@@ -116,7 +116,7 @@ namespace Chat
             NGUITools.SetActive(s.Find("ctrlgroup_new").Find("Sprite (common_login_sprite_a102)_disable").gameObject,
                                  false);
 
-            Transform t = dri.transform.Find("subdialog_topButtons");
+            Transform t = dialog.transform.Find("subdialog_topButtons");
             // The top buttons appear only when online and the config also opens them; offline they
             // are always hidden.
             NGUITools.SetActive(t.gameObject, (o && Config.Item<NavigationPageConfig>().IsTopButtonOpen));
@@ -128,7 +128,7 @@ namespace Chat
         /// </summary>
         public void SetDialog(MBDlgBase m)
         {
-            dri = m;
+            dialog = m;
             m.Root.LifeTime = -1;
         }
 
@@ -190,7 +190,7 @@ namespace Chat
         public void OpenActivity()
         {
             ActivityMainController m = UIControllerProvider.GetActivityMainController();
-            m.c();
+            m.Toggle();
             MainMenuController o = UIControllerProvider.GetMainMenuController();
             o.ClickLeftBack();
         }
@@ -202,7 +202,7 @@ namespace Chat
         public void OpenActivityFromMenu()
         {
             ActivityMainController m = UIControllerProvider.GetActivityMainController();
-            m.c();
+            m.Toggle();
             MainMenuController o = UIControllerProvider.GetMainMenuController();
             o.ClickLeftBack();
         }
@@ -233,11 +233,11 @@ namespace Chat
         {
             if (m)
             {
-                dri.Show(false);
+                dialog.Show(false);
             }
             else
             {
-                dri.Show(true);
+                dialog.Show(true);
             }
         }
 
@@ -247,9 +247,9 @@ namespace Chat
         /// </summary>
         public void UpdateMeetButton(bool m, bool o)
         {
-            if (dri != null)
+            if (dialog != null)
             {
-                UIButton s = dri.GetDlgItem<UIButton>("Button_meet");
+                UIButton s = dialog.GetDlgItem<UIButton>("Button_meet");
                 // s is dereferenced before its null check on the next line, so a missing
                 // "Button_meet" fails here.
                 UILabel t = s.transform.GetComponentNull<UILabel>("Label");
@@ -280,9 +280,9 @@ namespace Chat
         {
             App.Avatars.Logger.Info("SetRechargeState:isFirstRecharge", m);
 
-            if (dri != null)
+            if (dialog != null)
             {
-                UIButton o = dri.GetDlgItem<UIButton>("Button_recharge");
+                UIButton o = dialog.GetDlgItem<UIButton>("Button_recharge");
 
                 if (o != null)
                 {

@@ -28,15 +28,15 @@ namespace Chat
         {
             ii.MessageBus.Register(OnGetPhoto);
             FriendManager.AddDetailListener(OnWorldChanged);
-            GameHost.GetInstance().cyc += OnGetLoverName;
+            GameHost.GetInstance().LoverNameReceived += OnGetLoverName;
             GameHost.GetInstance().TeamLoverChanged += OnLoverChanged;
             GameHost.GetInstance().LoverChanged += OnLoverChanged;
-            GameHost.GetInstance().cxr += OnUpdateFormerNameList;
-            GameHost.GetInstance().cxs += OnPayKind;
-            GameHost.GetInstance().cxu += OnNameLoverSuccess;
-            GameHost.GetInstance().cxt += OnUpdateFormerName;
-            GameHost.GetInstance().cxv += OnUpdateHumanInfo;
-            GameHost.GetInstance().cxx += OnModifyNameResult;
+            GameHost.GetInstance().FormerNamesReceived += OnUpdateFormerNameList;
+            GameHost.GetInstance().RenameRequested += OnPayKind;
+            GameHost.GetInstance().Renamed += OnNameLoverSuccess;
+            GameHost.GetInstance().FormerNameUpdated += OnUpdateFormerName;
+            GameHost.GetInstance().FormerNamesAvailable += OnUpdateHumanInfo;
+            GameHost.GetInstance().PhotoUploadStarted += OnModifyNameResult;
             // The take-photo text message is handled with a 6000 argument; the handler accepts
             // only a message with exactly one argument, the file path.
             MessageDispatcher.AddTextHandler("PersonalInfo", SystemMessageReciever.MSG_TAKEPHOTO, MessageDispatcher.LargeLimit, TakePhoto);
@@ -87,7 +87,7 @@ namespace Chat
 
                 // The head image is updated locally first; this call for the local player then
                 // starts the server step whose result comes back through OnModifyNameResult.
-                GameHost.GetInstance().h(LocalPlayer.GetInstance().GetRoleId());
+                GameHost.GetInstance().StartPhotoUpload(LocalPlayer.GetInstance().GetRoleId());
             }
         }
 
@@ -125,8 +125,8 @@ namespace Chat
             {
                 // After a successful upload, the local player's photo is requested again from the
                 // current server, with different flags on each call.
-                ii.MessageBus.a(Game.Instance.CurServerId, LocalPlayer.GetInstance().GetRoleId(), false);
-                ii.MessageBus.a(Game.Instance.CurServerId, LocalPlayer.GetInstance().GetRoleId(), true, true);
+                ii.MessageBus.RequestPhoto(Game.Instance.CurServerId, LocalPlayer.GetInstance().GetRoleId(), false);
+                ii.MessageBus.RequestPhoto(Game.Instance.CurServerId, LocalPlayer.GetInstance().GetRoleId(), true, true);
             }
         }
 
@@ -231,7 +231,7 @@ namespace Chat
             {
                 // The card is shown only for the friend that SetPendingPlayer requested. FriendId
                 // is then reset to 0, so later updates for the same friend do not open it again.
-                if (FriendId != 0 && state.flv == FriendId)
+                if (FriendId != 0 && state.RoleId == FriendId)
                 {
                     if (target != null && GameWorld.GetWorldHost().GetWorldType() != WorldType.PlayRoom)
                     {
@@ -283,9 +283,9 @@ namespace Chat
             WaitingRoomController waitingRoom = UIControllerManager.GetUIController<WaitingRoomController>("UIWaitingRoomController");
             // Each Contains check builds a new ActionItem, so it can only stop duplicates if
             // ActionItem equality compares the wrapped delegate.
-            if (waitingRoom != null && !waitingRoom.eer.Contains(new UIComponentLoader.ActionItem(CheckOtherInfo)))
+            if (waitingRoom != null && !waitingRoom.OverlayChecks.Contains(new UIComponentLoader.ActionItem(CheckOtherInfo)))
             {
-                waitingRoom.eer.Add(new UIComponentLoader.ActionItem(CheckOtherInfo));
+                waitingRoom.OverlayChecks.Add(new UIComponentLoader.ActionItem(CheckOtherInfo));
             }
         }
 
@@ -321,15 +321,15 @@ namespace Chat
         {
             ii.MessageBus.Unregister(OnGetPhoto);
             FriendManager.RemoveDetailListener(OnWorldChanged);
-            GameHost.GetInstance().cyc -= OnGetLoverName;
+            GameHost.GetInstance().LoverNameReceived -= OnGetLoverName;
             GameHost.GetInstance().TeamLoverChanged -= OnLoverChanged;
             GameHost.GetInstance().LoverChanged -= OnLoverChanged;
-            GameHost.GetInstance().cxr -= OnUpdateFormerNameList;
-            GameHost.GetInstance().cxs -= OnPayKind;
-            GameHost.GetInstance().cxu -= OnNameLoverSuccess;
-            GameHost.GetInstance().cxt -= OnUpdateFormerName;
-            GameHost.GetInstance().cxv -= OnUpdateHumanInfo;
-            GameHost.GetInstance().cxx -= OnModifyNameResult;
+            GameHost.GetInstance().FormerNamesReceived -= OnUpdateFormerNameList;
+            GameHost.GetInstance().RenameRequested -= OnPayKind;
+            GameHost.GetInstance().Renamed -= OnNameLoverSuccess;
+            GameHost.GetInstance().FormerNameUpdated -= OnUpdateFormerName;
+            GameHost.GetInstance().FormerNamesAvailable -= OnUpdateHumanInfo;
+            GameHost.GetInstance().PhotoUploadStarted -= OnModifyNameResult;
             MessageDispatcher.RemoveTextHandler("PersonalInfo", SystemMessageReciever.MSG_TAKEPHOTO);
         }
     }

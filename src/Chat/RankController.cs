@@ -108,9 +108,9 @@ namespace Chat
             }
 
             WaitingRoomController waitingRoom = UIControllerManager.GetUIController<WaitingRoomController>("UIWaitingRoomController");
-            if (waitingRoom != null && !waitingRoom.eer.Contains(new UIComponentLoader.ActionItem(CheckRankVisible)))
+            if (waitingRoom != null && !waitingRoom.OverlayChecks.Contains(new UIComponentLoader.ActionItem(CheckRankVisible)))
             {
-                waitingRoom.eer.Add(new UIComponentLoader.ActionItem(CheckRankVisible));
+                waitingRoom.OverlayChecks.Add(new UIComponentLoader.ActionItem(CheckRankVisible));
             }
         }
 

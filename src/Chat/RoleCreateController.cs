@@ -38,7 +38,7 @@ namespace Chat
 			LANRAREL.CreateRole_Re answer = (LANRAREL.CreateRole_Re)protocol;
 			if (answer.retcode != 0)
 			{
-				MessageBoxService.a(answer.retcode);
+				MessageBoxService.ShowError(answer.retcode);
 				return true;
 			}
 			Data.Session.GetInstance().SetRoleId(answer.roleid);

@@ -406,7 +406,7 @@ namespace Chat
 
                     // Stops at the first item whose row is missing or reports false, and waits one
                     // frame between items.
-                    if (item_ui != null && item_ui.a())
+                    if (item_ui != null && item_ui.ClickRow())
                     {
                         yield return null;
                     }
@@ -416,7 +416,7 @@ namespace Chat
             }
 
             if (shopRoot != null)
-                shopRoot.a(false);
+                shopRoot.ShowListMask(false);
 
             Game.Instance.CancelInvoke("MakeScreenMask");
             Game.Instance.CancelInvoke("ShowCameraEffectDialog");
@@ -489,10 +489,10 @@ namespace Chat
                     if ((((item.GetData() as ItemSlotContext).ItemSlot) == currentCategory))
                     {
                         selectedCategoryItem = item;
-                        if (!item.h())
+                        if (!item.IsSelected())
                             item.SetSelected(true);
                     }
-                    else if (item.h())
+                    else if (item.IsSelected())
                     {
                         item.SetSelected(false);
                     }
@@ -902,7 +902,7 @@ namespace Chat
                 }
                 else
                 {
-                    MessageBoxService.a(result.retcode);
+                    MessageBoxService.ShowError(result.retcode);
                 }
                 return false;
             });

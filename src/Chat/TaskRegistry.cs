@@ -73,7 +73,7 @@ public class TaskRegistry
             {
                 tasks[task.key] = new TaskEntry(task.key, (Element)task.value);
             }
-            RefreshEvents.a();
+            RefreshEvents.RefreshAll();
         }
         return false;
     }

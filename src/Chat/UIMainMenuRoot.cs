@@ -46,6 +46,6 @@ public class UIMainMenuRoot : MBRootBase
     /// </summary>
     public void SetActionState(bool state)
     {
-        SpriteHelper.a(_buttonAction.gameObject, state);
+        SpriteHelper.SetButtonEnabled(_buttonAction.gameObject, state);
     }
 }

@@ -25,7 +25,7 @@ public class UINavigationPageRoot : MBRootBase
         _dialog.GetEventHandler("ctrlgroup_rank/Button_rank").onClick = delegate(GameObject go) { controller.OpenRank(); };
         _dialog.GetEventHandler("ctrlgroup_activity/Button_activity").onClick = delegate(GameObject go) { controller.OpenActivity(); };
         _dialog.GetEventHandler("Button_liveness").onClick = delegate(GameObject go) { controller.ShowLiveness(); };
-        _dialog.GetEventHandler("Button_meet").onClick = delegate(GameObject go) { UIControllerProvider.GetFriendCenterController().c(); };
+        _dialog.GetEventHandler("Button_meet").onClick = delegate(GameObject go) { UIControllerProvider.GetFriendCenterController().ToggleMeeting(); };
         _dialog.GetEventHandler("Button_recharge").onClick = delegate(GameObject go) { UIControllerProvider.GetRechargeController().Open(); };
     }
 }

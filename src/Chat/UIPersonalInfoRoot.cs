@@ -51,7 +51,7 @@ public class UIPersonalInfoRoot : MBRootBase
         _lover = _dialogSelf.GetDlgItem("Panel_lover");
         _formerNames = _dialogFormerName.GetDlgItem<UILabel>("Label_names");
         _dialogSelf.GetEventHandler("Button_modifyname").onClick = delegate(GameObject go) { GameHost.GetInstance().RequestRename(); };
-        _dialogSelf.GetEventHandler("Button_formername").onClick = delegate(GameObject go) { GameHost.GetInstance().GetFormerNames(_shown.flv); };
+        _dialogSelf.GetEventHandler("Button_formername").onClick = delegate(GameObject go) { GameHost.GetInstance().GetFormerNames(_shown.RoleId); };
         _dialogModifyName.GetEventHandler("Button_confirm").onClick = delegate(GameObject go)
         {
             GameHost.GetInstance().ModifyName(_dialogModifyName.GetDlgItem<UIInput>("Input_name").text);
@@ -71,11 +71,11 @@ public class UIPersonalInfoRoot : MBRootBase
     public void Show(FriendDetail detail)
     {
         _shown = detail;
-        bool other = detail.flv != App.Avatars.LocalPlayer.GetInstance().GetRoleId();
+        bool other = detail.RoleId != App.Avatars.LocalPlayer.GetInstance().GetRoleId();
         (other ? _otherName : _selfName).text = detail.Name;
         _dialogSelf.Show(!other);
         _dialogOther.Show(other);
-        Chat.ii.MessageBus.a(Game.Instance.CurServerId, detail.flv, other);
+        Chat.ii.MessageBus.RequestPhoto(Game.Instance.CurServerId, detail.RoleId, other);
     }
 
     public void Hide()
@@ -99,7 +99,7 @@ public class UIPersonalInfoRoot : MBRootBase
     {
         if (other)
         {
-            if (_shown != null && _shown.flv == roleId)
+            if (_shown != null && _shown.RoleId == roleId)
             {
                 _otherHead.mainTexture = texture;
             }

@@ -48,7 +48,7 @@ public class UIShopRoot : MBRootBase
     /// <summary>
     /// Shows or hides the mask that covers the item list while its rows are being selected.
     /// </summary>
-    public void a(bool show)
+    public void ShowListMask(bool show)
     {
         NGUITools.SetActive(_dialog.GetDlgItem("Sprite_mask"), show);
     }

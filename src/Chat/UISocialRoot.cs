@@ -161,7 +161,7 @@ public class UISocialRoot : MBRootBase
 
     public void UpdateInfo(FriendDetail detail)
     {
-        _labelLineFriend.text = detail.flv.ToString();
+        _labelLineFriend.text = detail.RoleId.ToString();
     }
 
     public void OnLoverChanged()

@@ -26,7 +26,7 @@ public class UISystemSettingRoot : MBRootBase
         _dialog.GetEventHandler("Button_louder").onClick = delegate(GameObject go) { ChangeVolume(0.1f); };
         _dialog.GetEventHandler("Button_softer").onClick = delegate(GameObject go) { ChangeVolume(-0.1f); };
         // The check box turns itself on or off on the same click; the setting follows it.
-        _dialog.GetEventHandler("Checkbox_hideScene").onClick = delegate(GameObject go) { VolumeSettings.chp = _checkboxHideScene.isChecked; };
+        _dialog.GetEventHandler("Checkbox_hideScene").onClick = delegate(GameObject go) { VolumeSettings.HideScene = _checkboxHideScene.isChecked; };
         _dialog.GetEventHandler("Button_close").onClick = delegate(GameObject go) { Show(false); };
         _dialog.EventDialogShow = delegate(MBDlgBase dlg) { UpdateInfo(); };
         _controller = UIControllerProvider.GetSystemSettingController();
@@ -53,13 +53,13 @@ public class UISystemSettingRoot : MBRootBase
 
     private void ChangeVolume(float step)
     {
-        VolumeSettings.SetVolume(Mathf.Round((VolumeSettings.a() + step) * 10f) / 10f);
+        VolumeSettings.SetVolume(Mathf.Round((VolumeSettings.GetVolume() + step) * 10f) / 10f);
         UpdateInfo();
     }
 
     private void UpdateInfo()
     {
-        _labelVolume.text = "Sound " + (int)Mathf.Round(VolumeSettings.a() * 100f) + "%";
-        _checkboxHideScene.isChecked = VolumeSettings.chp;
+        _labelVolume.text = "Sound " + (int)Mathf.Round(VolumeSettings.GetVolume() * 100f) + "%";
+        _checkboxHideScene.isChecked = VolumeSettings.HideScene;
     }
 }

@@ -72,7 +72,7 @@ namespace Data
         {
             if (retcode != 0)
             {
-                MessageBoxService.a(retcode);
+                MessageBoxService.ShowError(retcode);
                 return true;
             }
             Show(false);

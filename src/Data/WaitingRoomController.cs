@@ -19,7 +19,7 @@ namespace Data
         /// <summary>
         /// The visibility checks of the screens that open over the room; each screen adds its own once.
         /// </summary>
-        public List<UIComponentLoader.ActionItem> eer = new List<UIComponentLoader.ActionItem>();
+        public List<UIComponentLoader.ActionItem> OverlayChecks = new List<UIComponentLoader.ActionItem>();
 
         private UIWaitingRoomJoyStick _joyStick;
 
@@ -114,8 +114,8 @@ namespace Data
                 PlayerRecord record = new PlayerRecord { RoleId = member.roleid, Name = member.name.ToString(), Gender = (sbyte)member.gender, Level = member.level, Role = member.role, Ready = member.ready, Team = member.team };
                 if (RoleRoster.Instance().AddPlayer(record))
                 {
-                    RoleRoster.Instance().b(member.roleid).Ready = member.ready;
-                    RoleRoster.Instance().b(member.roleid).Team = member.team;
+                    RoleRoster.Instance().GetPlayer(member.roleid).Ready = member.ready;
+                    RoleRoster.Instance().GetPlayer(member.roleid).Team = member.team;
                 }
                 else
                 {
@@ -130,7 +130,7 @@ namespace Data
                         LocalPlayer.GetInstance().SetDestination(position);
                     }
                 }
-                else if (PlayerManager.GetInstance().b(member.roleid) == null)
+                else if (PlayerManager.GetInstance().GetPlayer(member.roleid) == null)
                 {
                     ElsePlayer player = new ElsePlayer(member.roleid.ToString(), (Metadata.Gender)member.gender);
                     player.SetRoleId(member.roleid);
@@ -178,10 +178,10 @@ namespace Data
             LANRAREL.RoomOperate_Re operate = (LANRAREL.RoomOperate_Re)command;
             if (operate.retcode != 0)
             {
-                MessageBoxService.a(operate.retcode);
+                MessageBoxService.ShowError(operate.retcode);
                 return true;
             }
-            PlayerRecord record = RoleRoster.Instance().b(operate.roleid);
+            PlayerRecord record = RoleRoster.Instance().GetPlayer(operate.roleid);
             if (record == null)
             {
                 return true;
@@ -259,7 +259,7 @@ namespace Data
             LANRAREL.RoomAction_Re action = (LANRAREL.RoomAction_Re)command;
             if (action.retcode != 0)
             {
-                MessageBoxService.a(action.retcode);
+                MessageBoxService.ShowError(action.retcode);
                 return true;
             }
             NonDanceActionManager.Instance().TryApplyAction(action.actionid, action.actiontype, action.roleid, action.targetroleid, false);
@@ -271,7 +271,7 @@ namespace Data
         /// </summary>
         private static void MoveElsePlayer(long roleId, byte moveMode, Vector3 destination, int facing)
         {
-            ElsePlayer player = PlayerManager.GetInstance().b(roleId) as ElsePlayer;
+            ElsePlayer player = PlayerManager.GetInstance().GetPlayer(roleId) as ElsePlayer;
             if (player == null)
             {
                 return;
@@ -415,8 +415,8 @@ namespace Data
         public void OnClickInvite()
         {
             InviteController invite = UIControllerProvider.GetInviteController();
-            invite.a(Stance.Standing, true);
-            invite.dkl = delegate(long[] ids, string[] names)
+            invite.Open(Stance.Standing, true);
+            invite.onChosen = delegate(long[] ids, string[] names)
             {
                 foreach (long id in ids)
                 {

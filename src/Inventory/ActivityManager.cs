@@ -461,7 +461,7 @@ namespace Inventory
 			// Replay runs after the list is applied, so queued messages reach the new activities.
 			this.ReplayPending();
 			Chat.ActivityAdBoardController adBoard = Data.UIControllerProvider.GetActivityAdBoardController();
-			adBoard.b(true);
+			adBoard.SetNeedsRefresh(true);
 			return false;
 		}
 

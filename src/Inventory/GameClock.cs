@@ -85,7 +85,7 @@ namespace App
         /// <summary>
         /// The tempo, in beats a minute.
         /// </summary>
-        public float i()
+        public float GetBpm()
         {
             return bpm;
         }

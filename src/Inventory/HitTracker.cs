@@ -270,7 +270,7 @@ namespace Inventory
             private void FinishBubbleLocal(List<short> notes, bool isTimeOut)
             {
                 TutorialGuide controller = ChartSession.GetInstance().GetTutorial();
-                // While the controller reports a() true, the bubble is skipped with no effects,
+                // While the controller reports IsShowingCue() true, the bubble is skipped with no effects,
                 // but the judge center still advances so the window does not stall.
                 bool flag = controller != null && controller.IsShowingCue();
                 if (!flag)

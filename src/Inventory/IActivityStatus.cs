@@ -107,7 +107,7 @@ namespace Inventory
 			if (errorCode != 0)
 			{
 				SystemNotices.Post(Chat.ConfigProvider.GetInstance().GetErrorText(errorCode));
-				Chat.MessageBoxService.a(errorCode);
+				Chat.MessageBoxService.ShowError(errorCode);
 			}
 			else
 			{

@@ -43,7 +43,7 @@ namespace Inventory
 
         public override void ApplySpeed(float p)
         {
-            if (!this.cueSent && SessionRegistry.n() != null && GameClock.GetInstance().DeltaTime + defaultRange > ((ChartMark)base.GetMark()).GetPosition())
+            if (!this.cueSent && SessionRegistry.GetTutorial() != null && GameClock.GetInstance().DeltaTime + defaultRange > ((ChartMark)base.GetMark()).GetPosition())
             {
                 this.cueSent = true;
             }

@@ -105,8 +105,8 @@ namespace Inventory {
 			if (mtActionIndex > mLastTime &&
 			    mtActionIndex < mPlayingAction.segmentBeats.Length) {
 				// Speed is scaled by clip length so the whole clip spans the segment; for example,
-				// i()=120, segmentBeats=2, beatCount=4 give 1.0 times length.
-				float speed = mTimeLogic.i() * mPlayingAction.segmentBeats[mtActionIndex] /
+				// GetBpm()=120, segmentBeats=2, beatCount=4 give 1.0 times length.
+				float speed = mTimeLogic.GetBpm() * mPlayingAction.segmentBeats[mtActionIndex] /
 					mPlayingAction.beatCount / 60.0f;
 				foreach (AnimationState state in mPlayerAnimStates) {
 					if (null != state) {

@@ -70,7 +70,7 @@ namespace Inventory
         /// <summary>
         /// Entering a world, or the tasks read anew: the listeners read everything again.
         /// </summary>
-        public static void a()
+        public static void RefreshAll()
         {
             if (refreshed != null)
             {

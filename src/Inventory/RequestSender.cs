@@ -107,7 +107,7 @@ namespace Inventory
 		{
 			CommandSender.Send(new LANRAREL.FactionAnnounce
 			{
-				announce = new LANRAREL.Common.Octets(TextFilter.a(announcement)),
+				announce = new LANRAREL.Common.Octets(TextFilter.StripMarkup(announcement)),
 				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId()
 			});
 		}
@@ -116,7 +116,7 @@ namespace Inventory
 		{
 			// The text is filtered here so that SendHugeSpeaker, which sends content as given,
 			// receives already-filtered text.
-			text = TextFilter.a(text);
+			text = TextFilter.StripMarkup(text);
 			// isSpecial selects SpeakerType.c; otherwise SpeakerType.b is used.
 			RequestSender.SendHugeSpeaker(text, (!isSpecial) ? SpeakerType.b : SpeakerType.c);
 		}
@@ -712,15 +712,15 @@ namespace Inventory
 			// second filter works the same way for the *2 fields.
 			if (filter != null)
 			{
-				getRoomList.ruletype = filter.a;
-				getRoomList.category = filter.b;
-				getRoomList.subcategory = filter.fry;
+				getRoomList.ruletype = filter.ruleType;
+				getRoomList.category = filter.category;
+				getRoomList.subcategory = filter.subcategory;
 			}
 			if (secondFilter != null)
 			{
-				getRoomList.ruletype2 = secondFilter.a;
-				getRoomList.category2 = secondFilter.b;
-				getRoomList.subcategory2 = secondFilter.fry;
+				getRoomList.ruletype2 = secondFilter.ruleType;
+				getRoomList.category2 = secondFilter.category;
+				getRoomList.subcategory2 = secondFilter.subcategory;
 			}
 			CommandSender.Send(getRoomList);
 		}

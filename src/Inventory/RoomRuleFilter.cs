@@ -1,15 +1,15 @@
 namespace Inventory
 {
 	/// <summary>
-	/// A room list filter: the rule type (a), category (b) and subcategory (fry) of the rooms that
+	/// A room list filter: the rule type (ruleType), category (category) and subcategory (subcategory) of the rooms that
 	/// GetRoomList asks for.
 	/// </summary>
 	public class RoomRuleFilter
 	{
-		public int a;
+		public int ruleType;
 
-		public int b;
+		public int category;
 
-		public int fry;
+		public int subcategory;
 	}
 }

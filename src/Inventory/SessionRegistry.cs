@@ -8,7 +8,7 @@ public static class SessionRegistry
     /// <summary>
     /// The tutorial guiding the session, or null when the session is not a tutorial.
     /// </summary>
-    public static TutorialGuide n()
+    public static TutorialGuide GetTutorial()
     {
         return ChartSession.GetInstance().GetTutorial();
     }

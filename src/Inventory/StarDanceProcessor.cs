@@ -378,7 +378,7 @@ namespace Inventory
             {
                 if (record.RoleId != localPlayer.GetRoleId() && record.Status == status)
                 {
-                    return PlayerManager.GetInstance().b(record.RoleId);
+                    return PlayerManager.GetInstance().GetPlayer(record.RoleId);
                 }
             }
             return null;
@@ -1103,7 +1103,7 @@ namespace Inventory
         /// </summary>
         private void ComputeNormalScale()
         {
-            float bpm = this.clock.i();
+            float bpm = this.clock.GetBpm();
             if(bpm < 120f)
             {
                 SetNoteScale(1.25f * (120f - bpm) / 120f + 0.75f);
@@ -1121,7 +1121,7 @@ namespace Inventory
         /// </summary>
         private void ComputeEasyScale()
         {
-            float bpm = this.clock.i();
+            float bpm = this.clock.GetBpm();
             if(bpm < 120f)
             {
                 SetNoteScale(0.6f * (120f - bpm) / 120f + 0.6f);

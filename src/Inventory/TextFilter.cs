@@ -15,7 +15,7 @@ namespace Inventory
 		/// <summary>
 		/// Removes markup until none is left, so that markup rebuilt by a removal ("[[-]-]") goes too.
 		/// </summary>
-		public static string a(string text)
+		public static string StripMarkup(string text)
 		{
 			string filtered = Markup.Replace(text, string.Empty);
 			while (filtered != text)

@@ -16,7 +16,7 @@ namespace Inventory
         /// <summary>
         /// The volume of the game's sounds, 0 to 1.
         /// </summary>
-        public static float a()
+        public static float GetVolume()
         {
             return PlayerPrefs.GetFloat("SoundVolume", 1f);
         }
@@ -29,7 +29,7 @@ namespace Inventory
         /// <summary>
         /// Set when the player chose to dance without the scene's objects.
         /// </summary>
-        public static bool chp
+        public static bool HideScene
         {
             get { return PlayerPrefs.GetInt("HideScene", 0) != 0; }
             set { PlayerPrefs.SetInt("HideScene", value ? 1 : 0); }

@@ -18,7 +18,7 @@ namespace Tests
 
             protected override void OnUpdateItem(RefreshableGroup group)
             {
-                shown = ((Card)group).Text + (Proxy.h() ? "*" : "");
+                shown = ((Card)group).Text + (Proxy.IsSelected() ? "*" : "");
             }
 
             void OnClick()
@@ -220,9 +220,9 @@ namespace Tests
             AddCards(list, 3);
             list.SetSelectItemDelay(3, list[2]);
             Frames(2);
-            Assert.False(list[2].h());
+            Assert.False(list[2].IsSelected());
             Frames(1);
-            Assert.True(list[2].h());
+            Assert.True(list[2].IsSelected());
         }
 
         [Fact]
@@ -247,9 +247,9 @@ namespace Tests
         {
             UIListView list = MakeList();
             AddCards(list, 1);
-            Assert.False(list[0].a());
+            Assert.False(list[0].ClickRow());
             Frames(1);
-            Assert.True(list[0].a());
+            Assert.True(list[0].ClickRow());
             Assert.Equal(1, Row(list, 0).clicks);
         }
     }

@@ -83,7 +83,7 @@ namespace Tests
             const string List = "UIActivityMainDlg/dialog_activity/Label_list";
             EnterHall("active");
             Role role = server.State.Roles.Values.Single();
-            UIControllerProvider.GetActivityMainController().c();
+            UIControllerProvider.GetActivityMainController().Toggle();
             Until(() => Shown("UIActivityMainDlg/dialog_activity") && Text(List).Contains("claimable"));
             Assert.Equal("Web visit gift: claimable, 100 coins x100 claimable\nLevel gifts: not yet\n", Text(List));
             // Clicked twice before the answer, the second claim is refused as such.
@@ -100,7 +100,7 @@ namespace Tests
             // A level reached makes its award claimable; claimed, it is not offered again.
             server.LevelUp(role);
             Until(() => App.Avatars.LocalPlayer.GetInstance().GetLevel() == 2);
-            UIControllerProvider.GetActivityMainController().c();
+            UIControllerProvider.GetActivityMainController().Toggle();
             Until(() => Shown("UIActivityMainDlg/dialog_activity") && Text(List).Contains("Level gifts: claimable"));
             Click("UIActivityMainDlg/dialog_activity/Button_claim");
             // A new role's 1000 game coins and the two awards' 100 each.

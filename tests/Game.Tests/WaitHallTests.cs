@@ -188,7 +188,7 @@ namespace Tests
             Until(() => Shown(Room + "dialog_start/ctrlgroup_startGuest/Button_ready"));
             Assert.False(Shown("UIWaitHallRoot/dialog_hall"));
             Assert.NotNull(bob.Last<RoomNotify>(n => n.members.Count == 2 && n.members[1].roleid == Me));
-            Assert.Equal(new object[] { "Bob", (sbyte)3 }, new object[] { RoleRoster.Instance().b(900).Name, RoleRoster.Instance().b(900).Role });
+            Assert.Equal(new object[] { "Bob", (sbyte)3 }, new object[] { RoleRoster.Instance().GetPlayer(900).Name, RoleRoster.Instance().GetPlayer(900).Role });
         }
 
         [Fact]
@@ -206,7 +206,7 @@ namespace Tests
             Click(Room + "dialog_chooseTeam/Button_team2");
             Assert.NotNull(bob.Last<RoomOperate_Re>(o => o.roleid == Me && o.oper == 14 && o.argument1 == 2));
             Assert.NotNull(bob.Last<RoomOperate_Re>(o => o.roleid == Me && o.oper == 2));
-            Until(() => GameSession.Instance().GetTeam() == Layer.Overlay && RoleRoster.Instance().b(Me).Team == 2);
+            Until(() => GameSession.Instance().GetTeam() == Layer.Overlay && RoleRoster.Instance().GetPlayer(Me).Team == 2);
 
             Click(Room + "dialog_back/Button_back");
             Until(() => Shown("UIWaitHallRoot/dialog_hall") && !Shown(Room + "dialog_start"));
@@ -226,7 +226,7 @@ namespace Tests
             bob = new Peer(server, 900, "Bob");
             bob.Send(new RoomRandomEnter());
             Assert.Equal(0, bob.Last<RoomRandomEnter_Re>().retcode);
-            Until(() => PlayerManager.GetInstance().b(900) is ElsePlayer && RoleRoster.Instance().b(900) != null);
+            Until(() => PlayerManager.GetInstance().GetPlayer(900) is ElsePlayer && RoleRoster.Instance().GetPlayer(900) != null);
 
             Click(Room + "dialog_start/ctrlgroup_startHost/Button_start");
             Until(() => { lock (operations) return operations.Exists(o => o.oper == 4); });
@@ -240,7 +240,7 @@ namespace Tests
             Click(Hall + "Button_random");
             Until(() => LocalPlayer.GetInstance().GetAvatar() != null && LocalPlayer.GetInstance().GetAvatar().activeInHierarchy);
             Assert.NotNull(bob.Last<PlayerStopMoveNotify>(n => n.info.roleid == Me));
-            ElsePlayer other = (ElsePlayer)PlayerManager.GetInstance().b(900);
+            ElsePlayer other = (ElsePlayer)PlayerManager.GetInstance().GetPlayer(900);
             Until(() => other.GetAvatar() != null && other.GetAvatar().activeInHierarchy);
 
             GameObject me = LocalPlayer.GetInstance().GetAvatar();
@@ -280,7 +280,7 @@ namespace Tests
             Until(() => other.IsActing() && other.GetAction().GetActionId() == 8203 && other.GetAction().GetTarget() == LocalPlayer.GetInstance());
 
             bob.Send(new RoomLeave());
-            Until(() => PlayerManager.GetInstance().b(900) == null && other.GetAvatar() == null && RoleRoster.Instance().b(900) == null);
+            Until(() => PlayerManager.GetInstance().GetPlayer(900) == null && other.GetAvatar() == null && RoleRoster.Instance().GetPlayer(900) == null);
         }
     }
 }

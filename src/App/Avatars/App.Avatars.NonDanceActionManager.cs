@@ -689,13 +689,13 @@ namespace App.Avatars
 		/// </summary>
 		public bool TryApplyAction(int actionId, sbyte roomActionType, long playerId, long targetId, bool isPending)
 		{
-			Player player = PlayerManager.GetInstance().b(playerId);
+			Player player = PlayerManager.GetInstance().GetPlayer(playerId);
 			if (player != null)
 			{
 				Player target = null;
 				if (targetId != 0L)
 				{
-					target = PlayerManager.GetInstance().b(targetId);
+					target = PlayerManager.GetInstance().GetPlayer(targetId);
 				}
 				// Both operands compare with 1, so only room action type 1 is stopped in the mall.
 				// For that case the local player tells the server the action has ended, since no
@@ -733,12 +733,12 @@ namespace App.Avatars
 					long targetId = current.Value.TargetId;
 					int actionId = current.Value.ActionId;
 					int roomActionType = current.Value.RoomActionType;
-					Player player = PlayerManager.GetInstance().b(key);
+					Player player = PlayerManager.GetInstance().GetPlayer(key);
 					if (player != null)
 					{
 						if (player.GetCharacter() != null)
 						{
-							Player target = PlayerManager.GetInstance().b(targetId);
+							Player target = PlayerManager.GetInstance().GetPlayer(targetId);
 							if (target != null)
 							{
 								if (target.GetCharacter() != null)

@@ -10,7 +10,7 @@ namespace App.Avatars
 		/// <summary>
 		/// True when pValue is zero within a small tolerance.
 		/// </summary>
-		public static bool a(float pValue)
+		public static bool IsZero(float pValue)
 		{
 			return pValue > -Epsilon && pValue < Epsilon;
 		}
@@ -18,7 +18,7 @@ namespace App.Avatars
 		/// <summary>
 		/// True when pValue is not a finite number.
 		/// </summary>
-		public static bool f(float pValue)
+		public static bool IsNotFinite(float pValue)
 		{
 			return float.IsNaN(pValue) || float.IsInfinity(pValue);
 		}
@@ -28,7 +28,7 @@ namespace App.Avatars
 		/// </summary>
 		public static bool IsInvalid(UnityEngine.Vector3 pPosition)
 		{
-			return pPosition == GameConstants.hme || BoundsChecker.f(pPosition.x) || BoundsChecker.f(pPosition.y) || BoundsChecker.f(pPosition.z);
+			return pPosition == GameConstants.NoPosition || BoundsChecker.IsNotFinite(pPosition.x) || BoundsChecker.IsNotFinite(pPosition.y) || BoundsChecker.IsNotFinite(pPosition.z);
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace App.Avatars
 
         private bool isReady;
 
-        protected Vector3 HeadPosition = GameConstants.hme;
+        protected Vector3 HeadPosition = GameConstants.NoPosition;
 
         /// <summary>
         /// Moving by 10000 on x pushes the model far outside the camera's view instead of hiding or
@@ -239,7 +239,7 @@ namespace App.Avatars
 
         /// <summary>
         /// Returns the label anchor 4.8 units above the model origin. Each axis is updated only
-        /// when BoundsChecker.a rejects the difference, so small movements leave the cached value
+        /// when BoundsChecker.IsZero rejects the difference, so small movements leave the cached value
         /// as it is and the label does not jitter. Returns zero when there is no model.
         /// </summary>
         public Vector3 TargetPosition
@@ -250,15 +250,15 @@ namespace App.Avatars
                 {
                     return Vector3.zero;
                 }
-                if (!BoundsChecker.a(CharacterTransform.position.x - HeadPosition.x))
+                if (!BoundsChecker.IsZero(CharacterTransform.position.x - HeadPosition.x))
                 {
                     HeadPosition.x = CharacterTransform.position.x;
                 }
-                if (!BoundsChecker.a(CharacterTransform.position.y + 4.8f - HeadPosition.y))
+                if (!BoundsChecker.IsZero(CharacterTransform.position.y + 4.8f - HeadPosition.y))
                 {
                     HeadPosition.y = CharacterTransform.position.y + 4.8f;
                 }
-                if (!BoundsChecker.a(CharacterTransform.position.z - HeadPosition.z))
+                if (!BoundsChecker.IsZero(CharacterTransform.position.z - HeadPosition.z))
                 {
                     HeadPosition.z = CharacterTransform.position.z;
                 }

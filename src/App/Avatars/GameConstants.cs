@@ -10,7 +10,7 @@ namespace App.Avatars
 		/// <summary>
 		/// A position that marks "none": no destination, no head position yet.
 		/// </summary>
-		public static readonly Vector3 hme = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+		public static readonly Vector3 NoPosition = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
 
 		/// <summary>
 		/// The market state of a player outside the market.

@@ -128,7 +128,7 @@ namespace Data
             InventoryEnlarge_Re reply = command as InventoryEnlarge_Re;
             if (reply.retcode != 0)
             {
-                MessageBoxService.a(reply.retcode);
+                MessageBoxService.ShowError(reply.retcode);
                 return false;
             }
             InventoryManager.ResizeWithOffset(reply.new_capacity);
@@ -144,7 +144,7 @@ namespace Data
             int retcode = command is ItemSell_Re ? ((ItemSell_Re)command).retcode : ((ItemMultiSell_Re)command).retcode;
             if (retcode != 0)
             {
-                MessageBoxService.a(retcode);
+                MessageBoxService.ShowError(retcode);
             }
             return false;
         }
@@ -155,7 +155,7 @@ namespace Data
             IvtrItem item = InventoryManager.GetItemAt(reply.pos);
             if (reply.retcode != 0)
             {
-                MessageBoxService.a(reply.retcode);
+                MessageBoxService.ShowError(reply.retcode);
             }
             else if (item != null)
             {

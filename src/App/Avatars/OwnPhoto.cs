@@ -11,7 +11,7 @@ namespace Chat.ii
         /// </summary>
         public static void Request()
         {
-            MessageBus.a(Game.Instance.CurServerId, Data.Session.GetInstance().GetRoleId(), false);
+            MessageBus.RequestPhoto(Game.Instance.CurServerId, Data.Session.GetInstance().GetRoleId(), false);
         }
     }
 }

@@ -90,13 +90,13 @@ namespace App.Avatars
 				Metadata.Scene scene = session.GetScene();
 				// Standard rooms take their scene from the current session rather than from the
 				// room id.
-				world.a(scene.id);
+				world.JoinScene(scene.id);
 				global::App.BackgroundMusic.Instance.SwitchTo((string) null);
 				break;
 			}
 			case PlayRoomWorld.PlayRoomKind.Loading:
 			{
-				world.a(0);
+				world.JoinScene(0);
 				// The flag keeps ChartMarkComparer.LoadDefaultEquips() to one call per run; RoleCreateRoom2.Enter checks the same
 				// flag.
 				if (!Game.isItemsRequiredLoaded)
@@ -126,7 +126,7 @@ namespace App.Avatars
 			case PlayRoomWorld.PlayRoomKind.Tutorial:
 			{
 				Metadata.TutorialConfig tutorialConfig = Metadata.Config.Item<Metadata.TutorialConfig>();
-				world.a(tutorialConfig.sceneId);
+				world.JoinScene(tutorialConfig.sceneId);
 				WebItem webItem = Game.TryDownloadAssetBundle("notes/notes1.unity3d");
 				world.chartDownload = webItem;
                 // Progress is the mean over three interface bundles plus the notes download, so
@@ -229,7 +229,7 @@ namespace App.Avatars
 			DanceDataManager.Instance().Clear();
 			// The chart holds no tempo: the clock keeps its own.
 			GameClock clock = GameClock.GetInstance();
-			clock.Play(clock.i(), 0);
+			clock.Play(clock.GetBpm(), 0);
 			AutoPlayRules.Begin(rules, GameSession.Instance().GetResult() == Response.Ok && roomType == PlayRoomKind.Standard);
 			HitCurve curve = HitCurve.GetInstance();
 			curve.SetEndPosition(chart.GetEndPosition());
@@ -262,11 +262,11 @@ namespace App.Avatars
 
         /// <summary>
         /// Returns false when the scene root or its MBPlayRoomObjects is absent so the caller can
-        /// retry; returns true at once when the chp setting is on, leaving sceneObjects null.
+        /// retry; returns true at once when the HideScene setting is on, leaving sceneObjects null.
         /// </summary>
         public bool InitSceneRootObjects2()
         {
-            if (global::Inventory.VolumeSettings.chp)
+            if (global::Inventory.VolumeSettings.HideScene)
             {
                 return true;
             }
@@ -370,7 +370,7 @@ namespace App.Avatars
 		/// <summary>
 		/// Joins the play room level of the scene; MBPlayRoom sets its parts up once it is built.
 		/// </summary>
-		private void a(int sceneId)
+		private void JoinScene(int sceneId)
 		{
 			this.sceneId = sceneId;
 			RoomJoiner.StartJoin(Game.Instance.playRoom, sceneId);

@@ -44,9 +44,9 @@ namespace App.Avatars
 		protected bool jumpInProgress;
 
 		/// <summary>
-		/// The destination; GameConstants.hme while there is none.
+		/// The destination; GameConstants.NoPosition while there is none.
 		/// </summary>
-		protected Vector3 destination = GameConstants.hme;
+		protected Vector3 destination = GameConstants.NoPosition;
 
 		private string key;
 
@@ -58,7 +58,7 @@ namespace App.Avatars
 
 		private float walkingSpeed = 4f;
 
-		private Vector3 reportedPosition = GameConstants.hme;
+		private Vector3 reportedPosition = GameConstants.NoPosition;
 
 		/// <summary>
 		/// The effects shown on the avatar by name.
@@ -129,8 +129,8 @@ namespace App.Avatars
 			this.isPending = false;
 			this.jumpInProgress = false;
 			this.moveMode = 0;
-			this.destination = GameConstants.hme;
-			this.reportedPosition = GameConstants.hme;
+			this.destination = GameConstants.NoPosition;
+			this.reportedPosition = GameConstants.NoPosition;
 		}
 
 		public virtual float GetWalkingSpeed()
@@ -177,7 +177,7 @@ namespace App.Avatars
 		}
 
 		/// <summary>
-		/// The destination, GameConstants.hme when there is none.
+		/// The destination, GameConstants.NoPosition when there is none.
 		/// </summary>
 		public Vector3 GetDestination()
 		{

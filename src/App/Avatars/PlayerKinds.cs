@@ -204,9 +204,9 @@ namespace App.Avatars {
             if (this.GetMovement().GetWrapMode() != UnityEngine.WrapMode.Loop) {
                 this.GetMovement().SetWrapMode(UnityEngine.WrapMode.Loop);
             }
-            // A distance rejected by BoundsChecker.a goes straight to idle, so no movement step is
+            // A distance rejected by BoundsChecker.IsZero goes straight to idle, so no movement step is
             // built from it.
-            if (BoundsChecker.a(this.moveDistance)) {
+            if (BoundsChecker.IsZero(this.moveDistance)) {
                 this.PlayIdle();
                 return;
             }
@@ -232,7 +232,7 @@ namespace App.Avatars {
         }
 
         private void MoveAlongDirection() {
-            if (BoundsChecker.a(this.moveDistance)) {
+            if (BoundsChecker.IsZero(this.moveDistance)) {
                 return;
             }
             float deltaDist = Time.smoothDeltaTime * this.GetWalkingSpeed();
@@ -251,9 +251,9 @@ namespace App.Avatars {
             if (state == 3) {
                 return;
             }
-            // GameConstants.hme marks "no destination"; using it would aim the avatar at that
+            // GameConstants.NoPosition marks "no destination"; using it would aim the avatar at that
             // value.
-            if (this.GetDestination() == GameConstants.hme) {
+            if (this.GetDestination() == GameConstants.NoPosition) {
                 return;
             }
             this.moveDirection = this.GetDestination() - ((PlayerMovement)this).GetOriginalPosition();
@@ -269,7 +269,7 @@ namespace App.Avatars {
             this.SetFacingRotation(this.GetTargetRotation());
             // Facing is copied from the target rotation before the destination check, so a stopped
             // player still turns to the network rotation when no destination is set.
-            if (this.GetDestination() == GameConstants.hme) {
+            if (this.GetDestination() == GameConstants.NoPosition) {
                 return;
             }
             Vector3 distV = this.GetDestination() - ((PlayerMovement)this).GetOriginalPosition();
@@ -795,10 +795,10 @@ namespace App.Avatars {
                 return false;
             }
             // This is the distance along the ray to the horizontal plane at the player's height. A
-            // flat ray (direction.y of 0) gives infinity or NaN, which BoundsChecker.f is expected
+            // flat ray (direction.y of 0) gives infinity or NaN, which BoundsChecker.IsNotFinite is expected
             // to reject.
             float distPlane = (((PlayerMovement)this).GetOriginalPosition().y - this.clickRay.origin.y) / this.clickRay.direction.y;
-            if (BoundsChecker.f(distPlane)) {
+            if (BoundsChecker.IsNotFinite(distPlane)) {
                 return false;
             }
             Vector3 clickPos = this.clickRay.origin + this.clickRay.direction * distPlane;

@@ -24,7 +24,7 @@ namespace App.Avatars
 		/// <summary>
 		/// The player with role id pRoleId, or null when he is not in the room.
 		/// </summary>
-		public Player b(long pRoleId)
+		public Player GetPlayer(long pRoleId)
 		{
 			LocalPlayer local = LocalPlayer.GetInstance();
 			if (local != null && local.GetRoleId() == pRoleId)

@@ -116,7 +116,7 @@ namespace App.Avatars
 				TaskRegistry.GetInstance().Request();
 				
 				// 请求富文本系统消息
-                global::Inventory.RefreshEvents.a();
+                global::Inventory.RefreshEvents.RefreshAll();
 				LocalPlayer.GetInstance().SetTouchMoving(false);
 				GlitterManager.GetInstance().Dispatch("EnterWorldRoleCreateWorld");
 			}
@@ -133,7 +133,7 @@ namespace App.Avatars
 			// Skips joining if the world changed while waiting for the download.
 			if (GameWorld.GetWorldHost().GetWorldType() == WorldType.RoleCreateRoom)
 			{
-				RoomJoiner.StartJoin(Game.Instance.roleCreateRoom, 0, new RoomJoiner.jjj(() => LoadWorldData(firstTime)));
+				RoomJoiner.StartJoin(Game.Instance.roleCreateRoom, 0, new RoomJoiner.JoinedHandler(() => LoadWorldData(firstTime)));
 				if (!global::Data.InventorySync.GetInstance().WasRequested())
 				{
 					global::Data.InventorySync.GetInstance().Request();

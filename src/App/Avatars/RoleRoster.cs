@@ -74,7 +74,7 @@ namespace App.Avatars
 		/// <summary>
 		/// The record of the role in the room, or null.
 		/// </summary>
-		public PlayerRecord b(long pRoleId)
+		public PlayerRecord GetPlayer(long pRoleId)
 		{
 			return this.FindPlayer(pRoleId);
 		}

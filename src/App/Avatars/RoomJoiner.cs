@@ -11,7 +11,7 @@ namespace App.Avatars
 	/// </summary>
 	public class RoomJoiner
 	{
-		public delegate void jjj();
+		public delegate void JoinedHandler();
 
 		private static Dictionary<string, RoomJoiner> joiners = new Dictionary<string, RoomJoiner>();
 
@@ -21,7 +21,7 @@ namespace App.Avatars
 
 		private bool built;
 
-		private jjj onBuilt;
+		private JoinedHandler onBuilt;
 
 		/// <summary>
 		/// The root objects that the room's level built.
@@ -56,7 +56,7 @@ namespace App.Avatars
 		/// <summary>
 		/// Joins the room; pOnJoined runs once its scene is built.
 		/// </summary>
-		public static void StartJoin(string pRoom, int pSceneId, jjj pOnJoined)
+		public static void StartJoin(string pRoom, int pSceneId, JoinedHandler pOnJoined)
 		{
 			RoomJoiner joiner = RoomJoiner.Find(pRoom, pSceneId);
 			if (joiner == null)
@@ -100,7 +100,7 @@ namespace App.Avatars
 			this.built = true;
 			if (this.onBuilt != null)
 			{
-				jjj callback = this.onBuilt;
+				JoinedHandler callback = this.onBuilt;
 				this.onBuilt = null;
 				callback();
 			}

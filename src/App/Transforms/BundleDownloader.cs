@@ -288,7 +288,7 @@ namespace App.Transforms
 				UnityEngine.Debug.Log(" the table md5 is :"  + TableMd5 );
 				
 				//计算文件的md5
-				string computeedMd5 =  FileHasher.b(localPath);
+				string computeedMd5 =  FileHasher.ComputeMd5(localPath);
 				
 				UnityEngine.Debug.Log(" the computed md5 is :"  + computeedMd5 );
 				

@@ -9,7 +9,7 @@ namespace App.Transforms
 		/// <summary>
 		/// The file's md5 as lower-case hex, or an empty string when there is no such file.
 		/// </summary>
-		public static string b(string path)
+		public static string ComputeMd5(string path)
 		{
 			if (!File.Exists(path))
 			{

@@ -8,7 +8,7 @@ namespace App.Transforms
 		/// The file's name without its folder and extension: "interfaces/uilogin.unity3d" gives
 		/// "uilogin".
 		/// </summary>
-		public static string f(string path)
+		public static string GetBaseName(string path)
 		{
 			return Path.GetFileNameWithoutExtension(path);
 		}

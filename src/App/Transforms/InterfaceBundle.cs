@@ -95,7 +95,7 @@ namespace App.Transforms
                 if (pending.Item.noerror)
                 {
                     InterfaceBundle item = new InterfaceBundle(pending.Item.assetBundle.mainAsset, pending.Item);
-                    yield return Game.StartCoroutine(LevelScripts.Load(FileNameHelper.f(pending.Path), Game.Instance.language));
+                    yield return Game.StartCoroutine(LevelScripts.Load(FileNameHelper.GetBaseName(pending.Path), Game.Instance.language));
                     // Add throws if the same path is listed twice in the manifest.
                     bundles.Add(pending.Path, item);
                     item.SetDownloaded(true);
