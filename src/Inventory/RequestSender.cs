@@ -11,7 +11,7 @@ namespace Inventory
 	/// <summary>
 	/// Static entry points for client-to-server requests. Each method builds one LANRAREL message and
 	/// hands it to CommandSender.Send. Most of them stamp the local player's role id, read through
-	/// ((Player)LocalPlayer.GetInstance()).GetRoleId(), as the sender.
+	/// LocalPlayer.GetInstance().GetRoleId(), as the sender.
 	/// </summary>
 	internal static class RequestSender
 	{
@@ -57,14 +57,14 @@ namespace Inventory
 				page = page + 1,
 				pagecount = pageCount,
 				server_id = serverId,
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId()
+				roleid = LocalPlayer.GetInstance().GetRoleId()
 			});
 		}
 
 		public static void SendFactionCreate(string factionName, string simpleName, string[] titles)
 		{
 			LANRAREL.FactionCreate factionCreate = new LANRAREL.FactionCreate();
-			factionCreate.roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId();
+			factionCreate.roleid = LocalPlayer.GetInstance().GetRoleId();
 			factionCreate.faction_officer_title_vec = new LANRAREL.Common.RpcDataVector<LANRAREL.Rpcdata.GFactionOfficerTitle>();
 			// A null titles array throws here. The title at array slot i is sent with index i + 1.
 			for (int i = 0; i < titles.Length; i++)
@@ -91,7 +91,7 @@ namespace Inventory
 			{
 				factionid = factionId,
 				only_basic = (sbyte)(onlyBasic ? 1 : 0),
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId()
+				roleid = LocalPlayer.GetInstance().GetRoleId()
 			});
 		}
 
@@ -108,7 +108,7 @@ namespace Inventory
 			CommandSender.Send(new LANRAREL.FactionAnnounce
 			{
 				announce = new LANRAREL.Common.Octets(TextFilter.StripMarkup(announcement)),
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId()
+				roleid = LocalPlayer.GetInstance().GetRoleId()
 			});
 		}
 
@@ -149,7 +149,7 @@ namespace Inventory
 		{
 			CommandSender.Send(new LANRAREL.FactionSignIn
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId()
+				roleid = LocalPlayer.GetInstance().GetRoleId()
 			});
 		}
 
@@ -159,7 +159,7 @@ namespace Inventory
 			{
 				factionname = new LANRAREL.Common.Octets(factionName),
 				pagecount = pageCount,
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				serverid = serverId
 			});
 		}
@@ -168,7 +168,7 @@ namespace Inventory
 		{
 			CommandSender.Send(new LANRAREL.FactionTopRankAward
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId()
+				roleid = LocalPlayer.GetInstance().GetRoleId()
 			});
 		}
 
@@ -177,7 +177,7 @@ namespace Inventory
 			CommandSender.Send(new LANRAREL.FactionRecommend
 			{
 				recommend_roleid = recommendRoleId,
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId()
+				roleid = LocalPlayer.GetInstance().GetRoleId()
 			});
 		}
 
@@ -187,7 +187,7 @@ namespace Inventory
 			CommandSender.Send(new LANRAREL.GetFactionFormerName
 			{
 				faction_id = factionId,
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId()
+				roleid = LocalPlayer.GetInstance().GetRoleId()
 			});
 		}
 
@@ -197,7 +197,7 @@ namespace Inventory
 			// variants use chat_type 2 and carry the token_timeout flag.
 			CommandSender.Send(new LANRAREL.MessagePostRoom
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				chat_type = 1,
 				content = new LANRAREL.Common.Octets(content)
 			});
@@ -207,7 +207,7 @@ namespace Inventory
 		{
 			CommandSender.Send(new LANRAREL.MessagePostRoom
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				chat_type = 2,
 				content = ((!string.IsNullOrEmpty(content)) ? new LANRAREL.Common.Octets(content) : new LANRAREL.Common.Octets()),
 				token_timeout = (sbyte)((!timeout) ? 0 : 1)
@@ -218,7 +218,7 @@ namespace Inventory
 		{
 			CommandSender.Send(new LANRAREL.MessagePostChat
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				chat_type = 1,
 				toname = new LANRAREL.Common.Octets(toName),
 				content = new LANRAREL.Common.Octets(content)
@@ -228,7 +228,7 @@ namespace Inventory
 		public static void SendPrivateChatWithTimeout(string toName, bool timeout, string content)
 		{
 			LANRAREL.MessagePostChat messagePostChat = new LANRAREL.MessagePostChat();
-			messagePostChat.roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId();
+			messagePostChat.roleid = LocalPlayer.GetInstance().GetRoleId();
 			messagePostChat.chat_type = 2;
 			messagePostChat.toname = new LANRAREL.Common.Octets(toName);
 			// As in the other timeout posts, null or empty content becomes an empty Octets.
@@ -250,7 +250,7 @@ namespace Inventory
 		{
 			CommandSender.Send(new LANRAREL.MessagePostHugeSpeaker
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				chat_type = 1,
 				content = new LANRAREL.Common.Octets(content),
 				speaker_type = (int)speakerType
@@ -261,7 +261,7 @@ namespace Inventory
 		{
 			CommandSender.Send(new LANRAREL.MessagePostHugeSpeaker
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				chat_type = 2,
 				content = ((!string.IsNullOrEmpty(content)) ? new LANRAREL.Common.Octets(content) : new LANRAREL.Common.Octets()),
 				speaker_type = (int)speakerType,
@@ -273,7 +273,7 @@ namespace Inventory
 		{
 			CommandSender.Send(new LANRAREL.MessagePostSmallSpeaker
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				content = new LANRAREL.Common.Octets(content)
 			});
 		}
@@ -283,7 +283,7 @@ namespace Inventory
 			CommandSender.Send(new LANRAREL.MessagePostFaction
 			{
 				chat_type = 1,
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				content = new LANRAREL.Common.Octets(content)
 			});
 		}
@@ -292,7 +292,7 @@ namespace Inventory
 		{
 			CommandSender.Send(new LANRAREL.MessagePostFaction
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				chat_type = 2,
 				content = ((!string.IsNullOrEmpty(content)) ? new LANRAREL.Common.Octets(content) : new LANRAREL.Common.Octets()),
 				token_timeout = (sbyte)((!timeout) ? 0 : 1)
@@ -305,7 +305,7 @@ namespace Inventory
 			// Unlike SendFactionCreate, this request leaves faction_officer_title_vec unset.
 			CommandSender.Send(new LANRAREL.FactionCreate
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				factionname = new LANRAREL.Common.Octets(factionName),
 				factionsimplename = new LANRAREL.Common.Octets(simpleName)
 			});
@@ -318,7 +318,7 @@ namespace Inventory
 			// bool to 0 or 1 instead.
 			CommandSender.Send(new LANRAREL.FactionInfo
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				factionid = factionId,
 				only_basic = onlyBasic
 			});
@@ -331,7 +331,7 @@ namespace Inventory
 			// SendFactionListByServer.
 			CommandSender.Send(new LANRAREL.FactionList
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				page = page,
 				pagecount = pageCount
 			});
@@ -342,7 +342,7 @@ namespace Inventory
 			Debug.Log("FactionApply");
 			CommandSender.Send(new LANRAREL.FactionApply
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				flag = flag,
 				factionid = factionId,
 				target_roleid = targetRoleId
@@ -360,7 +360,7 @@ namespace Inventory
 			Debug.Log("FactionEx");
 			CommandSender.Send(new LANRAREL.FactionEx
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId()
+				roleid = LocalPlayer.GetInstance().GetRoleId()
 			});
 		}
 
@@ -369,7 +369,7 @@ namespace Inventory
 			Debug.Log("RoleFactionEx");
 			CommandSender.Send(new LANRAREL.RoleFactionEx
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId()
+				roleid = LocalPlayer.GetInstance().GetRoleId()
 			});
 		}
 
@@ -378,7 +378,7 @@ namespace Inventory
 			Debug.Log("FactionInvite");
 			CommandSender.Send(new LANRAREL.FactionInvite
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				invitee = invitee,
 				inviteename = new LANRAREL.Common.Octets(inviteeName),
 				flag = flag
@@ -390,7 +390,7 @@ namespace Inventory
 			Debug.Log("FactionLeave");
 			CommandSender.Send(new LANRAREL.FactionLeave
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId()
+				roleid = LocalPlayer.GetInstance().GetRoleId()
 			});
 		}
 
@@ -399,7 +399,7 @@ namespace Inventory
 			Debug.Log("FactionDismiss");
 			CommandSender.Send(new LANRAREL.FactionDismiss
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId()
+				roleid = LocalPlayer.GetInstance().GetRoleId()
 			});
 		}
 
@@ -408,7 +408,7 @@ namespace Inventory
 			Debug.Log("FactionAppoint");
 			CommandSender.Send(new LANRAREL.FactionAppoint
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				candidate = candidate,
 				title = title
 			});
@@ -419,7 +419,7 @@ namespace Inventory
 			Debug.Log("FactionExpel");
 			CommandSender.Send(new LANRAREL.FactionExpel
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				expellee = expellee
 			});
 		}
@@ -429,7 +429,7 @@ namespace Inventory
 			Debug.Log("FactionAbdicate");
 			CommandSender.Send(new LANRAREL.FactionAbdicate
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				flag = flag,
 				abdicate_id = abdicateId
 			});
@@ -440,7 +440,7 @@ namespace Inventory
 			Debug.Log("FactionAnnounce");
 			CommandSender.Send(new LANRAREL.FactionAnnounce
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				announce = new LANRAREL.Common.Octets(announcement)
 			});
 		}
@@ -450,7 +450,7 @@ namespace Inventory
 			Debug.Log("FactionUpgrade");
 			CommandSender.Send(new LANRAREL.FactionUpgrade
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId()
+				roleid = LocalPlayer.GetInstance().GetRoleId()
 			});
 		}
 
@@ -490,19 +490,19 @@ namespace Inventory
 			CommandSender.Send(new LANRAREL.RoomInvite
 			{
 				invitee = invitee,
-				inviter = ((Player)LocalPlayer.GetInstance()).GetRoleId()
+				inviter = LocalPlayer.GetInstance().GetRoleId()
 			});
 		}
 
 		public static void SendInvitation(long invitee, InvitationType invitationType)
 		{
 			// The local role id is read once for the log and again for the message.
-			Debug.Log(string.Format("InvationPost,type:{0}\ninvitee:{1}\ninviter:{2}", invitationType, invitee, ((Player)LocalPlayer.GetInstance()).GetRoleId()));
+			Debug.Log(string.Format("InvationPost,type:{0}\ninvitee:{1}\ninviter:{2}", invitationType, invitee, LocalPlayer.GetInstance().GetRoleId()));
 			CommandSender.Send(new LANRAREL.InvationPost
 			{
 				itype = (int)invitationType,
 				invitee = invitee,
-				inviter = ((Player)LocalPlayer.GetInstance()).GetRoleId()
+				inviter = LocalPlayer.GetInstance().GetRoleId()
 			});
 		}
 
@@ -512,13 +512,13 @@ namespace Inventory
 			{
 				invitationType,
 				invitee,
-				((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				LocalPlayer.GetInstance().GetRoleId(),
 				data
 			}), new object[0]);
 			LANRAREL.InvationPost invationPost = new LANRAREL.InvationPost();
 			invationPost.itype = (int)invitationType;
 			invationPost.invitee = invitee;
-			invationPost.inviter = ((Player)LocalPlayer.GetInstance()).GetRoleId();
+			invationPost.inviter = LocalPlayer.GetInstance().GetRoleId();
 			// The int data is marshaled into a new stream, and that stream becomes the message's
 			// data payload.
 			LANRAREL.Common.OctetsStream octetsStream = new LANRAREL.Common.OctetsStream();
@@ -534,7 +534,7 @@ namespace Inventory
 			{
 				invitationType,
 				inviter,
-				((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				LocalPlayer.GetInstance().GetRoleId(),
 				ack,
 				inviteId
 			}));
@@ -544,7 +544,7 @@ namespace Inventory
 				inviteid = inviteId,
 				itype = (int)invitationType,
 				inviter = inviter,
-				invitee = ((Player)LocalPlayer.GetInstance()).GetRoleId()
+				invitee = LocalPlayer.GetInstance().GetRoleId()
 			});
 		}
 
@@ -554,7 +554,7 @@ namespace Inventory
 			{
 				invitationType,
 				inviter,
-				((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				LocalPlayer.GetInstance().GetRoleId(),
 				ack,
 				inviteId
 			}), new object[0]);
@@ -563,7 +563,7 @@ namespace Inventory
 			invationAck.inviteid = inviteId;
 			invationAck.itype = (int)invitationType;
 			invationAck.inviter = inviter;
-			invationAck.invitee = ((Player)LocalPlayer.GetInstance()).GetRoleId();
+			invationAck.invitee = LocalPlayer.GetInstance().GetRoleId();
 			// The same payload shape as SendInvitationWithData: one marshaled int.
 			LANRAREL.Common.OctetsStream octetsStream = new LANRAREL.Common.OctetsStream();
 			invationAck.data = octetsStream.marshal(data);
@@ -580,7 +580,7 @@ namespace Inventory
 			});
 			CommandSender.Send(new LANRAREL.InviteRoleList
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				gender = gender,
 				dance_mode = danceMode,
 				range_start = rangeStart,
@@ -688,7 +688,7 @@ namespace Inventory
 			Logger.Info("GetMusicTopDancers", new object[0]);
 			CommandSender.Send(new LANRAREL.GetServerMusicTopDancers
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				mp3id = musicId,
 				dance_mode = danceMode
 			});
@@ -704,7 +704,7 @@ namespace Inventory
 		{
 			LANRAREL.GetRoomList getRoomList = new LANRAREL.GetRoomList();
 			getRoomList.hall = hall;
-			getRoomList.roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId();
+			getRoomList.roleid = LocalPlayer.GetInstance().GetRoleId();
 			getRoomList.rangestart = rangeStart;
 			getRoomList.rangeend = rangeEnd;
 			getRoomList.inidle = inIdle;
@@ -842,7 +842,7 @@ namespace Inventory
 			// hall and clientFlag are enum values narrowed to an int and an sbyte respectively.
 			CommandSender.Send(new LANRAREL.GetRoomIDByLogicID
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				hall = (int)hall,
 				logic_id = logicId,
 				client_flag = (sbyte)clientFlag
@@ -854,7 +854,7 @@ namespace Inventory
 			Logger.Info("GetRoomLogicIDByID", new object[0]);
 			CommandSender.Send(new LANRAREL.GetRoomLogicIDByID
 			{
-				roleid = ((Player)LocalPlayer.GetInstance()).GetRoleId(),
+				roleid = LocalPlayer.GetInstance().GetRoleId(),
 				room_id = roomId
 			});
 		}

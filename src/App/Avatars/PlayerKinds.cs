@@ -118,7 +118,7 @@ namespace App.Avatars {
 
         protected override void UpdateMotion(float pDeltaTime) {
             if (!this.IsActing()) {
-                ((PlayerMovement)this).SetRotation(this.GetFacingRotation());
+                this.SetRotation(this.GetFacingRotation());
                 // The low nibble of moveMode is the movement state (1 destination, 2 direction, 3 stop,
                 // 4 snap); the high nibble holds flags such as the jump bit 16. Mask with 15
                 // before comparing, or a set jump flag turns state 1 into 17 and it falls through
@@ -151,13 +151,13 @@ namespace App.Avatars {
                         this.SnapToDestination();
                         break;
                 }
-                this.SetReportedPosition(((PlayerMovement)this).GetOriginalPosition());
+                this.SetReportedPosition(this.GetOriginalPosition());
             } else {
                 if (this.action != null && this.action.IsMoving()) {
                     this.MoveToStopPosition();
                 }
-                base.SetDestination(((PlayerMovement)this).GetOriginalPosition());
-                this.SetFacingRotation(((PlayerMovement)this).GetOriginalRotation());
+                base.SetDestination(this.GetOriginalPosition());
+                this.SetFacingRotation(this.GetOriginalRotation());
                 this.SetTargetRotation(this.GetFacingRotation());
                 // Clearing the low nibble and then OR-ing 3 forces the stop state while keeping
                 // the high flag bits. A plain assignment of 3 would also drop the jump flag.
@@ -171,7 +171,7 @@ namespace App.Avatars {
 
         public void SpawnComponents(string gameType) {
             // Nothing is attached when PlayerMovement.GetTransform() is null.
-            if (null == ((PlayerMovement)this).GetTransform()) {
+            if (null == this.GetTransform()) {
                 return;
             }
             // Old behaviours are removed first so switching rooms does not stack components from
@@ -182,19 +182,19 @@ namespace App.Avatars {
             string[] components = ElsePlayer.roomComponents[roomIndices[gameType]];
             for (int i = 0; i < components.Length; i = i + 1) {
                 string name = components[i];
-                ((Player)this).GetAvatar().AddComponent(name);
+                this.GetAvatar().AddComponent(name);
             }
-            ((Player)this).GetAvatar().SendMessage("SetPlayer", this, SendMessageOptions.DontRequireReceiver);
+            this.GetAvatar().SendMessage("SetPlayer", this, SendMessageOptions.DontRequireReceiver);
         }
 
         public void RemoveComponents() {
             // A player without an avatar has nothing attached, as in SpawnComponents.
-            if (null == ((PlayerMovement)this).GetTransform()) {
+            if (null == this.GetTransform()) {
                 return;
             }
             // Every MonoBehaviour on the avatar object is destroyed, not only the ones
             // SpawnComponents added.
-            MonoBehaviour[] cmps = ((Player)this).GetAvatar().GetComponents<MonoBehaviour>();
+            MonoBehaviour[] cmps = this.GetAvatar().GetComponents<MonoBehaviour>();
             foreach (MonoBehaviour cmp in cmps) {
                 UnityEngine.Object.Destroy(cmp);
             }
@@ -223,11 +223,11 @@ namespace App.Avatars {
             // a click 0.5 s ago snaps, while a click 0.2 s ago walks one frame step of
             // smoothDeltaTime * speed.
             if (this.moveDistance > 10000f) {
-                ((PlayerMovement)this).SetPosition(this.GetDestination());
+                this.SetPosition(this.GetDestination());
             } else if ((Time.time - this.GetLastClickTime()) > 0.35f) {
-                ((PlayerMovement)this).SetPosition(this.GetDestination());
+                this.SetPosition(this.GetDestination());
             } else {
-                ((PlayerMovement)this).MoveBy((this.moveDirection * deltaDist), true);
+                this.MoveBy((this.moveDirection * deltaDist), true);
             }
         }
 
@@ -236,7 +236,7 @@ namespace App.Avatars {
                 return;
             }
             float deltaDist = Time.smoothDeltaTime * this.GetWalkingSpeed();
-            ((PlayerMovement)this).MoveBy((this.moveDirection * deltaDist), true);
+            this.MoveBy((this.moveDirection * deltaDist), true);
         }
 
         private void UpdateJump() {
@@ -256,7 +256,7 @@ namespace App.Avatars {
             if (this.GetDestination() == GameConstants.NoPosition) {
                 return;
             }
-            this.moveDirection = this.GetDestination() - ((PlayerMovement)this).GetOriginalPosition();
+            this.moveDirection = this.GetDestination() - this.GetOriginalPosition();
             this.moveDistance = this.moveDirection.magnitude;
             this.moveDirection.Normalize();
         }
@@ -272,11 +272,11 @@ namespace App.Avatars {
             if (this.GetDestination() == GameConstants.NoPosition) {
                 return;
             }
-            Vector3 distV = this.GetDestination() - ((PlayerMovement)this).GetOriginalPosition();
+            Vector3 distV = this.GetDestination() - this.GetOriginalPosition();
             float dist = distV.magnitude;
             // Closer than 0.5 units, the current position is taken as final and no step is made.
             if (dist < 0.5f) {
-                base.SetDestination(((PlayerMovement)this).GetOriginalPosition());
+                base.SetDestination(this.GetOriginalPosition());
                 return;
             }
             this.PlayWalk();
@@ -287,12 +287,12 @@ namespace App.Avatars {
             if (dist > deltaDist) {
                 dist = deltaDist;
             }
-            ((PlayerMovement)this).MoveBy(distV.normalized * dist, true);
+            this.MoveBy(distV.normalized * dist, true);
         }
 
         private void SnapToDestination() {
             this.PlayIdle();
-            ((PlayerMovement)this).SetPosition(this.GetDestination());
+            this.SetPosition(this.GetDestination());
         }
 
         private void UpdateJumpFlag() {
@@ -476,7 +476,7 @@ namespace App.Avatars {
                 if (null == this.GetMotor()) {
                     // The motor is created lazily on first update and takes the current walking
                     // speed. Later speed changes reach it through SetWalkingSpeed.
-                    this.SetMotor(((Player)this).GetAvatar().AddComponent<FreeMovementMotor>());
+                    this.SetMotor(this.GetAvatar().AddComponent<FreeMovementMotor>());
                     this.GetMotor().WalkingSpeed = this.GetWalkingSpeed();
                 }
                 // Movement is reset to zero and the state to stop each frame before input is read,
@@ -495,9 +495,9 @@ namespace App.Avatars {
                     }
                 }
                 this.SetTouchMove(false);
-                base.SetDestination(((PlayerMovement)this).GetOriginalPosition());
+                base.SetDestination(this.GetOriginalPosition());
                 if (null != this.GetMotor()) {
-                    this.GetMotor().FaceDirection = ((PlayerMovement)this).GetTransform().forward;
+                    this.GetMotor().FaceDirection = this.GetTransform().forward;
                     this.GetMotor().MovementDirection = Vector3.zero;
                 }
             }
@@ -516,7 +516,7 @@ namespace App.Avatars {
 
         public void ApplyRoleInfo(LANRAREL.Rpcdata.GRoleInfo roleInfo) {
             this.SetPlayerName(roleInfo.name.ToString());
-            ((Player)this).SetRoleId(global::Data.Session.GetInstance().GetRoleId());
+            this.SetRoleId(global::Data.Session.GetInstance().GetRoleId());
             Character equipment = new Character(this.gender);
             // Items returned by equipment.a are detached from the new character and must be both
             // destroyed and disposed. Otherwise their objects and resources stay alive.
@@ -532,7 +532,7 @@ namespace App.Avatars {
             global::Inventory.PlayerStorage.GetInstance().SetBriefInfo(roleInfo);
             global::Inventory.PlayerStorage.GetInstance().SetEquipment(roleInfo.equipment);
             this.SetPlayerName(roleInfo.name.ToString());
-            ((Player)this).SetRoleId(global::Data.Session.GetInstance().GetRoleId());
+            this.SetRoleId(global::Data.Session.GetInstance().GetRoleId());
             Character equipment = new Character(this.gender);
             List<ItemDisplay> needDetach = equipment.LoadInventory(roleInfo.equipment);
             this.character = equipment;
@@ -570,7 +570,7 @@ namespace App.Avatars {
             // 0.5 and the model at 1.0 this gives (1.5/2)*100 = 75. A bundle that is not loaded
             // yet counts as 0 and starts loading.
             find.percent = ((byte)(((percent / (needLoadUiNames.Count + 1)) * 100f)));
-            int state = global::Data.RoomLoadingPercents.GetPercent(((Player)this).GetRoleId());
+            int state = global::Data.RoomLoadingPercents.GetPercent(this.GetRoleId());
             // An unchanged intermediate percent is not resent, while 0 and 100 always go through
             // to the branches below.
             if ((state != 0) && (state != 100) && (find.percent == state)) {
@@ -585,7 +585,7 @@ namespace App.Avatars {
                     this.loadingReportCounter = ((this.loadingReportCounter + 1) % 5);
                 }
             } else {
-                global::Data.RoomLoadingPercents.SetPercent(((Player)this).GetRoleId(), find.percent);
+                global::Data.RoomLoadingPercents.SetPercent(this.GetRoleId(), find.percent);
                 CommandSender.Send(find);
             }
         }
@@ -599,15 +599,15 @@ namespace App.Avatars {
                 moveMsg.dest = 1;
                 moveMsg.stamp = this.NextMoveStamp();
                 moveMsg.info.move_mode = this.moveMode;
-                moveMsg.info.roleid = ((Player)this).GetRoleId();
+                moveMsg.info.roleid = this.GetRoleId();
                 moveMsg.info.speed = 0;
-                moveMsg.info.use_time = PlayerMovement.EncodeAngle(((Player)this).GetAvatar().transform.eulerAngles.y);
-                moveMsg.info.x = ((PlayerMovement)this).GetOriginalPosition().x;
-                moveMsg.info.y = ((PlayerMovement)this).GetOriginalPosition().y;
-                moveMsg.info.z = ((PlayerMovement)this).GetOriginalPosition().z;
+                moveMsg.info.use_time = PlayerMovement.EncodeAngle(this.GetAvatar().transform.eulerAngles.y);
+                moveMsg.info.x = this.GetOriginalPosition().x;
+                moveMsg.info.y = this.GetOriginalPosition().y;
+                moveMsg.info.z = this.GetOriginalPosition().z;
                 CommandSender.Send(moveMsg);
             } else if (3 == (this.moveMode & 15)) {
-                Vector3 dist = ((PlayerMovement)this).GetOriginalPosition() - this.GetReportedPosition();
+                Vector3 dist = this.GetOriginalPosition() - this.GetReportedPosition();
                 // A stop is sent only when the player has moved more than about 0.03 units
                 // (squared distance 0.001) since the last stop report; base.SetReportedPosition then records the new
                 // reference point.
@@ -617,23 +617,23 @@ namespace App.Avatars {
                 LANRAREL.PlayerStopMove stopMoveMsg = new LANRAREL.PlayerStopMove();
                 stopMoveMsg.dest = 1;
                 stopMoveMsg.stamp = this.NextMoveStamp();
-                stopMoveMsg.info.x = ((PlayerMovement)this).GetOriginalPosition().x;
-                stopMoveMsg.info.y = ((PlayerMovement)this).GetOriginalPosition().y;
-                stopMoveMsg.info.z = ((PlayerMovement)this).GetOriginalPosition().z;
+                stopMoveMsg.info.x = this.GetOriginalPosition().x;
+                stopMoveMsg.info.y = this.GetOriginalPosition().y;
+                stopMoveMsg.info.z = this.GetOriginalPosition().z;
                 stopMoveMsg.info.move_mode = this.moveMode;
-                stopMoveMsg.info.roleid = ((Player)this).GetRoleId();
+                stopMoveMsg.info.roleid = this.GetRoleId();
                 stopMoveMsg.info.speed = 0;
-                stopMoveMsg.info.dir = PlayerMovement.EncodeAngle(((Player)this).GetAvatar().transform.eulerAngles.y);
+                stopMoveMsg.info.dir = PlayerMovement.EncodeAngle(this.GetAvatar().transform.eulerAngles.y);
                 CommandSender.Send(stopMoveMsg);
-                base.SetReportedPosition(((PlayerMovement)this).GetOriginalPosition());
+                base.SetReportedPosition(this.GetOriginalPosition());
             }
         }
 
         public void TryJump() {
             // A jump is allowed only when none is in progress and a rigidbody exists. Setting both
             // jumpInProgress and bit 16 of moveMode makes the jump show up in sent move_mode values.
-            if (this.jumpInProgress != true && null != ((PlayerMovement)this).GetRigidbody() && Input.GetKeyDown(KeyCode.Space)) {
-                ((PlayerMovement)this).GetRigidbody().AddForce((Vector3.up * this.jumpForce), UnityEngine.ForceMode.Impulse);
+            if (this.jumpInProgress != true && null != this.GetRigidbody() && Input.GetKeyDown(KeyCode.Space)) {
+                this.GetRigidbody().AddForce((Vector3.up * this.jumpForce), UnityEngine.ForceMode.Impulse);
                 this.jumpInProgress = true;
                 this.moveMode = (byte)(this.moveMode | 16);
             }
@@ -704,8 +704,8 @@ namespace App.Avatars {
             if (this.HasTouchMove() == true && this.isClickMoving == false) {
                 // The destination's height is replaced with the player's own, so only horizontal
                 // distance decides arrival.
-                Vector3 dest = new Vector3(this.GetDestination().x, ((PlayerMovement)this).GetOriginalPosition().y, this.GetDestination().z);
-                float dist = Vector3.Distance(dest, ((PlayerMovement)this).GetOriginalPosition());
+                Vector3 dest = new Vector3(this.GetDestination().x, this.GetOriginalPosition().y, this.GetDestination().z);
+                float dist = Vector3.Distance(dest, this.GetOriginalPosition());
                 if (dist < 0.5f) {
                     this.SetTouchMove(false);
                     // Masking with 243 (0xF3) clears bits 2 and 3 and keeps bits 0 and 1, along
@@ -713,7 +713,7 @@ namespace App.Avatars {
                     this.moveMode = (byte)(this.moveMode & 243);
                 } else {
                     this.PlayWalk();
-                    Vector3 dir = (dest - ((PlayerMovement)this).GetOriginalPosition()).normalized;
+                    Vector3 dir = (dest - this.GetOriginalPosition()).normalized;
                     this.GetMotor().FaceDirection = dir;
                     this.GetMotor().MovementDirection = dir;
                     this.moveMode = (byte)(this.moveMode & 241);
@@ -730,8 +730,8 @@ namespace App.Avatars {
         /// taken down, and puts it in the scene as the wait room first did.
         /// </summary>
         public void RebuildInWaitRoom() {
-            ((Player)this).BuildAvatar(((PlayerMovement)this).GetOriginalPosition(), ((PlayerMovement)this).GetOriginalRotation(), Metadata.WorldType.WaitRoom);
-            ((Player)this).GetAvatar().AddComponent<MBPlayer>();
+            this.BuildAvatar(this.GetOriginalPosition(), this.GetOriginalRotation(), Metadata.WorldType.WaitRoom);
+            this.GetAvatar().AddComponent<MBPlayer>();
             this.Activate();
         }
 
@@ -797,12 +797,12 @@ namespace App.Avatars {
             // This is the distance along the ray to the horizontal plane at the player's height. A
             // flat ray (direction.y of 0) gives infinity or NaN, which BoundsChecker.IsNotFinite is expected
             // to reject.
-            float distPlane = (((PlayerMovement)this).GetOriginalPosition().y - this.clickRay.origin.y) / this.clickRay.direction.y;
+            float distPlane = (this.GetOriginalPosition().y - this.clickRay.origin.y) / this.clickRay.direction.y;
             if (BoundsChecker.IsNotFinite(distPlane)) {
                 return false;
             }
             Vector3 clickPos = this.clickRay.origin + this.clickRay.direction * distPlane;
-            Vector3 playerMoveDir = clickPos - ((PlayerMovement)this).GetOriginalPosition();
+            Vector3 playerMoveDir = clickPos - this.GetOriginalPosition();
             playerMoveDir.y = 0f;
             this.destination = clickPos;
             this.SetTouchMove(true);
@@ -848,7 +848,7 @@ namespace App.Avatars {
             // A click that hits another player's collider is not a move. A click on this player,
             // or on nothing in the Player layer, still counts.
             if (Physics.Raycast(this.clickRay, out hit, float.PositiveInfinity, playerLayerMask)) {
-                if (hit.transform.gameObject != ((Player)this).GetAvatar()) {
+                if (hit.transform.gameObject != this.GetAvatar()) {
                     return false;
                 }
             }
