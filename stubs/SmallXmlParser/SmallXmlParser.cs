@@ -1,5 +1,5 @@
-// Stand-in for Mono's SmallXmlParser: the same event interface (its handler and attribute list, under the
-// names the game's files use), driven by System.Xml's reader.
+// Stand-in for Mono's SmallXmlParser: the same event interface (its content handler and attribute list), driven
+// by System.Xml's reader.
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
@@ -9,33 +9,33 @@ namespace Mono.Xml
     public class SmallXmlParser
     {
         /// <summary>The content handler.</summary>
-        public interface uuuu
+        public interface IContentHandler
         {
             void OnStartParsing(SmallXmlParser parser);
             void OnEndParsing(SmallXmlParser parser);
-            void OnStartElement(string name, vvvv attrs);
+            void OnStartElement(string name, IAttrList attrs);
             void OnEndElement(string name);
             void OnProcessingInstruction(string name, string text);
             void OnChars(string text);
             void OnIgnorableWhitespace(string text);
         }
 
-        /// <summary>An element's attributes: c() gives their names, d() their values, in the same order.</summary>
-        public interface vvvv
+        /// <summary>An element's attributes: their names and their values, in the same order.</summary>
+        public interface IAttrList
         {
-            string[] c();
-            string[] d();
+            string[] Names { get; }
+            string[] Values { get; }
         }
 
-        class AttrList : vvvv
+        class AttrList : IAttrList
         {
-            public readonly List<string> Names = new List<string>();
-            public readonly List<string> Values = new List<string>();
-            public string[] c() { return Names.ToArray(); }
-            public string[] d() { return Values.ToArray(); }
+            public readonly List<string> NameList = new List<string>();
+            public readonly List<string> ValueList = new List<string>();
+            public string[] Names { get { return NameList.ToArray(); } }
+            public string[] Values { get { return ValueList.ToArray(); } }
         }
 
-        public void Parse(TextReader input, uuuu handler)
+        public void Parse(TextReader input, IContentHandler handler)
         {
             handler.OnStartParsing(this);
             using (XmlReader reader = XmlReader.Create(input, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore }))
@@ -50,8 +50,8 @@ namespace Mono.Xml
                             AttrList attrs = new AttrList();
                             while (reader.MoveToNextAttribute())
                             {
-                                attrs.Names.Add(reader.Name);
-                                attrs.Values.Add(reader.Value);
+                                attrs.NameList.Add(reader.Name);
+                                attrs.ValueList.Add(reader.Value);
                             }
                             handler.OnStartElement(name, attrs);
                             if (empty) handler.OnEndElement(name);

@@ -404,7 +404,7 @@ namespace App.Transforms
             this.finished = t;
         }
 
-        private class UiManifestParser : Mono.Xml.SmallXmlParser.uuuu
+        private class UiManifestParser : Mono.Xml.SmallXmlParser.IContentHandler
         {
             public static List<string> Paths = new List<string>();
             public static List<int> Priorities = new List<int>();
@@ -434,12 +434,12 @@ namespace App.Transforms
             /// Attributes are collected per ui element; an element without a path still adds its
             /// priority, which shifts the pairing with Paths.
             /// </summary>
-            public void OnStartElement(string arg0, Mono.Xml.SmallXmlParser.vvvv arg1)
+            public void OnStartElement(string arg0, Mono.Xml.SmallXmlParser.IAttrList arg1)
             {
                 if (arg0 == "ui")
                 {
-                    string[] strArray = arg1.c();
-                    string[] strArray2 = arg1.d();
+                    string[] strArray = arg1.Names;
+                    string[] strArray2 = arg1.Values;
                     for (int i = 0; i < strArray.Length; i++)
                     {
                         string str = strArray[i];
