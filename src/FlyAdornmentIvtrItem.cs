@@ -63,7 +63,7 @@ class FlyAdornmentIvtrItem : IvtrItem
             }
             // An inactive adornment leaves its worn display at Pos, so that display is added to
             // the removal list when one exists.
-            if (!Active && character.RemoveSlot(Pos) != null)
+            if (!Active && character.GetSlot(Pos) != null)
             {
                 removeItems.Add(character.RemoveSlot(Pos));
             }
@@ -84,12 +84,10 @@ class FlyAdornmentIvtrItem : IvtrItem
         {
             removeItems.AddRange(character.PutItemById(loopIndex));
         }
-        // Here the display at Pos is added without a null check, both from the local character and
-        // again from the same source, so the list can hold nulls or the same display twice.
-        if (!Active)
+        // The display at Pos, when one is worn, is taken off the local character.
+        if (!Active && character.GetSlot(Pos) != null)
         {
             removeItems.Add(character.RemoveSlot(Pos));
-            removeItems.Add(LocalPlayer.GetInstance().GetCharacter().RemoveSlot(Pos));
         }
 
         // Checked after collecting the displays; if the world has already changed, nothing is
@@ -186,9 +184,9 @@ class FlyAdornmentIvtrItem : IvtrItem
         {
             // Looked up both on the preview character and on the local player, since each can hold
             // its own display at Pos.
-            if (character.RemoveSlot(Pos) != null)
+            if (character.GetSlot(Pos) != null)
                 removeItems.Add(character.RemoveSlot(Pos));
-            if (LocalPlayer.GetInstance().GetCharacter().RemoveSlot(Pos) != null)
+            if (LocalPlayer.GetInstance().GetCharacter().GetSlot(Pos) != null)
                 removeItems.Add(LocalPlayer.GetInstance().GetCharacter().RemoveSlot(Pos));
         }
 

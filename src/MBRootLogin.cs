@@ -38,7 +38,7 @@ class MBRootLogin : MBRootBase
     private void _FindGameObjects()
     {
 		// Dialogs are created in a fixed order: login, then mode select, then server select.
-		CreateDialog( "dialog_login", typeof(MBLogin) );
+		_panelLogin = CreateDialog( "dialog_login", typeof(MBLogin) );
 		CreateDialog( "dialog_modeselect" , typeof(MBDialogLoginMenu));
         CreateDialog("dialog_serverselect", typeof(MBDialogServerSelList));
     }

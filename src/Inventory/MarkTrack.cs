@@ -87,13 +87,12 @@ namespace Inventory
                 {
                     step = null;
                 }
-                // Consumes at most one step per mark, so several steps before one mark are applied
-                // one mark at a time.
-                bool flag2 = step != null && (mark as ChartMark).GetPosition() >= step.GetIndex();
-                if (flag2)
+                // Consumes every step the mark has reached, so the last of them gives its speed.
+                while (step != null && (mark as ChartMark).GetPosition() >= step.GetIndex())
                 {
                     num = step.scrollSpeed;
                     num2++;
+                    step = num2 < array.Length ? array[num2] : null;
                 }
                 mark.SetSpeed(num);
             }

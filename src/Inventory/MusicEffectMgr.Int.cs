@@ -10,7 +10,7 @@ namespace Inventory
 
         /// <summary>
         /// Deactivation always applies. For activation: with no verdict the object is switched on,
-        /// a false verdict switches it off, and a true verdict leaves it as it is.
+        /// a false verdict switches it off, and a true verdict switches it on.
         /// </summary>
         public static void SetActiveWithLevel(this GameObject go, bool active)
         {
@@ -33,6 +33,7 @@ namespace Inventory
                 go.SetActive(false);
                 return;
             }
+            go.SetActive(true);
         }
         /// <summary>
         /// Same rules as SetActiveWithLevel. A verdict is passed down as the requested state for

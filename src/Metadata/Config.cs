@@ -147,11 +147,11 @@ namespace Metadata
                             }
                             #endregion
                             #endregion
-                            // Listeners run before the system message index is rebuilt, so
-                            // GetSystemMsg called inside a listener still sees the old table. If a
-                            // listener throws, the index is not rebuilt and ErrorInfo is set.
-                            if (OnConfigLoaded != null) OnConfigLoaded();
+                            // The system message index is rebuilt before the listeners run, so
+                            // GetSystemMsg called inside a listener sees the new table. If a
+                            // listener throws, ErrorInfo is set.
                             InitSystemMsgTable();
+                            if (OnConfigLoaded != null) OnConfigLoaded();
                         }
                     }
 

@@ -184,7 +184,7 @@ namespace Tests
         [Fact]
         public void StarMarksTakeTheScrollSpeedOfTheLastStepReached()
         {
-            ChartConfig.current = Chart(9, new Section[0], new[] { 100f, 2f }, new[] { 300f, 3f }, new[] { 310f, 4f });
+            ChartConfig.current = Chart(9, new Section[0], new[] { 100f, 2f }, new[] { 300f, 3f }, new[] { 310f, 4f }, new[] { 320f, 5f });
             MarkTrack track = new MarkTrack();
             foreach (int position in new[] { 400, 50, 300, 100, 200, 500 }) Assert.IsType<Mark>(track.GetOrAdd(position));
             // GetOrAdd keeps the marks in position order and finds an existing one.
@@ -196,8 +196,9 @@ namespace Tests
             track.ApplySpeeds();
             List<float> speeds = new List<float>();
             foreach (ChartMark mark in track) speeds.Add(((Mark)mark).GetSpeed());
-            // Before the first step 1, then the speed of the last step a mark has reached.
-            Assert.Equal(new[] { 1f, 2f, 2f, 3f, 4f, 4f }, speeds);
+            // Before the first step 1, then the speed of the last step a mark has reached, however
+            // many steps lie before it.
+            Assert.Equal(new[] { 1f, 2f, 2f, 3f, 5f, 5f }, speeds);
         }
 
         static List<float> Lines(GameObject panel)

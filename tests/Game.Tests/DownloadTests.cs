@@ -88,6 +88,19 @@ namespace Tests
             Assert.False(File.Exists(Path.Combine(_data, "interfaces", "gone.unity3d")));
         }
 
+        [Fact]
+        public void APatcherWhoseMd5TableCannotBeFetchedKeepsTheRecordOfTheInstalledFiles()
+        {
+            Engine.Reset();
+            string table = Path.Combine(_data, "md5list.txt");
+            File.WriteAllText(table, "interfaces/same.unity3d," + Md5("same") + "\n");
+            File.SetLastWriteTimeUtc(table, new DateTime(2000, 1, 1));
+            DownloadPaths.UpdateUrl = "file://" + Temp("update");
+            new GameObject("Game").AddComponent<global::Game>();
+            Until(() => File.GetLastWriteTimeUtc(table).Year > 2000);
+            Assert.Equal(new[] { "interfaces/same.unity3d," + Md5("same") }, File.ReadAllLines(table));
+        }
+
         static string Md5(string text)
         {
             using (System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create())

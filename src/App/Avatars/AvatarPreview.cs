@@ -193,13 +193,8 @@ namespace App.Avatars
                 return demo.Character.AreItemsReady;
             }, (context) => {
                 // When the caller reports the request no longer valid the step ends without
-                // showing, and the cloned elements are kept.
-                if (IsValid != null && !IsValid())
-                {
-                    return true;
-                }
-
-                if (currentGender == gender)
+                // showing; the cloned elements are released all the same.
+                if (currentGender == gender && (IsValid == null || IsValid()))
                 {
                     demo.Show(GameWorld.GetWorldHost().GetWorldType());
 

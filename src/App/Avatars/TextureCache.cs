@@ -63,7 +63,8 @@ namespace App.Avatars
         // 根据WWW获取贴图
         public static Texture2D Acquire(WebItem www)
         {
-            if(www == null)
+            // An unfinished or failed download is refused up front, as FromWebItem takes none.
+            if(www == null || !www.isDone || !string.IsNullOrEmpty(www.error))
             {
                 return null;
             }
@@ -89,8 +90,6 @@ namespace App.Avatars
             // Under 80 entries a new one is added with a count of one.
             if(freed.Count < TextureCache.MaxCount)
             {
-                // FromWebItem returns null for an unfinished or failed download, which makes the
-                // next line throw.
                 item = CacheEntry.FromWebItem(www);
                 item.RefCount = 1;
                 freed.Add(name, item);

@@ -33,6 +33,11 @@ namespace App.Transforms
 			ResolveWWW(www);
 
 			LoadCurrentTable();
+			if (!string.IsNullOrEmpty(www.error))
+			{
+				// A manifest that could not be fetched keeps the record of the installed files.
+				_newServerTable = new Dictionary<string, string>(_currentServerTable);
+			}
 			
 			BeginDownLoadFile();
 		}
